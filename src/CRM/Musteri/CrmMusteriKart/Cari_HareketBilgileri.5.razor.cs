@@ -1,0 +1,6 @@
+namespace Client.Pages.CRM.Musteri.CrmMusteriKart
+{
+    public partial class Cari_HareketBilgileri
+    {
+    }
+}

@@ -1,0 +1,70 @@
+using Client.Components.Utilities;
+using Client.Models.Custom;
+using Client.Models.Results;
+using Client.Pages.Cari.CariKart;
+using Client.Pages.Fatura.Faturalar;
+using Client.Pages.Fatura.Siparisfisi;
+using Client.Utilities;
+using DevExpress.Blazor.Grid;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using System.Linq;
+using static BYMModels.Enums;
+using BYMModels.Models.Api;
+
+namespace Client.Pages.SatisDagitim.Teklifler;
+
+public partial class VerilenTeklifYeni
+{
+    /// <summary>
+    /// Gives a new line (saktrecno 0) the next sequence number, writing it to the grid's edit
+    /// model. For example, a highest number of 30 gives 40, and a highest of 0 gives 10. A highest
+    /// of 1,000,000 or more leaves the number unchanged.
+    /// </summary>
+    private async Task TeklifSiraDuzelt(object? model)
+    {
+        if (TeklifDetDataSource.Count() == 0 || TeklifGrid?.GetEditContext().Model is VerilenTeklifDetayResultModel { saktrecno: 0 })
+        {
+            var sirano = TeklifDetDataSource.Max(x => x.ssirano);
+            if (sirano == 0)
+                (TeklifGrid?.GetEditContext().Model as VerilenTeklifDetayResultModel)!.ssirano = 10;
+            else if (sirano < 100)
+                (TeklifGrid?.GetEditContext().Model as VerilenTeklifDetayResultModel)!.ssirano = sirano + 10;
+            else if (sirano < 1000)
+                (TeklifGrid?.GetEditContext().Model as VerilenTeklifDetayResultModel)!.ssirano = sirano + 10;
+            else if (sirano < 10000)
+                (TeklifGrid?.GetEditContext().Model as VerilenTeklifDetayResultModel)!.ssirano = sirano + 10;
+            else if (sirano < 1000000)
+                (TeklifGrid?.GetEditContext().Model as VerilenTeklifDetayResultModel)!.ssirano = sirano + 10;
+        }
+    }
+
+    /// <summary>
+    /// Cell text is applied to the editor first, so the checks below read the value just typed.
+    /// </summary>
+    private async Task InvokeGrdDetEkleTeklif_1_CellValueChangedAsync(string ChangedColumnFieldName)
+    {
+        if (TeklifGrid != null)
+        {
+            await TeklifGrid.ApplyCellTextToEditorAsync();
+            if (TeklifGrid.GetEditModel<VerilenTeklifDetayResultModel>().stip == 0 && (double)TeklifGrid.GetEditModel<VerilenTeklifDetayResultModel>().sbrmliste! > 0)
+            {
+                // Discount percentage against the list price. For example, 90 out of 120 gives 100
+                // - 75 = 25.
+                double indirimOrani = ((double)TeklifGrid.GetEditModel<VerilenTeklifDetayResultModel>().sbrmfiy! / ((double)TeklifGrid.GetEditModel<VerilenTeklifDetayResultModel>().sbrmliste! / 100)) * -1 + 100;
+                await TeklifGrid.SetEditorTextAsync(indirimOrani.ToString(), "skar");
+            }
+            if (ChangedColumnFieldName == "sfiyat")
+            {
+                double tutar = Convert.ToDouble(TeklifGrid.GetEditModel<VerilenTeklifDetayResultModel>().sfiyat);
+                await TeklifGrid.SetEditorTextAsync(tutar.ToString(), "stutar");
+            }
+            if (ChangedColumnFieldName == "smik")
+            {
+                // The amount uses the page-level Miktar, not the quantity in the edited cell.
+                double aciklama = Convert.ToDouble(TeklifGrid.GetEditModel<VerilenTeklifDetayResultModel>().sfiyat) * Miktar;
+                await TeklifGrid.SetEditorTextAsync(aciklama.ToString(), "stutar");
+            }
+        }
+    }
+}
