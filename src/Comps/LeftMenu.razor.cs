@@ -909,8 +909,8 @@ namespace Client.Pages.Comps
 
                     var tokenReq = Api.Send<TokenResultModel>(EndPoints.AuthChangeFirmaToken, new TokenModel
                     {
-                        dbId = selectedDataBase.Value.vtId,
-                        firmaId = selectedDataBase.Value.firmaId,
+                        dbId = selectedDataBase.Value.dbId,
+                        firmaId = selectedDataBase.Value.compId,
                         projectId = 13
                     });
 

@@ -174,14 +174,14 @@ namespace Client.Pages.Comps
                         .Where(f => f.a_id == companySelectResult.Value.dbId)
                         .First()
                         .firma
-                        .Where(l => l.a_id == companySelectResult.Value.frmId)
+                        .Where(l => l.a_id == companySelectResult.Value.compId)
                         .FirstOrDefault();
                   
                     // Her durumda istek gönder
                     var res = Api.Send<TokenResultModel>(global::Client.Utilities.EndPoints.AuthChangeFirmaToken, new TokenModel()
                     {
                         dbId = companySelectResult.Value.dbId,
-                        firmaId = companySelectResult.Value.frmId
+                        firmaId = companySelectResult.Value.compId
                     });
 
                    
