@@ -16,8 +16,8 @@ namespace DevExpress.Blazor
         [Parameter] public RenderFragment FormatConditions { get; set; }
         [Parameter] public string KeyFieldName { get; set; }
         [Parameter] public string CssClass { get; set; }
-        [Parameter] public GridEditMode EditMode { get; set; } = GridEditMode.EditRow;
-        [Parameter] public GridSelectionMode SelectionMode { get; set; } = GridSelectionMode.Multiple;
+        [Parameter] public Enum EditMode { get; set; }
+        [Parameter] public Enum SelectionMode { get; set; }
         [Parameter] public bool AllowSelectRowByClick { get; set; }
         [Parameter] public bool FocusedRowEnabled { get; set; }
         [Parameter] public object SelectedDataItem { get; set; }
@@ -27,6 +27,7 @@ namespace DevExpress.Blazor
         [Parameter] public EventCallback<GridFocusedRowChangedEventArgs> FocusedRowChanged { get; set; }
         [Parameter] public EventCallback<GridRowClickEventArgs> RowClick { get; set; }
         [Parameter] public EventCallback<GridRowClickEventArgs> RowDoubleClick { get; set; }
+        [Parameter] public EventCallback<GridRowClickEventArgs> RowContextMenu { get; set; }
         [Parameter] public EventCallback<GridEditModelSavingEventArgs> EditModelSaving { get; set; }
         [Parameter] public EventCallback<GridCustomizeEditModelEventArgs> CustomizeEditModel { get; set; }
         [Parameter] public EventCallback<GridDataItemDeletingEventArgs> DataItemDeleting { get; set; }
@@ -112,6 +113,9 @@ namespace DevExpress.Blazor
         private static DxGrid dragSource;
         private static object dragItem;
 
+        private GridSelectionKind Selection => GridEnumNames.Selection(SelectionMode);
+        private GridEditKind Editing => GridEnumNames.Edit(EditMode);
+
         public int ItemCount
         {
             get => itemCountOverride ?? totalCount;
@@ -145,7 +149,7 @@ namespace DevExpress.Blazor
                 lastSelectedDataItemParameter = SelectedDataItem;
                 if (SelectedDataItem != null && !selection.Any(s => SameItem(s, SelectedDataItem)))
                 {
-                    if (SelectionMode == GridSelectionMode.Single) selection.Clear();
+                    if (Selection == GridSelectionKind.Single) selection.Clear();
                     selection.Add(SelectedDataItem);
                 }
             }
@@ -260,9 +264,9 @@ namespace DevExpress.Blazor
         {
             if (userSortColumn != null && columns.Contains(userSortColumn)) return new() { (userSortColumn, userSortDescending) };
             return columns.OfType<DxGridDataColumn>()
-                .Where(c => c.SortOrder != GridColumnSortOrder.None)
+                .Where(c => GridEnumNames.Sort(c.SortOrder) != GridSortKind.None)
                 .OrderBy(c => c.SortIndex >= 0 ? c.SortIndex : int.MaxValue).ThenBy(c => c.Sequence)
-                .Select(c => (c, c.SortOrder == GridColumnSortOrder.Descending)).ToList();
+                .Select(c => (c, GridEnumNames.Sort(c.SortOrder) == GridSortKind.Descending)).ToList();
         }
 
         internal object CellValue(DxGridDataColumn column, object item)
@@ -422,10 +426,20 @@ namespace DevExpress.Blazor
             RefreshRows();
         }
 
-        private GridColumnSortOrder SortState(DxGridColumn column)
+        private GridSortKind SortState(DxGridColumn column)
         {
             var s = SortColumns().FirstOrDefault(x => x.Column == column);
-            return s.Column == null ? GridColumnSortOrder.None : s.Descending ? GridColumnSortOrder.Descending : GridColumnSortOrder.Ascending;
+            return s.Column == null ? GridSortKind.None : s.Descending ? GridSortKind.Descending : GridSortKind.Ascending;
+        }
+
+        public void SortBy(string fieldName, Enum sortOrder)
+        {
+            var column = FindDataColumn(fieldName);
+            var kind = GridEnumNames.Sort(sortOrder);
+            if (column == null || kind == GridSortKind.None) { userSortColumn = null; Reload(); return; }
+            userSortColumn = column;
+            userSortDescending = kind == GridSortKind.Descending;
+            Reload();
         }
 
         private void SetFilter(DxGridDataColumn column, string value)
@@ -487,7 +501,7 @@ namespace DevExpress.Blazor
             foreach (var item in select ?? Enumerable.Empty<object>())
             {
                 if (item == null || selection.Any(s => SameItem(s, item))) continue;
-                if (SelectionMode == GridSelectionMode.Single)
+                if (Selection == GridSelectionKind.Single)
                 {
                     removed.AddRange(selection);
                     selection.Clear();
@@ -567,22 +581,25 @@ namespace DevExpress.Blazor
         private async Task OnRowClick(int visibleIndex, DxGridColumn column, MouseEventArgs e)
         {
             if (FocusedRowEnabled) await FocusRowAsync(visibleIndex);
-            if (AllowSelectRowByClick && SelectionMode != GridSelectionMode.None)
+            if (AllowSelectRowByClick && Selection != GridSelectionKind.None)
             {
                 var item = GetDataItem(visibleIndex);
                 if (item != null)
                 {
-                    if (SelectionMode == GridSelectionMode.Multiple && (e.CtrlKey || e.MetaKey))
+                    if (Selection == GridSelectionKind.Multiple && (e.CtrlKey || e.MetaKey))
                         await SelectDataItemAsync(item, !IsDataItemSelected(item));
                     else
                         await ChangeSelection(new[] { item }, null, true);
                 }
             }
-            if (EditMode == GridEditMode.EditCell && column is DxGridDataColumn data && !data.ReadOnly && data.DataRowEditorVisible
+            if (Editing == GridEditKind.EditCell && column is DxGridDataColumn data && !data.ReadOnly && data.DataRowEditorVisible
                 && (editingIndex != visibleIndex || editingColumn != data))
                 await StartEditRowAsync(visibleIndex, data.FieldName);
             await RowClick.InvokeAsync(new GridRowClickEventArgs(this, visibleIndex, column, e));
         }
+
+        private Task OnRowContextMenu(int visibleIndex, DxGridColumn column, MouseEventArgs e) =>
+            RowContextMenu.InvokeAsync(new GridRowClickEventArgs(this, visibleIndex, column, e));
 
         private Task OnRowDoubleClick(int visibleIndex, DxGridColumn column, MouseEventArgs e) =>
             RowDoubleClick.InvokeAsync(new GridRowClickEventArgs(this, visibleIndex, column, e));
@@ -613,6 +630,8 @@ namespace DevExpress.Blazor
         // ----- editing -----
 
         public EditContext GetEditContext() => editContext;
+        public GridEditFormTemplateContext GetEditFormTemplateContext(int visibleIndex) =>
+            IsEditing() ? new GridEditFormTemplateContext(this, visibleIndex, editingItem, editModel, editContext) : null;
         public object GetEditModel() => editModel;
         public bool IsEditing() => editModel != null;
         public bool IsEditingNewRow() => editModel != null && editingNew;
@@ -622,6 +641,7 @@ namespace DevExpress.Blazor
 
         public async Task StartEditRowAsync(int visibleIndex, string fieldName)
         {
+            if (Editing == GridEditKind.None) return;
             var item = GetDataItem(visibleIndex);
             if (item == null) return;
             if (IsEditing())
@@ -644,6 +664,7 @@ namespace DevExpress.Blazor
 
         public async Task StartEditNewRowAsync()
         {
+            if (Editing == GridEditKind.None) return;
             if (IsEditing() && !await EndCurrentEdit()) return;
             var type = remoteSource?.ItemType ?? GridData.ItemType(Data) ?? rows.FirstOrDefault()?.GetType();
             var e = new GridCustomizeEditModelEventArgs { Grid = this, DataItem = null, EditModel = GridData.NewItem(type), IsNew = true };

@@ -61,7 +61,7 @@ namespace DevExpress.Blazor
         [Parameter] public RenderFragment EditSettings { get; set; }
         [Parameter] public bool DataRowEditorVisible { get; set; } = true;
         [Parameter] public bool ReadOnly { get; set; }
-        [Parameter] public GridColumnSortOrder SortOrder { get; set; }
+        [Parameter] public Enum SortOrder { get; set; }
         [Parameter] public int SortIndex { get; set; } = -1;
         [Parameter] public GridColumnSortMode SortMode { get; set; }
         [Parameter] public bool? AllowSort { get; set; }

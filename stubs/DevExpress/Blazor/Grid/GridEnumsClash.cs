@@ -1,8 +1,41 @@
-// Stand-in for the DevExpress grid, written from the callers: the three grid enums whose names
-// Client.Components.General.Y_Grid also uses (see /work/tools/CLASH.md).
+// Stand-in for the DevExpress grid, written from the callers: the grid's sort order. Its name is
+// also used by Client.Components.General.Y_Grid and Client, so the code reaches it fully qualified
+// (see /work/tools/CLASH.md); SelectionMode, EditMode and SortOrder take System.Enum and read the
+// value by name, whichever of those enums it comes from.
 namespace DevExpress.Blazor
 {
-    public enum GridSelectionMode { Multiple, Single, None }
-    public enum GridEditMode { EditRow, EditCell, EditForm }
-    public enum GridColumnSortOrder { None, Ascending, Descending }
+    public enum GridColumnSortOrder { Ascending, Descending }
+
+    internal enum GridSelectionKind { None, Single, Multiple }
+    internal enum GridEditKind { None, EditRow, EditCell, EditForm, PopupEditForm }
+    internal enum GridSortKind { None, Ascending, Descending }
+
+    internal static class GridEnumNames
+    {
+        public static GridSelectionKind Selection(Enum value) => value?.ToString() switch
+        {
+            null => GridSelectionKind.Multiple,
+            "None" => GridSelectionKind.None,
+            "Multiple" or "MultipleRow" or "MultipleSelectedRows" or "MultipleSelectedDataRowOnClick" => GridSelectionKind.Multiple,
+            _ => GridSelectionKind.Single
+        };
+
+        public static GridEditKind Edit(Enum value) => value?.ToString() switch
+        {
+            null => GridEditKind.EditRow,
+            "EditCell" => GridEditKind.EditCell,
+            "EditRow" or "InlineRow" => GridEditKind.EditRow,
+            "EditForm" or "Form" or "InlineEditForm" => GridEditKind.EditForm,
+            "PopupEditForm" => GridEditKind.PopupEditForm,
+            "None" => GridEditKind.None,
+            _ => GridEditKind.EditRow
+        };
+
+        public static GridSortKind Sort(Enum value) => value?.ToString() switch
+        {
+            "Ascending" or "Asc" => GridSortKind.Ascending,
+            "Descending" or "DESC" or "Desc" => GridSortKind.Descending,
+            _ => GridSortKind.None
+        };
+    }
 }
