@@ -1,0 +1,7 @@
+namespace BYMModels.Enums;
+
+public static class LogsEnumsHelper
+{
+    public static string GetMessage<TEnum>(TEnum value) where TEnum : Enum
+        => QUAVINEXModels.Utilities.EnumsHelper.GetMessage(value);
+}
