@@ -9,12 +9,12 @@ public static class EnumsHelper
     /// The text a member stands for: its Description, else its name. Members that share a value
     /// share the text, so every success name of NUMARATOR gives the same DURUM.
     /// </summary>
-    public static string GetMessage<TEnum>(this TEnum value) where TEnum : Enum
+    public static string GetMessage<TEnum>(this TEnum value) where TEnum : System.Enum
     {
         if (value is null)
             return string.Empty;
         var type = value.GetType();
-        var name = Enum.GetName(type, value);
+        var name = System.Enum.GetName(type, value);
         if (name is null)
             return value.ToString();
         var description = type.GetField(name)?.GetCustomAttribute<DescriptionAttribute>();

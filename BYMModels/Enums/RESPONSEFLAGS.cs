@@ -1,0 +1,8 @@
+using System.ComponentModel;
+
+namespace BYMModels.Enums;
+
+public enum RESPONSEFLAGS
+{
+    [Description("BASARILI")] SUCCESS = 1,
+}

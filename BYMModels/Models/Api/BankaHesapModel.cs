@@ -1,0 +1,24 @@
+namespace BYMModels.Models.Api;
+
+public class BankaHesapModel
+{
+    public string adres { get; set; }
+    public string alacak_bakiye { get; set; }
+    public string bakiye { get; set; }
+    public string bakiyetur { get; set; }
+    public string borc_bakiye { get; set; }
+    public string devir_alacak { get; set; }
+    public int? devir_alacak_doviz { get; set; }
+    public string devir_alacak_kur { get; set; }
+    public string devir_alacak_tarihi { get; set; }
+    public string devir_borc { get; set; }
+    public int? devir_borc_doviz { get; set; }
+    public string devir_borc_kur { get; set; }
+    public string devir_borc_tarihi { get; set; }
+    public string fax { get; set; }
+    public string gsm { get; set; }
+    public string ilgili { get; set; }
+    public int? islem_doviz { get; set; }
+    public string tel { get; set; }
+    public string tur { get; set; }
+}

@@ -1,0 +1,5 @@
+namespace BYMModels.Models.Api;
+
+public class EIrsaliyeGonderResultModel
+{
+}

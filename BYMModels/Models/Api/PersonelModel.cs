@@ -1,0 +1,6 @@
+namespace BYMModels.Models.Api;
+
+public class PersonelModel
+{
+    public int a_id { get; set; }
+}

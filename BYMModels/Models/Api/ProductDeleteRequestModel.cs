@@ -1,0 +1,6 @@
+namespace BYMModels.Models.Api;
+
+public class ProductDeleteRequestModel
+{
+    public string id { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace BYMModels.Models.Api;
+
+public class ProductListResponseModel
+{
+    public long? id { get; set; }
+}

@@ -1,0 +1,5 @@
+namespace BYMModels.Models.Api;
+
+public class StokAtr5Combogenel_2Model
+{
+}

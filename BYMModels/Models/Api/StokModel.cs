@@ -1,0 +1,48 @@
+namespace BYMModels.Models.Api;
+
+public class StokModel
+{
+    public string SayacAdi { get; set; }
+    public bool StokKodu { get; set; }
+    public string a_aadi { get; set; }
+    public string a_acik { get; set; }
+    public string a_akpas { get; set; }
+    public string a_birim { get; set; }
+    public string a_grup1 { get; set; }
+    public string a_grup2 { get; set; }
+    public string a_grup3 { get; set; }
+    public string a_grup4 { get; set; }
+    public string a_grup5 { get; set; }
+    public string a_grup6 { get; set; }
+    public string a_gtipno { get; set; }
+    public int a_sadur { get; set; }
+    public int? a_sakdvor { get; set; }
+    public string a_sfiyat { get; set; }
+    public bool a_tevora { get; set; }
+    public string a_tevsat_id { get; set; }
+    public int a_tevsataktif { get; set; }
+    public string adi { get; set; }
+    public string atr10_2 { get; set; }
+    public string atr1_2 { get; set; }
+    public string atr2_2 { get; set; }
+    public string atr3_2 { get; set; }
+    public string atr4_2 { get; set; }
+    public string atr5_2 { get; set; }
+    public string atr6_2 { get; set; }
+    public string atr7_2 { get; set; }
+    public string atr8_2 { get; set; }
+    public string atr9_2 { get; set; }
+    public string birim { get; set; }
+    public string birim_id { get; set; }
+    public string degistiren_kullanici { get; set; }
+    public string degistirilme_saati { get; set; }
+    public string degistirilme_tarihi { get; set; }
+    public int id { get; set; }
+    public string kayit_kullanici { get; set; }
+    public string kayit_saati { get; set; }
+    public string kayit_tarihi { get; set; }
+    public string kod { get; set; }
+    public string prgkodu { get; set; }
+    public string stok_kdv { get; set; }
+    public string tip { get; set; }
+}

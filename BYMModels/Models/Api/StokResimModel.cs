@@ -1,0 +1,11 @@
+namespace BYMModels.Models.Api;
+
+public class StokResimModel
+{
+    public byte[] data { get; set; }
+    public int id { get; set; }
+    public string onizleme_url { get; set; }
+    public string orjinal_url { get; set; }
+    public int? sira { get; set; }
+    public string stok_id { get; set; }
+}

@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Attributes;
+
+public class ReportNameAttribute
+{
+}

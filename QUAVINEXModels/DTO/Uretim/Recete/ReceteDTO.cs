@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.DTO.Uretim.Recete;
+
+public class ReceteDTO
+{
+}

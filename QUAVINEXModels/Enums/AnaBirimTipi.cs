@@ -1,0 +1,7 @@
+namespace QUAVINEXModels.Enums;
+
+public enum AnaBirimTipi
+{
+    AnaBirim = 0,
+    EklBirim = 1,
+}

@@ -1,0 +1,7 @@
+namespace QUAVINEXModels.Enums;
+
+public enum CARI_TURU
+{
+    MUSTERI = 1,
+    TEDARIKCI = 2,
+}

@@ -1,0 +1,7 @@
+namespace QUAVINEXModels.Enums;
+
+public enum FaturaEvrakTipi
+{
+    SatisFaturasi = 1,
+    YurtdisiSatisFaturasi = 2,
+}

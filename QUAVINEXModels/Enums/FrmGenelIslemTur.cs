@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Enums;
+
+public enum FrmGenelIslemTur
+{
+}

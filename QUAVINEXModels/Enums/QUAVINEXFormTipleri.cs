@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Enums;
+
+public enum QUAVINEXFormTipleri
+{
+    Siparis = 33,
+}

@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Interfaces;
+
+public interface IBYMApiModel
+{
+}

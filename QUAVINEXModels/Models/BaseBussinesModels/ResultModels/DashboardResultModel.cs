@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.BaseBussinesModels.ResultModels;
+
+public class DashboardResultModel
+{
+    public short? superuser { get; set; }
+}

@@ -1,0 +1,16 @@
+namespace QUAVINEXModels.Models.BaseBussinesModels;
+
+/// <summary>
+/// The signed-in user's form rights and defaults, sent with the token.
+/// </summary>
+public class UserFrmModel
+{
+    public string KullaniciAdi { get; set; }
+    public string KullaniciKodu { get; set; }
+    public int? SubeId { get; set; }
+    public int? DepoId { get; set; }
+    public DateTime Peryot_Star { get; set; }
+    public DateTime Peryot_Btar { get; set; }
+    public int Silme { get; set; }
+    public int DegDevir { get; set; }
+}

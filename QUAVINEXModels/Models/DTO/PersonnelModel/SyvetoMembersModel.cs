@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Models.DTO.PersonnelModel;
+
+public class SyvetoMembersModel
+{
+}

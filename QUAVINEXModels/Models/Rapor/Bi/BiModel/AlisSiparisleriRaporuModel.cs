@@ -1,0 +1,13 @@
+namespace QUAVINEXModels.Models.Rapor.Bi.BiModel;
+
+public class AlisSiparisleriRaporuModel
+{
+    public string GenelTutar { get; set; }
+    public string KdvHaricNetTutar { get; set; }
+    public string KdvTutari { get; set; }
+    public string Miktar { get; set; }
+    public string NetMiktar { get; set; }
+    public string OdemeMiktari { get; set; }
+    public string Sube { get; set; }
+    public string Tutar { get; set; }
+}

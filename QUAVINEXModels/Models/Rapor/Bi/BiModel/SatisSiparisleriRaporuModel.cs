@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Rapor.Bi.BiModel;
+
+public class SatisSiparisleriRaporuModel
+{
+    public string SiparisTutari { get; set; }
+}

@@ -1,0 +1,8 @@
+namespace QUAVINEXModels.Models.Rapor.Bi.BiModel;
+
+public class TahsilatDurumRaporuModel
+{
+    public double Cek { get; set; }
+    public double Nakit { get; set; }
+    public double Pos { get; set; }
+}

@@ -1,0 +1,12 @@
+namespace QUAVINEXModels.Models.Rapor.Bi.BiModel;
+
+public class UrunBazliAlimRaporuModel
+{
+    public double GenelTutar { get; set; }
+    public double IadeMiktar { get; set; }
+    public double KDVHaricNetTutar { get; set; }
+    public double KDVTutari { get; set; }
+    public double Miktar { get; set; }
+    public double NetMiktar { get; set; }
+    public string Stok { get; set; }
+}

@@ -1,0 +1,9 @@
+namespace QUAVINEXModels.Models.Rapor.Bi.BiRequest;
+
+public class TahsilatDurumRaporuRequestModel
+{
+    public DateTime BaslangicTarihi { get; set; }
+    public DateTime BitisTarihi { get; set; }
+    public List<int> Subeler { get; set; }
+    public List<int> TahsilatTuru { get; set; }
+}

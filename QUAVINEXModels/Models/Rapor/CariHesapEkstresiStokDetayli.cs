@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Rapor;
+
+public class CariHesapEkstresiStokDetayli
+{
+    public string ekstre { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Rapor;
+
+public class KasaEkstreRaporuRequest
+{
+    public int KasaId { get; set; }
+}

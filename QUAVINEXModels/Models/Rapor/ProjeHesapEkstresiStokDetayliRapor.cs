@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Rapor;
+
+public class ProjeHesapEkstresiStokDetayliRapor
+{
+    public string rapor { get; set; }
+}

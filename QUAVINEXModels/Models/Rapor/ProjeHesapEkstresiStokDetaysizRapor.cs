@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Rapor;
+
+public class ProjeHesapEkstresiStokDetaysizRapor
+{
+    public string rapor { get; set; }
+}

@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Models.Rapor;
+
+public class ProjeHesapEkstresiStokDetaysizRaporList
+{
+}

@@ -1,0 +1,9 @@
+namespace QUAVINEXModels.Models.Rapor;
+
+public class ReceteMaliyetRaporuRequestModel
+{
+    public string mamul_birimi { get; set; }
+    public int seviye { get; set; }
+    public List<int> stok { get; set; }
+    public List<int> stok_tur { get; set; }
+}

@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Models.Raporlar;
+
+public class KasaToplamRaporuModel
+{
+}

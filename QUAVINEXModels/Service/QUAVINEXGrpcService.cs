@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Service;
+
+public static class QUAVINEXGrpcService
+{
+}

@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Services;
+
+public class ExportOptions
+{
+}

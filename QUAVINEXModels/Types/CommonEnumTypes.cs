@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Types;
+
+public static class CommonEnumTypes
+{
+}

@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Utilities;
+
+public class String
+{
+}
