@@ -1,0 +1,8 @@
+namespace Client.Components.General.Y_Grid
+{
+    public enum GridColumnSortOrder
+    {
+        Ascending,
+        Descending
+    }
+}

@@ -1,0 +1,1 @@
+global using Client.Components.General.Y_Grid;
