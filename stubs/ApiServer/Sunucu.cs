@@ -1,0 +1,451 @@
+// Stand-in for the ERP's backend API (not the real server): turns each request into a reply from the store (dispatch and the routes with their own rules).
+using Microsoft.AspNetCore.Http;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace ApiServer;
+
+public class Sunucu
+{
+    public const string Menu = "menu";
+    public const string MenuFavori = "menu_favori";
+    public const string Ceviriler = "ceviriler";
+    public const string IstekLoglari = "istek_loglari";
+
+    private readonly Store store;
+    private readonly RouteTable rotalar;
+    private readonly Auth auth;
+    private readonly Kayitlar kayitlar;
+    private readonly Numaralar numaralar;
+    private readonly Raporlar raporlar;
+    private readonly bool istekLogu;
+
+    public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
+    {
+        this.store = store;
+        this.rotalar = rotalar;
+        this.auth = auth;
+        this.istekLogu = istekLogu;
+        kayitlar = new Kayitlar(store, rotalar);
+        numaralar = new Numaralar(store, kayitlar);
+        raporlar = new Raporlar(store, kayitlar);
+    }
+
+    public async Task Calistir(HttpContext ctx)
+    {
+        var yol = Uri.UnescapeDataString(ctx.Request.Path.Value ?? "").Trim('/');
+        Cevap cevap;
+        ApiRequest r = null;
+        try
+        {
+            r = await ApiRequest.Oku(ctx, yol);
+            cevap = Isle(r);
+        }
+        catch (Exception ex)
+        {
+            cevap = Cevap.Hata(ex.Message);
+        }
+        ctx.Response.StatusCode = cevap.Status;
+        ctx.Response.ContentType = "application/json; charset=utf-8";
+        await ctx.Response.WriteAsync(cevap.Govde?.ToString(Formatting.None) ?? "null");
+        if (istekLogu && r != null && !yol.StartsWith("bymgenel/", StringComparison.OrdinalIgnoreCase))
+            Logla(r, cevap);
+    }
+
+    private void Logla(ApiRequest r, Cevap c)
+    {
+        try
+        {
+            store.Degistir(IstekLoglari, l =>
+            {
+                l.Add(new JObject
+                {
+                    ["id"] = Kayitlar.YeniId(l, "id"),
+                    ["tarih"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss"),
+                    ["user_id"] = r.KullaniciId,
+                    ["yontem"] = r.Verb,
+                    ["yol"] = r.Yol,
+                    ["parametreler"] = JObject.FromObject(r.Parametreler.ToDictionary(x => x.Key, x => string.Join(",", x.Value))),
+                    ["durum_kodu"] = c.Status,
+                    ["durum"] = (c.Govde as JObject)?["DURUM"],
+                    ["ip"] = r.IstemciIp
+                });
+                while (l.Count > 5000) l.RemoveAt(0);
+                return 0;
+            });
+        }
+        catch
+        {
+        }
+    }
+
+    public Cevap Isle(ApiRequest r)
+    {
+        r.Rota = rotalar.Bul(r.Yol, r.Verb);
+        var c = r.Rota.Controller.ToLowerInvariant();
+        var a = (r.Rota.Action ?? "").ToLowerInvariant();
+
+        var oturum = auth.Oturum(r.Token);
+        if (oturum != null)
+        {
+            r.KullaniciId = oturum.Value<int?>("userid");
+            r.FirmaId = oturum.Value<int?>("firmaid");
+            r.DbId = oturum.Value<int?>("dbid");
+        }
+        var acik = Auth.AcikYollar.Contains(r.Rota.Yol) || Auth.AcikYollar.Contains(r.Yol);
+        if (!acik && oturum == null)
+            return Cevap.Yetkisiz();
+
+        if (c == "auth" || c == "forgot-password")
+            return auth.Isle(r) ?? Cevap.Hata("bilinmeyenislem");
+
+        if (r.Yol.StartsWith("api/bi/", StringComparison.OrdinalIgnoreCase))
+            return raporlar.Isle(r, r.Yol);
+
+        switch (c)
+        {
+            case "dashboard" when a == "":
+                return Dashboard(r);
+            case "dashboard" when a == "authlog":
+                return GirisLoglari(r);
+            case "bymgenel" when a == "gettranslations":
+                return CeviriGetir(r);
+            case "bymgenel" when a == "inserttranslations":
+                return CeviriEkle(r);
+            case "menufav":
+                return MenuFavoriDegistir(r);
+            case "tour":
+                return Tur(r, a);
+            case "grid":
+                return Grid(r);
+            case "belgekilit":
+                return BelgeKilit(r, a);
+            case "log" when a == "list":
+            case "requestlog":
+            case "requestlogs":
+                return Cevap.Tamam(r, new JArray(kayitlar.Filtrele(store.Kayitlar(IstekLoglari), r.Parametreler, null)));
+        }
+
+        var numara = numaralar.Isle(r, c, a);
+        if (numara != null)
+            return numara;
+
+        if (Raporlar.RaporMu(c, a))
+            return raporlar.Isle(r, r.Rota.Yol);
+
+        var soru = Soru(r, c, a);
+        if (soru != null)
+            return soru;
+
+        var (tablo, islem, ust) = kayitlar.Coz(r.Rota.Controller, r.Rota.Action, r.Verb);
+        return kayitlar.Isle(r, tablo, islem, ust) ?? Cevap.Hata("bilinmeyenislem");
+    }
+
+    #region dashboard, menu
+
+    /// <summary>
+    /// The menu tree of the store with each node's yetki from the user's role (a role lists the
+    /// menu ids it may open, "*" for all), favori from the user's favourites, and lisans false:
+    /// the licence answer always refuses.
+    /// </summary>
+    private Cevap Dashboard(ApiRequest r)
+    {
+        var k = auth.Kullanici(r.KullaniciId ?? 0);
+        if (k == null)
+            return Cevap.Yetkisiz();
+        var rol = store.Kayitlar(Auth.Roller).OfType<JObject>().FirstOrDefault(x => Json.Esit(x["id"], Json.Metin(k["rol_id"])));
+        var izinli = (rol?["menuler"] as JArray)?.Select(x => Json.Metin(x)).ToHashSet() ?? new HashSet<string>();
+        var favoriler = store.Kayitlar(MenuFavori).OfType<JObject>().Where(x => Json.Esit(x["user_id"], r.KullaniciId.ToString())).Select(x => Json.Metin(x["menu_id"])).ToHashSet();
+
+        JObject Dugum(JObject m)
+        {
+            var id = Json.Metin(m["id"]);
+            var d = new JObject
+            {
+                ["id"] = m["id"],
+                ["ad"] = m["ad"],
+                ["ikon"] = m["ikon"],
+                ["reflection_name"] = m["reflection_name"] ?? "",
+                ["sira"] = m["sira"] ?? 0,
+                ["ust_menu_id"] = m["ust_menu_id"],
+                ["lisans"] = false,
+                ["yetki"] = izinli.Contains("*") || izinli.Contains(id),
+                ["favori"] = favoriler.Contains(id)
+            };
+            var alt = (m["SubMenus"] as JArray)?.OfType<JObject>().OrderBy(x => x.Value<int?>("sira") ?? 0).Select(Dugum).ToList();
+            d["SubMenus"] = alt == null ? JValue.CreateNull() : new JArray(alt);
+            return d;
+        }
+
+        var agac = new JArray(store.Kayitlar(Menu).OfType<JObject>().OrderBy(x => x.Value<int?>("sira") ?? 0).Select(Dugum));
+        var firma = store.Kayitlar(Auth.Veritabanlari).OfType<JObject>().Where(v => Json.Esit(v["a_id"], r.DbId?.ToString()))
+            .SelectMany(v => (v["firma"] as JArray ?? new JArray()).OfType<JObject>()).FirstOrDefault(f => Json.Esit(f["a_id"], r.FirmaId?.ToString()));
+        return Cevap.Tamam(r, new JObject
+        {
+            ["superuser"] = k["superuser"] ?? 0,
+            ["kullanici_adi"] = k["kullanici_adi"],
+            ["e_posta"] = k["e_posta"],
+            ["firma_adi"] = firma?["a_adi"],
+            ["rol_id"] = k["rol_id"],
+            ["menu_yetki"] = agac,
+            ["user_yetki"] = new JArray((rol?["yetkiler"] as JArray ?? new JArray()).Select(x => new JObject { ["adi"] = x }))
+        });
+    }
+
+    private Cevap GirisLoglari(ApiRequest r)
+    {
+        var loglar = store.Kayitlar(Auth.GirisLoglari).OfType<JObject>().Where(x => Json.Esit(x["user_id"], r.KullaniciId?.ToString()));
+        var vt = store.Kayitlar(Auth.Veritabanlari).OfType<JObject>().ToList();
+        string FirmaAdi(JObject l) => vt.Where(v => Json.Esit(v["a_id"], Json.Metin(l["db_id"]))).SelectMany(v => (v["firma"] as JArray ?? new JArray()).OfType<JObject>())
+            .FirstOrDefault(f => Json.Esit(f["a_id"], Json.Metin(l["firma_id"])))?.Value<string>("a_adi");
+        var sonuc = new JArray(loglar.Reverse().Select(l => new JObject
+        {
+            ["id"] = l["id"],
+            ["loginDate"] = l["tarih"],
+            ["loginIP"] = l["ip"],
+            ["loginCompName"] = FirmaAdi(l),
+            ["userAgent"] = l["tarayici"]
+        }));
+        return Cevap.Tamam(r, sonuc);
+    }
+
+    private Cevap MenuFavoriDegistir(ApiRequest r)
+    {
+        var menuId = r.Param("menuid", "menu_id", "id");
+        if (string.IsNullOrEmpty(menuId))
+            return Cevap.Hata("menubulunamadi", false);
+        var eklendi = store.Degistir(MenuFavori, l =>
+        {
+            var var = l.OfType<JObject>().FirstOrDefault(x => Json.Esit(x["user_id"], r.KullaniciId.ToString()) && Json.Esit(x["menu_id"], menuId));
+            if (var != null)
+            {
+                var.Remove();
+                return false;
+            }
+            l.Add(new JObject { ["id"] = Kayitlar.YeniId(l, "id"), ["user_id"] = r.KullaniciId, ["menu_id"] = int.TryParse(menuId, out var n) ? n : menuId });
+            return true;
+        });
+        return Cevap.Tamam(r, true, eklendi ? "favorilereeklendi" : "favorilerdencikarildi");
+    }
+
+    private Cevap Tur(ApiRequest r, string a)
+    {
+        var kod = r.Param("tourCode", "tourcode", "kod", "code") ?? "";
+        const string tablo = "tour";
+        if (a == "markasseen")
+        {
+            store.Degistir(tablo, l =>
+            {
+                if (!l.OfType<JObject>().Any(x => Json.Esit(x["user_id"], r.KullaniciId.ToString()) && (string)x["tourCode"] == kod))
+                    l.Add(new JObject { ["id"] = Kayitlar.YeniId(l, "id"), ["user_id"] = r.KullaniciId, ["tourCode"] = kod, ["tarih"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss") });
+                return 0;
+            });
+            return Cevap.Tamam(r, true);
+        }
+        var gordu = store.Kayitlar(tablo).OfType<JObject>().Any(x => Json.Esit(x["user_id"], r.KullaniciId.ToString()) && (string)x["tourCode"] == kod);
+        return Cevap.Tamam(r, gordu);
+    }
+
+    #endregion
+
+    #region translations, grid layouts, locks
+
+    /// <summary>Rows {key, value, culture}: those of the asked culture first, then the keys added without one.</summary>
+    private Cevap CeviriGetir(ApiRequest r)
+    {
+        var kultur = r.Param("culture") ?? r.Dil ?? "";
+        var hepsi = store.Kayitlar(Ceviriler).OfType<JObject>().ToList();
+        var sonuc = hepsi.Where(x => string.Equals((string)x["culture"], kultur, StringComparison.OrdinalIgnoreCase))
+            .Concat(hepsi.Where(x => string.IsNullOrEmpty((string)x["culture"])))
+            .Select(x => new JObject { ["key"] = x["key"], ["value"] = x["value"], ["culture"] = x["culture"] });
+        return Cevap.Tamam(r, new JArray(sonuc));
+    }
+
+    private Cevap CeviriEkle(ApiRequest r)
+    {
+        var anahtar = r.Param("key");
+        if (string.IsNullOrEmpty(anahtar))
+            return Cevap.Hata("anahtarbos", false);
+        var kultur = r.Param("culture");
+        var deger = r.Param("value");
+        var eklendi = store.Degistir(Ceviriler, l =>
+        {
+            var var = l.OfType<JObject>().FirstOrDefault(x => string.Equals((string)x["key"], anahtar, StringComparison.OrdinalIgnoreCase)
+                && string.Equals((string)x["culture"] ?? "", kultur ?? "", StringComparison.OrdinalIgnoreCase));
+            if (var != null)
+            {
+                if (deger != null) var["value"] = deger;
+                return false;
+            }
+            l.Add(new JObject { ["id"] = Kayitlar.YeniId(l, "id"), ["key"] = anahtar, ["value"] = deger, ["culture"] = kultur });
+            return true;
+        });
+        return Cevap.Tamam(r, eklendi);
+    }
+
+    private Cevap Grid(ApiRequest r)
+    {
+        const string tablo = "grid";
+        var sayfa = r.Param("page") ?? "";
+        var ad = r.Param("gridName") ?? "";
+        bool Eslesir(JObject x) => Json.Esit(x["user_id"], r.KullaniciId.ToString()) && (string)x["page"] == sayfa && (string)x["gridName"] == ad;
+        if (r.Verb == "GET")
+            return Cevap.Tamam(r, store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(Eslesir)?["data"] ?? JValue.CreateNull());
+        if (r.Verb == "DELETE")
+            return Cevap.Tamam(r, store.Degistir(tablo, l => { var v = l.OfType<JObject>().FirstOrDefault(Eslesir); v?.Remove(); return v != null; }));
+        var veri = r.Param("data");
+        store.Degistir(tablo, l =>
+        {
+            var v = l.OfType<JObject>().FirstOrDefault(Eslesir);
+            if (v == null)
+                l.Add(new JObject { ["id"] = Kayitlar.YeniId(l, "id"), ["user_id"] = r.KullaniciId, ["page"] = sayfa, ["gridName"] = ad, ["data"] = veri });
+            else
+                v["data"] = veri;
+            return 0;
+        });
+        return Cevap.Tamam(r, true);
+    }
+
+    /// <summary>
+    /// Document locks, stored as they come ({a_form, a_tur, a_id, a_sira, a_tag} or {tur, id, frm_adi,
+    /// ...}) with their own kilit_id, the user and the time. A document locked by another user is refused.
+    /// </summary>
+    private Cevap BelgeKilit(ApiRequest r, string a)
+    {
+        const string tablo = "belgekilit";
+        static string Belge(JObject x) => Json.Metin(Json.Al(x, "a_id") ?? Json.Al(x, "id"));
+        static string Tur(JObject x) => Json.Metin(Json.Al(x, "a_tur") ?? Json.Al(x, "tur"));
+        var belge = r.Param("a_id", "id");
+        var tur = r.Param("a_tur", "tur");
+        bool Eslesir(JObject x) => (belge == null || Belge(x) == belge) && (tur == null || Tur(x) == tur);
+
+        switch (a)
+        {
+            case "kilitget":
+                return Cevap.Tamam(r, store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(Eslesir) ?? (JToken)JValue.CreateNull());
+            case "kilitgetlist":
+                return Cevap.Tamam(r, store.Kayitlar(tablo));
+            case "kilitinsert":
+                {
+                    var gelen = (r.Govde as JObject)?.DeepClone() as JObject ?? new JObject();
+                    belge = Belge(gelen);
+                    tur = Tur(gelen);
+                    var sonuc = store.Degistir(tablo, l =>
+                    {
+                        var var = l.OfType<JObject>().FirstOrDefault(Eslesir);
+                        if (var != null && !Json.Esit(var["user_id"], r.KullaniciId.ToString()))
+                            return (JObject)null;
+                        if (var != null)
+                            return var;
+                        gelen["kilit_id"] = Kayitlar.YeniId(l, "kilit_id");
+                        gelen["user_id"] = r.KullaniciId;
+                        gelen["kullanici_adi"] = auth.Kullanici(r.KullaniciId ?? 0)?["kullanici_adi"];
+                        gelen["tarih"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss");
+                        l.Add(gelen);
+                        return gelen;
+                    });
+                    if (sonuc == null)
+                    {
+                        var sahibi = store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(Eslesir);
+                        return Cevap.Hata($"belgekilitli: {sahibi?["kullanici_adi"]}", 0);
+                    }
+                    return Cevap.Tamam(r, sonuc["kilit_id"]);
+                }
+            case "kilitdelete":
+                {
+                    var tag = r.Param("tag", "a_tag") ?? "";
+                    var n = store.Degistir(tablo, l =>
+                    {
+                        var sil = l.OfType<JObject>().Where(x => Json.Metin(Json.Al(x, "a_tag") ?? Json.Al(x, "tag")) == tag || Json.Esit(x["kilit_id"], tag)).ToList();
+                        sil.ForEach(x => x.Remove());
+                        return sil.Count;
+                    });
+                    return Cevap.Tamam(r, n > 0);
+                }
+            case "deleteall":
+                {
+                    var n = store.Degistir(tablo, l => { var c = l.Count; l.Clear(); return c; });
+                    return Cevap.Tamam(r, n > 0);
+                }
+            default:
+                {
+                    if (r.Verb != "DELETE")
+                        return Cevap.Tamam(r, new JArray(store.Kayitlar(tablo).OfType<JObject>().Where(Eslesir)));
+                    var form = r.Param("form", "a_form");
+                    var n = store.Degistir(tablo, l =>
+                    {
+                        var sil = l.OfType<JObject>().Where(x => Eslesir(x) && (form == null || Json.Metin(Json.Al(x, "a_form") ?? Json.Al(x, "frm_adi")) == form || Json.Al(x, "a_form") == null && Json.Al(x, "frm_adi") == null)).ToList();
+                        sil.ForEach(x => x.Remove());
+                        return sil.Count;
+                    });
+                    return Cevap.Tamam(r, n > 0);
+                }
+        }
+    }
+
+    #endregion
+
+    #region questions
+
+    /// <summary>
+    /// The routes whose callers follow the question protocol (SendWithQuestion) ask before acting
+    /// and act once the question comes back in ApprovedQuestions:
+    /// - approve / cancel approval of a document: names the stored document;
+    /// - invoice insert: another stored invoice of the same type with the same document number;
+    /// - company insert/update: another stored company with the same tax number or name.
+    /// </summary>
+    private Cevap Soru(ApiRequest r, string c, string a)
+    {
+        var onaylanan = r.OnaylananSorular();
+        if (a.EndsWith("onay") || a.EndsWith("onayiptal"))
+        {
+            var iptal = a.EndsWith("iptal");
+            var tablo = c;
+            var id = r.Param("id", "a_id");
+            var kayit = store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, Json.IdAnahtari(o) ?? "id"), id));
+            if (kayit == null)
+                return Cevap.Hata("kayitbulunamadi", false);
+            var no = Json.Metin(Json.Al(kayit, "a_belge_no") ?? Json.Al(kayit, "belge_no") ?? Json.Al(kayit, "a_evrak_no") ?? Json.Al(kayit, "a_no") ?? Json.Al(kayit, "a_kod")) ?? id;
+            var soru = iptal ? $"{no} numaralı belgenin onayı kaldırılacak. Devam edilsin mi?" : $"{no} numaralı belge onaylanacak. Devam edilsin mi?";
+            if (!onaylanan.Contains(soru))
+                return Cevap.Soru(soru, false);
+            store.Degistir(tablo, l =>
+            {
+                var k = l.OfType<JObject>().First(o => Json.Esit(Json.Al(o, Json.IdAnahtari(o) ?? "id"), id));
+                var alan = k.Properties().FirstOrDefault(p => p.Name.Equals("a_onay", StringComparison.OrdinalIgnoreCase) || p.Name.Equals("onay", StringComparison.OrdinalIgnoreCase))?.Name ?? "a_onay";
+                k[alan] = !iptal;
+                return 0;
+            });
+            return Cevap.Tamam(r, true);
+        }
+        if ((c == "fatura" && a == "faturaekle") || (c == "firma" && a == "" && (r.Verb == "POST" || r.Verb == "PUT")))
+        {
+            if (r.Govde is not JObject yeni)
+                return null;
+            var tablo = c;
+            var kayitlar = store.Kayitlar(tablo).OfType<JObject>().ToList();
+            var anahtar = Json.IdAnahtari(yeni);
+            var id = anahtar == null ? null : Json.Metin(yeni[anahtar]);
+            var alanlar = c == "fatura" ? new[] { "a_belge_no", "belge_no", "a_fatura_no" } : new[] { "a_vergi_no", "vergi_no", "a_adi", "adi" };
+            foreach (var alan in alanlar)
+            {
+                var deger = Json.Metin(Json.Al(yeni, alan));
+                if (Json.Bos(deger))
+                    continue;
+                var tur = Json.Metin(Json.Al(yeni, "a_tur"));
+                var ayni = kayitlar.FirstOrDefault(o => Json.Esit(Json.Al(o, alan), deger) && (Json.Bos(id) || !Json.Esit(Json.Al(o, anahtar ?? "id"), id))
+                    && (c != "fatura" || Json.Esit(Json.Al(o, "a_tur"), tur)));
+                if (ayni == null)
+                    continue;
+                var soru = c == "fatura"
+                    ? $"{deger} belge numarası ile kayıtlı başka bir fatura var. Yine de kaydedilsin mi?"
+                    : $"{deger} ile kayıtlı başka bir firma var. Yine de kaydedilsin mi?";
+                if (!onaylanan.Contains(soru))
+                    return Cevap.Soru(soru, 0);
+            }
+        }
+        return null;
+    }
+
+    #endregion
+}
