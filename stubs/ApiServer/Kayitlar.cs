@@ -4,7 +4,7 @@ using Newtonsoft.Json.Linq;
 
 namespace ApiServer;
 
-public enum Islem { Oku, Tekil, Liste, Sayfali, Ekle, Guncelle, Sil, DetaySil }
+public enum Islem { Oku, Tekil, Liste, Sayfali, Ekle, Guncelle, Sil, DetaySil, Bilgi, Detay }
 
 /// <summary>
 /// How a route maps to a table and an operation:
@@ -80,8 +80,12 @@ public class Kayitlar
             return (controller, Islem.Guncelle, null);
         if (SilEylemleri.Contains(e))
             return (controller, Islem.Sil, null);
-        if (e == "deletedet" || e == "detsil" || e == "deletedetay")
+        if (e == "deletedet" || e == "detsil" || e == "deletedetay" || (e.Contains("satir") && (verb == "DELETE" || e.EndsWith("sil"))))
             return (controller, Islem.DetaySil, null);
+        if (e.EndsWith("bilgi") && e.Length > 5)
+            return (AltTablo(controller, eylem[..^5]), Islem.Bilgi, controller);
+        if (e.EndsWith("detay") && verb == "GET")
+            return (AltTablo(controller, eylem[..^5]), Islem.Detay, controller);
         if (TekilEylemleri.Contains(e))
             return (controller, Islem.Tekil, null);
         foreach (var (ekler, isl) in new[] { (new[] { "ekle", "insert", "kaydet", "save", "add" }, Islem.Ekle), (new[] { "guncelle", "update" }, Islem.Guncelle) })
@@ -154,6 +158,10 @@ public class Kayitlar
                     var n = Sil(r, tablo);
                     return Cevap.Tamam(r, sekil == "number" ? n : n > 0);
                 }
+            case Islem.Bilgi:
+                return Cevap.Tamam(r, Bilgi(r, tablo));
+            case Islem.Detay:
+                return Cevap.Tamam(r, Detay(r, tablo));
             case Islem.DetaySil:
                 {
                     var n = DetaySil(r, tablo);
@@ -410,14 +418,87 @@ public class Kayitlar
     private static IEnumerable<JObject> GelenKayitlar(ApiRequest r)
     {
         if (r.Govde is JObject o)
-            return new[] { o };
+            return new[] { Duzle(o) };
         if (r.Govde is JArray a && a.All(x => x is JObject))
-            return a.OfType<JObject>();
+            return a.OfType<JObject>().Select(Duzle);
         var k = new JObject();
         foreach (var (ad, degerler) in r.Parametreler)
             if (!FiltreDisi.Contains(ad) && degerler.Count > 0)
                 k[ad] = degerler.Count == 1 ? degerler[0] : new JArray(degerler);
         return new[] { k };
+    }
+
+    private static readonly string[] BaslikAdlari = { "baslik", "master", "header", "mas" };
+
+    /// <summary>
+    /// A document comes as {xBaslik/xMaster: header, xSatir/xDetay: [lines], other values}: it is
+    /// stored as one record, the header's values at the top with the line arrays and the other
+    /// values beside them, so lists show headers and the record keeps its lines.
+    /// </summary>
+    public static JObject Duzle(JObject gelen)
+    {
+        var nesneler = gelen.Properties().Where(p => p.Value is JObject).ToList();
+        var baslik = nesneler.FirstOrDefault(p => BaslikAdlari.Any(b => p.Name.EndsWith(b, StringComparison.OrdinalIgnoreCase)))
+            ?? (nesneler.Count == 1 && gelen.Properties().Any(p => p.Value is JArray) ? nesneler[0] : null);
+        if (baslik == null)
+            return gelen;
+        var duz = (JObject)baslik.Value.DeepClone();
+        foreach (var p in gelen.Properties())
+            if (p != baslik && duz.Property(p.Name, StringComparison.OrdinalIgnoreCase) == null)
+                duz[p.Name] = p.Value.DeepClone();
+        duz["_baslik"] = baslik.Name;
+        return duz;
+    }
+
+    private static IEnumerable<JArray> SatirDizileri(JObject kayit) =>
+        kayit.Properties().Select(p => p.Value).OfType<JArray>().Where(a => a.Count > 0 && a.All(x => x is JObject));
+
+    /// <summary>Gives the lines of a document ids of their own (the highest line id of the table plus one).</summary>
+    private static void SatirIdleri(JArray tablo, JObject kayit)
+    {
+        var enBuyuk = tablo.OfType<JObject>().SelectMany(SatirDizileri).SelectMany(a => a.OfType<JObject>())
+            .Select(x => int.TryParse(Json.Metin(Json.Al(x, Json.IdAnahtari(x) ?? "id")), out var n) ? n : 0).DefaultIfEmpty(0).Max();
+        foreach (var satir in SatirDizileri(kayit).SelectMany(a => a.OfType<JObject>()))
+        {
+            var k = Json.IdAnahtari(satir);
+            if (k == null || Json.Bos(Json.Metin(satir[k])))
+                satir[k ?? "id"] = ++enBuyuk;
+        }
+    }
+
+    /// <summary>
+    /// Xbilgi: the stored documents named by the request (ids in the query or in the posted request
+    /// objects, any key ending in "id"), answered as {controllerList: [...]} as the callers read it.
+    /// </summary>
+    private JObject Bilgi(ApiRequest r, string tablo)
+    {
+        var idler = new List<string>();
+        idler.AddRange(r.Params("id").Concat(r.Params("a_id")));
+        var istekler = r.Govde is JArray a ? a.OfType<JObject>() : r.Govde is JObject o ? new[] { o } : Enumerable.Empty<JObject>();
+        foreach (var i in istekler)
+            foreach (var p in i.Properties().Where(p => p.Name.EndsWith("id", StringComparison.OrdinalIgnoreCase) && p.Value is JValue))
+                idler.Add(Json.Metin(p.Value));
+        if (idler.Count == 0)
+            foreach (var (pad, d) in r.Parametreler.Where(x => x.Key.EndsWith("id", StringComparison.OrdinalIgnoreCase)))
+                idler.AddRange(d);
+        idler = idler.Where(x => !Json.Bos(x)).Distinct().ToList();
+        var kayitlar = store.Kayitlar(tablo);
+        var anahtar = Json.IdAnahtari(kayitlar);
+        var bulunan = kayitlar.OfType<JObject>().Where(x => idler.Any(i => Json.Esit(Json.Al(x, anahtar), i)));
+        var ad = tablo.Split('/').Last();
+        return new JObject { [ad + "List"] = new JArray(bulunan) };
+    }
+
+    /// <summary>Xdetay: the lines of the stored document named by id (its line arrays), else the rows of controller/Xdetay for it.</summary>
+    private JArray Detay(ApiRequest r, string tablo)
+    {
+        var id = r.Param("id", "a_id") ?? r.Parametreler.Where(x => x.Key.EndsWith("id", StringComparison.OrdinalIgnoreCase)).SelectMany(x => x.Value).FirstOrDefault(x => !Json.Bos(x));
+        var kayitlar = store.Kayitlar(tablo);
+        var anahtar = Json.IdAnahtari(kayitlar);
+        var belge = id == null ? null : kayitlar.OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, anahtar), id));
+        if (belge != null)
+            return new JArray(SatirDizileri(belge).SelectMany(a => a.OfType<JObject>()));
+        return Listele(r, r.Rota.Yol, tablo);
     }
 
     public List<JObject> Ekle(ApiRequest r, string tablo)
@@ -443,6 +524,7 @@ public class Kayitlar
                     var gercekAd = k.Properties().FirstOrDefault(p => p.Name.Equals(anahtar, StringComparison.OrdinalIgnoreCase))?.Name ?? anahtar;
                     k[gercekAd] = YeniId(l, anahtar);
                 }
+                SatirIdleri(l, k);
                 l.Add(k);
                 sonuc.Add(k);
             }
@@ -486,6 +568,7 @@ public class Kayitlar
                     sonuc.Add(k);
                     continue;
                 }
+                SatirIdleri(l, k);
                 Birlestir(varolan, k);
                 sonuc.Add(varolan);
             }

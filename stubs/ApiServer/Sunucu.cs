@@ -412,7 +412,7 @@ public class Sunucu
             store.Degistir(tablo, l =>
             {
                 var k = l.OfType<JObject>().First(o => Json.Esit(Json.Al(o, Json.IdAnahtari(o) ?? "id"), id));
-                var alan = k.Properties().FirstOrDefault(p => p.Name.Equals("a_onay", StringComparison.OrdinalIgnoreCase) || p.Name.Equals("onay", StringComparison.OrdinalIgnoreCase))?.Name ?? "a_onay";
+                var alan = k.Properties().FirstOrDefault(p => (p.Name.StartsWith("a_onay", StringComparison.OrdinalIgnoreCase) || p.Name.StartsWith("onay", StringComparison.OrdinalIgnoreCase)) && !p.Name.Contains("iptal", StringComparison.OrdinalIgnoreCase))?.Name ?? "a_onay";
                 k[alan] = !iptal;
                 return 0;
             });
