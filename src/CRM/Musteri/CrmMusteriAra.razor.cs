@@ -380,7 +380,7 @@ public class CrmMusteriAra : ComponentBase, ITabLayoutPage, IDisposable
                     FilterActive = true
                 });
 
-                var result = await GridHelper.ExecuteDataSourceHttpRequest(
+                (Stream Stream, int Count) result = await GridHelper.ExecuteDataSourceHttpRequest(
                     url, cancellationToken, client, filters, grid?.GridRef);
 
                 // A count of -1 leaves the grid's previous ItemCount in place, and so does a

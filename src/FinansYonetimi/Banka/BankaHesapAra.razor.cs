@@ -352,7 +352,7 @@ namespace Client.Pages.FinansYonetimi.Banka
                 var token = ((CustomAuthStateProvider)authProvider).UserToken;
                 HttpClient client = Api.GetHttpClient(token);
                 var filtre = gridView?.GetFilters();
-                var res = await GridHelper.ExecuteDataSourceHttpRequest(url, cancellationToken, client, filtre, grid.GridRef);
+                (Stream s, int count) res = await GridHelper.ExecuteDataSourceHttpRequest(url, cancellationToken, client, filtre, grid.GridRef);
 
                 // A count of -1 leaves ItemCount as it was. Any other value replaces the grid's
                 // total row count used for paging.

@@ -559,7 +559,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
                 // rows whose a_tur is 39, whatever the user picks. The add button and teklifAc
                 // default to the same 39.
                 filters.Add(new Filtre { FilterActive = true, FilterName = "a_tur", FilterType = 1, FilterValue1 = "39"});
-                var result = await GridHelper.ExecuteDataSourceHttpRequest(url, cancellationToken, httpClient, filters, grid?.GridRef);
+                (Stream Stream, int count) result = await GridHelper.ExecuteDataSourceHttpRequest(url, cancellationToken, httpClient, filters, grid?.GridRef);
                 // A count of -1 leaves the grid's ItemCount as it was instead of setting it to -1.
                 if (result.count != -1)
                 {
