@@ -631,7 +631,7 @@ namespace DevExpress.Blazor
 
         public EditContext GetEditContext() => editContext;
         public GridEditFormTemplateContext GetEditFormTemplateContext(int visibleIndex) =>
-            IsEditing() ? new GridEditFormTemplateContext(this, visibleIndex, editingItem, editModel, editContext) : null;
+            IsEditing() && (editingIndex == visibleIndex) ? new GridEditFormTemplateContext(this, visibleIndex, editingItem, editModel, editContext, editingColumn) : null;
         public object GetEditModel() => editModel;
         public bool IsEditing() => editModel != null;
         public bool IsEditingNewRow() => editModel != null && editingNew;

@@ -17,7 +17,6 @@ namespace DevExpress.Blazor
     public enum GridPagerItemVisibilityMode { Always, HideForSinglePage }
     public enum GridPagerNavigationMode { Auto, NextAndPrevButtons }
     public enum GridPagerPosition { Bottom }
-    public enum GridEditActionType { EditingRowSave, DataBinding }
     public enum GridKeyboardActionType { GridFocusEditorOrSaveUsingKeyboard, GridEditStartOrSaveUsingKeyboard, GridCancelEditUsingKeyboard }
     public enum FocusedEditorElement { Editor, ActionButton }
     public enum MenuPosition { BeforeCaption }

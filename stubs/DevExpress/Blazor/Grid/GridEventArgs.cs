@@ -97,3 +97,12 @@ namespace DevExpress.Blazor
         public bool Handled { get; set; }
     }
 }
+
+namespace DevExpress.Blazor
+{
+    public class GridEditNewItemEventArgs : EventArgs
+    {
+        public IGrid Grid { get; init; }
+        public object NewItem { get; set; }
+    }
+}

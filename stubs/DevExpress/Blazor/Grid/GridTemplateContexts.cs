@@ -16,6 +16,22 @@ namespace DevExpress.Blazor
         public object DataItem { get; }
         public object Value { get; }
         public string DisplayText { get; }
+        public GridCellEditor Editor => new(Grid, DataColumn, VisibleIndex, DataItem);
+    }
+
+    // The editing state of the cell's row: EditModel is the row's edit model while the row is being
+    // edited, else null.
+    public class GridCellEditor
+    {
+        internal GridCellEditor(IGrid grid, IGridDataColumn column, int visibleIndex, object dataItem)
+        {
+            Grid = grid; DataColumn = column; VisibleIndex = visibleIndex; DataItem = dataItem;
+        }
+        public IGrid Grid { get; }
+        public IGridDataColumn DataColumn { get; }
+        public int VisibleIndex { get; }
+        public object DataItem { get; }
+        public object EditModel => Grid != null && (Grid.IsEditingRow(VisibleIndex) || (DataItem == null && Grid.IsEditingNewRow())) ? Grid.GetEditContext()?.Model : null;
     }
 
     public class GridDataColumnCellEditTemplateContext
@@ -33,6 +49,7 @@ namespace DevExpress.Blazor
         public EditContext EditContext { get; }
         public object Value => GridData.ReadValue(EditModel, DataColumn?.FieldName);
         public string DisplayText => GridData.Format(Value, DataColumn?.DisplayFormat);
+        public GridDataColumnCellEditTemplateContext Editor => this;
     }
 
     public class GridCommandColumnCellDisplayTemplateContext
@@ -87,10 +104,13 @@ namespace DevExpress.Blazor
 
     public class GridEditFormTemplateContext
     {
-        internal GridEditFormTemplateContext(IGrid grid, int visibleIndex, object dataItem, object editModel, EditContext editContext)
+        internal GridEditFormTemplateContext(IGrid grid, int visibleIndex, object dataItem, object editModel, EditContext editContext, IGridDataColumn dataColumn = null)
         {
-            Grid = grid; VisibleIndex = visibleIndex; DataItem = dataItem; EditModel = editModel; EditContext = editContext;
+            Grid = grid; VisibleIndex = visibleIndex; DataItem = dataItem; EditModel = editModel; EditContext = editContext; DataColumn = dataColumn;
         }
+        // The column whose editor has the focus, if any.
+        public IGridDataColumn DataColumn { get; }
+        public string DisplayText => DataColumn == null ? null : GridData.Format(GridData.ReadValue(EditModel, DataColumn.FieldName), DataColumn.DisplayFormat);
         public IGrid Grid { get; }
         public int VisibleIndex { get; }
         public object DataItem { get; }
