@@ -20,9 +20,10 @@ namespace DevExpress.Blazor
         [Parameter] public Enum SelectionMode { get; set; }
         [Parameter] public bool AllowSelectRowByClick { get; set; }
         [Parameter] public bool FocusedRowEnabled { get; set; }
-        [Parameter] public object SelectedDataItem { get; set; }
+        // Read back, these give the grid's current selection; set, they replace it.
+        [Parameter] public object SelectedDataItem { get => selection.LastOrDefault(); set => incomingSelectedDataItem = value; }
         [Parameter] public EventCallback<object> SelectedDataItemChanged { get; set; }
-        [Parameter] public IReadOnlyList<object> SelectedDataItems { get; set; }
+        [Parameter] public IReadOnlyList<object> SelectedDataItems { get => selection.ToList(); set => incomingSelectedDataItems = value; }
         [Parameter] public EventCallback<IReadOnlyList<object>> SelectedDataItemsChanged { get; set; }
         [Parameter] public EventCallback<GridFocusedRowChangedEventArgs> FocusedRowChanged { get; set; }
         [Parameter] public EventCallback<GridRowClickEventArgs> RowClick { get; set; }
@@ -99,6 +100,8 @@ namespace DevExpress.Blazor
         private CancellationTokenSource loadCancellation;
 
         private readonly List<object> selection = new();
+        private IReadOnlyList<object> incomingSelectedDataItems;
+        private object incomingSelectedDataItem;
         private IReadOnlyList<object> lastSelectedDataItemsParameter;
         private object lastSelectedDataItemParameter;
         private int focusedIndex = -1;
@@ -135,22 +138,23 @@ namespace DevExpress.Blazor
         protected override void OnParametersSet()
         {
             if (PageSize > 0 && PageSize != currentPageSize) { currentPageSize = PageSize; currentPageIndex = 0; }
-            if (!ReferenceEquals(SelectedDataItems, lastSelectedDataItemsParameter))
+            if (!ReferenceEquals(incomingSelectedDataItems, lastSelectedDataItemsParameter))
             {
-                lastSelectedDataItemsParameter = SelectedDataItems;
-                if (SelectedDataItems != null && !ReferenceEquals(SelectedDataItems, selection))
+                lastSelectedDataItemsParameter = incomingSelectedDataItems;
+                if (incomingSelectedDataItems != null)
                 {
+                    var items = incomingSelectedDataItems.Where(i => i != null).ToList();
                     selection.Clear();
-                    selection.AddRange(SelectedDataItems.Where(i => i != null));
+                    selection.AddRange(items);
                 }
             }
-            if (!Equals(SelectedDataItem, lastSelectedDataItemParameter))
+            if (!Equals(incomingSelectedDataItem, lastSelectedDataItemParameter))
             {
-                lastSelectedDataItemParameter = SelectedDataItem;
-                if (SelectedDataItem != null && !selection.Any(s => SameItem(s, SelectedDataItem)))
+                lastSelectedDataItemParameter = incomingSelectedDataItem;
+                if (incomingSelectedDataItem != null && !selection.Any(s => SameItem(s, incomingSelectedDataItem)))
                 {
                     if (Selection == GridSelectionKind.Single) selection.Clear();
-                    selection.Add(SelectedDataItem);
+                    selection.Add(incomingSelectedDataItem);
                 }
             }
             remoteSource = Data as IGridRemoteSource;
