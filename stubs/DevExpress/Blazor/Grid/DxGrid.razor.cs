@@ -128,6 +128,12 @@ namespace DevExpress.Blazor
         public object FocusedDataItem => GetFocusedDataItem();
         public int FocusedRowVisibleIndex => focusedIndex;
 
+        public override Task SetParametersAsync(ParameterView parameters)
+        {
+            GridParameters.Apply(this, parameters);
+            return base.SetParametersAsync(ParameterView.Empty);
+        }
+
         protected override void OnInitialized()
         {
             currentPageIndex = PageIndex;

@@ -21,6 +21,12 @@ namespace DevExpress.Blazor
 
         internal int Sequence { get; set; }
         private string signature;
+
+        public override Task SetParametersAsync(ParameterView parameters)
+        {
+            GridParameters.Apply(this, parameters);
+            return base.SetParametersAsync(ParameterView.Empty);
+        }
         private DxGrid registeredWith;
 
         protected override void OnParametersSet()
@@ -122,6 +128,12 @@ namespace DevExpress.Blazor
         [Parameter] public bool ApplyToRow { get; set; }
         [Parameter(CaptureUnmatchedValues = true)] public Dictionary<string, object> AdditionalAttributes { get; set; }
 
+        public override Task SetParametersAsync(ParameterView parameters)
+        {
+            GridParameters.Apply(this, parameters);
+            return base.SetParametersAsync(ParameterView.Empty);
+        }
+
         private DxGrid registeredWith;
 
         protected override void OnParametersSet()
@@ -157,6 +169,12 @@ namespace DevExpress.Blazor
         [Parameter] public MenuPosition Position { get; set; }
         [Parameter(CaptureUnmatchedValues = true)] public Dictionary<string, object> AdditionalAttributes { get; set; }
 
+        public override Task SetParametersAsync(ParameterView parameters)
+        {
+            GridParameters.Apply(this, parameters);
+            return base.SetParametersAsync(ParameterView.Empty);
+        }
+
         protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
         {
             builder.OpenElement(0, "span");
@@ -177,6 +195,12 @@ namespace DevExpress.Blazor
         [Parameter] public GridKeyboardActionType ActionType { get; set; }
         [Parameter] public FocusedEditorElement FocusedElement { get; set; }
         [Parameter(CaptureUnmatchedValues = true)] public Dictionary<string, object> AdditionalAttributes { get; set; }
+
+        public override Task SetParametersAsync(ParameterView parameters)
+        {
+            GridParameters.Apply(this, parameters);
+            return base.SetParametersAsync(ParameterView.Empty);
+        }
 
         private DxGrid registeredWith;
 
