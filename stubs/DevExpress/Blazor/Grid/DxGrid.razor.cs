@@ -44,6 +44,7 @@ namespace DevExpress.Blazor
         [Parameter] public RenderFragment<GridDataColumnCellDisplayTemplateContext> DataColumnCellDisplayTemplate { get; set; }
         [Parameter] public RenderFragment<GridDataColumnCellEditTemplateContext> DataColumnCellEditTemplate { get; set; }
         [Parameter] public GridEditNewRowPosition EditNewRowPosition { get; set; }
+        [Parameter] public GridNewItemRowPosition NewItemRowPosition { get; set; }
         [Parameter] public GridEnterKeyDirection EnterKeyDirection { get; set; }
         [Parameter] public bool EditOnKeyPress { get; set; }
         [Parameter] public int PageSize { get; set; } = 20;
@@ -483,10 +484,15 @@ namespace DevExpress.Blazor
             {
                 var ka = GridData.ReadValue(a, KeyFieldName);
                 var kb = GridData.ReadValue(b, KeyFieldName);
-                if (ka != null || kb != null) return Equals(ka, kb) && a.GetType() == b.GetType();
+                // Rows not saved yet share an empty key, so only a real key makes two rows the same.
+                if (IsEmptyKey(ka) || IsEmptyKey(kb)) return false;
+                return Equals(ka, kb) && a.GetType() == b.GetType();
             }
             return a.GetType().IsValueType && a.Equals(b);
         }
+
+        private static bool IsEmptyKey(object key) =>
+            key == null || (key is string s && s.Length == 0) || (GridData.IsNumeric(key) && System.Convert.ToDecimal(key) == 0) || (key is Guid g && g == Guid.Empty);
 
         public bool IsDataItemSelected(object dataItem) => selection.Any(s => SameItem(s, dataItem));
         public bool IsRowSelected(int visibleIndex) => IsDataItemSelected(GetDataItem(visibleIndex));
@@ -596,7 +602,9 @@ namespace DevExpress.Blazor
                 var item = GetDataItem(visibleIndex);
                 if (item != null)
                 {
-                    if (Selection == GridSelectionKind.Multiple && (e.CtrlKey || e.MetaKey))
+                    // With a selection column, a click ticks or clears the row's box like the box itself.
+                    bool toggles = e.CtrlKey || e.MetaKey || columns.Any(c => c is DxGridSelectionColumn && c.Visible);
+                    if (Selection == GridSelectionKind.Multiple && toggles)
                         await SelectDataItemAsync(item, !IsDataItemSelected(item));
                     else
                         await ChangeSelection(new[] { item }, null, true);
@@ -684,7 +692,8 @@ namespace DevExpress.Blazor
             BeginEdit(null, e.EditModel, NewRowIndex(), true, firstEditable);
         }
 
-        private int NewRowIndex() => EditNewRowPosition == GridEditNewRowPosition.Bottom ? GetVisibleRowCount() : -1;
+        private bool NewRowAtBottom => EditNewRowPosition == GridEditNewRowPosition.Bottom || NewItemRowPosition == GridNewItemRowPosition.Bottom;
+        private int NewRowIndex() => NewRowAtBottom ? GetVisibleRowCount() : -1;
 
         private DxGridDataColumn FindDataColumn(string fieldName) => string.IsNullOrEmpty(fieldName) ? null
             : columns.OfType<DxGridDataColumn>().FirstOrDefault(c => c.FieldName == fieldName || c.Name == fieldName);
@@ -698,7 +707,7 @@ namespace DevExpress.Blazor
             editingIndex = visibleIndex;
             editingNew = isNew;
             editingColumn = column;
-            if (isNew && EditNewRowPosition == GridEditNewRowPosition.Bottom && Paged) currentPageIndex = PageCount() - 1;
+            if (isNew && NewRowAtBottom && Paged) currentPageIndex = PageCount() - 1;
             StateHasChanged();
         }
 
