@@ -387,7 +387,7 @@ namespace DevExpress.Blazor
             catch (OperationCanceledException) { return; }
             catch (Exception ex)
             {
-                if (!source.HandleException(ex)) throw;
+                if (!source.HandleException(ex)) await DispatchExceptionAsync(ex);
                 result = new GridRemoteResult(new List<object>(), 0);
             }
             await InvokeAsync(() =>

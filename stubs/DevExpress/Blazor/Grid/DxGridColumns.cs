@@ -1,6 +1,7 @@
 // Stand-in for the DevExpress grid, written from the callers: the grid's columns. They render
 // nothing themselves; each one registers with the grid it sits in, and the grid draws it.
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
 
 namespace DevExpress.Blazor
 {
@@ -181,8 +182,9 @@ namespace DevExpress.Blazor
             builder.AddAttribute(1, "class", "dxbl-grid-filter-menu-button");
             builder.AddAttribute(2, "role", "button");
             builder.AddAttribute(3, "onclick", EventCallback.Factory.Create(this, () => Grid?.ToggleFilterRow()));
-            builder.AddMultipleAttributes(4, AdditionalAttributes);
-            builder.AddContent(5, "⏷");
+            builder.AddEventStopPropagationAttribute(4, "onclick", true);
+            builder.AddMultipleAttributes(5, AdditionalAttributes);
+            builder.AddContent(6, "⏷");
             builder.CloseElement();
         }
     }

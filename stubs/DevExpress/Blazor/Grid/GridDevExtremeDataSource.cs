@@ -85,8 +85,41 @@ namespace DevExpress.Blazor
             }
             if (data.ValueKind == JsonValueKind.Array)
                 foreach (var e in data.EnumerateArray())
-                    items.Add(e.Deserialize<T>(JsonOptions));
+                    items.Add(ReadItem(e));
             return new GridRemoteResult(items, total);
+        }
+
+        // A row whose field types differ from the model's (a number for a text field and the like)
+        // is read field by field, so one odd field does not lose the page.
+        private static object ReadItem(JsonElement element)
+        {
+            try
+            {
+                return element.Deserialize<T>(JsonOptions);
+            }
+            catch (JsonException) when (element.ValueKind == JsonValueKind.Object)
+            {
+                var item = GridData.NewItem(typeof(T));
+                if (item == null) throw;
+                foreach (var p in element.EnumerateObject())
+                {
+                    var type = GridData.MemberType(item, p.Name);
+                    if (type == null) continue;
+                    object value;
+                    try { value = p.Value.Deserialize(type, JsonOptions); }
+                    catch (JsonException)
+                    {
+                        value = p.Value.ValueKind switch
+                        {
+                            JsonValueKind.String => GridData.Convert(p.Value.GetString(), type),
+                            JsonValueKind.Number or JsonValueKind.True or JsonValueKind.False => GridData.Convert(p.Value.GetRawText(), type),
+                            _ => null
+                        };
+                    }
+                    GridData.WriteValue(item, p.Name, value);
+                }
+                return item;
+            }
         }
 
         bool IGridRemoteSource.HandleException(Exception exception)
