@@ -293,7 +293,8 @@ namespace DevExpress.Blazor
 
         internal string CellText(DxGridDataColumn column, object item) => GridData.Format(CellValue(column, item), column.DisplayFormat);
 
-        private bool Paged => !ShowAllRows && (remoteSource != null || !VirtualScrollingEnabled) && currentPageSize > 0;
+        // A remote source is always read a page at a time; local rows are paged only with a visible pager.
+        private bool Paged => !ShowAllRows && (remoteSource != null || (!VirtualScrollingEnabled && PagerVisible)) && currentPageSize > 0;
         private int PageCount() => Paged ? Math.Max(1, (ItemCount + currentPageSize - 1) / currentPageSize) : 1;
         private int FirstVisibleIndex => Paged ? currentPageIndex * currentPageSize : 0;
 
@@ -798,14 +799,22 @@ namespace DevExpress.Blazor
             return (e.CssClass, e.Style);
         }
 
+        private readonly Dictionary<DxGridDataColumn, (List<object> Rows, GridTextAlignment Alignment)> autoAlignments = new();
+
+        // A column without an alignment is right-aligned when its values are numbers.
         internal string AlignmentCss(IGridColumn column)
         {
             if (column is not DxGridDataColumn data) return null;
             var align = data.TextAlignment;
             if (align == GridTextAlignment.Auto)
             {
-                var sample = rows.Select(r => CellValue(data, r)).FirstOrDefault(v => v != null);
-                align = GridData.IsNumeric(sample) ? GridTextAlignment.Right : GridTextAlignment.Left;
+                if (!autoAlignments.TryGetValue(data, out var known) || !ReferenceEquals(known.Rows, rows))
+                {
+                    var sample = rows.Select(r => CellValue(data, r)).FirstOrDefault(v => v != null);
+                    known = (rows, GridData.IsNumeric(sample) ? GridTextAlignment.Right : GridTextAlignment.Left);
+                    autoAlignments[data] = known;
+                }
+                align = known.Alignment;
             }
             return align switch
             {
