@@ -20,6 +20,7 @@ namespace DevExpress.Blazor
     public enum GridKeyboardActionType { GridFocusEditorOrSaveUsingKeyboard, GridEditStartOrSaveUsingKeyboard, GridCancelEditUsingKeyboard }
     public enum FocusedEditorElement { Editor, ActionButton }
     public enum MenuPosition { BeforeCaption }
+    public enum InputDevice { }
 }
 
 namespace DevExpress.Blazor
