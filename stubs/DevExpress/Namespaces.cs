@@ -11,7 +11,6 @@ namespace DevExpress.Blazor.Popup.Internal { internal static class NamespaceHold
 namespace DevExpress.Blazor.Popups { internal static class NamespaceHolder { } }
 namespace DevExpress.Blazor.Rendering { internal static class NamespaceHolder { } }
 namespace DevExpress.Blazor.Reporting.Internal.Data { internal static class NamespaceHolder { } }
-namespace DevExpress.Blazor.Reporting.Models { internal static class NamespaceHolder { } }
 namespace DevExpress.Blazor.Reporting.Services { internal static class NamespaceHolder { } }
 namespace DevExpress.Blazor.RichEdit { internal static class NamespaceHolder { } }
 namespace DevExpress.Blazor.Scheduler { internal static class NamespaceHolder { } }
@@ -80,7 +79,6 @@ namespace DevExpress.XtraReports.Native.PositionConverters { internal static cla
 namespace DevExpress.XtraReports.Parameters { internal static class NamespaceHolder { } }
 namespace DevExpress.XtraReports.Security { internal static class NamespaceHolder { } }
 namespace DevExpress.XtraReports.Serialization { internal static class NamespaceHolder { } }
-namespace DevExpress.XtraReports.Services { internal static class NamespaceHolder { } }
 namespace DevExpress.XtraReports.Templates { internal static class NamespaceHolder { } }
 namespace DevExpress.XtraReports.UserDesigner { internal static class NamespaceHolder { } }
 namespace DevExpress.XtraReports.Web.ClientControls { internal static class NamespaceHolder { } }

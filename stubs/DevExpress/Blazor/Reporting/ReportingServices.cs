@@ -1,4 +1,5 @@
 // Stand-in for DevExpress, written from the callers: service registration and the viewer's toolbar and tab models.
+using DevExpress.Blazor;
 using DevExpress.XtraReports.Services;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
@@ -10,6 +11,7 @@ namespace DevExpress.Blazor.Reporting
         public static IServiceCollection AddDevExpressBlazorReporting(this IServiceCollection services)
         {
             services.TryAddScoped<IReportProvider, StorageReportProvider>();
+            services.TryAddScoped<INotificationService, NotificationService>();
             return services;
         }
 
