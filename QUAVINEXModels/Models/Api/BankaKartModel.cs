@@ -1,0 +1,13 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class BankaKartModel
+{
+    public string _ebanka { get; set; }
+    public string adi { get; set; }
+    public string ebanka { get; set; }
+    public string hesapno { get; set; }
+    public int? id { get; set; }
+    public string kod { get; set; }
+    public string kullanici { get; set; }
+    public string sifre { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class BankaTakorModel
+{
+    public string a_taksay { get; set; }
+}

@@ -1,0 +1,10 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class BelgeKilitModel
+{
+    public string a_form { get; set; }
+    public int a_id { get; set; }
+    public int a_sira { get; set; }
+    public string a_tag { get; set; }
+    public int a_tur { get; set; }
+}

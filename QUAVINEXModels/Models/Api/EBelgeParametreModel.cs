@@ -1,0 +1,8 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class EBelgeParametreModel
+{
+    public string parametre_adi { get; set; }
+    public string parametre_id { get; set; }
+    public string deger { get; set; }
+}

@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class EfirmaModel
+{
+}

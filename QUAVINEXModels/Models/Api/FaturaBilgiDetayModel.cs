@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class FaturaBilgiDetayModel
+{
+    public string a_sira { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class FaturaTurModel
+{
+    public int id { get; set; }
+    public string kod { get; set; }
+}

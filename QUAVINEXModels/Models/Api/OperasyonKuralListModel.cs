@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class OperasyonKuralListModel
+{
+    public string id { get; set; }
+}

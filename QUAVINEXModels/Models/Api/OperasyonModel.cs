@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class OperasyonModel
+{
+    public string aciklama { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class ParametreModel
+{
+    public string deger { get; set; }
+    public string parametre_id { get; set; }
+}

@@ -1,0 +1,8 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class RotaModel
+{
+    public int id { get; set; }
+    public string kural { get; set; }
+    public string oid { get; set; }
+}

@@ -1,0 +1,8 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class TevkifatModel
+{
+    public string aid { get; set; }
+    public int id { get; set; }
+    public decimal pay { get; set; }
+}

@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Models.Api.TicimaxModel.Siparis;
+
+public class TicimaxSiparisAktarimResponse
+{
+}

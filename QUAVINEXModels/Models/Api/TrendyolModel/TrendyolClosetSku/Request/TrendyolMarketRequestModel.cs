@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Models.Api.TrendyolModel.TrendyolClosetSku.Request;
+
+public class TrendyolMarketRequestModel
+{
+}

@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Models.Api.TrendyolModel.TrendyolMarket;
+
+public class TrendyolToR1RequestModel
+{
+}

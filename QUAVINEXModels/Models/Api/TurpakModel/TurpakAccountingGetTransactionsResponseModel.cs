@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Models.Api.TurpakModel;
+
+public class TurpakAccountingGetTransactionsResponseModel
+{
+}
