@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class BankaKartModel
 {
-    public string _ebanka { get; set; }
+    public QUAVINEXModels.Enums.EBANKA? _ebanka { get; set; }
     public string adi { get; set; }
     public string ebanka { get; set; }
     public string hesapno { get; set; }

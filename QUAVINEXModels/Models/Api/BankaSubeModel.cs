@@ -2,4 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class BankaSubeModel
 {
+    public string adi { get; set; }
+    public string banka_adi { get; set; }
+    public string banka_id { get; set; }
 }

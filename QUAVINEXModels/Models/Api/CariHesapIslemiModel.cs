@@ -2,4 +2,15 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CariHesapIslemiModel
 {
+    public string belge_no { get; set; }
+    public string cka { get; set; }
+    public string ckasa_id { get; set; }
+    public string islem_no { get; set; }
+    public int mebla { get; set; }
+    public int muhasebe_id { get; set; }
+    public int sube_id { get; set; }
+    public DateTime tarih { get; set; }
+    public string tip { get; set; }
+    public double tur { get; set; }
+    public DateTime vade_tarihi { get; set; }
 }

@@ -2,4 +2,12 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CariHesapVirmanIslemiListModel
 {
+    public string alacak { get; set; }
+    public string belge_no { get; set; }
+    public string borc { get; set; }
+    public int id { get; set; }
+    public string kesin { get; set; }
+    public DateTime? tarih { get; set; }
+    public int tur { get; set; }
+    public string tur_adi { get; set; }
 }

@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CariLinkModel
 {
+    public string CariUrl { get; set; }
 }

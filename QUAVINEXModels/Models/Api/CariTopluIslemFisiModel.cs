@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CariTopluIslemFisiModel
 {
+    public int? a_id { get; set; }
 }

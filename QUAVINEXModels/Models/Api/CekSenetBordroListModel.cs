@@ -2,4 +2,11 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CekSenetBordroListModel
 {
+    public int? id { get; set; }
+    public string kesin { get; set; }
+    public string kod { get; set; }
+    public DateTime? tarih { get; set; }
+    public string tur_adi { get; set; }
+    public string tur_id { get; set; }
+    public decimal? tutar { get; set; }
 }

@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CekSenetKartListModel
 {
+    public CekSenetKartModel id { get; set; }
 }

@@ -2,4 +2,11 @@ namespace QUAVINEXModels.Models.Api;
 
 public class DepoTransferFisiListModel
 {
+    public string belge_no { get; set; }
+    public string giris_depo { get; set; }
+    public int? id { get; set; }
+    public string kod { get; set; }
+    public DateTime? tarih { get; set; }
+    public string tur { get; set; }
+    public decimal? tutar_toplam { get; set; }
 }

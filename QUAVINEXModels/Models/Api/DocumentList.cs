@@ -2,4 +2,16 @@ namespace QUAVINEXModels.Models.Api;
 
 public class DocumentList
 {
+    public string destinationTitle { get; set; }
+    public string documentCurrencyCode { get; set; }
+    public string documentId { get; set; }
+    public string documentTypeCode { get; set; }
+    public string documentUuid { get; set; }
+    public DateTime? issueDate { get; set; }
+    public decimal? payableAmount { get; set; }
+    public string profileId { get; set; }
+    public string responseCode { get; set; }
+    public string sourceTitle { get; set; }
+    public string stateExplanation { get; set; }
+    public decimal taxExclusiveAmount { get; set; }
 }

@@ -13,4 +13,5 @@ public class DovizResultModel
     public string mzarar { get; set; }
     public string sd { get; set; }
     public string simge { get; set; }
+    public string kisaAdi { get; set; }
 }

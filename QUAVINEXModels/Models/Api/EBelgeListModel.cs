@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class EBelgeListModel
 {
+    public string ebelge_tip_list { get; set; }
 }

@@ -2,5 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class FaturaBilgiDetayModel
 {
-    public string a_sira { get; set; }
+    public int a_sira { get; set; }
 }

@@ -2,4 +2,9 @@ namespace QUAVINEXModels.Models.Api;
 
 public class FaturaCevirListRequestModel
 {
+    public DateTime baslangic_tarih { get; set; }
+    public DateTime bitis_tarih { get; set; }
+    public int cari_id { get; set; }
+    public int kaynak_tur { get; set; }
+    public string sube_list { get; set; }
 }

@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class FaturaKalemFiyatGetirModel
 {
     public string opsgun { get; set; }
-    public int RET_DovizID { get; set; }
+    public string RET_DovizID { get; set; }
     public string RET_DovizKur { get; set; }
     public string RET_Fiyat { get; set; }
     public decimal? RET_Isk1 { get; set; }

@@ -2,4 +2,10 @@ namespace QUAVINEXModels.Models.Api;
 
 public class FaturaModel
 {
+    public EBelgeModel ebelgeDetay { get; set; }
+    public FaturaMasterModel faturaBaslik { get; set; }
+    public List<FaturaDetayModel> faturaDetay { get; set; }
+    public string irsaliyeDetay { get; set; }
+    public int numarator_id { get; set; }
+    public string onaylı { get; set; }
 }

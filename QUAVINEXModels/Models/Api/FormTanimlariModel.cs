@@ -2,4 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class FormTanimlariModel
 {
+    public int id { get; set; }
+    public string adi { get; set; }
 }

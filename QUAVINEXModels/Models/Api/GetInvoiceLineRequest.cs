@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class GetInvoiceLineRequest
 {
+    public string satirlar { get; set; }
 }

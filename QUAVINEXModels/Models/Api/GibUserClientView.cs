@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class GibUserClientView
 {
+    public string gibUserLists { get; set; }
 }

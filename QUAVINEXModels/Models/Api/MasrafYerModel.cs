@@ -2,4 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class MasrafYerModel
 {
+    public string adi { get; set; }
+    public int id { get; set; }
 }

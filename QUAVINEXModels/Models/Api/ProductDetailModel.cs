@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class ProductDetailModel
 {
+    public long id { get; set; }
 }

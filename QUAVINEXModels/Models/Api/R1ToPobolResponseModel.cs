@@ -2,4 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class R1ToPobolResponseModel
 {
+    public bool durum { get; set; }
+    public string message { get; set; }
+    public string sid { get; set; }
 }

@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class RolModel
 {
+    public int id { get; set; }
 }

@@ -4,7 +4,7 @@ public class RotaYonetimiResultModel
 {
     public int rota_id { get; set; }
     public string istasyon_aciklama { get; set; }
-    public string istasyon_id { get; set; }
+    public int? istasyon_id { get; set; }
     public string operasyon_aciklama { get; set; }
     public string operasyon_id { get; set; }
     public string rota_aciklama { get; set; }

@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class SiparisBilgiModel
 {
+    public List<SiparisBilgiMasterModel> siparisList { get; set; }
 }

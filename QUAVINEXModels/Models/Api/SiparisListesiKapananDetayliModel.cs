@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class SiparisListesiKapananDetayliModel
 {
+    public string rapor { get; set; }
 }

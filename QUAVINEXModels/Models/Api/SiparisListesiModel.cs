@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class SiparisListesiModel
 {
+    public string rapor { get; set; }
 }

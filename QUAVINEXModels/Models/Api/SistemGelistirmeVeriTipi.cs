@@ -2,4 +2,10 @@ namespace QUAVINEXModels.Models.Api;
 
 public enum SistemGelistirmeVeriTipi
 {
+    Baslik,
+    EvetHayir,
+    TamSayi,
+    Tarih,
+    VirgulluSayi,
+    Yazi,
 }

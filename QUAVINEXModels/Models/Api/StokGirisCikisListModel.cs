@@ -2,4 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class StokGirisCikisListModel
 {
+    public int? id { get; set; }
+    public int? tur { get; set; }
 }

@@ -2,4 +2,8 @@ namespace QUAVINEXModels.Models.Api;
 
 public class StoklotNewModel
 {
+    public string a_1birim { get; set; }
+    public string a_1brmcar { get; set; }
+    public string a_afiyat { get; set; }
+    public double a_sfiyat { get; set; }
 }

@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class TalepBilgiModel
 {
+    public List<TalepBilgiMasterModel> talepList { get; set; }
 }

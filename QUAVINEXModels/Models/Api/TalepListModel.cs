@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class TalepListModel
 {
+    public int? id { get; set; }
 }

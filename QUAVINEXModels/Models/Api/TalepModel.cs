@@ -2,4 +2,8 @@ namespace QUAVINEXModels.Models.Api;
 
 public class TalepModel
 {
+    public int numarator_id { get; set; }
+    public bool onaylı { get; set; }
+    public string talepBaslik { get; set; }
+    public string talepSatir { get; set; }
 }

@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class TeklifRevBilgiModel
 {
+    public string teklifList { get; set; }
 }

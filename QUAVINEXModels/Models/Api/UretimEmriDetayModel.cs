@@ -7,7 +7,7 @@ public class UretimEmriDetayModel
     public double? birim_fiyati { get; set; }
     public string doviz_adi { get; set; }
     public double? doviz_birim_fiyati { get; set; }
-    public decimal doviz_id { get; set; }
+    public int? doviz_id { get; set; }
     public double? doviz_kur { get; set; }
     public string doviz_tutari { get; set; }
     public double? fire_miktar { get; set; }
@@ -19,7 +19,7 @@ public class UretimEmriDetayModel
     public string stok_birim { get; set; }
     public double? stok_birim_carpani { get; set; }
     public double? stok_birim_fiyati { get; set; }
-    public double? stok_birim_miktari { get; set; }
+    public double stok_birim_miktari { get; set; }
     public int? stok_id { get; set; }
     public string stok_kod { get; set; }
     public short? tur { get; set; }

@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public enum UretimEmriDurumEnum
 {
+    Planlanacak,
 }

@@ -15,7 +15,7 @@ public class UretimEmriMamulModel
     public string fiyat { get; set; }
     public int? islem_sirasi { get; set; }
     public double? maliyet_dagilim_orani { get; set; }
-    public decimal? miktar { get; set; }
+    public decimal miktar { get; set; }
     public string miktar_metrekare { get; set; }
     public string miktar_metrekup { get; set; }
     public double? miktar_oran { get; set; }

@@ -10,7 +10,7 @@ public class UretimEmriModel
     public string aciklama2 { get; set; }
     public string aciklama3 { get; set; }
     public string aciklama4 { get; set; }
-    public string ambar_id { get; set; }
+    public int ambar_id { get; set; }
     public short? ambar_kontrol_akpas { get; set; }
     public string belge_no { get; set; }
     public int? cari_id { get; set; }
@@ -61,6 +61,5 @@ public class UretimEmriModel
     public List<UretimEmriDetayModel> uretimemri_detay { get; set; }
     public List<UretimEmriMamulModel> uretimemri_mamul { get; set; }
     public string uretimemri_operasyon { get; set; }
-    public UretimEmriModel uretimemri_planlama { get; set; }
-    public string teklif_kod { get; set; }
+    public UretimEmriPlanlamaModel uretimemri_planlama { get; set; }
 }

@@ -2,4 +2,11 @@ namespace QUAVINEXModels.Models.Api;
 
 public class UretimEmriPlanlamaMamulModel
 {
+    public int birim_katsayisi { get; set; }
+    public string durum { get; set; }
+    public DateTime main_or_date { get; set; }
+    public decimal main_or_miktar { get; set; }
+    public string operasyon_adi { get; set; }
+    public string operasyon_list { get; set; }
+    public int stok_adedi { get; set; }
 }

@@ -2,4 +2,24 @@ namespace QUAVINEXModels.Models.Api;
 
 public class UretimEmriPlanlamaModel
 {
+    public string doviz_tutar { get; set; }
+    public string doviz2_tutar { get; set; }
+    public string genel_toplam { get; set; }
+    public string hizmet_toplam { get; set; }
+    public string malzeme_toplam { get; set; }
+    public string masraf_toplam { get; set; }
+    public string uretim_toplam { get; set; }
+    public string aciklama { get; set; }
+    public string belge_no { get; set; }
+    public string cari_id { get; set; }
+    public string fire_ambar { get; set; }
+    public string recete_id { get; set; }
+    public DateTime son_baslangic_tarih { get; set; }
+    public DateTime son_bitis_tarih { get; set; }
+    public string sube_id { get; set; }
+    public DateTime tarih { get; set; }
+    public string teklif_kod { get; set; }
+    public DateTime termin_tarih { get; set; }
+    public string uretim_ambar { get; set; }
+    public string uretim_no { get; set; }
 }

@@ -2,4 +2,8 @@ namespace QUAVINEXModels.Models.Api;
 
 public class UretimEmriResultModel
 {
+    public int? id { get; set; }
+    public string kod { get; set; }
+    public List<UretimEmriPlanlamaDetayModel> planlama_detay { get; set; }
+    public string planlama_mamul { get; set; }
 }

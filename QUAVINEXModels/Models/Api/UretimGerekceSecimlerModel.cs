@@ -3,5 +3,5 @@ namespace QUAVINEXModels.Models.Api;
 public class UretimGerekceSecimlerModel
 {
     public string aciklama { get; set; }
-    public string aktif { get; set; }
+    public short? aktif { get; set; }
 }

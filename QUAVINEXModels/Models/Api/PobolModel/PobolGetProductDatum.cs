@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api.PobolModel;
 
 public class PobolGetProductDatum
 {
+    public string id { get; set; }
 }

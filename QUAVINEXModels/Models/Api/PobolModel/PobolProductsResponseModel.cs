@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api.PobolModel;
 
 public class PobolProductsResponseModel
 {
+    public List<PobolGetProductDatum> data { get; set; }
 }

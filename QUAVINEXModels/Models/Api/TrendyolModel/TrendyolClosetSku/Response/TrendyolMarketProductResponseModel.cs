@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api.TrendyolModel.TrendyolClosetSku.Response;
 
 public class TrendyolMarketProductResponseModel
 {
+    public List<TrendyolMarketProductContent> content { get; set; }
 }
