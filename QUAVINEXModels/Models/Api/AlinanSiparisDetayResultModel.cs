@@ -6,18 +6,18 @@ public class AlinanSiparisDetayResultModel
     public string AAadi { get; set; }
     public string AAcik { get; set; }
     public string AnaBirim { get; set; }
-    public string Atar { get; set; }
+    public DateTime Atar { get; set; }
     public string Barkod { get; set; }
     public string Birim { get; set; }
     public double BrmFiy { get; set; }
     public string DepKe { get; set; }
-    public string DepoId { get; set; }
+    public int DepoId { get; set; }
     public string DovAdi { get; set; }
     public double DovKur { get; set; }
     public int DovTur { get; set; }
     public double DovTut { get; set; }
     public double DovTutHarcik { get; set; }
-    public string DovTutHarcikTop { get; set; }
+    public double DovTutHarcikTop { get; set; }
     public string Durum { get; set; }
     public string Esat { get; set; }
     public string Fiyat { get; set; }
@@ -35,7 +35,7 @@ public class AlinanSiparisDetayResultModel
     public string GumrukTakipNo { get; set; }
     public string Id { get; set; }
     public double Indirim { get; set; }
-    public string Ino { get; set; }
+    public int Ino { get; set; }
     public double Isk { get; set; }
     public double Isk1 { get; set; }
     public double Isk2 { get; set; }
@@ -49,10 +49,10 @@ public class AlinanSiparisDetayResultModel
     public string Iskv3 { get; set; }
     public string Iskv4 { get; set; }
     public string Iskv5 { get; set; }
-    public string Itur { get; set; }
+    public int Itur { get; set; }
     public string k12704 { get; set; }
-    public string Kalan { get; set; }
-    public decimal Kapamik { get; set; }
+    public double Kalan { get; set; }
+    public double Kapamik { get; set; }
     public string KassaTur { get; set; }
     public double Kdv { get; set; }
     public int KdvTevora { get; set; }
@@ -65,10 +65,10 @@ public class AlinanSiparisDetayResultModel
     public double Mik { get; set; }
     public string Msatir { get; set; }
     public string MsgKod { get; set; }
-    public string NetBrmFiyat { get; set; }
+    public double NetBrmFiyat { get; set; }
     public string PbId { get; set; }
     public string PersonelAdi { get; set; }
-    public string PersonelId { get; set; }
+    public int PersonelId { get; set; }
     public string proje { get; set; }
     public string proje_aciklama { get; set; }
     public string proje_kod { get; set; }
@@ -106,7 +106,7 @@ public class AlinanSiparisDetayResultModel
     public string TeklifDurum { get; set; }
     public string Tel { get; set; }
     public string TeslimYeri { get; set; }
-    public string Tur { get; set; }
+    public int Tur { get; set; }
     public double Tutar { get; set; }
     public decimal TutIsk { get; set; }
     public decimal TutKdv { get; set; }

@@ -10,7 +10,7 @@ public class AlisFaturasiDetayModel
     public string a_barkod { get; set; }
     public decimal a_brmnetfiy { get; set; }
     public string a_brutagr { get; set; }
-    public string a_ekverid { get; set; }
+    public int a_ekverid { get; set; }
     public decimal a_ekvertut { get; set; }
     public string a_gndetay { get; set; }
     public string a_gnsekil { get; set; }
@@ -24,24 +24,24 @@ public class AlisFaturasiDetayModel
     public string a_gsiskt { get; set; }
     public string a_gtip { get; set; }
     public string a_gtno { get; set; }
-    public string a_id { get; set; }
+    public int a_id { get; set; }
     public string a_indirim { get; set; }
     public int a_kdvtevora { get; set; }
     public string a_kdvtevtur { get; set; }
     public string a_netagr { get; set; }
     public string a_reftip { get; set; }
-    public int a_selo { get; set; }
+    public int? a_selo { get; set; }
     public string a_sgtut { get; set; }
     public string a_stpj { get; set; }
     public string a_stpjtur { get; set; }
     public string a_stpjtut { get; set; }
     public string a_tesyer { get; set; }
-    public string a_tur { get; set; }
-    public string ino { get; set; }
+    public int a_tur { get; set; }
+    public int ino { get; set; }
     public int itur { get; set; }
     public int MMSEV { get; set; }
-    public string oivt { get; set; }
-    public string oivy { get; set; }
+    public double oivt { get; set; }
+    public double oivy { get; set; }
     public string otvt { get; set; }
     public string otvy { get; set; }
     public string per_ad { get; set; }
@@ -55,30 +55,30 @@ public class AlisFaturasiDetayModel
     public string sbrm { get; set; }
     public decimal sbrmcarp { get; set; }
     public double sbrmfiy { get; set; }
-    public decimal sbrmfykdv { get; set; }
+    public double sbrmfykdv { get; set; }
     public double sbrmmik { get; set; }
     public string sdovadi { get; set; }
     public decimal sdovkur { get; set; }
     public int sdovtur { get; set; }
-    public decimal sdovtut { get; set; }
+    public double sdovtut { get; set; }
     public double sdovtutharic { get; set; }
-    public decimal sfiyat { get; set; }
+    public double sfiyat { get; set; }
     public int? sid { get; set; }
     public int sira { get; set; }
     public int sirano { get; set; }
     public decimal sisko { get; set; }
-    public string sisko1 { get; set; }
-    public string sisko2 { get; set; }
-    public string sisko3 { get; set; }
-    public string sisko4 { get; set; }
-    public string sisko5 { get; set; }
+    public double sisko1 { get; set; }
+    public double sisko2 { get; set; }
+    public double sisko3 { get; set; }
+    public double sisko4 { get; set; }
+    public decimal sisko5 { get; set; }
     public double skdvo { get; set; }
     public string skod { get; set; }
     public double smik { get; set; }
     public string snot { get; set; }
     public string sopsgun { get; set; }
     public string sstur { get; set; }
-    public string stokparti_cikan { get; set; }
+    public double stokparti_cikan { get; set; }
     public double stutar { get; set; }
     public double tut_isk { get; set; }
     public double tut_kdv { get; set; }

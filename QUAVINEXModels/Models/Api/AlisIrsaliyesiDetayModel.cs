@@ -16,7 +16,7 @@ public class AlisIrsaliyesiDetayModel
     public int a_indirim { get; set; }
     public long a_kdvtevora { get; set; }
     public string a_reftip { get; set; }
-    public string a_selo { get; set; }
+    public int a_selo { get; set; }
     public int otvt { get; set; }
     public int otvy { get; set; }
     public string sabirim { get; set; }
@@ -24,20 +24,20 @@ public class AlisIrsaliyesiDetayModel
     public string sadi { get; set; }
     public string sbrm { get; set; }
     public decimal sbrmcarp { get; set; }
-    public string sbrmfiy { get; set; }
+    public double sbrmfiy { get; set; }
     public double sbrmmik { get; set; }
     public string sdovadi { get; set; }
     public string sdovkur { get; set; }
     public string sdovtur { get; set; }
     public string sfiyat { get; set; }
-    public int sid { get; set; }
-    public decimal sisko { get; set; }
+    public int? sid { get; set; }
+    public double sisko { get; set; }
     public string sisko1 { get; set; }
     public string sisko2 { get; set; }
     public string sisko3 { get; set; }
     public string sisko4 { get; set; }
     public string sisko5 { get; set; }
-    public string skdvo { get; set; }
+    public decimal skdvo { get; set; }
     public string skod { get; set; }
     public double smik { get; set; }
     public string stutar { get; set; }

@@ -4,5 +4,5 @@ public class BankaSubeModel
 {
     public string adi { get; set; }
     public string banka_adi { get; set; }
-    public string banka_id { get; set; }
+    public int? banka_id { get; set; }
 }

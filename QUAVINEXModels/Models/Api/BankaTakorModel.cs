@@ -2,5 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class BankaTakorModel
 {
-    public string a_taksay { get; set; }
+    public int a_taksay { get; set; }
 }

@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CariLinkMRequestModel
 {
-    public string CariId { get; set; }
+    public int CariId { get; set; }
     public string FatId { get; set; }
-    public string TurId { get; set; }
+    public int TurId { get; set; }
 }

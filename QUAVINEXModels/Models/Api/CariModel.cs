@@ -17,7 +17,7 @@ public class CariModel
     public string b2csifre { get; set; }
     public double? bakiye { get; set; }
     public string bakiyetur { get; set; }
-    public double? bbakiye { get; set; }
+    public decimal bbakiye { get; set; }
     public int caritur { get; set; }
     public string CepTel { get; set; }
     public int? crisk { get; set; }

@@ -4,7 +4,7 @@ public class CariVirmanMasterModel
 {
     public string aciklama { get; set; }
     public string belge_no { get; set; }
-    public string id { get; set; }
+    public int id { get; set; }
     public string kod { get; set; }
     public int? proje { get; set; }
     public int? sube_id { get; set; }

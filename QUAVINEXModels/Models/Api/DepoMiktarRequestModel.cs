@@ -2,6 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class DepoMiktarRequestModel
 {
-    public string depoId { get; set; }
-    public string stokId { get; set; }
+    public int depoId { get; set; }
+    public int stokId { get; set; }
 }

@@ -12,7 +12,7 @@ public class ERPAktarListModel
     public double a_isk5 { get; set; }
     public double a_kdvor { get; set; }
     public double a_kdvtut { get; set; }
-    public string a_mik { get; set; }
+    public double a_mik { get; set; }
     public int a_sbrm { get; set; }
     public string a_sbrm_text { get; set; }
     public double a_sbrmfiy { get; set; }

@@ -7,7 +7,7 @@ public class FaturaBilgiMasterModel
     public int? a_ambar_id { get; set; }
     public string a_bloke { get; set; }
     public string a_bno { get; set; }
-    public string a_cari_id { get; set; }
+    public int? a_cari_id { get; set; }
     public string a_cdate { get; set; }
     public string a_ciktur { get; set; }
     public string a_ctime { get; set; }
@@ -60,8 +60,8 @@ public class FaturaBilgiMasterModel
     public int? a_sube_id { get; set; }
     public string a_taksay { get; set; }
     public DateTime? a_tarih { get; set; }
-    public string a_tevkifat_id1 { get; set; }
-    public string a_tevtur { get; set; }
+    public int a_tevkifat_id1 { get; set; }
+    public int a_tevtur { get; set; }
     public int a_tur { get; set; }
     public string a_vadetarihi { get; set; }
     public string a_var_id { get; set; }

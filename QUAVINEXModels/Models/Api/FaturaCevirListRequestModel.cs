@@ -6,5 +6,5 @@ public class FaturaCevirListRequestModel
     public DateTime bitis_tarih { get; set; }
     public int cari_id { get; set; }
     public int kaynak_tur { get; set; }
-    public string sube_list { get; set; }
+    public List<int> sube_list { get; set; }
 }

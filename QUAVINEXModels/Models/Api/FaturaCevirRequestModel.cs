@@ -7,7 +7,7 @@ public class FaturaCevirRequestModel
     public DateTime belge_tarih { get; set; }
     public int cari_id { get; set; }
     public int hedef_tur { get; set; }
-    public string id { get; set; }
+    public List<string> id { get; set; }
     public int kaynak_tur { get; set; }
     public int? sube { get; set; }
 }

@@ -3,49 +3,49 @@ namespace QUAVINEXModels.Models.Api;
 public class FaturaDetayModel
 {
     public string a_ack { get; set; }
-    public string a_ambar_id { get; set; }
+    public int? a_ambar_id { get; set; }
     public string a_asorti_id { get; set; }
     public string a_barkod { get; set; }
-    public string a_brmfiy { get; set; }
+    public double a_brmfiy { get; set; }
     public string a_brutagr { get; set; }
-    public string a_did { get; set; }
-    public string a_dkur { get; set; }
+    public int a_did { get; set; }
+    public decimal a_dkur { get; set; }
     public string a_fatfiyat { get; set; }
     public string a_gndetay { get; set; }
     public string a_gnsekil { get; set; }
-    public string a_gsisko { get; set; }
+    public double a_gsisko { get; set; }
     public string a_gsiskt { get; set; }
     public string a_gtip { get; set; }
     public string a_gtno { get; set; }
     public string a_id { get; set; }
     public string a_indirim { get; set; }
-    public string a_isk { get; set; }
-    public string a_isk1 { get; set; }
-    public string a_isk2 { get; set; }
-    public string a_isk3 { get; set; }
-    public string a_isk4 { get; set; }
+    public decimal a_isk { get; set; }
+    public double a_isk1 { get; set; }
+    public double a_isk2 { get; set; }
+    public double a_isk3 { get; set; }
+    public double a_isk4 { get; set; }
     public string a_kapadet { get; set; }
     public string a_kaptur { get; set; }
     public string a_kargono { get; set; }
-    public string a_kdv { get; set; }
-    public string a_kdvtevora { get; set; }
+    public double a_kdv { get; set; }
+    public int a_kdvtevora { get; set; }
     public string a_kdvtevtur { get; set; }
-    public string a_mik { get; set; }
+    public double a_mik { get; set; }
     public string a_navtut { get; set; }
     public string a_netagr { get; set; }
-    public string a_oivy { get; set; }
+    public double a_oivy { get; set; }
     public string a_otv { get; set; }
     public string a_otvtut { get; set; }
     public string a_perid { get; set; }
     public string a_proje { get; set; }
     public string a_sbrm { get; set; }
-    public string a_sbrmcrp { get; set; }
-    public string a_sbrmfiy { get; set; }
-    public string a_sbrmmik { get; set; }
+    public decimal a_sbrmcrp { get; set; }
+    public double a_sbrmfiy { get; set; }
+    public double a_sbrmmik { get; set; }
     public string a_sgtut { get; set; }
-    public string a_sira { get; set; }
-    public string a_sirano { get; set; }
-    public string a_stok_id { get; set; }
+    public int a_sira { get; set; }
+    public int a_sirano { get; set; }
+    public int? a_stok_id { get; set; }
     public string a_stpj { get; set; }
     public string a_stpjtur { get; set; }
     public string a_stpjtut { get; set; }

@@ -3,19 +3,19 @@ namespace QUAVINEXModels.Models.Api;
 public class FaturaKalemFiyatGetirModel
 {
     public string opsgun { get; set; }
-    public string RET_DovizID { get; set; }
+    public int RET_DovizID { get; set; }
     public string RET_DovizKur { get; set; }
-    public string RET_Fiyat { get; set; }
-    public decimal? RET_Isk1 { get; set; }
-    public decimal? RET_Isk2 { get; set; }
-    public decimal? RET_Isk3 { get; set; }
-    public decimal? RET_Isk4 { get; set; }
-    public decimal? RET_Isk5 { get; set; }
+    public int RET_Fiyat { get; set; }
+    public double RET_Isk1 { get; set; }
+    public double RET_Isk2 { get; set; }
+    public double RET_Isk3 { get; set; }
+    public double RET_Isk4 { get; set; }
+    public double RET_Isk5 { get; set; }
     public decimal? RET_Isk6 { get; set; }
     public string sabirim { get; set; }
     public string sbarkod { get; set; }
     public string sbrmcarp { get; set; }
-    public string selo { get; set; }
+    public int selo { get; set; }
     public string sgtipno { get; set; }
     public string stur { get; set; }
 }

@@ -4,31 +4,31 @@ public class FaturaMasterModel
 {
     public string a_ack { get; set; }
     public string a_adresid { get; set; }
-    public string a_ambar_id { get; set; }
+    public int? a_ambar_id { get; set; }
     public string a_bloke { get; set; }
     public string a_bno { get; set; }
-    public string a_cari_id { get; set; }
+    public int? a_cari_id { get; set; }
     public string a_ciktur { get; set; }
-    public string a_did { get; set; }
+    public int? a_did { get; set; }
     public string a_dkatur { get; set; }
     public string a_dkayer { get; set; }
-    public string a_dkur { get; set; }
+    public decimal? a_dkur { get; set; }
     public string a_dtaksay { get; set; }
     public string a_ekverora { get; set; }
     public string a_fadres1 { get; set; }
     public string a_fadres2 { get; set; }
-    public string a_fattur { get; set; }
+    public int? a_fattur { get; set; }
     public string a_fcari { get; set; }
     public string a_femail { get; set; }
     public string a_filce { get; set; }
-    public string a_fl_id { get; set; }
+    public int? a_fl_id { get; set; }
     public string a_fpkod { get; set; }
     public string a_fsehir { get; set; }
     public string a_ftel { get; set; }
     public string a_fvda { get; set; }
     public string a_fvno { get; set; }
-    public string a_giskonto { get; set; }
-    public string a_id { get; set; }
+    public double a_giskonto { get; set; }
+    public int a_id { get; set; }
     public string a_ilgili { get; set; }
     public string a_irsaliye { get; set; }
     public string a_irsaliyetar { get; set; }
@@ -45,19 +45,19 @@ public class FaturaMasterModel
     public string a_saat { get; set; }
     public string a_sevkbilgi { get; set; }
     public string a_sipno { get; set; }
-    public string a_sube_id { get; set; }
+    public int? a_sube_id { get; set; }
     public string a_taksay { get; set; }
-    public string a_tarih { get; set; }
-    public string a_tevtur { get; set; }
-    public string a_tur { get; set; }
+    public DateTime? a_tarih { get; set; }
+    public int a_tevtur { get; set; }
+    public int a_tur { get; set; }
     public string a_vadetarihi { get; set; }
     public string a_var_id { get; set; }
     public string a_yer { get; set; }
     public string a_yerid { get; set; }
     public string a_yertur { get; set; }
-    public string a_yurtdisi { get; set; }
-    public string ozelkod1 { get; set; }
-    public string ozelkod2 { get; set; }
-    public string ozelkod3 { get; set; }
-    public string ozelkod4 { get; set; }
+    public int a_yurtdisi { get; set; }
+    public int ozelkod1 { get; set; }
+    public int ozelkod2 { get; set; }
+    public int ozelkod3 { get; set; }
+    public int ozelkod4 { get; set; }
 }

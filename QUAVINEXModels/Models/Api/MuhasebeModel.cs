@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class MuhasebeModel
 {
     public string a_adi { get; set; }
-    public string a_id { get; set; }
+    public int a_id { get; set; }
     public int a_kod { get; set; }
     public string a_tur { get; set; }
 }

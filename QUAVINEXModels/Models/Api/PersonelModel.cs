@@ -20,7 +20,7 @@ public class PersonelModel
     public int? a_gorevid { get; set; }
     public string a_gsm { get; set; }
     public string a_ictar { get; set; }
-    public int? a_id { get; set; }
+    public int a_id { get; set; }
     public string a_igtar { get; set; }
     public string a_ilce { get; set; }
     public string a_ili { get; set; }

@@ -8,7 +8,7 @@ public class ReceteDetModel
     public string doviz_adi { get; set; }
     public decimal doviz_birim_fiyati { get; set; }
     public double? doviz_birim_maliyeti { get; set; }
-    public int? doviz_id { get; set; }
+    public decimal? doviz_id { get; set; }
     public double? doviz_kur { get; set; }
     public string doviz_toplami { get; set; }
     public string ek_aciklama { get; set; }
@@ -16,7 +16,7 @@ public class ReceteDetModel
     public double? fire_yuzde { get; set; }
     public string haraket_ozel_kod { get; set; }
     public int maliyet_turu_id { get; set; }
-    public decimal miktar { get; set; }
+    public int miktar { get; set; }
     public List<int> operasyon_list { get; set; }
     public string recete_key { get; set; }
     public int sira_no { get; set; }

@@ -14,13 +14,13 @@ public class ReceteMamulModel
     public double? doviz_tutari { get; set; }
     public string ek_aciklamalar { get; set; }
     public double? eni { get; set; }
-    public string fiyat { get; set; }
+    public double? fiyat { get; set; }
     public int? id { get; set; }
     public int? islem_sirasi { get; set; }
     public int? istasyon { get; set; }
     public double? maliyet { get; set; }
     public double? maliyet_dagilim_orani { get; set; }
-    public int miktar { get; set; }
+    public double? miktar { get; set; }
     public double? miktar_metrekare { get; set; }
     public double? miktar_metrekup { get; set; }
     public double? miktar_orani { get; set; }
@@ -35,7 +35,7 @@ public class ReceteMamulModel
     public int? stok_id { get; set; }
     public string stok_kod { get; set; }
     public short? tur { get; set; }
-    public decimal tutar { get; set; }
+    public double? tutar { get; set; }
     public decimal vade_miktar { get; set; }
     public string varyant_adi { get; set; }
     public string varyant_kodu { get; set; }

@@ -8,7 +8,7 @@ public class SatisFaturasiDetayModel
     public string a_ambar_adi { get; set; }
     public string a_ambar_id { get; set; }
     public string a_barkod { get; set; }
-    public string a_ekverid { get; set; }
+    public int a_ekverid { get; set; }
     public decimal a_ekvertut { get; set; }
     public string a_grup1 { get; set; }
     public string a_grup2 { get; set; }
@@ -27,8 +27,8 @@ public class SatisFaturasiDetayModel
     public string ino { get; set; }
     public int itur { get; set; }
     public int MMSEV { get; set; }
-    public string oivt { get; set; }
-    public string oivy { get; set; }
+    public double oivt { get; set; }
+    public double oivy { get; set; }
     public string per_ad { get; set; }
     public string per_id { get; set; }
     public string sabirim { get; set; }
@@ -40,8 +40,8 @@ public class SatisFaturasiDetayModel
     public double sbrmmik { get; set; }
     public string sdovadi { get; set; }
     public string sdovkur { get; set; }
-    public string sdovtur { get; set; }
-    public decimal sfiyat { get; set; }
+    public int sdovtur { get; set; }
+    public int sfiyat { get; set; }
     public int? sid { get; set; }
     public int? sira { get; set; }
     public int sirano { get; set; }
@@ -52,7 +52,7 @@ public class SatisFaturasiDetayModel
     public string sopsgun { get; set; }
     public string sstur { get; set; }
     public string stok_dip_doviz { get; set; }
-    public decimal stok_dip_fiyat { get; set; }
+    public double? stok_dip_fiyat { get; set; }
     public int stokparti_cikan { get; set; }
     public decimal stutar { get; set; }
     public decimal tut_isk { get; set; }

@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class SatisIrsaliyesiDetayModel
 {
-    public decimal a_brmnetfiy { get; set; }
+    public double a_brmnetfiy { get; set; }
     public double a_gsisko { get; set; }
     public double a_gsiskt { get; set; }
     public string a_id { get; set; }
@@ -15,14 +15,14 @@ public class SatisIrsaliyesiDetayModel
     public double a_stpj { get; set; }
     public double a_stpjtut { get; set; }
     public string a_tur { get; set; }
-    public string dovtutharic_top { get; set; }
-    public decimal netbrmfiyat { get; set; }
+    public double dovtutharic_top { get; set; }
+    public double netbrmfiyat { get; set; }
     public double otvt { get; set; }
     public double otvy { get; set; }
     public double sataratop { get; set; }
-    public decimal sbrmcarp { get; set; }
+    public double sbrmcarp { get; set; }
     public double sbrmfiy { get; set; }
-    public double sbrmmik { get; set; }
+    public int sbrmmik { get; set; }
     public double sdovkur { get; set; }
     public double sdovtut { get; set; }
     public double sdovtutharic { get; set; }

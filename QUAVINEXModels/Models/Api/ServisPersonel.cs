@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class ServisPersonel
 {
-    public string a_aid { get; set; }
+    public int a_aid { get; set; }
     public string a_id { get; set; }
     public int a_sira { get; set; }
 }

@@ -7,8 +7,8 @@ public class Servisparca
     public string a_birim { get; set; }
     public decimal a_fiyat { get; set; }
     public int? a_id { get; set; }
-    public decimal a_iskonto { get; set; }
-    public decimal a_kdv { get; set; }
+    public decimal? a_iskonto { get; set; }
+    public decimal? a_kdv { get; set; }
     public string a_kod { get; set; }
     public int a_miktar { get; set; }
     public string a_satir { get; set; }

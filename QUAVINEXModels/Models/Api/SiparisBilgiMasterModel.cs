@@ -60,7 +60,7 @@ public class SiparisBilgiMasterModel
     public string a_tah_tut { get; set; }
     public DateTime a_tarih { get; set; }
     public string a_teslim { get; set; }
-    public string a_tevtur { get; set; }
+    public int a_tevtur { get; set; }
     public int a_tur { get; set; }
     public string a_vadetarihi { get; set; }
     public string a_webonay { get; set; }

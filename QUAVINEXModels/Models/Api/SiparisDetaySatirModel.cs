@@ -7,7 +7,7 @@ public class SiparisDetaySatirModel
     public string a_fiyat { get; set; }
     public string a_fk_yekod { get; set; }
     public string a_ftur { get; set; }
-    public string a_id { get; set; }
+    public int a_id { get; set; }
     public string a_iskpp { get; set; }
     public string a_iskv1 { get; set; }
     public string a_iskv2 { get; set; }
@@ -25,15 +25,15 @@ public class SiparisDetaySatirModel
     public string a_sipkno { get; set; }
     public string a_sipsat { get; set; }
     public string a_sipsno { get; set; }
-    public string a_sira { get; set; }
+    public int a_sira { get; set; }
     public string a_skod { get; set; }
     public string a_sonkdv { get; set; }
     public string a_sonmas { get; set; }
     public string a_sonras { get; set; }
     public string a_sontutar { get; set; }
     public string a_stgc { get; set; }
-    public string a_stok_id { get; set; }
-    public string a_tur { get; set; }
+    public int? a_stok_id { get; set; }
+    public int a_tur { get; set; }
     public string a_web { get; set; }
     public string k12704 { get; set; }
 }

@@ -9,11 +9,11 @@ public class StokBirimListModel
     public string carpan_str { get; set; }
     public int cikan { get; set; }
     public int ekbirim { get; set; }
-    public string fiyat { get; set; }
+    public double? fiyat { get; set; }
     public decimal giren { get; set; }
     public int kalan { get; set; }
     public string lot_adi { get; set; }
     public bool silinebilir_mi { get; set; }
     public string stok_ana_birim { get; set; }
-    public string stok_id { get; set; }
+    public int? stok_id { get; set; }
 }

@@ -7,7 +7,7 @@ public class StokFaturaHareketRequestModel
     public DateTime BitisTarihi { get; set; }
     public int CariHesapTuru { get; set; }
     public int CariId { get; set; }
-    public string Depo { get; set; }
+    public List<int> Depo { get; set; }
     public List<int> HareketKod { get; set; }
     public int StokId { get; set; }
 }

@@ -2,6 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class StokFiyatListesiModel
 {
-    public string StokFiyatDetay { get; set; }
+    public List<StokFiyatListeKayitlariDetayModel> StokFiyatDetay { get; set; }
     public StokFiyatListeKayitlariMasterModel StokFiyatMaster { get; set; }
 }

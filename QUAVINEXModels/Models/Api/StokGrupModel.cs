@@ -4,7 +4,7 @@ public class StokGrupModel
 {
     public string aciklama { get; set; }
     public string adi { get; set; }
-    public int id { get; set; }
+    public int? id { get; set; }
     public string kod { get; set; }
     public int sira { get; set; }
     public int ust_grup { get; set; }

@@ -3,9 +3,9 @@ namespace QUAVINEXModels.Models.Api;
 public class StokMamulResultModel
 {
     public string adi { get; set; }
-    public string alis_fiyat { get; set; }
+    public double? alis_fiyat { get; set; }
     public decimal? alis_fiyat_kur_id { get; set; }
     public string birim { get; set; }
-    public string id { get; set; }
+    public int? id { get; set; }
     public string kod { get; set; }
 }

@@ -5,6 +5,6 @@ public class StokMiktarModel
     public string id { get; set; }
     public double kalan { get; set; }
     public double min_stok { get; set; }
-    public decimal satis_fiyati { get; set; }
-    public string stokId { get; set; }
+    public double satis_fiyati { get; set; }
+    public int? stokId { get; set; }
 }

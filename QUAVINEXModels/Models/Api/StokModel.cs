@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class StokModel
 {
     public int _afkurid { get; set; }
-    public short _akpas { get; set; }
+    public int _akpas { get; set; }
     public string _alKdvOran { get; set; }
     public int _atur { get; set; }
     public int _dipdov { get; set; }
@@ -35,7 +35,7 @@ public class StokModel
     public string a_aadi { get; set; }
     public string a_acik { get; set; }
     public double? a_afiyat { get; set; }
-    public decimal a_afkurid { get; set; }
+    public int? a_afkurid { get; set; }
     public string a_akdvdh { get; set; }
     public string a_akpas { get; set; }
     public int a_aldur { get; set; }
@@ -98,7 +98,7 @@ public class StokModel
     public double? a_ofiyisk4 { get; set; }
     public double? a_ofiyisk5 { get; set; }
     public double? a_ofiyisk6 { get; set; }
-    public int? a_oivy { get; set; }
+    public double? a_oivy { get; set; }
     public string a_opsgun { get; set; }
     public int a_otvid { get; set; }
     public string a_reftip { get; set; }
@@ -106,12 +106,12 @@ public class StokModel
     public decimal? a_sakdvor { get; set; }
     public int? a_selo { get; set; }
     public double? a_sfiyat { get; set; }
-    public decimal a_sfkurid { get; set; }
-    public decimal? a_sisk { get; set; }
+    public int? a_sfkurid { get; set; }
+    public int? a_sisk { get; set; }
     public int? a_son { get; set; }
     public double? a_sonmaliyet { get; set; }
     public byte? a_tevalaktif { get; set; }
-    public string a_tevkifatid { get; set; }
+    public int a_tevkifatid { get; set; }
     public string a_tevora { get; set; }
     public byte? a_tevsataktif { get; set; }
     public string a_tevtur { get; set; }
@@ -121,12 +121,12 @@ public class StokModel
     public string degistiren_kullanici { get; set; }
     public string degistirilme_saati { get; set; }
     public string degistirilme_tarihi { get; set; }
-    public int? id { get; set; }
+    public int id { get; set; }
     public string kayit_kullanici { get; set; }
     public string kayit_saati { get; set; }
     public string kayit_tarihi { get; set; }
     public string kod { get; set; }
-    public string marka_id { get; set; }
+    public int? marka_id { get; set; }
     public string model_id { get; set; }
     public string resim_url { get; set; }
     public string StokMamulSearchService { get; set; }

@@ -4,5 +4,5 @@ public class StokturModel
 {
     public string a_adi { get; set; }
     public int a_akpas { get; set; }
-    public int? a_id { get; set; }
+    public int a_id { get; set; }
 }

@@ -21,7 +21,7 @@ public class TalepDetayModel
     public string a_grup5 { get; set; }
     public string a_grup6 { get; set; }
     public string a_iad { get; set; }
-    public string a_id { get; set; }
+    public int a_id { get; set; }
     public string a_indirim { get; set; }
     public string a_isktop { get; set; }
     public string a_kdvleddurum { get; set; }
@@ -46,7 +46,7 @@ public class TalepDetayModel
     public string a_tarih_time { get; set; }
     public string a_teslim_id { get; set; }
     public string a_tipi { get; set; }
-    public string a_tur { get; set; }
+    public int a_tur { get; set; }
     public string a_tuttop { get; set; }
     public string ozel_kod_1 { get; set; }
     public string ozel_kod_2 { get; set; }
@@ -65,9 +65,9 @@ public class TalepDetayModel
     public double? sbrmmik { get; set; }
     public string sdovadi { get; set; }
     public string sdovkur { get; set; }
-    public string sdovtur { get; set; }
+    public int sdovtur { get; set; }
     public string sdovtutharic { get; set; }
-    public string sfiyat { get; set; }
+    public double? sfiyat { get; set; }
     public int? sid { get; set; }
     public int sira { get; set; }
     public int? sirano { get; set; }
@@ -80,5 +80,5 @@ public class TalepDetayModel
     public decimal skdvo { get; set; }
     public string skod { get; set; }
     public double smik { get; set; }
-    public string stutar { get; set; }
+    public double? stutar { get; set; }
 }

@@ -18,7 +18,7 @@ public class TeklifBilgiMasterModel
     public string a_asfvno { get; set; }
     public int a_bloke { get; set; }
     public string a_bno { get; set; }
-    public string a_cari_id { get; set; }
+    public int? a_cari_id { get; set; }
     public string a_cdate { get; set; }
     public string a_chs_id { get; set; }
     public string a_ctime { get; set; }
@@ -70,7 +70,7 @@ public class TeklifBilgiMasterModel
     public string a_unvan1 { get; set; }
     public string a_ustyazi { get; set; }
     public string carikod { get; set; }
-    public string detaylar { get; set; }
+    public List<TeklifDetayModel> detaylar { get; set; }
     public string ozelkod1 { get; set; }
     public string ozelkod2 { get; set; }
     public string ozelkod3 { get; set; }

@@ -68,4 +68,5 @@ public class TeklifDetayModel
     public string seri_cikis { get; set; }
     public string seri_giris { get; set; }
     public string stokTakip { get; set; }
+    public string d_birim { get; set; }
 }

@@ -6,18 +6,18 @@ public class UretimEmriMamulModel
     public double? birim_fiyati { get; set; }
     public double? boyu { get; set; }
     public string doviz_adi { get; set; }
-    public string doviz_birim_fiyati { get; set; }
+    public double? doviz_birim_fiyati { get; set; }
     public int? doviz_id { get; set; }
     public double? doviz_kur { get; set; }
     public double? doviz_tutar { get; set; }
     public double? ek_fiyat { get; set; }
     public double? eni { get; set; }
-    public string fiyat { get; set; }
+    public double? fiyat { get; set; }
     public int? islem_sirasi { get; set; }
     public double? maliyet_dagilim_orani { get; set; }
-    public decimal miktar { get; set; }
-    public string miktar_metrekare { get; set; }
-    public string miktar_metrekup { get; set; }
+    public double? miktar { get; set; }
+    public double? miktar_metrekare { get; set; }
+    public double? miktar_metrekup { get; set; }
     public double? miktar_oran { get; set; }
     public int? sira_no { get; set; }
     public string stok_adi { get; set; }
@@ -28,6 +28,6 @@ public class UretimEmriMamulModel
     public int? stok_id { get; set; }
     public string stok_kod { get; set; }
     public short? tur { get; set; }
-    public decimal tutar { get; set; }
+    public double? tutar { get; set; }
     public double? yukseklik { get; set; }
 }

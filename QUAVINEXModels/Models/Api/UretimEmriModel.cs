@@ -16,8 +16,8 @@ public class UretimEmriModel
     public int? cari_id { get; set; }
     public string cari_siparis_no { get; set; }
     public string dokuman_izleme_no { get; set; }
-    public decimal? doviz_tutar { get; set; }
-    public decimal? doviz2_tutar { get; set; }
+    public double? doviz_tutar { get; set; }
+    public double? doviz2_tutar { get; set; }
     public string ek_aciklama { get; set; }
     public string etiket_aciklama1 { get; set; }
     public string etiket_aciklama10 { get; set; }
@@ -31,15 +31,15 @@ public class UretimEmriModel
     public string etiket_aciklama9 { get; set; }
     public string etiket_id { get; set; }
     public int? fire_ambar { get; set; }
-    public decimal? genel_toplam { get; set; }
-    public string hizmet_toplam { get; set; }
+    public double? genel_toplam { get; set; }
+    public double? hizmet_toplam { get; set; }
     public int id { get; set; }
     public string ihracat_aciklama { get; set; }
     public short? ihracat_akpas { get; set; }
     public short? kalite_kontrol_form_akpas { get; set; }
     public string kalite_kontrol_form_id { get; set; }
     public string kontrol_birimi { get; set; }
-    public decimal? malzeme_toplam { get; set; }
+    public double? malzeme_toplam { get; set; }
     public string mamul_sarf_hesaplama { get; set; }
     public decimal? masraf_toplam { get; set; }
     public bool otomatik_kod { get; set; }
@@ -53,11 +53,11 @@ public class UretimEmriModel
     public decimal surec { get; set; }
     public DateTime tarih { get; set; }
     public DateTime termin_tarih { get; set; }
-    public string toplam { get; set; }
+    public double? toplam { get; set; }
     public int? uretim_ambar { get; set; }
     public string uretim_no { get; set; }
     public string uretim_ozellikleri { get; set; }
-    public string uretim_toplam { get; set; }
+    public decimal? uretim_toplam { get; set; }
     public List<UretimEmriDetayModel> uretimemri_detay { get; set; }
     public List<UretimEmriMamulModel> uretimemri_mamul { get; set; }
     public string uretimemri_operasyon { get; set; }

@@ -13,5 +13,5 @@ public class UretimEmriPlanlamaDetayModel
     public bool siparis_disi { get; set; }
     public string stok { get; set; }
     public string stok_adi { get; set; }
-    public string stok_id { get; set; }
+    public int? stok_id { get; set; }
 }

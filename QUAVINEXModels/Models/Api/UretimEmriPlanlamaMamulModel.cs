@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class UretimEmriPlanlamaMamulModel
 {
     public int birim_katsayisi { get; set; }
-    public string durum { get; set; }
+    public UretimEmriDurumEnum durum { get; set; }
     public DateTime main_or_date { get; set; }
     public decimal main_or_miktar { get; set; }
     public string operasyon_adi { get; set; }

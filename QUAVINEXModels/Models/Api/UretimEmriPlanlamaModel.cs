@@ -4,7 +4,7 @@ public class UretimEmriPlanlamaModel
 {
     public string doviz_tutar { get; set; }
     public string doviz2_tutar { get; set; }
-    public string genel_toplam { get; set; }
+    public decimal? genel_toplam { get; set; }
     public string hizmet_toplam { get; set; }
     public string malzeme_toplam { get; set; }
     public string masraf_toplam { get; set; }

@@ -10,6 +10,6 @@ public class UretimPaketlemeMasterModel
     public string stok_adi { get; set; }
     public int? stok_id { get; set; }
     public string stok_kod { get; set; }
-    public string toplam_parca_miktari { get; set; }
+    public int? toplam_parca_miktari { get; set; }
     public int? miktar { get; set; }
 }

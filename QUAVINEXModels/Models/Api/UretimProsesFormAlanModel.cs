@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class UretimProsesFormAlanModel
 {
-    public string alan_id { get; set; }
+    public int alan_id { get; set; }
     public string deger { get; set; }
     public string master { get; set; }
     public ProsesFormTanimlariAlanModel tanim { get; set; }
