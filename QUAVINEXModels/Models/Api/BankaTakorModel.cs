@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class BankaTakorModel
+{
+    public int a_taksay { get; set; }
+}

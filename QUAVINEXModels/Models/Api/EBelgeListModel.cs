@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class EBelgeListModel
+{
+    public string ebelge_tip_list { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class GetInvoiceLineRequest
+{
+    public string satirlar { get; set; }
+}

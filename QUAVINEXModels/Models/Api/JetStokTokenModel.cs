@@ -1,0 +1,7 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class JetStokTokenModel
+{
+    public string key { get; set; }
+    public string password { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api.PobolModel;
+
+public class PobolGetProductDatum
+{
+    public string id { get; set; }
+}

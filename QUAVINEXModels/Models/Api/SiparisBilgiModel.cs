@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class SiparisBilgiModel
+{
+    public List<SiparisBilgiMasterModel> siparisList { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class SiparisListesiModel
+{
+    public string rapor { get; set; }
+}

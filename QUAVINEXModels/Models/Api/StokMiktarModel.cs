@@ -1,0 +1,10 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class StokMiktarModel
+{
+    public string id { get; set; }
+    public double kalan { get; set; }
+    public double min_stok { get; set; }
+    public double satis_fiyati { get; set; }
+    public int? stokId { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class TeklifRevBilgiModel
+{
+    public string teklifList { get; set; }
+}
