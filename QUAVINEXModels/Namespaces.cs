@@ -161,13 +161,6 @@ namespace QUAVINEXModels.DbModels.Muhasebe.Stok
     }
 }
 
-namespace QUAVINEXModels.Domain
-{
-    internal sealed class NamespacePlaceholder
-    {
-    }
-}
-
 namespace QUAVINEXModels.Enum
 {
     internal sealed class NamespacePlaceholder
@@ -1275,6 +1268,13 @@ namespace QUAVINEXModels.Utilities.Extensions
 }
 
 namespace QUAVINEXModels.Utilities.Providers
+{
+    internal sealed class NamespacePlaceholder
+    {
+    }
+}
+
+namespace QUAVINEXModels.Utilities.String
 {
     internal sealed class NamespacePlaceholder
     {

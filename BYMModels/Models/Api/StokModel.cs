@@ -17,7 +17,7 @@ public class StokModel
     public string a_gtipno { get; set; }
     public int a_sadur { get; set; }
     public int? a_sakdvor { get; set; }
-    public string a_sfiyat { get; set; }
+    public double a_sfiyat { get; set; }
     public bool a_tevora { get; set; }
     public string a_tevsat_id { get; set; }
     public int a_tevsataktif { get; set; }
@@ -45,4 +45,16 @@ public class StokModel
     public string prgkodu { get; set; }
     public string stok_kdv { get; set; }
     public string tip { get; set; }
+
+    public int _akpas { get; set; }
+    public int _atur { get; set; }
+    public int a_afiyat { get; set; }
+    public int a_afkurid { get; set; }
+    public string a_akdvdh { get; set; }
+    public int a_alkdvor { get; set; }
+    public int a_aon { get; set; }
+    public string a_kdvdh { get; set; }
+    public int a_sfkurid { get; set; }
+    public int a_son { get; set; }
+    public string a_tur { get; set; }
 }

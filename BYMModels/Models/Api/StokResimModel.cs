@@ -7,5 +7,5 @@ public class StokResimModel
     public string onizleme_url { get; set; }
     public string orjinal_url { get; set; }
     public int? sira { get; set; }
-    public string stok_id { get; set; }
+    public int stok_id { get; set; }
 }

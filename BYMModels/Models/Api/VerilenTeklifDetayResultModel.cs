@@ -8,7 +8,7 @@ public class VerilenTeklifDetayResultModel
     public string a_chs_id { get; set; }
     public int a_depno { get; set; }
     public string a_doc_no { get; set; }
-    public string a_fl_id { get; set; }
+    public int a_fl_id { get; set; }
     public string a_grup1 { get; set; }
     public string a_grup2 { get; set; }
     public string a_grup3 { get; set; }
@@ -16,14 +16,14 @@ public class VerilenTeklifDetayResultModel
     public string a_grup5 { get; set; }
     public string a_grup6 { get; set; }
     public string a_gtip { get; set; }
-    public string a_id { get; set; }
+    public int a_id { get; set; }
     public double a_kdvtevora { get; set; }
     public string a_kod { get; set; }
     public string a_sadece_doviz { get; set; }
     public long a_sube_id { get; set; }
-    public string a_tarih { get; set; }
-    public string a_tur { get; set; }
-    public int aa_ytlfiyati { get; set; }
+    public DateTime? a_tarih { get; set; }
+    public int a_tur { get; set; }
+    public double? aa_ytlfiyati { get; set; }
     public string adresAdi { get; set; }
     public string adresKodu { get; set; }
     public int alacakHesapTipi { get; set; }
@@ -114,7 +114,7 @@ public class VerilenTeklifDetayResultModel
     public string d_tip { get; set; }
     public int d_tl_fiyat { get; set; }
     public int d_toplanan { get; set; }
-    public string d_tur { get; set; }
+    public int d_tur { get; set; }
     public int d_turt1 { get; set; }
     public int d_turt2 { get; set; }
     public int d_tutar { get; set; }
@@ -141,8 +141,8 @@ public class VerilenTeklifDetayResultModel
     public string sbrm { get; set; }
     public int sbrmcarp { get; set; }
     public int sbrmdeg { get; set; }
-    public double sbrmfiy { get; set; }
-    public string sbrmliste { get; set; }
+    public double? sbrmfiy { get; set; }
+    public double? sbrmliste { get; set; }
     public double sbrmmik { get; set; }
     public string scari_kodu { get; set; }
     public int scari_sormst { get; set; }
@@ -151,9 +151,9 @@ public class VerilenTeklifDetayResultModel
     public int sdisticsatir { get; set; }
     public string sdovadi { get; set; }
     public bool sdoviz { get; set; }
-    public string sdovkur { get; set; }
+    public double? sdovkur { get; set; }
     public int sdovtipi { get; set; }
-    public string sdovtur { get; set; }
+    public int sdovtur { get; set; }
     public double sfiyat { get; set; }
     public int sfiyatfarkli { get; set; }
     public int sgrupno { get; set; }

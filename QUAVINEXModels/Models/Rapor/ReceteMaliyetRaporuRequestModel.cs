@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Rapor;
 
 public class ReceteMaliyetRaporuRequestModel
 {
-    public string mamul_birimi { get; set; }
+    public List<string> mamul_birimi { get; set; }
     public int seviye { get; set; }
     public List<int> stok { get; set; }
     public List<int> stok_tur { get; set; }

@@ -9,4 +9,6 @@ public class AylaraGoreAlimRaporuModel
     public string KDVTutari { get; set; }
     public string Miktar { get; set; }
     public string NetMiktar { get; set; }
+
+    public int yil { get; set; }
 }

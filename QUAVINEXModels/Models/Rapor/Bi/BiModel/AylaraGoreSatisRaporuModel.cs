@@ -9,4 +9,6 @@ public class AylaraGoreSatisRaporuModel
     public string KdvTutari { get; set; }
     public string Miktar { get; set; }
     public string NetMiktar { get; set; }
+
+    public int Yil { get; set; }
 }

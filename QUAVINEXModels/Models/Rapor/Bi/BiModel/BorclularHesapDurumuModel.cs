@@ -6,4 +6,8 @@ public class BorclularHesapDurumuModel
     public string Bakiye { get; set; }
     public string Borc { get; set; }
     public string Borclu { get; set; }
+
+    public string BorcluKodu { get; set; }
+    public string Personel { get; set; }
+    public string Sube { get; set; }
 }

@@ -3,4 +3,9 @@ namespace QUAVINEXModels.Models.Rapor.Bi.BiModel;
 public class CekSenetDurumuModel
 {
     public string Tutar { get; set; }
+
+    public string Cari { get; set; }
+    public DateTime? TanzimTarihi { get; set; }
+    public DateTime? VadeTarihi { get; set; }
+    public int durumId { get; set; }
 }

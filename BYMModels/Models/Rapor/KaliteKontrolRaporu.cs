@@ -1,0 +1,5 @@
+namespace BYMModels.Models.Rapor;
+
+public class KaliteKontrolRaporu
+{
+}

@@ -1,0 +1,5 @@
+namespace QUAVINEXModels.Domain;
+
+public class f1070348
+{
+}

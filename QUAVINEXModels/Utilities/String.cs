@@ -1,5 +1,0 @@
-namespace QUAVINEXModels.Utilities;
-
-public class String
-{
-}
