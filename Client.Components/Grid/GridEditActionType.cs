@@ -1,0 +1,8 @@
+namespace Client.Components.General
+{
+    public enum GridEditActionType
+    {
+        DataBinding,
+        EditingRowSave
+    }
+}

@@ -1,0 +1,8 @@
+namespace Client.Components.Models
+{
+    public class RowContextMenuItemTemplateContext
+    {
+        public int VisibleIndex { get; set; }
+        public object DataItem { get; set; }
+    }
+}

@@ -1,0 +1,187 @@
+using Client.Components.General;
+using Client.Components.General.Y_Grid;
+using Client.Components.General.Y_Grid.Configuration;
+using Client.Components.Models;
+using DevExpress.Blazor;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+
+namespace Client.Components.Grid
+{
+    public partial class YGrid<TItem> : ComponentBase
+    {
+        [Parameter] public GridConfig Config { get; set; }
+        [Parameter] public List<GridColumnConfig> Columns { get; set; }
+        [Parameter] public bool IsReadOnly { get; set; }
+        [Parameter] public IEnumerable<TItem> DataSource { get; set; }
+        [Parameter] public GridDevExtremeDataSource<TItem> DevExtremeDataSource { get; set; }
+        [Parameter] public string KeyFieldName { get; set; }
+        [Parameter] public object SelectedDataItem { get; set; }
+        [Parameter] public EventCallback<object> SelectedDataItemChanged { get; set; }
+        [Parameter] public EventCallback<IReadOnlyList<object>> SelectedDataItemsChanged { get; set; }
+        [Parameter] public EventCallback<GridRowClickEventArgs> RowDoubleClick { get; set; }
+        [Parameter] public EventCallback<RowContextMenuArgs> OnRowContextMenu { get; set; }
+        [Parameter] public EventCallback<GridEditModelSavingEventArgs> EditModelSaving { get; set; }
+        [Parameter] public EventCallback<GridCustomizeEditModelEventArgs> CustomizeEditModel { get; set; }
+        [Parameter] public Action<GridCustomizeElementEventArgs> CustomizeElement { get; set; }
+        [Parameter] public EventCallback<GridRowDeleteEventArgs> RowDelete { get; set; }
+        [Parameter] public RenderFragment ChildContent { get; set; }
+        [Parameter(CaptureUnmatchedValues = true)] public Dictionary<string, object> Attributes { get; set; }
+
+        public GridView GridRef { get; set; }
+
+        private object VeriKaynagi => DevExtremeDataSource != null ? DevExtremeDataSource : DataSource;
+
+        public object GetDataItem(int visibleIndex) => GridRef?.GetDataItem(visibleIndex);
+        public object GetFocusedDataItem() => GridRef?.GetFocusedDataItem();
+        public object SelectedDataItemValue => GridRef?.SelectedDataItem;
+        public IReadOnlyList<object> SelectedDataItems => GridRef?.SelectedDataItems ?? Array.Empty<object>();
+        public List<T> GetSelectedDatas<T>() => GridRef?.GetSelectedDatas<T>() ?? new List<T>();
+        public GridView GetGrid() => GridRef;
+        public void Reload() => GridRef?.Reload();
+        public void RefreshGrid() => GridRef?.Reload();
+        public void SelectRow(int visibleIndex, bool selected = true) => GridRef?.SelectRow(visibleIndex, selected);
+        public void DeselectDataItem(object dataItem) => GridRef?.DeselectDataItem(dataItem);
+        public Task DeselectAllAsync() => GridRef?.DeselectAllAsync() ?? Task.CompletedTask;
+        public Task SelectAllAsync() => GridRef?.SelectAllAsync() ?? Task.CompletedTask;
+        public bool IsEditing() => GridRef?.IsEditing() ?? false;
+        public bool IsEditingNewRow() => GridRef?.IsEditingNewRow() ?? false;
+        public Task SaveChangesAsync() => GridRef?.SaveChangesAsync() ?? Task.CompletedTask;
+        public Task StartEditNewRowAsync() => GridRef?.StartEditNewRowAsync() ?? Task.CompletedTask;
+        public Task CancelEditAsync() => GridRef?.CancelEditAsync() ?? Task.CompletedTask;
+        public EditContext GetEditContext() => GridRef?.GetEditContext();
+        public GridEditMode GetEditMode() => Config?.EditMode ?? GridEditMode.None;
+
+        // Seçili satırlar (yoksa tüm satırlar) üzerinde işlem yapılır, sonra grid yenilenir.
+        public async Task<TResult> ExecuteOperationAsync<TResult>(Func<IEnumerable<object>, Task<TResult>> operation)
+        {
+            IEnumerable<object> satirlar = SelectedDataItems.Count > 0 ? SelectedDataItems.ToList() : (DataSource?.Cast<object>().ToList() ?? new List<object>());
+            var sonuc = await operation(satirlar);
+            GridRef?.Reload();
+            StateHasChanged();
+            return sonuc;
+        }
+
+        private async Task BelgeAc(int visibleIndex)
+        {
+            if (RowDoubleClick.HasDelegate)
+                await RowDoubleClick.InvokeAsync(new GridRowClickEventArgs(GridRef?.Grid, visibleIndex, null, new MouseEventArgs()));
+        }
+
+        private static GridTextAlignment Hizalama(GridColumnConfig kolon) => kolon.Alignment switch
+        {
+            "right" => GridTextAlignment.Right,
+            "center" => GridTextAlignment.Center,
+            "left" => GridTextAlignment.Left,
+            _ => default
+        };
+
+        private static DevExpress.Blazor.GridColumnSortOrder SiralamaYonu(GridColumnConfig kolon) => kolon.ColumnSortOrder switch
+        {
+            "desc" => DevExpress.Blazor.GridColumnSortOrder.Descending,
+            "asc" => DevExpress.Blazor.GridColumnSortOrder.Ascending,
+            _ => default
+        };
+
+        private RenderFragment<GridDataColumnCellDisplayTemplateContext> HucreGorunumu(GridColumnConfig kolon)
+        {
+            if (kolon.DisplayTemplate != null)
+                return context => kolon.DisplayTemplate(context.DataItem);
+            if (kolon.ColumnType == GridColumnType.Checkbox)
+                return context => builder =>
+                {
+                    builder.OpenElement(0, "input");
+                    builder.AddAttribute(1, "type", "checkbox");
+                    builder.AddAttribute(2, "class", "form-check-input");
+                    builder.AddAttribute(3, "disabled", true);
+                    builder.AddAttribute(4, "checked", DegerDogruMu(kolon.GetValue(context.DataItem)));
+                    builder.CloseElement();
+                };
+            if (kolon.ValueProvider != null || kolon.ColumnType == GridColumnType.PageSelectBox)
+                return context => builder => builder.AddContent(0, kolon.GetDisplayText(context.DataItem));
+            return null;
+        }
+
+        private RenderFragment<GridDataColumnCellEditTemplateContext> HucreDuzenleyici(GridColumnConfig kolon)
+        {
+            if (IsReadOnly || kolon.ReadOnly) return null;
+            if (kolon.EditTemplate != null)
+                return context => kolon.EditTemplate(context.EditModel);
+            return context => builder => DuzenleyiciCiz(builder, kolon, context.EditModel);
+        }
+
+        private void DuzenleyiciCiz(RenderTreeBuilder builder, GridColumnConfig kolon, object model)
+        {
+            var deger = GridColumnConfig.ReadField(model, kolon.FieldName);
+            builder.OpenElement(0, "input");
+            switch (kolon.ColumnType)
+            {
+                case GridColumnType.Checkbox:
+                    builder.AddAttribute(1, "type", "checkbox");
+                    builder.AddAttribute(2, "class", "form-check-input");
+                    builder.AddAttribute(3, "checked", DegerDogruMu(deger));
+                    builder.AddAttribute(4, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, async e =>
+                    {
+                        var secili = e.Value is bool b && b;
+                        var tur = model?.GetType().GetProperty(kolon.FieldName)?.PropertyType;
+                        var hedef = tur == null ? null : Nullable.GetUnderlyingType(tur) ?? tur;
+                        GridColumnConfig.WriteField(model, kolon.FieldName, hedef == typeof(bool) ? secili : (object)(secili ? 1 : 0));
+                        await DegisiklikBildir(kolon, model);
+                    }));
+                    break;
+                case GridColumnType.Date:
+                    builder.AddAttribute(1, "type", "date");
+                    builder.AddAttribute(2, "class", "form-control form-control-sm");
+                    builder.AddAttribute(3, "value", deger is DateTime dt ? dt.ToString("yyyy-MM-dd") : "");
+                    builder.AddAttribute(4, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, async e =>
+                    {
+                        if (DateTime.TryParse(e.Value?.ToString(), out var tarih)) GridColumnConfig.WriteField(model, kolon.FieldName, tarih);
+                        await DegisiklikBildir(kolon, model);
+                    }));
+                    break;
+                default:
+                    var sayisal = kolon.ColumnType is GridColumnType.Double or GridColumnType.Int;
+                    builder.AddAttribute(1, "type", sayisal ? "number" : "text");
+                    builder.AddAttribute(2, "class", "form-control form-control-sm" + (sayisal ? " text-end" : ""));
+                    builder.AddAttribute(3, "value", deger is IFormattable f && sayisal ? f.ToString(null, System.Globalization.CultureInfo.InvariantCulture) : deger?.ToString());
+                    if (sayisal) builder.AddAttribute(4, "step", kolon.ColumnType == GridColumnType.Int ? "1" : "any");
+                    if (kolon.ColumnMaxValue.HasValue) builder.AddAttribute(5, "max", kolon.ColumnMaxValue.Value);
+                    builder.AddAttribute(6, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, async e =>
+                    {
+                        var metin = e.Value?.ToString();
+                        if (sayisal)
+                        {
+                            if (double.TryParse(metin, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var sayi))
+                            {
+                                if (kolon.ColumnMaxValue.HasValue && sayi > kolon.ColumnMaxValue.Value) sayi = kolon.ColumnMaxValue.Value;
+                                GridColumnConfig.WriteField(model, kolon.FieldName, sayi);
+                            }
+                        }
+                        else
+                            GridColumnConfig.WriteField(model, kolon.FieldName, metin);
+                        await DegisiklikBildir(kolon, model);
+                    }));
+                    if (kolon.KeyDownAction != null)
+                        builder.AddAttribute(7, "onkeydown", EventCallback.Factory.Create<KeyboardEventArgs>(this, e => kolon.KeyDownAction(model, e)));
+                    break;
+            }
+            builder.CloseElement();
+        }
+
+        private async Task DegisiklikBildir(GridColumnConfig kolon, object model)
+        {
+            if (kolon.ChangeAction != null) await kolon.ChangeAction(model);
+            StateHasChanged();
+        }
+
+        private static bool DegerDogruMu(object deger) => deger switch
+        {
+            bool b => b,
+            null => false,
+            string s => s == "1" || string.Equals(s, "true", StringComparison.OrdinalIgnoreCase),
+            _ => Convert.ToDouble(deger) != 0
+        };
+    }
+}
