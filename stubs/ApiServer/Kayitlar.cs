@@ -49,6 +49,9 @@ public class Kayitlar
     public (string tablo, Islem islem, string ust) Coz(string controller, string eylem, string verb)
     {
         var (tablo, islem, ust) = CozIc(controller, eylem, verb);
+        // "X/kart" is the card of X's own records when X has a root (sube/kart, firma/kart, kullanici/kart).
+        if (tablo.EndsWith("/kart", StringComparison.OrdinalIgnoreCase) && rotalar.KokVar(tablo[..^5]))
+            tablo = tablo[..^5];
         return (tablo, islem, string.Equals(tablo, ust, StringComparison.OrdinalIgnoreCase) ? null : ust);
     }
 
@@ -128,6 +131,8 @@ public class Kayitlar
             case Islem.Liste:
                 return Cevap.Tamam(r, Listele(r, tablo, ust));
             case Islem.Tekil:
+                if (sekil == "list")
+                    return Cevap.Tamam(r, Listele(r, tablo, ust));
                 return Cevap.Tamam(r, TekilBul(r, tablo, ust));
             case Islem.Oku:
                 {
@@ -407,12 +412,113 @@ public class Kayitlar
         var filtreler = r.Govde as JArray ?? (r.Govde as JObject)?.Properties().Select(x => x.Value).OfType<JArray>().FirstOrDefault();
         if (filtreler != null)
             liste = FiltreUygula(liste, filtreler);
+        if (!string.IsNullOrEmpty(r.Param("filter")))
+        {
+            try
+            {
+                var dx = Json.Parse(r.Param("filter"));
+                liste = liste.Where(o => DxKosul(o, dx)).ToList();
+            }
+            catch
+            {
+            }
+        }
+        if (!string.IsNullOrEmpty(r.Param("sort")))
+        {
+            try
+            {
+                IOrderedEnumerable<JObject> sirali = null;
+                foreach (var s in Json.Parse(r.Param("sort")).OfType<JObject>())
+                {
+                    var alan = Anahtar(new JArray(liste), (string)Json.Al(s, "selector") ?? "") ?? (string)Json.Al(s, "selector");
+                    var ters = Json.Al(s, "desc")?.Type == JTokenType.Boolean && (bool)Json.Al(s, "desc");
+                    Func<JObject, object> anahtar = o => SiralamaDegeri(Json.Al(o, alan));
+                    sirali = sirali == null
+                        ? (ters ? liste.OrderByDescending(anahtar, SiralamaKarsilastirici.Ornek) : liste.OrderBy(anahtar, SiralamaKarsilastirici.Ornek))
+                        : (ters ? sirali.ThenByDescending(anahtar, SiralamaKarsilastirici.Ornek) : sirali.ThenBy(anahtar, SiralamaKarsilastirici.Ornek));
+                }
+                if (sirali != null)
+                    liste = sirali.ToList();
+            }
+            catch
+            {
+            }
+        }
         var toplam = liste.Count;
         int.TryParse(r.Param("skip"), out var atla);
         IEnumerable<JObject> sayfa = liste.Skip(Math.Max(0, atla));
         if (int.TryParse(r.Param("take"), out var al) && al > 0)
             sayfa = sayfa.Take(al);
         return Cevap.Ham(new JObject { ["data"] = new JArray(sayfa), ["totalCount"] = toplam });
+    }
+
+    private static object SiralamaDegeri(JToken t)
+    {
+        var m = Json.Metin(t);
+        if (m == null) return null;
+        if (t?.Type is JTokenType.Integer or JTokenType.Float) return Convert.ToDecimal(((JValue)t).Value, CultureInfo.InvariantCulture);
+        if (Json.Tarih(m) is DateTime d) return d;
+        return m;
+    }
+
+    private sealed class SiralamaKarsilastirici : IComparer<object>
+    {
+        public static readonly SiralamaKarsilastirici Ornek = new();
+        public int Compare(object x, object y)
+        {
+            if (x == null) return y == null ? 0 : -1;
+            if (y == null) return 1;
+            if (x.GetType() == y.GetType() && x is IComparable c) return c.CompareTo(y);
+            return string.Compare(x.ToString(), y.ToString(), StringComparison.CurrentCultureIgnoreCase);
+        }
+    }
+
+    /// <summary>A DevExtreme filter: ["alan", "contains", "x"], or conditions joined with "and"/"or", or ["!", kosul].</summary>
+    private static bool DxKosul(JObject o, JToken f)
+    {
+        if (f is not JArray a || a.Count == 0)
+            return true;
+        if (a.Count == 2 && (string)a[0] == "!")
+            return !DxKosul(o, a[1]);
+        if (a.Count >= 2 && a[0].Type == JTokenType.String && a[1].Type == JTokenType.String && a[1].ToString() is not ("and" or "or"))
+        {
+            var alan = (string)a[0];
+            var op = ((string)a[1]).ToLowerInvariant();
+            var deger = a.Count > 2 ? Json.Metin(a[2]) ?? "" : "";
+            var k = o.Properties().FirstOrDefault(p => p.Name.Equals(alan, StringComparison.OrdinalIgnoreCase))?.Value;
+            if (k == null)
+                return true;
+            var m = Json.Metin(k) ?? "";
+            int Karsilastir()
+            {
+                if (decimal.TryParse(m, NumberStyles.Any, CultureInfo.InvariantCulture, out var x) && decimal.TryParse(deger, NumberStyles.Any, CultureInfo.InvariantCulture, out var y)) return x.CompareTo(y);
+                if (Json.Tarih(m) is DateTime dx && Json.Tarih(deger) is DateTime dy) return dx.CompareTo(dy);
+                return string.Compare(m, deger, StringComparison.CurrentCultureIgnoreCase);
+            }
+            return op switch
+            {
+                "contains" => m.Contains(deger, StringComparison.CurrentCultureIgnoreCase),
+                "notcontains" => !m.Contains(deger, StringComparison.CurrentCultureIgnoreCase),
+                "startswith" => m.StartsWith(deger, StringComparison.CurrentCultureIgnoreCase),
+                "endswith" => m.EndsWith(deger, StringComparison.CurrentCultureIgnoreCase),
+                "=" => Json.Esit(k, deger),
+                "<>" => !Json.Esit(k, deger),
+                ">" => Karsilastir() > 0,
+                ">=" => Karsilastir() >= 0,
+                "<" => Karsilastir() < 0,
+                "<=" => Karsilastir() <= 0,
+                _ => true
+            };
+        }
+        bool? sonuc = null;
+        var baglac = "and";
+        foreach (var e in a)
+        {
+            if (e.Type == JTokenType.String) { baglac = ((string)e).ToLowerInvariant(); continue; }
+            var b = DxKosul(o, e);
+            sonuc = sonuc == null ? b : baglac == "or" ? sonuc.Value || b : sonuc.Value && b;
+        }
+        return sonuc ?? true;
     }
 
     private static IEnumerable<JObject> GelenKayitlar(ApiRequest r)

@@ -37,6 +37,9 @@ public class RouteTable
 
     public bool YolVar(string yol) => yollar.Contains(yol);
 
+    /// <summary>The controller has routes on its root (its own records).</summary>
+    public bool KokVar(string controller) => rotalar.Any(r => r.Action == "" && string.Equals(r.Controller, controller, StringComparison.OrdinalIgnoreCase));
+
     public Rota Bul(string yol, string verb)
     {
         yol = yol.Trim('/');

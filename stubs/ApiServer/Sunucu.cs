@@ -18,6 +18,7 @@ public class Sunucu
     private readonly Kayitlar kayitlar;
     private readonly Numaralar numaralar;
     private readonly Raporlar raporlar;
+    private readonly Ozel ozel;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -29,6 +30,7 @@ public class Sunucu
         kayitlar = new Kayitlar(store, rotalar);
         numaralar = new Numaralar(store, kayitlar);
         raporlar = new Raporlar(store, kayitlar);
+        ozel = new Ozel(store, kayitlar, raporlar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -92,7 +94,9 @@ public class Sunucu
             r.FirmaId = oturum.Value<int?>("firmaid");
             r.DbId = oturum.Value<int?>("dbid");
         }
-        var acik = Auth.AcikYollar.Contains(r.Rota.Yol) || Auth.AcikYollar.Contains(r.Yol);
+        // The Excel template download of the client's own controller asks without a token.
+        var acik = Auth.AcikYollar.Contains(r.Rota.Yol) || Auth.AcikYollar.Contains(r.Yol)
+            || (r.Verb == "GET" && r.Rota.Yol.Equals("excelimport", StringComparison.OrdinalIgnoreCase));
         if (!acik && oturum == null)
             return Cevap.Yetkisiz();
 
@@ -108,6 +112,14 @@ public class Sunucu
                 return Dashboard(r);
             case "dashboard" when a == "authlog":
                 return GirisLoglari(r);
+            case "dashboard":
+                return ozel.DashboardKartlari(r);
+            case "bymgenel" when a == "kayitsayisi":
+                return ozel.KayitSayisi(r);
+            case "excelimport" when a is "import" or "status":
+                return ozel.Excel(r, a);
+            case var _ when a == "filtrelistesi":
+                return ozel.FiltreListesi(r, r.Rota.Controller);
             case "bymgenel" when a == "gettranslations":
                 return CeviriGetir(r);
             case "bymgenel" when a == "inserttranslations":
