@@ -71,6 +71,24 @@ public class Numaralar
                 }
             case ("maxid", "alllist"):
                 return Cevap.Tamam(r, new JArray(store.Kayitlar(MaxId).OfType<JObject>().Select(x => MaxIdSatiri(Json.Metin(x["Id"]), Json.Metin(x["FP"])))));
+            case ("maxid", "getir"):
+                {
+                    // kod=max: the highest stored invoice id (of the year); else the next document
+                    // number of the invoices with that code (d_kod) in the branch.
+                    var fatura = store.Kayitlar("fatura").OfType<JObject>().ToList();
+                    if (string.Equals(r.Param("kod"), "max", StringComparison.OrdinalIgnoreCase))
+                    {
+                        var yil = r.Param("year");
+                        var enBuyuk = fatura.Where(o => string.IsNullOrEmpty(yil) || o.Properties().Where(p => Kayitlar.TarihAnahtari(p.Name)).Select(p => Json.Tarih(p.Value)).FirstOrDefault(d => d != null)?.Year.ToString() == yil)
+                            .Select(o => int.TryParse(Json.Metin(Json.Al(o, Json.IdAnahtari(o) ?? "a_id")), out var n) ? n : 0).DefaultIfEmpty(0).Max();
+                        return Cevap.Tamam(r, enBuyuk);
+                    }
+                    var dKod = r.Param("d_kod");
+                    var sube = r.Param("subeId");
+                    var secili = fatura.Where(o => (string.IsNullOrEmpty(dKod) || Json.Esit(Json.Al(o, "a_kod"), dKod)) && (Json.Bos(sube) || Json.Al(o, "a_sube_id") == null || Json.Esit(Json.Al(o, "a_sube_id"), sube)));
+                    var degerler = secili.Select(o => Json.Metin(Json.Al(o, "a_bno") ?? Json.Al(o, "a_belge_no"))).Where(x => !string.IsNullOrEmpty(x));
+                    return Cevap.Tamam(r, SonrakiKod(degerler, "", 6));
+                }
             case ("ceksenet", "bordromaxid"):
                 return Cevap.Tamam(r, NumaratorNo(r.Param("tur", "id"), "P", true));
         }

@@ -138,6 +138,28 @@ public class Sunucu
                 return Cevap.Tamam(r, new JArray(kayitlar.Filtrele(store.Kayitlar(IstekLoglari), r.Parametreler, null)));
         }
 
+        if (c == "uretimemri" && a == "islem")
+        {
+            // Updates the posted work orders and answers the CheckSession values of those it stored.
+            var guncellenen = kayitlar.Guncelle(r, "uretimemri");
+            return Cevap.Tamam(r, new JArray(guncellenen.Select(x => Json.Al(x, "CheckSession")).Where(x => x != null && x.Type != JTokenType.Null)));
+        }
+        if (c == "fatura" && a == "alisfaturasionaydevir")
+        {
+            // fonaydurum 1 approves the purchase invoice, 0 takes the approval back.
+            var id = r.Param("fid", "id");
+            var onay = r.Param("fonaydurum") == "1";
+            var kayit = store.Degistir("fatura", l =>
+            {
+                var k = l.OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, Json.IdAnahtari(o) ?? "a_id"), id));
+                if (k == null) return null;
+                var alan = k.Properties().FirstOrDefault(p => (p.Name.StartsWith("a_onay", StringComparison.OrdinalIgnoreCase) || p.Name.StartsWith("onay", StringComparison.OrdinalIgnoreCase)) && !p.Name.Contains("iptal", StringComparison.OrdinalIgnoreCase))?.Name ?? "a_onay";
+                k[alan] = onay;
+                return (JObject)k.DeepClone();
+            });
+            return kayit == null ? Cevap.Hata("kayitbulunamadi") : Cevap.Tamam(r, kayit);
+        }
+
         var numara = numaralar.Isle(r, c, a);
         if (numara != null)
             return numara;

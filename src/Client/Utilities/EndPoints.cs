@@ -636,6 +636,8 @@ public static class EndPoints
     public static ApiRequestOption JetStokProductGet { get; private set; } = new("jetstok", "product/detail", RequestType.GET);
     public static ApiRequestOption JetStokProductDelete { get; private set; } = new("jetstok", "product/Delete", RequestType.DELETE);
     public static ApiRequestOption ERPToJetStokCreate { get; private set; } = new("jetstok", "erpdenjetstokolustur", RequestType.POST);
+    public static ApiRequestOption SyvetoMembersList { get; private set; } = new("syveto", "memberslist", RequestType.GET);
+    public static ApiRequestOption SyvetoMemberDelete { get; private set; } = new("syveto", "member", RequestType.DELETE);
     public static ApiRequestOption JetStokToR1 { get; private set; } = new("jetstok", "jetstoksiparis", RequestType.POST);
     public static ApiRequestOption JetStokStokGet { get; private set; } = new("jetstok", "jetstokstok", RequestType.GET);
 
@@ -713,6 +715,8 @@ public static class EndPoints
     public static ApiRequestOption OperasyonYogunluk { get; private set; } = new("uretimemri", "oprsyogunluk", RequestType.GET);
     public static ApiRequestOption SiparistenUretimPost { get; private set; } = new("uretimemri", "insertfromsiparis", RequestType.POST);
     public static ApiRequestOption UretimEmriGetUrunAgaci { get; private set; } = new("uretimemri", "urunagaci", RequestType.GET);
+    public static ApiRequestOption UretimEmriUpdateIslem { get; private set; } = new("uretimemri", "islem", RequestType.PUT);
+    public static ApiRequestOption GetUretimEmriRota { get; private set; } = new("uretimemri", "rota", RequestType.GET);
 
     #endregion
 
@@ -969,6 +973,7 @@ public static class EndPoints
     /// </summary>
     public static ApiRequestOption FaturaGetAlisFaturasiFiyatGuncelle { get; private set; } = new("fatura", "alisfaturasifiyatguncelle", RequestType.GET);
     public static ApiRequestOption FaturaPostAlisFaturasiFiyatGuncelle { get; private set; } = new("fatura", "alisfaturasifiyatguncelle", RequestType.POST);
+    public static ApiRequestOption AlisFaturasiOnayDevirGet { get; private set; } = new("fatura", "alisfaturasionaydevir", RequestType.GET);
     /// <summary>
     /// faturacevir reads with GET and writes with POST on the same action text.
     /// </summary>
@@ -998,6 +1003,7 @@ public static class EndPoints
     public static ApiRequestOption UpdateTeklif { get; private set; } = new("teklif", RequestType.PUT);
     public static ApiRequestOption DeleteTeklif { get; private set; } = new("teklif", RequestType.DELETE);
     public static ApiRequestOption GetVerilenTeklifDetay { get; private set; } = new("teklif", "verilenteklifdetay", RequestType.GET);
+    public static ApiRequestOption VerilenTeklifSave { get; private set; } = new("teklif", "verilenteklifkaydet", RequestType.POST);
     public static ApiRequestOption TeklifBelgeBag { get; private set; } = new("teklif", "belgebag", RequestType.POST);
     public static ApiRequestOption TeklifFiltreListesi { get; private set; } = new("teklif", "filtrelistesi", RequestType.GET);
     public static ApiRequestOption TeklifOnay { get; private set; } = new("teklif", "teklifonay", RequestType.POST);
@@ -1021,6 +1027,7 @@ public static class EndPoints
 
     public static ApiRequestOption GetMaxId { get; private set; } = new("maxid", RequestType.GET);
     public static ApiRequestOption GetMaxIdListByTur { get; private set; } = new("maxid", "getlistbytur", RequestType.GET);
+    public static ApiRequestOption MaxIdGetirGet { get; private set; } = new("maxid", "getir", RequestType.GET);
 
     #endregion
 
