@@ -42,7 +42,7 @@ public class Auth
 
     public static readonly HashSet<string> AcikYollar = new(StringComparer.OrdinalIgnoreCase)
     {
-        "auth/login", "auth/company", "auth/searchcompany", "auth/createtoken", "auth/checktoken", "auth/2fa",
+        "auth/login", "auth/company", "auth/searchcompany", "auth/createtoken", "auth/checktoken", "auth/userid", "auth/2fa",
         "forgot-password/reset-password-mail", "forgot-password/verify-code", "forgot-password/set-new-password",
         "bymgenel/gettranslations", "bymgenel/inserttranslations"
     };

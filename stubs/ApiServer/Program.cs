@@ -25,7 +25,7 @@ public static class Program
         var ayar = builder.Configuration;
         builder.Logging.SetMinimumLevel(Microsoft.Extensions.Logging.LogLevel.Warning);
 
-        var urls = (ayar["Urls"] ?? "http://127.0.0.1:5080").Split(';', StringSplitOptions.RemoveEmptyEntries).Select(Yerel).ToArray();
+        var urls = (ayar["Urls"] ?? "http://127.0.0.1:5180").Split(';', StringSplitOptions.RemoveEmptyEntries).Select(Yerel).ToArray();
         builder.WebHost.UseUrls(urls);
 
         var klasor = ayar["DataFolder"] ?? "data";
@@ -50,7 +50,7 @@ public static class Program
     private static string Yerel(string url)
     {
         if (!Uri.TryCreate(url.Replace("*", "localhost").Replace("+", "localhost"), UriKind.Absolute, out var u))
-            return "http://127.0.0.1:5080";
+            return "http://127.0.0.1:5180";
         return $"{u.Scheme}://127.0.0.1:{u.Port}";
     }
 

@@ -72,7 +72,7 @@ public class Sunucu
                     ["durum"] = (c.Govde as JObject)?["DURUM"],
                     ["ip"] = r.IstemciIp
                 });
-                while (l.Count > 5000) l.RemoveAt(0);
+                while (l.Count > 1000) l.RemoveAt(0);
                 return 0;
             });
         }
