@@ -11,15 +11,16 @@ public static class Program
     /// <summary>
     /// Settings (appsettings.json, then environment, then command line, e.g.
     /// --Urls=http://127.0.0.1:0 --DataFolder=/tmp/x): Urls (any host is turned into 127.0.0.1),
-    /// DataFolder (relative to the program's folder), SeedFolder, Jwt:Key, Jwt:Minutes, RequestLog.
+    /// DataFolder (relative to the "apiserver" folder beside the program), SeedFolder, Jwt:Key, Jwt:Minutes, RequestLog.
     /// After StartAsync, app.Urls holds the bound address (port 0 picks a free one).
     /// </summary>
     public static WebApplication Build(string[] args)
     {
+        var kok = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location) ?? AppContext.BaseDirectory, "apiserver");
         var builder = WebApplication.CreateBuilder(new WebApplicationOptions
         {
             Args = args,
-            ContentRootPath = AppContext.BaseDirectory,
+            ContentRootPath = kok,
             ApplicationName = typeof(Program).Assembly.GetName().Name
         });
         var ayar = builder.Configuration;
@@ -30,13 +31,13 @@ public static class Program
 
         var klasor = ayar["DataFolder"] ?? "data";
         if (!Path.IsPathRooted(klasor))
-            klasor = Path.Combine(AppContext.BaseDirectory, klasor);
+            klasor = Path.Combine(kok, klasor);
         var seed = ayar["SeedFolder"] ?? "seed";
         if (!Path.IsPathRooted(seed))
-            seed = Path.Combine(AppContext.BaseDirectory, seed);
+            seed = Path.Combine(kok, seed);
 
         var store = new Store(klasor, seed);
-        var rotalar = new RouteTable(Path.Combine(AppContext.BaseDirectory, "routes.tsv"));
+        var rotalar = new RouteTable(Path.Combine(kok, "routes.tsv"));
         var auth = new Auth(store, ayar["Jwt:Key"], int.TryParse(ayar["Jwt:Minutes"], out var dk) ? dk : 720);
         var sunucu = new Sunucu(store, rotalar, auth, !string.Equals(ayar["RequestLog"], "false", StringComparison.OrdinalIgnoreCase));
         builder.Services.AddSingleton(store);
