@@ -538,8 +538,8 @@ public class Kayitlar
 
     /// <summary>
     /// A document comes as {xBaslik/xMaster: header, xSatir/xDetay: [lines], other values}: it is
-    /// stored as one record, the header's values at the top with the line arrays and the other
-    /// values beside them, so lists show headers and the record keeps its lines.
+    /// stored as it came, with the header's values also copied to the top, so lists show headers,
+    /// the record keeps its lines and callers that read the nested shape back get it.
     /// </summary>
     public static JObject Duzle(JObject gelen)
     {
@@ -548,12 +548,22 @@ public class Kayitlar
             ?? (nesneler.Count == 1 && gelen.Properties().Any(p => p.Value is JArray) ? nesneler[0] : null);
         if (baslik == null)
             return gelen;
-        var duz = (JObject)baslik.Value.DeepClone();
-        foreach (var p in gelen.Properties())
-            if (p != baslik && duz.Property(p.Name, StringComparison.OrdinalIgnoreCase) == null)
+        var duz = (JObject)gelen.DeepClone();
+        foreach (var p in ((JObject)baslik.Value).Properties())
+            if (duz.Property(p.Name, StringComparison.OrdinalIgnoreCase) == null)
                 duz[p.Name] = p.Value.DeepClone();
         duz["_baslik"] = baslik.Name;
         return duz;
+    }
+
+    /// <summary>The record's new id also goes into its nested header, which callers may read back as sent.</summary>
+    private static void BaslikIdYaz(JObject kayit, string anahtar, JToken id)
+    {
+        if (Json.Metin(kayit["_baslik"]) is string ad && kayit[ad] is JObject baslik)
+        {
+            var p = baslik.Properties().FirstOrDefault(x => x.Name.Equals(anahtar, StringComparison.OrdinalIgnoreCase));
+            if (p != null) p.Value = id.DeepClone();
+        }
     }
 
     private static IEnumerable<JArray> SatirDizileri(JObject kayit) =>
@@ -629,6 +639,7 @@ public class Kayitlar
                 {
                     var gercekAd = k.Properties().FirstOrDefault(p => p.Name.Equals(anahtar, StringComparison.OrdinalIgnoreCase))?.Name ?? anahtar;
                     k[gercekAd] = YeniId(l, anahtar);
+                    BaslikIdYaz(k, anahtar, k[gercekAd]);
                 }
                 SatirIdleri(l, k);
                 l.Add(k);
@@ -669,7 +680,9 @@ public class Kayitlar
                     {
                         var gercekAd = k.Properties().FirstOrDefault(p => p.Name.Equals(anahtar, StringComparison.OrdinalIgnoreCase))?.Name ?? anahtar;
                         k[gercekAd] = YeniId(l, anahtar);
+                        BaslikIdYaz(k, anahtar, k[gercekAd]);
                     }
+                    SatirIdleri(l, k);
                     l.Add(k);
                     sonuc.Add(k);
                     continue;
