@@ -85,13 +85,17 @@ public class Kayitlar
             return (controller, Islem.Sil, null);
         if (e == "deletedet" || e == "detsil" || e == "deletedetay" || (e.Contains("satir") && (verb == "DELETE" || e.EndsWith("sil"))))
             return (controller, Islem.DetaySil, null);
-        if (e.EndsWith("bilgi") && e.Length > 5)
+        if (e.EndsWith("bilgi"))
             return (AltTablo(controller, eylem[..^5]), Islem.Bilgi, controller);
+        if (e == "defaultget")
+            return (controller, Islem.Tekil, null);
+        if (e == "default" && verb == "PUT")
+            return (controller, Islem.Guncelle, null);
         if (e.EndsWith("detay") && verb == "GET")
             return (AltTablo(controller, eylem[..^5]), Islem.Detay, controller);
         if (TekilEylemleri.Contains(e))
             return (controller, Islem.Tekil, null);
-        foreach (var (ekler, isl) in new[] { (new[] { "ekle", "insert", "kaydet", "save", "add" }, Islem.Ekle), (new[] { "guncelle", "update" }, Islem.Guncelle) })
+        foreach (var (ekler, isl) in verb == "GET" ? [] : new[] { (new[] { "ekle", "insert", "kaydet", "save", "add" }, Islem.Ekle), (new[] { "guncelle", "update" }, Islem.Guncelle) })
         {
             var ek = ekler.FirstOrDefault(x => e.EndsWith(x) && e.Length > x.Length);
             if (ek != null)
@@ -103,7 +107,7 @@ public class Kayitlar
             if (on.StartsWith("get", StringComparison.OrdinalIgnoreCase)) on = on[3..];
             return (AltTablo(controller, on), Islem.Liste, controller);
         }
-        if (e.StartsWith("delete") || e.EndsWith("sil"))
+        if (verb != "GET" && (e.StartsWith("delete") || e.EndsWith("sil")))
         {
             var on = e.StartsWith("delete") ? eylem[6..] : eylem[..^3];
             return (AltTablo(controller, on), Islem.Sil, controller);
@@ -148,6 +152,9 @@ public class Kayitlar
                         return Cevap.Tamam(r, Json.Metin(TekilBul(r, tablo, ust)));
                     return Cevap.Tamam(r, Listele(r, tablo, ust));
                 }
+            case Islem.Ekle when sekil == "list" && ust != null:
+                // A posted request that asks for rows (integrations, lookups): the rows stored under the route.
+                return Cevap.Tamam(r, Listele(r, tablo, ust));
             case Islem.Ekle:
                 {
                     var eklenen = Ekle(r, tablo);
@@ -155,7 +162,9 @@ public class Kayitlar
                 }
             case Islem.Guncelle:
                 {
-                    var guncellenen = Guncelle(r, tablo);
+                    // Only a root PUT or an update action adds a record it does not find.
+                    var ekleyebilir = string.IsNullOrEmpty(r.Rota.Action) || GuncelleEylemleri.Contains(r.Rota.Action) || r.Rota.Action.Equals("default", StringComparison.OrdinalIgnoreCase);
+                    var guncellenen = Guncelle(r, tablo, ekleyebilir);
                     return Cevap.Tamam(r, Yanit(guncellenen, sekil, false));
                 }
             case Islem.Sil:
@@ -662,7 +671,7 @@ public class Kayitlar
         }
     }
 
-    public List<JObject> Guncelle(ApiRequest r, string tablo)
+    public List<JObject> Guncelle(ApiRequest r, string tablo, bool ekleyebilir = true)
     {
         var gelen = GelenKayitlar(r).Select(x => (JObject)x.DeepClone()).ToList();
         return store.Degistir(tablo, l =>
@@ -676,6 +685,8 @@ public class Kayitlar
                 var varolan = id == null ? null : l.OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, anahtar), id));
                 if (varolan == null)
                 {
+                    if (!ekleyebilir)
+                        continue;
                     if (Json.Bos(id))
                     {
                         var gercekAd = k.Properties().FirstOrDefault(p => p.Name.Equals(anahtar, StringComparison.OrdinalIgnoreCase))?.Name ?? anahtar;
