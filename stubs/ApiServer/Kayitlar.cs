@@ -112,6 +112,9 @@ public class Kayitlar
             var on = e.StartsWith("delete") ? eylem[6..] : eylem[..^3];
             return (AltTablo(controller, on), Islem.Sil, controller);
         }
+        // A PUT-only action (uretimemri/durum, plan, operasyondet) changes the controller's record.
+        if (verb == "PUT" && !rotalar.Verbler(controller + "/" + eylem).Contains("POST") && rotalar.KokVar(controller))
+            return (controller, Islem.Guncelle, null);
         return (controller + "/" + eylem, VerbIslemi(), controller);
     }
 

@@ -37,6 +37,9 @@ public class RouteTable
 
     public bool YolVar(string yol) => yollar.Contains(yol);
 
+    /// <summary>The verbs the route table knows for a path.</summary>
+    public HashSet<string> Verbler(string yol) => rotalar.Where(r => string.Equals(r.Yol, yol, StringComparison.OrdinalIgnoreCase)).Select(r => r.Verb).ToHashSet();
+
     /// <summary>The controller has routes on its root (its own records).</summary>
     public bool KokVar(string controller) => rotalar.Any(r => r.Action == "" && string.Equals(r.Controller, controller, StringComparison.OrdinalIgnoreCase));
 
