@@ -272,6 +272,12 @@ public class Kayitlar
                 continue;
             else
                 anahtar = Anahtar(kayitlar, ad);
+            if (anahtar == null && (ad.Equals("yil", StringComparison.OrdinalIgnoreCase) || ad.Equals("year", StringComparison.OrdinalIgnoreCase)) && int.TryParse(deger, out var yil))
+            {
+                // A year the rows do not carry as a key bounds their date.
+                sonuc = sonuc.Where(o => TarihAraliginda(o, new DateTime(yil, 1, 1), new DateTime(yil, 12, 31)));
+                continue;
+            }
             if (anahtar == null)
                 continue;
             var secenekler = degerler.Where(d => !Json.Bos(d)).SelectMany(d => d.Split(',')).Select(d => d.Trim()).ToList();
