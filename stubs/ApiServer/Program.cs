@@ -11,12 +11,12 @@ public static class Program
     /// <summary>
     /// Settings (appsettings.json, then environment, then command line, e.g.
     /// --Urls=http://127.0.0.1:0 --DataFolder=/tmp/x): Urls (any host is turned into 127.0.0.1),
-    /// DataFolder (relative to the "apiserver" folder beside the program), SeedFolder, Jwt:Key, Jwt:Minutes, RequestLog.
+    /// DataFolder (relative to the "apistandin" folder beside the program), SeedFolder, Jwt:Key, Jwt:Minutes, RequestLog.
     /// After StartAsync, app.Urls holds the bound address (port 0 picks a free one).
     /// </summary>
     public static WebApplication Build(string[] args)
     {
-        var kok = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location) ?? AppContext.BaseDirectory, "apiserver");
+        var kok = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location) ?? AppContext.BaseDirectory, "apistandin");
         var builder = WebApplication.CreateBuilder(new WebApplicationOptions
         {
             Args = args,
