@@ -18,7 +18,7 @@ using Client.Components.ModernSelectBox;
 using Client.Components.Resources;
 using Client.Components.SingleLine;
 using Client.Components.Utilities;
-using Client.Constants;
+using Client.Utilities;
 using Client.Models.Api;
 using Client.Models.Crud;
 using Client.Models.Results;

@@ -18,7 +18,7 @@ using Client.Models.Results;
 using Client.Pages.Stok;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Constants;
+using static Client.Utilities.Constants;
 using DevExpress.Blazor;
 using DevExpress.ClipboardSource.SpreadsheetML;
 using DevExpress.Pdf.Native.BouncyCastle.Utilities;

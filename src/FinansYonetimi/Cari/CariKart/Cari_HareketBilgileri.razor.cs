@@ -12,7 +12,7 @@ using System.Net.Http.Headers;
 using System.Security.Claims;
 using DevExpress.Xpo;
 using Client.Components.Resources;
-using Client.Constants;
+using Client.Utilities;
 using DevExpress.Blazor;
 using Client.Services;
 using Client.Components.Models;

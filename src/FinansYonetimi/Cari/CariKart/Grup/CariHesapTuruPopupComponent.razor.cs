@@ -2,7 +2,7 @@ using QUAVINEXModels.Utilities;
 using Client.Components.General;
 using Client.Components.InputGroups;
 using Client.Components.Utilities;
-using Client.Constants;
+using Client.Utilities;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;
