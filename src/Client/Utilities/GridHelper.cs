@@ -77,8 +77,8 @@ namespace Client.Utilities
 
             if (Gorunur(visible, textPermission, permissionManager))
             {
-                ust.AltOgeler.Add(item);
                 int index = ust.Args.Items.IndexOf(ust.SonOge());
+                ust.AltOgeler.Add(item);
                 if (index >= 0)
                     ust.Args.Items.Insert(index + 1, item);
             }
