@@ -1,0 +1,8 @@
+namespace Client.Components.Models
+{
+    public enum TooltipTheme
+    {
+        Light,
+        Dark
+    }
+}
