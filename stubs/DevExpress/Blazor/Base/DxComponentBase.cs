@@ -10,19 +10,21 @@ namespace DevExpress.Blazor
         [Parameter(CaptureUnmatchedValues = true)] public Dictionary<string, object> AdditionalAttributes { get; set; }
         [Parameter] public string CssClass { get; set; }
 
-        static readonly ConcurrentDictionary<Type, Dictionary<string, PropertyInfo>> stringParameters = new();
+        static readonly ConcurrentDictionary<Type, Dictionary<string, PropertyInfo>> parameterProperties = new();
 
-        // Decompiled callers box their values, so a text parameter may arrive as another object
-        // (a LocalizedString, say); it is turned into its text here.
+        // Decompiled callers box their values, so a parameter may arrive as another type than it
+        // is declared with: a text as a LocalizedString, a number as another kind of number. Such
+        // values are converted here, so the parameter gets what the caller meant.
         public override Task SetParametersAsync(ParameterView parameters)
         {
-            var texts = stringParameters.GetOrAdd(GetType(), t => t.GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.PropertyType == typeof(string) && p.GetCustomAttribute<ParameterAttribute>() != null)
-                .ToDictionary(p => p.Name, StringComparer.OrdinalIgnoreCase));
-            var needsText = false;
+            var props = parameterProperties.GetOrAdd(GetType(), t => t.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.GetCustomAttribute<ParameterAttribute>() != null)
+                .GroupBy(p => p.Name, StringComparer.OrdinalIgnoreCase)
+                .ToDictionary(g => g.Key, g => g.First(), StringComparer.OrdinalIgnoreCase));
+            var needed = false;
             foreach (var p in parameters)
-                if (!p.Cascading && p.Value != null && p.Value is not string && texts.ContainsKey(p.Name)) { needsText = true; break; }
-            if (!needsText) return base.SetParametersAsync(parameters);
+                if (!p.Cascading && NeedsConversion(props, p.Name, p.Value)) { needed = true; break; }
+            if (!needed) return base.SetParametersAsync(parameters);
 
             var values = new Dictionary<string, object>();
             foreach (var p in parameters)
@@ -32,9 +34,26 @@ namespace DevExpress.Blazor
                     GetType().GetProperty(p.Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(this, p.Value);
                     continue;
                 }
-                values[p.Name] = p.Value != null && p.Value is not string && texts.ContainsKey(p.Name) ? p.Value.ToString() : p.Value;
+                values[p.Name] = NeedsConversion(props, p.Name, p.Value) ? Convert(props[p.Name].PropertyType, p.Value) : p.Value;
             }
             return base.SetParametersAsync(ParameterView.FromDictionary(values));
+        }
+
+        static bool NeedsConversion(Dictionary<string, PropertyInfo> props, string name, object value)
+        {
+            if (value == null || !props.TryGetValue(name, out var prop) || prop.PropertyType.IsInstanceOfType(value)) return false;
+            var target = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
+            if (target == typeof(string)) return true;
+            return IsNumber(target) && IsNumber(value.GetType());
+        }
+
+        static bool IsNumber(Type t) => t.IsPrimitive && t != typeof(bool) && t != typeof(char) || t == typeof(decimal);
+
+        static object Convert(Type type, object value)
+        {
+            var target = Nullable.GetUnderlyingType(type) ?? type;
+            if (target == typeof(string)) return value.ToString();
+            return System.Convert.ChangeType(value, target, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         // Unmatched values that an HTML element can carry: plain values and on* handlers.

@@ -41,5 +41,6 @@ namespace DevExpress.Blazor
     public class TextBoxEditSettings : DxComponentBase
     {
         [Parameter] public DataEditorClearButtonDisplayMode ClearButtonDisplayMode { get; set; }
+        [Parameter] public RenderFragment<GridDataColumnCellEditTemplateContext> DisplayTemplate { get; set; }
     }
 }
