@@ -20,7 +20,7 @@ public class Numaralar
     public const string MaxId = "maxid";
     public const string TabloAdlari = "tablo_adlari";
 
-    private static readonly string[] NumaraAlanlari = { "a_kod", "kod", "a_belge_no", "belge_no", "islem_no", "a_islem_no", "a_no", "no", "uretim_no", "fiyat_liste_kodu", "a_evrak_no", "evrak_no" };
+    private static readonly string[] NumaraAlanlari = { "a_kod", "kod", "a_bno", "a_belge_no", "belge_no", "islem_no", "a_islem_no", "a_no", "no", "uretim_no", "fiyat_liste_kodu", "a_evrak_no", "evrak_no" };
     private static readonly string[] TurAlanlari = { "a_tur", "tur", "a_fattur", "belge_tur" };
 
     private readonly Store store;
@@ -39,7 +39,7 @@ public class Numaralar
             case ("fatura", "kod"):
                 return Cevap.Tamam(r, Sonraki("fatura", new[] { "a_kod", "kod" }, r.Param("tur"), null, null, "F", 6));
             case ("fatura", "belgeno"):
-                return Cevap.Tamam(r, Sonraki("fatura", new[] { "a_belge_no", "belge_no" }, r.Param("tur"), "a_sube_id", r.Param("sube"), "", 6));
+                return Cevap.Tamam(r, Sonraki("fatura", new[] { "a_bno", "a_belge_no", "belge_no" }, r.Param("tur"), "a_sube_id", r.Param("sube"), "", 6));
             case ("bymgenel", "getmaxsayi"):
                 return Cevap.Tamam(r, MaxSayi(r.Param("tabloAd"), r.Param("tabloAlan")));
             case ("bymgenel", "koduret"):

@@ -439,7 +439,7 @@ public class Sunucu
             var kayit = store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, Json.IdAnahtari(o) ?? "id"), id));
             if (kayit == null)
                 return Cevap.Hata("kayitbulunamadi", false);
-            var no = Json.Metin(Json.Al(kayit, "a_belge_no") ?? Json.Al(kayit, "belge_no") ?? Json.Al(kayit, "a_evrak_no") ?? Json.Al(kayit, "a_no") ?? Json.Al(kayit, "a_kod")) ?? id;
+            var no = Json.Metin(Json.Al(kayit, "a_bno") ?? Json.Al(kayit, "a_belge_no") ?? Json.Al(kayit, "belge_no") ?? Json.Al(kayit, "a_evrak_no") ?? Json.Al(kayit, "a_no") ?? Json.Al(kayit, "a_kod")) ?? id;
             var soru = iptal ? $"{no} numaralı belgenin onayı kaldırılacak. Devam edilsin mi?" : $"{no} numaralı belge onaylanacak. Devam edilsin mi?";
             if (!onaylanan.Contains(soru))
                 return Cevap.Soru(soru, false);
@@ -454,13 +454,14 @@ public class Sunucu
         }
         if ((c == "fatura" && a == "faturaekle") || (c == "firma" && a == "" && (r.Verb == "POST" || r.Verb == "PUT")))
         {
-            if (r.Govde is not JObject yeni)
+            if (r.Govde is not JObject govde)
                 return null;
+            var yeni = Kayitlar.Duzle(govde);
             var tablo = c;
             var kayitlar = store.Kayitlar(tablo).OfType<JObject>().ToList();
             var anahtar = Json.IdAnahtari(yeni);
             var id = anahtar == null ? null : Json.Metin(yeni[anahtar]);
-            var alanlar = c == "fatura" ? new[] { "a_belge_no", "belge_no", "a_fatura_no" } : new[] { "a_vergi_no", "vergi_no", "a_adi", "adi" };
+            var alanlar = c == "fatura" ? new[] { "a_bno", "a_belge_no", "belge_no", "a_fatura_no" } : new[] { "a_vergi_no", "vergi_no", "a_adi", "adi" };
             foreach (var alan in alanlar)
             {
                 var deger = Json.Metin(Json.Al(yeni, alan));
