@@ -1,0 +1,11 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class ExcelImportDetayModel
+{
+    public string adi { get; set; }
+    public string alan { get; set; }
+    public string renk { get; set; }
+    public int zorunlu { get; set; }
+    public int akpas { get; set; }
+    public string sira { get; set; }
+}

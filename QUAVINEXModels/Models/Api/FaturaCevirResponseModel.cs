@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class FaturaCevirResponseModel
+{
+    public string belge_id { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class JetStokBaseResponseModel<T>
+{
+    public CreateProductRequestModel result { get; set; }
+}

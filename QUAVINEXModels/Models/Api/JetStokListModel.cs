@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class JetStokListModel
+{
+    public StokModel stok { get; set; }
+}

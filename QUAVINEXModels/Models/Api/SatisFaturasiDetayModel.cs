@@ -1,0 +1,59 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class SatisFaturasiDetayModel
+{
+    public string _serino { get; set; }
+    public string a_aadi { get; set; }
+    public string a_acik { get; set; }
+    public string a_ambar_adi { get; set; }
+    public string a_ambar_id { get; set; }
+    public string a_barkod { get; set; }
+    public int a_ekverid { get; set; }
+    public decimal a_ekvertut { get; set; }
+    public string a_grup1 { get; set; }
+    public string a_grup2 { get; set; }
+    public string a_grup3 { get; set; }
+    public string a_grup4 { get; set; }
+    public string a_grup5 { get; set; }
+    public string a_grup6 { get; set; }
+    public string a_gtip { get; set; }
+    public string a_id { get; set; }
+    public int a_kdvtevora { get; set; }
+    public string a_otvturu { get; set; }
+    public string a_reftip { get; set; }
+    public int a_selo { get; set; }
+    public string a_sipbno { get; set; }
+    public string a_tur { get; set; }
+    public string ino { get; set; }
+    public int itur { get; set; }
+    public int MMSEV { get; set; }
+    public double oivt { get; set; }
+    public double oivy { get; set; }
+    public string per_ad { get; set; }
+    public string per_id { get; set; }
+    public string sabirim { get; set; }
+    public string sack { get; set; }
+    public string sadi { get; set; }
+    public string sbrm { get; set; }
+    public string sbrmcarp { get; set; }
+    public double sbrmfiy { get; set; }
+    public double sbrmmik { get; set; }
+    public string sdovadi { get; set; }
+    public string sdovkur { get; set; }
+    public int sdovtur { get; set; }
+    public int sfiyat { get; set; }
+    public int? sid { get; set; }
+    public int? sira { get; set; }
+    public int sirano { get; set; }
+    public decimal sisko { get; set; }
+    public decimal skdvo { get; set; }
+    public string skod { get; set; }
+    public double smik { get; set; }
+    public string sopsgun { get; set; }
+    public string sstur { get; set; }
+    public string stok_dip_doviz { get; set; }
+    public double? stok_dip_fiyat { get; set; }
+    public int stokparti_cikan { get; set; }
+    public decimal stutar { get; set; }
+    public decimal tut_isk { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class SiparisListesiKapananDetayliModel
+{
+    public string rapor { get; set; }
+}
