@@ -5,13 +5,14 @@ using Newtonsoft.Json.Linq;
 namespace ApiServer;
 
 /// <summary>
-/// Table "numarator": one row a numbering (Id = the type number the client sends as tur/id, FP
-/// "F" firm-wide or "P" period, Adi, Kod = prefix, tablo = the store table whose records carry the
-/// numbers, alan = their key, tur_alan = the key holding the type when one table holds several).
+/// Table "numarator" (the record numbering templates): one row a numbering (tur = the type number
+/// the client sends as tur/id, firma_peryot "F" firm-wide or "P" period, adi, kod = prefix,
+/// genislik = digits, tablo = the store table whose records carry the numbers, alan = their key,
+/// tur_alan = the key holding the type when one table holds several).
 /// The next number is the highest number found in those records plus one, kept in the width and
 /// prefix of the highest; with no record yet it is the prefix and 1 in the row's width (default 6).
 /// Table "maxid" lists the document types (Id, Adi, Tur, FP, Kod, evrak_kesin, evrak_ara); its
-/// Deger is worked out the same way. "tablo_adlari" maps database table names (GetMaxSayi, kodUret)
+/// Deger (the next number) is worked out the same way. "tablo_adlari" maps database table names (GetMaxSayi, kodUret)
 /// to store tables.
 /// </summary>
 public class Numaralar
@@ -107,7 +108,8 @@ public class Numaralar
     {
         var satir = store.Kayitlar(MaxId).OfType<JObject>().FirstOrDefault(x => Json.Esit(x["Id"], tur) && (string.IsNullOrEmpty(fp) || x["FP"] == null || string.Equals(Json.Metin(x["FP"]), fp, StringComparison.OrdinalIgnoreCase)))
             ?? new JObject { ["Id"] = int.TryParse(tur, out var n) ? n : 0, ["Adi"] = "", ["Tur"] = "", ["FP"] = fp ?? "P", ["Kod"] = "" };
-        satir["Deger"] = NumaratorNo(tur, Json.Metin(satir["FP"]) ?? fp ?? "P", true);
+        var no = NumaratorNo(tur, Json.Metin(satir["FP"]) ?? fp ?? "P", true);
+        satir["Deger"] = int.TryParse(Regex.Match(no, @"\d+$").Value, out var n2) ? n2 : 1;
         return satir;
     }
 
@@ -115,9 +117,10 @@ public class Numaralar
     public string NumaratorNo(string tur, string fp, bool sifirEkle)
     {
         fp = string.IsNullOrEmpty(fp) ? "P" : fp.ToUpperInvariant();
-        var tanim = store.Kayitlar(Numarator).OfType<JObject>().FirstOrDefault(x => Json.Esit(x["Id"], tur) && string.Equals(Json.Metin(x["FP"]) ?? "P", fp, StringComparison.OrdinalIgnoreCase));
-        var onek = Json.Metin(tanim?["Kod"]) ?? "";
-        var genislik = tanim?.Value<int?>("genislik") ?? 6;
+        var tanim = store.Kayitlar(Numarator).OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "tur") ?? Json.Al(x, "Id"), tur)
+            && string.Equals(Json.Metin(Json.Al(x, "firma_peryot") ?? Json.Al(x, "FP")) ?? "P", fp, StringComparison.OrdinalIgnoreCase));
+        var onek = Json.Metin(Json.Al(tanim, "kod") ?? Json.Al(tanim, "onek") ?? Json.Al(tanim, "on_ek")) ?? "";
+        var genislik = int.TryParse(Json.Metin(Json.Al(tanim, "genislik") ?? Json.Al(tanim, "uzunluk")), out var g) ? g : 6;
         if (!sifirEkle) genislik = 1;
         var tablo = Json.Metin(tanim?["tablo"]);
         var alan = Json.Metin(tanim?["alan"]);

@@ -53,8 +53,8 @@ public class Ozel
             {
                 ["Code"] = d["kod"],
                 ["Name"] = d["adi"],
-                ["ForexBuying"] = d["mbalis"] ?? d["mbsatis"],
-                ["ForexSelling"] = d["mbsatis"]
+                ["ForexBuying"] = d["kur"],
+                ["ForexSelling"] = d["kur"]
             }));
         }
         zarf["ICERIK"] = icerik;
