@@ -218,6 +218,13 @@ public class Kayitlar
     {
         var kayitlar = store.Kayitlar(tablo);
         var id = r.Param("id", "a_id");
+        if (string.IsNullOrEmpty(id))
+        {
+            // One value under a name the records do not carry (a wrapper like GetRequestModel<int?>(x)) is the id.
+            var digerleri = r.Parametreler.Where(p => !FiltreDisi.Contains(p.Key) && p.Value.Any(v => !string.IsNullOrEmpty(v))).ToList();
+            if (digerleri.Count == 1 && Anahtar(kayitlar, digerleri[0].Key) == null && kayitlar.Count > 0)
+                id = digerleri[0].Value.First(v => !string.IsNullOrEmpty(v));
+        }
         if (!string.IsNullOrEmpty(id))
         {
             var anahtar = Json.IdAnahtari(kayitlar);
