@@ -125,6 +125,10 @@ public class Kayitlar
             return controller;
         if (rotalar.YolVar(controller + "/" + on) || store.Var(controller + "/" + on))
             return controller + "/" + on;
+        // depotransfer -> depotransferfisi: the one action of the controller that takes inserts and starts so.
+        var adaylar = rotalar.EklenenEylemler(controller).Where(x => x.StartsWith(on, StringComparison.OrdinalIgnoreCase)).ToList();
+        if (adaylar.Count == 1 && rotalar.Verbler(controller + "/" + adaylar[0]).Contains("GET"))
+            return controller + "/" + adaylar[0];
         return controller;
     }
 

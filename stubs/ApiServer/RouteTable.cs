@@ -37,6 +37,11 @@ public class RouteTable
 
     public bool YolVar(string yol) => yollar.Contains(yol);
 
+    /// <summary>The actions of a controller that take inserts (POST), e.g. ambar: depotransferfisi.</summary>
+    public List<string> EklenenEylemler(string controller) => rotalar
+        .Where(r => r.Verb == "POST" && r.Action != "" && !r.Action.Contains('/') && string.Equals(r.Controller, controller, StringComparison.OrdinalIgnoreCase))
+        .Select(r => r.Action).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+
     /// <summary>The verbs the route table knows for a path.</summary>
     public HashSet<string> Verbler(string yol) => rotalar.Where(r => string.Equals(r.Yol, yol, StringComparison.OrdinalIgnoreCase)).Select(r => r.Verb).ToHashSet();
 
