@@ -36,16 +36,21 @@ public class Store
     public bool Var(string tablo)
     {
         lock (kilit)
-            return tablolar.ContainsKey(tablo) || File.Exists(Path.Combine(Klasor, DosyaAdi(tablo)));
+            return File.Exists(Path.Combine(Klasor, DosyaAdi(tablo)));
     }
 
+    private readonly Dictionary<string, DateTime> zamanlar = new(StringComparer.OrdinalIgnoreCase);
+
+    /// <summary>A table is read once and kept; a file changed from outside (rows put in for a report) is read again.</summary>
     private JToken Yukle(string tablo)
     {
-        if (tablolar.TryGetValue(tablo, out var t))
-            return t;
         var yol = Path.Combine(Klasor, DosyaAdi(tablo));
-        t = File.Exists(yol) ? Json.Parse(File.ReadAllText(yol)) : new JArray();
+        var zaman = File.Exists(yol) ? File.GetLastWriteTimeUtc(yol) : DateTime.MinValue;
+        if (tablolar.TryGetValue(tablo, out var t) && zamanlar.TryGetValue(tablo, out var z) && z == zaman)
+            return t;
+        t = zaman != DateTime.MinValue ? Json.Parse(File.ReadAllText(yol)) : new JArray();
         tablolar[tablo] = t;
+        zamanlar[tablo] = zaman;
         return t;
     }
 
@@ -56,6 +61,7 @@ public class Store
         var gecici = yol + ".tmp";
         File.WriteAllText(gecici, veri.ToString(Formatting.Indented));
         File.Move(gecici, yol, true);
+        zamanlar[tablo] = File.GetLastWriteTimeUtc(yol);
     }
 
     /// <summary>The stored value of a table: a JArray of records, or for reports any JSON the file holds.</summary>
