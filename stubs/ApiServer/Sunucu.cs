@@ -426,7 +426,7 @@ public class Sunucu
     /// and act once the question comes back in ApprovedQuestions:
     /// - approve / cancel approval of a document: names the stored document;
     /// - invoice insert: another stored invoice of the same type with the same document number;
-    /// - company insert/update: another stored company with the same tax number or name.
+    /// - company insert/update: another stored company with the same tax number (fvn), code or name.
     /// </summary>
     private Cevap Soru(ApiRequest r, string c, string a)
     {
@@ -461,7 +461,7 @@ public class Sunucu
             var kayitlar = store.Kayitlar(tablo).OfType<JObject>().ToList();
             var anahtar = Json.IdAnahtari(yeni);
             var id = anahtar == null ? null : Json.Metin(yeni[anahtar]);
-            var alanlar = c == "fatura" ? new[] { "a_bno", "a_belge_no", "belge_no", "a_fatura_no" } : new[] { "a_vergi_no", "vergi_no", "a_adi", "adi" };
+            var alanlar = c == "fatura" ? new[] { "a_bno", "a_belge_no", "belge_no", "a_fatura_no" } : new[] { "fvn", "a_vergi_no", "vergi_no", "kod", "adi" };
             foreach (var alan in alanlar)
             {
                 var deger = Json.Metin(Json.Al(yeni, alan));
