@@ -199,3 +199,40 @@ public class RequestResultModelTests
         Assert.Equal("500 InternalServerError", bos.ErrorResult.Title);
     }
 }
+
+public class SmallHelperTests
+{
+    public class Satir
+    {
+        public string adi { get; set; }
+        public int? vade { get; set; }
+        public double oran { get; set; }
+    }
+
+    [Fact]
+    public void Property_helper_reads_and_writes_by_name()
+    {
+        var satir = new Satir { adi = "Deneme", vade = 30 };
+        var vade = new Client.Utilities.Export.DynamicPropertyHelper<Satir>(satir, "vade");
+        Assert.Equal("30", vade.GetValue());
+        Assert.True(vade.SetValue("45"));
+        Assert.Equal(45, satir.vade);
+        Assert.True(vade.SetValue(""));
+        Assert.Null(satir.vade);
+        Assert.False(vade.SetValue("kırk"));
+
+        var oran = new Client.Utilities.Export.DynamicPropertyHelper<Satir>(satir, "oran");
+        Assert.False(oran.SetValue(""));
+        Assert.Equal("", new Client.Utilities.Export.DynamicPropertyHelper<Satir>(satir, "yok").GetValue());
+    }
+
+    [Fact]
+    public void Card_initials_and_colours()
+    {
+        Assert.Equal("AK", FirsatUiHelper.Kisalt("ayşe nur kaya"));
+        Assert.Equal("İ", FirsatUiHelper.Kisalt(" ismail "));
+        Assert.Equal("", FirsatUiHelper.Kisalt(null));
+        Assert.Equal(FirsatUiHelper.AvatarRenkUret("Ali Veli"), FirsatUiHelper.AvatarRenkUret("ali veli"));
+        Assert.StartsWith("#", FirsatUiHelper.AvatarRenkUret(""));
+    }
+}
