@@ -18,6 +18,7 @@ public class Sunucu
     private readonly Kayitlar kayitlar;
     private readonly Numaralar numaralar;
     private readonly Raporlar raporlar;
+    private readonly Ozel ozel;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -29,6 +30,7 @@ public class Sunucu
         kayitlar = new Kayitlar(store, rotalar);
         numaralar = new Numaralar(store, kayitlar);
         raporlar = new Raporlar(store, kayitlar);
+        ozel = new Ozel(store, kayitlar, raporlar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -70,7 +72,7 @@ public class Sunucu
                     ["durum"] = (c.Govde as JObject)?["DURUM"],
                     ["ip"] = r.IstemciIp
                 });
-                while (l.Count > 5000) l.RemoveAt(0);
+                while (l.Count > 1000) l.RemoveAt(0);
                 return 0;
             });
         }
@@ -92,7 +94,9 @@ public class Sunucu
             r.FirmaId = oturum.Value<int?>("firmaid");
             r.DbId = oturum.Value<int?>("dbid");
         }
-        var acik = Auth.AcikYollar.Contains(r.Rota.Yol) || Auth.AcikYollar.Contains(r.Yol);
+        // The Excel template download of the client's own controller asks without a token.
+        var acik = Auth.AcikYollar.Contains(r.Rota.Yol) || Auth.AcikYollar.Contains(r.Yol)
+            || (r.Verb == "GET" && r.Rota.Yol.Equals("excelimport", StringComparison.OrdinalIgnoreCase));
         if (!acik && oturum == null)
             return Cevap.Yetkisiz();
 
@@ -108,6 +112,14 @@ public class Sunucu
                 return Dashboard(r);
             case "dashboard" when a == "authlog":
                 return GirisLoglari(r);
+            case "dashboard":
+                return ozel.DashboardKartlari(r);
+            case "bymgenel" when a == "kayitsayisi":
+                return ozel.KayitSayisi(r);
+            case "excelimport" when a is "import" or "status":
+                return ozel.Excel(r, a);
+            case var _ when a == "filtrelistesi":
+                return ozel.FiltreListesi(r, r.Rota.Controller);
             case "bymgenel" when a == "gettranslations":
                 return CeviriGetir(r);
             case "bymgenel" when a == "inserttranslations":
@@ -124,6 +136,28 @@ public class Sunucu
             case "requestlog":
             case "requestlogs":
                 return Cevap.Tamam(r, new JArray(kayitlar.Filtrele(store.Kayitlar(IstekLoglari), r.Parametreler, null)));
+        }
+
+        if (c == "uretimemri" && a == "islem")
+        {
+            // Updates the posted work orders and answers the CheckSession values of those it stored.
+            var guncellenen = kayitlar.Guncelle(r, "uretimemri");
+            return Cevap.Tamam(r, new JArray(guncellenen.Select(x => Json.Al(x, "CheckSession")).Where(x => x != null && x.Type != JTokenType.Null)));
+        }
+        if (c == "fatura" && a == "alisfaturasionaydevir")
+        {
+            // fonaydurum 1 approves the purchase invoice, 0 takes the approval back.
+            var id = r.Param("fid", "id");
+            var onay = r.Param("fonaydurum") == "1";
+            var kayit = store.Degistir("fatura", l =>
+            {
+                var k = l.OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, Json.IdAnahtari(o) ?? "a_id"), id));
+                if (k == null) return null;
+                var alan = k.Properties().FirstOrDefault(p => (p.Name.StartsWith("a_onay", StringComparison.OrdinalIgnoreCase) || p.Name.StartsWith("onay", StringComparison.OrdinalIgnoreCase)) && !p.Name.Contains("iptal", StringComparison.OrdinalIgnoreCase))?.Name ?? "a_onay";
+                k[alan] = onay;
+                return (JObject)k.DeepClone();
+            });
+            return kayit == null ? Cevap.Hata("kayitbulunamadi") : Cevap.Tamam(r, kayit);
         }
 
         var numara = numaralar.Isle(r, c, a);

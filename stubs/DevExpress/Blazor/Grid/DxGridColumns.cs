@@ -1,6 +1,7 @@
 // Stand-in for the DevExpress grid, written from the callers: the grid's columns. They render
 // nothing themselves; each one registers with the grid it sits in, and the grid draws it.
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
 
 namespace DevExpress.Blazor
 {
@@ -21,6 +22,12 @@ namespace DevExpress.Blazor
 
         internal int Sequence { get; set; }
         private string signature;
+
+        public override Task SetParametersAsync(ParameterView parameters)
+        {
+            GridParameters.Apply(this, parameters);
+            return base.SetParametersAsync(ParameterView.Empty);
+        }
         private DxGrid registeredWith;
 
         protected override void OnParametersSet()
@@ -122,6 +129,12 @@ namespace DevExpress.Blazor
         [Parameter] public bool ApplyToRow { get; set; }
         [Parameter(CaptureUnmatchedValues = true)] public Dictionary<string, object> AdditionalAttributes { get; set; }
 
+        public override Task SetParametersAsync(ParameterView parameters)
+        {
+            GridParameters.Apply(this, parameters);
+            return base.SetParametersAsync(ParameterView.Empty);
+        }
+
         private DxGrid registeredWith;
 
         protected override void OnParametersSet()
@@ -157,14 +170,21 @@ namespace DevExpress.Blazor
         [Parameter] public MenuPosition Position { get; set; }
         [Parameter(CaptureUnmatchedValues = true)] public Dictionary<string, object> AdditionalAttributes { get; set; }
 
+        public override Task SetParametersAsync(ParameterView parameters)
+        {
+            GridParameters.Apply(this, parameters);
+            return base.SetParametersAsync(ParameterView.Empty);
+        }
+
         protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
         {
             builder.OpenElement(0, "span");
             builder.AddAttribute(1, "class", "dxbl-grid-filter-menu-button");
             builder.AddAttribute(2, "role", "button");
             builder.AddAttribute(3, "onclick", EventCallback.Factory.Create(this, () => Grid?.ToggleFilterRow()));
-            builder.AddMultipleAttributes(4, AdditionalAttributes);
-            builder.AddContent(5, "⏷");
+            builder.AddEventStopPropagationAttribute(4, "onclick", true);
+            builder.AddMultipleAttributes(5, AdditionalAttributes);
+            builder.AddContent(6, "⏷");
             builder.CloseElement();
         }
     }
@@ -177,6 +197,12 @@ namespace DevExpress.Blazor
         [Parameter] public GridKeyboardActionType ActionType { get; set; }
         [Parameter] public FocusedEditorElement FocusedElement { get; set; }
         [Parameter(CaptureUnmatchedValues = true)] public Dictionary<string, object> AdditionalAttributes { get; set; }
+
+        public override Task SetParametersAsync(ParameterView parameters)
+        {
+            GridParameters.Apply(this, parameters);
+            return base.SetParametersAsync(ParameterView.Empty);
+        }
 
         private DxGrid registeredWith;
 

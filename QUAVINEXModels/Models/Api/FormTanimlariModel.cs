@@ -1,0 +1,7 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class FormTanimlariModel
+{
+    public int id { get; set; }
+    public string adi { get; set; }
+}

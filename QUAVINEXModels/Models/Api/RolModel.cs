@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class RolModel
+{
+    public int id { get; set; }
+}
