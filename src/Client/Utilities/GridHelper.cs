@@ -143,7 +143,8 @@ namespace Client.Utilities
         /// Posts the filters as a JSON array to the data source address (which carries skip, take
         /// and the grid's sort), and returns the answer as it came with its totalCount, or -1 when
         /// the answer has none. A reply other than 2xx throws HttpRequestException with its status,
-        /// which the data source hands to GridException.
+        /// which the data source hands to GridException. The pages pass their grid as gridRef and
+        /// put the returned total into its ItemCount themselves.
         /// </summary>
         public static async Task<(Stream stream, int totalCount)> ExecuteDataSourceHttpRequest(string url, CancellationToken cancellationToken, HttpClient serviceClient, List<Filtre> externalFilters = null, GridView gridRef = null)
         {
