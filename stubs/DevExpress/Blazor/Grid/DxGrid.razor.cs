@@ -266,7 +266,7 @@ namespace DevExpress.Blazor
             totalCount = rows.Count;
             itemCountOverride = null;
             if (focusedIndex >= rows.Count) focusedIndex = rows.Count - 1;
-            if (FocusedRowEnabled && focusedIndex < 0 && rows.Count > 0) focusedIndex = 0;
+            if (FocusedRowEnabled && focusedIndex < 0 && rows.Count > 0) FocusFirstRow(0);
             var pages = PageCount();
             if (currentPageIndex >= pages) currentPageIndex = Math.Max(0, pages - 1);
         }
@@ -400,7 +400,7 @@ namespace DevExpress.Blazor
                 itemCountOverride = null;
                 if (focusedIndex >= 0 && (focusedIndex < remoteSkip || focusedIndex >= remoteSkip + rows.Count))
                     focusedIndex = rows.Count > 0 ? remoteSkip : -1;
-                if (FocusedRowEnabled && focusedIndex < 0 && rows.Count > 0) focusedIndex = remoteSkip;
+                if (FocusedRowEnabled && focusedIndex < 0 && rows.Count > 0) FocusFirstRow(remoteSkip);
                 StateHasChanged();
             });
         }
@@ -584,6 +584,15 @@ namespace DevExpress.Blazor
         public void FocusMasterRow(int visibleIndex) => _ = FocusRowAsync(visibleIndex);
         public Task SetFocusedDataItemAsync(object dataItem) => FocusRowAsync(VisibleIndexOf(dataItem));
 
+        // The first row takes the focus when rows arrive; the page hears of it as of any focus move.
+        private void FocusFirstRow(int visibleIndex)
+        {
+            focusedIndex = visibleIndex;
+            if (!FocusedRowChanged.HasDelegate) return;
+            var args = new GridFocusedRowChangedEventArgs { Grid = this, VisibleIndex = visibleIndex, DataItem = GetDataItem(visibleIndex) };
+            _ = InvokeAsync(() => FocusedRowChanged.InvokeAsync(args));
+        }
+
         private async Task FocusRowAsync(int visibleIndex)
         {
             if (visibleIndex < 0 || visibleIndex >= GetVisibleRowCount() || visibleIndex == focusedIndex) return;
@@ -676,6 +685,11 @@ namespace DevExpress.Blazor
                     return;
                 }
                 if (!await EndCurrentEdit()) return;
+                // Saving may have re-sorted or replaced the rows, so the row is looked up again.
+                var again = VisibleIndexOf(item);
+                if (again >= 0) visibleIndex = again;
+                item = GetDataItem(visibleIndex);
+                if (item == null) return;
             }
             var e = new GridCustomizeEditModelEventArgs { Grid = this, DataItem = item, EditModel = GridData.Copy(item), IsNew = false };
             await CustomizeEditModel.InvokeAsync(e);
@@ -711,7 +725,9 @@ namespace DevExpress.Blazor
             if (editContext != null && ValidationEnabled) editContext.EnableDataAnnotationsValidation(Services);
             editingIndex = visibleIndex;
             editingNew = isNew;
-            editingColumn = column;
+            editingColumn = column ?? (Editing == GridEditKind.EditCell
+                ? columns.OfType<DxGridDataColumn>().Where(c => c.Visible && !c.ReadOnly && c.DataRowEditorVisible).OrderBy(c => c.Sequence).FirstOrDefault()
+                : null);
             if (isNew && NewRowAtBottom && Paged) currentPageIndex = PageCount() - 1;
             StateHasChanged();
         }
