@@ -104,6 +104,7 @@ namespace DevExpress.Blazor
         private IReadOnlyList<object> incomingSelectedDataItems;
         private object incomingSelectedDataItem;
         private IReadOnlyList<object> lastSelectedDataItemsParameter;
+        private List<object> lastSelectedDataItemsSnapshot = new();
         private object lastSelectedDataItemParameter;
         private int focusedIndex = -1;
 
@@ -145,9 +146,12 @@ namespace DevExpress.Blazor
         protected override void OnParametersSet()
         {
             if (PageSize > 0 && PageSize != currentPageSize) { currentPageSize = PageSize; currentPageIndex = 0; }
-            if (!ReferenceEquals(incomingSelectedDataItems, lastSelectedDataItemsParameter))
+            // The page's list wins when it is another list, or the same list changed by the page.
+            if (!ReferenceEquals(incomingSelectedDataItems, lastSelectedDataItemsParameter)
+                || (incomingSelectedDataItems != null && !incomingSelectedDataItems.SequenceEqual(lastSelectedDataItemsSnapshot)))
             {
                 lastSelectedDataItemsParameter = incomingSelectedDataItems;
+                lastSelectedDataItemsSnapshot = incomingSelectedDataItems?.ToList() ?? new List<object>();
                 if (incomingSelectedDataItems != null)
                 {
                     var items = incomingSelectedDataItems.Where(i => i != null).ToList();
@@ -529,6 +533,7 @@ namespace DevExpress.Blazor
             if (added.Count == 0 && removed.Count == 0) return;
             var list = new GridSelectionList(selection.ToList(), added, removed);
             lastSelectedDataItemsParameter = list;
+            lastSelectedDataItemsSnapshot = list.ToList();
             var single = selection.LastOrDefault();
             lastSelectedDataItemParameter = single;
             await SelectedDataItemChanged.InvokeAsync(single);
