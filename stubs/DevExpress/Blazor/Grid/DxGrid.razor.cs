@@ -385,6 +385,9 @@ namespace DevExpress.Blazor
         private async Task LoadRemoteAsync(IGridRemoteSource source, GridRemoteLoadOptions options, int version, CancellationToken token)
         {
             GridRemoteResult result;
+            // The loader runs after the current render, not inside it: loaders update their page.
+            await Task.Yield();
+            if (version != loadVersion) return;
             try
             {
                 result = await source.LoadAsync(options, token);
