@@ -14,6 +14,7 @@ namespace DevExpress.Blazor
         [Parameter] public object Data { get; set; }
         [Parameter] public RenderFragment Columns { get; set; }
         [Parameter] public RenderFragment FormatConditions { get; set; }
+        [Parameter] public RenderFragment KeyboardSupport { get; set; }
         [Parameter] public string KeyFieldName { get; set; }
         [Parameter] public string CssClass { get; set; }
         [Parameter] public Enum EditMode { get; set; }
