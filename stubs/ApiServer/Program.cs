@@ -11,32 +11,33 @@ public static class Program
     /// <summary>
     /// Settings (appsettings.json, then environment, then command line, e.g.
     /// --Urls=http://127.0.0.1:0 --DataFolder=/tmp/x): Urls (any host is turned into 127.0.0.1),
-    /// DataFolder (relative to the program's folder), SeedFolder, Jwt:Key, Jwt:Minutes, RequestLog.
+    /// DataFolder (relative to the "apistandin" folder beside the program), SeedFolder, Jwt:Key, Jwt:Minutes, RequestLog.
     /// After StartAsync, app.Urls holds the bound address (port 0 picks a free one).
     /// </summary>
     public static WebApplication Build(string[] args)
     {
+        var kok = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location) ?? AppContext.BaseDirectory, "apistandin");
         var builder = WebApplication.CreateBuilder(new WebApplicationOptions
         {
             Args = args,
-            ContentRootPath = AppContext.BaseDirectory,
+            ContentRootPath = kok,
             ApplicationName = typeof(Program).Assembly.GetName().Name
         });
         var ayar = builder.Configuration;
         builder.Logging.SetMinimumLevel(Microsoft.Extensions.Logging.LogLevel.Warning);
 
-        var urls = (ayar["Urls"] ?? "http://127.0.0.1:5080").Split(';', StringSplitOptions.RemoveEmptyEntries).Select(Yerel).ToArray();
+        var urls = (ayar["Urls"] ?? "http://127.0.0.1:5180").Split(';', StringSplitOptions.RemoveEmptyEntries).Select(Yerel).ToArray();
         builder.WebHost.UseUrls(urls);
 
         var klasor = ayar["DataFolder"] ?? "data";
         if (!Path.IsPathRooted(klasor))
-            klasor = Path.Combine(AppContext.BaseDirectory, klasor);
+            klasor = Path.Combine(kok, klasor);
         var seed = ayar["SeedFolder"] ?? "seed";
         if (!Path.IsPathRooted(seed))
-            seed = Path.Combine(AppContext.BaseDirectory, seed);
+            seed = Path.Combine(kok, seed);
 
         var store = new Store(klasor, seed);
-        var rotalar = new RouteTable(Path.Combine(AppContext.BaseDirectory, "routes.tsv"));
+        var rotalar = new RouteTable(Path.Combine(kok, "routes.tsv"));
         var auth = new Auth(store, ayar["Jwt:Key"], int.TryParse(ayar["Jwt:Minutes"], out var dk) ? dk : 720);
         var sunucu = new Sunucu(store, rotalar, auth, !string.Equals(ayar["RequestLog"], "false", StringComparison.OrdinalIgnoreCase));
         builder.Services.AddSingleton(store);
@@ -50,7 +51,7 @@ public static class Program
     private static string Yerel(string url)
     {
         if (!Uri.TryCreate(url.Replace("*", "localhost").Replace("+", "localhost"), UriKind.Absolute, out var u))
-            return "http://127.0.0.1:5080";
+            return "http://127.0.0.1:5180";
         return $"{u.Scheme}://127.0.0.1:{u.Port}";
     }
 

@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class ApiOrderDatum
+{
+    public List<PobolModel.ApiOrderItem> items { get; set; }
+}

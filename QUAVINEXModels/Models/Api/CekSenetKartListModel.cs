@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class CekSenetKartListModel
+{
+    public CekSenetKartModel id { get; set; }
+}

@@ -1,0 +1,11 @@
+namespace QUAVINEXModels.Models.Api;
+
+public enum SistemGelistirmeVeriTipi
+{
+    Baslik,
+    EvetHayir,
+    TamSayi,
+    Tarih,
+    VirgulluSayi,
+    Yazi,
+}
