@@ -37,6 +37,8 @@ namespace DevExpress.Blazor
         string FieldName { get; }
         string DisplayFormat { get; }
         GridTextAlignment TextAlignment { get; }
+        bool DataRowEditorVisible { get; }
+        bool ReadOnly { get; }
     }
 
     public interface IGridCommandColumn : IGridColumn
