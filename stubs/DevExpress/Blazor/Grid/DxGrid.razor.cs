@@ -14,6 +14,7 @@ namespace DevExpress.Blazor
         [Parameter] public object Data { get; set; }
         [Parameter] public RenderFragment Columns { get; set; }
         [Parameter] public RenderFragment FormatConditions { get; set; }
+        [Parameter] public RenderFragment KeyboardSupport { get; set; }
         [Parameter] public string KeyFieldName { get; set; }
         [Parameter] public string CssClass { get; set; }
         [Parameter] public Enum EditMode { get; set; }
@@ -104,6 +105,7 @@ namespace DevExpress.Blazor
         private IReadOnlyList<object> incomingSelectedDataItems;
         private object incomingSelectedDataItem;
         private IReadOnlyList<object> lastSelectedDataItemsParameter;
+        private List<object> lastSelectedDataItemsSnapshot = new();
         private object lastSelectedDataItemParameter;
         private int focusedIndex = -1;
 
@@ -145,9 +147,12 @@ namespace DevExpress.Blazor
         protected override void OnParametersSet()
         {
             if (PageSize > 0 && PageSize != currentPageSize) { currentPageSize = PageSize; currentPageIndex = 0; }
-            if (!ReferenceEquals(incomingSelectedDataItems, lastSelectedDataItemsParameter))
+            // The page's list wins when it is another list, or the same list changed by the page.
+            if (!ReferenceEquals(incomingSelectedDataItems, lastSelectedDataItemsParameter)
+                || (incomingSelectedDataItems != null && !incomingSelectedDataItems.SequenceEqual(lastSelectedDataItemsSnapshot)))
             {
                 lastSelectedDataItemsParameter = incomingSelectedDataItems;
+                lastSelectedDataItemsSnapshot = incomingSelectedDataItems?.ToList() ?? new List<object>();
                 if (incomingSelectedDataItems != null)
                 {
                     var items = incomingSelectedDataItems.Where(i => i != null).ToList();
@@ -266,7 +271,7 @@ namespace DevExpress.Blazor
             totalCount = rows.Count;
             itemCountOverride = null;
             if (focusedIndex >= rows.Count) focusedIndex = rows.Count - 1;
-            if (FocusedRowEnabled && focusedIndex < 0 && rows.Count > 0) focusedIndex = 0;
+            if (FocusedRowEnabled && focusedIndex < 0 && rows.Count > 0) FocusFirstRow(0);
             var pages = PageCount();
             if (currentPageIndex >= pages) currentPageIndex = Math.Max(0, pages - 1);
         }
@@ -381,6 +386,9 @@ namespace DevExpress.Blazor
         private async Task LoadRemoteAsync(IGridRemoteSource source, GridRemoteLoadOptions options, int version, CancellationToken token)
         {
             GridRemoteResult result;
+            // The loader runs after the current render, not inside it: loaders update their page.
+            await Task.Yield();
+            if (version != loadVersion) return;
             try
             {
                 result = await source.LoadAsync(options, token);
@@ -400,7 +408,7 @@ namespace DevExpress.Blazor
                 itemCountOverride = null;
                 if (focusedIndex >= 0 && (focusedIndex < remoteSkip || focusedIndex >= remoteSkip + rows.Count))
                     focusedIndex = rows.Count > 0 ? remoteSkip : -1;
-                if (FocusedRowEnabled && focusedIndex < 0 && rows.Count > 0) focusedIndex = remoteSkip;
+                if (FocusedRowEnabled && focusedIndex < 0 && rows.Count > 0) FocusFirstRow(remoteSkip);
                 StateHasChanged();
             });
         }
@@ -529,6 +537,7 @@ namespace DevExpress.Blazor
             if (added.Count == 0 && removed.Count == 0) return;
             var list = new GridSelectionList(selection.ToList(), added, removed);
             lastSelectedDataItemsParameter = list;
+            lastSelectedDataItemsSnapshot = list.ToList();
             var single = selection.LastOrDefault();
             lastSelectedDataItemParameter = single;
             await SelectedDataItemChanged.InvokeAsync(single);
@@ -583,6 +592,15 @@ namespace DevExpress.Blazor
         public void SetFocusedRowIndex(int visibleIndex) => _ = FocusRowAsync(visibleIndex);
         public void FocusMasterRow(int visibleIndex) => _ = FocusRowAsync(visibleIndex);
         public Task SetFocusedDataItemAsync(object dataItem) => FocusRowAsync(VisibleIndexOf(dataItem));
+
+        // The first row takes the focus when rows arrive; the page hears of it as of any focus move.
+        private void FocusFirstRow(int visibleIndex)
+        {
+            focusedIndex = visibleIndex;
+            if (!FocusedRowChanged.HasDelegate) return;
+            var args = new GridFocusedRowChangedEventArgs { Grid = this, VisibleIndex = visibleIndex, DataItem = GetDataItem(visibleIndex) };
+            _ = InvokeAsync(() => FocusedRowChanged.InvokeAsync(args));
+        }
 
         private async Task FocusRowAsync(int visibleIndex)
         {
@@ -676,6 +694,11 @@ namespace DevExpress.Blazor
                     return;
                 }
                 if (!await EndCurrentEdit()) return;
+                // Saving may have re-sorted or replaced the rows, so the row is looked up again.
+                var again = VisibleIndexOf(item);
+                if (again >= 0) visibleIndex = again;
+                item = GetDataItem(visibleIndex);
+                if (item == null) return;
             }
             var e = new GridCustomizeEditModelEventArgs { Grid = this, DataItem = item, EditModel = GridData.Copy(item), IsNew = false };
             await CustomizeEditModel.InvokeAsync(e);
@@ -711,7 +734,9 @@ namespace DevExpress.Blazor
             if (editContext != null && ValidationEnabled) editContext.EnableDataAnnotationsValidation(Services);
             editingIndex = visibleIndex;
             editingNew = isNew;
-            editingColumn = column;
+            editingColumn = column ?? (Editing == GridEditKind.EditCell
+                ? columns.OfType<DxGridDataColumn>().Where(c => c.Visible && !c.ReadOnly && c.DataRowEditorVisible).OrderBy(c => c.Sequence).FirstOrDefault()
+                : null);
             if (isNew && NewRowAtBottom && Paged) currentPageIndex = PageCount() - 1;
             StateHasChanged();
         }
