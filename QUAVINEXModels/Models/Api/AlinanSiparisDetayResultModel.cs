@@ -69,7 +69,7 @@ public class AlinanSiparisDetayResultModel
     public string PbId { get; set; }
     public string PersonelAdi { get; set; }
     public int PersonelId { get; set; }
-    public string proje { get; set; }
+    public int? proje { get; set; }
     public string proje_aciklama { get; set; }
     public string proje_kod { get; set; }
     public string Promosyon { get; set; }

@@ -5,7 +5,7 @@ public class AlisIrsaliyesiDetayModel
     public string a_aadi { get; set; }
     public string a_acik { get; set; }
     public string a_ambar_adi { get; set; }
-    public string a_ambar_id { get; set; }
+    public int? a_ambar_id { get; set; }
     public string a_grup1 { get; set; }
     public string a_grup2 { get; set; }
     public string a_grup3 { get; set; }
@@ -28,14 +28,14 @@ public class AlisIrsaliyesiDetayModel
     public double sbrmmik { get; set; }
     public string sdovadi { get; set; }
     public string sdovkur { get; set; }
-    public string sdovtur { get; set; }
+    public int sdovtur { get; set; }
     public string sfiyat { get; set; }
     public int? sid { get; set; }
     public double sisko { get; set; }
-    public string sisko1 { get; set; }
-    public string sisko2 { get; set; }
-    public string sisko3 { get; set; }
-    public string sisko4 { get; set; }
+    public double sisko1 { get; set; }
+    public double sisko2 { get; set; }
+    public double sisko3 { get; set; }
+    public double sisko4 { get; set; }
     public string sisko5 { get; set; }
     public decimal skdvo { get; set; }
     public string skod { get; set; }

@@ -6,7 +6,7 @@ public class CekSenetKartModel
     public int? banka_id { get; set; }
     public string bankasi { get; set; }
     public string borclusu { get; set; }
-    public string cari_id { get; set; }
+    public int? cari_id { get; set; }
     public string degistiren_kullanici { get; set; }
     public string degistirilme_tarihi { get; set; }
     public int? doviz_id { get; set; }

@@ -7,5 +7,5 @@ public class ExcelImportDetayModel
     public string renk { get; set; }
     public int zorunlu { get; set; }
     public int akpas { get; set; }
-    public string sira { get; set; }
+    public int sira { get; set; }
 }

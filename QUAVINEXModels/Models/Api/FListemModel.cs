@@ -4,8 +4,8 @@ public class FListemModel
 {
     public string adi { get; set; }
     public string ak { get; set; }
-    public string baslangic_tarih { get; set; }
-    public string bitis_tarih { get; set; }
+    public DateTime baslangic_tarih { get; set; }
+    public DateTime bitis_tarih { get; set; }
     public string cari_adi { get; set; }
     public string cari_kodu { get; set; }
     public string durum { get; set; }

@@ -2,5 +2,4 @@ namespace QUAVINEXModels.Models.Api;
 
 public class FaturaBilgiDetayModel
 {
-    public int a_sira { get; set; }
 }

@@ -153,6 +153,6 @@ public class FaturaDetayModel
     public string s_varyanid { get; set; }
     public string s_varyantkod { get; set; }
     public string Selected { get; set; }
-    public string sid { get; set; }
-    public string sira { get; set; }
+    public int? sid { get; set; }
+    public int sira { get; set; }
 }

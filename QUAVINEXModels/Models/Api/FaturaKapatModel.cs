@@ -13,7 +13,7 @@ public class FaturaKapatModel
     public int fatura_id { get; set; }
     public int fatura_tur { get; set; }
     public string referans_id { get; set; }
-    public string sira { get; set; }
+    public int sira { get; set; }
     public int sube { get; set; }
     public DateTime tarih { get; set; }
     public decimal? tutar { get; set; }

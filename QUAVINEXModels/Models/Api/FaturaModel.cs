@@ -7,5 +7,5 @@ public class FaturaModel
     public List<FaturaDetayModel> faturaDetay { get; set; }
     public string irsaliyeDetay { get; set; }
     public int numarator_id { get; set; }
-    public string onaylı { get; set; }
+    public bool onaylı { get; set; }
 }

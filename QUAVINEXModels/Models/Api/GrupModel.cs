@@ -3,5 +3,5 @@ namespace QUAVINEXModels.Models.Api;
 public class GrupModel
 {
     public string adi { get; set; }
-    public int? id { get; set; }
+    public int id { get; set; }
 }

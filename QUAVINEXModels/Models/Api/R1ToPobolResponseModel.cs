@@ -4,5 +4,5 @@ public class R1ToPobolResponseModel
 {
     public bool durum { get; set; }
     public string message { get; set; }
-    public string sid { get; set; }
+    public int? sid { get; set; }
 }

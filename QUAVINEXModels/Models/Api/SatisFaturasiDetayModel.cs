@@ -23,8 +23,8 @@ public class SatisFaturasiDetayModel
     public string a_reftip { get; set; }
     public int a_selo { get; set; }
     public string a_sipbno { get; set; }
-    public string a_tur { get; set; }
-    public string ino { get; set; }
+    public int a_tur { get; set; }
+    public int ino { get; set; }
     public int itur { get; set; }
     public int MMSEV { get; set; }
     public double oivt { get; set; }

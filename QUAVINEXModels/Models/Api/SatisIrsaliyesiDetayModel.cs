@@ -14,7 +14,7 @@ public class SatisIrsaliyesiDetayModel
     public double a_sgtut { get; set; }
     public double a_stpj { get; set; }
     public double a_stpjtut { get; set; }
-    public string a_tur { get; set; }
+    public int a_tur { get; set; }
     public double dovtutharic_top { get; set; }
     public double netbrmfiyat { get; set; }
     public double otvt { get; set; }

@@ -2,9 +2,9 @@ namespace QUAVINEXModels.Models.Api;
 
 public class SiparisModel
 {
-    public string numarator_id { get; set; }
-    public string onaylı { get; set; }
+    public int numarator_id { get; set; }
+    public bool onaylı { get; set; }
     public SiparisMasterModel siparisBaslik { get; set; }
-    public string siparisDetay { get; set; }
+    public List<FaturaDetayModel> siparisDetay { get; set; }
     public List<SiparisDetaySatirModel> siparisSatir { get; set; }
 }

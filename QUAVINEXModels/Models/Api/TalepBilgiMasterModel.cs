@@ -16,7 +16,7 @@ public class TalepBilgiMasterModel
     public string a_cuser { get; set; }
     public int? a_did { get; set; }
     public double? a_dkur { get; set; }
-    public string a_dtut { get; set; }
+    public double a_dtut { get; set; }
     public double? a_giskonto { get; set; }
     public int a_id { get; set; }
     public DateTime? a_ihtiyactarihi { get; set; }
@@ -27,9 +27,9 @@ public class TalepBilgiMasterModel
     public string a_isk_oran5 { get; set; }
     public string a_isk_oran6 { get; set; }
     public decimal a_isktop { get; set; }
-    public string a_kapat { get; set; }
+    public int a_kapat { get; set; }
     public string a_kdvtevora { get; set; }
-    public string a_kdvtevtut { get; set; }
+    public double a_kdvtevtut { get; set; }
     public decimal a_kdvtop { get; set; }
     public int a_kesin { get; set; }
     public string a_kod { get; set; }

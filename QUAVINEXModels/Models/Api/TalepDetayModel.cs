@@ -21,7 +21,7 @@ public class TalepDetayModel
     public string a_grup5 { get; set; }
     public string a_grup6 { get; set; }
     public string a_iad { get; set; }
-    public int a_id { get; set; }
+    public string a_id { get; set; }
     public string a_indirim { get; set; }
     public string a_isktop { get; set; }
     public string a_kdvleddurum { get; set; }

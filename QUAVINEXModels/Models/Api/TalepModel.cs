@@ -5,5 +5,5 @@ public class TalepModel
     public int numarator_id { get; set; }
     public bool onaylı { get; set; }
     public string talepBaslik { get; set; }
-    public string talepSatir { get; set; }
+    public List<TalepDetayModel> talepSatir { get; set; }
 }

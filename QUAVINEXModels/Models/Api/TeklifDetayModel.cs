@@ -12,10 +12,10 @@ public class TeklifDetayModel
     public string a_cid { get; set; }
     public string a_ctime { get; set; }
     public string a_cuser { get; set; }
-    public string a_did { get; set; }
+    public int? a_did { get; set; }
     public string a_dkur { get; set; }
     public string a_doviz_tutar { get; set; }
-    public string a_dtut { get; set; }
+    public double a_dtut { get; set; }
     public string a_dtutar { get; set; }
     public string a_dvade { get; set; }
     public string a_evrak_seri { get; set; }
@@ -27,17 +27,17 @@ public class TeklifDetayModel
     public string a_has { get; set; }
     public string a_iade { get; set; }
     public string a_id { get; set; }
-    public string a_isk1 { get; set; }
-    public string a_isk2 { get; set; }
-    public string a_isk3 { get; set; }
-    public string a_isk4 { get; set; }
+    public double a_isk1 { get; set; }
+    public double a_isk2 { get; set; }
+    public double a_isk3 { get; set; }
+    public double a_isk4 { get; set; }
     public string a_isk5 { get; set; }
     public string a_isk6 { get; set; }
     public string a_iskyuz { get; set; }
     public string a_kdv { get; set; }
     public string a_kdvtev { get; set; }
     public string a_kdvtevkod { get; set; }
-    public string a_kdvtevtut { get; set; }
+    public double a_kdvtevtut { get; set; }
     public string a_kdvyuz { get; set; }
     public string a_mdate { get; set; }
     public string a_miktar { get; set; }
@@ -47,12 +47,12 @@ public class TeklifDetayModel
     public string a_olcu { get; set; }
     public string a_prec { get; set; }
     public string a_sirano { get; set; }
-    public string a_stok_id { get; set; }
+    public int? a_stok_id { get; set; }
     public string a_stok_kod { get; set; }
     public string a_tarih { get; set; }
     public string a_tartip { get; set; }
     public string a_toplam { get; set; }
-    public string a_tur { get; set; }
+    public int a_tur { get; set; }
     public string a_tuttop { get; set; }
     public string a_tuttur { get; set; }
     public string aciklama { get; set; }

@@ -2,11 +2,11 @@ namespace QUAVINEXModels.Models.Api;
 
 public class UretimEmriPlanlamaDetayModel
 {
-    public string doviz_id { get; set; }
+    public int? doviz_id { get; set; }
     public string fire_orani { get; set; }
     public string miktar { get; set; }
     public string operasyon_adi { get; set; }
-    public string operasyon_list { get; set; }
+    public List<int> operasyon_list { get; set; }
     public DateTime planlanan_baslama_tarih { get; set; }
     public DateTime planlanan_bitis_tarih { get; set; }
     public decimal planlanan_miktar { get; set; }

@@ -7,6 +7,6 @@ public class UretimEmriPlanlamaMamulModel
     public DateTime main_or_date { get; set; }
     public decimal main_or_miktar { get; set; }
     public string operasyon_adi { get; set; }
-    public string operasyon_list { get; set; }
+    public List<int> operasyon_list { get; set; }
     public int stok_adedi { get; set; }
 }

@@ -11,7 +11,7 @@ public class UretimEmriPlanlamaModel
     public string uretim_toplam { get; set; }
     public string aciklama { get; set; }
     public string belge_no { get; set; }
-    public string cari_id { get; set; }
+    public int? cari_id { get; set; }
     public string fire_ambar { get; set; }
     public string recete_id { get; set; }
     public DateTime son_baslangic_tarih { get; set; }

@@ -5,5 +5,5 @@ public class UretimEmriResultModel
     public int? id { get; set; }
     public string kod { get; set; }
     public List<UretimEmriPlanlamaDetayModel> planlama_detay { get; set; }
-    public string planlama_mamul { get; set; }
+    public List<UretimEmriPlanlamaMamulModel> planlama_mamul { get; set; }
 }

@@ -8,7 +8,7 @@ public class UretimEmriRotaYonetimiModel
     public string istasyon_adi { get; set; }
     public int? istasyon_id { get; set; }
     public string istasyon_kod { get; set; }
-    public string makineler { get; set; }
+    public List<OperasyonTimelineListModel> makineler { get; set; }
     public string operasyon_adi { get; set; }
     public string operasyon_id { get; set; }
     public string operasyon_sira { get; set; }
