@@ -37,11 +37,11 @@ public class AlinanSiparisDetayResultModel
     public double Indirim { get; set; }
     public int Ino { get; set; }
     public double Isk { get; set; }
-    public double Isk1 { get; set; }
-    public double Isk2 { get; set; }
-    public double Isk3 { get; set; }
-    public double Isk4 { get; set; }
-    public double Isk5 { get; set; }
+    public double? Isk1 { get; set; }
+    public double? Isk2 { get; set; }
+    public double? Isk3 { get; set; }
+    public double? Isk4 { get; set; }
+    public double? Isk5 { get; set; }
     public string Iskpp { get; set; }
     public double IskTut { get; set; }
     public string Iskv1 { get; set; }
@@ -55,7 +55,7 @@ public class AlinanSiparisDetayResultModel
     public double Kapamik { get; set; }
     public string KassaTur { get; set; }
     public double Kdv { get; set; }
-    public int KdvTevora { get; set; }
+    public double KdvTevora { get; set; }
     public double KdvTevtut { get; set; }
     public double KdvTut { get; set; }
     public string Koi { get; set; }
@@ -83,7 +83,7 @@ public class AlinanSiparisDetayResultModel
     public double SatirBirimCarpan { get; set; }
     public double SatirBirimFiyat { get; set; }
     public double SatirBirimMiktar { get; set; }
-    public decimal SbrmFykdv { get; set; }
+    public double SbrmFykdv { get; set; }
     public string SipId { get; set; }
     public string Sipkno { get; set; }
     public string Sipsat { get; set; }
@@ -108,8 +108,8 @@ public class AlinanSiparisDetayResultModel
     public string TeslimYeri { get; set; }
     public int Tur { get; set; }
     public double Tutar { get; set; }
-    public decimal TutIsk { get; set; }
-    public decimal TutKdv { get; set; }
+    public double TutIsk { get; set; }
+    public double TutKdv { get; set; }
     public double TutTop { get; set; }
     public string Web { get; set; }
     public string YayinEvi { get; set; }

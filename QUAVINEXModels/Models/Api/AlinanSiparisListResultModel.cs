@@ -52,7 +52,7 @@ public class AlinanSiparisListResultModel
     public string TeslimTarihi { get; set; }
     public string TopKalan { get; set; }
     public string TopKapama { get; set; }
-    public decimal ToplamTutar { get; set; }
+    public double ToplamTutar { get; set; }
     public string TopMiktar { get; set; }
     public int Tur { get; set; }
     public string WebOnay { get; set; }

@@ -8,10 +8,10 @@ public class AlisFaturasiDetayModel
     public int? a_ambar_id { get; set; }
     public string a_asorti_id { get; set; }
     public string a_barkod { get; set; }
-    public decimal a_brmnetfiy { get; set; }
+    public double a_brmnetfiy { get; set; }
     public string a_brutagr { get; set; }
     public int a_ekverid { get; set; }
-    public decimal a_ekvertut { get; set; }
+    public double a_ekvertut { get; set; }
     public string a_gndetay { get; set; }
     public string a_gnsekil { get; set; }
     public string a_grup1 { get; set; }
@@ -53,12 +53,12 @@ public class AlisFaturasiDetayModel
     public string sack { get; set; }
     public string sadi { get; set; }
     public string sbrm { get; set; }
-    public decimal sbrmcarp { get; set; }
+    public double sbrmcarp { get; set; }
     public double sbrmfiy { get; set; }
     public double sbrmfykdv { get; set; }
     public double sbrmmik { get; set; }
     public string sdovadi { get; set; }
-    public decimal sdovkur { get; set; }
+    public double sdovkur { get; set; }
     public int sdovtur { get; set; }
     public double sdovtut { get; set; }
     public double sdovtutharic { get; set; }
@@ -66,12 +66,12 @@ public class AlisFaturasiDetayModel
     public int? sid { get; set; }
     public int sira { get; set; }
     public int sirano { get; set; }
-    public decimal sisko { get; set; }
+    public double sisko { get; set; }
     public double sisko1 { get; set; }
     public double sisko2 { get; set; }
     public double sisko3 { get; set; }
     public double sisko4 { get; set; }
-    public decimal sisko5 { get; set; }
+    public double sisko5 { get; set; }
     public double skdvo { get; set; }
     public string skod { get; set; }
     public double smik { get; set; }

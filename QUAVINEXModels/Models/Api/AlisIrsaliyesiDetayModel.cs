@@ -23,11 +23,11 @@ public class AlisIrsaliyesiDetayModel
     public string sack { get; set; }
     public string sadi { get; set; }
     public string sbrm { get; set; }
-    public decimal sbrmcarp { get; set; }
+    public double sbrmcarp { get; set; }
     public double sbrmfiy { get; set; }
     public double sbrmmik { get; set; }
     public string sdovadi { get; set; }
-    public string sdovkur { get; set; }
+    public double sdovkur { get; set; }
     public int sdovtur { get; set; }
     public string sfiyat { get; set; }
     public int? sid { get; set; }
@@ -36,8 +36,8 @@ public class AlisIrsaliyesiDetayModel
     public double sisko2 { get; set; }
     public double sisko3 { get; set; }
     public double sisko4 { get; set; }
-    public string sisko5 { get; set; }
-    public decimal skdvo { get; set; }
+    public double sisko5 { get; set; }
+    public double skdvo { get; set; }
     public string skod { get; set; }
     public double smik { get; set; }
     public string stutar { get; set; }

@@ -2,8 +2,8 @@ namespace QUAVINEXModels.Models.Api;
 
 public class BankaHareketResultModel
 {
-    public decimal alacak { get; set; }
-    public decimal borc { get; set; }
+    public double alacak { get; set; }
+    public double borc { get; set; }
     public int yer_id { get; set; }
     public int? yer_tur { get; set; }
 }

@@ -4,7 +4,7 @@ public class BankaHesapModel
 {
     public string adi { get; set; }
     public int? akpas { get; set; }
-    public string bakiye { get; set; }
+    public double? bakiye { get; set; }
     public string bakiyetur { get; set; }
     public int? banka_id { get; set; }
     public string banka_kart_adi { get; set; }
@@ -15,7 +15,7 @@ public class BankaHesapModel
     public string degistirilme_tarihi { get; set; }
     public int? ebanka { get; set; }
     public List<BankaGeriOdemeModel> geri_odeme { get; set; }
-    public decimal? geri_odeme_secenegi { get; set; }
+    public double? geri_odeme_secenegi { get; set; }
     public int? hazir_deger_hesap { get; set; }
     public string hesap_adi { get; set; }
     public string hesap_nosu { get; set; }

@@ -2,6 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CariHareketResultModels
 {
-    public decimal Alacak { get; set; }
-    public decimal Borc { get; set; }
+    public double Alacak { get; set; }
+    public double Borc { get; set; }
 }

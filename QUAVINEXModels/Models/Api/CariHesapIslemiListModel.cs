@@ -4,7 +4,7 @@ public class CariHesapIslemiListModel
 {
     public string aciklama { get; set; }
     public string adi { get; set; }
-    public decimal? mebla { get; set; }
+    public double? mebla { get; set; }
     public DateTime? tarih { get; set; }
     public string tip { get; set; }
 }

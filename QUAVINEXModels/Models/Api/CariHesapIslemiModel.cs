@@ -11,6 +11,6 @@ public class CariHesapIslemiModel
     public int sube_id { get; set; }
     public DateTime tarih { get; set; }
     public string tip { get; set; }
-    public double tur { get; set; }
+    public int tur { get; set; }
     public DateTime vade_tarihi { get; set; }
 }

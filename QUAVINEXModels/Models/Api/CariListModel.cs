@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CariListModel
 {
-    public decimal? bakiye { get; set; }
+    public double? bakiye { get; set; }
     public string bakiye_tur { get; set; }
     public string cari_adi { get; set; }
     public string CepTel { get; set; }

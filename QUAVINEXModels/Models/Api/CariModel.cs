@@ -17,7 +17,7 @@ public class CariModel
     public string b2csifre { get; set; }
     public double? bakiye { get; set; }
     public string bakiyetur { get; set; }
-    public decimal bbakiye { get; set; }
+    public double? bbakiye { get; set; }
     public int caritur { get; set; }
     public string CepTel { get; set; }
     public int? crisk { get; set; }
@@ -45,7 +45,7 @@ public class CariModel
     public int? id { get; set; }
     public string Id { get; set; }
     public string ilgili { get; set; }
-    public decimal? iskoran { get; set; }
+    public double? iskoran { get; set; }
     public string kayit_kullanici { get; set; }
     public string kayit_saati { get; set; }
     public string kayit_tarihi { get; set; }

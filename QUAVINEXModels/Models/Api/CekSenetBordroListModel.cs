@@ -8,5 +8,5 @@ public class CekSenetBordroListModel
     public DateTime? tarih { get; set; }
     public string tur_adi { get; set; }
     public string tur_id { get; set; }
-    public decimal? tutar { get; set; }
+    public double? tutar { get; set; }
 }

@@ -8,5 +8,5 @@ public class DepoTransferFisiListModel
     public string kod { get; set; }
     public DateTime? tarih { get; set; }
     public string tur { get; set; }
-    public decimal? tutar_toplam { get; set; }
+    public double? tutar_toplam { get; set; }
 }

@@ -8,10 +8,10 @@ public class DocumentList
     public string documentTypeCode { get; set; }
     public string documentUuid { get; set; }
     public DateTime? issueDate { get; set; }
-    public decimal? payableAmount { get; set; }
+    public double? payableAmount { get; set; }
     public string profileId { get; set; }
     public string responseCode { get; set; }
     public string sourceTitle { get; set; }
     public string stateExplanation { get; set; }
-    public decimal taxExclusiveAmount { get; set; }
+    public double taxExclusiveAmount { get; set; }
 }

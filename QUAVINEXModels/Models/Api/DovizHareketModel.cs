@@ -2,6 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class DovizHareketModel
 {
-    public decimal alacak { get; set; }
-    public decimal borc { get; set; }
+    public double alacak { get; set; }
+    public double borc { get; set; }
 }

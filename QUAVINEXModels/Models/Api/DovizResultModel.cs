@@ -8,7 +8,7 @@ public class DovizResultModel
     public string did { get; set; }
     public int id { get; set; }
     public string kod { get; set; }
-    public int? mbsatis { get; set; }
+    public double? mbsatis { get; set; }
     public string mkar { get; set; }
     public string mzarar { get; set; }
     public string sd { get; set; }

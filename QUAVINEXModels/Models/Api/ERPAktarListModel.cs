@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class ERPAktarListModel
 {
     public string a_erp { get; set; }
-    public decimal a_fatfiy { get; set; }
+    public double a_fatfiy { get; set; }
     public double a_isk { get; set; }
     public double a_isk1 { get; set; }
     public double a_isk2 { get; set; }

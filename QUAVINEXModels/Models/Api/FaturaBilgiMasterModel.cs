@@ -15,7 +15,7 @@ public class FaturaBilgiMasterModel
     public int? a_did { get; set; }
     public string a_dkatur { get; set; }
     public string a_dkayer { get; set; }
-    public decimal? a_dkur { get; set; }
+    public double? a_dkur { get; set; }
     public string a_dtaksay { get; set; }
     public string a_ekverora { get; set; }
     public string a_fadres1 { get; set; }

@@ -9,7 +9,7 @@ public class FaturaDetayModel
     public double a_brmfiy { get; set; }
     public string a_brutagr { get; set; }
     public int a_did { get; set; }
-    public decimal a_dkur { get; set; }
+    public double a_dkur { get; set; }
     public string a_fatfiyat { get; set; }
     public string a_gndetay { get; set; }
     public string a_gnsekil { get; set; }
@@ -19,7 +19,7 @@ public class FaturaDetayModel
     public string a_gtno { get; set; }
     public string a_id { get; set; }
     public string a_indirim { get; set; }
-    public decimal a_isk { get; set; }
+    public double a_isk { get; set; }
     public double a_isk1 { get; set; }
     public double a_isk2 { get; set; }
     public double a_isk3 { get; set; }
@@ -39,7 +39,7 @@ public class FaturaDetayModel
     public string a_perid { get; set; }
     public string a_proje { get; set; }
     public string a_sbrm { get; set; }
-    public decimal a_sbrmcrp { get; set; }
+    public double a_sbrmcrp { get; set; }
     public double a_sbrmfiy { get; set; }
     public double a_sbrmmik { get; set; }
     public string a_sgtut { get; set; }

@@ -4,14 +4,14 @@ public class FaturaKalemFiyatGetirModel
 {
     public string opsgun { get; set; }
     public int RET_DovizID { get; set; }
-    public string RET_DovizKur { get; set; }
-    public int RET_Fiyat { get; set; }
+    public double RET_DovizKur { get; set; }
+    public double RET_Fiyat { get; set; }
     public double RET_Isk1 { get; set; }
-    public double RET_Isk2 { get; set; }
-    public double RET_Isk3 { get; set; }
-    public double RET_Isk4 { get; set; }
-    public double RET_Isk5 { get; set; }
-    public decimal? RET_Isk6 { get; set; }
+    public double? RET_Isk2 { get; set; }
+    public double? RET_Isk3 { get; set; }
+    public double? RET_Isk4 { get; set; }
+    public double? RET_Isk5 { get; set; }
+    public double? RET_Isk6 { get; set; }
     public string sabirim { get; set; }
     public string sbarkod { get; set; }
     public string sbrmcarp { get; set; }

@@ -6,8 +6,8 @@ public class FaturaKapatModel
     public int cekim_taksit { get; set; }
     public string cekim_turu { get; set; }
     public int doviz_id { get; set; }
-    public decimal doviz_kur { get; set; }
-    public decimal doviz_tutar { get; set; }
+    public double doviz_kur { get; set; }
+    public double doviz_tutar { get; set; }
     public int? evrak_id { get; set; }
     public int? evrak_tur { get; set; }
     public int fatura_id { get; set; }
@@ -16,5 +16,5 @@ public class FaturaKapatModel
     public int sira { get; set; }
     public int sube { get; set; }
     public DateTime tarih { get; set; }
-    public decimal? tutar { get; set; }
+    public double? tutar { get; set; }
 }

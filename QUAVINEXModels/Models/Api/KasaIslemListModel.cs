@@ -3,8 +3,8 @@ namespace QUAVINEXModels.Models.Api;
 public class KasaIslemListModel
 {
     public string belge_no { get; set; }
-    public decimal? cikis_tutar { get; set; }
-    public decimal? giris_tutar { get; set; }
+    public double? cikis_tutar { get; set; }
+    public double? giris_tutar { get; set; }
     public int? id { get; set; }
     public string mf_id { get; set; }
     public string mf_tur { get; set; }

@@ -8,15 +8,15 @@ public class ReceteDetModel
     public string doviz_adi { get; set; }
     public decimal doviz_birim_fiyati { get; set; }
     public double? doviz_birim_maliyeti { get; set; }
-    public decimal? doviz_id { get; set; }
+    public double? doviz_id { get; set; }
     public double? doviz_kur { get; set; }
-    public string doviz_toplami { get; set; }
+    public double? doviz_toplami { get; set; }
     public string ek_aciklama { get; set; }
     public double? fire_miktar { get; set; }
     public double? fire_yuzde { get; set; }
     public string haraket_ozel_kod { get; set; }
     public int maliyet_turu_id { get; set; }
-    public int miktar { get; set; }
+    public double miktar { get; set; }
     public List<int> operasyon_list { get; set; }
     public string recete_key { get; set; }
     public int sira_no { get; set; }
@@ -27,7 +27,7 @@ public class ReceteDetModel
     public int? stok_id { get; set; }
     public string stok_kod { get; set; }
     public short? tur { get; set; }
-    public decimal? tutar { get; set; }
+    public double? tutar { get; set; }
     public string varyant_adi { get; set; }
     public string varyant_kodu { get; set; }
 }

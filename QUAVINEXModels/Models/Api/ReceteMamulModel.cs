@@ -36,7 +36,7 @@ public class ReceteMamulModel
     public string stok_kod { get; set; }
     public short? tur { get; set; }
     public double? tutar { get; set; }
-    public decimal vade_miktar { get; set; }
+    public double vade_miktar { get; set; }
     public string varyant_adi { get; set; }
     public string varyant_kodu { get; set; }
     public double? yukseklik { get; set; }

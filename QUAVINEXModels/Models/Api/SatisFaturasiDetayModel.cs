@@ -9,7 +9,7 @@ public class SatisFaturasiDetayModel
     public string a_ambar_id { get; set; }
     public string a_barkod { get; set; }
     public int a_ekverid { get; set; }
-    public decimal a_ekvertut { get; set; }
+    public double a_ekvertut { get; set; }
     public string a_grup1 { get; set; }
     public string a_grup2 { get; set; }
     public string a_grup3 { get; set; }
@@ -39,21 +39,21 @@ public class SatisFaturasiDetayModel
     public double sbrmfiy { get; set; }
     public double sbrmmik { get; set; }
     public string sdovadi { get; set; }
-    public string sdovkur { get; set; }
+    public double sdovkur { get; set; }
     public int sdovtur { get; set; }
-    public int sfiyat { get; set; }
+    public double sfiyat { get; set; }
     public int? sid { get; set; }
     public int? sira { get; set; }
     public int sirano { get; set; }
-    public decimal sisko { get; set; }
-    public decimal skdvo { get; set; }
+    public double sisko { get; set; }
+    public double skdvo { get; set; }
     public string skod { get; set; }
     public double smik { get; set; }
     public string sopsgun { get; set; }
     public string sstur { get; set; }
     public string stok_dip_doviz { get; set; }
-    public double? stok_dip_fiyat { get; set; }
+    public double stok_dip_fiyat { get; set; }
     public int stokparti_cikan { get; set; }
-    public decimal stutar { get; set; }
-    public decimal tut_isk { get; set; }
+    public double stutar { get; set; }
+    public double tut_isk { get; set; }
 }

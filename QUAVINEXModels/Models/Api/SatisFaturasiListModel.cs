@@ -6,5 +6,5 @@ public class SatisFaturasiListModel
     public string CariAdi { get; set; }
     public bool Kesin { get; set; }
     public DateTime Tarih { get; set; }
-    public decimal TutarToplam { get; set; }
+    public double TutarToplam { get; set; }
 }

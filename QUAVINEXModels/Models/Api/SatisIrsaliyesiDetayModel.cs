@@ -22,7 +22,7 @@ public class SatisIrsaliyesiDetayModel
     public double sataratop { get; set; }
     public double sbrmcarp { get; set; }
     public double sbrmfiy { get; set; }
-    public int sbrmmik { get; set; }
+    public double sbrmmik { get; set; }
     public double sdovkur { get; set; }
     public double sdovtut { get; set; }
     public double sdovtutharic { get; set; }

@@ -5,15 +5,15 @@ public class Servisparca
     public string a_aciklama { get; set; }
     public string a_adi { get; set; }
     public string a_birim { get; set; }
-    public decimal a_fiyat { get; set; }
+    public double? a_fiyat { get; set; }
     public int? a_id { get; set; }
-    public decimal? a_iskonto { get; set; }
-    public decimal? a_kdv { get; set; }
+    public double? a_iskonto { get; set; }
+    public double? a_kdv { get; set; }
     public string a_kod { get; set; }
     public int a_miktar { get; set; }
     public string a_satir { get; set; }
-    public decimal a_tutar { get; set; }
-    public decimal kdv_tutar { get; set; }
+    public double a_tutar { get; set; }
+    public double kdv_tutar { get; set; }
     public string S { get; set; }
-    public decimal satir_tutar { get; set; }
+    public double satir_tutar { get; set; }
 }

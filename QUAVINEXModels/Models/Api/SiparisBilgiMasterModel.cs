@@ -15,7 +15,7 @@ public class SiparisBilgiMasterModel
     public string a_cuser { get; set; }
     public string a_cyansit { get; set; }
     public int? a_did { get; set; }
-    public decimal? a_dkur { get; set; }
+    public double? a_dkur { get; set; }
     public string a_fadres1 { get; set; }
     public string a_fadres2 { get; set; }
     public string a_fcari { get; set; }

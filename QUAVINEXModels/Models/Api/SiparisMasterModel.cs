@@ -11,7 +11,7 @@ public class SiparisMasterModel
     public int? a_cari_id { get; set; }
     public string a_cyansit { get; set; }
     public int? a_did { get; set; }
-    public decimal? a_dkur { get; set; }
+    public double? a_dkur { get; set; }
     public string a_fadres1 { get; set; }
     public string a_fadres2 { get; set; }
     public string a_fcari { get; set; }

@@ -62,12 +62,12 @@ public class StokAnalizModel
     public string siparis_hareket { get; set; }
     public double son_alis_degisim_orani { get; set; }
     public DateTime? son_alis_degisim_tarihi { get; set; }
-    public decimal son_alis_fiyati { get; set; }
+    public double son_alis_fiyati { get; set; }
     public double son_satis_degisim_orani { get; set; }
     public DateTime? son_satis_degisim_tarihi { get; set; }
-    public decimal son_satis_fiyati { get; set; }
+    public double son_satis_fiyati { get; set; }
     public string sube_bazli_envanter { get; set; }
     public string teklif_hareket { get; set; }
-    public decimal toplam_stok_miktari { get; set; }
+    public double toplam_stok_miktari { get; set; }
     public string uretim_hareket { get; set; }
 }

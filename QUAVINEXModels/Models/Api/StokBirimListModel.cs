@@ -10,7 +10,7 @@ public class StokBirimListModel
     public int cikan { get; set; }
     public int ekbirim { get; set; }
     public double? fiyat { get; set; }
-    public decimal giren { get; set; }
+    public double giren { get; set; }
     public int kalan { get; set; }
     public string lot_adi { get; set; }
     public bool silinebilir_mi { get; set; }

@@ -12,5 +12,5 @@ public class StokGirisIslemListModel
     public string sube_id { get; set; }
     public DateTime? tarih { get; set; }
     public int? tur { get; set; }
-    public decimal? tutar_toplam { get; set; }
+    public double? tutar_toplam { get; set; }
 }

@@ -39,7 +39,7 @@ public class StokModel
     public string a_akdvdh { get; set; }
     public string a_akpas { get; set; }
     public int a_aldur { get; set; }
-    public decimal? a_alkdvor { get; set; }
+    public double? a_alkdvor { get; set; }
     public int? a_aon { get; set; }
     public string a_barkod { get; set; }
     public string a_birim { get; set; }
@@ -60,8 +60,8 @@ public class StokModel
     public double? a_intpfiyat { get; set; }
     public double? a_intvfisk { get; set; }
     public double? a_intvfiyat { get; set; }
-    public decimal? a_isakdvor { get; set; }
-    public decimal? a_itpsakdvor { get; set; }
+    public double? a_isakdvor { get; set; }
+    public double? a_itpsakdvor { get; set; }
     public string a_kdvdh { get; set; }
     public string a_kresim { get; set; }
     public double? a_maagort { get; set; }
@@ -103,11 +103,11 @@ public class StokModel
     public int a_otvid { get; set; }
     public string a_reftip { get; set; }
     public int? a_sadur { get; set; }
-    public decimal? a_sakdvor { get; set; }
+    public double? a_sakdvor { get; set; }
     public int? a_selo { get; set; }
     public double? a_sfiyat { get; set; }
     public int? a_sfkurid { get; set; }
-    public int? a_sisk { get; set; }
+    public double? a_sisk { get; set; }
     public int? a_son { get; set; }
     public double? a_sonmaliyet { get; set; }
     public byte? a_tevalaktif { get; set; }
@@ -115,7 +115,7 @@ public class StokModel
     public string a_tevora { get; set; }
     public byte? a_tevsataktif { get; set; }
     public string a_tevtur { get; set; }
-    public decimal? a_tpsakdvor { get; set; }
+    public double? a_tpsakdvor { get; set; }
     public string a_tur { get; set; }
     public string adi { get; set; }
     public string degistiren_kullanici { get; set; }

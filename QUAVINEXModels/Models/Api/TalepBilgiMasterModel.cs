@@ -26,11 +26,11 @@ public class TalepBilgiMasterModel
     public string a_isk_oran4 { get; set; }
     public string a_isk_oran5 { get; set; }
     public string a_isk_oran6 { get; set; }
-    public decimal a_isktop { get; set; }
+    public double a_isktop { get; set; }
     public int a_kapat { get; set; }
     public string a_kdvtevora { get; set; }
     public double a_kdvtevtut { get; set; }
-    public decimal a_kdvtop { get; set; }
+    public double a_kdvtop { get; set; }
     public int a_kesin { get; set; }
     public string a_kod { get; set; }
     public string a_mdate { get; set; }
@@ -42,7 +42,7 @@ public class TalepBilgiMasterModel
     public DateTime? a_tarih { get; set; }
     public int a_tevtur { get; set; }
     public int a_tur { get; set; }
-    public decimal a_tuttop { get; set; }
+    public double a_tuttop { get; set; }
     public string ozelkod1 { get; set; }
     public string ozelkod2 { get; set; }
     public string ozelkod3 { get; set; }

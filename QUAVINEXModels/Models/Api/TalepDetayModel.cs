@@ -60,8 +60,8 @@ public class TalepDetayModel
     public string sack { get; set; }
     public string sadi { get; set; }
     public string sbrm { get; set; }
-    public decimal sbrmcarp { get; set; }
-    public decimal sbrmfiy { get; set; }
+    public double sbrmcarp { get; set; }
+    public double sbrmfiy { get; set; }
     public double? sbrmmik { get; set; }
     public string sdovadi { get; set; }
     public string sdovkur { get; set; }
@@ -77,7 +77,7 @@ public class TalepDetayModel
     public string sisko3 { get; set; }
     public string sisko4 { get; set; }
     public string sisko5 { get; set; }
-    public decimal skdvo { get; set; }
+    public double skdvo { get; set; }
     public string skod { get; set; }
     public double smik { get; set; }
     public double? stutar { get; set; }

@@ -13,7 +13,7 @@ public class TeklifDetayModel
     public string a_ctime { get; set; }
     public string a_cuser { get; set; }
     public int? a_did { get; set; }
-    public string a_dkur { get; set; }
+    public double? a_dkur { get; set; }
     public string a_doviz_tutar { get; set; }
     public double a_dtut { get; set; }
     public string a_dtutar { get; set; }
@@ -53,7 +53,7 @@ public class TeklifDetayModel
     public string a_tartip { get; set; }
     public string a_toplam { get; set; }
     public int a_tur { get; set; }
-    public string a_tuttop { get; set; }
+    public double a_tuttop { get; set; }
     public string a_tuttur { get; set; }
     public string aciklama { get; set; }
     public string garanti { get; set; }

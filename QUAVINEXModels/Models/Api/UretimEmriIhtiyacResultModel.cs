@@ -4,11 +4,11 @@ public class UretimEmriIhtiyacResultModel
 {
     public string depo { get; set; }
     public string depo_id { get; set; }
-    public decimal depo_miktari { get; set; }
+    public double depo_miktari { get; set; }
     public string depo_sube_id { get; set; }
-    public decimal ihtiyac_miktari { get; set; }
-    public decimal miktar { get; set; }
-    public decimal mrp_miktari { get; set; }
+    public double ihtiyac_miktari { get; set; }
+    public double miktar { get; set; }
+    public double mrp_miktari { get; set; }
     public string musteri_cari_adi { get; set; }
     public string musteri_cari_id { get; set; }
     public string musteri_cari_kod { get; set; }
@@ -17,7 +17,7 @@ public class UretimEmriIhtiyacResultModel
     public string stok_birim { get; set; }
     public string stok_id { get; set; }
     public string stok_kod { get; set; }
-    public decimal tedarik_miktari { get; set; }
+    public double tedarik_miktari { get; set; }
     public string tedarikci_cari_adi { get; set; }
     public string tedarikci_cari_id { get; set; }
     public string tedarikci_cari_kod { get; set; }

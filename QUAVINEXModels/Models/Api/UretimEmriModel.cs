@@ -41,7 +41,7 @@ public class UretimEmriModel
     public string kontrol_birimi { get; set; }
     public double? malzeme_toplam { get; set; }
     public string mamul_sarf_hesaplama { get; set; }
-    public decimal? masraf_toplam { get; set; }
+    public double? masraf_toplam { get; set; }
     public bool otomatik_kod { get; set; }
     public string plan_durumu { get; set; }
     public int? recete_id { get; set; }
@@ -50,14 +50,14 @@ public class UretimEmriModel
     public DateTime? son_baslangic_tarih { get; set; }
     public DateTime? son_bitis_tarih { get; set; }
     public int? sube_id { get; set; }
-    public decimal surec { get; set; }
+    public double surec { get; set; }
     public DateTime tarih { get; set; }
     public DateTime termin_tarih { get; set; }
     public double? toplam { get; set; }
     public int? uretim_ambar { get; set; }
     public string uretim_no { get; set; }
     public string uretim_ozellikleri { get; set; }
-    public decimal? uretim_toplam { get; set; }
+    public double? uretim_toplam { get; set; }
     public List<UretimEmriDetayModel> uretimemri_detay { get; set; }
     public List<UretimEmriMamulModel> uretimemri_mamul { get; set; }
     public string uretimemri_operasyon { get; set; }

@@ -9,7 +9,7 @@ public class UretimEmriPlanlamaDetayModel
     public List<int> operasyon_list { get; set; }
     public DateTime planlanan_baslama_tarih { get; set; }
     public DateTime planlanan_bitis_tarih { get; set; }
-    public decimal planlanan_miktar { get; set; }
+    public double planlanan_miktar { get; set; }
     public bool siparis_disi { get; set; }
     public string stok { get; set; }
     public string stok_adi { get; set; }

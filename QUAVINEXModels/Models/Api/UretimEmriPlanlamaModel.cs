@@ -2,9 +2,9 @@ namespace QUAVINEXModels.Models.Api;
 
 public class UretimEmriPlanlamaModel
 {
-    public string doviz_tutar { get; set; }
+    public double? doviz_tutar { get; set; }
     public string doviz2_tutar { get; set; }
-    public decimal? genel_toplam { get; set; }
+    public double? genel_toplam { get; set; }
     public string hizmet_toplam { get; set; }
     public string malzeme_toplam { get; set; }
     public string masraf_toplam { get; set; }

@@ -6,7 +6,7 @@ public class UretimPaketlemeDetayModel
     public string birim { get; set; }
     public List<UretimPaketlemeDetayIcerikModel> icerik { get; set; }
     public int kontrol { get; set; }
-    public decimal kontrol_miktari { get; set; }
+    public double kontrol_miktari { get; set; }
     public int? malzeme_miktari { get; set; }
     public int master_id { get; set; }
     public int? paket { get; set; }

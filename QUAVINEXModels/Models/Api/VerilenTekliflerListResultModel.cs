@@ -8,5 +8,5 @@ public class VerilenTekliflerListResultModel
     public bool onay { get; set; }
     public DateTime? tarih { get; set; }
     public int tur { get; set; }
-    public decimal? tutar_toplam { get; set; }
+    public double? tutar_toplam { get; set; }
 }
