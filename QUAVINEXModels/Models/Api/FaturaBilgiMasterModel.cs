@@ -15,7 +15,7 @@ public class FaturaBilgiMasterModel
     public int? a_did { get; set; }
     public string a_dkatur { get; set; }
     public string a_dkayer { get; set; }
-    public decimal? a_dkur { get; set; }
+    public double? a_dkur { get; set; }
     public string a_dtaksay { get; set; }
     public string a_ekverora { get; set; }
     public string a_fadres1 { get; set; }
@@ -69,7 +69,7 @@ public class FaturaBilgiMasterModel
     public string a_yerid { get; set; }
     public string a_yertur { get; set; }
     public int a_yurtdisi { get; set; }
-    public List<FaturaBilgiDetayModel> faturaSatirlari { get; set; }
+    public List<FaturaDetayModel> faturaSatirlari { get; set; }
     public int? ozelkod1 { get; set; }
     public int? ozelkod2 { get; set; }
     public int? ozelkod3 { get; set; }
