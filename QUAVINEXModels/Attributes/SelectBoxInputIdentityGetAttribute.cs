@@ -22,3 +22,11 @@ public sealed class SelectBoxInputIdentityGetAttribute<TModel> : SelectBoxInputI
 public sealed class SelectBoxInputIdentityAttribute : Attribute
 {
 }
+
+/// <summary>
+/// On a model property: the record id a select box stores (default: the property "id").
+/// </summary>
+[AttributeUsage(AttributeTargets.Property, AllowMultiple = false)]
+public sealed class SelectBoxIdentityAttribute : Attribute
+{
+}

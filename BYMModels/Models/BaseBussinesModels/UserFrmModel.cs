@@ -15,7 +15,11 @@ public class UserFrmModel
     public DateTime Peryot_Star { get; set; }
     public DateTime Peryot_Btar { get; set; }
     public int Silme { get; set; }
+    public int? KasaId { get; set; }
+    public int? BankaId { get; set; }
     public int DegDevir { get; set; }
+    public int DegKasa { get; set; }
+    public int DegTari { get; set; }
 
     public static implicit operator UserFrmModel(QUAVINEXModels.Models.BaseBussinesModels.UserFrmModel model)
         => model is null ? null : JsonSerializer.Deserialize<UserFrmModel>(JsonSerializer.Serialize(model));
