@@ -10,8 +10,8 @@ namespace Client.Components.Interface
     /// </summary>
     public interface ITabLayoutPage
     {
-        string Title { get; }
-        string Id { get; }
+        string Title { get => GetType().Name; }
+        string Id { get => GetType().FullName; }
         Guid GUID { get => Guid.Empty; set { } }
         bool FromPopup { get => false; set { } }
         TabPageFooterType FooterType { get => TabPageFooterType.Custom; }
