@@ -49,6 +49,9 @@ public class Kayitlar
     public (string tablo, Islem islem, string ust) Coz(string controller, string eylem, string verb)
     {
         var (tablo, islem, ust) = CozIc(controller, eylem, verb);
+        // "X/kart" is the card of X's own records when X has a root (sube/kart, firma/kart, kullanici/kart).
+        if (tablo.EndsWith("/kart", StringComparison.OrdinalIgnoreCase) && rotalar.KokVar(tablo[..^5]))
+            tablo = tablo[..^5];
         return (tablo, islem, string.Equals(tablo, ust, StringComparison.OrdinalIgnoreCase) ? null : ust);
     }
 
@@ -82,13 +85,17 @@ public class Kayitlar
             return (controller, Islem.Sil, null);
         if (e == "deletedet" || e == "detsil" || e == "deletedetay" || (e.Contains("satir") && (verb == "DELETE" || e.EndsWith("sil"))))
             return (controller, Islem.DetaySil, null);
-        if (e.EndsWith("bilgi") && e.Length > 5)
+        if (e.EndsWith("bilgi"))
             return (AltTablo(controller, eylem[..^5]), Islem.Bilgi, controller);
+        if (e == "defaultget")
+            return (controller, Islem.Tekil, null);
+        if (e == "default" && verb == "PUT")
+            return (controller, Islem.Guncelle, null);
         if (e.EndsWith("detay") && verb == "GET")
             return (AltTablo(controller, eylem[..^5]), Islem.Detay, controller);
         if (TekilEylemleri.Contains(e))
             return (controller, Islem.Tekil, null);
-        foreach (var (ekler, isl) in new[] { (new[] { "ekle", "insert", "kaydet", "save", "add" }, Islem.Ekle), (new[] { "guncelle", "update" }, Islem.Guncelle) })
+        foreach (var (ekler, isl) in verb == "GET" ? [] : new[] { (new[] { "ekle", "insert", "kaydet", "save", "add" }, Islem.Ekle), (new[] { "guncelle", "update" }, Islem.Guncelle) })
         {
             var ek = ekler.FirstOrDefault(x => e.EndsWith(x) && e.Length > x.Length);
             if (ek != null)
@@ -100,11 +107,14 @@ public class Kayitlar
             if (on.StartsWith("get", StringComparison.OrdinalIgnoreCase)) on = on[3..];
             return (AltTablo(controller, on), Islem.Liste, controller);
         }
-        if (e.StartsWith("delete") || e.EndsWith("sil"))
+        if (verb != "GET" && (e.StartsWith("delete") || e.EndsWith("sil")))
         {
             var on = e.StartsWith("delete") ? eylem[6..] : eylem[..^3];
             return (AltTablo(controller, on), Islem.Sil, controller);
         }
+        // A PUT-only action (uretimemri/durum, plan, operasyondet) changes the controller's record.
+        if (verb == "PUT" && !rotalar.Verbler(controller + "/" + eylem).Contains("POST") && rotalar.KokVar(controller))
+            return (controller, Islem.Guncelle, null);
         return (controller + "/" + eylem, VerbIslemi(), controller);
     }
 
@@ -128,6 +138,8 @@ public class Kayitlar
             case Islem.Liste:
                 return Cevap.Tamam(r, Listele(r, tablo, ust));
             case Islem.Tekil:
+                if (sekil == "list")
+                    return Cevap.Tamam(r, Listele(r, tablo, ust));
                 return Cevap.Tamam(r, TekilBul(r, tablo, ust));
             case Islem.Oku:
                 {
@@ -143,6 +155,9 @@ public class Kayitlar
                         return Cevap.Tamam(r, Json.Metin(TekilBul(r, tablo, ust)));
                     return Cevap.Tamam(r, Listele(r, tablo, ust));
                 }
+            case Islem.Ekle when sekil == "list" && ust != null:
+                // A posted request that asks for rows (integrations, lookups): the rows stored under the route.
+                return Cevap.Tamam(r, Listele(r, tablo, ust));
             case Islem.Ekle:
                 {
                     var eklenen = Ekle(r, tablo);
@@ -150,7 +165,9 @@ public class Kayitlar
                 }
             case Islem.Guncelle:
                 {
-                    var guncellenen = Guncelle(r, tablo);
+                    // Only a root PUT or an update action adds a record it does not find.
+                    var ekleyebilir = string.IsNullOrEmpty(r.Rota.Action) || GuncelleEylemleri.Contains(r.Rota.Action) || r.Rota.Action.Equals("default", StringComparison.OrdinalIgnoreCase);
+                    var guncellenen = Guncelle(r, tablo, ekleyebilir);
                     return Cevap.Tamam(r, Yanit(guncellenen, sekil, false));
                 }
             case Islem.Sil:
@@ -255,6 +272,12 @@ public class Kayitlar
                 continue;
             else
                 anahtar = Anahtar(kayitlar, ad);
+            if (anahtar == null && (ad.Equals("yil", StringComparison.OrdinalIgnoreCase) || ad.Equals("year", StringComparison.OrdinalIgnoreCase)) && int.TryParse(deger, out var yil))
+            {
+                // A year the rows do not carry as a key bounds their date.
+                sonuc = sonuc.Where(o => TarihAraliginda(o, new DateTime(yil, 1, 1), new DateTime(yil, 12, 31)));
+                continue;
+            }
             if (anahtar == null)
                 continue;
             var secenekler = degerler.Where(d => !Json.Bos(d)).SelectMany(d => d.Split(',')).Select(d => d.Trim()).ToList();
@@ -407,12 +430,113 @@ public class Kayitlar
         var filtreler = r.Govde as JArray ?? (r.Govde as JObject)?.Properties().Select(x => x.Value).OfType<JArray>().FirstOrDefault();
         if (filtreler != null)
             liste = FiltreUygula(liste, filtreler);
+        if (!string.IsNullOrEmpty(r.Param("filter")))
+        {
+            try
+            {
+                var dx = Json.Parse(r.Param("filter"));
+                liste = liste.Where(o => DxKosul(o, dx)).ToList();
+            }
+            catch
+            {
+            }
+        }
+        if (!string.IsNullOrEmpty(r.Param("sort")))
+        {
+            try
+            {
+                IOrderedEnumerable<JObject> sirali = null;
+                foreach (var s in Json.Parse(r.Param("sort")).OfType<JObject>())
+                {
+                    var alan = Anahtar(new JArray(liste), (string)Json.Al(s, "selector") ?? "") ?? (string)Json.Al(s, "selector");
+                    var ters = Json.Al(s, "desc")?.Type == JTokenType.Boolean && (bool)Json.Al(s, "desc");
+                    Func<JObject, object> anahtar = o => SiralamaDegeri(Json.Al(o, alan));
+                    sirali = sirali == null
+                        ? (ters ? liste.OrderByDescending(anahtar, SiralamaKarsilastirici.Ornek) : liste.OrderBy(anahtar, SiralamaKarsilastirici.Ornek))
+                        : (ters ? sirali.ThenByDescending(anahtar, SiralamaKarsilastirici.Ornek) : sirali.ThenBy(anahtar, SiralamaKarsilastirici.Ornek));
+                }
+                if (sirali != null)
+                    liste = sirali.ToList();
+            }
+            catch
+            {
+            }
+        }
         var toplam = liste.Count;
         int.TryParse(r.Param("skip"), out var atla);
         IEnumerable<JObject> sayfa = liste.Skip(Math.Max(0, atla));
         if (int.TryParse(r.Param("take"), out var al) && al > 0)
             sayfa = sayfa.Take(al);
         return Cevap.Ham(new JObject { ["data"] = new JArray(sayfa), ["totalCount"] = toplam });
+    }
+
+    private static object SiralamaDegeri(JToken t)
+    {
+        var m = Json.Metin(t);
+        if (m == null) return null;
+        if (t?.Type is JTokenType.Integer or JTokenType.Float) return Convert.ToDecimal(((JValue)t).Value, CultureInfo.InvariantCulture);
+        if (Json.Tarih(m) is DateTime d) return d;
+        return m;
+    }
+
+    private sealed class SiralamaKarsilastirici : IComparer<object>
+    {
+        public static readonly SiralamaKarsilastirici Ornek = new();
+        public int Compare(object x, object y)
+        {
+            if (x == null) return y == null ? 0 : -1;
+            if (y == null) return 1;
+            if (x.GetType() == y.GetType() && x is IComparable c) return c.CompareTo(y);
+            return string.Compare(x.ToString(), y.ToString(), StringComparison.CurrentCultureIgnoreCase);
+        }
+    }
+
+    /// <summary>A DevExtreme filter: ["alan", "contains", "x"], or conditions joined with "and"/"or", or ["!", kosul].</summary>
+    private static bool DxKosul(JObject o, JToken f)
+    {
+        if (f is not JArray a || a.Count == 0)
+            return true;
+        if (a.Count == 2 && (string)a[0] == "!")
+            return !DxKosul(o, a[1]);
+        if (a.Count >= 2 && a[0].Type == JTokenType.String && a[1].Type == JTokenType.String && a[1].ToString() is not ("and" or "or"))
+        {
+            var alan = (string)a[0];
+            var op = ((string)a[1]).ToLowerInvariant();
+            var deger = a.Count > 2 ? Json.Metin(a[2]) ?? "" : "";
+            var k = o.Properties().FirstOrDefault(p => p.Name.Equals(alan, StringComparison.OrdinalIgnoreCase))?.Value;
+            if (k == null)
+                return true;
+            var m = Json.Metin(k) ?? "";
+            int Karsilastir()
+            {
+                if (decimal.TryParse(m, NumberStyles.Any, CultureInfo.InvariantCulture, out var x) && decimal.TryParse(deger, NumberStyles.Any, CultureInfo.InvariantCulture, out var y)) return x.CompareTo(y);
+                if (Json.Tarih(m) is DateTime dx && Json.Tarih(deger) is DateTime dy) return dx.CompareTo(dy);
+                return string.Compare(m, deger, StringComparison.CurrentCultureIgnoreCase);
+            }
+            return op switch
+            {
+                "contains" => m.Contains(deger, StringComparison.CurrentCultureIgnoreCase),
+                "notcontains" => !m.Contains(deger, StringComparison.CurrentCultureIgnoreCase),
+                "startswith" => m.StartsWith(deger, StringComparison.CurrentCultureIgnoreCase),
+                "endswith" => m.EndsWith(deger, StringComparison.CurrentCultureIgnoreCase),
+                "=" => Json.Esit(k, deger),
+                "<>" => !Json.Esit(k, deger),
+                ">" => Karsilastir() > 0,
+                ">=" => Karsilastir() >= 0,
+                "<" => Karsilastir() < 0,
+                "<=" => Karsilastir() <= 0,
+                _ => true
+            };
+        }
+        bool? sonuc = null;
+        var baglac = "and";
+        foreach (var e in a)
+        {
+            if (e.Type == JTokenType.String) { baglac = ((string)e).ToLowerInvariant(); continue; }
+            var b = DxKosul(o, e);
+            sonuc = sonuc == null ? b : baglac == "or" ? sonuc.Value || b : sonuc.Value && b;
+        }
+        return sonuc ?? true;
     }
 
     private static IEnumerable<JObject> GelenKayitlar(ApiRequest r)
@@ -432,8 +556,8 @@ public class Kayitlar
 
     /// <summary>
     /// A document comes as {xBaslik/xMaster: header, xSatir/xDetay: [lines], other values}: it is
-    /// stored as one record, the header's values at the top with the line arrays and the other
-    /// values beside them, so lists show headers and the record keeps its lines.
+    /// stored as it came, with the header's values also copied to the top, so lists show headers,
+    /// the record keeps its lines and callers that read the nested shape back get it.
     /// </summary>
     public static JObject Duzle(JObject gelen)
     {
@@ -442,12 +566,22 @@ public class Kayitlar
             ?? (nesneler.Count == 1 && gelen.Properties().Any(p => p.Value is JArray) ? nesneler[0] : null);
         if (baslik == null)
             return gelen;
-        var duz = (JObject)baslik.Value.DeepClone();
-        foreach (var p in gelen.Properties())
-            if (p != baslik && duz.Property(p.Name, StringComparison.OrdinalIgnoreCase) == null)
+        var duz = (JObject)gelen.DeepClone();
+        foreach (var p in ((JObject)baslik.Value).Properties())
+            if (duz.Property(p.Name, StringComparison.OrdinalIgnoreCase) == null)
                 duz[p.Name] = p.Value.DeepClone();
         duz["_baslik"] = baslik.Name;
         return duz;
+    }
+
+    /// <summary>The record's new id also goes into its nested header, which callers may read back as sent.</summary>
+    private static void BaslikIdYaz(JObject kayit, string anahtar, JToken id)
+    {
+        if (Json.Metin(kayit["_baslik"]) is string ad && kayit[ad] is JObject baslik)
+        {
+            var p = baslik.Properties().FirstOrDefault(x => x.Name.Equals(anahtar, StringComparison.OrdinalIgnoreCase));
+            if (p != null) p.Value = id.DeepClone();
+        }
     }
 
     private static IEnumerable<JArray> SatirDizileri(JObject kayit) =>
@@ -523,6 +657,7 @@ public class Kayitlar
                 {
                     var gercekAd = k.Properties().FirstOrDefault(p => p.Name.Equals(anahtar, StringComparison.OrdinalIgnoreCase))?.Name ?? anahtar;
                     k[gercekAd] = YeniId(l, anahtar);
+                    BaslikIdYaz(k, anahtar, k[gercekAd]);
                 }
                 SatirIdleri(l, k);
                 l.Add(k);
@@ -545,7 +680,7 @@ public class Kayitlar
         }
     }
 
-    public List<JObject> Guncelle(ApiRequest r, string tablo)
+    public List<JObject> Guncelle(ApiRequest r, string tablo, bool ekleyebilir = true)
     {
         var gelen = GelenKayitlar(r).Select(x => (JObject)x.DeepClone()).ToList();
         return store.Degistir(tablo, l =>
@@ -559,11 +694,15 @@ public class Kayitlar
                 var varolan = id == null ? null : l.OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, anahtar), id));
                 if (varolan == null)
                 {
+                    if (!ekleyebilir)
+                        continue;
                     if (Json.Bos(id))
                     {
                         var gercekAd = k.Properties().FirstOrDefault(p => p.Name.Equals(anahtar, StringComparison.OrdinalIgnoreCase))?.Name ?? anahtar;
                         k[gercekAd] = YeniId(l, anahtar);
+                        BaslikIdYaz(k, anahtar, k[gercekAd]);
                     }
+                    SatirIdleri(l, k);
                     l.Add(k);
                     sonuc.Add(k);
                     continue;

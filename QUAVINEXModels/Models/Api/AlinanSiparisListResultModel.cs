@@ -1,0 +1,59 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class AlinanSiparisListResultModel
+{
+    public string Aciklama { get; set; }
+    public string Ambalajlanacak { get; set; }
+    public string BelgeNo { get; set; }
+    public string CariAdi { get; set; }
+    public string CariKodu { get; set; }
+    public string CariVD { get; set; }
+    public string CariVN { get; set; }
+    public string CuserAdi { get; set; }
+    public string Cyansit { get; set; }
+    public string DepoAdi { get; set; }
+    public string DepoKodu { get; set; }
+    public string DovizId { get; set; }
+    public string DovizKodu { get; set; }
+    public string DovizKuru { get; set; }
+    public string DovizTutari { get; set; }
+    public string FaturaAdres1 { get; set; }
+    public string FaturaAdres2 { get; set; }
+    public string FaturaCari { get; set; }
+    public string FaturaVergiDairesi { get; set; }
+    public string FaturaVergiNo { get; set; }
+    public string GelenSiparis { get; set; }
+    public string GuncellemeSaati { get; set; }
+    public string GuncellemeTarihi { get; set; }
+    public int Id { get; set; }
+    public string Kapat { get; set; }
+    public string KdvHaricTutar { get; set; }
+    public bool Kesin { get; set; }
+    public string Kod { get; set; }
+    public string MsipNo { get; set; }
+    public string MuserAdi { get; set; }
+    public string NakliyeEdilecek { get; set; }
+    public string Odenecek { get; set; }
+    public string OlusturmaSaati { get; set; }
+    public string OlusturmaTarihi { get; set; }
+    public string PersonelAdi { get; set; }
+    public string proje_adi { get; set; }
+    public string proje_kod { get; set; }
+    public string SevkAdres1 { get; set; }
+    public string SevkAdres2 { get; set; }
+    public string SevkCari { get; set; }
+    public string SevkEdilecek { get; set; }
+    public string SevkVergiDairesi { get; set; }
+    public string SevkVergiNo { get; set; }
+    public string SiparisKanal { get; set; }
+    public string SubeAdi { get; set; }
+    public string Syansit { get; set; }
+    public DateTime Tarih { get; set; }
+    public string TeslimTarihi { get; set; }
+    public string TopKalan { get; set; }
+    public string TopKapama { get; set; }
+    public decimal ToplamTutar { get; set; }
+    public string TopMiktar { get; set; }
+    public int Tur { get; set; }
+    public string WebOnay { get; set; }
+}

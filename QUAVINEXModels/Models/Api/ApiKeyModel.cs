@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class ApiKeyModel
+{
+    public string oid { get; set; }
+}

@@ -1,0 +1,8 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class CariLinkMRequestModel
+{
+    public int CariId { get; set; }
+    public string FatId { get; set; }
+    public int TurId { get; set; }
+}

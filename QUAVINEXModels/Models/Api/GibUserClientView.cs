@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class GibUserClientView
+{
+    public string gibUserLists { get; set; }
+}

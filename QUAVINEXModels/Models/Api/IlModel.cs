@@ -1,0 +1,7 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class IlModel
+{
+    public string a_adi { get; set; }
+    public string a_id { get; set; }
+}

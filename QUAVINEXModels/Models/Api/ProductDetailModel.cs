@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class ProductDetailModel
+{
+    public long id { get; set; }
+}

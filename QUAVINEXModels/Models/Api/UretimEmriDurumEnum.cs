@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public enum UretimEmriDurumEnum
+{
+    Planlanacak,
+}
