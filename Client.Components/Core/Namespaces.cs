@@ -372,13 +372,6 @@ namespace Client.Components.EmailForm.Models
     }
 }
 
-namespace Client.Components.Enum
-{
-    internal sealed class CoreNamespaceMarker
-    {
-    }
-}
-
 namespace Client.Components.Enums
 {
     internal sealed class CoreNamespaceMarker
