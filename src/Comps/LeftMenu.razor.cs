@@ -1,4 +1,3 @@
-using Client.Components.Enums;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Resources;

@@ -1,7 +1,6 @@
 using QUAVINEXModels.Models.BaseBussinesModels;
 using QUAVINEXModels.Models.BaseBussinesModels.ResultModels;
 using QUAVINEXModels.Utilities;
-using Client.Components.Comps;
 using Client.Models.Results;
 using Client.Providers.Models;
 using Microsoft.AspNetCore.Components;

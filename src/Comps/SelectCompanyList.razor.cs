@@ -1,7 +1,6 @@
 using QUAVINEXModels.Models.BaseBussinesModels;
 using QUAVINEXModels.Models.BaseBussinesModels.ResultModels;
 using Client.Components.Utilities;
-using Client.Models.AuthenticationModels;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;

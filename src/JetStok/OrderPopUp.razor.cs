@@ -3,7 +3,6 @@ using Client.Components.General;
 using Client.Components.Models;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Language;
 using DevExpress.Blazor;
 using DevExpress.Data;
 using DevExpress.Data.Filtering;

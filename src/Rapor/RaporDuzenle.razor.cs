@@ -21,7 +21,6 @@ using System;
 using System.Collections.Generic;
 using QUAVINEXModels.Models.Enums;
 using DevExpress.XtraReports.Services;
-using Client.Components.Input.CheckBox;
 using DevExpress.DataAccess.ObjectBinding;
 using Client.Utilities;
 

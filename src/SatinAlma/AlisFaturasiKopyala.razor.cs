@@ -2,7 +2,6 @@ using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
 using Client.Components.General;
-using Client.Components.Helpers;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Models.Results;

@@ -2,8 +2,6 @@ using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
-using Client.Components.Forms.ServisIslemleri;
-using Client.Components.Forms.ServisYonetimi;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;

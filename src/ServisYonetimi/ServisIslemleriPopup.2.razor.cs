@@ -1,6 +1,5 @@
 using QUAVINEXLocalization;
 using QUAVINEXModels.Models.Api;
-using Client.Api.ServisYonetimi;
 using Client.Components.General;
 using Client.Components.InputGroups;
 using Client.Components.Models;
@@ -12,8 +11,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using System.Linq;
 using System.Linq.Expressions;
-using Client.Api.CihazTanimlari;
-using Client.Api.MalzemeYonetimi;
 using Microsoft.VisualBasic;
 using Client.Services;
 using DevExpress.Blazor.Internal;

@@ -1,5 +1,4 @@
 using Client.Components;
-using Client.Components.Components;
 using Client.Components.Grid;
 using Client.Components.InputGroups;
 using Client.Components.Models;

@@ -1,7 +1,5 @@
 using QUAVINEXLocalizationResource;
 using QUAVINEXModels.Servis;
-using Client.Interface;
-using Client.Messages;
 using DevExpress.Data;
 using DevExpress.Export;
 using Microsoft.AspNetCore.Components;

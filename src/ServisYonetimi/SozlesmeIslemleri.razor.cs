@@ -4,7 +4,6 @@ using QUAVINEXModels.XtraReport;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
-using Client.Models.Api;
 using Client.Services;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;

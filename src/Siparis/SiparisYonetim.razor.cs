@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using QUAVINEXModels.Models.Api;
 using Client.Components.Attributes;
-using Client.Components.Enums;
 using Client.Components.General;
 using Client.Components.Resources;
 using Client.Components.Utilities;

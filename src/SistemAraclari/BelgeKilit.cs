@@ -7,7 +7,6 @@ using Client.Components.Models;
 using Client.Services;
 using Client.Utilities;
 using Client.Components.Interface;
-using Client.Models.Extensions;
 using Client.Components.Grid;
 using Client.Utilities.Extensions;
 using Client.Components.Utilities;

@@ -4,7 +4,6 @@ using QUAVINEXModels.Utilities;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
-using Client.Models.Requests;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;

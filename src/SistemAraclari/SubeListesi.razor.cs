@@ -22,13 +22,11 @@ using System.Net.Http.Headers;
 using Client.Components.General;
 using Client.Components.Grid;
 using QUAVINEXModels.Models.GoogleSheets;
-using Shared.Models.Transaction;
 using Microsoft.AspNetCore.Components.Web;
 using Client.Components.Utilities;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Models.Results;
-using Client.Models.General;
 using Client.Services;
 using fNumberToWordTR3;
 

@@ -22,7 +22,6 @@ namespace Client.Pages.Stok
     using QUAVINEXModels.Enums;
     using QUAVINEXPrinting;
     using System.Net.Http;
-    using Client.Pages.Raporlar;
     using Client.Components.General;
     using Client.Components.FilterComponent;
     using Client.Components.Grid;

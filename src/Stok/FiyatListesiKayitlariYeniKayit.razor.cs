@@ -15,7 +15,6 @@ using Client.Models.Results;
 using Client.Pages.FinansYonetimi.Cari;
 using Client.Pages.FinansYonetimi.Cari.CariKart;
 using Client.Pages.SatisDagitim.Components;
-using Client.Producer;
 using Client.Services;
 using Client.Providers;
 using Client.Utilities;

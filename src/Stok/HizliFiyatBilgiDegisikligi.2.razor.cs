@@ -1,6 +1,5 @@
 using Client.Components.Interface;
 using Client.Helpers;
-using Client.Services.Interface;
 using DevExpress.Blazor;
 using DevExpress.Data;
 using DevExpress.Data.Filtering;

@@ -5,7 +5,6 @@ using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Resources;
-using Client.Components.Tool;
 using Client.Services;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;

@@ -1,7 +1,6 @@
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
-using Client.Pages.Cari;
 using Client.Utilities;
 using DevExpress.Blazor.Popup;
 using QUAVINEXModels.Models;
@@ -21,7 +20,6 @@ using System;
 using System.Collections.Generic;
 using Client.Components.Utilities;
 using Starterkit._keenthemes.libs;
-using Client.Layout;
 using QUAVINEXModels.Enums;
 using static QUAVINEXModels.Utilities.EnumsHelper;
 using Microsoft.AspNetCore.Components.Forms;

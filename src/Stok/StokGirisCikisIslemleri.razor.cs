@@ -1,16 +1,11 @@
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
-using Client.Components.Editors;
 using Client.Components.General;
 using Client.Components.General.Y_Grid;
 using Client.Components.Interface;
-using Client.Components.Mobile;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Models.Components.FormElements;
-using Client.Models.Components.Listboxes;
-using Client.Pages.Banka.Models;
 using Client.Providers;
 using Client.Services;
 using Client.Utilities;

@@ -3,7 +3,6 @@ using Client.Components;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
-using Client.Components.ViewModels;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;

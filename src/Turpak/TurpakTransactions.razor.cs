@@ -8,7 +8,6 @@ using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Extensions;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;

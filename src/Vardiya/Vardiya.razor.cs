@@ -3,7 +3,6 @@ using QUAVINEXModels.Utilities;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
-using Client.Models.Inputs;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;

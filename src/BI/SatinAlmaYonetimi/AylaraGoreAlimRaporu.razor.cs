@@ -1,10 +1,8 @@
 using QUAVINEXModels.Models.Rapor.Bi.BiModel;
-using Client.Components.Dialog;
 using Client.Components.FilterComponent;
 using Client.Components.General;
 using Client.Components.General.Y_Grid;
 using Client.Components.Interface;
-using Client.Components.MessageBox;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;

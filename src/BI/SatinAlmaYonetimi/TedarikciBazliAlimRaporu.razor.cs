@@ -37,7 +37,6 @@ using Newtonsoft.Json;
 using QUAVINEXModels.Enums;
 using System.ComponentModel.DataAnnotations;
 using QUAVINEXModels.Models.Scs;
-using Client.Utilities.Messages.QueryMessages;
 using Starterkit._keenthemes.libs;
 
 namespace Client.Pages.BI.SatinAlmaYonetimi

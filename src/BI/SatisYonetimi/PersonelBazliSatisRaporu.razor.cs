@@ -1,4 +1,3 @@
-using Client.Components.Drawer;
 using Client.Components.FilterComponent;
 using Client.Components.General;
 using Client.Components.General.Y_Grid;

@@ -2,7 +2,6 @@ using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.Rapor.Bi.BiModel;
 using QUAVINEXModels.Models.Rapor.Bi.BiRequest;
 using QUAVINEXModels.Models.Results;
-using Client.Components.AskiTablo;
 using Client.Components.FilterComponent;
 using Client.Components.General;
 using Client.Components.General.Y_Grid;

@@ -11,7 +11,6 @@ using Client.Pages.FinansYonetimi.Cari.CariKart;
 using Client.Pages.FinansYonetimi.Personel;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Grid;
 using DevExpress.Blazor;
 using DevExpress.Data;
 using Microsoft.AspNetCore.Components;

@@ -4,7 +4,6 @@ using QUAVINEXModels.Utilities;
 
 using Client.Components.Attributes;
 using Client.Components.General;
-using Client.Components.General.DataMover;
 using Client.Components.General.Y_Grid;
 using Client.Components.Grid;
 using Client.Components.Interface;
@@ -14,7 +13,6 @@ using Client.Components.Utilities;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.ModernSelectboxDataSources;
 
 using DevExpress.Blazor;
 

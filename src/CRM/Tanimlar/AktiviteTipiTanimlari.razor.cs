@@ -10,7 +10,6 @@ using Client.Components.General.Y_Grid;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Infrastructure.Constants.ClaimType;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;

@@ -6,18 +6,11 @@ using QUAVINEXModels.Models.BaseBussinesModels.ResultModels;
 using QUAVINEXModels.Utilities;
 using QUAVINEXModels.ResourceStrings;
 
-using Client.Components.Forms.Standard;
 using Client.Components.Utilities;
 using Client.Models;
-using Client.Models.Bank;
 using Client.Models.Results;
 using System.Timers;
 
-using Client.Models.BaseModels;
-using Client.Models.BaseModels.Results;
-using Client.Models.Gelisim;
-using Client.Models.Personel;
-using Client.Models.SummaryModels;
 using QUAVINEXModels.Models.Common;
 using Client.Utilities;
 using Client.Components.General;

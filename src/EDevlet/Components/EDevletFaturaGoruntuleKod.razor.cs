@@ -3,7 +3,6 @@ using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Models.Results;
-using Client.Pages.EDevlet.Dialogs;
 using Client.Services;
 using Client.Utilities;
 using Microsoft.AspNetCore.Components;

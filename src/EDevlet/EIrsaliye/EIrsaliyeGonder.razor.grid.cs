@@ -1,8 +1,6 @@
 using Client.Components.General;
 using Client.Components.General.Y_Grid;
 using Client.Components.Utilities;
-using Client.Models.Dictionary;
-using Client.Pages.Siparis.Pages;
 using Client.Components.FilterComponent;
 using Client.Pages.EDevlet.Components;
 using Client.Components.Resources;

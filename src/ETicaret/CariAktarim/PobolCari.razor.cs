@@ -10,7 +10,6 @@ using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Extensions;
 using Client.Pages;
 using Client.Providers;
 using Client.Services;

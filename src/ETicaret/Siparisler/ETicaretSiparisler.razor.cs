@@ -1,9 +1,6 @@
 using Client.Components.Interface;
-using Client.Components.ModernSelectBox;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Models.AppParametre;
-using Client.Pages.ETicaret.Siparisler.Components;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Data.Filtering;
@@ -15,7 +12,6 @@ using Microsoft.JSInterop;
 using Starterkit._keenthemes.libs;
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Utilities;
-using Fenrevex.Models.Utility.Sort;
 using System;
 using System.Collections.Generic;
 using System.Linq;

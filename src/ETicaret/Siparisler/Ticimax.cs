@@ -9,12 +9,10 @@ using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Layout;
 using Client.Models;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Controllers;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
@@ -26,9 +24,7 @@ using System.Security.Claims;
 using Starterkit._keenthemes.libs;
 using Client.Components.InputGroups;
 using Microsoft.Extensions.Localization;
-using Client.Components.Tabler;
 using DevExpress.DataProcessing;
-using Client.Services.Modal;
 
 namespace Client.Pages.ETicaret.Siparisler;
 

@@ -13,7 +13,6 @@ using Client.Components.Utilities;
 using Client.Models;
 using Client.Models.Results;
 using Client.Pages;
-using Client.Pages.Master.UrunKartlari;
 using Client.Services;
 using Client.Utilities;
 using Microsoft.AspNetCore.Components;

@@ -6,7 +6,6 @@ using Client.Components.General.Y_Grid;
 using Client.Components.Grid;
 using Client.Components.Interface;
 using Client.Components.Models;
-using Client.Components.Models.TabPageItem;
 using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Models.Results;

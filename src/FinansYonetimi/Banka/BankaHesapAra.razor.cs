@@ -10,7 +10,6 @@ using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Enums;
 using Client.Pages.FinansYonetimi.Banka.BankaHesap;
 using Client.Pages.FinansYonetimi.Banka.BankaHesapMobil;
 using Client.Providers;

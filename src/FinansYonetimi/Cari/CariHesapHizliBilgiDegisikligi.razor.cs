@@ -6,7 +6,6 @@ using Client.Components.Utilities;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Export;
 using QUAVINEXModels.Utilities;
 using DevExpress.Blazor;
 using DevExpress.Blazor.Internal;

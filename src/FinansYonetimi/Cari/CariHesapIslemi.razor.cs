@@ -9,7 +9,6 @@ using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Models.Results;
-using Client.Pages.FinansYonetimi.Cari.PopUp;
 using Client.Pages.ProjeYonetimi;
 using Client.Pages.SistemAraclari;
 using Client.Providers;

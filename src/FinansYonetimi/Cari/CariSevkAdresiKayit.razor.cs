@@ -1,5 +1,4 @@
 using Client.Components;
-using Client.Components.Bilesenler;
 using Client.Components.General;
 using Client.Components.Models;
 using Microsoft.AspNetCore.Components;

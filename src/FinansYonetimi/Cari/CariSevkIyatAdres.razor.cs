@@ -3,7 +3,6 @@ using QUAVINEXModels.Utilities;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
-using Client.Components.Models.GridDataSources;
 using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Models.Results;

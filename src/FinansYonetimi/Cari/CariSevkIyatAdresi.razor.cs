@@ -1,7 +1,6 @@
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
-using Client.Components.Extensions;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
@@ -10,7 +9,6 @@ using Client.Components.Utilities;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Utils;
 using DevExpress.Blazor;
 using DevExpress.Data;
 using DevExpress.Data.Async.Helpers;

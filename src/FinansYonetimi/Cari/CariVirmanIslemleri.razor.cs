@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
-using Client.Components.Auth;
 using Client.Components.FilterComponent;
 using Client.Components.General;
 using Client.Components.General.Y_Grid;

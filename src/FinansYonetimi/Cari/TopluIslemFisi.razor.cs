@@ -24,8 +24,6 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Client.Components.InputGroups;
-using Client.Components.Models.Configs;
-using Client.Components.InputGroups.MiniControls;
 
 namespace Client.Pages.FinansYonetimi.Cari
 {

@@ -5,8 +5,6 @@ using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Contracts.Auth;
-using Client.Pages.Common;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor;

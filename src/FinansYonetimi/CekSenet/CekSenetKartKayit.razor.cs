@@ -1,11 +1,9 @@
 using QUAVINEXModels.Models.Api;
-using Client.Components.Enums;
 using Client.Components.General;
 using Client.Components.InputGroups;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Utilities;
-using Client.Pages.Concretes.Stoklar;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor;

@@ -8,7 +8,6 @@ using Client.Components;
 using Client.Components.General;
 using Client.Components.General.Y_Grid;
 using Client.Components.InputGroups;
-using Client.Components.InputGroups.InputSelectBoxes.ModernSelectBox;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Resources;

@@ -6,9 +6,7 @@ using Client.Components.Models;
 using Client.Components.Utilities;
 using Client.Models.Results;
 using Client.Pages.Comps;
-using Client.Pages.FinansYonetimi.Kasa.Form;
 using Client.Pages.FinansYonetimi.Kasa.KasaIslemMobil;
-using Client.Pages.FinansYonetimi.Kasa.KasaIslemRapor;
 using Client.Pages.FinansYonetimi.Kasa.Raporlar;
 using Client.Providers;
 using Client.Services;
@@ -31,7 +29,6 @@ using QUAVINEXModels.Models.BaseBussinesModels;
 using QUAVINEXModels.Utilities;
 using Client.Components.Resources;
 using Microsoft.Extensions.Localization;
-using Client.Pages.FinansYonetimi.Kasa.Rapor;
 using QUAVINEXModels.Models;
 
 namespace Client.Pages.FinansYonetimi.Kasa

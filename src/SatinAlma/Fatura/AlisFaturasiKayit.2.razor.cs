@@ -2,7 +2,6 @@ using QUAVINEXModels.Enums;
 using QUAVINEXModels.Interface;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
-using Client.Hubs;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor;

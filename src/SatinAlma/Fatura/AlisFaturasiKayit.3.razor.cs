@@ -1,11 +1,9 @@
 using Client.Components.General;
 using Client.Components.Interface;
-using Client.Components.Pages.Config;
 using Client.Components.Utilities;
 using Client.Models.Results;
 using Client.Providers;
 using Client.Services;
-using Client.Services.Validations;
 using Client.Utilities;
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;

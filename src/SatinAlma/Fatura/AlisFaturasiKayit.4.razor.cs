@@ -2,7 +2,6 @@ using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Utilities;
-using Client.Pages.Hesaplar.Cari.CariListesi;
 using Client.Pages.SatisDagitim;
 using Client.Pages.SatisDagitim.Components;
 using Client.Utilities;

@@ -1,20 +1,11 @@
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
-using Client.Components.Component.HubMessageBox;
-using Client.Components.Components.CariSecimiComponents;
-using Client.Components.DovizKurComponents;
-using Client.Components.EMailComponents;
 using Client.Components.General;
 using Client.Components.Interface;
-using Client.Components.Printing.Designer;
-using Client.Components.Printing.Editors;
 using Client.Components.Utilities;
 using Client.Models.Results;
 using Client.Utilities;
-using Client.Utilities.Enums;
-using Client.Utilities.Filters.SpParameters;
-using Client.Utilities.Helpers;
 using DevExpress.Blazor;
 using DevExpress.Data;
 using Microsoft.AspNetCore.Components;
@@ -26,12 +17,7 @@ using System.Collections.Concurrent;
 using System.Net;
 using DevExpress.Blazor.Popup;
 
-using Client.Pages.Kasa.ElKitabi;
-using Client.Models.SignalR.Financials;
-using Client.Models.SignalR.Stocks;
-using Client.Models.SignalR.Cari;
 using DevExpress.Xpo;
-using Client.Components.EFaturaComponents;
 
 namespace Client.Pages.SatinAlma.Fatura;
 

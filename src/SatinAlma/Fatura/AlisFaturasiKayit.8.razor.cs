@@ -1,14 +1,10 @@
 using QUAVINEXModels.Models.Api;
 using Client.Components.General;
-using Client.Components.HelperComponents;
 using Client.Components.Interface;
 using Client.Components.Utilities;
-using Client.Data.General;
-using Client.Models.Cache;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Helper;
 using DevExpress.Blazor;
 using DevExpress.Data;
 using Microsoft.AspNetCore.Components;

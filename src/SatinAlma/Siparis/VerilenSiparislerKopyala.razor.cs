@@ -1,7 +1,6 @@
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;
 using Client.Components;
-using Client.Components.Component.MessageBox;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
@@ -9,8 +8,6 @@ using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Models;
 using Client.Models.Results;
-using Client.Pages.SatinAlma.Manuel;
-using Client.Pages.SatinAlma.Siparis.Popup;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor;

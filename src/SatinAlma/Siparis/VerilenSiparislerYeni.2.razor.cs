@@ -3,7 +3,6 @@ using Client.Components.General;
 using Client.Components.Grid;
 using Client.Components.Interface;
 using Client.Components.Utilities;
-using Client.Configuration;
 using Client.Pages.SatisDagitim.Components;
 using Client.Services;
 using Client.Utilities;
@@ -21,7 +20,6 @@ using QUAVINEXModels.Models.Entegrator;
 using QUAVINEXModels.Models.Membership;
 using QUAVINEXModels.Models.SatisDagitim;
 using Client.Components.Models;
-using Client.Configuration.PageConfiguration;
 
 #nullable disable
 namespace Client.Pages.SatinAlma.Siparis;

@@ -1,20 +1,13 @@
 using System.Text.Json;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.Teams;
-using Client.Components.Couchbase;
-using Client.Components.Couchbase.Models;
 using Client.Components.General.Y_Grid;
-using Client.Components.General.Y_Popup;
 using Client.Components.Interface;
 using QUAVINEXModels.Interfaces;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Pages.AdminLists.General.KeyTypes;
 using Client.Pages.Depo;
-using Client.Pages.Fatura.Operations;
-using Client.Pages.OfferList;
-using Client.Pages.SatinAlma.Reports;
 using Microsoft.AspNetCore.Components;
 using Client.Pages.Stok;
 using Client.Services;
@@ -35,23 +28,12 @@ using Newtonsoft.Json;
 using DevExpress.Diagram.Core.Native.Layout.SugiyamaInternal;
 using dte = Client.Pages.Depo.DynamicTabExtensions;
 using Starterkit._keenthemes.libs;
-using Client.Pages.SatinAlma.Summary;
 using Client.Pages.Dashboard;
 using Client.Pages.Dashboard.Common;
-using Client.Pages.SatinAlma.Common;
 using System.IO.Compression;
 using DevExpress.Entity.Model.Metadata;
 using Fleck;
-using Client.Pages.Modeller;
-using Client.Pages.Report;
-using Client.Pages.Depo.Common;
-using Client.Pages.PersonelTakibi.Common;
 using DevExpress.CodeParser;
-using Client.Pages.AdminLists.General.StokGrup;
-using Client.Pages.AdminLists.General.Blokaj;
-using Blazored.LocalStorage;
-using Client.Pages.AdminLists.Certificate;
-using Client.Pages.Financial.PosTransactions;
 
 namespace Client.Pages.SatinAlma.Siparis
 {

@@ -4,7 +4,6 @@ using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Utilities;
 using Client.Models.Results;
-using Client.Models.Results.Base;
 using Client.Pages.Stok.StokKart;
 using Client.Services;
 using Client.Utilities;

@@ -18,15 +18,11 @@ using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.External;
 using QUAVINEXModels.Responses.External;
 using QUAVINEXModels.Utilities;
-using Client.Components.Extensions;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Utilities;
-using Client.Extensions;
 using Client.Models.Results;
-using Client.Pages.SatinAlma.Siparisler;
-using Client.Pages.StokIslemleri.StokHareketleri;
 using Client.Services;
 using Client.Utilities;
 

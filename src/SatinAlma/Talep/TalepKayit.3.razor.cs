@@ -1,6 +1,5 @@
 using Client.Components.General.Y_Grid;
 using Client.Pages.FinansYonetimi.Cari.CariKart;
-using Client.Pages.SatisDagitim.BelgeIslemleri.SatisTeklifi;
 using Client.Pages.SatisDagitim.Components;
 using DevExpress.Blazor;
 using QUAVINEXModels.Models.Api;
@@ -14,13 +13,9 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using Client.Pages.FinansYonetimi.Doviz.HesaplanmisDovizKuru;
-using Client.Pages.SatinAlma.Islemler.TalepBelgesiOlustur;
 using Client.Components.General;
 using Client.Components.InputGroups;
-using Client.Components.InputGroups.BaseClasses;
 using Client.Components.Models;
-using Client.Modules.HelperModules;
 using Client.Components.Interface;
 using Microsoft.Extensions.Localization;
 

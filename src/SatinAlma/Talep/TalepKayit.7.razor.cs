@@ -9,9 +9,7 @@ using QUAVINEXModels.Models.View;
 using QUAVINEXModels.Models.View.BaseView;
 using QUAVINEXValidator;
 using Client.Components;
-using Client.Components.Confirm;
 using Client.Components.Interface;
-using Client.Utils.StateContainers;
 using DevExpress.Blazor;
 using DevExpress.Data;
 using Microsoft.AspNetCore.Components;
@@ -22,8 +20,6 @@ using System.Text.Json;
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Admin.AdminPage;
 using Microsoft.AspNetCore.Components.Forms;
-using Client.QUAVINEX;
-using Client.Components.Modals.Custom;
 using DevExpress.XtraPrinting;
 using DevExpress.Blazor.Reporting;
 

@@ -6,7 +6,6 @@ using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Utilities;
-using Client.Models.Pagelayout;
 using Client.Models.Results;
 using Client.Utilities;
 using DevExpress.Blazor;

@@ -4,7 +4,6 @@ using QUAVINEXModels.Interfaces;
 using QUAVINEXModels.Models.Api;
 using Client.Components.General.Y_Grid;
 using Client.Components.Interface;
-using Client.Components.ModernSelectBox.Tablo;
 using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Pages.ProjeYonetimi;
@@ -20,7 +19,6 @@ using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using Starterkit._keenthemes.libs;
 using Client.Components.Models;
-using Client.Services.API;
 using Microsoft.Extensions.Configuration;
 using System.Data;
 

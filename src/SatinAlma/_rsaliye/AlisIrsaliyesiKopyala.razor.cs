@@ -3,14 +3,12 @@ using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.Results;
 using QUAVINEXModels.Utilities;
 using ClosedXML.Excel;
-using Client.Components.Extensions;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Models.Results;
-using Client.Pages.General.AktarmaFormu;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor;
@@ -25,7 +23,6 @@ using Microsoft.JSInterop;
 using Starterkit._keenthemes.libs;
 using System.Net.Http;
 using System.Net.Http.Json;
-using System.Net.Http.Json.Extensions;
 using System.Text.Json.Nodes;
 
 namespace Client.Pages.SatinAlma.İrsaliye

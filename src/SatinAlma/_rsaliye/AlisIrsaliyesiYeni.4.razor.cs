@@ -3,8 +3,6 @@ using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
 using Client.Components.General;
 using Client.Components.Interface;
-using Client.Components.Layout;
-using Client.Components.Layout.TabPage;
 using Client.Components.Models;
 using Client.Components.Utilities;
 using Client.Models.Results;

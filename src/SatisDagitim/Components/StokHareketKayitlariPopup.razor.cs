@@ -1,10 +1,8 @@
 using Client.Components.General;
 using Client.Components.Resources;
 using Client.Models.Results;
-using Client.MyModels;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Helpers;
 using Microsoft.Extensions.Localization;
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models;

@@ -3,7 +3,6 @@ using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.General;
 using Client.Components.Utilities;
-using Client.Models.Grid;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;
@@ -21,8 +20,6 @@ using Starterkit._keenthemes.libs;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.StokKart;
 using System.Threading.Tasks;
-using Client.Controller.UserInformation;
-using Client.Models.StokKart;
 using Starterkit.Entensions;
 using QUAVINEXModels;
 using QUAVINEXModels.Utilities;
@@ -30,7 +27,6 @@ using Microsoft.JSInterop;
 using Microsoft.Extensions.Configuration;
 using Fleck;
 using QUAVINEXModels.Models.Api.HgsModels;
-using Client.Utilities.YuklemeGetirme;
 using Client.Components.Interface;
 
 namespace Client.Pages.SatisDagitim.Fatura

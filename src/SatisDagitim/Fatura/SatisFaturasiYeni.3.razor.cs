@@ -1,27 +1,18 @@
-using Client.Abstractions;
 using Client.Components.General;
 using Client.Components.Interface;
-using Client.Components.MessageBox;
 using Client.Components.Utilities;
 using Client.Models;
 using QUAVINEXModels.Enums;
 using Client.Models.Results;
 using Client.Utilities;
-using Client.Utilities.Helpers;
 using DevExpress.Blazor;
 using DevExpress.Blazor.Popup;
 using DevExpress.Xpo;
-using Client.WebSocket.Abstractions;
-using Client.CrmServerConnection;
 using QUAVINEXModels.Common;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
 using DevExpress.Xpo.DB.Helpers;
 using QUAVINEXModels.Models;
-using Client.Models.Service;
-using Client.DataServices.Abstractions;
-using Client.Data.Models;
-using Client.Components.OperationBox;
 using System.Data;
 
 namespace Client.Pages.SatisDagitim.Fatura

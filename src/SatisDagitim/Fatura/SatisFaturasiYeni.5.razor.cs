@@ -1,7 +1,6 @@
 using QUAVINEXModels.Models.Api;
 using Client.Models;
 using Client.Models.Results;
-using Client.Models.Results.Stok;
 using Client.Utilities;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;

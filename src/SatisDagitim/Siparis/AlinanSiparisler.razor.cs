@@ -3,21 +3,15 @@ using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
 using Client.Components.FilterComponent;
 using Client.Components.General;
-using Client.Components.General.Models;
 using Client.Components.General.Y_Grid;
 using Client.Components.Grid;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Resources;
-using Client.Components.Services;
 using Client.Components.Utilities;
 using Client.Comps;
 using Client.Models.Results;
-using Client.Pages.Urunler.Sozlesme;
-using Client.Pages.Urunler.Sozlesme.Model;
 using Client.Pages.SatisDagitim.Siparis;
-using Client.Pages.SatisDagitim.SiparisOzetMobil.Models;
-using Client.Pages.SatisDagitim.SiparisOzetMobil;
 using Client.Providers;
 using Client.Services;
 using Client.Utilities;
@@ -33,7 +27,6 @@ using System.Net;
 using System.Threading.Channels;
 using DevExpress.XtraPrinting;
 using System.Data;
-using Client.Components.General.Sablon;
 
 namespace Client.Pages.SatisDagitim.Siparis
 {

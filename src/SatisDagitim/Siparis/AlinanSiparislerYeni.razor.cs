@@ -2,10 +2,7 @@ using QUAVINEXModels.Interfaces;
 using QUAVINEXModels.Models.Api;
 using Client.Components.Interface;
 using Client.Components.Resources;
-using Client.Components.Services;
 using Client.Components.Utilities;
-using Client.Pages.CustomPopup;
-using Client.Pages.Satinalma.Siparis.List;
 using Client.Pages.Stok;
 using Client.Services;
 using DevExpress.Blazor;
@@ -21,22 +18,14 @@ using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using System.Net.Http;
 using System.Net.Http.Json;
-using Utils.OnlySave;
-using Utils.Tools;
 using QUAVINEXModels.Models.General;
-using Client.Components.Utilities.Extensions;
 using Client.Utilities;
-using Client.Components.SmartGrid;
 using Client.Components.General.Y_Grid.Services;
 using Client.Components.General.Y_Grid;
 using Client.Pages.ProjeYonetimi;
 using Client.Components.General.Y_Grid.Configuration;
-using Client.Pages.SatisDagitim.Siparis.D_TemplatePages;
 using System.IdentityModel.Tokens.Jwt;
-using Weldelia.Y_Base;
-using Client.Services.ApiServices;
 using System.Data.Common;
-using Client.Pages.FiyatYonetimi;
 
 
 

@@ -1,13 +1,5 @@
 using QUAVINEXModels.Response;
 using QUAVINEXModels.Response.SatisDagitim.Siparis;
-using Client.Components.Dialog;
-using Client.Components.GridBuilder;
-using Client.Components.Tab;
-using Client.Components.Toast;
-using Client.Pages.CRM.Teklif;
-using Client.Pages.CRM.Teklif.Siparis;
-using Client.Pages.HIDB;
-using Client.ViewData.SatisDagitim.Siparis;
 using DevExpress.Blazor;
 using DevExpress.XtraReports.Parameters;
 using Microsoft.AspNetCore.Components;

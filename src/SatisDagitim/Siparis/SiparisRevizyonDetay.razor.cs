@@ -7,7 +7,6 @@ using Client.Components.InputGroups;
 using Client.Components.Models;
 using Client.Helpers;
 using Client.Models;
-using Client.Models.ApiRequestModel.Server;
 using Client.Pages.FinansYonetimi.Cari;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;

@@ -11,7 +11,6 @@ using System.Net.Http;
 using Starterkit._keenthemes.libs;
 using Starterkit.Metronic.Pages;
 using Client.Utilities;
-using Client.Models.Requests;
 using Client.Models.Results;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.Extensions.Localization;

@@ -3,7 +3,6 @@ using Client.Components.Grid;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Utilities;
-using Client.Extensions;
 using Client.Models;
 using Client.Models.Results;
 using Client.Pages.FinansYonetimi.Cari;

@@ -6,7 +6,6 @@ using Client.Components.Attributes;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
-using Client.Models.General;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;

@@ -1,8 +1,5 @@
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Utilities;
-using Client.Components.Editor;
-using Client.Components.Editor.Enums;
-using Client.Components.Editor.Utilities;
 using Client.Components.Interface;
 using Client.Components.General;
 using Client.Components.Utilities;

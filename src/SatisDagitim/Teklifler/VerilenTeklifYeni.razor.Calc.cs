@@ -1,5 +1,4 @@
 using Client.Models.Results;
-using Client.Pages.Cari.CariKart;
 using Client.Utilities;
 using DevExpress.Blazor.Grid;
 using Microsoft.AspNetCore.Components.Forms;

@@ -1,8 +1,6 @@
 using Client.Models.Results;
-using Client.Pages.Cari.CariKart;
 using Client.Pages.SatisDagitim.Components;
 using Client.Pages.Stok.StokKart;
-using Client.Repositories;
 using Client.Utilities;
 using DevExpress.Blazor;
 using DevExpress.Blazor.Grid;

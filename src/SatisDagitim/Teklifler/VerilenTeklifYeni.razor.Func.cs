@@ -1,9 +1,5 @@
 using Client.Components.Utilities;
-using Client.Models.Custom;
 using Client.Models.Results;
-using Client.Pages.Cari.CariKart;
-using Client.Pages.Fatura.Faturalar;
-using Client.Pages.Fatura.Siparisfisi;
 using Client.Utilities;
 using DevExpress.Blazor.Grid;
 using Microsoft.AspNetCore.Components;

@@ -17,7 +17,6 @@ namespace Client.Pages.SatisDagitim.Teklifler
 	using Microsoft.Extensions.Localization;
     using Client;
 	using Client.Utilities;
-	using Client.Resources;
 	using Client.Models;
 	using Client.Components;
 	using Client.Components.General;

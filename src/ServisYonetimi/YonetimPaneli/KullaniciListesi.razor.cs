@@ -12,7 +12,6 @@ using Client.Models.Results;
 using Client.Pages.FinansYonetimi.Components;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Helpers;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;

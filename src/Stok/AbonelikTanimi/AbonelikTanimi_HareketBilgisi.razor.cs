@@ -9,7 +9,6 @@ using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Models;
 using Client.Models.Results;
-using Client.Pages.Stok.Stok;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor;

@@ -2,7 +2,6 @@ using Client.Components.General;
 using Client.Components.InputGroups;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Models.Api;
 using Client.Services;
 using Client.Utilities;
 using QUAVINEXModels.Models.Api;
@@ -14,7 +13,6 @@ using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using System;
 using System.Threading.Tasks;
-using Client.Components.Form;
 using Starterkit._keenthemes.libs;
 using System.Net.Http;
 

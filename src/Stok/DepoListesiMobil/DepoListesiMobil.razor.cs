@@ -8,8 +8,6 @@ using System.Threading.Tasks;
 using QUAVINEXModels.Models.Api;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Extensions;
-using Client.Layout;
 using Client.Providers;
 using Client.Services;
 using Client.Utilities;

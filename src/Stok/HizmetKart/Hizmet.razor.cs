@@ -13,7 +13,6 @@ using Client.Pages.Stok.StokKart;
 using Client.Pages.Stok.StokKartıMobil;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Validation;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;

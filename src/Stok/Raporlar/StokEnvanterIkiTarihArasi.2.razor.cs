@@ -1,9 +1,6 @@
-using Client.Components.Enum;
-using Client.Components.Extensions;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Resources;
-using Client.Components.Services.Api;
 using Client.Components.Utilities;
 using Client.Services;
 using Client.Utilities;

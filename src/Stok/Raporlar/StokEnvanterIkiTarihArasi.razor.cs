@@ -1,9 +1,7 @@
 using QUAVINEXModels.Models.Api;
 using Client.Components.Interface;
-using Client.Models.Raporlar;
 using Client.Pages.SatisDagitim.Fatura.Raporlar;
 using Client.Services;
-using Client.Actions;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Mvc.Razor;
 using Microsoft.JSInterop;

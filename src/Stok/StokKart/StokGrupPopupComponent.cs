@@ -3,11 +3,7 @@ using Client.Components;
 using Client.Components.General;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Components.Utils;
-using Client.Extensions;
 using Client.Models.Results;
-using Client.Pages.Stok.Siparis.StokSiparisTakeMalzeme.SiparisListesiGetir;
-using Client.Pages.Stok.Siparis.StokSiparisTakeMalzeme.SiparislerdenDevam.MalzemeDetayGetir;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor;
@@ -31,7 +27,6 @@ using Starterkit._keenthemes.libs;
 using System.Net;
 using System.Net.Http.Json;
 using Client.Components.InputGroups;
-using Client.Pages.Stok.Recete.ReceteNoAc.StokDetay;
 
 // ReSharper disable RedundantSuppressNullableWarningExpression
 // ReSharper disable ClassWithVirtualMembersNeverInherited.Global

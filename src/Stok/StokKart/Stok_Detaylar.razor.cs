@@ -3,7 +3,6 @@ using Client.Components;
 using Client.Components.Grid;
 using Client.Components.Models;
 using Client.Components.Resources;
-using Client.Components.Sehpalar;
 using Client.Components.Utilities;
 using Client.Models.Results;
 using Client.Pages.Stok.StokKart.MarkaModel;

@@ -4,7 +4,6 @@ using Client.Components.Interface;
 using Client.Components.Resources;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Grid;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

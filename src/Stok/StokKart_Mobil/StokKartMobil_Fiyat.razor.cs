@@ -7,7 +7,6 @@ using Client.Pages.Stok.HizmetKart;
 using Client.Pages.Stok.MasrafKart;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Helpers.Menu;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Forms;

@@ -3,7 +3,6 @@ using QUAVINEXModels.Utilities;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Utilities;
-using Client.Models.Requests;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;

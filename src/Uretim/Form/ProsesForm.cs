@@ -9,7 +9,6 @@ using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Models.Results;
-using Client.Pages.Finans.Controls;
 using Client.Pages.SatisDagitim.Components;
 using Client.Services;
 using Client.Utilities;

@@ -1,5 +1,4 @@
 using lib;
-using Client.Components.DynoForms;
 using Client.Utilities;
 using QUAVINEXModels.Models;
 using DevExpress.Blazor;

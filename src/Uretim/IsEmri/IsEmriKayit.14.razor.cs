@@ -1,7 +1,6 @@
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.Common;
 using Client.Comps;
-using Client.Comps.BarkodOkuyucu;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;

@@ -1,15 +1,8 @@
 using Client.Components;
-using Client.Components.Base;
-using Client.Components.Elements;
 using Client.Components.General;
 using Client.Components.Interface;
-using Client.Models.General;
-using Client.Models.Providers;
-using Client.Modules.Base;
 using Client.Models.Results;
-using Client.Services.Services.General;
 using Client.Utilities;
-using Client.Variables;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using QUAVINEXModels.Enums;
@@ -19,17 +12,13 @@ using QUAVINEXModels.Models.Prints;
 using QUAVINEXModels.Models.Requests;
 using QUAVINEXModels.Models.Results;
 using QUAVINEXModels.Utilities;
-using Client.Services.Services;
 using DevExpress.Blazor.Reporting;
 using QUAVINEXModels.Utilities.Providers;
 using Microsoft.AspNetCore.Http.HttpResults;
 using System.Net;
-using Client.Variables.Services;
-using Client.Services.Services.Base;
 using QUAVINEXModels.Models;
 using Microsoft.AspNetCore.Components.Authorization;
 using System.Security.Claims;
-using Client.Variables.Providers;
 
 namespace Client.Pages.Uretim.IsEmri
 {

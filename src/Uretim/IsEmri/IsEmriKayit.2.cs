@@ -5,8 +5,6 @@ using Client.Components.General;
 using Client.Components.InputGroups;
 using Client.Components.Interface;
 using Client.Components.Models;
-using Client.Components.Services.Interface;
-using Client.Components.Uretim;
 using Client.Components.Utilities;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;

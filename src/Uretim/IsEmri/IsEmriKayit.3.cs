@@ -2,8 +2,6 @@ using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models;
 using Client.Components;
 using Client.Components.General;
-using Client.Data;
-using Client.IuThemes;
 using DevExpress.Blazor;
 using DevExpress.Blazor.Internal;
 using Microsoft.AspNetCore.Authorization;
@@ -18,8 +16,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Microsoft.JSInterop;
-using Client.Pages.Sys.AnaListeler.Stok;
-using III.Client.Pages.Stok.StokTalepListesi;
 using QUAVINEXModels.Models.Erp;
 
 namespace Client.Pages.Uretim.IsEmri

@@ -4,7 +4,6 @@ using QUAVINEXModels.Genel;
 using QUAVINEXModels.Genel.Izin;
 using QUAVINEXModels.Models;
 using QUAVINEXModels.RequestModels.Fasoncu;
-using Client.Components.Helper;
 using Client.Components.Interface;
 using DevExpress.Blazor;
 using DevExpress.Data;

@@ -8,8 +8,6 @@ using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Components.Web;
-using Client.Models.Parameters.Api.Cari;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;

@@ -10,7 +10,6 @@ using Client.Components.Utilities;
 using Client.Comps;
 using Client.Models.Objects;
 using Client.Models.Results;
-using Client.Models.Results.Procedures;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor;

@@ -1,13 +1,10 @@
 using QUAVINEXModels;
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;
-using Client.Components.Comboboxs;
 using Client.Components.General;
 using Client.Components.Grid;
-using Client.Components.Inputs;
 using Client.Components.Interface;
 using Client.Components.Models;
-using Client.Components.Uretim;
 using Client.Components.Utilities;
 using Client.Helper;
 using Client.Models.Results;

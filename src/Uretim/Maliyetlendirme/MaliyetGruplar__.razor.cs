@@ -1,10 +1,8 @@
 #pragma warning disable CA1050
-using Client.Components.Constants;
 using Client.Components.General;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Enums;
 using Client.Models;
 using Client.Models.Results;
 using Client.Services;

@@ -12,7 +12,6 @@ using DevExpress.Blazor;
 using QUAVINEXModels.Models.Api;
 using DevExpress.Utils;
 using System.ComponentModel.DataAnnotations;
-using Client.Components.MainLayout;
 using QUAVINEXModels.Models.UserInfo;
 using System.ComponentModel.Design;
 using Client.Components.General;

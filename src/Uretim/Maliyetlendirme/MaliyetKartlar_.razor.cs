@@ -1,9 +1,7 @@
-using Client.Components.Constants;
 using Client.Components.General;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Enums;
 using Client.Models;
 using Client.Models.Results;
 using Client.Services;

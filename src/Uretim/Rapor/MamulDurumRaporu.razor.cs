@@ -11,7 +11,6 @@ using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Utilities;
-using Client.General;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;

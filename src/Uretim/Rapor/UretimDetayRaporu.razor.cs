@@ -4,7 +4,6 @@ using QUAVINEXModels.Models.Fatura;
 using QUAVINEXModels.Models.Rapor;
 using QUAVINEXModels.Utilities;
 using Client.Components.Resources;
-using Client.Components.GridSettings;
 using Client.Components.General;
 using Client.Components.FilterComponent;
 using Client.Components.InputGroups;

@@ -1,10 +1,7 @@
 using QUAVINEXModels.Models;
 using QUAVINEXModels.Models.Api;
-using Client.Components.General.DevExGridDown.Models;
-using Client.Components.General.DevExGridDown;
 using Client.Components.General;
 using Client.Components.Interface;
-using Client.Models.Global.DevEx;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor;

@@ -1,10 +1,6 @@
 using QUAVINEXModels.Models.Api;
 using Client.Components.Interface;
-using Client.Components.Modals;
 using Client.Components.Models;
-using Client.Components.Pages.Stok;
-using Client.Components.Pages.Uretim;
-using Client.Components.Pages.Stok.Reports;
 using Client.Components.Utilities;
 using Client.Services;
 using Client.Utilities;
@@ -13,7 +9,6 @@ using Microsoft.JSInterop;
 using Starterkit._keenthemes.libs;
 using DevExpress.XtraPrinting.Export.Pdf;
 using System.Net.Mail;
-using Client.Components.Misc;
 
 namespace Client.Pages.Uretim.Recete
 {

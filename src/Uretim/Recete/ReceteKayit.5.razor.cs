@@ -1,5 +1,4 @@
 using Client.Components.Interface;
-using Client.Components.Public;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

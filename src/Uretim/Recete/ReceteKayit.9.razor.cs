@@ -4,7 +4,6 @@ using QUAVINEXModels.Models.Stok;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Client.Components.General;
-using Client.Pages.Stok.SeriLot;
 using Client.Comps;
 using Client.Components.Models;
 using DevExpress.Blazor;

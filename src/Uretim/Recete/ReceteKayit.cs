@@ -1,7 +1,6 @@
 using BYMModels.Enums;
 using BYMModels.Models.Api;
 using BYMModels.Utilities;
-using Client.Extensions;
 using Client.Models;
 using Client.Models.Results;
 using Client.Providers;

@@ -6,11 +6,9 @@ namespace Client.Pages.Uretim.Recete
     using Microsoft.AspNetCore.Components.Web;
     using Microsoft.Extensions.Localization;
     using Client.Components.General;
-    using Client.Components.General.Modal;
     using Client.Components.Interface;
     using QUAVINEXModels.Models.Api;
     using Client.Components.General.Y_Grid;
-    using Client.Pages.BaseBussinesModels;
     using Client.Pages.FinansYonetimi.Cari.CariKart;
     using Client.Pages.SatisDagitim.Components;
     using Client.Providers;

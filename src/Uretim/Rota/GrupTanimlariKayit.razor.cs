@@ -23,7 +23,6 @@ using static Client.Pages.Tanimlar.Ayarlar.KullanicilarPage;
 using System.Net.Http;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.Extensions.Localization;
-using Client.Services.Interface;
 using System.Net;
 using Microsoft.JSInterop;
 

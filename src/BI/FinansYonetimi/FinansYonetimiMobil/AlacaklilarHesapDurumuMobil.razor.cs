@@ -3,7 +3,6 @@ using QUAVINEXModels.Models.Rapor.Bi.BiModel;
 using QUAVINEXModels.Models.Rapor.Bi.BiRequest;
 using Client.Components.FilterComponent;
 using Client.Components.Utilities;
-using Client.Pages.Base;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor;

@@ -30,13 +30,9 @@ namespace Client.Pages.BI.SatisYonetimi.SatisYonetimiMobil
     using QUAVINEXModels.Extension;
     using QUAVINEXModels.Models.Db;
     using Client.Components.Utilities;
-    using Client.Components.ApplyFilter;
-    using Client.Components.ExportToExcel;
-    using Client.Components.FilterComponent.Models;
     using DevExpress.Blazor;
     using Client.Utilities;
     using QUAVINEXModels.ComplexModel;
-    using Client.Components.Modal;
     using QUAVINEXModels.Response;
     using Client.Components.FilterComponent;
     using QUAVINEXModels.Models.Rapor.Bi.BiModel;

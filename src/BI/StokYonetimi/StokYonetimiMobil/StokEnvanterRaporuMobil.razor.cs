@@ -5,18 +5,12 @@ using QUAVINEXModels.Services;
 using DevExpress.Blazor;
 using DevExpress.Internal;
 using Client.Components;
-using Client.Components.CellEditTemplates;
-using Client.Components.ComponentModel;
-using Client.Components.Custom;
-using Client.Components.ExportOptionsPanel.Options;
 using Client.Components.FilterComponent;
 using Client.Components.InputGroups;
-using Client.Components.KtTableGroup;
 using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Models;
 using Client.Services;
-using Client.Services.Giris;
 using Client.Utilities;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
@@ -33,9 +27,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Client.Components.Layout.Grids.Default;
-using Client.Pages.CRM.MusteriManagement.Customer;
-using Client.Pages.FINANS.CashAndBank.CashBankMovement.NakitHareketleri;
 using ExportOptions = QUAVINEXModels.Services.ExportOptions;
 
 namespace Client.Pages.BI.StokYonetimi.StokYonetimiMobil

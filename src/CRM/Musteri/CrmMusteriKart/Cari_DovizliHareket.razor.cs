@@ -5,7 +5,6 @@ using Client.Components.General;
 using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Models.Results;
-using Client.Models.UI;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor;

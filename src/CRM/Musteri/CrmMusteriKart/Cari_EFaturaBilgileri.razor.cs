@@ -17,9 +17,7 @@ using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using System.Net;
 using System.Runtime.CompilerServices;
-using Client.Models.Jwt;
 using QUAVINEXModels.Enums;
-using Client.Pages.CRM.Musteri.CrmMusteriKart.Modal;
 using DevExpress.XtraReports.Native.BarCode;
 using System.Linq;
 

@@ -14,7 +14,6 @@ using System.Net;
 using Client.Pages.CRM.Musteri.CrmMusteriKart;
 using Microsoft.AspNetCore.Hosting;
 using ClosedXML.Excel;
-using Client.Components.General.Buttons;
 using Y_Yazdirma;
 using Client.Utilities;
 using DevExpress.Data;

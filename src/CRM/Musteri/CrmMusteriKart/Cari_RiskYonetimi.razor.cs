@@ -4,7 +4,6 @@ using QUAVINEXModels.Models;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
 using Client.Components.General;
-using Client.Components.General.Modal.MessageBox.models;
 using Client.Components.General.Y_Grid;
 using Client.Components.Grid;
 using Client.Components.Models;

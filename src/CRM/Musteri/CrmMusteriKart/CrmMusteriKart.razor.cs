@@ -3,7 +3,6 @@ using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Models;
 using Client.Models.Results;
-using Client.Pages.CRM.Musteri.CrmMusteriKart.Components;
 using Client.Pages.FinansYonetimi.Banka;
 using Client.Pages.FinansYonetimi.Cari;
 using Client.Pages.FinansYonetimi.CekSenet;

@@ -3,7 +3,6 @@ using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.CRM.Stok;
 using Client.Classes;
 using Client.Components;
-using Client.Components.Constants;
 using Client.Components.InputGroups;
 using Client.Components.Models;
 using Client.Components.Resources;

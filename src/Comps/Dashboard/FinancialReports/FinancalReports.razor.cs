@@ -1,11 +1,8 @@
 using Client.Components;
-using Client.Components.Dialogs;
-using Client.Components.GenericGrid;
 using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.GridUtils;
 using DevExpress.Blazor;
 using QUAVINEXModels;
 using Serilog;
@@ -20,7 +17,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using QUAVINEXModels.AdminPanel;
-using Client.Pages.Components;
 using Microsoft.JSInterop;
 using Starterkit._keenthemes.libs;
 

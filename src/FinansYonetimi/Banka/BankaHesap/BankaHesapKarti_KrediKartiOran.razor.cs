@@ -7,7 +7,6 @@ using Client.Components.General.Y_Grid;
 using Client.Components.Grid;
 using Client.Components.Models;
 using Client.Components.Resources;
-using Client.Components.Services;
 using Client.Components.Utilities;
 using Client.Models.Results;
 using Client.Services;

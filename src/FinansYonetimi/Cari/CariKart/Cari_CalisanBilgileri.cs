@@ -11,7 +11,6 @@ using Microsoft.AspNetCore.Components.Authorization;
 using Client.Components.General.Y_Grid;
 using Client.Components.Grid;
 using Client.Services;
-using Client.Components.Formbuilder.Yetki;
 using Client.Components.Utilities;
 using Client.Utilities;
 using System.Net.Http;

@@ -14,7 +14,6 @@ using DevExpress.XtraPivotGrid.Customization.Win;
 using DevExpress.XtraPrinting.Native.ExportOptionsControllers;
 using DevExpress.XtraReports.Web.ClientControls;
 using DevExpress.Xpo.Helpers;
-using Client.Reports.PrintOut.BilgiFormlari.CariSayfalar;
 using QUAVINEXModels.ApiControllerModels;
 using Microsoft.AspNetCore.Components.Rendering;
 using Client.Components.General;

@@ -3,13 +3,11 @@
   using QUAVINEXModels.Models.Api;
   using Microsoft.Extensions.Localization;
   using Client.Services;
-  using Client.Services.Enums;
   using Client.Components.Resources;
   using Client.Components.Models;
   using DevExpress.Blazor;
   using DevExpress.XtraReports.UI;
   using DevExpress.Blazor.Reporting;
-  using MyCompany.XtraReports;
   using Client.Pages.FinansYonetimi.Cari.CariKart;
   using QUAVINEXModels;
 

@@ -13,7 +13,6 @@ using QUAVINEXModels.Models.Backend.Finans;
 using Application = Client.Services.Application;
 using LocalStorage = Client.Services.LocalStorage;
 using Microsoft.AspNetCore.Components;
-using Client.Components.Assets.Utils;
 using Client.Components.Models;
 using Client.Components.General;
 using Client.Components.InputGroups;

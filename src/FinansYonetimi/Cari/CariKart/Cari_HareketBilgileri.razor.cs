@@ -19,7 +19,6 @@ using Client.Components.Models;
 using Client.Components.InputGroups;
 using Client.Components.General;
 using Client.Models;
-using Client.Extentions;
 
 namespace Client.Pages.FinansYonetimi.Cari.CariKart
 {

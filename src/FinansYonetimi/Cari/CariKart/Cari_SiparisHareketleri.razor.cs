@@ -3,7 +3,6 @@ using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
 using Client.Components.General;
 using Client.Models.Results;
-using Client.Pages.StokYonetimi.Talep;
 using Client.Utilities;
 using DevExpress.Data;
 using Microsoft.AspNetCore.Components;

@@ -8,7 +8,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using System.Linq.Expressions;
 using System.Net;
-using Client.Components.Extensions;
 using Client.Components.InputGroups;
 using Client.Components.General;
 

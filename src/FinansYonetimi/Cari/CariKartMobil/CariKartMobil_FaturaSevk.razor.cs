@@ -1,5 +1,4 @@
 using QUAVINEXModels.Models.Api;
-using Client.Components.Localization;
 using Client.Components.Resources;
 using Client.Pages.FinansYonetimi.Cari.CariKart;
 using Client.Services;

@@ -2,7 +2,6 @@ using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
 using Client.Components.Utilities;
 using Client.Models;
-using Client.Models.HelperClass;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;

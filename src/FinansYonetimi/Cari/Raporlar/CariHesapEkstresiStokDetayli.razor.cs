@@ -3,7 +3,6 @@ using QUAVINEXModels.Filters;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.Rapor;
 using QUAVINEXModels.Utilities;
-using Client.Components.Enums;
 using Client.Components.FilterComponent;
 using Client.Components.General;
 using Client.Components.InputGroups;

@@ -5,8 +5,6 @@ using Client.Comps.RaporSelectComponent;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
-using Client.Enums;
-using Client.Infrastructure.Attributes;
 using Client.Pages.Rapor;
 using Client.Pages.SatisDagitim.Fatura.Raporlar;
 using Client.Utilities;

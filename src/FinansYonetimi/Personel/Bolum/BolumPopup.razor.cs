@@ -2,7 +2,6 @@ using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
 using Client.Models.Results;
-using Client.Pages.FinansYonetimi.Personel.Departman;
 using Client.Utilities;
 using DevExpress.Blazor;
 using DevExpress.Blazor.Reporting.Models;
@@ -24,7 +23,6 @@ using Client.Services;
 using Client.Components.Resources;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
-using Client.Components.Constant_Components;
 using Starterkit._keenthemes.libs;
 
 namespace Client.Pages.FinansYonetimi.Personel.Bolum;

@@ -1,10 +1,8 @@
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utils;
 using Client.Components.General;
-using Client.Components.Popups;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Pages.FinansYonetimi.OdemelerTalmatlar;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor;

@@ -7,7 +7,6 @@ using DevExpress.Blazor;
 using DevExpress.Blazor.Reporting.Models;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
-using DotNetHelpers.Models;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Forms;

@@ -4,7 +4,6 @@ using QUAVINEXModels.Models.DteModels;
 using Client.Components.FilterComponent;
 using Client.Components.Grid;
 using Client.Components.Utilities;
-using Client.Models.Api;
 using Client.Pages.SatisDagitim.Siparis.AlinanSiparisMobil;
 using Client.Providers;
 using Client.Services;

@@ -1,5 +1,4 @@
 using Client.Components.Utilities;
-using Client.Models.Response;
 using Client.Models.Results;
 using Client.Utilities;
 using DevExpress.Blazor;

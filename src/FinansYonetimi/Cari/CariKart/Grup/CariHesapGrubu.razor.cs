@@ -24,7 +24,6 @@ using Client.Services;
 using QUAVINEXModels.Utilities;
 using QUAVINEXModels.Enums;
 using System.Net;
-using Client.Pages.FinansYonetimi.Cari.GizliYardimci.GizliYardimci;
 using System.Net.Http.Json;
 using System.Net.Http;
 using QUAVINEXModels.Models.Api;

@@ -7,7 +7,6 @@ using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Models.General.Parametre;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;
