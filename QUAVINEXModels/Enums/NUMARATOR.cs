@@ -67,6 +67,7 @@ public enum NUMARATOR
     [Description("BASARILI")] MAIN = 1,
     [Description("BASARILI")] MERKEZ = 1,
     [Description("BASARILI")] NORMAL = 1,
+    [Description("BASARILI")] NUMARATOR = 1,
     [Description("BASARILI")] NORMAL_DONUS = 1,
     [Description("BASARILI")] NormalMesaj = 1,
     [Description("BASARILI")] Numarator = 1,

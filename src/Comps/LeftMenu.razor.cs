@@ -18,7 +18,7 @@ using System.Security.Claims;
 using System.Threading;
 using Client.Utilities;
 using BYMModels.Enums;
-using BYMModels.Models.BaseBussinesModels.ResultModels;
+using QUAVINEXModels.Models.BaseBussinesModels.ResultModels;
 using BYMModels.Utilities;
 using Client.Models.Results;
 using Client.Services;

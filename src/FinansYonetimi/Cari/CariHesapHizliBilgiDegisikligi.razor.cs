@@ -17,7 +17,7 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using System.Linq.Expressions;
 using Starterkit._keenthemes.libs;
-using static QUAVINEXModels.Enums;
+using QUAVINEXModels.Enums;
 
 namespace Client.Pages.FinansYonetimi.Cari
 {

@@ -788,7 +788,7 @@ namespace Client.Pages.SatinAlma.Teklifler
                     {
                         FilterActive = true,
                         FilterName = "a_tur",
-                        FilterType = (int)QUAVINEXModels.Filter.Alan,
+                        FilterType = (int)QUAVINEXModels.Filter.FilterType.Alan,
                         FilterValue1 = ((int)IslemTurleri.AlinanTeklif).ToString()
                     });
                     var (res, totalCount) = await GridHelper.ExecuteDataSourceHttpRequest(
@@ -1056,7 +1056,7 @@ namespace Client.Pages.SatinAlma.Teklifler
             { 
                 FilterActive = true,
                 FilterName = "a_tur",
-                FilterType = (int)QUAVINEXModels.Filter.Alan,
+                FilterType = (int)QUAVINEXModels.Filter.FilterType.Alan,
                 FilterValue1 = ((int)IslemTurleri.AlinanTeklif).ToString()
             });
             KayitSayisi?.Init("TEKLIF", filter);

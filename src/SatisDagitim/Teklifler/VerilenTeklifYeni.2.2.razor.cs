@@ -19,7 +19,7 @@ using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using Serilog;
-using static BYMModels.Enums;
+using BYMModels.Enums;
 using System.Linq;
 
 namespace Client.Pages.SatisDagitim.Teklifler;

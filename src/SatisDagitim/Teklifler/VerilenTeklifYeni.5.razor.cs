@@ -19,7 +19,7 @@ using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using System.Data;
 using System.Reflection;
-using static BYMModels.Enums;
+using BYMModels.Enums;
 using BYMModels.Models.Api;
 using BYMModels.Models.Custom;
 using System.Threading.Tasks;

@@ -12,7 +12,7 @@ using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using Serilog;
-using static BYMModels.Enums;
+using BYMModels.Enums;
 using BYMModels.Models.Api;
 using System.Linq;
 

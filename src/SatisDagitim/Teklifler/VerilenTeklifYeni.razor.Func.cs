@@ -9,7 +9,7 @@ using DevExpress.Blazor.Grid;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using System.Linq;
-using static BYMModels.Enums;
+using BYMModels.Enums;
 using BYMModels.Models.Api;
 
 namespace Client.Pages.SatisDagitim.Teklifler;

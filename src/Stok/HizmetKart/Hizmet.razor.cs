@@ -1,5 +1,6 @@
 using QUAVINEXModels.Constants;
 using QUAVINEXModels.Models.Api;
+using QUAVINEXModels.Enums;
 using QUAVINEXModels.Utilities;
 using Client.Components;
 using Client.Components.General;
