@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class CariLinkModel
+{
+    public string CariUrl { get; set; }
+}

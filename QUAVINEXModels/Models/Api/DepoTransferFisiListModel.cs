@@ -1,0 +1,12 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class DepoTransferFisiListModel
+{
+    public string belge_no { get; set; }
+    public string giris_depo { get; set; }
+    public int? id { get; set; }
+    public string kod { get; set; }
+    public DateTime? tarih { get; set; }
+    public string tur { get; set; }
+    public double? tutar_toplam { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class StokFiyatListesiModel
+{
+    public List<StokFiyatListeKayitlariDetayModel> StokFiyatDetay { get; set; }
+    public StokFiyatListeKayitlariMasterModel StokFiyatMaster { get; set; }
+}

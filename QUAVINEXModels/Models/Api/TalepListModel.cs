@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class TalepListModel
+{
+    public int? id { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class UretimPaketlemeDetayIcerikModel
+{
+    public string sira { get; set; }
+}
