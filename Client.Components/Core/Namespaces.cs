@@ -1231,3 +1231,23 @@ namespace Client.Components.Resources.Data
     {
     }
 }
+namespace Client.Components.DevExpressChart.Format
+{
+    internal sealed class CoreNamespaceMarker
+    {
+    }
+}
+
+namespace Client.Components.DevExpressChart.DxChartLoadingIndicatorSettings
+{
+    internal sealed class CoreNamespaceMarker
+    {
+    }
+}
+
+namespace Client.Components.Service
+{
+    internal sealed class CoreNamespaceMarker
+    {
+    }
+}

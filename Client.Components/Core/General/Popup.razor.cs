@@ -51,6 +51,12 @@ namespace Client.Components.General
             {
                 lastVisibleParameter = Visible;
                 visible = Visible;
+                if (!visible)
+                {
+                    var waiter = closedWaiter;
+                    closedWaiter = null;
+                    waiter?.TrySetResult();
+                }
             }
         }
 
@@ -74,6 +80,20 @@ namespace Client.Components.General
             });
         }
 
+        private TaskCompletionSource closedWaiter;
+
+        /// <summary>
+        /// Shows the popup and returns when it has closed.
+        /// </summary>
+        public async Task ShowWait()
+        {
+            var waiter = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+            closedWaiter?.TrySetResult();
+            closedWaiter = waiter;
+            await Show();
+            await waiter.Task;
+        }
+
         public async Task Close()
         {
             if (!visible)
@@ -94,6 +114,12 @@ namespace Client.Components.General
             visible = value;
             StateHasChanged();
             await VisibleChanged.InvokeAsync(value);
+            if (!value)
+            {
+                var waiter = closedWaiter;
+                closedWaiter = null;
+                waiter?.TrySetResult();
+            }
         }
     }
 }

@@ -103,10 +103,14 @@ namespace Client.Components.General
 
         public Task OpenPage<T>(params (string, object)[] parameters) => Open(typeof(T), null, false, parameters);
 
-        public Task OpenPage<T>(ITabLayoutPage parent, params (string, object)[] parameters) => Open(typeof(T), parent, true, parameters);
+        /// <summary>
+        /// Opens the page with the given page as its Parent. The parent is typed object so that a
+        /// single target-typed parameter, OpenPage&lt;T&gt;(new("id", 1)), still picks the overload above.
+        /// </summary>
+        public Task OpenPage<T>(object parent, params (string, object)[] parameters) => Open(typeof(T), parent as ITabLayoutPage, true, parameters);
 
-        public Task OpenPage<T>(ITabLayoutPage parent, bool popup, params (string, object)[] parameters)
-            => Open(typeof(T), parent, true, popup ? parameters.Append(("FromPopup", (object)true)).ToArray() : parameters);
+        public Task OpenPage<T>(object parent, bool popup, params (string, object)[] parameters)
+            => Open(typeof(T), parent as ITabLayoutPage, true, popup ? parameters.Append(("FromPopup", (object)true)).ToArray() : parameters);
 
         private async Task Open(Type type, ITabLayoutPage parent, bool parentGiven, (string, object)[] parameters)
         {
@@ -391,6 +395,15 @@ namespace Client.Components.General
         }
 
         #endregion
+
+        /// <summary>
+        /// Checks the open pages before a save that spans them: valid when every open tab and popup
+        /// holds its created page.
+        /// </summary>
+        public Task<TabLayoutValidateResult> TabLayoutValidate()
+        {
+            return Task.FromResult(new TabLayoutValidateResult(tabs.Concat(popups).All(t => t.Instance != null)));
+        }
 
         #region Saving the open pages
 

@@ -12,6 +12,15 @@ namespace Client.Components.Utilities
 
         public TabPageLayout GetTabLayout() => tabLayout;
 
+        /// <summary>
+        /// Opens the page in the session's tab layout with the given opening parameters.
+        /// </summary>
+        public async Task OpenPage<T>(Dictionary<string, object> parameters)
+        {
+            if (tabLayout != null)
+                await tabLayout.OpenPage<T>((parameters ?? new()).Select(p => (p.Key, p.Value)).ToArray());
+        }
+
         internal void SetTabLayout(TabPageLayout layout)
         {
             tabLayout = layout;
