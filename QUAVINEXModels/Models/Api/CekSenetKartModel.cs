@@ -6,7 +6,7 @@ public class CekSenetKartModel
     public int? banka_id { get; set; }
     public string bankasi { get; set; }
     public string borclusu { get; set; }
-    public string cari_id { get; set; }
+    public int? cari_id { get; set; }
     public string degistiren_kullanici { get; set; }
     public string degistirilme_tarihi { get; set; }
     public int? doviz_id { get; set; }
@@ -17,7 +17,7 @@ public class CekSenetKartModel
     public string iban { get; set; }
     public int id { get; set; }
     public string kart_grup_adi { get; set; }
-    public decimal? kart_grup_id { get; set; }
+    public double? kart_grup_id { get; set; }
     public string kayit_kullanici { get; set; }
     public string kayit_tarihi { get; set; }
     public string kefil1 { get; set; }

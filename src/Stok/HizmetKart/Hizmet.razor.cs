@@ -1,5 +1,6 @@
 using QUAVINEXModels.Constants;
 using QUAVINEXModels.Models.Api;
+using QUAVINEXModels.Enums;
 using QUAVINEXModels.Utilities;
 using Client.Components;
 using Client.Components.General;
@@ -13,7 +14,6 @@ using Client.Pages.Stok.StokKart;
 using Client.Pages.Stok.StokKartıMobil;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Validation;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
