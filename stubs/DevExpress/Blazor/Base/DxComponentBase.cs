@@ -56,9 +56,12 @@ namespace DevExpress.Blazor
             return System.Convert.ChangeType(value, target, System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        // Unmatched values that an HTML element can carry: plain values and on* handlers.
+        static readonly System.Text.RegularExpressions.Regex attributeName = new("^[A-Za-z_:][-A-Za-z0-9_:.]*$");
+
+        // Unmatched values that an HTML element can carry: plain values and on* handlers, under
+        // names a browser accepts.
         protected Dictionary<string, object> HtmlAttributes => AdditionalAttributes?
-            .Where(a => a.Key != "class")
+            .Where(a => a.Key != "class" && attributeName.IsMatch(a.Key))
             .Where(a => a.Key.StartsWith("on", StringComparison.Ordinal) || a.Value is null or string or bool || a.Value.GetType().IsPrimitive || a.Value is decimal)
             .ToDictionary(a => a.Key, a => a.Value);
 
@@ -75,15 +78,6 @@ namespace DevExpress.Blazor
             if (prop != null) return prop.GetValue(item);
             var field = type.GetField(name);
             return field?.GetValue(item);
-        }
-
-        protected static void WriteMember(object item, string name, object value)
-        {
-            if (item == null || string.IsNullOrEmpty(name)) return;
-            var prop = item.GetType().GetProperty(name);
-            if (prop != null && prop.CanWrite) { prop.SetValue(item, value); return; }
-            var field = item.GetType().GetField(name);
-            field?.SetValue(item, value);
         }
     }
 }
