@@ -31,7 +31,13 @@ namespace DevExpress.Blazor
             {
                 if (p.Cascading)
                 {
-                    GetType().GetProperty(p.Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(this, p.Value);
+                    for (var t = GetType(); t != null; t = t.BaseType)
+                    {
+                        var cascading = t.GetProperty(p.Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                        if (cascading == null) continue;
+                        cascading.SetValue(this, p.Value);
+                        break;
+                    }
                     continue;
                 }
                 values[p.Name] = NeedsConversion(props, p.Name, p.Value) ? Convert(props[p.Name].PropertyType, p.Value) : p.Value;
