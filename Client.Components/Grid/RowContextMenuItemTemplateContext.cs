@@ -4,5 +4,6 @@ namespace Client.Components.Models
     {
         public int VisibleIndex { get; set; }
         public object DataItem { get; set; }
+        public bool DXRowSelected { get; set; }
     }
 }

@@ -53,6 +53,59 @@ namespace Client.Components.Grid
         public Task CancelEditAsync() => GridRef?.CancelEditAsync() ?? Task.CompletedTask;
         public EditContext GetEditContext() => GridRef?.GetEditContext();
         public GridEditMode GetEditMode() => Config?.EditMode ?? GridEditMode.None;
+        public IReadOnlyList<object> GetSelectedDataItems() => SelectedDataItems;
+        public Task AddNewRow() => StartEditNewRowAsync();
+        public Task StartEditDataItemAsync(object dataItem) => GridRef?.StartEditDataItemAsync(dataItem) ?? Task.CompletedTask;
+        public void BeginUpdate() => GridRef?.BeginUpdate();
+        public void EndUpdate() => GridRef?.EndUpdate();
+        public int FocusedRowVisibleIndex => GridRef?.FocusedRowVisibleIndex ?? -1;
+        public T GetEditModel<T>() => GridRef?.GetEditModel() is T model ? model : default;
+
+        // Odaklı satırda düzenlenen sütun (son değişen düzenleyici).
+        public GridFocusedColumn FocusedColumn => odakliAlan == null ? null : new GridFocusedColumn(odakliAlan, () => GridColumnConfig.ReadField(GridRef?.GetEditModel(), odakliAlan)?.ToString());
+        private string odakliAlan;
+
+        public void PostEditor() => StateHasChanged();
+        public Task ApplyCellTextToEditorAsync()
+        {
+            StateHasChanged();
+            return Task.CompletedTask;
+        }
+
+        public Task SetEditorValueAsync(string fieldName, object value)
+        {
+            GridColumnConfig.WriteField(GridRef?.GetEditModel(), fieldName, value);
+            StateHasChanged();
+            return Task.CompletedTask;
+        }
+
+        public Task SetEditorTextAsync(string text, string fieldName) => SetEditorValueAsync(fieldName, text);
+
+        public Task SetCellValueAsync(int visibleIndex, string fieldName, object value)
+        {
+            var hedef = GridRef?.IsEditingRow(visibleIndex) == true ? GridRef.GetEditModel() : GetDataItem(visibleIndex);
+            GridColumnConfig.WriteField(hedef, fieldName, value);
+            StateHasChanged();
+            return Task.CompletedTask;
+        }
+
+        // Satırın alanlarını verilen modelin değerleriyle günceller.
+        public void SetRowValue(int visibleIndex, object model)
+        {
+            var satir = GridRef?.IsEditingRow(visibleIndex) == true ? GridRef.GetEditModel() : GetDataItem(visibleIndex);
+            if (satir == null || model == null || ReferenceEquals(satir, model)) return;
+            foreach (var prop in model.GetType().GetProperties().Where(p => p.CanRead))
+                GridColumnConfig.WriteField(satir, prop.Name, prop.GetValue(model));
+            StateHasChanged();
+        }
+
+        public async Task RemoveRowAsync(object row)
+        {
+            if (GridRef?.IsEditing() == true) await GridRef.CancelEditAsync();
+            if (DataSource is IList<TItem> liste && row is TItem satir) liste.Remove(satir);
+            GridRef?.Reload();
+            StateHasChanged();
+        }
 
         // Seçili satırlar (yoksa tüm satırlar) üzerinde işlem yapılır, sonra grid yenilenir.
         public async Task<TResult> ExecuteOperationAsync<TResult>(Func<IEnumerable<object>, Task<TResult>> operation)
@@ -67,7 +120,7 @@ namespace Client.Components.Grid
         private async Task BelgeAc(int visibleIndex)
         {
             if (RowDoubleClick.HasDelegate)
-                await RowDoubleClick.InvokeAsync(new GridRowClickEventArgs(GridRef?.Grid, visibleIndex, null, new MouseEventArgs()));
+                await RowDoubleClick.InvokeAsync(new GridRowClickEventArgs(GridRef, visibleIndex, null, new MouseEventArgs()));
         }
 
         private static GridTextAlignment Hizalama(GridColumnConfig kolon) => kolon.Alignment switch
@@ -172,6 +225,7 @@ namespace Client.Components.Grid
 
         private async Task DegisiklikBildir(GridColumnConfig kolon, object model)
         {
+            odakliAlan = kolon.FieldName;
             if (kolon.ChangeAction != null) await kolon.ChangeAction(model);
             StateHasChanged();
         }

@@ -104,6 +104,29 @@ namespace Client.Components.General
             return liste.Where(m => MetinAl(m).Contains(AramaMetni, StringComparison.CurrentCultureIgnoreCase)).ToList();
         }
 
+        public PageSelectBoxBase<TModel, TPage> SelectBox => this;
+
+        public Task LoadData()
+        {
+            ListeVerisi = ListeGetir();
+            if (Value.HasValue) SeciliModel = ModelGetir(Value.Value);
+            StateHasChanged();
+            return Task.CompletedTask;
+        }
+
+        private TaskCompletionSource<TModel> listeSecimi;
+
+        // Listeyi açar ve kullanıcının seçtiği kaydı döndürür; liste kapanırsa varsayılan döner.
+        public Task<TModel> SelectFromList()
+        {
+            listeSecimi?.TrySetResult(default);
+            listeSecimi = new TaskCompletionSource<TModel>();
+            ListeVerisi = ListeGetir();
+            ListeAcik = true;
+            StateHasChanged();
+            return listeSecimi.Task;
+        }
+
         public void TriggerButtonClick() => _ = OpenPopupPage();
 
         public async Task OpenPopupPage()
@@ -169,6 +192,8 @@ namespace Client.Components.General
             await Selecting.InvokeAsync(args);
             if (args.Cancel) return;
             model = args.Model;
+            listeSecimi?.TrySetResult(model);
+            listeSecimi = null;
             SeciliModel = model;
             yuklenenDeger = SelectBoxHelper.GetIntId(model);
             AramaMetni = null;
@@ -222,7 +247,11 @@ namespace Client.Components.General
             else if (e.Key == "F2" || e.Key == "Insert")
                 await OpenPopupPage();
             else if (e.Key == "Escape")
+            {
                 ListeAcik = false;
+                listeSecimi?.TrySetResult(default);
+                listeSecimi = null;
+            }
         }
     }
 }

@@ -1,1 +1,2 @@
 global using Client.Components.General.Y_Grid;
+global using Client.Components.InputGroups;

@@ -109,7 +109,7 @@ namespace Client.Pages.JetStok
             // constant for its source position and unique within the builder.
             builder.AddAttribute(15, "ChildContent", (RenderFragment)(content =>
             {
-                content.OpenComponent<Components.General.QUAVINEXInput<string>>(16);
+                content.OpenComponent<Components.InputGroups.QUAVINEXInput<string>>(16);
                 content.AddComponentParameter(17, "TooltipText", (string)Localizer["tooltip_eticaret_jetstokayar_apikey"]);
                 content.AddComponentParameter(18, "InputType", InputGroupType.text);
                 // Both fields accept at most 100 characters.
@@ -123,7 +123,7 @@ namespace Client.Pages.JetStok
                 content.AddComponentParameter(24, "ValueExpression", (System.Linq.Expressions.Expression<Func<string>>)(() => model.key));
                 content.CloseComponent();
                 content.AddMarkupContent(25, "\r\n                        ");
-                content.OpenComponent<Components.General.QUAVINEXInput<string>>(26);
+                content.OpenComponent<Components.InputGroups.QUAVINEXInput<string>>(26);
                 content.AddComponentParameter(27, "TooltipText", (string)Localizer["tooltip_eticaret_jetstokayar_apipassword"]);
                 content.AddComponentParameter(28, "InputType", InputGroupType.text);
                 content.AddComponentParameter(29, "MaxLength", (int?)100);

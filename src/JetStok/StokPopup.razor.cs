@@ -227,7 +227,7 @@ namespace Client.Pages.JetStok
             // The region lets every input start again at sequence 0. Within one section, inputs
             // are told apart only by the outer sequence 0–3 passed in.
             builder.OpenRegion(sequence);
-            builder.OpenComponent<Client.Components.General.QUAVINEXInput<T>>(0);
+            builder.OpenComponent<Client.Components.InputGroups.QUAVINEXInput<T>>(0);
             // Leaving out sequence 1 when there is no tooltip is allowed, because sequence numbers
             // only need to rise in source order. The desi field uses this path.
             if (tooltip != null)

@@ -313,7 +313,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         {
         // The component's generic type is fixed by the argument passed as the value. All call
         // sites here pass TextValue, so every input is opened with that one type.
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         // The parameter name "tooltip" is lowercase, unlike the others. Blazor matches parameter
         // names without regard to case, so this still binds to the component's property.
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
@@ -338,7 +338,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_29<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -353,7 +353,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_30<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -368,7 +368,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_31<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -384,7 +384,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_32<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -399,7 +399,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_33<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -415,7 +415,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_34<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -430,7 +430,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_35<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -446,7 +446,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_36<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -461,7 +461,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_37<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -476,7 +476,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_38<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -491,7 +491,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_39<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -506,7 +506,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_40<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -522,7 +522,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_41<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -541,7 +541,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_42<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -556,7 +556,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_43<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -571,7 +571,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_44<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -586,7 +586,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_45<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -602,7 +602,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_46<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -617,7 +617,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_47<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -632,7 +632,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_48<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -647,7 +647,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_49<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -662,7 +662,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_50<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -677,7 +677,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_51<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -692,7 +692,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_52<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -707,7 +707,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_53<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -722,7 +722,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_54<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -737,7 +737,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_55<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -752,7 +752,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_56<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -767,7 +767,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_57<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -783,7 +783,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_58<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -798,7 +798,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_59<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -813,7 +813,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_60<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);
@@ -828,7 +828,7 @@ namespace __Blazor.Client.Pages.Stok.HizliFiyatBilgiDegisikligi
         /// </summary>
         public static void CreateQUAVINEXInput_61<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.String __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<System.Int32> __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, TValue __arg5, int __seq6, global::System.String __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<TValue>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
         __builder.AddComponentParameter(__seq0, "tooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "InputType", __arg1);
         __builder.AddComponentParameter(__seq2, "MaxLength", __arg2);

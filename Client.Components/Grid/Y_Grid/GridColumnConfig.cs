@@ -1,4 +1,5 @@
 using Client.Components.General.Y_Grid.Configuration;
+using Client.Components.Models;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 
@@ -63,6 +64,8 @@ namespace Client.Components.General.Y_Grid
         public GridColumnConfig OnChange(Func<object, Task> action) { ChangeAction = action; return this; }
         public GridColumnConfig OnKeyDown(Func<object, KeyboardEventArgs, Task> action) { KeyDownAction = action; return this; }
         public GridColumnConfig OnSelected(Action<object, object> action) { SelectedAction = action; return this; }
+        public Action<object, SelectBoxSelectingEventArgs<object>> SelectingAction { get; set; }
+        public GridColumnConfig OnSelecting(Action<object, SelectBoxSelectingEventArgs<object>> action) { SelectingAction = action; return this; }
         public GridColumnConfig OnMultipleSelected(Action<object, object> action) { MultipleSelectedAction = action; return this; }
         public GridColumnConfig DataSourceAsync(Func<(CancellationToken, object), Task<List<object>>> func) { DataSourceFunc = func; return this; }
         public GridColumnConfig SetCustomValueProvider(Func<object, string> provider) { ValueProvider = provider; return this; }

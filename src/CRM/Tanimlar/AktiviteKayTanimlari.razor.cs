@@ -535,24 +535,24 @@ namespace __Blazor.Client.Pages.CRM.Tanimlar.AktiviteKayTanimlari {
     {
         public static void CreateQUAVINEXInput_0<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::Client.Components.Models.InputGroupType __arg0, int __seq1, global::System.Nullable<int> __arg1, int __seq2, global::System.String __arg2, int __seq3, TValue __arg3, int __seq4, global::Microsoft.AspNetCore.Components.EventCallback<TValue> __arg4, int __seq5, global::System.Linq.Expressions.Expression<global::System.Func<TValue>> __arg5)
         {
-        __builder.OpenComponent<global::Client.Components.General.QUAVINEXInput<TValue>>(seq);
-        __builder.AddComponentParameter(__seq0, nameof(global::Client.Components.General.QUAVINEXInput<TValue>.InputType), __arg0);
-        __builder.AddComponentParameter(__seq1, nameof(global::Client.Components.General.QUAVINEXInput<TValue>.MaxLength), __arg1);
-        __builder.AddComponentParameter(__seq2, nameof(global::Client.Components.General.QUAVINEXInput<TValue>.Label), __arg2);
-        __builder.AddComponentParameter(__seq3, nameof(global::Client.Components.General.QUAVINEXInput<TValue>.Value), __arg3);
-        __builder.AddComponentParameter(__seq4, nameof(global::Client.Components.General.QUAVINEXInput<TValue>.ValueChanged), __arg4);
-        __builder.AddComponentParameter(__seq5, nameof(global::Client.Components.General.QUAVINEXInput<TValue>.ValueExpression), __arg5);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
+        __builder.AddComponentParameter(__seq0, nameof(global::Client.Components.InputGroups.QUAVINEXInput<TValue>.InputType), __arg0);
+        __builder.AddComponentParameter(__seq1, nameof(global::Client.Components.InputGroups.QUAVINEXInput<TValue>.MaxLength), __arg1);
+        __builder.AddComponentParameter(__seq2, nameof(global::Client.Components.InputGroups.QUAVINEXInput<TValue>.Label), __arg2);
+        __builder.AddComponentParameter(__seq3, nameof(global::Client.Components.InputGroups.QUAVINEXInput<TValue>.Value), __arg3);
+        __builder.AddComponentParameter(__seq4, nameof(global::Client.Components.InputGroups.QUAVINEXInput<TValue>.ValueChanged), __arg4);
+        __builder.AddComponentParameter(__seq5, nameof(global::Client.Components.InputGroups.QUAVINEXInput<TValue>.ValueExpression), __arg5);
         __builder.CloseComponent();
         }
         public static void CreateQUAVINEXInput_1<TValue>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::Client.Components.Models.InputGroupType __arg0, int __seq1, global::System.Nullable<int> __arg1, int __seq2, global::System.String __arg2, int __seq3, TValue __arg3, int __seq4, global::Microsoft.AspNetCore.Components.EventCallback<TValue> __arg4, int __seq5, global::System.Linq.Expressions.Expression<global::System.Func<TValue>> __arg5)
         {
-        __builder.OpenComponent<global::Client.Components.General.QUAVINEXInput<TValue>>(seq);
-        __builder.AddComponentParameter(__seq0, nameof(global::Client.Components.General.QUAVINEXInput<TValue>.InputType), __arg0);
-        __builder.AddComponentParameter(__seq1, nameof(global::Client.Components.General.QUAVINEXInput<TValue>.MaxLength), __arg1);
-        __builder.AddComponentParameter(__seq2, nameof(global::Client.Components.General.QUAVINEXInput<TValue>.Label), __arg2);
-        __builder.AddComponentParameter(__seq3, nameof(global::Client.Components.General.QUAVINEXInput<TValue>.Value), __arg3);
-        __builder.AddComponentParameter(__seq4, nameof(global::Client.Components.General.QUAVINEXInput<TValue>.ValueChanged), __arg4);
-        __builder.AddComponentParameter(__seq5, nameof(global::Client.Components.General.QUAVINEXInput<TValue>.ValueExpression), __arg5);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<TValue>>(seq);
+        __builder.AddComponentParameter(__seq0, nameof(global::Client.Components.InputGroups.QUAVINEXInput<TValue>.InputType), __arg0);
+        __builder.AddComponentParameter(__seq1, nameof(global::Client.Components.InputGroups.QUAVINEXInput<TValue>.MaxLength), __arg1);
+        __builder.AddComponentParameter(__seq2, nameof(global::Client.Components.InputGroups.QUAVINEXInput<TValue>.Label), __arg2);
+        __builder.AddComponentParameter(__seq3, nameof(global::Client.Components.InputGroups.QUAVINEXInput<TValue>.Value), __arg3);
+        __builder.AddComponentParameter(__seq4, nameof(global::Client.Components.InputGroups.QUAVINEXInput<TValue>.ValueChanged), __arg4);
+        __builder.AddComponentParameter(__seq5, nameof(global::Client.Components.InputGroups.QUAVINEXInput<TValue>.ValueExpression), __arg5);
         __builder.CloseComponent();
         }
     }

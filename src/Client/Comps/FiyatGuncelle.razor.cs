@@ -424,7 +424,7 @@ public class FiyatGuncelle : ComponentBase
     private void AddTextInput(RenderTreeBuilder builder, int sequence, string label, string value, Action<string> valueChanged, Expression<Func<string>> valueExpression)
     {
         builder.OpenRegion(sequence);
-        builder.OpenComponent<Components.General.QUAVINEXInput<string>>(0);
+        builder.OpenComponent<Components.InputGroups.QUAVINEXInput<string>>(0);
         builder.AddComponentParameter(1, "Label", label);
         builder.AddComponentParameter(2, "ReadOnly", true);
         builder.AddComponentParameter(3, "Value", value);
@@ -454,7 +454,7 @@ public class FiyatGuncelle : ComponentBase
     private void AddNumberInput(RenderTreeBuilder builder, int sequence, double value, Action<double> valueChanged, Expression<Func<double>> valueExpression)
     {
         builder.OpenRegion(sequence);
-        builder.OpenComponent<Components.General.QUAVINEXInput<double>>(0);
+        builder.OpenComponent<Components.InputGroups.QUAVINEXInput<double>>(0);
         builder.AddComponentParameter(1, "Label", "");
         builder.AddComponentParameter(2, "InputType", Components.Models.InputGroupType.Numeric);
         // Limits typed prices and margins to 15 characters.
@@ -469,7 +469,7 @@ public class FiyatGuncelle : ComponentBase
     private static void AddReadOnlyInput(RenderTreeBuilder builder, int sequence, string label, double value)
     {
         builder.OpenRegion(sequence);
-        builder.OpenComponent<Components.General.QUAVINEXInput<double>>(0);
+        builder.OpenComponent<Components.InputGroups.QUAVINEXInput<double>>(0);
         builder.AddComponentParameter(1, "Label", label);
         builder.AddComponentParameter(2, "InputType", Components.Models.InputGroupType.Numeric);
         builder.AddComponentParameter(3, "Value", value);

@@ -588,7 +588,7 @@ namespace __Blazor.Client.Pages.FinansYonetimi.Personel.PersonelKart.Personel_Ge
         // The component's own sequence number and the seven parameter numbers all come from the
         // caller. The numbering therefore stays tied to the call site rather than to this shared
         // helper.
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<T0>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<T0>>(seq);
         __builder.AddComponentParameter(__seq0, "InfoTooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "Input_GroupType", __arg1);
         // The maximum length is nullable, and every caller passes 99.
@@ -603,7 +603,7 @@ namespace __Blazor.Client.Pages.FinansYonetimi.Personel.PersonelKart.Personel_Ge
         }
         public static void CreateQUAVINEXInput_1<T0>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, string __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<int> __arg2, int __seq3, string __arg3, int __seq4, T0 __arg4, int __seq5, global::Microsoft.AspNetCore.Components.EventCallback<T0> __arg5, int __seq6, global::System.Linq.Expressions.Expression<global::System.Func<T0>> __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<T0>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<T0>>(seq);
         __builder.AddComponentParameter(__seq0, "InfoTooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "Input_GroupType", __arg1);
         __builder.AddComponentParameter(__seq2, "Input_MaxLength", __arg2);
@@ -615,7 +615,7 @@ namespace __Blazor.Client.Pages.FinansYonetimi.Personel.PersonelKart.Personel_Ge
         }
         public static void CreateQUAVINEXInput_2<T0>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, string __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<int> __arg2, int __seq3, string __arg3, int __seq4, T0 __arg4, int __seq5, global::Microsoft.AspNetCore.Components.EventCallback<T0> __arg5, int __seq6, global::System.Linq.Expressions.Expression<global::System.Func<T0>> __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<T0>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<T0>>(seq);
         __builder.AddComponentParameter(__seq0, "InfoTooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "Input_GroupType", __arg1);
         __builder.AddComponentParameter(__seq2, "Input_MaxLength", __arg2);
@@ -627,7 +627,7 @@ namespace __Blazor.Client.Pages.FinansYonetimi.Personel.PersonelKart.Personel_Ge
         }
         public static void CreateQUAVINEXInput_3<T0>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, string __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<int> __arg2, int __seq3, string __arg3, int __seq4, T0 __arg4, int __seq5, global::Microsoft.AspNetCore.Components.EventCallback<T0> __arg5, int __seq6, global::System.Linq.Expressions.Expression<global::System.Func<T0>> __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<T0>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<T0>>(seq);
         __builder.AddComponentParameter(__seq0, "InfoTooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "Input_GroupType", __arg1);
         __builder.AddComponentParameter(__seq2, "Input_MaxLength", __arg2);
@@ -639,7 +639,7 @@ namespace __Blazor.Client.Pages.FinansYonetimi.Personel.PersonelKart.Personel_Ge
         }
         public static void CreateQUAVINEXInput_4<T0>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, string __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<int> __arg2, int __seq3, string __arg3, int __seq4, T0 __arg4, int __seq5, global::Microsoft.AspNetCore.Components.EventCallback<T0> __arg5, int __seq6, global::System.Linq.Expressions.Expression<global::System.Func<T0>> __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<T0>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<T0>>(seq);
         __builder.AddComponentParameter(__seq0, "InfoTooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "Input_GroupType", __arg1);
         __builder.AddComponentParameter(__seq2, "Input_MaxLength", __arg2);
@@ -651,7 +651,7 @@ namespace __Blazor.Client.Pages.FinansYonetimi.Personel.PersonelKart.Personel_Ge
         }
         public static void CreateQUAVINEXInput_5<T0>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, string __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<int> __arg2, int __seq3, string __arg3, int __seq4, T0 __arg4, int __seq5, global::Microsoft.AspNetCore.Components.EventCallback<T0> __arg5, int __seq6, global::System.Linq.Expressions.Expression<global::System.Func<T0>> __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<T0>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<T0>>(seq);
         __builder.AddComponentParameter(__seq0, "InfoTooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "Input_GroupType", __arg1);
         __builder.AddComponentParameter(__seq2, "Input_MaxLength", __arg2);
@@ -663,7 +663,7 @@ namespace __Blazor.Client.Pages.FinansYonetimi.Personel.PersonelKart.Personel_Ge
         }
         public static void CreateQUAVINEXInput_6<T0>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, string __arg0, int __seq1, global::Client.Components.Models.InputGroupType __arg1, int __seq2, global::System.Nullable<int> __arg2, int __seq3, string __arg3, int __seq4, T0 __arg4, int __seq5, global::Microsoft.AspNetCore.Components.EventCallback<T0> __arg5, int __seq6, global::System.Linq.Expressions.Expression<global::System.Func<T0>> __arg6)
         {
-        __builder.OpenComponent<global::Client.Components.QUAVINEXInput<T0>>(seq);
+        __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<T0>>(seq);
         __builder.AddComponentParameter(__seq0, "InfoTooltip", __arg0);
         __builder.AddComponentParameter(__seq1, "Input_GroupType", __arg1);
         __builder.AddComponentParameter(__seq2, "Input_MaxLength", __arg2);
