@@ -31,6 +31,9 @@ namespace Client.Components.General
         [Parameter] public string EditorDisplayFormatString { get; set; }
         [Parameter] public GridNewItemRowPosition NewItemRowPosition { get; set; }
         [Parameter] public EventCallback RowRemoved { get; set; }
+        [Parameter] public RenderFragment<GridDataColumnCellDisplayTemplateContext> CellDisplayTemplate { get; set; }
+        [Parameter] public RenderFragment<GridDataColumnCellEditTemplateContext> CellEditTemplate { get; set; }
+        [Parameter] public RenderFragment KeyboardSupport { get; set; }
         [Parameter] public EventCallback<object> CommittingNewItem { get; set; }
         [Parameter] public EventCallback<object> CommittingEditItem { get; set; }
 
@@ -45,6 +48,8 @@ namespace Client.Components.General
         protected override void OnParametersSet()
         {
             if (!Pager || !ShowPager) PagerVisible = false;
+            if (CellDisplayTemplate != null && DataColumnCellDisplayTemplate == null) DataColumnCellDisplayTemplate = CellDisplayTemplate;
+            if (CellEditTemplate != null && DataColumnCellEditTemplate == null) DataColumnCellEditTemplate = CellEditTemplate;
             if (!RowContextMenu.HasDelegate || RowContextMenu.Equals(menuAcici))
             {
                 menuAcici = EventCallback.Factory.Create<GridRowClickEventArgs>(this, MenuAc);
@@ -61,6 +66,7 @@ namespace Client.Components.General
             builder.AddComponentParameter(3, "ChildContent", (RenderFragment)(icerik =>
             {
                 base.BuildRenderTree(icerik);
+                icerik.AddContent(6, KeyboardSupport);
                 if (MenuAcik)
                 {
                     icerik.OpenComponent<GridRowContextMenu>(4);

@@ -47,7 +47,6 @@ namespace Client.Components.General
         [Parameter] public Func<int, TModel> CustomGetItem { get; set; }
         [Parameter] public List<GridColumnConfig> GridColumns { get; set; }
         [Parameter] public bool PopupModelIsTModel { get; set; } = true;
-        [Parameter] public object DevExtremeDataSource { get; set; }
         [Parameter] public bool? TooltipForInput { get; set; }
         [Parameter] public string TooltipForInputText { get; set; }
         [Parameter] public Func<List<TModel>> CustomListAction { get; set; }
@@ -65,6 +64,7 @@ namespace Client.Components.General
         public string DisplayText => SeciliModel != null ? MetinAl(SeciliModel) : AramaMetni;
         public void RefreshState() => InvokeAsync(StateHasChanged);
 
+        protected virtual object VeriKaynagi => null;
         protected bool Kilitli => KilitliMi;
         protected virtual bool KilitliMi => ReadOnly || IsReadOnly;
         protected bool SayfaVar => typeof(TPage) != typeof(object);
@@ -74,9 +74,9 @@ namespace Client.Components.General
 
         protected override async Task OnParametersSetAsync()
         {
-            if (DevExtremeDataSource?.GetType().GetProperty(nameof(QuavinexSelectBoxGridDataSource<TModel, TPage>.SelectBox)) is { } prop
+            if (VeriKaynagi?.GetType().GetProperty(nameof(QuavinexSelectBoxGridDataSource<TModel, TPage>.SelectBox)) is { } prop
                 && prop.PropertyType == typeof(ISelectBoxSource))
-                prop.SetValue(DevExtremeDataSource, this);
+                prop.SetValue(VeriKaynagi, this);
             if (Value != yuklenenDeger)
             {
                 yuklenenDeger = Value;
@@ -231,7 +231,7 @@ namespace Client.Components.General
         protected void AramaDegisti(ChangeEventArgs e)
         {
             AramaMetni = e.Value?.ToString();
-            if (DevExtremeDataSource != null)
+            if (VeriKaynagi != null)
             {
                 ListeAcik = true;
                 return;

@@ -376,7 +376,7 @@ namespace Client.Pages.Vardiya
             builder.AddAttribute(3, "class", "row mt-4");
             builder.OpenElement(4, "div");
             builder.AddAttribute(5, "class", "col-10 d-flex flex-column fs-7 m-5 mt-4 pe-10 gap-2");
-            builder.OpenComponent<Components.QUAVINEXInput<string>>(6);
+            builder.OpenComponent<Components.InputGroups.QUAVINEXInput<string>>(6);
             builder.AddComponentParameter(7, "InfoTooltip", (string)Localizer["tooltip_vardiya_kod"]);
             builder.AddComponentParameter(8, "Type", InputGroupType.Code);
             builder.AddComponentParameter(9, "Label", (string)Localizer["kod"]);
@@ -389,7 +389,7 @@ namespace Client.Pages.Vardiya
             builder.AddMarkupContent(15, "\r\n            ");
             builder.OpenElement(16, "div");
             builder.AddAttribute(17, "class", "col-10 col-md-12 d-flex flex-md-row flex-column flex-wrap flex-md-nowrap mt-2");
-            builder.OpenComponent<Components.QUAVINEXInput<string>>(18);
+            builder.OpenComponent<Components.InputGroups.QUAVINEXInput<string>>(18);
             builder.AddComponentParameter(19, "InfoTooltip", (string)Localizer["tooltip_vardiya_adi"]);
             builder.AddComponentParameter(20, "Type", InputGroupType.Name);
             builder.AddComponentParameter(21, "MaxLength", (int?)20);
