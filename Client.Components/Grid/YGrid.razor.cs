@@ -18,7 +18,8 @@ namespace Client.Components.Grid
         [Parameter] public IEnumerable<TItem> DataSource { get; set; }
         [Parameter] public GridDevExtremeDataSource<TItem> DevExtremeDataSource { get; set; }
         [Parameter] public string KeyFieldName { get; set; }
-        [Parameter] public object SelectedDataItem { get; set; }
+        private object seciliSatir;
+        [Parameter] public object SelectedDataItem { get => GridRef != null ? GridRef.GetSelectedDataItems().LastOrDefault() : seciliSatir; set => seciliSatir = value; }
         [Parameter] public EventCallback<object> SelectedDataItemChanged { get; set; }
         [Parameter] public EventCallback<IReadOnlyList<object>> SelectedDataItemsChanged { get; set; }
         [Parameter] public EventCallback<GridRowClickEventArgs> RowDoubleClick { get; set; }
@@ -36,8 +37,7 @@ namespace Client.Components.Grid
 
         public object GetDataItem(int visibleIndex) => GridRef?.GetDataItem(visibleIndex);
         public object GetFocusedDataItem() => GridRef?.GetFocusedDataItem();
-        public object SelectedDataItemValue => GridRef?.SelectedDataItem;
-        public IReadOnlyList<object> SelectedDataItems => GridRef?.SelectedDataItems ?? Array.Empty<object>();
+        public IReadOnlyList<object> SelectedDataItems => GridRef?.GetSelectedDataItems() ?? Array.Empty<object>();
         public List<T> GetSelectedDatas<T>() => GridRef?.GetSelectedDatas<T>() ?? new List<T>();
         public GridView GetGrid() => GridRef;
         public void Reload() => GridRef?.Reload();
@@ -131,11 +131,11 @@ namespace Client.Components.Grid
             _ => default
         };
 
-        private static DevExpress.Blazor.GridColumnSortOrder SiralamaYonu(GridColumnConfig kolon) => kolon.ColumnSortOrder switch
+        private static Enum SiralamaYonu(GridColumnConfig kolon) => kolon.ColumnSortOrder switch
         {
             "desc" => DevExpress.Blazor.GridColumnSortOrder.Descending,
             "asc" => DevExpress.Blazor.GridColumnSortOrder.Ascending,
-            _ => default
+            _ => null
         };
 
         private RenderFragment<GridDataColumnCellDisplayTemplateContext> HucreGorunumu(GridColumnConfig kolon)
