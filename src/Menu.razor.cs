@@ -21,7 +21,6 @@ using Microsoft.JSInterop;
 using Starterkit._keenthemes.libs;
 using System.Net;
 using System.Net.Http;
-using static Client.Utilities.ClassHelper;
 
 public partial class Menu : ComponentBase
 {

@@ -14,7 +14,6 @@ using Microsoft.Extensions.Localization;
 using Starterkit._keenthemes.libs;
 using System.Net;
 using System.Net.Http;
-using AuthenticationState = Client.Models.AuthenticationModels.AuthenticationState;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;

@@ -3,7 +3,6 @@ using QUAVINEXModels.Results;
 using Client.Models.Results;
 using Client.Utilities;
 using Fleck;
-using Humanizer;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;

@@ -27,7 +27,6 @@ using DevExpress.Blazor.Reporting;
 using BYMModels.Models.Api.Mail.Outlook;
 using DevExpress.Xpo.DB;
 using Serilog;
-using Humanizer;
 using DevExpress.XtraRichEdit.Mouse;
 using BYMModels.Models.Api.AlfaPartnerModels;
 using ClosedXML.Excel;

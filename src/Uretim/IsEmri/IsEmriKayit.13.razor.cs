@@ -8,7 +8,6 @@ using ClosedXML.Excel;
 using DevExpress.Blazor;
 using DevExpress.Data;
 using DevExpress.XtraPrinting;
-using Fleck.NewtonsoftJson.ToDiscriminatedUnion.Models;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;

@@ -14,8 +14,6 @@ namespace Client.Pages.Comps.Dashboard.SalesCustomersMetrics
     using Microsoft.Extensions.Localization;
     using Microsoft.JSInterop;
     using Starterkit._keenthemes.libs;
-    using Starterkit._keenthemes.modules.keenthemes;
-    using static Client.Utilities.ApiUrls;
 
     public partial class SalesCustomersMetrics: ComponentBase
     {
