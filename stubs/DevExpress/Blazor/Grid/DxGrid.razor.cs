@@ -809,6 +809,14 @@ namespace DevExpress.Blazor
             Reload();
         }
 
+        public async Task<TResult> ExecuteOperationAsync<TResult>(Func<IEnumerable<object>, Task<TResult>> operation)
+        {
+            var items = selection.Count > 0 ? selection.ToList() : rows.ToList();
+            var result = await operation(items);
+            Reload();
+            return result;
+        }
+
         // ----- rendering helpers -----
 
         private string RowCss(int visibleIndex, object item)
