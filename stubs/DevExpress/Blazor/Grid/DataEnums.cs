@@ -1,5 +1,4 @@
-// Stand-in for the DevExpress grid, written from the callers: the data-layer sort order and group
-// interval that grid columns take.
+// Stand-in for the DevExpress grid, written from the callers: the sort order and group interval grid columns take.
 namespace DevExpress.Data
 {
     public enum ColumnSortOrder { None, Ascending, Descending }

@@ -1,5 +1,5 @@
-// Stand-in for the DevExpress grid, written from the callers: the grid's state (rows, columns,
-// selection, focus, editing, paging) and the calls the code makes on it.
+// Stand-in for the DevExpress grid, written from the callers: the grid's state and the calls made on it.
+// Rows, columns, selection, focus, editing and paging live here; DxGrid.razor draws them.
 using System.Collections;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;

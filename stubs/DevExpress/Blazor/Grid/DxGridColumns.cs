@@ -1,5 +1,5 @@
-// Stand-in for the DevExpress grid, written from the callers: the grid's columns. They render
-// nothing themselves; each one registers with the grid it sits in, and the grid draws it.
+// Stand-in for the DevExpress grid, written from the callers: the grid's columns and column parts.
+// They render nothing themselves; each one registers with the grid it sits in, and the grid draws it.
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 

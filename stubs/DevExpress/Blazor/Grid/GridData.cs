@@ -1,5 +1,4 @@
-// Stand-in for the DevExpress grid, written from the callers: reading, writing and formatting the
-// fields of the grid's data items.
+// Stand-in for the DevExpress grid, written from the callers: reading, writing and formatting row fields.
 using System.Collections;
 using System.Globalization;
 using System.Reflection;

@@ -1,5 +1,5 @@
-// Stand-in for the DevExpress grid, written from the callers: a grid data source that loads one page
-// at a time as {data, totalCount} from a URL, through the loader the code hands it.
+// Stand-in for the DevExpress grid, written from the callers: the paged data source of the grid.
+// It loads one page at a time as {data, totalCount} from a URL, through the loader the code hands it.
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Serialization;

@@ -1,7 +1,7 @@
-// Stand-in for the DevExpress grid, written from the callers: the grid's sort order. Its name is
-// also used by Client.Components.General.Y_Grid and Client, so the code reaches it fully qualified
-// (see /work/tools/CLASH.md); SelectionMode, EditMode and SortOrder take System.Enum and read the
-// value by name, whichever of those enums it comes from.
+// Stand-in for the DevExpress grid, written from the callers: the grid's sort order and mode names.
+// GridSelectionMode and GridEditMode belong to Client.Components.General.Y_Grid, and GridColumnSortOrder
+// is also declared there and in Client, so the code reaches this one fully qualified. SelectionMode,
+// EditMode and SortOrder take System.Enum and read the value by name, whichever enum it comes from.
 namespace DevExpress.Blazor
 {
     public enum GridColumnSortOrder { Ascending, Descending }

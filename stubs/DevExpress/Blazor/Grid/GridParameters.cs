@@ -1,7 +1,7 @@
-// Stand-in for the DevExpress grid, written from the callers: parameter setting for the grid
-// components. Much of the code hands parameters over boxed (AddComponentParameter/AddAttribute with
-// object values), sometimes as a LocalizedString or a number where the parameter is a string, so the
-// values are converted to the parameter's type instead of failing.
+// Stand-in for the DevExpress grid, written from the callers: parameter setting for the grid components.
+// Much of the code hands parameters over boxed (AddComponentParameter/AddAttribute with object values),
+// sometimes as a LocalizedString or a number where the parameter is a string, so the values are
+// converted to the parameter's type instead of failing.
 using System.Collections.Concurrent;
 using System.Reflection;
 using Microsoft.AspNetCore.Components;
