@@ -18,7 +18,8 @@ namespace Client.Components.Grid
         [Parameter] public IEnumerable<TItem> DataSource { get; set; }
         [Parameter] public GridDevExtremeDataSource<TItem> DevExtremeDataSource { get; set; }
         [Parameter] public string KeyFieldName { get; set; }
-        [Parameter] public object SelectedDataItem { get; set; }
+        private object seciliSatir;
+        [Parameter] public object SelectedDataItem { get => GridRef != null ? GridRef.GetSelectedDataItems().LastOrDefault() : seciliSatir; set => seciliSatir = value; }
         [Parameter] public EventCallback<object> SelectedDataItemChanged { get; set; }
         [Parameter] public EventCallback<IReadOnlyList<object>> SelectedDataItemsChanged { get; set; }
         [Parameter] public EventCallback<GridRowClickEventArgs> RowDoubleClick { get; set; }
@@ -36,8 +37,7 @@ namespace Client.Components.Grid
 
         public object GetDataItem(int visibleIndex) => GridRef?.GetDataItem(visibleIndex);
         public object GetFocusedDataItem() => GridRef?.GetFocusedDataItem();
-        public object SelectedDataItemValue => GridRef?.SelectedDataItem;
-        public IReadOnlyList<object> SelectedDataItems => GridRef?.SelectedDataItems ?? Array.Empty<object>();
+        public IReadOnlyList<object> SelectedDataItems => GridRef?.GetSelectedDataItems() ?? Array.Empty<object>();
         public List<T> GetSelectedDatas<T>() => GridRef?.GetSelectedDatas<T>() ?? new List<T>();
         public GridView GetGrid() => GridRef;
         public void Reload() => GridRef?.Reload();
@@ -53,6 +53,59 @@ namespace Client.Components.Grid
         public Task CancelEditAsync() => GridRef?.CancelEditAsync() ?? Task.CompletedTask;
         public EditContext GetEditContext() => GridRef?.GetEditContext();
         public GridEditMode GetEditMode() => Config?.EditMode ?? GridEditMode.None;
+        public IReadOnlyList<object> GetSelectedDataItems() => SelectedDataItems;
+        public Task AddNewRow() => StartEditNewRowAsync();
+        public Task StartEditDataItemAsync(object dataItem) => GridRef?.StartEditDataItemAsync(dataItem) ?? Task.CompletedTask;
+        public void BeginUpdate() => GridRef?.BeginUpdate();
+        public void EndUpdate() => GridRef?.EndUpdate();
+        public int FocusedRowVisibleIndex => GridRef?.FocusedRowVisibleIndex ?? -1;
+        public T GetEditModel<T>() => GridRef?.GetEditModel() is T model ? model : default;
+
+        // Odaklı satırda düzenlenen sütun (son değişen düzenleyici).
+        public GridFocusedColumn FocusedColumn => odakliAlan == null ? null : new GridFocusedColumn(odakliAlan, () => GridColumnConfig.ReadField(GridRef?.GetEditModel(), odakliAlan)?.ToString());
+        private string odakliAlan;
+
+        public void PostEditor() => StateHasChanged();
+        public Task ApplyCellTextToEditorAsync()
+        {
+            StateHasChanged();
+            return Task.CompletedTask;
+        }
+
+        public Task SetEditorValueAsync(string fieldName, object value)
+        {
+            GridColumnConfig.WriteField(GridRef?.GetEditModel(), fieldName, value);
+            StateHasChanged();
+            return Task.CompletedTask;
+        }
+
+        public Task SetEditorTextAsync(string text, string fieldName) => SetEditorValueAsync(fieldName, text);
+
+        public Task SetCellValueAsync(int visibleIndex, string fieldName, object value)
+        {
+            var hedef = GridRef?.IsEditingRow(visibleIndex) == true ? GridRef.GetEditModel() : GetDataItem(visibleIndex);
+            GridColumnConfig.WriteField(hedef, fieldName, value);
+            StateHasChanged();
+            return Task.CompletedTask;
+        }
+
+        // Satırın alanlarını verilen modelin değerleriyle günceller.
+        public void SetRowValue(int visibleIndex, object model)
+        {
+            var satir = GridRef?.IsEditingRow(visibleIndex) == true ? GridRef.GetEditModel() : GetDataItem(visibleIndex);
+            if (satir == null || model == null || ReferenceEquals(satir, model)) return;
+            foreach (var prop in model.GetType().GetProperties().Where(p => p.CanRead))
+                GridColumnConfig.WriteField(satir, prop.Name, prop.GetValue(model));
+            StateHasChanged();
+        }
+
+        public async Task RemoveRowAsync(object row)
+        {
+            if (GridRef?.IsEditing() == true) await GridRef.CancelEditAsync();
+            if (DataSource is IList<TItem> liste && row is TItem satir) liste.Remove(satir);
+            GridRef?.Reload();
+            StateHasChanged();
+        }
 
         // Seçili satırlar (yoksa tüm satırlar) üzerinde işlem yapılır, sonra grid yenilenir.
         public async Task<TResult> ExecuteOperationAsync<TResult>(Func<IEnumerable<object>, Task<TResult>> operation)
@@ -67,7 +120,7 @@ namespace Client.Components.Grid
         private async Task BelgeAc(int visibleIndex)
         {
             if (RowDoubleClick.HasDelegate)
-                await RowDoubleClick.InvokeAsync(new GridRowClickEventArgs(GridRef?.Grid, visibleIndex, null, new MouseEventArgs()));
+                await RowDoubleClick.InvokeAsync(new GridRowClickEventArgs(GridRef, visibleIndex, null, new MouseEventArgs()));
         }
 
         private static GridTextAlignment Hizalama(GridColumnConfig kolon) => kolon.Alignment switch
@@ -78,11 +131,11 @@ namespace Client.Components.Grid
             _ => default
         };
 
-        private static DevExpress.Blazor.GridColumnSortOrder SiralamaYonu(GridColumnConfig kolon) => kolon.ColumnSortOrder switch
+        private static Enum SiralamaYonu(GridColumnConfig kolon) => kolon.ColumnSortOrder switch
         {
             "desc" => DevExpress.Blazor.GridColumnSortOrder.Descending,
             "asc" => DevExpress.Blazor.GridColumnSortOrder.Ascending,
-            _ => default
+            _ => null
         };
 
         private RenderFragment<GridDataColumnCellDisplayTemplateContext> HucreGorunumu(GridColumnConfig kolon)
@@ -172,6 +225,7 @@ namespace Client.Components.Grid
 
         private async Task DegisiklikBildir(GridColumnConfig kolon, object model)
         {
+            odakliAlan = kolon.FieldName;
             if (kolon.ChangeAction != null) await kolon.ChangeAction(model);
             StateHasChanged();
         }

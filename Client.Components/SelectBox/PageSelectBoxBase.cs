@@ -47,7 +47,6 @@ namespace Client.Components.General
         [Parameter] public Func<int, TModel> CustomGetItem { get; set; }
         [Parameter] public List<GridColumnConfig> GridColumns { get; set; }
         [Parameter] public bool PopupModelIsTModel { get; set; } = true;
-        [Parameter] public object DevExtremeDataSource { get; set; }
         [Parameter] public bool? TooltipForInput { get; set; }
         [Parameter] public string TooltipForInputText { get; set; }
         [Parameter] public Func<List<TModel>> CustomListAction { get; set; }
@@ -65,6 +64,7 @@ namespace Client.Components.General
         public string DisplayText => SeciliModel != null ? MetinAl(SeciliModel) : AramaMetni;
         public void RefreshState() => InvokeAsync(StateHasChanged);
 
+        protected virtual object VeriKaynagi => null;
         protected bool Kilitli => KilitliMi;
         protected virtual bool KilitliMi => ReadOnly || IsReadOnly;
         protected bool SayfaVar => typeof(TPage) != typeof(object);
@@ -74,9 +74,9 @@ namespace Client.Components.General
 
         protected override async Task OnParametersSetAsync()
         {
-            if (DevExtremeDataSource?.GetType().GetProperty(nameof(QuavinexSelectBoxGridDataSource<TModel, TPage>.SelectBox)) is { } prop
+            if (VeriKaynagi?.GetType().GetProperty(nameof(QuavinexSelectBoxGridDataSource<TModel, TPage>.SelectBox)) is { } prop
                 && prop.PropertyType == typeof(ISelectBoxSource))
-                prop.SetValue(DevExtremeDataSource, this);
+                prop.SetValue(VeriKaynagi, this);
             if (Value != yuklenenDeger)
             {
                 yuklenenDeger = Value;
@@ -102,6 +102,29 @@ namespace Client.Components.General
             var liste = CustomDataSource?.Invoke() ?? CustomListAction?.Invoke() ?? SelectBoxManager?.GetList<TModel>() ?? new List<TModel>();
             if (string.IsNullOrWhiteSpace(AramaMetni)) return liste;
             return liste.Where(m => MetinAl(m).Contains(AramaMetni, StringComparison.CurrentCultureIgnoreCase)).ToList();
+        }
+
+        public PageSelectBoxBase<TModel, TPage> SelectBox => this;
+
+        public Task LoadData()
+        {
+            ListeVerisi = ListeGetir();
+            if (Value.HasValue) SeciliModel = ModelGetir(Value.Value);
+            StateHasChanged();
+            return Task.CompletedTask;
+        }
+
+        private TaskCompletionSource<TModel> listeSecimi;
+
+        // Listeyi açar ve kullanıcının seçtiği kaydı döndürür; liste kapanırsa varsayılan döner.
+        public Task<TModel> SelectFromList()
+        {
+            listeSecimi?.TrySetResult(default);
+            listeSecimi = new TaskCompletionSource<TModel>();
+            ListeVerisi = ListeGetir();
+            ListeAcik = true;
+            StateHasChanged();
+            return listeSecimi.Task;
         }
 
         public void TriggerButtonClick() => _ = OpenPopupPage();
@@ -169,6 +192,8 @@ namespace Client.Components.General
             await Selecting.InvokeAsync(args);
             if (args.Cancel) return;
             model = args.Model;
+            listeSecimi?.TrySetResult(model);
+            listeSecimi = null;
             SeciliModel = model;
             yuklenenDeger = SelectBoxHelper.GetIntId(model);
             AramaMetni = null;
@@ -206,7 +231,7 @@ namespace Client.Components.General
         protected void AramaDegisti(ChangeEventArgs e)
         {
             AramaMetni = e.Value?.ToString();
-            if (DevExtremeDataSource != null)
+            if (VeriKaynagi != null)
             {
                 ListeAcik = true;
                 return;
@@ -222,7 +247,11 @@ namespace Client.Components.General
             else if (e.Key == "F2" || e.Key == "Insert")
                 await OpenPopupPage();
             else if (e.Key == "Escape")
+            {
                 ListeAcik = false;
+                listeSecimi?.TrySetResult(default);
+                listeSecimi = null;
+            }
         }
     }
 }

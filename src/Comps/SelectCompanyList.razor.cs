@@ -1,7 +1,6 @@
 using QUAVINEXModels.Models.BaseBussinesModels;
 using QUAVINEXModels.Models.BaseBussinesModels.ResultModels;
 using Client.Components.Utilities;
-using Client.Models.AuthenticationModels;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;
@@ -15,7 +14,6 @@ using Microsoft.Extensions.Localization;
 using Starterkit._keenthemes.libs;
 using System.Net;
 using System.Net.Http;
-using AuthenticationState = Client.Models.AuthenticationModels.AuthenticationState;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;

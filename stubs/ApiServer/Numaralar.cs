@@ -5,13 +5,14 @@ using Newtonsoft.Json.Linq;
 namespace ApiServer;
 
 /// <summary>
-/// Table "numarator": one row a numbering (Id = the type number the client sends as tur/id, FP
-/// "F" firm-wide or "P" period, Adi, Kod = prefix, tablo = the store table whose records carry the
-/// numbers, alan = their key, tur_alan = the key holding the type when one table holds several).
+/// Table "numarator" (the record numbering templates): one row a numbering (tur = the type number
+/// the client sends as tur/id, firma_peryot "F" firm-wide or "P" period, adi, kod = prefix,
+/// genislik = digits, tablo = the store table whose records carry the numbers, alan = their key,
+/// tur_alan = the key holding the type when one table holds several).
 /// The next number is the highest number found in those records plus one, kept in the width and
 /// prefix of the highest; with no record yet it is the prefix and 1 in the row's width (default 6).
 /// Table "maxid" lists the document types (Id, Adi, Tur, FP, Kod, evrak_kesin, evrak_ara); its
-/// Deger is worked out the same way. "tablo_adlari" maps database table names (GetMaxSayi, kodUret)
+/// Deger (the next number) is worked out the same way. "tablo_adlari" maps database table names (GetMaxSayi, kodUret)
 /// to store tables.
 /// </summary>
 public class Numaralar
@@ -20,7 +21,7 @@ public class Numaralar
     public const string MaxId = "maxid";
     public const string TabloAdlari = "tablo_adlari";
 
-    private static readonly string[] NumaraAlanlari = { "a_kod", "kod", "a_belge_no", "belge_no", "islem_no", "a_islem_no", "a_no", "no", "uretim_no", "fiyat_liste_kodu", "a_evrak_no", "evrak_no" };
+    private static readonly string[] NumaraAlanlari = { "a_kod", "kod", "a_bno", "a_belge_no", "belge_no", "islem_no", "a_islem_no", "a_no", "no", "uretim_no", "fiyat_liste_kodu", "a_evrak_no", "evrak_no" };
     private static readonly string[] TurAlanlari = { "a_tur", "tur", "a_fattur", "belge_tur" };
 
     private readonly Store store;
@@ -39,7 +40,7 @@ public class Numaralar
             case ("fatura", "kod"):
                 return Cevap.Tamam(r, Sonraki("fatura", new[] { "a_kod", "kod" }, r.Param("tur"), null, null, "F", 6));
             case ("fatura", "belgeno"):
-                return Cevap.Tamam(r, Sonraki("fatura", new[] { "a_belge_no", "belge_no" }, r.Param("tur"), "a_sube_id", r.Param("sube"), "", 6));
+                return Cevap.Tamam(r, Sonraki("fatura", new[] { "a_bno", "a_belge_no", "belge_no" }, r.Param("tur"), "a_sube_id", r.Param("sube"), "", 6));
             case ("bymgenel", "getmaxsayi"):
                 return Cevap.Tamam(r, MaxSayi(r.Param("tabloAd"), r.Param("tabloAlan")));
             case ("bymgenel", "koduret"):
@@ -107,7 +108,8 @@ public class Numaralar
     {
         var satir = store.Kayitlar(MaxId).OfType<JObject>().FirstOrDefault(x => Json.Esit(x["Id"], tur) && (string.IsNullOrEmpty(fp) || x["FP"] == null || string.Equals(Json.Metin(x["FP"]), fp, StringComparison.OrdinalIgnoreCase)))
             ?? new JObject { ["Id"] = int.TryParse(tur, out var n) ? n : 0, ["Adi"] = "", ["Tur"] = "", ["FP"] = fp ?? "P", ["Kod"] = "" };
-        satir["Deger"] = NumaratorNo(tur, Json.Metin(satir["FP"]) ?? fp ?? "P", true);
+        var no = NumaratorNo(tur, Json.Metin(satir["FP"]) ?? fp ?? "P", true);
+        satir["Deger"] = int.TryParse(Regex.Match(no, @"\d+$").Value, out var n2) ? n2 : 1;
         return satir;
     }
 
@@ -115,9 +117,10 @@ public class Numaralar
     public string NumaratorNo(string tur, string fp, bool sifirEkle)
     {
         fp = string.IsNullOrEmpty(fp) ? "P" : fp.ToUpperInvariant();
-        var tanim = store.Kayitlar(Numarator).OfType<JObject>().FirstOrDefault(x => Json.Esit(x["Id"], tur) && string.Equals(Json.Metin(x["FP"]) ?? "P", fp, StringComparison.OrdinalIgnoreCase));
-        var onek = Json.Metin(tanim?["Kod"]) ?? "";
-        var genislik = tanim?.Value<int?>("genislik") ?? 6;
+        var tanim = store.Kayitlar(Numarator).OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "tur") ?? Json.Al(x, "Id"), tur)
+            && string.Equals(Json.Metin(Json.Al(x, "firma_peryot") ?? Json.Al(x, "FP")) ?? "P", fp, StringComparison.OrdinalIgnoreCase));
+        var onek = Json.Metin(Json.Al(tanim, "kod") ?? Json.Al(tanim, "onek") ?? Json.Al(tanim, "on_ek")) ?? "";
+        var genislik = int.TryParse(Json.Metin(Json.Al(tanim, "genislik") ?? Json.Al(tanim, "uzunluk")), out var g) ? g : 6;
         if (!sifirEkle) genislik = 1;
         var tablo = Json.Metin(tanim?["tablo"]);
         var alan = Json.Metin(tanim?["alan"]);

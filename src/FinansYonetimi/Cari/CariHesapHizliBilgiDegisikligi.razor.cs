@@ -6,7 +6,6 @@ using Client.Components.Utilities;
 using Client.Models.Results;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Export;
 using QUAVINEXModels.Utilities;
 using DevExpress.Blazor;
 using DevExpress.Blazor.Internal;
@@ -17,7 +16,7 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using System.Linq.Expressions;
 using Starterkit._keenthemes.libs;
-using static QUAVINEXModels.Enums;
+using QUAVINEXModels.Enums;
 
 namespace Client.Pages.FinansYonetimi.Cari
 {

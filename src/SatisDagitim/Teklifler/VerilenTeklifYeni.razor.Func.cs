@@ -1,15 +1,11 @@
 using Client.Components.Utilities;
-using Client.Models.Custom;
 using Client.Models.Results;
-using Client.Pages.Cari.CariKart;
-using Client.Pages.Fatura.Faturalar;
-using Client.Pages.Fatura.Siparisfisi;
 using Client.Utilities;
 using DevExpress.Blazor.Grid;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using System.Linq;
-using static BYMModels.Enums;
+using BYMModels.Enums;
 using BYMModels.Models.Api;
 
 namespace Client.Pages.SatisDagitim.Teklifler;
