@@ -4,7 +4,7 @@ public class BankaKartModel
 {
     public QUAVINEXModels.Enums.EBANKA? _ebanka { get; set; }
     public string adi { get; set; }
-    public string ebanka { get; set; }
+    public int? ebanka { get; set; }
     public string hesapno { get; set; }
     public int? id { get; set; }
     public string kod { get; set; }

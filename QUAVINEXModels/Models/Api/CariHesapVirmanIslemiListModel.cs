@@ -6,7 +6,7 @@ public class CariHesapVirmanIslemiListModel
     public string belge_no { get; set; }
     public string borc { get; set; }
     public int id { get; set; }
-    public string kesin { get; set; }
+    public int? kesin { get; set; }
     public DateTime? tarih { get; set; }
     public int tur { get; set; }
     public string tur_adi { get; set; }

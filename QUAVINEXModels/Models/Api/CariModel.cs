@@ -8,7 +8,7 @@ public class CariModel
     public double? abakiye { get; set; }
     public string adi { get; set; }
     public string akpas { get; set; }
-    public string aonk { get; set; }
+    public int? aonk { get; set; }
     public string b2b { get; set; }
     public string b2bkadi { get; set; }
     public string b2bsifre { get; set; }
@@ -64,7 +64,7 @@ public class CariModel
     public string sadres3 { get; set; }
     public string semail { get; set; }
     public string sgsm { get; set; }
-    public string sonk { get; set; }
+    public int? sonk { get; set; }
     public string spkod { get; set; }
     public int? srisk { get; set; }
     public string ssehir { get; set; }

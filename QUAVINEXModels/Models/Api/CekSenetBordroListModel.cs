@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class CekSenetBordroListModel
 {
     public int? id { get; set; }
-    public string kesin { get; set; }
+    public int? kesin { get; set; }
     public string kod { get; set; }
     public DateTime? tarih { get; set; }
     public string tur_adi { get; set; }

@@ -2,6 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CekSenetModel
 {
-    public string CekList { get; set; }
-    public string SenetList { get; set; }
+    public List<Cek> CekList { get; set; }
+    public List<Senet> SenetList { get; set; }
 }

@@ -7,6 +7,6 @@ public class DepoTransferFisiListModel
     public int? id { get; set; }
     public string kod { get; set; }
     public DateTime? tarih { get; set; }
-    public string tur { get; set; }
+    public int tur { get; set; }
     public double? tutar_toplam { get; set; }
 }

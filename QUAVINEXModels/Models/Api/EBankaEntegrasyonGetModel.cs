@@ -2,5 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class EBankaEntegrasyonGetModel
 {
-    public QUAVINEXModels.Enums.EBANKA? ebankaid { get; set; }
+    public int? ebankaid { get; set; }
 }

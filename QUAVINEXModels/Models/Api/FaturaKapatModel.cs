@@ -6,8 +6,8 @@ public class FaturaKapatModel
     public int cekim_taksit { get; set; }
     public string cekim_turu { get; set; }
     public int doviz_id { get; set; }
-    public double doviz_kur { get; set; }
-    public double doviz_tutar { get; set; }
+    public double? doviz_kur { get; set; }
+    public double? doviz_tutar { get; set; }
     public int? evrak_id { get; set; }
     public int? evrak_tur { get; set; }
     public int fatura_id { get; set; }

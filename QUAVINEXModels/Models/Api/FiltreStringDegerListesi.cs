@@ -3,5 +3,5 @@ namespace QUAVINEXModels.Models.Api;
 public class FiltreStringDegerListesi
 {
     public string adi { get; set; }
-    public string degerleri { get; set; }
+    public List<string> degerleri { get; set; }
 }

@@ -10,5 +10,5 @@ public class ServisIslemGetModel
     public string a_cnot3 { get; set; }
     public string a_girtar { get; set; }
     public int a_id { get; set; }
-    public string a_sira { get; set; }
+    public int? a_sira { get; set; }
 }

@@ -12,28 +12,28 @@ public class SiparisRevBilgiMasterModel
     public string a_cyansit { get; set; }
     public int? a_did { get; set; }
     public double? a_dkur { get; set; }
-    public Action<string> a_fadres1 { get; set; }
-    public Action<string> a_fadres2 { get; set; }
-    public Action<string> a_fcari { get; set; }
-    public Action<string> a_femail { get; set; }
-    public Action<string> a_filce { get; set; }
+    public string a_fadres1 { get; set; }
+    public string a_fadres2 { get; set; }
+    public string a_fcari { get; set; }
+    public string a_femail { get; set; }
+    public string a_filce { get; set; }
     public int? a_fl_id { get; set; }
-    public Action<string> a_fpkod { get; set; }
-    public Action<string> a_fsehir { get; set; }
-    public Action<string> a_ftel { get; set; }
-    public Action<string> a_fvda { get; set; }
-    public Action<string> a_fvno { get; set; }
+    public string a_fpkod { get; set; }
+    public string a_fsehir { get; set; }
+    public string a_ftel { get; set; }
+    public string a_fvda { get; set; }
+    public string a_fvno { get; set; }
     public double? a_giskonto { get; set; }
     public string a_kod { get; set; }
     public string a_msipno { get; set; }
     public int? a_personel { get; set; }
     public int? a_proje { get; set; }
-    public Action<string> a_sadres1 { get; set; }
-    public Action<string> a_sadres2 { get; set; }
-    public Action<string> a_scari { get; set; }
+    public string a_sadres1 { get; set; }
+    public string a_sadres2 { get; set; }
+    public string a_scari { get; set; }
     public int? a_sube_id { get; set; }
-    public Action<string> a_svda { get; set; }
-    public Action<string> a_svno { get; set; }
+    public string a_svda { get; set; }
+    public string a_svno { get; set; }
     public string a_syansit { get; set; }
     public DateTime a_tarih { get; set; }
     public DateTime a_teslim { get; set; }

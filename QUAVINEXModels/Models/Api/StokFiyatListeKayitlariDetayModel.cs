@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class StokFiyatListeKayitlariDetayModel
 {
     public string AlisDovizAd { get; set; }
-    public double? AlisDovizi { get; set; }
+    public int? AlisDovizi { get; set; }
     public string Birim { get; set; }
     public string BrAlFiyat { get; set; }
     public string BrSatFiyat { get; set; }
@@ -19,7 +19,7 @@ public class StokFiyatListeKayitlariDetayModel
     public string Ofiyat6 { get; set; }
     public string OrtalamaMaliyet { get; set; }
     public string SatisDovizAd { get; set; }
-    public double? SatisDovizi { get; set; }
+    public int? SatisDovizi { get; set; }
     public string sbrmmik { get; set; }
     public int? sira { get; set; }
     public int? sirano { get; set; }

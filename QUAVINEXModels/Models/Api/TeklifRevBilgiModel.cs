@@ -2,5 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class TeklifRevBilgiModel
 {
-    public string teklifList { get; set; }
+    public List<TeklifRevBilgiMasterModel> teklifList { get; set; }
 }

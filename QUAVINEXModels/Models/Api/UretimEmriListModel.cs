@@ -12,11 +12,11 @@ public class UretimEmriListModel
     public string miktar { get; set; }
     public string olcubirimi { get; set; }
     public int? rota_id { get; set; }
-    public DateTimeOffset siparistarihi { get; set; }
+    public DateTimeOffset? siparistarihi { get; set; }
     public string statu { get; set; }
     public string stokadi { get; set; }
     public string stokkodu { get; set; }
-    public string uretim_sure { get; set; }
+    public int? uretim_sure { get; set; }
     public string uretimemri_id { get; set; }
     public string uretimemritipadi { get; set; }
     public string uretimemritipid { get; set; }

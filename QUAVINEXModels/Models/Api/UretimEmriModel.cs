@@ -43,7 +43,7 @@ public class UretimEmriModel
     public string mamul_sarf_hesaplama { get; set; }
     public double? masraf_toplam { get; set; }
     public bool otomatik_kod { get; set; }
-    public string plan_durumu { get; set; }
+    public short? plan_durumu { get; set; }
     public int? recete_id { get; set; }
     public int? rota_id { get; set; }
     public string siparis_no { get; set; }

@@ -5,7 +5,7 @@ public class UretimEmriUrunAgaciModel
     public string master_uretim_no { get; set; }
     public string recete_id { get; set; }
     public string recete_kodu { get; set; }
-    public string tur { get; set; }
+    public int tur { get; set; }
     public string uretim_no { get; set; }
     public string mamul_id { get; set; }
     public string uretilecek_sarf_miktari { get; set; }
