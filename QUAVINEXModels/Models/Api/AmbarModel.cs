@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Api;
 
-public class AmbarModel
+public class AmbarModel : IBYMApiModel
 {
     public string adi { get; set; }
     public int cikis { get; set; }

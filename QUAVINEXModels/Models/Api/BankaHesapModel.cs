@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Api;
 
-public class BankaHesapModel
+public class BankaHesapModel : IBYMApiModel
 {
     public string adi { get; set; }
     public int? akpas { get; set; }

@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Api;
 
-public class DovizResultModel
+public class DovizResultModel : IBYMApiModel
 {
     public string abrm { get; set; }
     public string adi { get; set; }

@@ -2,5 +2,10 @@ namespace QUAVINEXModels.Models.Api;
 
 public class EBelgeListModel
 {
-    public string ebelge_tip_list { get; set; }
+    public List<EBelgeTip> ebelge_tip_list { get; set; }
+
+    public class EBelgeTip
+    {
+        public int? etur { get; set; }
+    }
 }

@@ -3,5 +3,5 @@ namespace QUAVINEXModels.Models.Api;
 public class FiltreDegerListesi
 {
     public string adi { get; set; }
-    public string degerleri { get; set; }
+    public List<object> degerleri { get; set; }
 }

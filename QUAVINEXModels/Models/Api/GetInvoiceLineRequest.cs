@@ -2,5 +2,11 @@ namespace QUAVINEXModels.Models.Api;
 
 public class GetInvoiceLineRequest
 {
-    public string satirlar { get; set; }
+    public List<Satir> satirlar { get; set; }
+
+    public class Satir
+    {
+        public double SatirTutari { get; set; }
+        public double vergiTutari { get; set; }
+    }
 }

@@ -2,5 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class JetStokBaseResponseModel<T>
 {
-    public CreateProductRequestModel result { get; set; }
+    public T result { get; set; }
 }

@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Api;
 
-public class KasaModel
+public class KasaModel : IBYMApiModel
 {
     public string adi { get; set; }
     public double? alacak_bakiye { get; set; }

@@ -8,4 +8,16 @@ public class MaxIdModel
     public int Id { get; set; }
     public string Kod { get; set; }
     public string Tur { get; set; }
+
+    public class EvrakKesin
+    {
+        public DateTime? tarih { get; set; }
+    }
+
+    public class EvrakAra
+    {
+        public int id { get; set; }
+    }
+    public EvrakKesin evrak_kesin { get; set; }
+    public EvrakAra evrak_ara { get; set; }
 }

@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Api;
 
-public class MuhasebeModel
+public class MuhasebeModel : IBYMApiModel
 {
     public string a_adi { get; set; }
     public int a_id { get; set; }

@@ -1,5 +1,7 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Api;
 
-public class OperatorModel
+public class OperatorModel : IBYMApiModel
 {
 }

@@ -20,4 +20,11 @@ public class PazarYeriModel
     public string a_url { get; set; }
     public bool turpak_otomatik_aktarim { get; set; }
     public bool turpak_otomatik_belge { get; set; }
+
+    public class Emir
+    {
+        public DateTime? a_pdate { get; set; }
+        public string a_ack { get; set; }
+    }
+    public Emir emir { get; set; }
 }

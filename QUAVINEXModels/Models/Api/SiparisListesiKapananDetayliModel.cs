@@ -2,5 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class SiparisListesiKapananDetayliModel
 {
-    public string rapor { get; set; }
+    public List<object> rapor { get; set; }
 }

@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Api;
 
-public class StokMamulResultModel
+public class StokMamulResultModel : IBYMApiModel
 {
     public string adi { get; set; }
     public double? alis_fiyat { get; set; }

@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Api;
 
-public class StokYariMamulResultModel
+public class StokYariMamulResultModel : IBYMApiModel
 {
     public string a_tur { get; set; }
     public string adi { get; set; }

@@ -6,9 +6,9 @@ public class UretimEmriRotaListResultModel
     public int? durum { get; set; }
     public short? islem { get; set; }
     public int? istasyon_id { get; set; }
-    public string makineler { get; set; }
+    public List<Makine> makineler { get; set; }
     public int? operasyon_sira { get; set; }
-    public string operatorler { get; set; }
+    public List<Operator> operatorler { get; set; }
     public int? pasif_sure { get; set; }
     public string rota_id { get; set; }
     public DateTime? secilen_sure { get; set; }
@@ -16,4 +16,15 @@ public class UretimEmriRotaListResultModel
     public string statu { get; set; }
     public int? sure { get; set; }
     public int? sure_kasilastirma { get; set; }
+
+    public class Makine
+    {
+        public int makine_id { get; set; }
+        public string makine_adi { get; set; }
+    }
+
+    public class Operator
+    {
+        public string operator_adi { get; set; }
+    }
 }

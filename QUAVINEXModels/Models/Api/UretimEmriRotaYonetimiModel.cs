@@ -12,7 +12,12 @@ public class UretimEmriRotaYonetimiModel
     public string operasyon_adi { get; set; }
     public string operasyon_id { get; set; }
     public string operasyon_sira { get; set; }
-    public string operatorler { get; set; }
+    public List<Operator> operatorler { get; set; }
     public int rota_id { get; set; }
     public long sure { get; set; }
+
+    public class Operator
+    {
+        public int? operator_id { get; set; }
+    }
 }

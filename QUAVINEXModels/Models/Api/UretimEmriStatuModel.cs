@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Api;
 
-public class UretimEmriStatuModel
+public class UretimEmriStatuModel : IBYMApiModel
 {
     public string aciklama { get; set; }
     public bool? aktif { get; set; }

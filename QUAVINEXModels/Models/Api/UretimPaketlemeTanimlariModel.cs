@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Api;
 
-public class UretimPaketlemeTanimlariModel
+public class UretimPaketlemeTanimlariModel : IBYMApiModel
 {
     public string adi { get; set; }
     public string barkod { get; set; }

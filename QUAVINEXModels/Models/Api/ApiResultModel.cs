@@ -1,5 +1,0 @@
-namespace QUAVINEXModels.Models.Api;
-
-public class ApiResultModel<T>
-{
-}
