@@ -1,5 +1,6 @@
 using System.Globalization;
 using Client.Components.Models;
+using MessageBoxResult = BYMModels.Enums.MessageBoxResult;
 using Client.Components.Resources;
 using Client.Components.Utilities;
 using Microsoft.AspNetCore.Components;
@@ -105,7 +106,6 @@ namespace Client.Components.General
             {
                 DialogResult.Yes => MessageBoxResult.Yes,
                 DialogResult.No => MessageBoxResult.No,
-                DialogResult.Cancel => MessageBoxResult.Cancel,
                 _ => MessageBoxResult.None
             };
         }
