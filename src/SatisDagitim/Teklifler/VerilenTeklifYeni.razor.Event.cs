@@ -1,8 +1,6 @@
 using Client.Models.Results;
-using Client.Pages.Cari.CariKart;
 using Client.Pages.SatisDagitim.Components;
 using Client.Pages.Stok.StokKart;
-using Client.Repositories;
 using Client.Utilities;
 using DevExpress.Blazor;
 using DevExpress.Blazor.Grid;
@@ -12,7 +10,7 @@ using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using Serilog;
-using static BYMModels.Enums;
+using BYMModels.Enums;
 using BYMModels.Models.Api;
 using System.Linq;
 
