@@ -1,4 +1,5 @@
 using Client.Components.FilterComponent;
+using Client.Components.Utilities;
 using Microsoft.AspNetCore.Components;
 using QUAVINEXModels.Models.Api;
 

@@ -1,6 +1,6 @@
 using QUAVINEXModels.Models.Api;
 
-namespace Client.Components.General
+namespace Client.Components.Utilities
 {
     // Sayfa ve grid kimliğine göre son uygulanan filtreleri tutar; sekme yeniden açıldığında aynı filtreler gelir.
     public class GridViewTemplateStateService

@@ -3,16 +3,14 @@ using DevExpress.Blazor;
 namespace Client.Components.General
 {
     // Seçim kutusunun açılır listesi için sayfalı veri kaynağı; bağlı kutu SelectBox'tır.
-    public class QuavinexSelectBoxGridDataSource<TModel, TPage> : GridDevExtremeDataSource<TModel>
+    public class QuavinexSelectBoxGridDataSource<TModel, TPage> : BymSelectBoxGridDataSource<TModel, TPage>
     {
         public QuavinexSelectBoxGridDataSource(Func<string, CancellationToken, Task<Stream>> loader, Uri url) : base(loader, url) { }
-        public ISelectBoxSource SelectBox { get; set; }
     }
 
-    public class QuavinexSelectBoxGridDataSource<TModel, TListModel, TPage> : GridDevExtremeDataSource<TListModel>
+    public class QuavinexSelectBoxGridDataSource<TModel, TListModel, TPage> : BymSelectBoxGridDataSource<TModel, TListModel, TPage>
     {
         public QuavinexSelectBoxGridDataSource(Func<string, CancellationToken, Task<Stream>> loader, Uri url) : base(loader, url) { }
-        public ISelectBoxSource SelectBox { get; set; }
     }
 
     public interface ISelectBoxSource
