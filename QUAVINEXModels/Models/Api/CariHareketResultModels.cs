@@ -2,4 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CariHareketResultModels
 {
+    public double Alacak { get; set; }
+    public double Borc { get; set; }
 }

@@ -45,7 +45,7 @@ public class CariModel
     public int? id { get; set; }
     public string Id { get; set; }
     public string ilgili { get; set; }
-    public decimal? iskoran { get; set; }
+    public double? iskoran { get; set; }
     public string kayit_kullanici { get; set; }
     public string kayit_saati { get; set; }
     public string kayit_tarihi { get; set; }

@@ -2,4 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class DepoMiktarRequestModel
 {
+    public int depoId { get; set; }
+    public int stokId { get; set; }
 }

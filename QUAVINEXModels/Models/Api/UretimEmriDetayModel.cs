@@ -7,12 +7,12 @@ public class UretimEmriDetayModel
     public double? birim_fiyati { get; set; }
     public string doviz_adi { get; set; }
     public double? doviz_birim_fiyati { get; set; }
-    public decimal doviz_id { get; set; }
+    public int? doviz_id { get; set; }
     public double? doviz_kur { get; set; }
-    public string doviz_tutari { get; set; }
+    public double? doviz_tutari { get; set; }
     public double? fire_miktar { get; set; }
     public double? fire_orani { get; set; }
-    public decimal miktar { get; set; }
+    public double? miktar { get; set; }
     public List<int> operasyon_list { get; set; }
     public int? sira_no { get; set; }
     public string stok_adi { get; set; }
@@ -23,5 +23,5 @@ public class UretimEmriDetayModel
     public int? stok_id { get; set; }
     public string stok_kod { get; set; }
     public short? tur { get; set; }
-    public decimal? tutar { get; set; }
+    public double? tutar { get; set; }
 }

@@ -12,14 +12,13 @@ using System.Net.Http.Headers;
 using System.Security.Claims;
 using DevExpress.Xpo;
 using Client.Components.Resources;
-using Client.Constants;
+using Client.Utilities;
 using DevExpress.Blazor;
 using Client.Services;
 using Client.Components.Models;
 using Client.Components.InputGroups;
 using Client.Components.General;
 using Client.Models;
-using Client.Extentions;
 
 namespace Client.Pages.FinansYonetimi.Cari.CariKart
 {
