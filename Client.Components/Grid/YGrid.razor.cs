@@ -36,6 +36,7 @@ namespace Client.Components.Grid
         private object VeriKaynagi => DevExtremeDataSource != null ? DevExtremeDataSource : DataSource;
 
         public object GetDataItem(int visibleIndex) => GridRef?.GetDataItem(visibleIndex);
+        public object GetDataItem() => GridRef?.GetFocusedDataItem() ?? SelectedDataItem;
         public object GetFocusedDataItem() => GridRef?.GetFocusedDataItem();
         public IReadOnlyList<object> SelectedDataItems => GridRef?.GetSelectedDataItems() ?? Array.Empty<object>();
         public List<T> GetSelectedDatas<T>() => GridRef?.GetSelectedDatas<T>() ?? new List<T>();

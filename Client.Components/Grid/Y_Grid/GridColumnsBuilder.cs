@@ -35,6 +35,9 @@ namespace Client.Components.General.Y_Grid
             return column;
         }
 
+        public GridColumnConfig AddPageSelectBoxColumn<TModel, TListModel, TPage>(string caption, string fieldName, int index)
+            => AddPageSelectBoxColumn<TModel, TPage>(caption, fieldName, index);
+
         public GridColumnConfig AddOpenDocumentCommandColumn(int index = 0)
         {
             var column = Add("", null, index, GridColumnType.OpenDocumentCommand);
