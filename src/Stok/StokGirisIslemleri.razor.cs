@@ -2,6 +2,7 @@ using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
 using Client.Components.FilterComponent;
 using Client.Components.General;
+using Client.Components.Grid;
 using Client.Components.General.Y_Grid;
 using Client.Components.Interface;
 using Client.Components.Models;

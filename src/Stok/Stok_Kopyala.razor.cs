@@ -11,7 +11,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
-using static Client.Utilities.ModernSelectBoxData;
 
 
 

@@ -20,7 +20,6 @@ using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using System.Linq.Expressions;
 using System.Net;
-using static Client.Pages.Stok.Stok.Stok.StokHareket;
 
 namespace Client.Pages.Stok.AbonelikTanimi
 {

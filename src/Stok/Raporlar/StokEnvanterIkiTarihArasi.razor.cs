@@ -10,7 +10,6 @@ namespace Client.Pages.Stok.Raporlar
 {
     public partial class StokEnvanterIkiTarihArasi : ComponentBase, ITabLayoutPage, IDisposable
     {
-        [Inject] private ApiService Api { get; set; }
         RenderFragment<Components.Models.TabPageLayoutFooterCreatingContext> _footerFragment;
 
         private Components.General.GridView grid { get; set; }

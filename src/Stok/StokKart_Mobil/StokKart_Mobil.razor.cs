@@ -19,7 +19,6 @@ using System.Dynamic;
 using System.Net.Http;
 using System.Net.Http.Json;
 using System.Threading.Tasks;
-using static Client.Pages.Reports.ReportListForm;
 namespace Client.Pages.Stok.StokKartıMobil
 {
     public partial class StokKartMobil
