@@ -26,5 +26,6 @@ public class UretimEmriRotaListResultModel
     public class Operator
     {
         public string operator_adi { get; set; }
+        public int? operator_id { get; set; }
     }
 }
