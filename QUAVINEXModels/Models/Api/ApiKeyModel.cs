@@ -2,5 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class ApiKeyModel
 {
-    public string oid { get; set; }
+    public int oid { get; set; }
 }

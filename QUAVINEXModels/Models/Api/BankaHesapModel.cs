@@ -23,7 +23,7 @@ public class BankaHesapModel : IBYMApiModel
     public string hesap_nosu { get; set; }
     public string iban { get; set; }
     public int? id { get; set; }
-    public string kayit_kullanici { get; set; }
+    public int? kayit_kullanici { get; set; }
     public string kayit_saati { get; set; }
     public string kayit_tarihi { get; set; }
     public string kod { get; set; }

@@ -46,7 +46,7 @@ public class CariModel
     public string Id { get; set; }
     public string ilgili { get; set; }
     public double? iskoran { get; set; }
-    public string kayit_kullanici { get; set; }
+    public int? kayit_kullanici { get; set; }
     public string kayit_saati { get; set; }
     public string kayit_tarihi { get; set; }
     public string kod { get; set; }

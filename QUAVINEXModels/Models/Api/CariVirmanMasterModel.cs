@@ -13,7 +13,7 @@ public class CariVirmanMasterModel
     public string degistiren_kullanici { get; set; }
     public string degistirilme_saati { get; set; }
     public string degistirilme_tarihi { get; set; }
-    public string kayit_kullanici { get; set; }
+    public int? kayit_kullanici { get; set; }
     public string kayit_saati { get; set; }
     public string kayit_tarihi { get; set; }
 }

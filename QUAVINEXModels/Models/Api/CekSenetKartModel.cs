@@ -18,7 +18,7 @@ public class CekSenetKartModel
     public int id { get; set; }
     public string kart_grup_adi { get; set; }
     public int kart_grup_id { get; set; }
-    public string kayit_kullanici { get; set; }
+    public int? kayit_kullanici { get; set; }
     public string kayit_tarihi { get; set; }
     public string kefil1 { get; set; }
     public string kefil2 { get; set; }

@@ -2,6 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class FaturaIrsaliyeModel
 {
-    public string evrak_id { get; set; }
+    public int? evrak_id { get; set; }
     public int? evrak_tur { get; set; }
 }

@@ -22,7 +22,7 @@ public class KasaModel : IBYMApiModel
     public int? hpid { get; set; }
     public int id { get; set; }
     public int? islem_doviz { get; set; }
-    public string kayit_kullanici { get; set; }
+    public int? kayit_kullanici { get; set; }
     public string kayit_saati { get; set; }
     public string kayit_tarihi { get; set; }
     public string kod { get; set; }

@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class RotaYonetimiModel
 {
-    public string oid { get; set; }
+    public int? oid { get; set; }
     public string rota_id { get; set; }
     public int? sira_no { get; set; }
 }

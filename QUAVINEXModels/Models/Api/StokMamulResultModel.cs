@@ -10,4 +10,6 @@ public class StokMamulResultModel : IBYMApiModel
     public string birim { get; set; }
     public int? id { get; set; }
     public string kod { get; set; }
+    public int? olcu_br1 { get; set; }
+    public bool satilabilir { get; set; }
 }

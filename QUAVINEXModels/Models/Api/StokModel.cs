@@ -122,7 +122,7 @@ public class StokModel
     public string degistirilme_saati { get; set; }
     public string degistirilme_tarihi { get; set; }
     public int id { get; set; }
-    public string kayit_kullanici { get; set; }
+    public int? kayit_kullanici { get; set; }
     public string kayit_saati { get; set; }
     public string kayit_tarihi { get; set; }
     public string kod { get; set; }

@@ -11,7 +11,7 @@ public class UretimEmriPlanlamaDetayModel
     public DateTime planlanan_bitis_tarih { get; set; }
     public double planlanan_miktar { get; set; }
     public bool siparis_disi { get; set; }
-    public string stok { get; set; }
+    public StokMamulResultModel stok { get; set; }
     public string stok_adi { get; set; }
     public int? stok_id { get; set; }
 }

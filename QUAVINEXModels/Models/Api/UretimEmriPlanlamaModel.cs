@@ -3,12 +3,12 @@ namespace QUAVINEXModels.Models.Api;
 public class UretimEmriPlanlamaModel
 {
     public double? doviz_tutar { get; set; }
-    public string doviz2_tutar { get; set; }
+    public int? doviz2_tutar { get; set; }
     public double? genel_toplam { get; set; }
-    public string hizmet_toplam { get; set; }
-    public string malzeme_toplam { get; set; }
-    public string masraf_toplam { get; set; }
-    public string uretim_toplam { get; set; }
+    public int? hizmet_toplam { get; set; }
+    public int? malzeme_toplam { get; set; }
+    public int? masraf_toplam { get; set; }
+    public int? uretim_toplam { get; set; }
     public string aciklama { get; set; }
     public string belge_no { get; set; }
     public int? cari_id { get; set; }

@@ -8,7 +8,7 @@ public class UretimProsesFormModel
     public string degistirilme_tarihi { get; set; }
     public int? form_id { get; set; }
     public string id { get; set; }
-    public string kayit_kullanici { get; set; }
+    public int? kayit_kullanici { get; set; }
     public string kayit_saati { get; set; }
     public string kayit_tarihi { get; set; }
     public int? sonuc { get; set; }

@@ -448,7 +448,7 @@ namespace Client.Pages.Uretim.IsEmri
                         {
                             stok_id = kaynak.mamul_stok_id,
                             stok_adi = kaynakAdi,
-                            stok = new Client.Components.General.StokMamulResultModel
+                            stok = new StokMamulResultModel
                             {
                                 id = mamul?.id ?? 0,
                                 adi = mamul?.adi,
