@@ -17,7 +17,7 @@ public class CekSenetKartModel
     public string iban { get; set; }
     public int id { get; set; }
     public string kart_grup_adi { get; set; }
-    public int kart_grup_id { get; set; }
+    public int? kart_grup_id { get; set; }
     public int? kayit_kullanici { get; set; }
     public string kayit_tarihi { get; set; }
     public string kefil1 { get; set; }

@@ -2,6 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class NumaratorGetModel
 {
-    public int id { get; set; }
+    public int? id { get; set; }
     public string numara { get; set; }
 }

@@ -6,5 +6,5 @@ public class RaporModel
     public bool default_rapor { get; set; }
     public string dosya_ad { get; set; }
     public long id { get; set; }
-    public long rapor_id { get; set; }
+    public long? rapor_id { get; set; }
 }

@@ -5,5 +5,5 @@ public class StokBirimBarkodListModel
     public string barkod { get; set; }
     public string barkod_tip { get; set; }
     public string birim { get; set; }
-    public double fiyat { get; set; }
+    public double? fiyat { get; set; }
 }

@@ -2,6 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class StokGirisCikisListModel
 {
-    public int id { get; set; }
-    public int tur { get; set; }
+    public int? id { get; set; }
+    public int? tur { get; set; }
 }

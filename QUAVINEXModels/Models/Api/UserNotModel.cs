@@ -2,11 +2,11 @@ namespace QUAVINEXModels.Models.Api;
 
 public class UserNotModel
 {
-    public int a_tur { get; set; }
+    public int? a_tur { get; set; }
     public string aciklama { get; set; }
-    public DateTime baslangic { get; set; }
+    public DateTime? baslangic { get; set; }
     public string belge_tur { get; set; }
-    public DateTime bitis { get; set; }
+    public DateTime? bitis { get; set; }
     public int id { get; set; }
     public string not { get; set; }
     public string tekrar { get; set; }
