@@ -4,7 +4,7 @@ public class BankaHesapModel
 {
     public string adres { get; set; }
     public string alacak_bakiye { get; set; }
-    public string bakiye { get; set; }
+    public double? bakiye { get; set; }
     public string bakiyetur { get; set; }
     public string borc_bakiye { get; set; }
     public string devir_alacak { get; set; }

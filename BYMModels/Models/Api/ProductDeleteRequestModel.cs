@@ -2,5 +2,5 @@ namespace BYMModels.Models.Api;
 
 public class ProductDeleteRequestModel
 {
-    public string id { get; set; }
+    public long? id { get; set; }
 }

@@ -3,7 +3,7 @@ namespace BYMModels.Models.Api;
 public class StokModel
 {
     public string SayacAdi { get; set; }
-    public bool StokKodu { get; set; }
+    public string StokKodu { get; set; }
     public string a_aadi { get; set; }
     public string a_acik { get; set; }
     public string a_akpas { get; set; }
@@ -15,12 +15,12 @@ public class StokModel
     public string a_grup5 { get; set; }
     public string a_grup6 { get; set; }
     public string a_gtipno { get; set; }
-    public int a_sadur { get; set; }
-    public int? a_sakdvor { get; set; }
-    public double a_sfiyat { get; set; }
-    public bool a_tevora { get; set; }
+    public int? a_sadur { get; set; }
+    public double? a_sakdvor { get; set; }
+    public double? a_sfiyat { get; set; }
+    public string a_tevora { get; set; }
     public string a_tevsat_id { get; set; }
-    public int a_tevsataktif { get; set; }
+    public byte? a_tevsataktif { get; set; }
     public string adi { get; set; }
     public string atr10_2 { get; set; }
     public string atr1_2 { get; set; }
@@ -48,13 +48,17 @@ public class StokModel
 
     public int _akpas { get; set; }
     public int _atur { get; set; }
-    public int a_afiyat { get; set; }
-    public int a_afkurid { get; set; }
+    public double? a_afiyat { get; set; }
+    public int? a_afkurid { get; set; }
     public string a_akdvdh { get; set; }
-    public int a_alkdvor { get; set; }
-    public int a_aon { get; set; }
+    public double? a_alkdvor { get; set; }
+    public int? a_aon { get; set; }
     public string a_kdvdh { get; set; }
-    public int a_sfkurid { get; set; }
-    public int a_son { get; set; }
+    public int? a_sfkurid { get; set; }
+    public int? a_son { get; set; }
     public string a_tur { get; set; }
+
+    public static implicit operator StokModel(QUAVINEXModels.Models.Api.StokModel model) => BYMModels.Utilities.ModelCopy.To<StokModel>(model);
+
+    public static implicit operator QUAVINEXModels.Models.Api.StokModel(StokModel model) => BYMModels.Utilities.ModelCopy.To<QUAVINEXModels.Models.Api.StokModel>(model);
 }

@@ -2,5 +2,5 @@ namespace BYMModels.Models.Api;
 
 public class TeklifBilgiModel
 {
-    public List<TeklifDetayMasterModel> teklifList { get; set; }
+    public List<QUAVINEXModels.Models.Api.TeklifBilgiMasterModel> teklifList { get; set; }
 }

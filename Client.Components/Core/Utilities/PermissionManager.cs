@@ -1,4 +1,4 @@
-using BYMModels.Models.BaseBussinesModels.ResultModels;
+using QUAVINEXModels.Models.BaseBussinesModels.ResultModels;
 
 namespace Client.Components.Utilities
 {
