@@ -147,7 +147,7 @@ public class VerilenTeklifDetayResultModel
     public string scari_kodu { get; set; }
     public int scari_sormst { get; set; }
     public string scari_unvan1 { get; set; }
-    public int sdepno { get; set; }
+    public int? sdepno { get; set; }
     public int sdisticsatir { get; set; }
     public string sdovadi { get; set; }
     public bool sdoviz { get; set; }
@@ -157,7 +157,7 @@ public class VerilenTeklifDetayResultModel
     public double sfiyat { get; set; }
     public int sfiyatfarkli { get; set; }
     public int sgrupno { get; set; }
-    public int sid { get; set; }
+    public int? sid { get; set; }
     public int sipkonsinyemi { get; set; }
     public double skar { get; set; }
     public bool skdvli { get; set; }
@@ -171,5 +171,5 @@ public class VerilenTeklifDetayResultModel
     public double stutar { get; set; }
     public int tip { get; set; }
 
-    public int a_tevsataktif { get; set; }
+    public int? a_tevsataktif { get; set; }
 }

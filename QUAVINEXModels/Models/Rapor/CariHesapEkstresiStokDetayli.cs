@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Rapor;
 
-public class CariHesapEkstresiStokDetayli
+public class CariHesapEkstresiStokDetayli : IReportModel
 {
     public string ekstre { get; set; }
 }

@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Rapor;
 
-public class FaturaGrafikSatisRaporuModel
+public class FaturaGrafikSatisRaporuModel : IReportModel
 {
     public List<AcikHesapSatislarList> AcikHesapSatislar { get; set; }
     public List<SatisOrtalamalariList> SatisOrtalamalarList { get; set; }

@@ -1,5 +1,7 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Rapor;
 
-public class KaliteKontrolRaporu
+public class KaliteKontrolRaporu : IReportModel
 {
 }

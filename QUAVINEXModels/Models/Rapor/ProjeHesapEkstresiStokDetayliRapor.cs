@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Rapor;
 
-public class ProjeHesapEkstresiStokDetayliRapor
+public class ProjeHesapEkstresiStokDetayliRapor : IReportModel
 {
     public string rapor { get; set; }
 }

@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Rapor;
 
-public class ProjeHesapEkstresiStokDetaysizRapor
+public class ProjeHesapEkstresiStokDetaysizRapor : IReportModel
 {
     public string rapor { get; set; }
 }

@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Rapor;
 
-public class ReceteMaliyetRaporu
+public class ReceteMaliyetRaporu : IReportModel
 {
     public List<Dictionary<string, object>> rapor { get; set; }
 }

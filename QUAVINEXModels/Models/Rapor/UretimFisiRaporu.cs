@@ -1,5 +1,7 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Rapor;
 
-public class UretimFisiRaporu
+public class UretimFisiRaporu : IReportModel
 {
 }

@@ -1,5 +1,7 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Raporlar;
 
-public class KasaToplamRaporuModel
+public class KasaToplamRaporuModel : IReportModel
 {
 }

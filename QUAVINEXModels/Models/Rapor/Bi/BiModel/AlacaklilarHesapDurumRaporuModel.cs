@@ -2,9 +2,9 @@ namespace QUAVINEXModels.Models.Rapor.Bi.BiModel;
 
 public class AlacaklilarHesapDurumRaporuModel
 {
-    public string Alacak { get; set; }
-    public string Bakiye { get; set; }
-    public string Borc { get; set; }
+    public double Alacak { get; set; }
+    public double Bakiye { get; set; }
+    public double Borc { get; set; }
     public string BorcKodu { get; set; }
     public string Borclu { get; set; }
     public string Personel { get; set; }

@@ -2,12 +2,12 @@ namespace QUAVINEXModels.Models.Rapor.Bi.BiModel;
 
 public class AlisSiparisleriRaporuModel
 {
-    public string GenelTutar { get; set; }
-    public string KdvHaricNetTutar { get; set; }
-    public string KdvTutari { get; set; }
-    public string Miktar { get; set; }
-    public string NetMiktar { get; set; }
-    public string OdemeMiktari { get; set; }
+    public double GenelTutar { get; set; }
+    public double KdvHaricNetTutar { get; set; }
+    public double KdvTutari { get; set; }
+    public double Miktar { get; set; }
+    public double NetMiktar { get; set; }
+    public double OdemeMiktari { get; set; }
     public string Sube { get; set; }
-    public string Tutar { get; set; }
+    public double Tutar { get; set; }
 }

@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Rapor.Bi.BiModel;
 public class AylaraGoreSiparisRaporuModel
 {
     public string AyString { get; set; }
-    public string GenelTutar { get; set; }
-    public string KDVHaricNetTutar { get; set; }
-    public string Miktar { get; set; }
+    public double GenelTutar { get; set; }
+    public double KDVHaricNetTutar { get; set; }
+    public double Miktar { get; set; }
 }

@@ -2,9 +2,9 @@ namespace QUAVINEXModels.Models.Rapor.Bi.BiModel;
 
 public class BorclularHesapDurumuModel
 {
-    public string Alacak { get; set; }
-    public string Bakiye { get; set; }
-    public string Borc { get; set; }
+    public double Alacak { get; set; }
+    public double Bakiye { get; set; }
+    public double Borc { get; set; }
     public string Borclu { get; set; }
 
     public string BorcluKodu { get; set; }

@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Rapor.Bi.BiModel;
 
 public class CekSenetDurumuModel
 {
-    public string Tutar { get; set; }
+    public double Tutar { get; set; }
 
     public string Cari { get; set; }
     public DateTime? TanzimTarihi { get; set; }

@@ -2,8 +2,8 @@ namespace QUAVINEXModels.Models.Rapor.Bi.BiModel;
 
 public class IsyeriBazliSatisRaporuModel
 {
-    public string GenelTutar { get; set; }
-    public string KDVHaricNetTutar { get; set; }
-    public string Miktar { get; set; }
+    public double GenelTutar { get; set; }
+    public double KDVHaricNetTutar { get; set; }
+    public double Miktar { get; set; }
     public string Sube { get; set; }
 }
