@@ -2,6 +2,8 @@ using System.Diagnostics.CodeAnalysis;
 using QUAVINEXModels.Attributes;
 using QUAVINEXModels.Models.Api;
 using Client.Components.Attributes;
+using ReceteModel = BYMModels.Models.Api.ReceteModel;
+using StokMasrafResultModel = BYMModels.Models.Api.StokMasrafResultModel;
 
 namespace Client.Utilities;
 
