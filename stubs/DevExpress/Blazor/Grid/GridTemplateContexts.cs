@@ -108,6 +108,8 @@ namespace DevExpress.Blazor
         {
             Grid = grid; VisibleIndex = visibleIndex; DataItem = dataItem; EditModel = editModel; EditContext = editContext; DataColumn = dataColumn;
         }
+        // The row being edited; null while a new row is edited.
+        public object EditItem => DataItem;
         // The column whose editor has the focus, if any.
         public IGridDataColumn DataColumn { get; }
         public string DisplayText => DataColumn == null ? null : GridData.Format(GridData.ReadValue(EditModel, DataColumn.FieldName), DataColumn.DisplayFormat);
