@@ -1,6 +1,8 @@
+using QUAVINEXModels.Interfaces;
+
 namespace QUAVINEXModels.Models.Api;
 
-public class KasaModel
+public class KasaModel : IBYMApiModel
 {
     public string adi { get; set; }
     public double? alacak_bakiye { get; set; }
@@ -20,7 +22,7 @@ public class KasaModel
     public int? hpid { get; set; }
     public int id { get; set; }
     public int? islem_doviz { get; set; }
-    public string kayit_kullanici { get; set; }
+    public int? kayit_kullanici { get; set; }
     public string kayit_saati { get; set; }
     public string kayit_tarihi { get; set; }
     public string kod { get; set; }

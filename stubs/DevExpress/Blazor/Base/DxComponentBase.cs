@@ -10,36 +10,64 @@ namespace DevExpress.Blazor
         [Parameter(CaptureUnmatchedValues = true)] public Dictionary<string, object> AdditionalAttributes { get; set; }
         [Parameter] public string CssClass { get; set; }
 
-        static readonly ConcurrentDictionary<Type, Dictionary<string, PropertyInfo>> stringParameters = new();
+        static readonly ConcurrentDictionary<Type, Dictionary<string, PropertyInfo>> parameterProperties = new();
 
-        // Decompiled callers box their values, so a text parameter may arrive as another object
-        // (a LocalizedString, say); it is turned into its text here.
+        // Decompiled callers box their values, so a parameter may arrive as another type than it
+        // is declared with: a text as a LocalizedString, a number as another kind of number. Such
+        // values are converted here, so the parameter gets what the caller meant.
         public override Task SetParametersAsync(ParameterView parameters)
         {
-            var texts = stringParameters.GetOrAdd(GetType(), t => t.GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.PropertyType == typeof(string) && p.GetCustomAttribute<ParameterAttribute>() != null)
-                .ToDictionary(p => p.Name, StringComparer.OrdinalIgnoreCase));
-            var needsText = false;
+            var props = parameterProperties.GetOrAdd(GetType(), t => t.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.GetCustomAttribute<ParameterAttribute>() != null)
+                .GroupBy(p => p.Name, StringComparer.OrdinalIgnoreCase)
+                .ToDictionary(g => g.Key, g => g.First(), StringComparer.OrdinalIgnoreCase));
+            var needed = false;
             foreach (var p in parameters)
-                if (!p.Cascading && p.Value != null && p.Value is not string && texts.ContainsKey(p.Name)) { needsText = true; break; }
-            if (!needsText) return base.SetParametersAsync(parameters);
+                if (!p.Cascading && NeedsConversion(props, p.Name, p.Value)) { needed = true; break; }
+            if (!needed) return base.SetParametersAsync(parameters);
 
             var values = new Dictionary<string, object>();
             foreach (var p in parameters)
             {
                 if (p.Cascading)
                 {
-                    GetType().GetProperty(p.Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(this, p.Value);
+                    for (var t = GetType(); t != null; t = t.BaseType)
+                    {
+                        var cascading = t.GetProperty(p.Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                        if (cascading == null) continue;
+                        cascading.SetValue(this, p.Value);
+                        break;
+                    }
                     continue;
                 }
-                values[p.Name] = p.Value != null && p.Value is not string && texts.ContainsKey(p.Name) ? p.Value.ToString() : p.Value;
+                values[p.Name] = NeedsConversion(props, p.Name, p.Value) ? Convert(props[p.Name].PropertyType, p.Value) : p.Value;
             }
             return base.SetParametersAsync(ParameterView.FromDictionary(values));
         }
 
-        // Unmatched values that an HTML element can carry: plain values and on* handlers.
+        static bool NeedsConversion(Dictionary<string, PropertyInfo> props, string name, object value)
+        {
+            if (value == null || !props.TryGetValue(name, out var prop) || prop.PropertyType.IsInstanceOfType(value)) return false;
+            var target = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
+            if (target == typeof(string)) return true;
+            return IsNumber(target) && IsNumber(value.GetType());
+        }
+
+        static bool IsNumber(Type t) => t.IsPrimitive && t != typeof(bool) && t != typeof(char) || t == typeof(decimal);
+
+        static object Convert(Type type, object value)
+        {
+            var target = Nullable.GetUnderlyingType(type) ?? type;
+            if (target == typeof(string)) return value.ToString();
+            return System.Convert.ChangeType(value, target, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        static readonly System.Text.RegularExpressions.Regex attributeName = new("^[A-Za-z_:][-A-Za-z0-9_:.]*$");
+
+        // Unmatched values that an HTML element can carry: plain values and on* handlers, under
+        // names a browser accepts.
         protected Dictionary<string, object> HtmlAttributes => AdditionalAttributes?
-            .Where(a => a.Key != "class")
+            .Where(a => a.Key != "class" && attributeName.IsMatch(a.Key))
             .Where(a => a.Key.StartsWith("on", StringComparison.Ordinal) || a.Value is null or string or bool || a.Value.GetType().IsPrimitive || a.Value is decimal)
             .ToDictionary(a => a.Key, a => a.Value);
 
@@ -56,15 +84,6 @@ namespace DevExpress.Blazor
             if (prop != null) return prop.GetValue(item);
             var field = type.GetField(name);
             return field?.GetValue(item);
-        }
-
-        protected static void WriteMember(object item, string name, object value)
-        {
-            if (item == null || string.IsNullOrEmpty(name)) return;
-            var prop = item.GetType().GetProperty(name);
-            if (prop != null && prop.CanWrite) { prop.SetValue(item, value); return; }
-            var field = item.GetType().GetField(name);
-            field?.SetValue(item, value);
         }
     }
 }
