@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class AlinanSiparisDetayResultModel
 {
-    public string _statu { get; set; }
+    public double _statu { get; set; }
     public string AAadi { get; set; }
     public string AAcik { get; set; }
     public string AnaBirim { get; set; }
@@ -88,9 +88,9 @@ public class AlinanSiparisDetayResultModel
     public string Sipkno { get; set; }
     public string Sipsat { get; set; }
     public string Sipsno { get; set; }
-    public string SipTopKal { get; set; }
-    public string SipTopKap { get; set; }
-    public string SipTopMik { get; set; }
+    public double SipTopKal { get; set; }
+    public double SipTopKap { get; set; }
+    public double SipTopMik { get; set; }
     public int Sira { get; set; }
     public int Sirano { get; set; }
     public string Skod { get; set; }

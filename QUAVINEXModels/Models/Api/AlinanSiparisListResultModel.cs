@@ -15,19 +15,19 @@ public class AlinanSiparisListResultModel
     public string DepoKodu { get; set; }
     public string DovizId { get; set; }
     public string DovizKodu { get; set; }
-    public string DovizKuru { get; set; }
-    public string DovizTutari { get; set; }
+    public double DovizKuru { get; set; }
+    public double DovizTutari { get; set; }
     public string FaturaAdres1 { get; set; }
     public string FaturaAdres2 { get; set; }
     public string FaturaCari { get; set; }
     public string FaturaVergiDairesi { get; set; }
     public string FaturaVergiNo { get; set; }
-    public string GelenSiparis { get; set; }
+    public bool GelenSiparis { get; set; }
     public string GuncellemeSaati { get; set; }
     public string GuncellemeTarihi { get; set; }
     public int Id { get; set; }
-    public string Kapat { get; set; }
-    public string KdvHaricTutar { get; set; }
+    public bool Kapat { get; set; }
+    public double KdvHaricTutar { get; set; }
     public bool Kesin { get; set; }
     public string Kod { get; set; }
     public string MsipNo { get; set; }

@@ -43,7 +43,7 @@ public class CariModel
     public int? hpidsat { get; set; }
     public string htur { get; set; }
     public int? id { get; set; }
-    public string Id { get; set; }
+    public DateTime? Id { get; set; }
     public string ilgili { get; set; }
     public double? iskoran { get; set; }
     public int? kayit_kullanici { get; set; }

@@ -8,7 +8,7 @@ public class FListemModel
     public DateTime bitis_tarih { get; set; }
     public string cari_adi { get; set; }
     public string cari_kodu { get; set; }
-    public string durum { get; set; }
+    public bool durum { get; set; }
     public string hareket_grup { get; set; }
     public int? id { get; set; }
     public string kdv_dahil { get; set; }

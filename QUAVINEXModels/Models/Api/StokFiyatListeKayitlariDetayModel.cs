@@ -6,24 +6,24 @@ public class StokFiyatListeKayitlariDetayModel
     public int? AlisDovizi { get; set; }
     public string Birim { get; set; }
     public string BrAlFiyat { get; set; }
-    public string BrSatFiyat { get; set; }
-    public string DipFiyat { get; set; }
+    public double? BrSatFiyat { get; set; }
+    public double? DipFiyat { get; set; }
     public string EAlisFiyat { get; set; }
     public string EDipFiyat { get; set; }
     public string ESatisFiyat { get; set; }
-    public string Ofiyat1 { get; set; }
-    public string Ofiyat2 { get; set; }
-    public string Ofiyat3 { get; set; }
-    public string Ofiyat4 { get; set; }
-    public string Ofiyat5 { get; set; }
-    public string Ofiyat6 { get; set; }
+    public double? Ofiyat1 { get; set; }
+    public double? Ofiyat2 { get; set; }
+    public double? Ofiyat3 { get; set; }
+    public double? Ofiyat4 { get; set; }
+    public double? Ofiyat5 { get; set; }
+    public double? Ofiyat6 { get; set; }
     public string OrtalamaMaliyet { get; set; }
     public string SatisDovizAd { get; set; }
     public int? SatisDovizi { get; set; }
     public string sbrmmik { get; set; }
     public int? sira { get; set; }
     public int? sirano { get; set; }
-    public string SonMaliyet { get; set; }
+    public double? SonMaliyet { get; set; }
     public string StokAdi { get; set; }
     public int? StokId { get; set; }
     public string StokKodu { get; set; }
