@@ -1,4 +1,3 @@
-using Client.Components.Enums;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Resources;
@@ -18,7 +17,7 @@ using System.Security.Claims;
 using System.Threading;
 using Client.Utilities;
 using BYMModels.Enums;
-using BYMModels.Models.BaseBussinesModels.ResultModels;
+using QUAVINEXModels.Models.BaseBussinesModels.ResultModels;
 using BYMModels.Utilities;
 using Client.Models.Results;
 using Client.Services;

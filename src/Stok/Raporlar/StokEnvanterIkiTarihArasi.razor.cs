@@ -1,9 +1,7 @@
 using QUAVINEXModels.Models.Api;
 using Client.Components.Interface;
-using Client.Models.Raporlar;
 using Client.Pages.SatisDagitim.Fatura.Raporlar;
 using Client.Services;
-using Client.Actions;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Mvc.Razor;
 using Microsoft.JSInterop;
@@ -12,7 +10,6 @@ namespace Client.Pages.Stok.Raporlar
 {
     public partial class StokEnvanterIkiTarihArasi : ComponentBase, ITabLayoutPage, IDisposable
     {
-        [Inject] private ApiService Api { get; set; }
         RenderFragment<Components.Models.TabPageLayoutFooterCreatingContext> _footerFragment;
 
         private Components.General.GridView grid { get; set; }

@@ -1,31 +1,24 @@
-using BlazorGenius.DxGridBuilder;
 using QUAVINEXModels.Models.Api;
 using Client.Components.Resources;
 using Client.Components.Utilities;
-using Client.Pages.Masraf;
 using Client.Pages.Stok.HizmetKart;
 using Client.Pages.Stok.StokKart;
 using Client.Pages.Stok.StokKartıMobil;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor;
-using Helpers.FormBuilder;
-using Helpers.FormBuilder.Enums;
-using Helpers.FormBuilder.Models;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using Starterkit._keenthemes.libs;
-using StockApp.Shared.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Net.Http;
 using System.Net.Http.Json;
 using System.Threading.Tasks;
-using static Client.Pages.Reports.ReportListForm;
 namespace Client.Pages.Stok.StokKartıMobil
 {
     public partial class StokKartMobil

@@ -1,5 +1,5 @@
-// Stand-in for the DevExpress grid, written from the callers: the grid's state (rows, columns,
-// selection, focus, editing, paging) and the calls the code makes on it.
+// Stand-in for the DevExpress grid, written from the callers: the grid's state and the calls made on it.
+// Rows, columns, selection, focus, editing and paging live here; DxGrid.razor draws them.
 using System.Collections;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -14,15 +14,17 @@ namespace DevExpress.Blazor
         [Parameter] public object Data { get; set; }
         [Parameter] public RenderFragment Columns { get; set; }
         [Parameter] public RenderFragment FormatConditions { get; set; }
+        [Parameter] public RenderFragment KeyboardSupport { get; set; }
         [Parameter] public string KeyFieldName { get; set; }
         [Parameter] public string CssClass { get; set; }
         [Parameter] public Enum EditMode { get; set; }
         [Parameter] public Enum SelectionMode { get; set; }
         [Parameter] public bool AllowSelectRowByClick { get; set; }
         [Parameter] public bool FocusedRowEnabled { get; set; }
-        [Parameter] public object SelectedDataItem { get; set; }
+        // Read back, these give the grid's current selection; set, they replace it.
+        [Parameter] public object SelectedDataItem { get => selection.LastOrDefault(); set => incomingSelectedDataItem = value; }
         [Parameter] public EventCallback<object> SelectedDataItemChanged { get; set; }
-        [Parameter] public IReadOnlyList<object> SelectedDataItems { get; set; }
+        [Parameter] public IReadOnlyList<object> SelectedDataItems { get => selection.ToList(); set => incomingSelectedDataItems = value; }
         [Parameter] public EventCallback<IReadOnlyList<object>> SelectedDataItemsChanged { get; set; }
         [Parameter] public EventCallback<GridFocusedRowChangedEventArgs> FocusedRowChanged { get; set; }
         [Parameter] public EventCallback<GridRowClickEventArgs> RowClick { get; set; }
@@ -43,6 +45,7 @@ namespace DevExpress.Blazor
         [Parameter] public RenderFragment<GridDataColumnCellDisplayTemplateContext> DataColumnCellDisplayTemplate { get; set; }
         [Parameter] public RenderFragment<GridDataColumnCellEditTemplateContext> DataColumnCellEditTemplate { get; set; }
         [Parameter] public GridEditNewRowPosition EditNewRowPosition { get; set; }
+        [Parameter] public GridNewItemRowPosition NewItemRowPosition { get; set; }
         [Parameter] public GridEnterKeyDirection EnterKeyDirection { get; set; }
         [Parameter] public bool EditOnKeyPress { get; set; }
         [Parameter] public int PageSize { get; set; } = 20;
@@ -99,7 +102,10 @@ namespace DevExpress.Blazor
         private CancellationTokenSource loadCancellation;
 
         private readonly List<object> selection = new();
+        private IReadOnlyList<object> incomingSelectedDataItems;
+        private object incomingSelectedDataItem;
         private IReadOnlyList<object> lastSelectedDataItemsParameter;
+        private List<object> lastSelectedDataItemsSnapshot = new();
         private object lastSelectedDataItemParameter;
         private int focusedIndex = -1;
 
@@ -125,6 +131,12 @@ namespace DevExpress.Blazor
         public object FocusedDataItem => GetFocusedDataItem();
         public int FocusedRowVisibleIndex => focusedIndex;
 
+        public override Task SetParametersAsync(ParameterView parameters)
+        {
+            GridParameters.Apply(this, parameters);
+            return base.SetParametersAsync(ParameterView.Empty);
+        }
+
         protected override void OnInitialized()
         {
             currentPageIndex = PageIndex;
@@ -135,22 +147,26 @@ namespace DevExpress.Blazor
         protected override void OnParametersSet()
         {
             if (PageSize > 0 && PageSize != currentPageSize) { currentPageSize = PageSize; currentPageIndex = 0; }
-            if (!ReferenceEquals(SelectedDataItems, lastSelectedDataItemsParameter))
+            // The page's list wins when it is another list, or the same list changed by the page.
+            if (!ReferenceEquals(incomingSelectedDataItems, lastSelectedDataItemsParameter)
+                || (incomingSelectedDataItems != null && !incomingSelectedDataItems.SequenceEqual(lastSelectedDataItemsSnapshot)))
             {
-                lastSelectedDataItemsParameter = SelectedDataItems;
-                if (SelectedDataItems != null && !ReferenceEquals(SelectedDataItems, selection))
+                lastSelectedDataItemsParameter = incomingSelectedDataItems;
+                lastSelectedDataItemsSnapshot = incomingSelectedDataItems?.ToList() ?? new List<object>();
+                if (incomingSelectedDataItems != null)
                 {
+                    var items = incomingSelectedDataItems.Where(i => i != null).ToList();
                     selection.Clear();
-                    selection.AddRange(SelectedDataItems.Where(i => i != null));
+                    selection.AddRange(items);
                 }
             }
-            if (!Equals(SelectedDataItem, lastSelectedDataItemParameter))
+            if (!Equals(incomingSelectedDataItem, lastSelectedDataItemParameter))
             {
-                lastSelectedDataItemParameter = SelectedDataItem;
-                if (SelectedDataItem != null && !selection.Any(s => SameItem(s, SelectedDataItem)))
+                lastSelectedDataItemParameter = incomingSelectedDataItem;
+                if (incomingSelectedDataItem != null && !selection.Any(s => SameItem(s, incomingSelectedDataItem)))
                 {
                     if (Selection == GridSelectionKind.Single) selection.Clear();
-                    selection.Add(SelectedDataItem);
+                    selection.Add(incomingSelectedDataItem);
                 }
             }
             remoteSource = Data as IGridRemoteSource;
@@ -255,7 +271,7 @@ namespace DevExpress.Blazor
             totalCount = rows.Count;
             itemCountOverride = null;
             if (focusedIndex >= rows.Count) focusedIndex = rows.Count - 1;
-            if (FocusedRowEnabled && focusedIndex < 0 && rows.Count > 0) focusedIndex = 0;
+            if (FocusedRowEnabled && focusedIndex < 0 && rows.Count > 0) FocusFirstRow(0);
             var pages = PageCount();
             if (currentPageIndex >= pages) currentPageIndex = Math.Max(0, pages - 1);
         }
@@ -282,7 +298,8 @@ namespace DevExpress.Blazor
 
         internal string CellText(DxGridDataColumn column, object item) => GridData.Format(CellValue(column, item), column.DisplayFormat);
 
-        private bool Paged => !ShowAllRows && (remoteSource != null || !VirtualScrollingEnabled) && currentPageSize > 0;
+        // A remote source is always read a page at a time; local rows are paged only with a visible pager.
+        private bool Paged => !ShowAllRows && (remoteSource != null || (!VirtualScrollingEnabled && PagerVisible)) && currentPageSize > 0;
         private int PageCount() => Paged ? Math.Max(1, (ItemCount + currentPageSize - 1) / currentPageSize) : 1;
         private int FirstVisibleIndex => Paged ? currentPageIndex * currentPageSize : 0;
 
@@ -369,6 +386,9 @@ namespace DevExpress.Blazor
         private async Task LoadRemoteAsync(IGridRemoteSource source, GridRemoteLoadOptions options, int version, CancellationToken token)
         {
             GridRemoteResult result;
+            // The loader runs after the current render, not inside it: loaders update their page.
+            await Task.Yield();
+            if (version != loadVersion) return;
             try
             {
                 result = await source.LoadAsync(options, token);
@@ -376,7 +396,7 @@ namespace DevExpress.Blazor
             catch (OperationCanceledException) { return; }
             catch (Exception ex)
             {
-                if (!source.HandleException(ex)) throw;
+                if (!source.HandleException(ex)) await DispatchExceptionAsync(ex);
                 result = new GridRemoteResult(new List<object>(), 0);
             }
             await InvokeAsync(() =>
@@ -388,7 +408,7 @@ namespace DevExpress.Blazor
                 itemCountOverride = null;
                 if (focusedIndex >= 0 && (focusedIndex < remoteSkip || focusedIndex >= remoteSkip + rows.Count))
                     focusedIndex = rows.Count > 0 ? remoteSkip : -1;
-                if (FocusedRowEnabled && focusedIndex < 0 && rows.Count > 0) focusedIndex = remoteSkip;
+                if (FocusedRowEnabled && focusedIndex < 0 && rows.Count > 0) FocusFirstRow(remoteSkip);
                 StateHasChanged();
             });
         }
@@ -473,10 +493,15 @@ namespace DevExpress.Blazor
             {
                 var ka = GridData.ReadValue(a, KeyFieldName);
                 var kb = GridData.ReadValue(b, KeyFieldName);
-                if (ka != null || kb != null) return Equals(ka, kb) && a.GetType() == b.GetType();
+                // Rows not saved yet share an empty key, so only a real key makes two rows the same.
+                if (IsEmptyKey(ka) || IsEmptyKey(kb)) return false;
+                return Equals(ka, kb) && a.GetType() == b.GetType();
             }
             return a.GetType().IsValueType && a.Equals(b);
         }
+
+        private static bool IsEmptyKey(object key) =>
+            key == null || (key is string s && s.Length == 0) || (GridData.IsNumeric(key) && System.Convert.ToDecimal(key) == 0) || (key is Guid g && g == Guid.Empty);
 
         public bool IsDataItemSelected(object dataItem) => selection.Any(s => SameItem(s, dataItem));
         public bool IsRowSelected(int visibleIndex) => IsDataItemSelected(GetDataItem(visibleIndex));
@@ -512,6 +537,7 @@ namespace DevExpress.Blazor
             if (added.Count == 0 && removed.Count == 0) return;
             var list = new GridSelectionList(selection.ToList(), added, removed);
             lastSelectedDataItemsParameter = list;
+            lastSelectedDataItemsSnapshot = list.ToList();
             var single = selection.LastOrDefault();
             lastSelectedDataItemParameter = single;
             await SelectedDataItemChanged.InvokeAsync(single);
@@ -567,6 +593,15 @@ namespace DevExpress.Blazor
         public void FocusMasterRow(int visibleIndex) => _ = FocusRowAsync(visibleIndex);
         public Task SetFocusedDataItemAsync(object dataItem) => FocusRowAsync(VisibleIndexOf(dataItem));
 
+        // The first row takes the focus when rows arrive; the page hears of it as of any focus move.
+        private void FocusFirstRow(int visibleIndex)
+        {
+            focusedIndex = visibleIndex;
+            if (!FocusedRowChanged.HasDelegate) return;
+            var args = new GridFocusedRowChangedEventArgs { Grid = this, VisibleIndex = visibleIndex, DataItem = GetDataItem(visibleIndex) };
+            _ = InvokeAsync(() => FocusedRowChanged.InvokeAsync(args));
+        }
+
         private async Task FocusRowAsync(int visibleIndex)
         {
             if (visibleIndex < 0 || visibleIndex >= GetVisibleRowCount() || visibleIndex == focusedIndex) return;
@@ -586,7 +621,9 @@ namespace DevExpress.Blazor
                 var item = GetDataItem(visibleIndex);
                 if (item != null)
                 {
-                    if (Selection == GridSelectionKind.Multiple && (e.CtrlKey || e.MetaKey))
+                    // With a selection column, a click ticks or clears the row's box like the box itself.
+                    bool toggles = e.CtrlKey || e.MetaKey || columns.Any(c => c is DxGridSelectionColumn && c.Visible);
+                    if (Selection == GridSelectionKind.Multiple && toggles)
                         await SelectDataItemAsync(item, !IsDataItemSelected(item));
                     else
                         await ChangeSelection(new[] { item }, null, true);
@@ -605,6 +642,10 @@ namespace DevExpress.Blazor
             RowDoubleClick.InvokeAsync(new GridRowClickEventArgs(this, visibleIndex, column, e));
 
         public Task InvokeRowDoubleClick(int visibleIndex) => OnRowDoubleClick(visibleIndex, null, new MouseEventArgs());
+
+        // Raises RowDoubleClick as if the row's cell in the given column were double-clicked.
+        public Task InvokeRowDoubleClick(int visibleIndex, IGridColumn column, bool ctrlKey, bool shiftKey, InputDevice inputDevice) =>
+            OnRowDoubleClick(visibleIndex, column as DxGridColumn, new MouseEventArgs { CtrlKey = ctrlKey, ShiftKey = shiftKey, Detail = 2 });
 
         private async Task OnKeyDown(KeyboardEventArgs e)
         {
@@ -631,7 +672,7 @@ namespace DevExpress.Blazor
 
         public EditContext GetEditContext() => editContext;
         public GridEditFormTemplateContext GetEditFormTemplateContext(int visibleIndex) =>
-            IsEditing() ? new GridEditFormTemplateContext(this, visibleIndex, editingItem, editModel, editContext) : null;
+            IsEditing() && (editingIndex == visibleIndex) ? new GridEditFormTemplateContext(this, visibleIndex, editingItem, editModel, editContext, editingColumn) : null;
         public object GetEditModel() => editModel;
         public bool IsEditing() => editModel != null;
         public bool IsEditingNewRow() => editModel != null && editingNew;
@@ -653,6 +694,11 @@ namespace DevExpress.Blazor
                     return;
                 }
                 if (!await EndCurrentEdit()) return;
+                // Saving may have re-sorted or replaced the rows, so the row is looked up again.
+                var again = VisibleIndexOf(item);
+                if (again >= 0) visibleIndex = again;
+                item = GetDataItem(visibleIndex);
+                if (item == null) return;
             }
             var e = new GridCustomizeEditModelEventArgs { Grid = this, DataItem = item, EditModel = GridData.Copy(item), IsNew = false };
             await CustomizeEditModel.InvokeAsync(e);
@@ -674,7 +720,8 @@ namespace DevExpress.Blazor
             BeginEdit(null, e.EditModel, NewRowIndex(), true, firstEditable);
         }
 
-        private int NewRowIndex() => EditNewRowPosition == GridEditNewRowPosition.Bottom ? GetVisibleRowCount() : -1;
+        private bool NewRowAtBottom => EditNewRowPosition == GridEditNewRowPosition.Bottom || NewItemRowPosition == GridNewItemRowPosition.Bottom;
+        private int NewRowIndex() => NewRowAtBottom ? GetVisibleRowCount() : -1;
 
         private DxGridDataColumn FindDataColumn(string fieldName) => string.IsNullOrEmpty(fieldName) ? null
             : columns.OfType<DxGridDataColumn>().FirstOrDefault(c => c.FieldName == fieldName || c.Name == fieldName);
@@ -687,8 +734,10 @@ namespace DevExpress.Blazor
             if (editContext != null && ValidationEnabled) editContext.EnableDataAnnotationsValidation(Services);
             editingIndex = visibleIndex;
             editingNew = isNew;
-            editingColumn = column;
-            if (isNew && EditNewRowPosition == GridEditNewRowPosition.Bottom && Paged) currentPageIndex = PageCount() - 1;
+            editingColumn = column ?? (Editing == GridEditKind.EditCell
+                ? columns.OfType<DxGridDataColumn>().Where(c => c.Visible && !c.ReadOnly && c.DataRowEditorVisible).OrderBy(c => c.Sequence).FirstOrDefault()
+                : null);
+            if (isNew && NewRowAtBottom && Paged) currentPageIndex = PageCount() - 1;
             StateHasChanged();
         }
 
@@ -760,6 +809,14 @@ namespace DevExpress.Blazor
             Reload();
         }
 
+        public async Task<TResult> ExecuteOperationAsync<TResult>(Func<IEnumerable<object>, Task<TResult>> operation)
+        {
+            var items = selection.Count > 0 ? selection.ToList() : rows.ToList();
+            var result = await operation(items);
+            Reload();
+            return result;
+        }
+
         // ----- rendering helpers -----
 
         private string RowCss(int visibleIndex, object item)
@@ -779,14 +836,22 @@ namespace DevExpress.Blazor
             return (e.CssClass, e.Style);
         }
 
+        private readonly Dictionary<DxGridDataColumn, (List<object> Rows, GridTextAlignment Alignment)> autoAlignments = new();
+
+        // A column without an alignment is right-aligned when its values are numbers.
         internal string AlignmentCss(IGridColumn column)
         {
             if (column is not DxGridDataColumn data) return null;
             var align = data.TextAlignment;
             if (align == GridTextAlignment.Auto)
             {
-                var sample = rows.Select(r => CellValue(data, r)).FirstOrDefault(v => v != null);
-                align = GridData.IsNumeric(sample) ? GridTextAlignment.Right : GridTextAlignment.Left;
+                if (!autoAlignments.TryGetValue(data, out var known) || !ReferenceEquals(known.Rows, rows))
+                {
+                    var sample = rows.Select(r => CellValue(data, r)).FirstOrDefault(v => v != null);
+                    known = (rows, GridData.IsNumeric(sample) ? GridTextAlignment.Right : GridTextAlignment.Left);
+                    autoAlignments[data] = known;
+                }
+                align = known.Alignment;
             }
             return align switch
             {
