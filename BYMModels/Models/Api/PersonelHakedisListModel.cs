@@ -2,7 +2,7 @@ namespace BYMModels.Models.Api;
 
 public class PersonelHakedisListModel
 {
-    public string hakedisler { get; set; }
-    public string kesintiler { get; set; }
-    public string odemeler { get; set; }
+    public long? hakedisler { get; set; }
+    public long? kesintiler { get; set; }
+    public long? odemeler { get; set; }
 }

@@ -32,7 +32,7 @@ public class StokModel
     public string atr7_2 { get; set; }
     public string atr8_2 { get; set; }
     public string atr9_2 { get; set; }
-    public string birim { get; set; }
+    public StokBirimModel birim { get; set; }
     public string birim_id { get; set; }
     public string degistiren_kullanici { get; set; }
     public string degistirilme_saati { get; set; }

@@ -4,5 +4,5 @@ namespace QUAVINEXModels.Models.Rapor;
 
 public class CariHesapEkstresiStokDetayli : IReportModel
 {
-    public string ekstre { get; set; }
+    public List<Dictionary<string, object>> ekstre { get; set; }
 }

@@ -4,5 +4,5 @@ namespace QUAVINEXModels.Models.Rapor;
 
 public class ProjeHesapEkstresiStokDetayliRapor : IReportModel
 {
-    public string rapor { get; set; }
+    public List<ProjeHesapEkstresiStokDetayliRaporList> rapor { get; set; }
 }

@@ -4,5 +4,5 @@ namespace QUAVINEXModels.Models.Rapor;
 
 public class ProjeHesapEkstresiStokDetaysizRapor : IReportModel
 {
-    public string rapor { get; set; }
+    public List<ProjeHesapEkstresiStokDetaysizRaporList> rapor { get; set; }
 }

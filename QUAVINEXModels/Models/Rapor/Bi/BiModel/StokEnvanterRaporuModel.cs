@@ -8,9 +8,9 @@ public class StokEnvanterRaporuModel
     public string Barkod { get; set; }
     public string Birim { get; set; }
     public string Birim1 { get; set; }
-    public double Birim1Carpan { get; set; }
+    public double? Birim1Carpan { get; set; }
     public string Birim2 { get; set; }
-    public double Birim2Carpan { get; set; }
+    public double? Birim2Carpan { get; set; }
     public string Grup { get; set; }
     public string Grup1 { get; set; }
     public string Grup2 { get; set; }
