@@ -9,7 +9,6 @@ using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Models;
 using Client.Models.Results;
-using Client.Pages.Stok.Stok;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor;
@@ -21,7 +20,6 @@ using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using System.Linq.Expressions;
 using System.Net;
-using static Client.Pages.Stok.Stok.Stok.StokHareket;
 
 namespace Client.Pages.Stok.AbonelikTanimi
 {

@@ -1,5 +1,4 @@
 using lib;
-using Client.Components.DynoForms;
 using Client.Utilities;
 using QUAVINEXModels.Models;
 using DevExpress.Blazor;
@@ -448,7 +447,7 @@ namespace Client.Pages.Uretim.IsEmri
                         {
                             stok_id = kaynak.mamul_stok_id,
                             stok_adi = kaynakAdi,
-                            stok = new Client.Components.General.StokMamulResultModel
+                            stok = new StokMamulResultModel
                             {
                                 id = mamul?.id ?? 0,
                                 adi = mamul?.adi,

@@ -1,5 +1,5 @@
-// Stand-in for the DevExpress grid, written from the callers: the grid's state (rows, columns,
-// selection, focus, editing, paging) and the calls the code makes on it.
+// Stand-in for the DevExpress grid, written from the callers: the grid's state and the calls made on it.
+// Rows, columns, selection, focus, editing and paging live here; DxGrid.razor draws them.
 using System.Collections;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -807,6 +807,14 @@ namespace DevExpress.Blazor
             var items = selection.Count > 0 ? selection.ToList() : rows.ToList();
             await operation(items);
             Reload();
+        }
+
+        public async Task<TResult> ExecuteOperationAsync<TResult>(Func<IEnumerable<object>, Task<TResult>> operation)
+        {
+            var items = selection.Count > 0 ? selection.ToList() : rows.ToList();
+            var result = await operation(items);
+            Reload();
+            return result;
         }
 
         // ----- rendering helpers -----
