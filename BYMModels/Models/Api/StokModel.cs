@@ -32,7 +32,7 @@ public class StokModel
     public string atr7_2 { get; set; }
     public string atr8_2 { get; set; }
     public string atr9_2 { get; set; }
-    public StokBirimModel birim { get; set; }
+    public Birim birim { get; set; }
     public string birim_id { get; set; }
     public string degistiren_kullanici { get; set; }
     public string degistirilme_saati { get; set; }
@@ -61,4 +61,13 @@ public class StokModel
     public static implicit operator StokModel(QUAVINEXModels.Models.Api.StokModel model) => BYMModels.Utilities.ModelCopy.To<StokModel>(model);
 
     public static implicit operator QUAVINEXModels.Models.Api.StokModel(StokModel model) => BYMModels.Utilities.ModelCopy.To<QUAVINEXModels.Models.Api.StokModel>(model);
+
+    /// <summary>
+    /// The unit of the card: its name and its pointer (the unit's position among the card's units).
+    /// </summary>
+    public class Birim
+    {
+        public string adi { get; set; }
+        public string pntr { get; set; }
+    }
 }

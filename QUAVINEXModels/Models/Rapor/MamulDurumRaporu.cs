@@ -4,5 +4,5 @@ namespace QUAVINEXModels.Models.Rapor;
 
 public class MamulDurumRaporu : IReportModel
 {
-    public List<QUAVINEXModels.Models.Rapor.MamulDurumRaporuList> rapor { get; set; }
+    public List<MamulDurumRaporuList> rapor { get; set; }
 }

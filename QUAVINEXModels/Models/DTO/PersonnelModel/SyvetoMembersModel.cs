@@ -2,5 +2,5 @@ namespace QUAVINEXModels.Models.DTO.PersonnelModel;
 
 public class SyvetoMembersModel
 {
-    public List<QUAVINEXModels.Models.DTO.PersonnelModel.SyvetoMembersDatum> data { get; set; }
+    public List<SyvetoMembersDatum> data { get; set; }
 }
