@@ -103,6 +103,8 @@ namespace Client.Components.General
 
         public Task OpenPage<T>(params (string, object)[] parameters) => Open(typeof(T), null, false, parameters);
 
+        public Task OpenPage<T>(TabPageParameter parameter) => Open(typeof(T), null, false, parameter);
+
         /// <summary>
         /// Opens the page with the given page as its Parent. The parent is typed object so that a
         /// single target-typed parameter, OpenPage&lt;T&gt;(new("id", 1)), still picks the overload above.
