@@ -1,3 +1,10 @@
+using Client.Components.Interface;
+using Client.Components.Models;
+using Client.Components.Resources;
+using Client.Components.Utilities;
+using Client.Services;
+using Starterkit._keenthemes.libs;
+
 namespace Client.Pages.FinansYonetimi.Cari;
 
 public partial class CariHesapIslemleri : ComponentBase, ITabLayoutPage, IDisposable

@@ -1,3 +1,5 @@
+using Client.Components.Utilities;
+
 namespace Client.Pages.SatisDagitim.Fatura;
 
 public partial class SatisFaturasiYeni

@@ -1,3 +1,4 @@
+using Client.Components.Utilities;
 using Client.Models.Results;
 using Client.Pages.SatisDagitim.Components;
 using Client.Pages.Stok.StokKart;

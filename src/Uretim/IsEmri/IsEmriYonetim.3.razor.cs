@@ -1,3 +1,4 @@
+using Client.Components.Interface;
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;

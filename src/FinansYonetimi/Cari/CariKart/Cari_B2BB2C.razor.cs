@@ -1,3 +1,4 @@
+using Client.Components.Utilities;
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models;
 using QUAVINEXModels.Models.Api;
