@@ -31,7 +31,13 @@ namespace DevExpress.Blazor
             {
                 if (p.Cascading)
                 {
-                    GetType().GetProperty(p.Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(this, p.Value);
+                    for (var t = GetType(); t != null; t = t.BaseType)
+                    {
+                        var cascading = t.GetProperty(p.Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                        if (cascading == null) continue;
+                        cascading.SetValue(this, p.Value);
+                        break;
+                    }
                     continue;
                 }
                 values[p.Name] = NeedsConversion(props, p.Name, p.Value) ? Convert(props[p.Name].PropertyType, p.Value) : p.Value;
@@ -56,9 +62,12 @@ namespace DevExpress.Blazor
             return System.Convert.ChangeType(value, target, System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        // Unmatched values that an HTML element can carry: plain values and on* handlers.
+        static readonly System.Text.RegularExpressions.Regex attributeName = new("^[A-Za-z_:][-A-Za-z0-9_:.]*$");
+
+        // Unmatched values that an HTML element can carry: plain values and on* handlers, under
+        // names a browser accepts.
         protected Dictionary<string, object> HtmlAttributes => AdditionalAttributes?
-            .Where(a => a.Key != "class")
+            .Where(a => a.Key != "class" && attributeName.IsMatch(a.Key))
             .Where(a => a.Key.StartsWith("on", StringComparison.Ordinal) || a.Value is null or string or bool || a.Value.GetType().IsPrimitive || a.Value is decimal)
             .ToDictionary(a => a.Key, a => a.Value);
 
@@ -75,15 +84,6 @@ namespace DevExpress.Blazor
             if (prop != null) return prop.GetValue(item);
             var field = type.GetField(name);
             return field?.GetValue(item);
-        }
-
-        protected static void WriteMember(object item, string name, object value)
-        {
-            if (item == null || string.IsNullOrEmpty(name)) return;
-            var prop = item.GetType().GetProperty(name);
-            if (prop != null && prop.CanWrite) { prop.SetValue(item, value); return; }
-            var field = item.GetType().GetField(name);
-            field?.SetValue(item, value);
         }
     }
 }
