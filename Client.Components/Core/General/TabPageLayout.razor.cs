@@ -114,7 +114,10 @@ namespace Client.Components.General
         public Task OpenPage<T>(object parent, bool popup, params (string, object)[] parameters)
             => Open(typeof(T), parent as ITabLayoutPage, true, popup ? parameters.Append(("FromPopup", (object)true)).ToArray() : parameters);
 
-        private async Task Open(Type type, ITabLayoutPage parent, bool parentGiven, (string, object)[] parameters)
+        private Task Open(Type type, ITabLayoutPage parent, bool parentGiven, (string, object)[] parameters)
+            => InvokeAsync(() => OpenCore(type, parent, parentGiven, parameters));
+
+        private async Task OpenCore(Type type, ITabLayoutPage parent, bool parentGiven, (string, object)[] parameters)
         {
             if (type == null || !typeof(IComponent).IsAssignableFrom(type) || type.IsAbstract)
                 return;
@@ -285,7 +288,10 @@ namespace Client.Components.General
         /// Closes the page's tab or popup. With askQuestion the page may ask about unsaved changes
         /// first and keep itself open (OnClosingPage, Cancel).
         /// </summary>
-        public async Task ClosePage(ITabLayoutPage page, bool askQuestion = false)
+        public Task ClosePage(ITabLayoutPage page, bool askQuestion = false)
+            => InvokeAsync(() => ClosePageCore(page, askQuestion));
+
+        private async Task ClosePageCore(ITabLayoutPage page, bool askQuestion)
         {
             var item = Find(page);
             if (item == null)
@@ -329,14 +335,14 @@ namespace Client.Components.General
         /// Closes every open popup page without asking. A following SendPopupData goes to the page
         /// the first of them was opened from.
         /// </summary>
-        public async Task ClosePopups()
+        public Task ClosePopups() => InvokeAsync(() =>
         {
             if (popups.Count == 0)
                 return;
             lastPopupParent = popups[0].Parent;
             popups.Clear();
-            await InvokeAsync(StateHasChanged);
-        }
+            StateHasChanged();
+        });
 
         #endregion
 
@@ -381,7 +387,9 @@ namespace Client.Components.General
         /// <summary>
         /// Hands the row chosen in a popup page to the page that opened the popup.
         /// </summary>
-        public async Task SendPopupData<T>(T data)
+        public Task SendPopupData<T>(T data) => InvokeAsync(() => SendPopupDataCore(data));
+
+        private async Task SendPopupDataCore<T>(T data)
         {
             var target = lastPopupParent;
             if (target == null && popups.Count > 0)

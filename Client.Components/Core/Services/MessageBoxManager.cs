@@ -3,8 +3,10 @@ using Client.Components.Utilities;
 namespace Client.Services
 {
     /// <summary>
-    /// Session-wide message box: the app's MessageBoxModal draws the request and completes it with
-    /// the button the user chose. Without a modal on the page every call answers None.
+    /// Session-wide message box: the app's MessageBoxModal draws the request. A question waits for
+    /// the button the user chose; a plain message (error, info, ...) returns once it is on the
+    /// screen, so callers that block on it do not hold up the page. Without a modal on the page
+    /// every call answers None.
     /// </summary>
     public class MessageBoxManager
     {
@@ -19,12 +21,20 @@ namespace Client.Services
 
         public Task<DialogResult> ShowQuestion(string text, string caption = "Soru") => Show(text, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
-        public Task<DialogResult> ShowError(string text, string caption = "Hata") => Show(text, caption, MessageBoxButtons.Ok, MessageBoxIcon.Error);
+        public Task<DialogResult> ShowError(string text, string caption = "Hata") => Notify(text, caption, MessageBoxIcon.Error);
 
-        public Task<DialogResult> ShowWarning(string text, string caption = "Uyarı") => Show(text, caption, MessageBoxButtons.Ok, MessageBoxIcon.Warning);
+        public Task<DialogResult> ShowWarning(string text, string caption = "Uyarı") => Notify(text, caption, MessageBoxIcon.Warning);
 
-        public Task<DialogResult> ShowInfo(string text, string caption = "Bilgi") => Show(text, caption, MessageBoxButtons.Ok, MessageBoxIcon.Info);
+        public Task<DialogResult> ShowInfo(string text, string caption = "Bilgi") => Notify(text, caption, MessageBoxIcon.Info);
 
-        public Task<DialogResult> ShowSuccess(string text, string caption = "Başarılı") => Show(text, caption, MessageBoxButtons.Ok, MessageBoxIcon.Success);
+        public Task<DialogResult> ShowSuccess(string text, string caption = "Başarılı") => Notify(text, caption, MessageBoxIcon.Success);
+
+        private Task<DialogResult> Notify(string text, string caption, MessageBoxIcon icon)
+        {
+            if (Handler == null)
+                return Task.FromResult(DialogResult.None);
+            _ = Handler(text, caption, MessageBoxButtons.Ok, icon);
+            return Task.FromResult(DialogResult.Ok);
+        }
     }
 }
