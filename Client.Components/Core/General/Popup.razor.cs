@@ -7,7 +7,7 @@ namespace Client.Components.General
     /// The screens' modal window: header, body and footer templates, opened with Show and closed
     /// with Close (or by the user, as the settings allow).
     /// </summary>
-    public partial class Popup : ComponentBase
+    public partial class Popup : QuavinexComponentBase
     {
         private DxPopup popup;
         private bool visible;
