@@ -29,11 +29,10 @@ namespace Client.Components.General
         [Parameter] public bool ShowColumnHeaders { get; set; } = true;
         [Parameter] public string DisplayFormat { get; set; }
         [Parameter] public string EditorDisplayFormatString { get; set; }
-        [Parameter] public GridNewItemRowPosition NewItemRowPosition { get; set; }
         [Parameter] public EventCallback RowRemoved { get; set; }
         [Parameter] public RenderFragment<GridDataColumnCellDisplayTemplateContext> CellDisplayTemplate { get; set; }
         [Parameter] public RenderFragment<GridDataColumnCellEditTemplateContext> CellEditTemplate { get; set; }
-        [Parameter] public RenderFragment KeyboardSupport { get; set; }
+
         [Parameter] public EventCallback<object> CommittingNewItem { get; set; }
         [Parameter] public EventCallback<object> CommittingEditItem { get; set; }
 
@@ -66,7 +65,6 @@ namespace Client.Components.General
             builder.AddComponentParameter(3, "ChildContent", (RenderFragment)(icerik =>
             {
                 base.BuildRenderTree(icerik);
-                icerik.AddContent(6, KeyboardSupport);
                 if (MenuAcik)
                 {
                     icerik.OpenComponent<GridRowContextMenu>(4);

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Linq.Expressions;
 using Client.Components.General.Y_Grid;
+using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Utilities;
 using Microsoft.AspNetCore.Components;
@@ -11,7 +12,7 @@ namespace Client.Components.General
     // Liste sayfasını FromPopup ile açıp seçilen satırı SendPopupData üzerinden alan seçim kutularının ortak kısmı.
     public abstract class PageSelectBoxBase<TModel, TPage> : ComponentBase, ISelectBoxSource
     {
-        [Inject] protected IServiceProvider Services { get; set; }
+        [Inject] protected TabLayoutManager TabLayoutManager { get; set; }
         [Inject] protected SelectBoxManager SelectBoxManager { get; set; }
 
         [Parameter] public int? Value { get; set; }
@@ -31,7 +32,7 @@ namespace Client.Components.General
         [Parameter] public bool InGrid { get; set; }
         [Parameter] public bool ListOnly { get; set; }
         [Parameter] public bool? ShowValidationIcon { get; set; }
-        [Parameter] public object CurrentPage { get; set; }
+        [Parameter] public ITabLayoutPage CurrentPage { get; set; }
         [Parameter] public List<Func<object, Task>> PageFunctions { get; set; }
         [Parameter] public (string, object)[] PageParameters { get; set; }
         [Parameter] public EventCallback<SelectBoxSelectingEventArgs<TModel>> Selecting { get; set; }
@@ -132,15 +133,19 @@ namespace Client.Components.General
         public async Task OpenPopupPage()
         {
             if (Kilitli || !SayfaVar) return;
-            var fonksiyonlar = PageFunctions ?? SekmeBaglantisi.SecimFonksiyonlari(CurrentPage);
+            var fonksiyonlar = PageFunctions ?? CurrentPage?.PageSelectBox_PopupSelectFunctions;
             if (fonksiyonlar != null)
             {
                 fonksiyonlar.Clear();
                 fonksiyonlar.Add(PopupVerisiGeldi);
             }
-            var parametreler = new List<(string, object)> { ("FromPopup", true) };
-            if (PageParameters != null) parametreler.AddRange(PageParameters);
-            await SekmeBaglantisi.SayfaAc<TPage>(Services, parametreler.ToArray());
+            var layout = TabLayoutManager?.GetTabLayout();
+            if (layout == null) return;
+            var parametreler = PageParameters ?? Array.Empty<(string, object)>();
+            if (CurrentPage != null)
+                await layout.OpenPage<TPage>(CurrentPage, true, parametreler);
+            else
+                await layout.OpenPage<TPage>(parametreler.Append(("FromPopup", (object)true)).ToArray());
         }
 
         protected virtual async Task PopupVerisiGeldi(object veri)
