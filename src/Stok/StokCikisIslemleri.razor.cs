@@ -54,7 +54,7 @@ namespace Client.Pages.Stok
             TabPageLayout? pageLayout = TabPageManager.GetTabLayout();
             if (pageLayout is not null)
             {
-                await pageLayout.OpenPage<StokGirisIslemleriKayit>(("id", (object)id), ("tur", (object)tur));
+                await pageLayout.OpenPage<StokGirisIslemleriKayit.StokGirisIslemleriKayit>(("id", (object)id), ("tur", (object)tur));
             }
         }
 
