@@ -433,9 +433,11 @@ public class Kayitlar
         return sonuc.ToList();
     }
 
-    private Cevap Sayfali(ApiRequest r, string tablo, string ust)
+    private Cevap Sayfali(ApiRequest r, string tablo, string ust) => Sayfali(r, store.Kayitlar(tablo), ust);
+
+    /// <summary>The pagerlist answer over the given rows (a table's records or rows made from them).</summary>
+    public Cevap Sayfali(ApiRequest r, JArray kayitlar, string ust)
     {
-        var kayitlar = store.Kayitlar(tablo);
         var p = new Dictionary<string, List<string>>(r.Parametreler, StringComparer.OrdinalIgnoreCase);
         var liste = Filtrele(kayitlar, p, ust);
         var filtreler = r.Govde as JArray ?? (r.Govde as JObject)?.Properties().Select(x => x.Value).OfType<JArray>().FirstOrDefault();

@@ -162,4 +162,101 @@ public class Ozel
         }
         return null;
     }
+
+    /// <summary>List names of the account list rows (CariListModel) and the card values (CariModel) they show.</summary>
+    private static readonly (string liste, string kart)[] CariListeAlanlari =
+    {
+        ("cari_kod", "kod"), ("cari_adi", "adi"), ("is_sehir", "fsehir"), ("vergi_dairesi", "vd"), ("vergi_numarasi", "vn"),
+        ("hesap_turu", "htur"), ("hesap_grubu", "hgrp"), ("cep_telefon", "CepTel"), ("risk_limiti", "toprisklim"), ("alternatif_adi", "aadi")
+    };
+
+    /// <summary>
+    /// cari/pagerlist: the account cards as list rows: each card with its values also under the list's
+    /// names, and its balance from the stored account vouchers and transfers (debit minus credit).
+    /// </summary>
+    public Cevap CariListesi(ApiRequest r)
+    {
+        var satirlar = new JArray();
+        foreach (var kart in store.Kayitlar("cari").OfType<JObject>())
+        {
+            var satir = (JObject)kart.DeepClone();
+            foreach (var (liste, alan) in CariListeAlanlari)
+                if (satir[liste] == null && satir[alan] != null)
+                    satir[liste] = satir[alan].DeepClone();
+            var (borc, alacak) = CariBorcAlacak(Json.Metin(kart["id"]));
+            satir["borc_bakiye"] = borc;
+            satir["alacak_bakiye"] = alacak;
+            satir["bakiye"] = Math.Abs(borc - alacak);
+            satir["bakiye_tur"] = borc > alacak ? "B" : borc < alacak ? "A" : "";
+            satirlar.Add(satir);
+        }
+        return kayitlar.Sayfali(r, satirlar, null);
+    }
+
+    /// <summary>
+    /// The debit and credit totals of an account over its hareket rows (<see cref="CariHareketleri"/>).
+    /// </summary>
+    public (decimal borc, decimal alacak) CariBorcAlacak(string cariId)
+    {
+        decimal borc = 0, alacak = 0;
+        foreach (var h in CariHareketleri(cariId))
+        {
+            borc += Sayi(h["borc"]);
+            alacak += Sayi(h["alacak"]);
+        }
+        return (borc, alacak);
+    }
+
+    private static decimal Sayi(JToken t) =>
+        decimal.TryParse(Json.Metin(t), NumberStyles.Any, CultureInfo.InvariantCulture, out var d) ? d : 0;
+
+    /// <summary>
+    /// The movements of an account: its debit/credit vouchers (carihesap: cari_id, tur 24 = borç
+    /// dekontu, 23 = alacak dekontu, mebla) and the lines of the transfer slips (carihesap/virman:
+    /// detay lines with the account id in kod, borc, alacak), in date order.
+    /// </summary>
+    private const string CariBorcDekontu = "24";
+
+    public List<JObject> CariHareketleri(string cariId)
+    {
+        var sonuc = new List<JObject>();
+        if (string.IsNullOrEmpty(cariId))
+            return sonuc;
+        foreach (var fis in store.Kayitlar("carihesap").OfType<JObject>())
+        {
+            if (!Json.Esit(Json.Al(fis, "cari_id"), cariId))
+                continue;
+            var tutar = Sayi(Json.Al(fis, "mebla"));
+            var borcMu = Json.Metin(Json.Al(fis, "tur")) == CariBorcDekontu;
+            sonuc.Add(new JObject
+            {
+                ["id"] = Json.Al(fis, "id"),
+                ["tarih"] = Json.Al(fis, "tarih"),
+                ["evrak_no"] = Json.Al(fis, "islem_no"),
+                ["aciklama"] = Json.Al(fis, "aciklama"),
+                ["islem"] = "CHFIS",
+                ["borc"] = borcMu ? tutar : 0,
+                ["alacak"] = borcMu ? 0 : tutar
+            });
+        }
+        foreach (var fis in store.Kayitlar("carihesap/virman").OfType<JObject>())
+        {
+            foreach (var satir in fis.Properties().Select(p => p.Value).OfType<JArray>().SelectMany(a => a.OfType<JObject>()))
+            {
+                if (!Json.Esit(Json.Al(satir, "kod") ?? Json.Al(satir, "cari_id"), cariId))
+                    continue;
+                sonuc.Add(new JObject
+                {
+                    ["id"] = Json.Al(fis, "id"),
+                    ["tarih"] = Json.Al(fis, "tarih"),
+                    ["evrak_no"] = Json.Al(fis, "kod") ?? Json.Al(fis, "belge_no"),
+                    ["aciklama"] = Json.Al(satir, "aciklama") ?? Json.Al(fis, "aciklama"),
+                    ["islem"] = "CISVIR",
+                    ["borc"] = Sayi(Json.Al(satir, "borc")),
+                    ["alacak"] = Sayi(Json.Al(satir, "alacak"))
+                });
+            }
+        }
+        return sonuc.OrderBy(h => Json.Tarih(Json.Metin(h["tarih"])) ?? DateTime.MinValue).ToList();
+    }
 }

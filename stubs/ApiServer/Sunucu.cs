@@ -114,6 +114,8 @@ public class Sunucu
                 return GirisLoglari(r);
             case "dashboard":
                 return ozel.DashboardKartlari(r);
+            case "cari" when a == "pagerlist":
+                return ozel.CariListesi(r);
             case "bymgenel" when a == "kayitsayisi":
                 return ozel.KayitSayisi(r);
             case "excelimport" when a is "import" or "status":

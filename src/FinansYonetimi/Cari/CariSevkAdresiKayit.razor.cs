@@ -15,6 +15,7 @@ using Client.Utilities;
 
 namespace Client.Pages.FinansYonetimi.Cari
 {
+    using Components = global::Client.Components;
     /// <summary>
     /// Popup form for one account's shipping address, built by hand as a render tree. The address
     /// comes in through Init, and the country, province, district and neighbourhood lists are

@@ -25,7 +25,6 @@ using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Localization;
 using Starterkit._keenthemes.libs;
-using static Client.Pages.Fatura.FaturaList;
 
 namespace Client.Pages.FinansYonetimi.Cari
 {

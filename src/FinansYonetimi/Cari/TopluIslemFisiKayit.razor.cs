@@ -13,6 +13,7 @@ using System.Reflection;
 
 namespace Client.Pages.FinansYonetimi.Cari
 {
+    using Components = global::Client.Components;
     /// <summary>
     /// Tab page for the bulk transaction voucher. It builds its markup by hand in BuildRenderTree
     /// instead of a .razor template, and TabLayoutManager hosts it through ITabLayoutPage.

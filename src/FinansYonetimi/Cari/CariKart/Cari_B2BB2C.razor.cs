@@ -25,6 +25,7 @@ using static Client.Components.General.Cropper;
 using static System.Net.WebRequestMethods;
 
 namespace Client.Pages.FinansYonetimi.Cari.CariKart;
+using Components = global::Client.Components;
 
 public partial class Cari_B2BB2C
 {

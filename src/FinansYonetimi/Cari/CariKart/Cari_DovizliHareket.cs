@@ -25,6 +25,7 @@ using Starterkit._keenthemes.libs;
 
 #nullable disable
 namespace Client.Pages.FinansYonetimi.Cari.CariKart;
+using Components = global::Client.Components;
 
 /// <summary>
 ///     Represents a component for viewing currency transaction movements of a current account.
@@ -41,7 +42,7 @@ public class Cari_DovizliHareket : ComponentBase
     ///     Gets or sets the parent page hosting this component.
     /// </summary>
     [Parameter]
-    public Pages.FinansYonetimi.Cari.Cari Page { get; set; }
+    public Client.Pages.FinansYonetimi.Cari.CariKart.Cari Page { get; set; }
 
     GridView grid;
     GridView grid_bakiyeToplamlari;

@@ -26,7 +26,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
     public partial class Cari_EFaturaBilgileri : ComponentBase
     {
         [Parameter] public CariModel Cari { get; set; }
-        [Parameter] public Client.Pages.FinansYonetimi.Cari.Cari Page { get; set; }
+        [Parameter] public Client.Pages.FinansYonetimi.Cari.CariKart.Cari Page { get; set; }
         #region Inject
         [Inject] private IStringLocalizer<Resource> Localizer { get; set; }
         [Inject] private PermissionManager permissionManager { get; set; }

@@ -12,6 +12,7 @@ using System.Net;
 
 namespace Client.Pages.FinansYonetimi.Cari.CariKart
 {
+    using Components = global::Client.Components;
     /// <summary>
     /// Group card for a customer account: account type, account group, four custom groups and two
     /// ledger accounts. The editable values are written straight into the Cari model passed in by
@@ -23,7 +24,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
         public CariModel Cari { get; set; }
 
         [Parameter]
-        public Client.Pages.FinansYonetimi.Cari.Cari Page { get; set; }
+        public Client.Pages.FinansYonetimi.Cari.CariKart.Cari Page { get; set; }
 
         /// <summary>
         /// The same list of popup select functions goes to all six page select boxes.

@@ -1,5 +1,4 @@
 using QUAVINEXModels.Model;
-using Client.Helpers;
 using DevExpress.Blazor;
 using DevExpress.Data.Filtering;
 using DevExpress.Pdf;

@@ -10,8 +10,6 @@ using static System.Runtime.InteropServices.JavaScript.JSType;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Localization;
 using QUAVINEXModels.Models.Backend.Finans;
-using Application = Client.Services.Application;
-using LocalStorage = Client.Services.LocalStorage;
 using Microsoft.AspNetCore.Components;
 using Client.Components.Models;
 using Client.Components.General;

@@ -8,7 +8,6 @@ using DevExpress.Data;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using System.Net;
-using static Client.Utilities.PersonelComponents;
 
 namespace Client.Pages.FinansYonetimi.Cari.CariKart
 {

@@ -28,7 +28,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKartMobil
     {
         #region --> Parameters 
         [Parameter] public CariModel? CariData { get; set; }
-        [Parameter] public Cari? CariPage { get; set; }
+        [Parameter] public CariKart.Cari? CariPage { get; set; }
         #endregion
 
         #region --> Inject 

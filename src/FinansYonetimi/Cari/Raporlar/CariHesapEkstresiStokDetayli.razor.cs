@@ -12,7 +12,6 @@ using Client.Components.Utilities;
 using Client.Comps;
 using Client.Services;
 using Client.Utilities;
-using Client.Utilities.Extensions;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;

@@ -19,6 +19,7 @@ using System.Net;
 using System.Threading.Tasks;
 
 namespace Client.Pages.FinansYonetimi.Cari.CariKart.Grup;
+using Components = global::Client.Components;
 
 /// <summary>
 /// Tab page that lists the account groups of one of four levels, chosen by the "CariGrup" page

@@ -21,6 +21,7 @@ using System.Threading.Tasks;
 
 namespace Client.Pages.FinansYonetimi.Cari.CariKart.Grup
 {
+    using Components = global::Client.Components;
     /// <summary>
     /// Pop-up for entering a customer account group name. The calling screen opens it through Init
     /// and hears about a successful save through ItemSaved.
