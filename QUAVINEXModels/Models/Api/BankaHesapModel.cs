@@ -38,4 +38,10 @@ public class BankaHesapModel : IBYMApiModel
     public int? teminat_senetleri { get; set; }
     public string tur { get; set; }
     public int? verilen_cekler { get; set; }
+    public string diger_banka_kesinti_oran { get; set; }
+    public string max_taksit_sayisi { get; set; }
+    public string odeme_gunu { get; set; }
+    public string servis_ucerti_kdvli { get; set; }
+    public string taksit_odeme_orani { get; set; }
+    public string tek_odeme_orani { get; set; }
 }

@@ -4,7 +4,7 @@ public class CariHesapIslemiModel
 {
     public string belge_no { get; set; }
     public string cka { get; set; }
-    public string ckasa_id { get; set; }
+    public int ckasa_id { get; set; }
     public string islem_no { get; set; }
     public int mebla { get; set; }
     public int muhasebe_id { get; set; }
@@ -13,4 +13,6 @@ public class CariHesapIslemiModel
     public string tip { get; set; }
     public int tur { get; set; }
     public DateTime vade_tarihi { get; set; }
+    public string aciklama { get; set; }
+    public int? cari_id { get; set; }
 }

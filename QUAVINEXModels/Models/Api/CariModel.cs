@@ -78,4 +78,23 @@ public class CariModel
     public string Unvani { get; set; }
     public string vd { get; set; }
     public string vn { get; set; }
+    public string ack { get; set; }
+    public int? aon { get; set; }
+    public string ayvadeor { get; set; }
+    public int? csinif { get; set; }
+    public string depozito { get; set; }
+    public string eemail { get; set; }
+    public string epkod { get; set; }
+    public string iskmeb { get; set; }
+    public string kep_adresi { get; set; }
+    public string mersis_no { get; set; }
+    public string puancarp { get; set; }
+    public int? risk { get; set; }
+    public string risklim { get; set; }
+    public string sicil_no { get; set; }
+    public string silce { get; set; }
+    public int? son { get; set; }
+    public int sulkeID { get; set; }
+    public string vguna { get; set; }
+    public string vguns { get; set; }
 }

@@ -13,4 +13,5 @@ public class CrmAktiviteModel
     public string sonuc_aciklamasi { get; set; }
     public int? sorumlu_personel_id { get; set; }
     public string tip { get; set; }
+    public string tur_id { get; set; }
 }

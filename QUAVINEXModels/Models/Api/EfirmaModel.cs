@@ -7,4 +7,6 @@ public class EfirmaModel
     public string a_entegresifre { get; set; }
     public string a_iposta { get; set; }
     public string a_posta { get; set; }
+    public string a_efirad { get; set; }
+    public string a_entegrekul { get; set; }
 }

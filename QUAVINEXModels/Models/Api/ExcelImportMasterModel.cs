@@ -8,5 +8,5 @@ public class ExcelImportMasterModel
     public List<ExcelImportDetayModel> detay { get; set; }
     public int id { get; set; }
     public List<ExcelImportDetayModel> kolonlar { get; set; }
-    public int tur { get; set; }
+    public string tur { get; set; }
 }

@@ -21,7 +21,7 @@ public class FaturaBilgiMasterModel
     public string a_fadres1 { get; set; }
     public string a_fadres2 { get; set; }
     public int? a_fattur { get; set; }
-    public string a_fatura_durum { get; set; }
+    public int a_fatura_durum { get; set; }
     public string a_fcari { get; set; }
     public string a_femail { get; set; }
     public string a_filce { get; set; }

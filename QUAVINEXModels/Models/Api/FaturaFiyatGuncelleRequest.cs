@@ -2,6 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class FaturaFiyatGuncelleRequest
 {
-    public StokModel stok { get; set; }
+    public List<int> stok { get; set; }
     public int tur { get; set; }
 }

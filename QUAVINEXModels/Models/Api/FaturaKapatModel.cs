@@ -12,7 +12,7 @@ public class FaturaKapatModel
     public int? evrak_tur { get; set; }
     public int fatura_id { get; set; }
     public int fatura_tur { get; set; }
-    public string referans_id { get; set; }
+    public int? referans_id { get; set; }
     public int sira { get; set; }
     public int sube { get; set; }
     public DateTime tarih { get; set; }

@@ -3,4 +3,6 @@ namespace QUAVINEXModels.Models.Api;
 public class OperasyonModel
 {
     public string aciklama { get; set; }
+    public int? id { get; set; }
+    public int? istasyon_id { get; set; }
 }

@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class PobolCariBagModel
 {
+    public CariModel cari { get; set; }
 }

@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class PobolStokBagModel
 {
+    public StokModel stok { get; set; }
 }

@@ -5,7 +5,7 @@ public class StokFiyatListeKayitlariDetayModel
     public string AlisDovizAd { get; set; }
     public int? AlisDovizi { get; set; }
     public string Birim { get; set; }
-    public string BrAlFiyat { get; set; }
+    public double? BrAlFiyat { get; set; }
     public double? BrSatFiyat { get; set; }
     public double? DipFiyat { get; set; }
     public string EAlisFiyat { get; set; }

@@ -127,8 +127,26 @@ public class StokModel
     public string kayit_tarihi { get; set; }
     public string kod { get; set; }
     public int? marka_id { get; set; }
-    public string model_id { get; set; }
+    public int? model_id { get; set; }
     public string resim_url { get; set; }
     public string StokMamulSearchService { get; set; }
     public FaturaKalemFiyatGetirModel xf_fiyat { get; set; }
+    public string a_bilgi1 { get; set; }
+    public string a_bilgi10 { get; set; }
+    public string a_bilgi2 { get; set; }
+    public string a_bilgi3 { get; set; }
+    public string a_bilgi4 { get; set; }
+    public string a_bilgi5 { get; set; }
+    public string a_bilgi6 { get; set; }
+    public string a_bilgi7 { get; set; }
+    public string a_bilgi8 { get; set; }
+    public string a_bilgi9 { get; set; }
+    public string a_ihktgno { get; set; }
+    public int? a_kkeg { get; set; }
+    public int? a_mensei { get; set; }
+    public string a_xagir { get; set; }
+    public string a_xboy { get; set; }
+    public string a_xen { get; set; }
+    public string a_xrenk { get; set; }
+    public string a_xyuk { get; set; }
 }

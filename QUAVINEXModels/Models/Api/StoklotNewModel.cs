@@ -4,6 +4,6 @@ public class StoklotNewModel
 {
     public string a_1birim { get; set; }
     public string a_1brmcar { get; set; }
-    public string a_afiyat { get; set; }
+    public double? a_afiyat { get; set; }
     public double a_sfiyat { get; set; }
 }

@@ -20,12 +20,12 @@ public class TalepBilgiMasterModel
     public double? a_giskonto { get; set; }
     public int a_id { get; set; }
     public DateTime? a_ihtiyactarihi { get; set; }
-    public string a_isk_oran { get; set; }
-    public string a_isk_oran2 { get; set; }
-    public string a_isk_oran3 { get; set; }
-    public string a_isk_oran4 { get; set; }
-    public string a_isk_oran5 { get; set; }
-    public string a_isk_oran6 { get; set; }
+    public double? a_isk_oran { get; set; }
+    public double? a_isk_oran2 { get; set; }
+    public double? a_isk_oran3 { get; set; }
+    public double? a_isk_oran4 { get; set; }
+    public double? a_isk_oran5 { get; set; }
+    public double? a_isk_oran6 { get; set; }
     public double a_isktop { get; set; }
     public int a_kapat { get; set; }
     public string a_kdvtevora { get; set; }

@@ -57,7 +57,7 @@ public class TeklifBilgiMasterModel
     public string a_mdate { get; set; }
     public string a_mtime { get; set; }
     public string a_muser { get; set; }
-    public string a_personel { get; set; }
+    public int? a_personel { get; set; }
     public string a_proje { get; set; }
     public string a_sadece_doviz { get; set; }
     public int? a_sube_id { get; set; }

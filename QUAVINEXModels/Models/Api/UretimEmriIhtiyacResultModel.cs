@@ -10,7 +10,7 @@ public class UretimEmriIhtiyacResultModel
     public double miktar { get; set; }
     public double mrp_miktari { get; set; }
     public string musteri_cari_adi { get; set; }
-    public string musteri_cari_id { get; set; }
+    public int musteri_cari_id { get; set; }
     public string musteri_cari_kod { get; set; }
     public string stok_adi { get; set; }
     public string stok_alis_fiyat { get; set; }
@@ -23,4 +23,5 @@ public class UretimEmriIhtiyacResultModel
     public string tedarikci_cari_kod { get; set; }
     public string uretim_aciklama { get; set; }
     public string uretim_no { get; set; }
+    public double stok_alis_kdv { get; set; }
 }

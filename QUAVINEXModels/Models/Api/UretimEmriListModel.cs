@@ -21,4 +21,6 @@ public class UretimEmriListModel
     public string uretimemritipadi { get; set; }
     public string uretimemritipid { get; set; }
     public string uretimtarihi { get; set; }
+    public Guid CheckSession { get; set; }
+    public bool IsProcesing { get; set; }
 }

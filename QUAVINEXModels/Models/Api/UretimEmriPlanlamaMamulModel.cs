@@ -9,4 +9,8 @@ public class UretimEmriPlanlamaMamulModel
     public string operasyon_adi { get; set; }
     public List<int> operasyon_list { get; set; }
     public int stok_adedi { get; set; }
+    public DateTime baslama_tarih { get; set; }
+    public DateTime bitis_tarih { get; set; }
+    public string stok_adi { get; set; }
+    public int? stok_id { get; set; }
 }

@@ -10,7 +10,7 @@ public class UretimEmriRotaListResultModel
     public int? operasyon_sira { get; set; }
     public List<Operator> operatorler { get; set; }
     public int? pasif_sure { get; set; }
-    public string rota_id { get; set; }
+    public int rota_id { get; set; }
     public DateTime? secilen_sure { get; set; }
     public DateTime? son_detay_tarihi { get; set; }
     public string statu { get; set; }

@@ -2,6 +2,6 @@ namespace QUAVINEXModels.Models.Api.TurpakModel;
 
 public class TurpakSetTransactionsRequestModel
 {
-    public string ID { get; set; }
-    public string UserDetailID { get; set; }
+    public List<string> ID { get; set; }
+    public List<string> UserDetailID { get; set; }
 }

@@ -2,5 +2,5 @@ namespace QUAVINEXModels.Models.Api.TurpakModel;
 
 public class TurpakToR1Model
 {
-    public string order_list { get; set; }
+    public List<TurpakAccountingGetTransactionsResponseModel> order_list { get; set; }
 }
