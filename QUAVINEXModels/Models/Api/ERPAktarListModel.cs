@@ -25,4 +25,5 @@ public class ERPAktarListModel
     public double a_tevtut { get; set; }
     public double otvor { get; set; }
     public double otvtut { get; set; }
+    public string a_sack { get; set; }
 }

@@ -81,4 +81,12 @@ public class TalepDetayModel
     public string skod { get; set; }
     public double smik { get; set; }
     public double? stutar { get; set; }
+    public double? fiyat { get; set; }
+    public double fiyat_son_evelki { get; set; }
+    public string fiyat_son_evelki_tarih { get; set; }
+    public double fiyat_son_ilk { get; set; }
+    public string fiyat_son_ilk_tarih { get; set; }
+    public double fiyat_son_son { get; set; }
+    public string fiyat_son_son_tarih { get; set; }
+    public string miktar { get; set; }
 }

@@ -19,6 +19,7 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using Starterkit._keenthemes.libs;
+using QUAVINEXModels.Models.Api;
 
 namespace Client.Pages.SatinAlma.Talep
 {
