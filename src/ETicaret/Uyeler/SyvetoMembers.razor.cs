@@ -1,4 +1,3 @@
-using QUAVINEXModels.Models.Api.SyvetoModel;
 using QUAVINEXModels.Models.Dto;
 using QUAVINEXModels.Models.DTO.FinansModel;
 using QUAVINEXModels.Models.DTO.PersonnelModel;

@@ -2,7 +2,6 @@ using BlazorComponentBus;
 using QUAVINEXModels;
 using QUAVINEXModels.Models;
 using QUAVINEXModels.Models.Admin;
-using QUAVINEXModels.Models.Api.BilgiIslem;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.Reports;
 using QUAVINEXModels.Models.View;

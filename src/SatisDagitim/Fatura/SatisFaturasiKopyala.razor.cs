@@ -26,7 +26,6 @@ using QUAVINEXModels.Utilities;
 using Microsoft.JSInterop;
 using Microsoft.Extensions.Configuration;
 using Fleck;
-using QUAVINEXModels.Models.Api.HgsModels;
 using Client.Components.Interface;
 
 namespace Client.Pages.SatisDagitim.Fatura

@@ -2,7 +2,6 @@ using QUAVINEXModels;
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Interfaces;
 using QUAVINEXModels.Models.Api;
-using QUAVINEXModels.Models.Api.Dia;
 using QUAVINEXModels.Utilities;
 using Client.Components.General;
 using Client.Components.General.Y_Grid;

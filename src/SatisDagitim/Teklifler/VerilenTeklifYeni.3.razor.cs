@@ -1,7 +1,6 @@
 using System;
 using QUAVINEXModels.CommonFormModels;
 using QUAVINEXModels.Models.Api;
-using QUAVINEXModels.Models.Api.CrudOrQuavinexGridModel;
 using QUAVINEXModels.Models.Common;
 using Client.Components.General.Y_Grid;
 using Client.Components.Grid;
@@ -30,7 +29,6 @@ using System.Net.Http.Json;
 using Client.Pages.SatisDagitim.Teklifler;
 using Microsoft.AspNetCore.DataProtection.KeyManagement;
 using Client.Pages.Stok.StokKart;
-using QUAVINEXModels.Models.Api.Filter;
 using Client.Pages.ProjeYonetimi;
 
 namespace Client.Pages.SatisDagitim.Teklifler;

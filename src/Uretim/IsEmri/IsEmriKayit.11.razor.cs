@@ -1,9 +1,5 @@
 using QUAVINEXModels.Models;
 using QUAVINEXModels.Models.Api;
-using QUAVINEXModels.Models.Api.Dtos;
-using QUAVINEXModels.Models.Api.List;
-using QUAVINEXModels.Models.Api.Responses;
-using QUAVINEXModels.Models.Api.Responses.Uretim.IsEmri;
 using Client.Comps;
 using Client.Components.General;
 using Client.Components.Interface;

@@ -1,8 +1,6 @@
 using System.Collections.Concurrent;
 using Client.Components.Interface;
 using QUAVINEXModels.Models.Api;
-using QUAVINEXModels.Models.Api.Uru.Requests;
-using QUAVINEXModels.Models.Api.Uru.Responses;
 using QUAVINEXModels.Utilities;
 using Client.Components.General;
 using Client.Services;
@@ -10,7 +8,6 @@ using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.Extensions.Primitives;
-using QUAVINEXModels.Models.Api.Wms;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using System;

@@ -14,7 +14,6 @@ namespace Client.Pages.Uretim.Recete
     using Client.Providers;
     using Client.Utilities;
     using System.Linq;
-    using QUAVINEXModels.Models.Api.V3;
     using Client.Components.Models;
     using System.Net;
     using Microsoft.AspNetCore.Http;

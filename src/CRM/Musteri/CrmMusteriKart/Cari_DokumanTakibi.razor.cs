@@ -1,4 +1,3 @@
-using QUAVINEXModels.Models.Api.Base;
 using Client.Components.General;
 using Client.Components.Resources;
 using Client.Components.Utilities;

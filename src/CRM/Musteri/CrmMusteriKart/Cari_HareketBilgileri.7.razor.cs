@@ -1,8 +1,6 @@
 using QUAVINEXModels.Constants;
 using QUAVINEXModels.Models;
 using QUAVINEXModels.Models.Api;
-using QUAVINEXModels.Models.Api.Queries;
-using QUAVINEXModels.Models.Api.VideDeleri;
 using Client.Components.Models;
 using DevExpress.Blazor;
 using DevExpress.XtraReports.UI;
