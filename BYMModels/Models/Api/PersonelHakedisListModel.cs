@@ -2,7 +2,7 @@ namespace BYMModels.Models.Api;
 
 public class PersonelHakedisListModel
 {
-    public long? hakedisler { get; set; }
-    public long? kesintiler { get; set; }
-    public long? odemeler { get; set; }
+    public double hakedisler { get; set; }
+    public double kesintiler { get; set; }
+    public double odemeler { get; set; }
 }
