@@ -184,8 +184,9 @@ namespace Client.Components.General
             builder.OpenComponent(0, item.Type);
             foreach (var parameter in item.Parameters)
             {
-                var property = item.Type.GetProperty(parameter.Key, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-                if (property == null || property.GetCustomAttribute<ParameterAttribute>() == null)
+                var property = item.Type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                    .FirstOrDefault(p => string.Equals(p.Name, parameter.Key, StringComparison.OrdinalIgnoreCase) && p.GetCustomAttribute<ParameterAttribute>() != null);
+                if (property == null)
                     continue;
                 if (parameter.Value == null ? property.PropertyType.IsValueType && Nullable.GetUnderlyingType(property.PropertyType) == null
                                             : !property.PropertyType.IsInstanceOfType(parameter.Value))
