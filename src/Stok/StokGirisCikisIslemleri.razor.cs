@@ -45,7 +45,7 @@ namespace Client.Pages.Stok
 
         protected MessageBox? MessageBox { get; set; }
         protected ToastProvider? Toast { get; set; }
-        protected YGrid<CariCekSenetListModel>? grid { get; set; }
+        protected YGrid<StokGirisCikisListModel>? grid { get; set; }
         protected GridViewTemplate? gridView { get; set; }
         protected bool LoadingPanelVisible { get; set; } = true;
         /// <summary>
@@ -333,7 +333,7 @@ namespace Client.Pages.Stok
 
         // Private fields
         private RenderFragment<TabPageLayoutFooterCreatingContext>? _footerFragment;
-        private Pages.Stok.StokGirisCikisMobil.StokGirisCikisMobil? _stokGirisCikisMobile;
+        private Pages.Stok.StokGirisCikisMobil.StokGirisMobil? _stokGirisCikisMobile;
 
         // ITabLayoutPage Properties
 
