@@ -20,14 +20,12 @@ namespace Client.Pages.Stok
     using QUAVINEXModels.Models.Rapor;
     using QUAVINEXModels.Utilities;
     using QUAVINEXModels.Enums;
-    using QUAVINEXPrinting;
     using System.Net.Http;
     using Client.Components.General;
     using Client.Components.FilterComponent;
     using Client.Components.Grid;
     using Client.Components.Interface;
     using Client.Models.Results;
-    using Client.Pages.Stok.FiyatListesiMobil;
     using System.Collections.Generic;
     using Microsoft.Extensions.Localization;
     using Client.Components.Resources;

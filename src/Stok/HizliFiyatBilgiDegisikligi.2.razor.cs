@@ -1,5 +1,4 @@
 using Client.Components.Interface;
-using Client.Helpers;
 using DevExpress.Blazor;
 using DevExpress.Data;
 using DevExpress.Data.Filtering;

@@ -1,6 +1,5 @@
 using QUAVINEXModels.Models;
 using QUAVINEXModels.Models.Api;
-using QUAVINEXModels.Models.Api.Stk;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;

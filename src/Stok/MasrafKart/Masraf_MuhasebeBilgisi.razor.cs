@@ -5,8 +5,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using System.Net.Http.Json;
 using QUAVINEXModels.Models;
-using QUAVINEXModels.Models.Api.Cari;
-using QUAVINEXModels.Models.Api.General;
 using Client.Services;
 using Client.Utilities;
 using Starterkit.Helpers;
@@ -15,7 +13,6 @@ using Client.Components.Resources;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.Cari;
 using Client.Components.InputGroups;
-using QUAVINEXModels.Models.Api.Stok;
 using Client.Components.General;
 
 namespace Client.Pages.Stok.MasrafKart
