@@ -25,6 +25,7 @@ public class PersonelModel
     public string a_ilce { get; set; }
     public string a_ili { get; set; }
     public string a_kangr { get; set; }
+    public string a_kod { get; set; }
     public string a_maas { get; set; }
     public string a_mahalle { get; set; }
     public string a_mdnhal { get; set; }

@@ -372,7 +372,7 @@ namespace Client.Pages.FinansYonetimi.Personel
                         return;
                     }
 
-                    var delete = Api.Send<bool>(EndPoints.KasaDelete, ("id", model.a_id.ToString()));
+                    var delete = Api.Send<bool>(EndPoints.PersonelDelete, ("id", model.a_id.ToString()));
 
                     // Success needs all three conditions: HTTP 200, DURUM equal to the
                     // ISLEM_SONUCU message, and ICERIK true. A null Response counts as failure.

@@ -23,6 +23,7 @@ using Microsoft.Extensions.Localization;
 
 namespace Client.Pages.FinansYonetimi.Personel.Gorev
 {
+    using Components = global::Client.Components;
     /// <summary>
     /// Tab page that lists staff duties in a grid, with footer buttons to refresh, add, delete and
     /// close. When FromPopup is set, double-clicking a row returns that duty to the caller instead

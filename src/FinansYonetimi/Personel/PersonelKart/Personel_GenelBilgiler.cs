@@ -18,7 +18,6 @@ namespace Client.Pages.FinansYonetimi.Personel.PersonelKart
     using System.Net.Mail;
     using System.Threading.Tasks;
     using global::Client.Pages;
-    using global::Client.Scripts;
     using global::Client.Services;
     using global::Client.Utilities;
     using global::Client.Components.Resources;
