@@ -525,9 +525,9 @@ namespace Client.Pages.FinansYonetimi.Kasa
                             {
                                 models.Add(new()
                                 {
-                                    target_company = item.Value.companyId,
+                                    target_company = item.Value.compId,
                                     resource_id = model.id,
-                                    target_database = item.Value.databaseServerId
+                                    target_database = item.Value.dbId
                                 });
                             }
                         }

@@ -24,6 +24,7 @@ using System.Net;
 using Client.Components.FilterComponent;
 
 using QUAVINEXModels.Enums;
+using Enums = QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.BaseBussinesModels;
 using QUAVINEXModels.Utilities;

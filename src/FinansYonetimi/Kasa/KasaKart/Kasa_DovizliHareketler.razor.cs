@@ -51,7 +51,7 @@ public partial class Kasa_DovizliHareketler:ComponentBase
     [Inject] IKTTheme KTTheme { get; set; }
 
     protected Client.Pages.FinansYonetimi.Banka.BankaHesapIslemi BankaHesapIslemi { get; set; }
-    protected Client.Pages.FinansYonetimi.Kasa.KasaKart.KasaIslemi KasaIslemi { get; set; }
+    protected Client.Pages.FinansYonetimi.Kasa.KasaIslemi KasaIslemi { get; set; }
 
     protected ToastProvider Toast { get; set; }
     protected GridView gridHareketDoviz { get; set; }

@@ -15,7 +15,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
-using ModelsHelper;
 using System.Linq.Expressions;
 using Client.Components.Utilities;
 using Client.Components.Resources;

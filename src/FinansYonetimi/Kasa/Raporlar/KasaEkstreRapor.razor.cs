@@ -1,7 +1,7 @@
 using BYMModels.Enums;
 using BYMModels.Models.Rapor;
 using BYMModels.Utilities;
-using Client.Comps.RaporSelectComponent;
+using static Client.Comps.RaporSelectComponent;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
