@@ -15,7 +15,6 @@ using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using Starterkit._keenthemes.libs;
 using System.Net.Http.Json;
-using static Client.Pages.FinansYonetimi.CekSenet.CekSenetList;
 
 namespace Client.Pages.FinansYonetimi.CekSenet
 {

@@ -12,6 +12,7 @@ using Microsoft.JSInterop;
 
 namespace Client.Pages.FinansYonetimi.EBanka
 {
+    using Components = global::Client.Components;
     public partial class EBankaEntegrasyon : ComponentBase, ITabLayoutPage, IDisposable
     {
         [Inject]

@@ -20,6 +20,7 @@ using static System.Net.Mime.MediaTypeNames;
 
 namespace Client.Pages.FinansYonetimi.Banka.BankaHesap
 {
+    using Components = global::Client.Components;
     public partial class BankaHesapKarti_KrediKartiOran
     {
         [Inject] private IStringLocalizer<Resource> Localizer { get; set; }

@@ -12,6 +12,7 @@ using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 
 namespace Client.Pages.FinansYonetimi.Banka.BankaHesap;
+using Components = global::Client.Components;
 
 public class BankaHesapKarti_PosBlokaj : ComponentBase
 {

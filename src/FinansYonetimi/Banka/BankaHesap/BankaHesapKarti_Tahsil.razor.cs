@@ -13,6 +13,7 @@ using System.Threading.Tasks;
 
 namespace Client.Pages.FinansYonetimi.Banka.BankaHesap
 {
+    using Components = global::Client.Components;
     /// <summary>
     /// Bank account card tab that lists the collection documents (cheques and notes) of the bound
     /// account in a grid, loaded once after the first render and again from the search button.

@@ -1,0 +1,6 @@
+namespace Client.Components.InputGroups
+{
+    public class BYMSelectBoxInput<TModel> : QUAVINEXSelectBoxInput<TModel>
+    {
+    }
+}
