@@ -41,6 +41,7 @@ namespace Client.Components.General.Y_Grid
         public RenderFragment<object> EditTemplate { get; set; }
 
         public GridColumnConfig Width(string width) { ColumnWidth = width; return this; }
+        public GridColumnConfig Width(int width) => Width(width + "px");
         public GridColumnConfig MinWidth(int minWidth) { ColumnMinWidth = minWidth; return this; }
         public GridColumnConfig Hidden() { Visible = false; return this; }
         public GridColumnConfig DisplayOnly() { ReadOnly = true; return this; }

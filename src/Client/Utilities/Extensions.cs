@@ -60,7 +60,7 @@ namespace Client.Utilities
         /// &lt;= 0 returns the input unchanged. It searches for '.', so it depends on the current
         /// culture writing '.' as the separator.
         /// </summary>
-        public static double Kurus(double giren, int basamak)
+        public static double Kurus(this double giren, int basamak)
         {
             if (basamak > 7) basamak = 7;
             if (basamak <= 0) return giren;
@@ -145,7 +145,7 @@ namespace Client.Utilities
         /// KimlikNo must not be null. It needs 11 digits with a non-zero first digit, and the last
         /// digit must equal the sum of the first ten mod 10.
         /// </summary>
-        public static bool TCKimlikDogrulama(string KimlikNo)
+        public static bool TCKimlikDogrulama(this string KimlikNo)
         {
             int[] ATCno = new int[11];
             int C2;

@@ -3,6 +3,7 @@ using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
 using Client.Components.General;
 using Client.Components.General.Y_Grid;
+using Client.Components;
 using Client.Components.Grid;
 using Client.Components.Interface;
 using Client.Components.Models;
@@ -373,7 +374,7 @@ namespace Client.Pages.FinansYonetimi.Banka
             // button. The grid picks it up on the next render through the DevExtremeDataSource
             // parameter.
             BankaDataSource = new GridDevExtremeDataSource<BankaKartModel>(
-                async (Uri url, CancellationToken cancellationToken) =>
+                async (string url, CancellationToken cancellationToken) =>
                 {
                     // The loading panel is shown for every request the grid makes. It is hidden
                     // only when CheckRequestLoadingState reports that request as finished, so

@@ -506,7 +506,7 @@ namespace Client.Pages.FinansYonetimi.CekSenet
             var httpClient = Api.GetHttpClient(token);
 
             cekSenetKartDataSource = new GridDevExtremeDataSource<CekSenetKartListModel>(
-            async (System.Uri url, CancellationToken cancellationToken) =>
+            async (string url, CancellationToken cancellationToken) =>
             {
                 // The token is read again on each grid request, so paging and filtering always use
                 // the current session token rather than the one present when the list was opened.

@@ -522,7 +522,7 @@ namespace Client.Pages.FinansYonetimi.CekSenet.CekSenetBordrolariMobil
             // This is zero until the filter component exists. The filter button's badge shows only
             // when the count is above zero.
             if (filterComponent == null) return 0;
-            var filters = filterComponent.GetActiveFilters(forDetail: false);
+            var filters = filterComponent.GetActiveFilters(includeDefaults: false);
             return filters.Count;
         }
 
@@ -683,7 +683,7 @@ namespace Client.Pages.FinansYonetimi.CekSenet.CekSenetBordrolariMobil
 
                 // This runs before the first render has captured the component, so then only the
                 // search text is sent.
-                var activeFilters = (filterComponent?.GetActiveFilters(forDetail: false) ?? new List<Filtre>());
+                var activeFilters = (filterComponent?.GetActiveFilters(includeDefaults: false) ?? new List<Filtre>());
                 foreach (var filter in activeFilters)
                 {
                     // Filters whose first value is null or empty are not sent.
