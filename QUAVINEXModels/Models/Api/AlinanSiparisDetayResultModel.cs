@@ -33,7 +33,7 @@ public class AlinanSiparisDetayResultModel
     public double GsIsko { get; set; }
     public double GsIskt { get; set; }
     public string GumrukTakipNo { get; set; }
-    public string Id { get; set; }
+    public int Id { get; set; }
     public double Indirim { get; set; }
     public int Ino { get; set; }
     public double Isk { get; set; }

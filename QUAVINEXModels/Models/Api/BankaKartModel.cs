@@ -6,7 +6,7 @@ public class BankaKartModel
     public string adi { get; set; }
     public int? ebanka { get; set; }
     public string hesapno { get; set; }
-    public int? id { get; set; }
+    public int id { get; set; }
     public string kod { get; set; }
     public string kullanici { get; set; }
     public string sifre { get; set; }

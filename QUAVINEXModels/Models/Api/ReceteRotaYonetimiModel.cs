@@ -6,6 +6,6 @@ public class ReceteRotaYonetimiModel
     public int? istasyon_id { get; set; }
     public string operasyon_adi { get; set; }
     public int? operasyon_id { get; set; }
-    public int operasyon_sira { get; set; }
+    public int? operasyon_sira { get; set; }
     public string rota_id { get; set; }
 }

@@ -8,6 +8,6 @@ public class RotaYonetimiResultModel
     public string operasyon_aciklama { get; set; }
     public string operasyon_id { get; set; }
     public string rota_aciklama { get; set; }
-    public string sira_no { get; set; }
+    public int? sira_no { get; set; }
     public DateTime? sure { get; set; }
 }

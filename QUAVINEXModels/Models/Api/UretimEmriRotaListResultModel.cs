@@ -19,7 +19,7 @@ public class UretimEmriRotaListResultModel
 
     public class Makine
     {
-        public int makine_id { get; set; }
+        public int? makine_id { get; set; }
         public string makine_adi { get; set; }
     }
 

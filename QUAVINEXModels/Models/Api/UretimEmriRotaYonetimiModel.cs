@@ -11,7 +11,7 @@ public class UretimEmriRotaYonetimiModel
     public List<OperasyonTimelineListModel> makineler { get; set; }
     public string operasyon_adi { get; set; }
     public string operasyon_id { get; set; }
-    public string operasyon_sira { get; set; }
+    public int? operasyon_sira { get; set; }
     public List<Operator> operatorler { get; set; }
     public int rota_id { get; set; }
     public long sure { get; set; }

@@ -6,7 +6,7 @@ public class UretimResimModel
     public byte[] data { get; set; }
     public string extension { get; set; }
     public string id { get; set; }
-    public string sira { get; set; }
+    public int sira { get; set; }
     public int uretimid { get; set; }
     public string url { get; set; }
 }
