@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class CikisFormTanimlariModel
 {
     public long id { get; set; }
-    public IEnumerable<int> moduller { get; set; }
+    public List<int> moduller { get; set; }
     public int? tur { get; set; }
     public string tur_adi { get; set; }
 }

@@ -17,11 +17,11 @@ public class SubeKartModel
     public List<SubeKartYetkiDetay> depolar { get; set; }
     public List<EfirmaSeriModel> earsiv_seri_list { get; set; }
     public List<EfirmaSeriModel> earsiv_seri_selected { get; set; }
-    public IEnumerable<KolayGibUserClientData> efatura_gb { get; set; }
+    public List<KolayGibUserClientData> efatura_gb { get; set; }
     public List<EfirmaSeriModel> efatura_seri_list { get; set; }
     public List<EfirmaSeriModel> efatura_seri_selected { get; set; }
     public string efirma_adi { get; set; }
-    public IEnumerable<KolayGibUserClientData> eirsaliye_gb { get; set; }
+    public List<KolayGibUserClientData> eirsaliye_gb { get; set; }
     public List<EfirmaSeriModel> eirsaliye_seri_list { get; set; }
     public List<EfirmaSeriModel> eirsaliye_seri_selected { get; set; }
     public List<EfirmaSeriModel> eirsaliyeyanit_seri_list { get; set; }
