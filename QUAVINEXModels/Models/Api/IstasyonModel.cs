@@ -4,4 +4,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class IstasyonModel : IBYMApiModel
 {
+    public string aciklama { get; set; }
+    public int? id { get; set; }
+    public string ozel_kod { get; set; }
 }

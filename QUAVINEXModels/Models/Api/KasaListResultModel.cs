@@ -5,7 +5,7 @@ public class KasaListResultModel
     public string adi { get; set; }
     public double? bakiye { get; set; }
     public string bakiye_tur { get; set; }
-    public int? id { get; set; }
+    public int id { get; set; }
     public string kod { get; set; }
     public string sube { get; set; }
 }
