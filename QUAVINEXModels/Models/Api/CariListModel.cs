@@ -24,5 +24,4 @@ public class CariListModel
     public string unvan2 { get; set; }
     public string vergi_dairesi { get; set; }
     public string vergi_numarasi { get; set; }
-    public string Bakiyesi { get; set; }
 }

@@ -9,10 +9,4 @@ public class CrmFirsatAsamaModel
     public string renk { get; set; }
     public int sira { get; set; }
     public int tur { get; set; }
-    public string Adı { get; set; }
-    public string Id { get; set; }
-    public string Kod { get; set; }
-    public string Renk { get; set; }
-    public string Sıra { get; set; }
-    public string Tür { get; set; }
 }

@@ -13,11 +13,4 @@ public class CrmMuhatapModel
     public string kod { get; set; }
     public string soyadi { get; set; }
     public string tel { get; set; }
-    public string Adı { get; set; }
-    public string GSM { get; set; }
-    public string Görevi { get; set; }
-    public string Id { get; set; }
-    public string Kod { get; set; }
-    public string Soyadı { get; set; }
-    public string Telefon { get; set; }
 }

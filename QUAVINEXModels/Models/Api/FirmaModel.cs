@@ -7,6 +7,4 @@ public class FirmaModel
     public int earsiv { get; set; }
     public int efatura { get; set; }
     public int? id { get; set; }
-    public string adi { get; set; }
-    public string kod { get; set; }
 }
