@@ -7,4 +7,7 @@ public class BelgeKilitModel
     public int a_sira { get; set; }
     public string a_tag { get; set; }
     public int a_tur { get; set; }
+    public string a_saat { get; set; }
+    public string a_tarih { get; set; }
+    public string a_user { get; set; }
 }

@@ -10,4 +10,8 @@ public class CariHesapVirmanIslemiListModel
     public DateTime? tarih { get; set; }
     public int tur { get; set; }
     public string tur_adi { get; set; }
+    public string aciklama { get; set; }
+    public string kod { get; set; }
+    public string sube_adi { get; set; }
+    public string sube_id { get; set; }
 }

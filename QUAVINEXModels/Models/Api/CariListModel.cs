@@ -24,4 +24,5 @@ public class CariListModel
     public string unvan2 { get; set; }
     public string vergi_dairesi { get; set; }
     public string vergi_numarasi { get; set; }
+    public string is_mail { get; set; }
 }

@@ -9,4 +9,7 @@ public class DepoTransferFisiListModel
     public DateTime? tarih { get; set; }
     public int tur { get; set; }
     public double? tutar_toplam { get; set; }
+    public string aciklama { get; set; }
+    public string cikis_depo { get; set; }
+    public string miktar { get; set; }
 }

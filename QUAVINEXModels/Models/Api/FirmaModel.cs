@@ -7,4 +7,6 @@ public class FirmaModel
     public int earsiv { get; set; }
     public int efatura { get; set; }
     public int? id { get; set; }
+    public string adi { get; set; }
+    public string kod { get; set; }
 }

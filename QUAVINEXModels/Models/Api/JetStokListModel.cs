@@ -3,4 +3,5 @@ namespace QUAVINEXModels.Models.Api;
 public class JetStokListModel
 {
     public StokModel stok { get; set; }
+    public string guncel { get; set; }
 }

@@ -15,4 +15,8 @@ public class StokDevirliHareketModel
     public string Musteri_Adi { get; set; }
     public string Musteri_Kodu { get; set; }
     public double? Net_Birim_Fiyat { get; set; }
+    public string CTutar { get; set; }
+    public string GMik { get; set; }
+    public string GTutar { get; set; }
+    public string KMik { get; set; }
 }

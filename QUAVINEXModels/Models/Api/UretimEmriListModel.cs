@@ -23,4 +23,42 @@ public class UretimEmriListModel
     public string uretimtarihi { get; set; }
     public Guid CheckSession { get; set; }
     public bool IsProcesing { get; set; }
+    public string _plan_durumu { get; set; }
+    public string ambar_kontrol_akpas { get; set; }
+    public string belge_no { get; set; }
+    public string cari_ad { get; set; }
+    public int? cari_id { get; set; }
+    public string cari_kod { get; set; }
+    public string cari_siparis_no { get; set; }
+    public string dokuman_izleme_no { get; set; }
+    public string doviz2_tutar { get; set; }
+    public double? doviz_tutar { get; set; }
+    public string ek_aciklama { get; set; }
+    public string ek_maliyet { get; set; }
+    public string f12 { get; set; }
+    public string fire_ambar { get; set; }
+    public double? genel_toplam { get; set; }
+    public string malzeme_toplam { get; set; }
+    public string mamul_aciklama { get; set; }
+    public string mamul_birim_fiyati { get; set; }
+    public string mamul_kod { get; set; }
+    public string mamul_miktar { get; set; }
+    public string masraf_toplam { get; set; }
+    public string ozel_kod1 { get; set; }
+    public string ozel_kod2 { get; set; }
+    public string ozel_kod3 { get; set; }
+    public string recete_id { get; set; }
+    public string siparis_no { get; set; }
+    public DateTime? son_baslangic_tarih { get; set; }
+    public DateTime? son_bitis_tarih { get; set; }
+    public string statu_aciklama { get; set; }
+    public string sube_id { get; set; }
+    public string tamamlanan_miktar { get; set; }
+    public DateTime? tarih { get; set; }
+    public string teklif_id { get; set; }
+    public DateTime termin_tarih { get; set; }
+    public string toplam { get; set; }
+    public string uretim_ambar { get; set; }
+    public string uretim_no { get; set; }
+    public string uretim_turu { get; set; }
 }

@@ -28,4 +28,12 @@ public class UretimEmriRotaListResultModel
         public string operator_adi { get; set; }
         public int? operator_id { get; set; }
     }
+    public string aciklama { get; set; }
+    public string durma_adedi { get; set; }
+    public string istasyon_adi { get; set; }
+    public string istasyon_kod { get; set; }
+    public string operasyon_adi { get; set; }
+    public string operasyon_kod { get; set; }
+    public int? operator_id { get; set; }
+    public string statu_aciklama { get; set; }
 }
