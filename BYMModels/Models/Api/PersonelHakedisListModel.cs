@@ -2,7 +2,7 @@ namespace BYMModels.Models.Api;
 
 public class PersonelHakedisListModel
 {
-    public string hakedisler { get; set; }
-    public string kesintiler { get; set; }
-    public string odemeler { get; set; }
+    public double hakedisler { get; set; }
+    public double kesintiler { get; set; }
+    public double odemeler { get; set; }
 }

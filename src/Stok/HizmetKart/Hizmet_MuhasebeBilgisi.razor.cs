@@ -1,16 +1,13 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using DevExpress.Blazor;
-using QUAVINEXLocalizer;
 using QUAVINEXModels.Models.Api;
-using QUAVINEXWebAssembly;
 using Microsoft.JSInterop;
 using QUAVINEXModels.Shared.Helper;
 using DevExpress.Blazor.RichEdit;
 using DevExpress.Data;
 using DevExpress.Blazor.Internal;
 using Client.Services;
-using static Starterkit.Utilities.KTApi;
 using Client.Components.General;
 using QUAVINEXModels.Shared;
 using Client.Components.Utilities;
