@@ -15,4 +15,5 @@ public class CariHesapIslemiModel
     public DateTime vade_tarihi { get; set; }
     public string aciklama { get; set; }
     public int? cari_id { get; set; }
+    public int? proje { get; set; }
 }

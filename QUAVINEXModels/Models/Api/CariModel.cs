@@ -69,7 +69,7 @@ public class CariModel
     public int? srisk { get; set; }
     public string ssehir { get; set; }
     public string stel { get; set; }
-    public string subeid { get; set; }
+    public int? subeid { get; set; }
     public int? sulke { get; set; }
     public string Tel1 { get; set; }
     public double? toprisklim { get; set; }
@@ -97,4 +97,5 @@ public class CariModel
     public int sulkeID { get; set; }
     public string vguna { get; set; }
     public string vguns { get; set; }
+    public int? perid { get; set; }
 }

@@ -2,7 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class StokAnalizModel
 {
-
     public class BarkodModel
     {
         public string barkod { get; set; }

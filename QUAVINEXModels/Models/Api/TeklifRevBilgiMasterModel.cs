@@ -40,4 +40,5 @@ public class TeklifRevBilgiMasterModel
     public int? a_personel_id { get; set; }
     public int? a_sube_id { get; set; }
     public string a_ustyazi { get; set; }
+    public int? a_cari_id { get; set; }
 }
