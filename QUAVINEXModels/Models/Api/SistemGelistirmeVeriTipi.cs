@@ -2,10 +2,10 @@ namespace QUAVINEXModels.Models.Api;
 
 public enum SistemGelistirmeVeriTipi
 {
-    Baslik,
-    EvetHayir,
-    TamSayi,
-    Tarih,
-    VirgulluSayi,
     Yazi,
+    TamSayi,
+    VirgulluSayi,
+    EvetHayir,
+    Tarih,
+    Baslik,
 }
