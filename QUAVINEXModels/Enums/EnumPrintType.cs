@@ -1,5 +1,12 @@
 namespace QUAVINEXModels.Enums;
 
-public enum EnumPrintType
+public static class EnumPrintType
 {
+    /// <summary>
+    /// Report types a print dialog lists designs for.
+    /// </summary>
+    public enum tip
+    {
+        uretimIhtiyaclariRaporu = 1,
+    }
 }

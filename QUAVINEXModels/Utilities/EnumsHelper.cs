@@ -9,7 +9,7 @@ public static class EnumsHelper
     /// The text a member stands for: its Description, else its name. Members that share a value
     /// share the text, so every success name of NUMARATOR gives the same DURUM.
     /// </summary>
-    public static string GetMessage<TEnum>(this TEnum value) where TEnum : System.Enum
+    public static string GetMessage<TEnum>(TEnum value) where TEnum : System.Enum
     {
         if (value is null)
             return string.Empty;
@@ -20,4 +20,10 @@ public static class EnumsHelper
         var description = type.GetField(name)?.GetCustomAttribute<DescriptionAttribute>();
         return description?.Description ?? name;
     }
+}
+
+public static class EnumsHelperExtensions
+{
+    public static string GetMessage<TEnum>(this TEnum value) where TEnum : System.Enum
+        => EnumsHelper.GetMessage(value);
 }

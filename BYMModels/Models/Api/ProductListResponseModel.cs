@@ -3,7 +3,6 @@ namespace BYMModels.Models.Api;
 public class ProductListResponseModel
 {
     public long? id { get; set; }
-
     public string barcode { get; set; }
     public string brand_name { get; set; }
     public string category_name { get; set; }

@@ -45,7 +45,6 @@ public class StokModel
     public string prgkodu { get; set; }
     public string stok_kdv { get; set; }
     public string tip { get; set; }
-
     public int _akpas { get; set; }
     public int _atur { get; set; }
     public double? a_afiyat { get; set; }

@@ -170,6 +170,6 @@ public class VerilenTeklifDetayResultModel
     public string stipi { get; set; }
     public double stutar { get; set; }
     public int tip { get; set; }
-
     public int? a_tevsataktif { get; set; }
+    public int ssirano { get; set; }
 }

@@ -3,7 +3,6 @@ namespace QUAVINEXModels.Models.DTO.PersonnelModel;
 public class SyvetoMembersDatum
 {
     public string id { get; set; }
-
     public int cities_cityid { get; set; }
     public int countries_countryid { get; set; }
     public string members_address { get; set; }

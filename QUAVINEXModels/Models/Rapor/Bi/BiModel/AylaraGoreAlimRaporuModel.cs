@@ -9,6 +9,5 @@ public class AylaraGoreAlimRaporuModel
     public double KDVTutari { get; set; }
     public double Miktar { get; set; }
     public double NetMiktar { get; set; }
-
     public int yil { get; set; }
 }

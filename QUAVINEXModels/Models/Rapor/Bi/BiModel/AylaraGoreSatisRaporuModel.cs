@@ -9,6 +9,5 @@ public class AylaraGoreSatisRaporuModel
     public double KdvTutari { get; set; }
     public double Miktar { get; set; }
     public double NetMiktar { get; set; }
-
     public int Yil { get; set; }
 }

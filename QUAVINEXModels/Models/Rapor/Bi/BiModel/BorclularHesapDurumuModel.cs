@@ -6,7 +6,6 @@ public class BorclularHesapDurumuModel
     public double Bakiye { get; set; }
     public double Borc { get; set; }
     public string Borclu { get; set; }
-
     public string BorcluKodu { get; set; }
     public string Personel { get; set; }
     public string Sube { get; set; }

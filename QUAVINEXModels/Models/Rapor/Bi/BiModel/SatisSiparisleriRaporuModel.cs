@@ -3,7 +3,6 @@ namespace QUAVINEXModels.Models.Rapor.Bi.BiModel;
 public class SatisSiparisleriRaporuModel
 {
     public double SiparisTutari { get; set; }
-
     public double BekleyenMiktar { get; set; }
     public double BekleyenTutar { get; set; }
     public int BelgeId { get; set; }
