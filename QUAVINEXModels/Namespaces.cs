@@ -1134,13 +1134,6 @@ namespace QUAVINEXModels.QueryOrders.SubqueryOrderModel
     }
 }
 
-namespace QUAVINEXModels.Rapor.Service
-{
-    internal sealed class NamespacePlaceholder
-    {
-    }
-}
-
 namespace QUAVINEXModels.Request
 {
     internal sealed class NamespacePlaceholder

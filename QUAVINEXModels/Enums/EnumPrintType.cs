@@ -7,6 +7,6 @@ public static class EnumPrintType
     /// </summary>
     public enum tip
     {
-        uretimIhtiyaclariRaporu = 1,
+        uretimIhtiyaclariRaporu = 32,
     }
 }
