@@ -7,13 +7,6 @@ namespace BYMModels.Extensions
     }
 }
 
-namespace BYMModels.Models.Api.AB
-{
-    internal sealed class NamespacePlaceholder
-    {
-    }
-}
-
 namespace BYMModels.Models.Api.AlfaPartnerModels
 {
     internal sealed class NamespacePlaceholder

@@ -1,0 +1,8 @@
+namespace BYMModels.Models.Api;
+
+/// <summary>
+/// The same record as QUAVINEXModels' AlisFaturasiDetayModel.
+/// </summary>
+public class AlisFaturasiDetayModel : QUAVINEXModels.Models.Api.AlisFaturasiDetayModel
+{
+}

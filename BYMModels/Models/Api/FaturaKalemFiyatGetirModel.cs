@@ -1,0 +1,8 @@
+namespace BYMModels.Models.Api;
+
+/// <summary>
+/// The same record as QUAVINEXModels' FaturaKalemFiyatGetirModel.
+/// </summary>
+public class FaturaKalemFiyatGetirModel : QUAVINEXModels.Models.Api.FaturaKalemFiyatGetirModel
+{
+}

@@ -1,0 +1,8 @@
+namespace BYMModels.Models.Api;
+
+/// <summary>
+/// The same record as QUAVINEXModels' UretimProsesFormModel.
+/// </summary>
+public class UretimProsesFormModel : QUAVINEXModels.Models.Api.UretimProsesFormModel
+{
+}
