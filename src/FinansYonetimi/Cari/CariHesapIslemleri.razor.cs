@@ -2,6 +2,8 @@ using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
+using QUAVINEXModels.Utilities;
+using Enums = QUAVINEXModels.Enums;
 using Client.Services;
 using Starterkit._keenthemes.libs;
 
