@@ -1,4 +1,6 @@
 using Client.Components.Utilities;
+using QUAVINEXModels.Utilities;
+using Enums = QUAVINEXModels.Enums;
 
 namespace Client.Pages.SatisDagitim.Fatura;
 
