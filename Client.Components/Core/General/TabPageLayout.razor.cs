@@ -304,7 +304,12 @@ namespace Client.Components.General
                 return;
 
             if (item.IsPopup)
+            {
                 lastPopupParent = item.Parent;
+                // Closed by the user without a choice: the opener forgets what it was waiting for.
+                if (askQuestion && item.Parent != null)
+                    await item.Parent.ClearPopupSelectedFunctions();
+            }
             await RemoveItem(item);
         }
 
