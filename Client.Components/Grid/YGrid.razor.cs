@@ -2,6 +2,7 @@ using Client.Components.General;
 using Client.Components.General.Y_Grid;
 using Client.Components.General.Y_Grid.Configuration;
 using Client.Components.Models;
+using Client.Components.Utilities;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -118,6 +119,44 @@ namespace Client.Components.Grid
             return sonuc;
         }
 
+        // Sayfanın kaydetme olayından sonra düzenlenen kopya satıra yazılır; yeni satır listeye eklenir.
+        private async Task KayitKaydediliyor(GridEditModelSavingEventArgs e)
+        {
+            await EditModelSaving.InvokeAsync(e);
+            if (e.Cancel || e.EditModel == null) return;
+            if (e.IsNew)
+            {
+                if (DataSource is IList<TItem> liste && e.EditModel is TItem yeni && !liste.Contains(yeni)) liste.Add(yeni);
+            }
+            else if (e.DataItem != null && !ReferenceEquals(e.DataItem, e.EditModel))
+            {
+                foreach (var prop in e.EditModel.GetType().GetProperties().Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0))
+                    prop.SetValue(e.DataItem, prop.GetValue(e.EditModel));
+            }
+        }
+
+        private async Task TusBasildi(KeyboardEventArgs e)
+        {
+            if (e.Key == "Insert" && Config?.InsertKey == true && !IsReadOnly && GridRef != null && !GridRef.IsEditing())
+                await GridRef.StartEditNewRowAsync();
+        }
+
+        private async Task SatirSiliniyor(GridDataItemDeletingEventArgs e)
+        {
+            if (!RowDelete.HasDelegate) return;
+            var args = new GridRowDeleteEventArgs { DataItem = e.DataItem, VisibleIndex = GridRef?.GetVisibleRowCount() > 0 ? IndexOf(e.DataItem) : -1 };
+            await RowDelete.InvokeAsync(args);
+            e.Cancel = args.Cancel;
+        }
+
+        private int IndexOf(object dataItem)
+        {
+            var adet = GridRef?.GetVisibleRowCount() ?? 0;
+            for (int i = 0; i < adet; i++)
+                if (ReferenceEquals(GridRef.GetDataItem(i), dataItem)) return i;
+            return -1;
+        }
+
         private async Task BelgeAc(int visibleIndex)
         {
             if (RowDoubleClick.HasDelegate)
@@ -168,6 +207,11 @@ namespace Client.Components.Grid
 
         private void DuzenleyiciCiz(RenderTreeBuilder builder, GridColumnConfig kolon, object model)
         {
+            if (kolon.ColumnType == GridColumnType.PageSelectBox && kolon.ModelType != null && kolon.PageType != null)
+            {
+                SeciciCiz(builder, kolon, model);
+                return;
+            }
             var deger = GridColumnConfig.ReadField(model, kolon.FieldName);
             builder.OpenElement(0, "input");
             switch (kolon.ColumnType)
@@ -222,6 +266,56 @@ namespace Client.Components.Grid
                     break;
             }
             builder.CloseElement();
+        }
+
+        // Sayfa seçim sütunu: hücrede liste sayfasını açan seçim kutusu; seçilen kaydın kimliği ValueField'a, metni sütun alanına yazılır.
+        private void SeciciCiz(RenderTreeBuilder builder, GridColumnConfig kolon, object model)
+        {
+            var tur = typeof(QuavinexPageSelectBox<,>).MakeGenericType(kolon.ModelType, kolon.PageType);
+            var degerAlani = kolon.ValueFieldName ?? kolon.FieldName;
+            var mevcut = GridColumnConfig.ReadField(model, degerAlani);
+            int? id = mevcut == null ? null : int.TryParse(mevcut.ToString(), out var sayi) ? sayi : null;
+            builder.OpenComponent(0, tur);
+            builder.AddComponentParameter(1, "Value", id);
+            builder.AddComponentParameter(2, "InGrid", true);
+            builder.AddComponentParameter(3, "CurrentPage", Config?.Page as Client.Components.Interface.ITabLayoutPage);
+            builder.AddComponentParameter(4, "PageFunctions", Config?.SelectBoxPageFunctions);
+            builder.AddComponentParameter(5, "IsMultipleSelect", kolon.MultipleSelect);
+            if (kolon.CustomGetAction != null)
+                builder.AddComponentParameter(6, "CustomGetItem", Delegate.CreateDelegate(typeof(Func<,>).MakeGenericType(typeof(int), kolon.ModelType), new ModelGetirici(kolon.CustomGetAction), typeof(ModelGetirici).GetMethod(nameof(ModelGetirici.Getir)).MakeGenericMethod(kolon.ModelType)));
+            builder.AddComponentParameter(7, "SatirSecildi", (Func<object, Task<bool>>)(async secilen =>
+            {
+                if (kolon.SelectingAction != null)
+                {
+                    var args = new SelectBoxSelectingEventArgs<object>(secilen);
+                    kolon.SelectingAction(model, args);
+                    if (args.Cancel) return false;
+                }
+                GridColumnConfig.WriteField(model, degerAlani, SelectBoxHelper.GetId(secilen));
+                if (kolon.ValueFieldName != null)
+                    GridColumnConfig.WriteField(model, kolon.FieldName, kolon.TextFieldFunc?.Invoke(secilen) ?? SelectBoxHelper.GetText(secilen));
+                kolon.SelectedAction?.Invoke(model, secilen);
+                await DegisiklikBildir(kolon, model);
+                return true;
+            }));
+            if (kolon.MultipleSelectedAction != null)
+                builder.AddComponentParameter(8, "MultipleSelected", Delegate.CreateDelegate(typeof(Action<>).MakeGenericType(typeof(List<>).MakeGenericType(kolon.ModelType)), new CokluSecim(model, kolon), typeof(CokluSecim).GetMethod(nameof(CokluSecim.Secildi)).MakeGenericMethod(kolon.ModelType)));
+            builder.CloseComponent();
+        }
+
+        private sealed class ModelGetirici
+        {
+            private readonly Func<int?, object> getir;
+            public ModelGetirici(Func<int?, object> getir) => this.getir = getir;
+            public TModel Getir<TModel>(int id) => getir(id) is TModel m ? m : default;
+        }
+
+        private sealed class CokluSecim
+        {
+            private readonly object satir;
+            private readonly GridColumnConfig kolon;
+            public CokluSecim(object satir, GridColumnConfig kolon) { this.satir = satir; this.kolon = kolon; }
+            public void Secildi<TModel>(List<TModel> liste) => kolon.MultipleSelectedAction?.Invoke(satir, liste);
         }
 
         private async Task DegisiklikBildir(GridColumnConfig kolon, object model)

@@ -51,6 +51,8 @@ namespace Client.Components.General
         [Parameter] public bool? TooltipForInput { get; set; }
         [Parameter] public string TooltipForInputText { get; set; }
         [Parameter] public Func<List<TModel>> CustomListAction { get; set; }
+        [Parameter] public Func<object> SearchValue { get; set; }
+        [Parameter] public Func<object, Task<bool>> SatirSecildi { get; set; }
         [Parameter(CaptureUnmatchedValues = true)] public Dictionary<string, object> Attributes { get; set; }
 
         protected TModel SeciliModel;
@@ -196,6 +198,7 @@ namespace Client.Components.General
             var args = new SelectBoxSelectingEventArgs<TModel>(model);
             await Selecting.InvokeAsync(args);
             if (args.Cancel) return;
+            if (SatirSecildi != null && !await SatirSecildi(args.Model)) return;
             model = args.Model;
             listeSecimi?.TrySetResult(model);
             listeSecimi = null;
