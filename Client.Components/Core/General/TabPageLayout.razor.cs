@@ -103,6 +103,8 @@ namespace Client.Components.General
 
         public Task OpenPage<T>(params (string, object)[] parameters) => Open(typeof(T), null, false, parameters);
 
+        public Task OpenPage<T>(TabPageParameter parameter) => Open(typeof(T), null, false, parameter);
+
         /// <summary>
         /// Opens the page with the given page as its Parent. The parent is typed object so that a
         /// single target-typed parameter, OpenPage&lt;T&gt;(new("id", 1)), still picks the overload above.
@@ -112,7 +114,10 @@ namespace Client.Components.General
         public Task OpenPage<T>(object parent, bool popup, params (string, object)[] parameters)
             => Open(typeof(T), parent as ITabLayoutPage, true, popup ? parameters.Append(("FromPopup", (object)true)).ToArray() : parameters);
 
-        private async Task Open(Type type, ITabLayoutPage parent, bool parentGiven, (string, object)[] parameters)
+        private Task Open(Type type, ITabLayoutPage parent, bool parentGiven, (string, object)[] parameters)
+            => InvokeAsync(() => OpenCore(type, parent, parentGiven, parameters));
+
+        private async Task OpenCore(Type type, ITabLayoutPage parent, bool parentGiven, (string, object)[] parameters)
         {
             if (type == null || !typeof(IComponent).IsAssignableFrom(type) || type.IsAbstract)
                 return;
@@ -179,8 +184,9 @@ namespace Client.Components.General
             builder.OpenComponent(0, item.Type);
             foreach (var parameter in item.Parameters)
             {
-                var property = item.Type.GetProperty(parameter.Key, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-                if (property == null || property.GetCustomAttribute<ParameterAttribute>() == null)
+                var property = item.Type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                    .FirstOrDefault(p => string.Equals(p.Name, parameter.Key, StringComparison.OrdinalIgnoreCase) && p.GetCustomAttribute<ParameterAttribute>() != null);
+                if (property == null)
                     continue;
                 if (parameter.Value == null ? property.PropertyType.IsValueType && Nullable.GetUnderlyingType(property.PropertyType) == null
                                             : !property.PropertyType.IsInstanceOfType(parameter.Value))
@@ -283,7 +289,10 @@ namespace Client.Components.General
         /// Closes the page's tab or popup. With askQuestion the page may ask about unsaved changes
         /// first and keep itself open (OnClosingPage, Cancel).
         /// </summary>
-        public async Task ClosePage(ITabLayoutPage page, bool askQuestion = false)
+        public Task ClosePage(ITabLayoutPage page, bool askQuestion = false)
+            => InvokeAsync(() => ClosePageCore(page, askQuestion));
+
+        private async Task ClosePageCore(ITabLayoutPage page, bool askQuestion)
         {
             var item = Find(page);
             if (item == null)
@@ -327,14 +336,14 @@ namespace Client.Components.General
         /// Closes every open popup page without asking. A following SendPopupData goes to the page
         /// the first of them was opened from.
         /// </summary>
-        public async Task ClosePopups()
+        public Task ClosePopups() => InvokeAsync(() =>
         {
             if (popups.Count == 0)
                 return;
             lastPopupParent = popups[0].Parent;
             popups.Clear();
-            await InvokeAsync(StateHasChanged);
-        }
+            StateHasChanged();
+        });
 
         #endregion
 
@@ -379,7 +388,9 @@ namespace Client.Components.General
         /// <summary>
         /// Hands the row chosen in a popup page to the page that opened the popup.
         /// </summary>
-        public async Task SendPopupData<T>(T data)
+        public Task SendPopupData<T>(T data) => InvokeAsync(() => SendPopupDataCore(data));
+
+        private async Task SendPopupDataCore<T>(T data)
         {
             var target = lastPopupParent;
             if (target == null && popups.Count > 0)

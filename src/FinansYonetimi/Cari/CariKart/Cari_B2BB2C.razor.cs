@@ -1,3 +1,4 @@
+using Client.Components.Utilities;
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models;
 using QUAVINEXModels.Models.Api;
@@ -25,6 +26,7 @@ using static Client.Components.General.Cropper;
 using static System.Net.WebRequestMethods;
 
 namespace Client.Pages.FinansYonetimi.Cari.CariKart;
+using Components = global::Client.Components;
 
 public partial class Cari_B2BB2C
 {
