@@ -35,8 +35,8 @@ namespace Client.Components.Utilities
             var tur = model.GetType();
             if (!string.IsNullOrEmpty(textFieldName))
                 return tur.GetProperty(textFieldName)?.GetValue(model)?.ToString() ?? "";
-            var kod = (tur.GetProperty("kod") ?? tur.GetProperty("a_kod") ?? tur.GetProperty("Kod"))?.GetValue(model)?.ToString();
-            var ad = (tur.GetProperty("adi") ?? tur.GetProperty("a_adi") ?? tur.GetProperty("ad") ?? tur.GetProperty("aciklama") ?? tur.GetProperty("Adi") ?? tur.GetProperty("Value"))?.GetValue(model)?.ToString();
+            var kod = (tur.GetProperty("kod") ?? tur.GetProperty("a_kod") ?? tur.GetProperty("cari_kod") ?? tur.GetProperty("Kod"))?.GetValue(model)?.ToString();
+            var ad = (tur.GetProperty("adi") ?? tur.GetProperty("a_adi") ?? tur.GetProperty("cari_adi") ?? tur.GetProperty("ad") ?? tur.GetProperty("aciklama") ?? tur.GetProperty("Adi") ?? tur.GetProperty("Value"))?.GetValue(model)?.ToString();
             if (!string.IsNullOrEmpty(kod) && !string.IsNullOrEmpty(ad)) return $"{kod} - {ad}";
             return kod ?? ad ?? model.ToString();
         }
