@@ -41,7 +41,7 @@ namespace Client.Components.InputGroups
         [Parameter] public string TooltipText { get; set; }
         [Parameter] public string AfterLabelTooltipContent { get; set; }
 
-        [Parameter] public int? MaxLength { get; set; }
+        [Parameter] public object MaxLength { get; set; }
         [Parameter] public int? MaxLenght { get; set; }
         [Parameter] public int? MaxCharacter { get; set; }
         [Parameter] public int? MaxCharacters { get; set; }
@@ -146,7 +146,17 @@ namespace Client.Components.InputGroups
         private string EtiketMetni => Label ?? LabelText ?? Caption ?? Title;
         private string IpucuMetni => InfoTooltip ?? Tooltip ?? TooltipText;
         private bool Kilitli => ReadOnly || IsReadOnly || Disabled || Enabled || Tur == Models.InputGroupType.Readonly;
-        private int? EnFazla => MaxLength ?? MaxLenght ?? MaxCharacter ?? MaxCharacters ?? Input_MaxLength ?? InputMaxLength ?? MaximumLength ?? Length ?? MaxlengthWhenLabelFloats;
+        private int? EnFazla => Sayi(MaxLength) ?? MaxLenght ?? MaxCharacter ?? MaxCharacters ?? Input_MaxLength ?? InputMaxLength ?? MaximumLength ?? Length ?? MaxlengthWhenLabelFloats;
+        // Sayfalar uzunluğu sayı ya da metin olarak verir.
+        private static int? Sayi(object deger) => deger switch
+        {
+            null => null,
+            int i => i,
+            string s when int.TryParse(s, out var n) => n,
+            IConvertible c => Convert.ToInt32(c, CultureInfo.InvariantCulture),
+            _ => null
+        };
+
         private string KutuSinifi => "d-flex align-items-center " + (DivCssClass ?? CssClass ?? Class ?? DivClass ?? BoxCssClass ?? BoxDivCssClass ?? ContainerCssClass ?? InputGroupClass ?? FieldCss ?? "");
         private string GirdiSinifi => string.Join(" ", new[] { InputCssClass, InputClass, TextAlign, SayisalMi ? "text-end" : null }.Where(s => !string.IsNullOrEmpty(s)));
 
