@@ -96,7 +96,7 @@ namespace Client.Pages.BI.SatinAlmaYonetimi.SatinAlmaYonetimiMobil
         // Grid Settings
         public string gridId { get; set; } = "urun-bazli-alim-mobil";
         public string pageId { get; set; } = "rapor_urunbazlialim_mobil";
-        public FilterComponent.FilterComponent? filterComponent { get; set; }
+        public Client.Components.FilterComponent.FilterComponent? filterComponent { get; set; }
 
         /// <summary>
         /// The same literal is written directly into the AddMarkupContent strings below. Those
@@ -299,7 +299,7 @@ namespace Client.Pages.BI.SatinAlmaYonetimi.SatinAlmaYonetimiMobil
         /// </summary>
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            builder.OpenComponent<FilterComponent.FilterComponent>(0);
+            builder.OpenComponent<Client.Components.FilterComponent.FilterComponent>(0);
             builder.AddComponentParameter(1, "GridId", gridId);
             builder.AddComponentParameter(2, "PageId", pageId);
             builder.AddComponentParameter(3, "OnFilterApply", EventCallback.Factory.Create(this, ApplyFiltersAndLoadData));
@@ -308,13 +308,13 @@ namespace Client.Pages.BI.SatinAlmaYonetimi.SatinAlmaYonetimiMobil
             // The reference is set only after this component renders, so filterComponent is still
             // null on the first render. BuildHeader and GetActiveFilterCount treat null as a
             // closed drawer and zero filters.
-            builder.AddComponentReferenceCapture(381, value => filterComponent = (FilterComponent.FilterComponent)value);
+            builder.AddComponentReferenceCapture(381, value => filterComponent = (Client.Components.FilterComponent.FilterComponent)value);
             builder.CloseComponent();
         }
 
         private void BuildFilters(RenderTreeBuilder builder)
         {
-            builder.OpenComponent<FilterComponent.DateFilterComponent>(5);
+            builder.OpenComponent<Client.Components.FilterComponent.DateFilterComponent>(5);
             builder.AddComponentParameter(6, "Caption", (string)Localizer["tarih"]);
             builder.AddComponentParameter(7, "Name", "tarih");
             builder.CloseComponent();
@@ -333,7 +333,7 @@ namespace Client.Pages.BI.SatinAlmaYonetimi.SatinAlmaYonetimiMobil
         /// </summary>
         private void AddDropdownFilter(RenderTreeBuilder builder, int sequence, List<KeyValuePair<int, string>> items, string name)
         {
-            builder.OpenComponent<FilterComponent.CustomFilterComponent<KeyValuePair<int, string>>>(sequence);
+            builder.OpenComponent<Client.Components.FilterComponent.CustomFilterComponent<KeyValuePair<int, string>>>(sequence);
             builder.AddComponentParameter(sequence + 1, "Items", items);
             builder.AddComponentParameter(sequence + 2, "Caption", Localizer[name].Value);
             builder.AddComponentParameter(sequence + 3, "Name", name);

@@ -83,7 +83,7 @@ namespace Client.Pages.SatisDagitim.Fatura.Raporlar
         public int ReportId { get; set; }
         [Parameter] public object Model { get; set; }
         [Parameter] public string PageName { get; set; }
-        public Components.FilterComponent.FilterContextModel FilterContext { get; set; } = new();
+        public Client.Components.FilterComponent.FilterContextModel FilterContext { get; set; } = new();
         public List<FiltreModel> FilterList { get; set; } = new();
         /// <summary>
         /// This starts on the -1 placeholder so nothing is applied and saving opens the name popup.
