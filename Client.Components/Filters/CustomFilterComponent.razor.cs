@@ -3,25 +3,25 @@ using QUAVINEXModels.Models.Api;
 
 namespace Client.Components.FilterComponent
 {
-    public partial class CustomFilterComponent<TValue> : ComponentBase
+    public partial class CustomFilterComponent<TItem> : ComponentBase
     {
-        private List<TValue> secililer = new();
+        private List<TItem> secililer = new();
         private bool baslatildi;
         private bool varsayilanVar;
 
         [CascadingParameter] public FilterComponent Parent { get; set; }
         [Parameter] public string Caption { get; set; }
         [Parameter] public string Name { get; set; }
-        [Parameter] public IEnumerable<TValue> Items { get; set; }
+        [Parameter] public IEnumerable<TItem> Items { get; set; }
         [Parameter] public string TextFieldName { get; set; }
         [Parameter] public string ValueFieldName { get; set; }
-        [Parameter] public TValue DefaultValue { get; set; }
-        [Parameter] public List<TValue> DefaultValues { get; set; }
+        [Parameter] public TItem DefaultValue { get; set; }
+        [Parameter] public List<TItem> DefaultValues { get; set; }
         [Parameter] public bool MultipleSelect { get; set; } = true;
         [Parameter] public bool UseHeaderText { get; set; }
         [Parameter] public string HeaderText { get; set; }
         [Parameter] public RenderFragment ChildContent { get; set; }
-        [Parameter] public EventCallback<IEnumerable<TValue>> OnSelectionChanged { get; set; }
+        [Parameter] public EventCallback<IEnumerable<TItem>> OnSelectionChanged { get; set; }
         [Parameter(CaptureUnmatchedValues = true)] public Dictionary<string, object> Attributes { get; set; }
 
         protected override void OnParametersSet()
@@ -35,22 +35,22 @@ namespace Client.Components.FilterComponent
         public void Reset()
         {
             secililer = new();
-            varsayilanVar = DefaultValue != null && !EqualityComparer<TValue>.Default.Equals(DefaultValue, default);
+            varsayilanVar = DefaultValue != null && !EqualityComparer<TItem>.Default.Equals(DefaultValue, default);
             if (DefaultValues != null) secililer.AddRange(DefaultValues);
             else if (varsayilanVar) secililer.Add(DefaultValue);
         }
 
-        private object Deger(TValue item) => Alan(item, ValueFieldName ?? "Key");
-        private string Metin(TValue item) => Alan(item, TextFieldName ?? "Value")?.ToString();
+        private object Deger(TItem item) => Alan(item, ValueFieldName ?? "Key");
+        private string Metin(TItem item) => Alan(item, TextFieldName ?? "Value")?.ToString();
 
-        private static object Alan(TValue item, string alan)
+        private static object Alan(TItem item, string alan)
         {
             if (item == null) return null;
             var prop = item.GetType().GetProperty(alan);
             return prop != null ? prop.GetValue(item) : item;
         }
 
-        private bool VarsayilanMi(TValue item) => varsayilanVar && Equals(Deger(item), Deger(DefaultValue));
+        private bool VarsayilanMi(TItem item) => varsayilanVar && Equals(Deger(item), Deger(DefaultValue));
 
         public Filtre GetFilter()
         {
@@ -63,7 +63,7 @@ namespace Client.Components.FilterComponent
             };
         }
 
-        private async Task SecimDegisti(TValue item, bool secili)
+        private async Task SecimDegisti(TItem item, bool secili)
         {
             secililer.RemoveAll(s => Equals(Deger(s), Deger(item)));
             if (secili) secililer.Add(item);
@@ -74,7 +74,7 @@ namespace Client.Components.FilterComponent
         private async Task TekSecimDegisti(ChangeEventArgs e)
         {
             var anahtar = e.Value?.ToString();
-            secililer = (Items ?? Enumerable.Empty<TValue>()).Where(i => Deger(i)?.ToString() == anahtar).Take(1).ToList();
+            secililer = (Items ?? Enumerable.Empty<TItem>()).Where(i => Deger(i)?.ToString() == anahtar).Take(1).ToList();
             await OnSelectionChanged.InvokeAsync(secililer);
             Parent?.Refresh();
         }
