@@ -19,6 +19,7 @@ public class Sunucu
     private readonly Numaralar numaralar;
     private readonly Raporlar raporlar;
     private readonly Ozel ozel;
+    private readonly StokEnvanter stokEnvanter;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -31,6 +32,7 @@ public class Sunucu
         numaralar = new Numaralar(store, kayitlar);
         raporlar = new Raporlar(store, kayitlar);
         ozel = new Ozel(store, kayitlar, raporlar);
+        stokEnvanter = new StokEnvanter(store);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -116,6 +118,8 @@ public class Sunucu
                 return ozel.DashboardKartlari(r);
             case "cari" when a == "pagerlist":
                 return ozel.CariListesi(r);
+            case "rapor/stok" when a == "envanterikitariharasi":
+                return stokEnvanter.Isle(r);
             case "bymgenel" when a == "kayitsayisi":
                 return ozel.KayitSayisi(r);
             case "excelimport" when a is "import" or "status":

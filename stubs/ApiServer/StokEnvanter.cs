@@ -1,0 +1,90 @@
+// Stand-in for the ERP's backend API (not the real server): the stock inventory between two dates, summed from the stored stock slips and warehouse transfers.
+using System.Globalization;
+using Newtonsoft.Json.Linq;
+
+namespace ApiServer;
+
+/// <summary>
+/// rapor/stok/envanterikitariharasi: for each stored stock card, the quantity its slips
+/// ("stokislem": receipt types 6, 7, 8, 9, 51 add, the other types subtract) and, when warehouses
+/// are asked for, its transfers ("ambar/depotransferfisi": into an asked warehouse adds, out of
+/// it subtracts) move between baslangic_tarih and bitis_tarih. Cards with no movement are left out.
+/// </summary>
+public class StokEnvanter
+{
+    private static readonly HashSet<int> GirisTurleri = new() { 6, 7, 8, 9, 51 };
+
+    private readonly Store store;
+
+    public StokEnvanter(Store store) => this.store = store;
+
+    public Cevap Isle(ApiRequest r)
+    {
+        var bas = Json.Tarih(r.Param("baslangic_tarih"));
+        var bit = Json.Tarih(r.Param("bitis_tarih"));
+        var depolar = r.Params("depo").Where(d => !Json.Bos(d)).ToHashSet();
+        var fiyatSecimi = r.Param("envanter_fiyati");
+
+        bool Aralikta(JObject fis)
+        {
+            var t = Json.Tarih(Json.Al(fis, "tarih"));
+            if (t == null) return true;
+            return (bas == null || t.Value.Date >= bas.Value.Date) && (bit == null || t.Value.Date <= bit.Value.Date);
+        }
+        bool DepoIcinde(JToken depoId) => depolar.Count == 0 || depolar.Contains(Json.Metin(depoId));
+
+        var miktarlar = new Dictionary<string, double>();
+        void Ekle(JObject satir, double isaret)
+        {
+            var stokId = Json.Metin(Json.Al(satir, "stok_id"));
+            if (Json.Bos(stokId)) return;
+            miktarlar[stokId] = miktarlar.GetValueOrDefault(stokId) + isaret * Sayi(Json.Al(satir, "miktar"));
+        }
+
+        foreach (var fis in store.Kayitlar("stokislem").OfType<JObject>().Where(Aralikta))
+        {
+            if (!DepoIcinde(Json.Al(fis, "depo_id"))) continue;
+            var giris = GirisTurleri.Contains((int)Sayi(Json.Al(fis, "tur")));
+            foreach (var satir in (Json.Al(fis, "detaylar") as JArray ?? new JArray()).OfType<JObject>())
+                Ekle(satir, giris ? 1 : -1);
+        }
+
+        if (depolar.Count > 0)
+        {
+            foreach (var fis in store.Kayitlar("ambar/depotransferfisi").OfType<JObject>().Where(Aralikta))
+            {
+                var cikis = depolar.Contains(Json.Metin(Json.Al(fis, "cikis_depo_id")));
+                var giris = depolar.Contains(Json.Metin(Json.Al(fis, "giris_depo_id")));
+                if (cikis == giris) continue;
+                foreach (var satir in (Json.Al(fis, "detaylar") as JArray ?? new JArray()).OfType<JObject>())
+                    Ekle(satir, giris ? 1 : -1);
+            }
+        }
+
+        var rapor = new JArray();
+        foreach (var stok in store.Kayitlar("stok").OfType<JObject>())
+        {
+            var id = Json.Metin(Json.Al(stok, Json.IdAnahtari(stok) ?? "id"));
+            if (!miktarlar.TryGetValue(id, out var miktar)) continue;
+            var alis = Sayi(Json.Al(stok, "a_afiyat"));
+            var satis = Sayi(Json.Al(stok, "a_sfiyat"));
+            var fiyat = fiyatSecimi == "2" ? satis : alis;
+            rapor.Add(new JObject
+            {
+                ["stok_kodu"] = Json.Al(stok, "kod"),
+                ["stok_adi"] = Json.Al(stok, "adi"),
+                ["stok_alternatif_adi"] = Json.Al(stok, "a_aadi"),
+                ["barkod"] = Json.Al(stok, "a_barkod"),
+                ["stok_birim"] = Json.Al(stok, "a_birim"),
+                ["miktar"] = miktar,
+                ["alis_fiyati"] = alis,
+                ["satis_fiyati"] = satis,
+                ["tutar"] = Math.Round(miktar * fiyat, 2)
+            });
+        }
+        return Cevap.Tamam(r, new JObject { ["rapor"] = rapor });
+    }
+
+    private static double Sayi(JToken t)
+        => double.TryParse(Json.Metin(t), NumberStyles.Any, CultureInfo.InvariantCulture, out var d) ? d : 0;
+}

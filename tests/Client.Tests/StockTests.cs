@@ -1,0 +1,163 @@
+using AngleSharp.Dom;
+using Bunit;
+using Client.Components.General;
+using Client.Pages.Stok;
+using Client.Pages.Stok.Depo;
+using Client.Pages.Stok.StokGirisIslemleriKayit;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Client.Tests;
+
+public class StockTests
+{
+    private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
+        => tabs.FindAll("button").First(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+
+    private static void StokKartlari(Harness h)
+    {
+        // Stock cards as the stand-in stores them (the card screen comes with the shared pieces).
+        File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 2.5, ["a_sfiyat"] = 4.0, ["a_tur"] = "1" },
+            new JObject { ["id"] = 2, ["kod"] = "STK002", ["adi"] = "Somun", ["a_birim"] = "ADET", ["a_afiyat"] = 1.0, ["a_sfiyat"] = 2.0, ["a_tur"] = "1" }
+        }.ToString());
+    }
+
+    private static void DepoSec(IRenderedComponent<TabPageLayout> tabs, int sira, string depo)
+    {
+        tabs.FindAll("button[title='Liste']")[sira].Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Contains(depo)));
+        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains(depo)).Click();
+    }
+
+    private static void StokSec(IRenderedComponent<TabPageLayout> tabs, string stok)
+    {
+        tabs.FindAll("#stokislem-satirlar button[title='Liste'], #depotransfer-satirlar button[title='Liste']").Last().Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Contains(stok)));
+        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains(stok)).Click();
+    }
+
+    [Fact]
+    public async Task Warehouse_card_saves_a_new_warehouse_and_lists_it()
+    {
+        await using var h = await Harness.Start();
+        var tabs = h.Open<Depo>();
+        tabs.WaitForAssertion(() => Assert.Contains("Merkez Depo", tabs.Markup));
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.Find("#depo-kod").Change("D02");
+        tabs.Find("#depo-adi").Change("Yedek Depo");
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "kaydet").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ambar"), a => (string)a["kod"] == "D02" && (string)a["adi"] == "Yedek Depo"));
+        tabs.WaitForAssertion(() => Assert.Contains("Yedek Depo", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Warehouse_card_refuses_a_warehouse_without_code()
+    {
+        await using var h = await Harness.Start();
+        var tabs = h.Open<Depo>();
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.Find("#depo-adi").Change("Kodsuz Depo");
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "kaydet").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("kodveadibosolamaz", tabs.Find(".quavinex-toasts").TextContent));
+        Assert.DoesNotContain(h.Stored("ambar"), a => (string)a["adi"] == "Kodsuz Depo");
+    }
+
+    [Fact]
+    public async Task Stock_list_shows_the_cards_and_keeps_one_when_delete_is_answered_no()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var tabs = h.Open<StokAra>();
+        tabs.WaitForAssertion(() => Assert.Contains("STK002", tabs.Markup));
+
+        tabs.FindAll("tr").First(r => r.TextContent.Contains("STK002")).Click();
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+
+        Assert.Contains(h.Stored("stok"), s => (string)s["kod"] == "STK002");
+    }
+
+    [Fact]
+    public async Task Stock_receipt_is_stored_with_its_warehouse_and_lines()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var tabs = h.Open<StokAra>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisIslemleriKayit>(("id", 0), ("tur", 6)));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
+
+        tabs.Find("#stokislem-belgeno").Change("GF-1");
+        DepoSec(tabs, 0, "Merkez Depo");
+        StokSec(tabs, "Vida");
+        tabs.Find(".satir-miktar").Change("10");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("stokislem")));
+        var fis = (JObject)h.Stored("stokislem")[0];
+        Assert.Equal(6, (int)fis["tur"]);
+        Assert.Equal(1, (int)fis["depo_id"]);
+        Assert.Equal("GF-1", (string)fis["belge_no"]);
+        var satir = (JObject)fis["detaylar"]![0]!;
+        Assert.Equal(1, (int)satir["stok_id"]);
+        Assert.Equal(10, (double)satir["miktar"]);
+        Assert.Equal(25, (double)satir["tutar"]);
+    }
+
+    [Fact]
+    public async Task Stock_slip_without_warehouse_or_lines_is_refused()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var tabs = h.Open<StokAra>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisIslemleriKayit>(("id", 0), ("tur", 1)));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
+
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("deposeciniz", tabs.Find(".quavinex-toasts").TextContent));
+
+        DepoSec(tabs, 0, "Merkez Depo");
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("stokvemiktarbosolamaz", tabs.Find(".quavinex-toasts").TextContent));
+        Assert.Empty(h.Stored("stokislem"));
+    }
+
+    [Fact]
+    public async Task Warehouse_transfer_is_stored_and_refuses_the_same_warehouse_on_both_sides()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "ambar.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "D01", ["adi"] = "Merkez Depo" },
+            new JObject { ["id"] = 2, ["kod"] = "D02", ["adi"] = "Şube Depo" }
+        }.ToString());
+        var tabs = h.Open<StokAra>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<DepoTransferFisiKayit>(("id", 0)));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#depotransfer-satirlar")));
+
+        DepoSec(tabs, 0, "Merkez Depo");
+        DepoSec(tabs, 1, "Merkez Depo");
+        StokSec(tabs, "Somun");
+        tabs.Find(".satir-miktar").Change("3");
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("cikisvegirisdeposuayniolamaz", tabs.Find(".quavinex-toasts").TextContent));
+        Assert.Empty(h.Stored("ambar/depotransferfisi"));
+
+        tabs.FindAll("button[title='Temizle']")[1].Click();
+        DepoSec(tabs, 1, "Şube Depo");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("ambar/depotransferfisi")));
+        var fis = (JObject)h.Stored("ambar/depotransferfisi")[0];
+        Assert.Equal(1, (int)fis["cikis_depo_id"]);
+        Assert.Equal(2, (int)fis["giris_depo_id"]);
+        Assert.Equal(3, (double)fis["detaylar"]![0]!["miktar"]!);
+    }
+}
