@@ -69,8 +69,6 @@ namespace Client.Pages.FinansYonetimi.Cari
         protected override void OnInitialized()
         {
             Title = Localizer["cari"];
-            if (PageParameters != null && PageParameters.TryGetValue("PopupMultipleSelect", out var coklu) && coklu is bool b)
-                PopupMultipleSelect = b;
             InitializeColumnConfigs();
             FiltreleriGetir();
             _footerFragment = context => Footer;
@@ -81,6 +79,8 @@ namespace Client.Pages.FinansYonetimi.Cari
         {
             if (firstRender)
             {
+                if (PageParameters != null && PageParameters.TryGetValue("PopupMultipleSelect", out var coklu) && coklu is bool b)
+                    PopupMultipleSelect = b;
                 StateHasChanged();
                 LoadGridData();
             }

@@ -1,3 +1,23 @@
+using QUAVINEXModels.Enums;
+using QUAVINEXModels.Models.Api;
+using QUAVINEXModels.Utilities;
+using Client.Components.General;
+using Client.Components.Interface;
+using Client.Components.Models;
+using Client.Components.Resources;
+using Client.Components.Utilities;
+using Client.Pages.Comps;
+using Client.Services;
+using Client.Utilities;
+using DevExpress.Blazor;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Authorization;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.Localization;
+using Microsoft.JSInterop;
+using Starterkit._keenthemes.libs;
+using Newtonsoft.Json.Linq;
+
 namespace Client.Pages.FinansYonetimi.Cari;
 
 public partial class CariHesapIslemleri : ComponentBase, ITabLayoutPage, IDisposable

@@ -3,6 +3,7 @@ using QUAVINEXModels.Models;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
 using Client.Components.General;
+using Client.Components.Utilities;
 using Client.Controllers;
 using Client.Models;
 using Client.Models.Results;
@@ -21,7 +22,6 @@ using System.Net;
 using System.Net.Http.Json;
 using System.Security.Claims;
 using System.Security.Cryptography;
-using static Client.Components.General.Cropper;
 using static System.Net.WebRequestMethods;
 
 namespace Client.Pages.FinansYonetimi.Cari.CariKart;

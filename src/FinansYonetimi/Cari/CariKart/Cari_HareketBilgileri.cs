@@ -26,6 +26,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
         #region Property
 
         [Parameter] public CariModel Cari { get; set; }
+        [Parameter] public Client.Pages.FinansYonetimi.Cari.CariKart.Cari Page { get; set; }
         /// <summary>
         /// Starts false, so both date fields render disabled until the switch is turned on.
         /// </summary>
@@ -36,11 +37,6 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
         /// overrides this or items are added to the list.
         /// </summary>
         protected virtual List<SubeModel> Subeler { get; } = new List<SubeModel>() { };
-        #endregion
-
-        #region Inject
-        [Inject] IStringLocalizer<Resource> Localizer { get; set; }
-        [Inject] ApiService Api { get; set; }
         #endregion
 
         #region Render

@@ -2,6 +2,7 @@ using BYMModels.Enums;
 using BYMModels.Models.Base;
 using BYMModels.Models.Api;
 using BYMModels.Utilities;
+using QUAVINEXModels.Models.Api;
 using Client.Components.General;
 using Client.Components.Models;
 using Client.Components.Resources;
