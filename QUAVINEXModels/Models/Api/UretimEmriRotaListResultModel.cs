@@ -10,7 +10,7 @@ public class UretimEmriRotaListResultModel
     public int? operasyon_sira { get; set; }
     public List<Operator> operatorler { get; set; }
     public int? pasif_sure { get; set; }
-    public string rota_id { get; set; }
+    public int rota_id { get; set; }
     public DateTime? secilen_sure { get; set; }
     public DateTime? son_detay_tarihi { get; set; }
     public string statu { get; set; }
@@ -26,5 +26,6 @@ public class UretimEmriRotaListResultModel
     public class Operator
     {
         public string operator_adi { get; set; }
+        public int? operator_id { get; set; }
     }
 }
