@@ -61,6 +61,9 @@ namespace Client.Components.InputGroups
         [Parameter] public bool IsGridEditor { get; set; }
         [Parameter] public bool InGrid { get; set; }
         [Parameter] public bool Required { get; set; }
+        [Parameter] public string LeftLabelText { get; set; }
+        [Parameter] public bool LeftLabelReadOnly { get; set; }
+        [Parameter] public string DxMaskCheckType { get; set; }
         [Parameter] public bool? Multiline { get; set; }
 
         [Parameter] public string CssClass { get; set; }
@@ -143,9 +146,9 @@ namespace Client.Components.InputGroups
         [Parameter(CaptureUnmatchedValues = true)] public Dictionary<string, object> Attributes { get; set; }
 
         private InputGroupType Tur => Type ?? InputType ?? InputGroupType ?? DataType ?? Input_GroupType ?? GroupTypes ?? TipGrubu ?? Models.InputGroupType.Default;
-        private string EtiketMetni => Label ?? LabelText ?? Caption ?? Title;
+        private string EtiketMetni => Label ?? LabelText ?? Caption ?? Title ?? LeftLabelText;
         private string IpucuMetni => InfoTooltip ?? Tooltip ?? TooltipText;
-        private bool Kilitli => ReadOnly || IsReadOnly || Disabled || Enabled || Tur == Models.InputGroupType.Readonly;
+        private bool Kilitli => ReadOnly || IsReadOnly || Disabled || Enabled || LeftLabelReadOnly || Tur == Models.InputGroupType.Readonly;
         private int? EnFazla => MaxLength ?? MaxLenght ?? MaxCharacter ?? MaxCharacters ?? Input_MaxLength ?? InputMaxLength ?? MaximumLength ?? Length ?? MaxlengthWhenLabelFloats;
         private string KutuSinifi => "d-flex align-items-center " + (DivCssClass ?? CssClass ?? Class ?? DivClass ?? BoxCssClass ?? BoxDivCssClass ?? ContainerCssClass ?? InputGroupClass ?? FieldCss ?? "");
         private string GirdiSinifi => string.Join(" ", new[] { InputCssClass, InputClass, TextAlign, SayisalMi ? "text-end" : null }.Where(s => !string.IsNullOrEmpty(s)));

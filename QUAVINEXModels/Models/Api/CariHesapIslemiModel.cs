@@ -4,15 +4,16 @@ public class CariHesapIslemiModel
 {
     public string belge_no { get; set; }
     public string cka { get; set; }
-    public int ckasa_id { get; set; }
+    public int? ckasa_id { get; set; }
     public string islem_no { get; set; }
     public int mebla { get; set; }
-    public int muhasebe_id { get; set; }
-    public int sube_id { get; set; }
+    public int? muhasebe_id { get; set; }
+    public int? sube_id { get; set; }
     public DateTime tarih { get; set; }
     public string tip { get; set; }
     public int tur { get; set; }
     public DateTime vade_tarihi { get; set; }
     public string aciklama { get; set; }
     public int? cari_id { get; set; }
+    public int? proje { get; set; }
 }

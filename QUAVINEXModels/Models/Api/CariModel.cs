@@ -59,6 +59,7 @@ public class CariModel
     public string ogrup4 { get; set; }
     public int? ogrup4_id { get; set; }
     public string oid { get; set; }
+    public int? perid { get; set; }
     public string sadres1 { get; set; }
     public string sadres2 { get; set; }
     public string sadres3 { get; set; }
@@ -69,7 +70,7 @@ public class CariModel
     public int? srisk { get; set; }
     public string ssehir { get; set; }
     public string stel { get; set; }
-    public string subeid { get; set; }
+    public int? subeid { get; set; }
     public int? sulke { get; set; }
     public string Tel1 { get; set; }
     public double? toprisklim { get; set; }

@@ -12,6 +12,6 @@ public class KasaIslemListModel
     public DateTime? tarih { get; set; }
     public int tur { get; set; }
     public string yer { get; set; }
-    public string yer_id { get; set; }
+    public int? yer_id { get; set; }
     public int yer_tur { get; set; }
 }

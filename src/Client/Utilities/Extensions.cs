@@ -60,7 +60,7 @@ namespace Client.Utilities
         /// &lt;= 0 returns the input unchanged. It searches for '.', so it depends on the current
         /// culture writing '.' as the separator.
         /// </summary>
-        public static double Kurus(double giren, int basamak)
+        public static double Kurus(this double giren, int basamak = 2)
         {
             if (basamak > 7) basamak = 7;
             if (basamak <= 0) return giren;

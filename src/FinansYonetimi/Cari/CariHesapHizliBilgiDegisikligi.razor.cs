@@ -17,6 +17,7 @@ using Microsoft.Extensions.Localization;
 using System.Linq.Expressions;
 using Starterkit._keenthemes.libs;
 using QUAVINEXModels.Enums;
+using Client.Utilities.Export;
 
 namespace Client.Pages.FinansYonetimi.Cari
 {

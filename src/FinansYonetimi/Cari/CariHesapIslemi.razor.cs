@@ -113,7 +113,7 @@ namespace Client.Pages.FinansYonetimi.Cari
         /// without one it builds a new record with defaults. tur is the document type passed to
         /// GetMaxId, whose response also supplies the title text (maxId.Adi).
         /// </summary>
-        public async Task Init(int tur, int? id)
+        public async Task Init(int tur, int? id = null)
         {
             UserFrmModel UserFrm = ((CustomAuthStateProvider)authProvider).UserFrm;
 

@@ -17,6 +17,9 @@ using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using Starterkit._keenthemes.libs;
 using Newtonsoft.Json.Linq;
+using Client.Providers;
+using Client.Models.Results;
+using Enums = QUAVINEXModels.Enums;
 
 namespace Client.Pages.FinansYonetimi.Cari;
 

@@ -543,7 +543,7 @@ namespace Client.Pages.FinansYonetimi.Cari
                     // Entries are nullable structs, so the null check must come before reading
                     // Value. Null entries produce no request item.
                     if (f != null)
-                        yedeklemeRequestModel.Add(new YedeklemeRequestModelWithTur { target_company = f.Value.company, resource_id = r.id, resource_tur = r.tur, target_database = f.Value.database });
+                        yedeklemeRequestModel.Add(new YedeklemeRequestModelWithTur { target_company = f.Value.compId, resource_id = r.id, resource_tur = r.tur, target_database = f.Value.dbId });
 
                 });
             });
@@ -577,8 +577,8 @@ namespace Client.Pages.FinansYonetimi.Cari
                            if (f != null)
                                yedeklemeRequestModel.Add(new YedeklemeRequestModelWithTur
                                {
-                                   target_company = f.Value.company,
-                                   target_database = f.Value.database,
+                                   target_company = f.Value.compId,
+                                   target_database = f.Value.dbId,
                                    resource_id = virman.id,
                                    resource_tur = virman.tur
                                });

@@ -167,12 +167,12 @@ namespace Client.Pages.FinansYonetimi.Cari
         /// </summary>
         private static void CreateQUAVINEXInput(RenderTreeBuilder builder, int seq, int labelTextSeq, string labelText, int labelReadOnlySeq, bool labelReadOnly, int maskCheckTypeSeq, string maskCheckType, int valueSeq, double? value, int cssClassSeq, string cssClass)
         {
-            builder.OpenComponent<QuavinexInput<double?>>(seq);
-            builder.AddComponentParameter(labelTextSeq, nameof(QuavinexInput<double?>.LeftLabelText), labelText);
-            builder.AddComponentParameter(labelReadOnlySeq, nameof(QuavinexInput<double?>.LeftLabelReadOnly), labelReadOnly);
-            builder.AddComponentParameter(maskCheckTypeSeq, nameof(QuavinexInput<double?>.DxMaskCheckType), maskCheckType);
-            builder.AddComponentParameter(valueSeq, nameof(QuavinexInput<double?>.Value), value);
-            builder.AddComponentParameter(cssClassSeq, nameof(QuavinexInput<double?>.CssClass), cssClass);
+            builder.OpenComponent<QUAVINEXInput<double?>>(seq);
+            builder.AddComponentParameter(labelTextSeq, nameof(QUAVINEXInput<double?>.LeftLabelText), labelText);
+            builder.AddComponentParameter(labelReadOnlySeq, nameof(QUAVINEXInput<double?>.LeftLabelReadOnly), labelReadOnly);
+            builder.AddComponentParameter(maskCheckTypeSeq, nameof(QUAVINEXInput<double?>.DxMaskCheckType), maskCheckType);
+            builder.AddComponentParameter(valueSeq, nameof(QUAVINEXInput<double?>.Value), value);
+            builder.AddComponentParameter(cssClassSeq, nameof(QUAVINEXInput<double?>.CssClass), cssClass);
             builder.CloseComponent();
         }
 

@@ -96,7 +96,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariHesapIslemleriMobil
             if (filterComponent == null)
                 return 0;
 
-            var filters = filterComponent.GetActiveFilters(backend: false);
+            var filters = filterComponent.GetActiveFilters(false);
             return filters.Count;
         }
         private async Task OnPageSizeChanged(ChangeEventArgs e)
@@ -241,7 +241,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariHesapIslemleriMobil
 
                 // The FilterComponent reference can still be null before the first render
                 // completes. In that case only the search text is sent.
-                var activeFilters = filterComponent?.GetActiveFilters(backend: false) ?? new List<Filtre>();
+                var activeFilters = filterComponent?.GetActiveFilters(false) ?? new List<Filtre>();
                 foreach (var f in activeFilters)
                 {
                     // Filters without a first value are not sent.

@@ -634,7 +634,7 @@ namespace Client.Pages.FinansYonetimi.Cari.Raporlar
                             var dataSource = new List<QUAVINEXModels.Models.Rapor.CariHesapEkstresiStokDetayli>() { result.Response.ICERIK };
                             await group!.OpenPage<Client.Pages.Rapor.RaporAc>(
                                 ("DataSource", dataSource),
-                                ("SelectResult", selectResult!),
+                                ("SelectResult", (object)selectResult!),
                                 ("Type", type));
                         }
                     }

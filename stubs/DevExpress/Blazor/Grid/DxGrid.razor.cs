@@ -708,12 +708,15 @@ namespace DevExpress.Blazor
         public Task StartEditDataItemAsync(object dataItem) => StartEditRowAsync(VisibleIndexOf(dataItem));
         public Task StartEditDataItemAsync(object dataItem, string fieldName) => StartEditRowAsync(VisibleIndexOf(dataItem), fieldName);
 
-        public async Task StartEditNewRowAsync()
+        public Task StartEditNewRowAsync() => StartEditNewRowAsync(null);
+
+        /// <summary>A new row whose edit model starts as a copy of the given item (empty when null).</summary>
+        public async Task StartEditNewRowAsync(object dataItem)
         {
             if (Editing == GridEditKind.None) return;
             if (IsEditing() && !await EndCurrentEdit()) return;
             var type = remoteSource?.ItemType ?? GridData.ItemType(Data) ?? rows.FirstOrDefault()?.GetType();
-            var e = new GridCustomizeEditModelEventArgs { Grid = this, DataItem = null, EditModel = GridData.NewItem(type), IsNew = true };
+            var e = new GridCustomizeEditModelEventArgs { Grid = this, DataItem = null, EditModel = dataItem != null ? GridData.Copy(dataItem) : GridData.NewItem(type), IsNew = true };
             await CustomizeEditModel.InvokeAsync(e);
             if (e.EditModel == null) return;
             var firstEditable = columns.OfType<DxGridDataColumn>().Where(c => c.Visible && !c.ReadOnly && c.DataRowEditorVisible).OrderBy(c => c.Sequence).FirstOrDefault();

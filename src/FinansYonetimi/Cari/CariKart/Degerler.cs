@@ -1,0 +1,22 @@
+namespace Client.Pages.FinansYonetimi.Cari.CariKart
+{
+    /// <summary>
+    /// Kartın seçim kutularına bağlanan tek bir değer (B2B/B2C üyeliği): kutu val'i okur ve yazar.
+    /// </summary>
+    public class ap<T>
+    {
+        public ap(T val) => this.val = val;
+
+        public T val { get; set; }
+    }
+
+    /// <summary>
+    /// Boşken sıfır olan tek bir değer (portföy çek/senet limiti seçimi): kutu val'i okur ve yazar.
+    /// </summary>
+    public class sifir<T>
+    {
+        public sifir(T val) => this.val = val;
+
+        public T val { get; set; }
+    }
+}
