@@ -293,7 +293,7 @@ namespace Client.Utilities
         /// non-null. Only the numara field is returned, and it is empty when ICERIK or numara is
         /// null.
         /// </summary>
-        public static string Numarator(this ApiService service, string tur, string fp, string cari, string sube, string depo)
+        public static string Numarator(this ApiService service, string tur, string fp, string cari = null, string sube = null, string depo = null)
         {
             if (service is null)
                 return string.Empty;
