@@ -59,6 +59,7 @@ public class CariModel
     public string ogrup4 { get; set; }
     public int? ogrup4_id { get; set; }
     public string oid { get; set; }
+    public int? perid { get; set; }
     public string sadres1 { get; set; }
     public string sadres2 { get; set; }
     public string sadres3 { get; set; }
