@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CekSenetKartListModel
 {
-    public CekSenetKartModel id { get; set; }
+    public int? id { get; set; }
     public string banka_adi { get; set; }
     public int? banka_id { get; set; }
     public string bankasi { get; set; }
@@ -41,7 +41,7 @@ public class CekSenetKartListModel
     public string tc_no { get; set; }
     public int tur { get; set; }
     public double? tutar { get; set; }
-    public string vade_tarihi { get; set; }
+    public DateTime? vade_tarihi { get; set; }
     public string vergi_dairesi { get; set; }
     public string vergi_numarasi { get; set; }
 }
