@@ -1,12 +1,5 @@
 // Namespaces the program imports that hold no type of their own yet.
 
-namespace BYMModels.Extensions
-{
-    internal sealed class NamespacePlaceholder
-    {
-    }
-}
-
 namespace BYMModels.Models.Api.AB
 {
     internal sealed class NamespacePlaceholder

@@ -5,7 +5,7 @@ namespace Client.Components.Utilities
 {
     public static class SelectBoxHelper
     {
-        public static List<(string, SelectBoxColumnAttribute)> GetColumns(Type modelType)
+        public static List<(string NameSpace, SelectBoxColumnAttribute Attribute)> GetColumns(Type modelType)
             => modelType.GetProperties()
                 .Select(p => (p.Name, p.GetCustomAttribute<SelectBoxColumnAttribute>(true)))
                 .Where(x => x.Item2 != null)

@@ -14,6 +14,7 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using Serilog;
+using RouteData = Microsoft.AspNetCore.Components.RouteData;
 
 namespace Client;
 

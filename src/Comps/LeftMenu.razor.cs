@@ -602,7 +602,7 @@ namespace Client.Pages.Comps
 
                 if (role != null && TabLayout != null && role == 0)
                 {
-                    await TabLayout.OpenPage<Dashboard>();
+                    await TabLayout.OpenPage<global::Client.Pages.Dashboard>();
                 }
 
                 await InvokeAsync(StateHasChanged);

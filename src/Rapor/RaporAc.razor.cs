@@ -37,6 +37,11 @@ public class RaporAc : ComponentBase, ITabLayoutPage, IDisposable
 {
     [Parameter]
     public bool showViewer { get; set; } = true;
+    // Page parameter names (nameof) of the callers; the values come through PageParameters.
+    public object DataSource { get; set; }
+    public RaporSelectComponent.ReportSelectPopupResult SelectResult { get; set; }
+    public Type Type { get; set; }
+    public bool OpenInNewTab { get; set; }
 
     [Inject] private IJSRuntime JSRuntime { get; set; }
 

@@ -4,5 +4,5 @@ public class GridSetModel
 {
     public string data { get; set; }
     public string gridName { get; set; }
-    public int page { get; set; }
+    public string page { get; set; }
 }

@@ -13,6 +13,7 @@ using DevExpress.XtraReports.Web.Extensions;
 using DevExpress.DataAccess.ObjectBinding;
 using DevExpress.XtraPrinting;
 using DevExpress.Drawing;
+using RaporModel = QUAVINEXModels.Models.Api.RaporModel;
 
 namespace Client.Reports
 {

@@ -19,6 +19,12 @@ using Starterkit._keenthemes.libs;
 
 namespace Client.Pages.SatisDagitim.Fatura.Raporlar
 {
+    using Components = global::Client.Components;
+    using Comps = global::Client.Comps;
+    using FiltreModel = QUAVINEXModels.Models.Api.FiltreModel;
+    using FiltreMasModel = QUAVINEXModels.Models.Api.FiltreMasModel;
+    using FiltreDetModel = QUAVINEXModels.Models.Api.FiltreDetModel;
+    using RaporModel = QUAVINEXModels.Models.Api.RaporModel;
     public partial class RaporComponent
     {
         [Inject]
