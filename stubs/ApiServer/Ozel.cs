@@ -61,6 +61,21 @@ public class Ozel
         return cevap;
     }
 
+    /// <summary>
+    /// stok/fiyatlistesi: the price rows of one stock (stokId) out of every stored price list
+    /// (fiyatlistesi records, their StokFiyatDetay rows).
+    /// </summary>
+    public Cevap StokFiyatlari(ApiRequest r)
+    {
+        var stokId = r.Param("stokId", "stok_id", "sid");
+        var satirlar = new JArray();
+        foreach (var liste in store.Kayitlar("fiyatlistesi").OfType<JObject>())
+            foreach (var satir in (liste["StokFiyatDetay"] as JArray ?? new JArray()).OfType<JObject>())
+                if (stokId == null || (string)satir["StokId"] == stokId)
+                    satirlar.Add(satir.DeepClone());
+        return Cevap.Tamam(r, satirlar);
+    }
+
     /// <summary>bymgenel/KayitSayisi: per document type of the module's table, the count and the sums of the posted filters' rows.</summary>
     public Cevap KayitSayisi(ApiRequest r)
     {

@@ -114,6 +114,8 @@ public class Sunucu
                 return GirisLoglari(r);
             case "dashboard":
                 return ozel.DashboardKartlari(r);
+            case "stok" when a == "fiyatlistesi":
+                return ozel.StokFiyatlari(r);
             case "cari" when a == "pagerlist":
                 return ozel.CariListesi(r);
             case "bymgenel" when a == "kayitsayisi":

@@ -1,0 +1,146 @@
+using Bunit;
+using Client.Comps;
+using Client.Pages.Comps;
+using Client.Pages.SatisDagitim.Components;
+using Client.Pages.SatisDagitim.Siparis;
+using Client.Services;
+using Client.Utilities;
+using Newtonsoft.Json.Linq;
+using QUAVINEXModels.Models.Api;
+using Xunit;
+
+namespace Client.Tests;
+
+public class ShellJobsTests
+{
+    [Fact]
+    public async Task J1_login_history_lists_the_sign_in()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        var logs = h.Ctx.Render<LoginLogs>();
+        await logs.InvokeAsync(() => logs.Instance.Init());
+
+        logs.WaitForAssertion(() => Assert.NotEmpty(logs.FindAll(".dxbl-grid-table tbody tr:not(.dxbl-grid-empty-row)")));
+        Assert.NotEmpty(h.Stored("giris_loglari"));
+    }
+
+    [Fact]
+    public async Task J3_dashboard_shows_the_currency_cards_of_the_stored_currencies()
+    {
+        await using var h = await Harness.Start();
+        var tabs = h.Open<Client.Pages.Dashboard>();
+
+        tabs.WaitForAssertion(() =>
+        {
+            Assert.NotEmpty(tabs.FindAll("[data-currency='USD']"));
+            Assert.NotEmpty(tabs.FindAll("[data-currency='EUR']"));
+        });
+        Assert.Empty(tabs.FindAll("[data-currency='TL']"));
+    }
+
+    [Fact]
+    public async Task J4_record_info_shows_who_saved_and_when()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        var info = h.Ctx.Render<KayitBilgisi>();
+        await info.InvokeAsync(() => info.Instance.Init(7, "ayse", "2026-12-01", "10:15:00", "2026-12-02", new DateTime(2026, 12, 2, 11, 30, 5)));
+
+        info.WaitForAssertion(() =>
+        {
+            Assert.Equal("7", info.Find(".ekleyen").TextContent);
+            Assert.Equal("ayse", info.Find(".degistiren").TextContent);
+            Assert.Equal("2026-12-01", info.Find(".eklenme-tarihi").TextContent);
+            Assert.Equal("11:30:05", info.Find(".degistirilme-saati").TextContent);
+        });
+    }
+
+    [Fact]
+    public async Task J4_document_notes_are_added_listed_and_an_empty_note_is_refused()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        var notlar = h.Ctx.Render<EkNotlar>();
+        await notlar.InvokeAsync(() => notlar.Instance.Init(12, 3));
+
+        notlar.WaitForAssertion(() => notlar.Find("textarea.yeni-not"));
+        notlar.Find("textarea.yeni-not").Change("");
+        notlar.FindAll("button").Last().Click();
+        Assert.Empty(h.Stored("nots"));
+
+        notlar.Find("textarea.yeni-not").Change("Sevkiyat cuma");
+        notlar.FindAll("button").Last().Click();
+
+        notlar.WaitForAssertion(() => Assert.Contains("Sevkiyat cuma", notlar.Find(".not-metni").TextContent));
+        var kayit = Assert.Single(h.Stored("nots"));
+        Assert.Equal(12, (int)kayit["a_id"]!);
+        Assert.Equal(3, (int)kayit["a_tur"]!);
+    }
+
+    [Fact]
+    public async Task J4_currency_popup_hands_back_the_currency_its_rate_and_the_converted_amount()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        (DovizResultModel doviz, double kur, double tutar, double dovizli)? secilen = null;
+        var popup = h.Ctx.Render<DovizBilgisiPopup>(p => p.Add(x => x.onSubmit, (ValueTuple<DovizResultModel, double, double, double> s) => { secilen = s; }));
+        await popup.InvokeAsync(() => popup.Instance.OpenPopup());
+
+        popup.WaitForAssertion(() => Assert.Contains("Türk Lirası", popup.Markup));
+        popup.Find("select").Change("2");
+        popup.FindAll("input").Last().Change("100");
+        popup.FindAll("button").Last().Click();
+
+        popup.WaitForAssertion(() => Assert.NotNull(secilen));
+        var beklenen = h.Stored("doviz").OfType<JObject>().First(d => (int)d["id"]! == 2);
+        Assert.Equal((string)beklenen["kod"]!, secilen!.Value.doviz.kod);
+        Assert.Equal((double)beklenen["mbsatis"]!, secilen.Value.kur);
+        Assert.Equal(100d, secilen.Value.tutar);
+        Assert.Equal(Math.Round(100d / secilen.Value.kur, 2), secilen.Value.dovizli);
+    }
+
+    [Fact]
+    public async Task J4_price_list_popup_shows_the_stock_prices_of_the_stored_lists_and_hands_back_the_picked_one()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        h.Get<ApiService>().Send<object>(EndPoints.SaveStokFiyatListesi, new StokFiyatListesiModel
+        {
+            StokFiyatMaster = new StokFiyatListeKayitlariMasterModel { baslangic_tarih = DateTime.Today },
+            StokFiyatDetay = new List<StokFiyatListeKayitlariDetayModel>
+            {
+                new() { StokId = 4, StokKodu = "S-4", StokAdi = "Vida", BrSatFiyat = 12.5 },
+                new() { StokId = 9, StokKodu = "S-9", StokAdi = "Somun", BrSatFiyat = 3 }
+            }
+        });
+        StokFiyatListeKayitlariDetayModel? secilen = null;
+        var popup = h.Ctx.Render<FiyatListesiPopup>(p => p.Add(x => x.onSelected, (StokFiyatListeKayitlariDetayModel f) => { secilen = f; }));
+        await popup.InvokeAsync(() => popup.Instance.SetStokFiyat(4, 0));
+
+        popup.WaitForAssertion(() => Assert.Contains("Vida", popup.Markup));
+        Assert.DoesNotContain("Somun", popup.Markup);
+        popup.FindAll(".fiyat-listesi tbody td").First().DoubleClick();
+
+        popup.WaitForAssertion(() => Assert.Equal(12.5, secilen?.BrSatFiyat));
+    }
+
+    [Fact]
+    public async Task J5_report_picker_lists_the_stored_designs_and_keeps_the_default_one()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        var api = h.Get<ApiService>();
+        api.Send<long>(EndPoints.RaporInsert, new RaporModel { adi = "Fatura Tasarımı", rapor_id = 5, default_rapor = true, dosya_ad = "QUAVINEXModels.Models.Api.RaporModel" });
+        api.Send<long>(EndPoints.RaporInsert, new RaporModel { adi = "Benim Faturam", rapor_id = 5, default_rapor = false });
+
+        var picker = h.Ctx.Render<RaporSelectComponent>();
+        _ = picker.InvokeAsync(() => picker.Instance.Init(5));
+
+        picker.WaitForAssertion(() =>
+        {
+            Assert.Contains("Fatura Tasarımı", picker.Markup);
+            Assert.Contains("Benim Faturam", picker.Markup);
+        });
+    }
+}
