@@ -11,8 +11,6 @@ public class CariHesapIslemiListModel
     public DateTime? tarih { get; set; }
     public string tip { get; set; }
     public string belge_adi { get; set; }
-    public string belge_no { get; set; }
-    public string id { get; set; }
     public string islem_no { get; set; }
     public string kod { get; set; }
     public string proje_adi { get; set; }

@@ -98,5 +98,4 @@ public class CariModel
     public int sulkeID { get; set; }
     public string vguna { get; set; }
     public string vguns { get; set; }
-    public int? perid { get; set; }
 }
