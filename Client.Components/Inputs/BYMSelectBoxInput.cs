@@ -1,5 +1,6 @@
 namespace Client.Components.InputGroups
 {
+    // Eski adıyla seçim kutusu girdisi.
     public class BYMSelectBoxInput<TModel> : QUAVINEXSelectBoxInput<TModel>
     {
     }

@@ -1,9 +1,26 @@
+using QUAVINEXModels.Enums;
+using QUAVINEXModels.Models.Api;
+using QUAVINEXModels.Utilities;
+using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
+using QUAVINEXModels.Utilities;
+using Client.Pages.Comps;
 using Client.Services;
+using Client.Utilities;
+using DevExpress.Blazor;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Authorization;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.Localization;
+using Microsoft.JSInterop;
 using Starterkit._keenthemes.libs;
+using Newtonsoft.Json.Linq;
+using Client.Providers;
+using Client.Models.Results;
+using Enums = QUAVINEXModels.Enums;
 
 namespace Client.Pages.FinansYonetimi.Cari;
 
