@@ -1,6 +1,8 @@
 using AngleSharp.Dom;
 using Bunit;
 using Client.Components.General;
+using Client.Components.Utilities;
+using Client.Pages.Comps;
 using Client.Pages.FinansYonetimi.CekSenet;
 using Client.Pages.FinansYonetimi.Personel;
 using Newtonsoft.Json.Linq;
@@ -12,6 +14,18 @@ public class CashBankTests
 {
     private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
         => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+
+    /// <summary>
+    /// The screens' add, edit and delete buttons follow the user's permissions, which the left
+    /// menu loads after sign-in; so the menu is drawn first, then the screen is opened.
+    /// </summary>
+    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
+    {
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        return h.Open<T>();
+    }
 
     private static void Personeller(Harness h)
     {
@@ -25,7 +39,7 @@ public class CashBankTests
     public async Task J25_employee_card_saves_a_new_employee_and_lists_it()
     {
         await using var h = await Harness.Start();
-        var tabs = h.Open<PersonelAra>();
+        var tabs = Ac<PersonelAra>(h);
 
         Buton(tabs, "fa-plus").Click();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#personel-adi")));
@@ -34,6 +48,8 @@ public class CashBankTests
         Buton(tabs, "fa-save").Click();
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("personel"), p => (string)p["a_adi"] == "Ayşe Yılmaz" && (string)p["a_kod"] == "P002"));
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll("#personel-adi")));
+        Buton(tabs, "fa-repeat").Click();
         tabs.WaitForAssertion(() => Assert.Contains("Ayşe Yılmaz", tabs.Markup));
     }
 
@@ -41,14 +57,14 @@ public class CashBankTests
     public async Task J25_employee_card_refuses_an_employee_without_name()
     {
         await using var h = await Harness.Start();
-        var tabs = h.Open<PersonelAra>();
+        var tabs = Ac<PersonelAra>(h);
 
         Buton(tabs, "fa-plus").Click();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#personel-kod")));
         tabs.Find("#personel-kod").Change("P003");
         Buton(tabs, "fa-save").Click();
 
-        tabs.WaitForAssertion(() => Assert.Contains("personeladibosolamaz", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("personeladibosolamaz")));
         Assert.Empty(h.Stored("personel"));
     }
 
@@ -57,10 +73,10 @@ public class CashBankTests
     {
         await using var h = await Harness.Start();
         Personeller(h);
-        var tabs = h.Open<PersonelAra>();
+        var tabs = Ac<PersonelAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Ali Veli", tabs.Markup));
 
-        tabs.FindAll("tr").First(r => r.TextContent.Contains("Ali Veli")).Click();
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Ali Veli").Click();
         Buton(tabs, "fa-trash-alt").Click();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox")));
         tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
@@ -76,13 +92,13 @@ public class CashBankTests
     public async Task J23_cheque_slip_refuses_a_slip_without_account()
     {
         await using var h = await Harness.Start();
-        var tabs = h.Open<CekSenetBordrolari>();
+        var tabs = Ac<CekSenetBordrolari>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CekSenetBordroKayit>(("tur", 1)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#bordro-kod")));
 
         Buton(tabs, "fa-save").Click();
 
-        tabs.WaitForAssertion(() => Assert.Contains("cariseciniz", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("cariseciniz")));
         Assert.Empty(h.Stored("ceksenet/bordro"));
     }
 }
