@@ -4,6 +4,7 @@ using Client.Components.General;
 using Client.Components.Utilities;
 using Client.Pages.Comps;
 using Client.Pages.FinansYonetimi.CekSenet;
+using Client.Pages.FinansYonetimi.Kasa.Okc;
 using Client.Pages.FinansYonetimi.Personel;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -100,5 +101,23 @@ public class CashBankTests
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("cariseciniz")));
         Assert.Empty(h.Stored("ceksenet/bordro"));
+    }
+
+    [Fact]
+    public async Task J18_fiscal_register_card_saves_a_register_and_refuses_one_without_name()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<OkcAra>(h);
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#okc-kod")));
+        tabs.Find("#okc-kod").Change("OKC1");
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("okckoduveyaadibosolamaz")));
+        Assert.Empty(h.Stored("okc"));
+
+        tabs.Find("#okc-adi").Change("Mağaza Kasası");
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("okc"), o => (string)o["a_kod"] == "OKC1" && (string)o["a_adi"] == "Mağaza Kasası"));
     }
 }
