@@ -6,6 +6,7 @@ using Client.Pages.Comps;
 using Client.Pages.FinansYonetimi.CekSenet;
 using Client.Pages.FinansYonetimi.Kasa.Okc;
 using Client.Pages.FinansYonetimi.Personel;
+using Client.Pages.FinansYonetimi.Personel.Bolum;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -119,5 +120,23 @@ public class CashBankTests
         tabs.Find("#okc-adi").Change("Mağaza Kasası");
         Buton(tabs, "fa-save").Click();
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("okc"), o => (string)o["a_kod"] == "OKC1" && (string)o["a_adi"] == "Mağaza Kasası"));
+    }
+
+    [Fact]
+    public async Task J26_department_is_added_and_a_department_without_name_is_refused()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<BolumTanimlari>(h);
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".dxbl-popup input").Count));
+        tabs.FindAll(".dxbl-popup input")[0].Change("B01");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("bolumukaydet")).Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("bolumbilgilerinieksiksizdoldurunuz")));
+        Assert.Empty(h.Stored("bolum"));
+
+        tabs.FindAll(".dxbl-popup input")[1].Change("Muhasebe");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("bolumukaydet")).Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("bolum"), b => (string)b["kod"] == "B01" && (string)b["adi"] == "Muhasebe"));
     }
 }
