@@ -3,6 +3,7 @@ using Bunit;
 using Client.Components.General;
 using Client.Components.Utilities;
 using Client.Pages.Comps;
+using Client.Pages.FinansYonetimi.Banka;
 using Client.Pages.FinansYonetimi.CekSenet;
 using Client.Pages.FinansYonetimi.Kasa.Okc;
 using Client.Pages.FinansYonetimi.Personel;
@@ -138,5 +139,23 @@ public class CashBankTests
         tabs.FindAll(".dxbl-popup input")[1].Change("Muhasebe");
         tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("bolumukaydet")).Click();
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("bolum"), b => (string)b["kod"] == "B01" && (string)b["adi"] == "Muhasebe"));
+    }
+
+    [Fact]
+    public async Task J19_bank_definition_is_added_and_one_without_name_is_refused()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<BankaAra>(h);
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.True(tabs.FindAll(".dxbl-popup input").Count >= 2));
+        tabs.FindAll(".dxbl-popup input")[0].Change("ZB");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "Ekle").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("bankakoduvreadybosolamaz")));
+        Assert.Empty(h.Stored("banka"));
+
+        tabs.FindAll(".dxbl-popup input")[1].Change("Ziraat Bankası");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "Ekle").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("banka"), b => (string)b["kod"] == "ZB" && (string)b["adi"] == "Ziraat Bankası"));
     }
 }
