@@ -568,7 +568,8 @@ public class Kayitlar
     private static readonly string[] BaslikAdlari = { "baslik", "master", "header", "mas" };
 
     /// <summary>
-    /// A document comes as {xBaslik/xMaster: header, xSatir/xDetay: [lines], other values}: it is
+    /// A document comes as {xBaslik/xMaster: header, xSatir/xDetay: [lines], other values} (or as one
+    /// object with only lists or nulls beside it): it is
     /// stored as it came, with the header's values also copied to the top, so lists show headers,
     /// the record keeps its lines and callers that read the nested shape back get it.
     /// </summary>
@@ -576,7 +577,9 @@ public class Kayitlar
     {
         var nesneler = gelen.Properties().Where(p => p.Value is JObject).ToList();
         var baslik = nesneler.FirstOrDefault(p => BaslikAdlari.Any(b => p.Name.EndsWith(b, StringComparison.OrdinalIgnoreCase)))
-            ?? (nesneler.Count == 1 && gelen.Properties().Any(p => p.Value is JArray) ? nesneler[0] : null);
+            ?? (nesneler.Count == 1 && gelen.Properties().Any(p => p.Value is JArray) ? nesneler[0] : null)
+            // A record wrapped with its (empty or null) lists, e.g. {cari: {...}, banka_hesaplari: null}.
+            ?? (nesneler.Count == 1 && gelen.Properties().All(p => p.Value is JObject or JArray || p.Value.Type == JTokenType.Null) ? nesneler[0] : null);
         if (baslik == null)
             return gelen;
         var duz = (JObject)gelen.DeepClone();

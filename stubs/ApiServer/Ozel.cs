@@ -259,4 +259,72 @@ public class Ozel
         }
         return sonuc.OrderBy(h => Json.Tarih(Json.Metin(h["tarih"])) ?? DateTime.MinValue).ToList();
     }
+
+    /// <summary>Document names of the movements (the record-count module codes).</summary>
+    private static readonly Dictionary<string, string> CariIslemAdlari = new() { ["CHFIS"] = "Cari Hesap Dekontu", ["CISVIR"] = "Cari Virman Fişi" };
+
+    /// <summary>
+    /// The movements of an account with a running balance, between the request's date bounds
+    /// (names with bas/ilk and bit/son), in the shape the card's movements grid reads.
+    /// </summary>
+    private List<JObject> CariHareketSatirlari(ApiRequest r, string cariId)
+    {
+        DateTime? alt = null, ust = null;
+        foreach (var (ad, degerler) in r.Parametreler)
+        {
+            var a = ad.ToLowerInvariant();
+            if (!(a.Contains("tar") || a.Contains("date")) || Json.Tarih(degerler.FirstOrDefault()) is not DateTime t)
+                continue;
+            if (a.Contains("bas") || a.Contains("ilk") || a.Contains("start")) alt = t;
+            else if (a.Contains("bit") || a.Contains("son") || a.Contains("end")) ust = t;
+        }
+        decimal bakiye = 0;
+        var sonuc = new List<JObject>();
+        foreach (var h in CariHareketleri(cariId))
+        {
+            var borc = Sayi(h["borc"]);
+            var alacak = Sayi(h["alacak"]);
+            bakiye += borc - alacak;
+            var tarih = Json.Tarih(Json.Metin(h["tarih"]));
+            if ((alt != null && tarih < alt.Value.Date) || (ust != null && tarih > ust.Value.Date.AddDays(1).AddTicks(-1)))
+                continue;
+            var islem = Json.Metin(h["islem"]);
+            sonuc.Add(new JObject
+            {
+                ["a_id"] = h["id"],
+                ["a_tur"] = islem,
+                ["Tarih"] = h["tarih"],
+                ["Belge_No"] = h["evrak_no"],
+                ["Islem_Adi"] = CariIslemAdlari.TryGetValue(islem ?? "", out var ad) ? ad : islem,
+                ["Aciklama"] = h["aciklama"],
+                ["Borc"] = borc,
+                ["Alacak"] = alacak,
+                ["Bakiye"] = bakiye
+            });
+        }
+        return sonuc;
+    }
+
+    /// <summary>cari/hareketler: the account's movements (id = the account).</summary>
+    public Cevap CariHareketListesi(ApiRequest r) =>
+        Cevap.Tamam(r, new JArray(CariHareketSatirlari(r, r.Param("id", "cari_id", "cari"))));
+
+    /// <summary>
+    /// rapor/cari/hesapekstresi/stokdetayli: the statement of the requested account (cari) between
+    /// baslangic_tarih and bitis_tarih: {ekstre: rows of date, document, text, debit, credit, balance}.
+    /// </summary>
+    public Cevap CariEkstre(ApiRequest r)
+    {
+        var satirlar = CariHareketSatirlari(r, r.Param("cari", "cari_id", "id")).Select(h => new JObject
+        {
+            ["tarih"] = h["Tarih"],
+            ["evrak_no"] = h["Belge_No"],
+            ["islem"] = h["Islem_Adi"],
+            ["aciklama"] = h["Aciklama"],
+            ["borc"] = h["Borc"],
+            ["alacak"] = h["Alacak"],
+            ["bakiye"] = h["Bakiye"]
+        });
+        return Cevap.Tamam(r, new JObject { ["ekstre"] = new JArray(satirlar) });
+    }
 }

@@ -116,6 +116,10 @@ public class Sunucu
                 return ozel.DashboardKartlari(r);
             case "cari" when a == "pagerlist":
                 return ozel.CariListesi(r);
+            case "cari" when a == "hareketler":
+                return ozel.CariHareketListesi(r);
+            case "rapor/cari/hesapekstresi" when a == "stokdetayli":
+                return ozel.CariEkstre(r);
             case "bymgenel" when a == "kayitsayisi":
                 return ozel.KayitSayisi(r);
             case "excelimport" when a is "import" or "status":
