@@ -6,6 +6,7 @@ using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
+using QUAVINEXModels.Utilities;
 using Client.Pages.Comps;
 using Client.Services;
 using Client.Utilities;
