@@ -48,7 +48,7 @@ public class StockTests
         Buton(tabs, "fa-plus").Click();
         tabs.Find("#depo-kod").Change("D02");
         tabs.Find("#depo-adi").Change("Yedek Depo");
-        tabs.FindAll("button").First(b => b.TextContent.Trim() == "kaydet").Click();
+        tabs.FindAll("button").First(b => b.TextContent.Trim().Equals("kaydet", StringComparison.OrdinalIgnoreCase)).Click();
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ambar"), a => (string)a["kod"] == "D02" && (string)a["adi"] == "Yedek Depo"));
         tabs.WaitForAssertion(() => Assert.Contains("Yedek Depo", tabs.Markup));
@@ -62,7 +62,7 @@ public class StockTests
 
         Buton(tabs, "fa-plus").Click();
         tabs.Find("#depo-adi").Change("Kodsuz Depo");
-        tabs.FindAll("button").First(b => b.TextContent.Trim() == "kaydet").Click();
+        tabs.FindAll("button").First(b => b.TextContent.Trim().Equals("kaydet", StringComparison.OrdinalIgnoreCase)).Click();
 
         tabs.WaitForAssertion(() => Assert.Contains("kodveadibosolamaz", tabs.Find(".quavinex-toasts").TextContent));
         Assert.DoesNotContain(h.Stored("ambar"), a => (string)a["adi"] == "Kodsuz Depo");
