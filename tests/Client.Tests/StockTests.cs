@@ -1,6 +1,8 @@
 using AngleSharp.Dom;
 using Bunit;
 using Client.Components.General;
+using Client.Components.Utilities;
+using Client.Pages.Comps;
 using Client.Pages.Stok;
 using Client.Pages.Stok.Depo;
 using Client.Pages.Stok.StokGirisIslemleriKayit;
@@ -11,6 +13,19 @@ namespace Client.Tests;
 
 public class StockTests
 {
+    /// <summary>
+    /// Opens the screen as the menu does; the left menu loads the user's permissions, which the
+    /// footer buttons ask for.
+    /// </summary>
+    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
+    {
+        var tabs = h.Open<T>();
+        h.Ctx.Render<LeftMenu>();
+        tabs.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        tabs.Render();
+        return tabs;
+    }
+
     private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
         => tabs.FindAll("button").First(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
 
@@ -42,7 +57,7 @@ public class StockTests
     public async Task Warehouse_card_saves_a_new_warehouse_and_lists_it()
     {
         await using var h = await Harness.Start();
-        var tabs = h.Open<Depo>();
+        var tabs = Ac<Depo>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Merkez Depo", tabs.Markup));
 
         Buton(tabs, "fa-plus").Click();
@@ -58,7 +73,7 @@ public class StockTests
     public async Task Warehouse_card_refuses_a_warehouse_without_code()
     {
         await using var h = await Harness.Start();
-        var tabs = h.Open<Depo>();
+        var tabs = Ac<Depo>(h);
 
         Buton(tabs, "fa-plus").Click();
         tabs.Find("#depo-adi").Change("Kodsuz Depo");
@@ -73,7 +88,7 @@ public class StockTests
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
-        var tabs = h.Open<StokAra>();
+        var tabs = Ac<StokAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("STK002", tabs.Markup));
 
         tabs.FindAll("tr").First(r => r.TextContent.Contains("STK002")).Click();
@@ -89,7 +104,7 @@ public class StockTests
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
-        var tabs = h.Open<StokAra>();
+        var tabs = Ac<StokAra>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisIslemleriKayit>(("id", 0), ("tur", 6)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
 
@@ -115,7 +130,7 @@ public class StockTests
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
-        var tabs = h.Open<StokAra>();
+        var tabs = Ac<StokAra>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisIslemleriKayit>(("id", 0), ("tur", 1)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
 
@@ -138,7 +153,7 @@ public class StockTests
             new JObject { ["id"] = 1, ["kod"] = "D01", ["adi"] = "Merkez Depo" },
             new JObject { ["id"] = 2, ["kod"] = "D02", ["adi"] = "Şube Depo" }
         }.ToString());
-        var tabs = h.Open<StokAra>();
+        var tabs = Ac<StokAra>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<DepoTransferFisiKayit>(("id", 0)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#depotransfer-satirlar")));
 
