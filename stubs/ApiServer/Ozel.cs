@@ -62,6 +62,72 @@ public class Ozel
     }
 
     /// <summary>
+    /// Report designs (table "rapor": adi, rapor_id, default_rapor, dosya as layout text, dosya_ad).
+    /// rapor/list?id=R: the designs of report R; rapor?id=N: one design, its layout in base64 (as a
+    /// byte column reads); rapor/defaultget: the default design of report R (raporid: its layout in
+    /// base64, id: the design); rapor/default (PUT): writes the default design of report id.
+    /// </summary>
+    public Cevap RaporTasarimi(ApiRequest r, string eylem)
+    {
+        const string tablo = "rapor";
+        JObject Base64(JObject k)
+        {
+            var kopya = (JObject)k.DeepClone();
+            kopya["dosya"] = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes((string)k["dosya"] ?? ""));
+            return kopya;
+        }
+        JObject Varsayilan(string raporId) => store.Kayitlar(tablo).OfType<JObject>()
+            .FirstOrDefault(k => k.Value<bool?>("default_rapor") == true && (string)k["rapor_id"] == raporId);
+        switch (eylem)
+        {
+            case "list":
+                {
+                    var raporId = r.Param("id", "raporid", "rapor_id");
+                    var liste = store.Kayitlar(tablo).OfType<JObject>()
+                        .Where(k => raporId == null || (string)k["rapor_id"] == raporId)
+                        .Select(k => { var kopya = (JObject)k.DeepClone(); kopya.Remove("dosya"); return kopya; });
+                    return Cevap.Tamam(r, new JArray(liste));
+                }
+            case "defaultget":
+                {
+                    var raporId = r.Param("raporid");
+                    if (raporId != null)
+                    {
+                        var v = Varsayilan(raporId);
+                        return v == null ? Cevap.Hata("raporbulunamadi") : Cevap.Tamam(r, Base64(v)["dosya"]);
+                    }
+                    var tasarim = Varsayilan(r.Param("id") ?? "");
+                    return tasarim == null ? Cevap.Hata("raporbulunamadi") : Cevap.Tamam(r, tasarim.DeepClone());
+                }
+            case "default":
+                {
+                    var govde = r.Govde as JObject ?? new JObject();
+                    var raporId = (string)govde["id"];
+                    store.Degistir(tablo, l =>
+                    {
+                        var v = l.OfType<JObject>().FirstOrDefault(k => k.Value<bool?>("default_rapor") == true && (string)k["rapor_id"] == raporId);
+                        if (v == null)
+                        {
+                            v = new JObject { ["id"] = l.Count == 0 ? 1 : l.OfType<JObject>().Max(x => x.Value<long?>("id") ?? 0) + 1, ["rapor_id"] = long.Parse(raporId ?? "0"), ["default_rapor"] = true, ["adi"] = "" };
+                            l.Add(v);
+                        }
+                        v["dosya"] = govde["dosya"];
+                        if (govde["dosya_ad"] != null && govde["dosya_ad"].Type != JTokenType.Null)
+                            v["dosya_ad"] = govde["dosya_ad"];
+                        return true;
+                    });
+                    return Cevap.Tamam(r, true);
+                }
+            default:
+                {
+                    var id = r.Param("id");
+                    var k = store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(x => (string)x["id"] == id);
+                    return k == null ? Cevap.Hata("raporbulunamadi") : Cevap.Tamam(r, Base64(k));
+                }
+        }
+    }
+
+    /// <summary>
     /// stok/fiyatlistesi: the price rows of one stock (stokId) out of every stored price list
     /// (fiyatlistesi records, their StokFiyatDetay rows).
     /// </summary>

@@ -114,6 +114,8 @@ public class Sunucu
                 return GirisLoglari(r);
             case "dashboard":
                 return ozel.DashboardKartlari(r);
+            case "rapor" when (a is "list" or "defaultget" or "default") || (a == "" && r.Verb == "GET"):
+                return ozel.RaporTasarimi(r, a);
             case "stok" when a == "fiyatlistesi":
                 return ozel.StokFiyatlari(r);
             case "cari" when a == "pagerlist":

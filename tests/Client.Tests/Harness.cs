@@ -60,6 +60,7 @@ public sealed class Harness : IAsyncDisposable
 
         Ctx.JSInterop.Mode = JSRuntimeMode.Loose;
         var s = Ctx.Services;
+        s.AddSingleton<IConfiguration>(config);
         s.AddDataProtection();
         s.AddHttpContextAccessor();
         s.AddScoped<ProtectedLocalStorage>();

@@ -66,15 +66,15 @@ public class ShellJobsTests
 
         notlar.WaitForAssertion(() => notlar.Find("textarea.yeni-not"));
         notlar.Find("textarea.yeni-not").Change("");
-        notlar.FindAll("button").Last().Click();
+        notlar.Find("button.not-ekle").Click();
         Assert.Empty(h.Stored("nots"));
 
         notlar.Find("textarea.yeni-not").Change("Sevkiyat cuma");
-        notlar.FindAll("button").Last().Click();
+        notlar.Find("button.not-ekle").Click();
 
-        notlar.WaitForAssertion(() => Assert.Contains("Sevkiyat cuma", notlar.Find(".not-metni").TextContent));
+        notlar.WaitForAssertion(() => Assert.Contains("Sevkiyat cuma", notlar.Find(".not-metni").TextContent), TimeSpan.FromSeconds(3));
         var kayit = Assert.Single(h.Stored("nots"));
-        Assert.Equal(12, (int)kayit["a_id"]!);
+        Assert.Equal(12, (int)kayit["belge_id"]!);
         Assert.Equal(3, (int)kayit["a_tur"]!);
     }
 

@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class UserNotModel
 {
-    public int? a_id { get; set; }
+    public int? belge_id { get; set; }
     public int? a_tur { get; set; }
     public string aciklama { get; set; }
     public DateTime? baslangic { get; set; }

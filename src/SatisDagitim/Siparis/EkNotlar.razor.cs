@@ -36,7 +36,7 @@ namespace Client.Pages.SatisDagitim.Siparis
 
         protected void NotlariGetir()
         {
-            var result = Api.Send<List<UserNotModel>>(EndPoints.NotsGet, ("a_id", BelgeId.ToString()), ("a_tur", BelgeTur.ToString()));
+            var result = Api.Send<List<UserNotModel>>(EndPoints.NotsGet, ("belge_id", BelgeId.ToString()), ("a_tur", BelgeTur.ToString()));
             Notlar = result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI)
                 ? result.Response.ICERIK ?? new()
                 : new();
@@ -50,7 +50,7 @@ namespace Client.Pages.SatisDagitim.Siparis
                 return;
             }
 
-            var result = Api.Send<int>(EndPoints.NotsInsert, new UserNotModel { a_id = BelgeId, a_tur = BelgeTur, not = YeniNot });
+            var result = Api.Send<int>(EndPoints.NotsInsert, new UserNotModel { belge_id = BelgeId, a_tur = BelgeTur, not = YeniNot });
             if (result.Response?.DURUM != EnumsHelper.GetMessage(NUMARATOR.KAYIT_BASARILI) && result.Response?.DURUM != EnumsHelper.GetMessage(NUMARATOR.BASARILI))
             {
                 Toast?.ShowError(result.Response?.MESAJ ?? Localizer["hata"]);
