@@ -1,5 +1,11 @@
 using Bunit;
 using Client.Comps;
+using Client.Components.General;
+using Client.Pages.Rapor;
+using Client.Reports;
+using DevExpress.Blazor.Reporting;
+using DevExpress.XtraReports.Web.Extensions;
+using Microsoft.Extensions.DependencyInjection;
 using Client.Pages.Comps;
 using Client.Pages.SatisDagitim.Components;
 using Client.Pages.SatisDagitim.Siparis;
@@ -142,5 +148,49 @@ public class ShellJobsTests
             Assert.Contains("Fatura Tasarımı", picker.Markup);
             Assert.Contains("Benim Faturam", picker.Markup);
         });
+    }
+
+    [Fact]
+    public async Task J5_print_preview_shows_the_document_data_in_the_report_viewer()
+    {
+        await using var h = await Harness.Start();
+        h.Ctx.Services.AddDevExpressBlazorReporting();
+        h.Ctx.Services.AddScoped<ReportStorageWebExtension, CustomReportStorageWebExtension>();
+        h.Login();
+        h.Get<ApiService>().Send<bool>(EndPoints.DefaultRaporUpdate, new RaporModel { id = 7, dosya = "<XtraReport Name=\"Fatura\" DisplayName=\"Fatura Tasarımı\" />" });
+
+        var belge = new List<DovizResultModel> { new() { kod = "USD", adi = "Amerikan Doları", mbsatis = 32.5 } };
+        var tabs = h.Ctx.Render<TabPageLayout>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RaporAc>(
+            (nameof(RaporAc.DataSource), belge),
+            (nameof(RaporAc.SelectResult), new RaporSelectComponent.ReportSelectPopupResult { report_id = 7, id = 7, default_report = true }),
+            (nameof(RaporAc.Type), typeof(DovizResultModel)),
+            (nameof(RaporAc.OpenInNewTab), false)));
+
+        tabs.WaitForAssertion(() =>
+        {
+            Assert.Contains("Fatura Tasarımı", tabs.Find(".dxbr-report-name").TextContent);
+            Assert.Contains("Amerikan Doları", tabs.Find(".dxbr-document table").TextContent);
+        }, TimeSpan.FromSeconds(5));
+    }
+
+    [Fact]
+    public async Task J5_a_report_without_a_stored_design_leaves_the_viewer_empty()
+    {
+        await using var h = await Harness.Start();
+        h.Ctx.Services.AddDevExpressBlazorReporting();
+        h.Ctx.Services.AddScoped<ReportStorageWebExtension, CustomReportStorageWebExtension>();
+        h.Login();
+
+        var tabs = h.Ctx.Render<TabPageLayout>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RaporAc>(
+            (nameof(RaporAc.DataSource), new List<DovizResultModel> { new() { adi = "Euro" } }),
+            (nameof(RaporAc.SelectResult), new RaporSelectComponent.ReportSelectPopupResult { report_id = 8, id = 8, default_report = true }),
+            (nameof(RaporAc.Type), typeof(DovizResultModel)),
+            (nameof(RaporAc.OpenInNewTab), false)));
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
+        Assert.Empty(tabs.FindAll(".dxbr-report-name"));
+        Assert.DoesNotContain("Euro", tabs.Markup);
     }
 }
