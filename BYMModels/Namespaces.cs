@@ -1,6 +1,6 @@
 // Namespaces the program imports that hold no type of their own yet.
 
-namespace BYMModels.Models.Api.AB
+namespace BYMModels.Extensions
 {
     internal sealed class NamespacePlaceholder
     {
