@@ -193,4 +193,37 @@ public class ShellJobsTests
         Assert.Empty(tabs.FindAll(".dxbr-report-name"));
         Assert.DoesNotContain("Euro", tabs.Markup);
     }
+
+    [Fact]
+    public async Task J2_menu_search_lists_only_the_matching_screens()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        h.Ctx.JSInterop.Setup<string>("eval", _ => true).SetResult("Kasa Raporu");
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.Contains("Cari Hesap", menu.Markup));
+
+        menu.Find("#menu-search").KeyUp("u");
+
+        menu.WaitForAssertion(() =>
+        {
+            var bulunan = menu.FindAll(".search-result-name").Select(e => e.TextContent).ToList();
+            Assert.Contains("Kasa Raporu", bulunan);
+            Assert.DoesNotContain("Dashboard", bulunan);
+        }, TimeSpan.FromSeconds(3));
+    }
+
+    [Fact]
+    public async Task J2_a_star_marks_the_screen_as_favourite_for_the_user()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".leaf-star")));
+
+        menu.FindAll(".leaf-star").First().Click();
+
+        menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".leaf-star.active")));
+        Assert.Single(h.Stored("menu_favori"));
+    }
 }
