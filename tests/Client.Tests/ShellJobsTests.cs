@@ -226,4 +226,20 @@ public class ShellJobsTests
         menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".leaf-star.active")));
         Assert.Single(h.Stored("menu_favori"));
     }
+
+    [Fact]
+    public async Task J1_sign_out_ends_the_session_at_the_server()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        var token = ((Client.Providers.CustomAuthStateProvider)h.Get<Microsoft.AspNetCore.Components.Authorization.AuthenticationStateProvider>()).UserToken;
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".user-popup-item.danger")));
+
+        menu.Find(".user-popup-item.danger").Click();
+
+        var oturum = h.Stored("oturumlar").OfType<JObject>().Single(o => (string)o["token"]! == token);
+        Assert.False((bool)oturum["aktif"]!);
+        Assert.False(h.Get<ApiService>().Post<bool>("auth", "checktoken", ("token", token)).Response?.ICERIK);
+    }
 }
