@@ -242,4 +242,80 @@ public class ShellJobsTests
         Assert.False((bool)oturum["aktif"]!);
         Assert.False(h.Get<ApiService>().Post<bool>("auth", "checktoken", ("token", token)).Response?.ICERIK);
     }
+
+    [Fact]
+    public async Task J1_a_second_sign_in_of_the_same_user_is_told_to_the_first_session()
+    {
+        await using var h = await Harness.Start();
+        var provider = (Client.Providers.CustomAuthStateProvider)h.Get<Microsoft.AspNetCore.Components.Authorization.AuthenticationStateProvider>();
+        var birinci = h.Login();
+        birinci.WaitForAssertion(() => Assert.NotEmpty(provider.UserToken));
+        var ilkToken = provider.UserToken;
+        var ikinci = h.Login();
+        ikinci.WaitForAssertion(() => Assert.NotEqual(ilkToken, provider.UserToken));
+        var ikinciToken = provider.UserToken;
+
+        var mapping = h.Get<Client.Hub.ConnectionMapping>();
+        var istemciler = new OturumIstemcileri();
+        async Task Gonder(string baglanti, string mesaj)
+        {
+            var hub = new Client.Hub.UserSessionHub(mapping, h.Ctx.Services) { Context = new OturumBaglantisi(baglanti), Clients = istemciler };
+            await hub.Message(mesaj);
+        }
+
+        await Gonder("birinci", "BYMTKN:" + ilkToken);
+        await Gonder("ikinci", "BYMTKN:" + ikinciToken);
+        Assert.Equal(new[] { "BYMCONFLICT" }, istemciler.Gelen("birinci"));
+
+        await Gonder("birinci", "BYMKEEPALIVE");
+        Assert.Equal("BYMTOKEN:" + ikinciToken, istemciler.Gelen("birinci").Last());
+        Assert.Equal(new[] { "BYMEXIT" }, istemciler.Gelen("ikinci"));
+    }
+
+    private sealed class OturumBaglantisi : Microsoft.AspNetCore.SignalR.HubCallerContext
+    {
+        public OturumBaglantisi(string id) => ConnectionId = id;
+        public override string ConnectionId { get; }
+        public override string? UserIdentifier => null;
+        public override System.Security.Claims.ClaimsPrincipal? User => null;
+        public override IDictionary<object, object?> Items { get; } = new Dictionary<object, object?>();
+        public override Microsoft.AspNetCore.Http.Features.IFeatureCollection Features { get; } = new Microsoft.AspNetCore.Http.Features.FeatureCollection();
+        public override CancellationToken ConnectionAborted => CancellationToken.None;
+        public bool Kesildi { get; private set; }
+        public override void Abort() => Kesildi = true;
+    }
+
+    private sealed class OturumIstemcileri : Microsoft.AspNetCore.SignalR.IHubCallerClients
+    {
+        private readonly Dictionary<string, List<string>> gelen = new();
+        public List<string> Gelen(string baglanti) => gelen.TryGetValue(baglanti, out var l) ? l : new List<string>();
+        public Microsoft.AspNetCore.SignalR.ISingleClientProxy Client(string connectionId) => new Vekil(this, connectionId);
+        Microsoft.AspNetCore.SignalR.IClientProxy Microsoft.AspNetCore.SignalR.IHubClients<Microsoft.AspNetCore.SignalR.IClientProxy>.Client(string connectionId) => Client(connectionId);
+        public Microsoft.AspNetCore.SignalR.ISingleClientProxy Caller => throw new NotSupportedException();
+        Microsoft.AspNetCore.SignalR.IClientProxy Microsoft.AspNetCore.SignalR.IHubCallerClients<Microsoft.AspNetCore.SignalR.IClientProxy>.Caller => Caller;
+        public Microsoft.AspNetCore.SignalR.IClientProxy Others => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy OthersInGroup(string groupName) => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy All => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy AllExcept(IReadOnlyList<string> excludedConnectionIds) => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy Clients(IReadOnlyList<string> connectionIds) => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy Group(string groupName) => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy GroupExcept(string groupName, IReadOnlyList<string> excludedConnectionIds) => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy Groups(IReadOnlyList<string> groupNames) => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy User(string userId) => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy Users(IReadOnlyList<string> userIds) => throw new NotSupportedException();
+
+        private sealed class Vekil : Microsoft.AspNetCore.SignalR.ISingleClientProxy
+        {
+            private readonly OturumIstemcileri sahip;
+            private readonly string baglanti;
+            public Vekil(OturumIstemcileri sahip, string baglanti) { this.sahip = sahip; this.baglanti = baglanti; }
+            public Task SendCoreAsync(string method, object?[] args, CancellationToken cancellationToken = default)
+            {
+                if (!sahip.gelen.TryGetValue(baglanti, out var l)) sahip.gelen[baglanti] = l = new List<string>();
+                l.Add((string)args[0]!);
+                return Task.CompletedTask;
+            }
+            public Task<T> InvokeCoreAsync<T>(string method, object?[] args, CancellationToken cancellationToken) => throw new NotSupportedException();
+        }
+    }
 }
