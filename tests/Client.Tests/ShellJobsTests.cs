@@ -1,6 +1,7 @@
 using Bunit;
 using Client.Comps;
 using Client.Components.General;
+using Client.Components.Utilities;
 using Client.Pages.Rapor;
 using Client.Reports;
 using DevExpress.Blazor.Reporting;
@@ -270,6 +271,27 @@ public class ShellJobsTests
         await Gonder("birinci", "BYMKEEPALIVE");
         Assert.Equal("BYMTOKEN:" + ikinciToken, istemciler.Gelen("birinci").Last());
         Assert.Equal(new[] { "BYMEXIT" }, istemciler.Gelen("ikinci"));
+    }
+
+    [Fact]
+    public async Task J2_two_screens_open_as_tabs_and_ctrl_q_closes_the_active_one()
+    {
+        await using var h = await Harness.Start();
+        h.Ctx.Services.AddDevExpressBlazorReporting();
+        h.Ctx.Services.AddScoped<ReportStorageWebExtension, CustomReportStorageWebExtension>();
+        h.Login();
+        var index = h.Ctx.Render<Client.Pages.Index>();
+        var tabs = h.Get<TabLayoutManager>().GetTabLayout();
+        Assert.NotNull(tabs);
+
+        await index.InvokeAsync(() => tabs.OpenPage<Client.Pages.Dashboard>(("LEFTMENUCLICK", 123)));
+        await index.InvokeAsync(() => tabs.OpenPage<RaporAc>(("LEFTMENUCLICK", 123)));
+        index.WaitForAssertion(() => Assert.Equal(2, index.FindAll(".tab-page-title").Count));
+
+        ShortcutManager.AddFilter("Q", true, false, false);
+        await index.InvokeAsync(() => h.Get<ShortcutManager>().Press("q", true, false, false));
+
+        index.WaitForAssertion(() => Assert.Equal(new[] { "dashboard" }, index.FindAll(".tab-page-title").Select(t => t.TextContent)));
     }
 
     private sealed class OturumBaglantisi : Microsoft.AspNetCore.SignalR.HubCallerContext
