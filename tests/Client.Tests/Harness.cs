@@ -57,7 +57,6 @@ public sealed class Harness : IAsyncDisposable
         var config = new ConfigurationManager();
         config["Custom:ApiAddress"] = apiAddress;
         ConfigManager.SetConfig(config);
-        Ctx.Services.AddSingleton<IConfiguration>(config);
 
         Ctx.JSInterop.Mode = JSRuntimeMode.Loose;
         var s = Ctx.Services;
