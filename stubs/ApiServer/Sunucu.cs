@@ -120,6 +120,10 @@ public class Sunucu
                 return ozel.StokFiyatlari(r);
             case "cari" when a == "pagerlist":
                 return ozel.CariListesi(r);
+            case "cari" when a == "hareketler":
+                return ozel.CariHareketListesi(r);
+            case "rapor/cari/hesapekstresi" when a == "stokdetayli":
+                return ozel.CariEkstre(r);
             case "rapor/stok" when a == "envanterikitariharasi":
                 return stokEnvanter.Isle(r);
             case "bymgenel" when a == "kayitsayisi":
