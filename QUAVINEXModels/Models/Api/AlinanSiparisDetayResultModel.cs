@@ -37,11 +37,11 @@ public class AlinanSiparisDetayResultModel
     public double Indirim { get; set; }
     public int Ino { get; set; }
     public double Isk { get; set; }
-    public double? Isk1 { get; set; }
-    public double? Isk2 { get; set; }
-    public double? Isk3 { get; set; }
-    public double? Isk4 { get; set; }
-    public double? Isk5 { get; set; }
+    public double Isk1 { get; set; }
+    public double Isk2 { get; set; }
+    public double Isk3 { get; set; }
+    public double Isk4 { get; set; }
+    public double Isk5 { get; set; }
     public string Iskpp { get; set; }
     public double IskTut { get; set; }
     public string Iskv1 { get; set; }

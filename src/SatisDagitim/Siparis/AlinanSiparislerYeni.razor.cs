@@ -53,7 +53,7 @@ namespace Client.Pages.SatisDagitim.Siparis
             SelectBoxPageFunctions = PageSelectBox_PopupSelectFunctions,
             Page = this,
             InsertKey = false,
-            SelectionMode = Components.General.Y_Grid.GridSelectionMode.Multiple
+            SelectionMode = global::Client.Components.General.Y_Grid.GridSelectionMode.Multiple
         };
 
         #endregion

@@ -1,0 +1,6 @@
+namespace Client.Components.General
+{
+    public class LoadCompletedEventArgs : EventArgs
+    {
+    }
+}
