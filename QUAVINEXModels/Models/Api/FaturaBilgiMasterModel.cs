@@ -33,6 +33,7 @@ public class FaturaBilgiMasterModel
     public string a_fvno { get; set; }
     public double a_giskonto { get; set; }
     public int a_id { get; set; }
+    public string a_ilgili { get; set; }
     public string a_irsaliye { get; set; }
     public string a_irsaliyetar { get; set; }
     public string a_ithihr { get; set; }
@@ -41,6 +42,7 @@ public class FaturaBilgiMasterModel
     public string a_katur { get; set; }
     public string a_kayer { get; set; }
     public string a_kdvtevora { get; set; }
+    public double? a_kdvyuv { get; set; }
     public int a_kesin { get; set; }
     public string a_kod { get; set; }
     public string a_komtut { get; set; }
@@ -70,6 +72,7 @@ public class FaturaBilgiMasterModel
     public string a_yertur { get; set; }
     public int a_yurtdisi { get; set; }
     public List<FaturaDetayModel> faturaSatirlari { get; set; }
+    public string irsaliyeSevkBilgi { get; set; }
     public int? ozelkod1 { get; set; }
     public int? ozelkod2 { get; set; }
     public int? ozelkod3 { get; set; }

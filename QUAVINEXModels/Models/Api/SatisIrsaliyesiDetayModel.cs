@@ -16,20 +16,84 @@ public class SatisIrsaliyesiDetayModel
     public double a_stpjtut { get; set; }
     public int a_tur { get; set; }
     public double dovtutharic_top { get; set; }
+    public string k1_1 { get; set; }
+    public string k1_2 { get; set; }
+    public string k1_3 { get; set; }
+    public string k1_4 { get; set; }
+    public string k1_5 { get; set; }
+    public string k1_6 { get; set; }
+    public string k2_1 { get; set; }
+    public string k2_2 { get; set; }
+    public string k2_3 { get; set; }
+    public string k2_4 { get; set; }
+    public string k2_5 { get; set; }
+    public string k2_6 { get; set; }
+    public string k3_1 { get; set; }
+    public string k3_2 { get; set; }
+    public string k3_3 { get; set; }
+    public string k3_4 { get; set; }
+    public string k3_5 { get; set; }
+    public string k3_6 { get; set; }
+    public string k4_1 { get; set; }
+    public string k4_2 { get; set; }
+    public string k4_3 { get; set; }
+    public string k4_4 { get; set; }
+    public string k4_5 { get; set; }
+    public string k4_6 { get; set; }
     public double netbrmfiyat { get; set; }
     public double otvt { get; set; }
     public double otvy { get; set; }
+    public string per_ad { get; set; }
+    public int per_id { get; set; }
+    public string s_acik_aciklama { get; set; }
+    public string s_ack { get; set; }
+    public string s_blm { get; set; }
+    public string s_cikan { get; set; }
+    public string s_e_adet { get; set; }
+    public string s_ebelgeack { get; set; }
+    public string s_fiyat { get; set; }
+    public string s_fyt_id { get; set; }
+    public string s_giren { get; set; }
+    public string s_iskonto { get; set; }
+    public string s_iskonto2 { get; set; }
+    public string s_iskonto3 { get; set; }
+    public string s_iskonto4 { get; set; }
+    public string s_iskonto5 { get; set; }
+    public string s_iskonto6 { get; set; }
+    public string s_isktut { get; set; }
+    public string s_isktut2 { get; set; }
+    public string s_lot { get; set; }
+    public string s_malbirimad { get; set; }
+    public string s_malkod { get; set; }
+    public string s_miktar { get; set; }
+    public string s_mkod { get; set; }
+    public string s_mustkdvdahil { get; set; }
+    public string s_nitelik { get; set; }
+    public string s_okutulan_barkod { get; set; }
+    public string s_paket { get; set; }
+    public string s_paket_kod { get; set; }
+    public string s_parti { get; set; }
+    public string s_pesin_sermaye { get; set; }
+    public string s_seri { get; set; }
+    public string s_sid { get; set; }
+    public string s_skonto { get; set; }
+    public string s_stok_id { get; set; }
+    public string s_tur { get; set; }
+    public string s_tutar { get; set; }
+    public string s_varyantkod { get; set; }
     public double sataratop { get; set; }
     public double sbrmcarp { get; set; }
     public double sbrmfiy { get; set; }
     public double sbrmmik { get; set; }
+    public string sdovadi { get; set; }
     public double sdovkur { get; set; }
+    public int sdovtur { get; set; }
     public double sdovtut { get; set; }
     public double sdovtutharic { get; set; }
     public double sfiyat { get; set; }
     public int? sid { get; set; }
     public int sira { get; set; }
-    public int sirano { get; set; }
+    public int? sirano { get; set; }
     public double sisko { get; set; }
     public double sisko1 { get; set; }
     public double sisko2 { get; set; }
