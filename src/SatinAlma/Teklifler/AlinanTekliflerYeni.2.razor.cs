@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Utilities;
 using ClosedXML.Excel;
-using Client.Classes;
 using Client.Components.General;
 using Client.Components.Utilities;
 using Client.Models.Results;

@@ -25,7 +25,6 @@ using QUAVINEXModels.Models.Tanimlar;
 using DevExpress.XtraCharts;
 using QUAVINEXModels.Utilities;
 using DevExpress.XtraEditors;
-using static Client.Components.General.EditButtonInfo;
 using DevExpress.XtraRichEdit.Layout;
 
 namespace Client.Pages.SatinAlma.Teklifler
