@@ -1,0 +1,9 @@
+namespace Client.Pages.SatinAlma.Teklifler
+{
+    public partial class AlinanTekliflerYeni
+    {
+        public void Dispose()
+        {
+        }
+    }
+}
