@@ -2,5 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CariHareketCekSenetModel
 {
-    public CekSenetKartModel id { get; set; }
+    public int id { get; set; }
 }
