@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class Stoktur1Model
 {
     public string a_adi { get; set; }
-    public int a_akpas { get; set; }
+    public int? a_akpas { get; set; }
     public int a_gid { get; set; }
     public int? a_id { get; set; }
     public int? a_bloke { get; set; }
