@@ -36,20 +36,20 @@ namespace Client.Pages.SatisDagitim.İrsaliye
     {
         #region DEPENDENCY INJECTION 
 
-        [Inject] private IStringLocalizer<Components.Resources.Resource> Localizer { get; set; }
+        [Inject] private IStringLocalizer<global::Client.Components.Resources.Resource> Localizer { get; set; }
         [Inject] private Client.Components.Utilities.PermissionManager permissionManager { get; set; }
         [Inject] private ModernSelectBoxGridDataSources modernSelectBoxGridDataSources { get; set; }
         [Inject] private MessageBoxManager messageBoxManager { get; set; }
         [Inject] private AuthenticationStateProvider authProvider { get; set; }
         [Inject] private HttpClient HttpClient { get; set; }
-        [Inject] private Components.Utilities.TabLayoutManager TabPageManager { get; set; }
+        [Inject] private global::Client.Components.Utilities.TabLayoutManager TabPageManager { get; set; }
         [Inject] private EnumService EnumService { get; set; }
         [Inject] private DateTimeService DateTimeService { get; set; }
         [Inject] private IJSRuntime JsRuntime { get; set; }
         [Inject] private AuthStateMonitorService AuthMonitor { get; set; }
         [Inject] private ParametreService parametreler { get; set; }
         [Inject] private NavigationManager Navigation { get; set; }
-        [Inject] private Components.Utilities.ShortcutManager ShortcutManager { get; set; }
+        [Inject] private global::Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
         [Inject] private LoadingManager LoginManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
@@ -118,7 +118,7 @@ namespace Client.Pages.SatisDagitim.İrsaliye
         #region FIELDS AND PROPERTIES
 
         private RenderFragment<TabPageLayoutFooterCreatingContext> _footerFragment;
-        private Components.General.MessageBox MessageBox { get; set; }
+        private global::Client.Components.General.MessageBox MessageBox { get; set; }
         private Popup popup { get; set; }
         private ToastProvider Toast { get; set; }
         private GridView grid { get; set; }
@@ -269,8 +269,8 @@ namespace Client.Pages.SatisDagitim.İrsaliye
             __builder.AddComponentReferenceCapture(94, value => { popup = (Popup)value; });
             __builder.CloseComponent();
 
-            __builder.OpenComponent<Components.General.MessageBox>(96);
-            __builder.AddComponentReferenceCapture(97, value => { MessageBox = (Components.General.MessageBox)value; });
+            __builder.OpenComponent<global::Client.Components.General.MessageBox>(96);
+            __builder.AddComponentReferenceCapture(97, value => { MessageBox = (global::Client.Components.General.MessageBox)value; });
             __builder.CloseComponent();
 
             __builder.OpenComponent<ToastProvider>(99);
