@@ -21,14 +21,14 @@ namespace Client.Pages.SatisDagitim
 
     public partial class FaturaIrsaliyeBag : ComponentBase
     {
-        [Inject] IStringLocalizer<Components.Resources.Resource>? Localizer { get; set; }
-        [Inject] Components.Utilities.PermissionManager permissionManager { set; get; } = default!;
+        [Inject] IStringLocalizer<global::Client.Components.Resources.Resource>? Localizer { get; set; }
+        [Inject] global::Client.Components.Utilities.PermissionManager permissionManager { set; get; } = default!;
         [Inject] Utilities.ModernSelectBoxGridDataSources modernSelectBoxGridDataSources { set; get; } = default!;
 
         [Inject] Services.MessageBoxManager messageBoxManager { set; get; } = default!;
         [Inject] AuthenticationStateProvider authProvider { set; get; } = default!;
         [Inject] HttpClient HttpClient { set; get; } = default!;
-        [Inject] Components.Utilities.TabLayoutManager TabPageManager { set; get; } = default!;
+        [Inject] global::Client.Components.Utilities.TabLayoutManager TabPageManager { set; get; } = default!;
 
         [Inject] EnumService EnumService { get; set; }
         [Inject] DateTimeService DateTimeService { get; set; } = default!;
@@ -36,7 +36,7 @@ namespace Client.Pages.SatisDagitim
         [Inject] AuthStateMonitorService AuthMonitor { get; set; }
         [Inject] Services.ParametreService parametreler { get; set; } = default!;
         [Inject] NavigationManager Navigation { get; set; }
-        [Inject] Components.Utilities.ShortcutManager ShortcutManager { get; set; } = default!;
+        [Inject] global::Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] Services.ApiService Api { get; set; } = default!;
         [Inject] Services.LoadingManager LoginManager { get; set; } = default!;
 

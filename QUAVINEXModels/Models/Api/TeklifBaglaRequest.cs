@@ -7,5 +7,5 @@ public class TeklifBaglaRequest
     public int baglanacak_cari_id { get; set; }
     public int baglanacak_depo_id { get; set; }
     public int baglanacak_sube_id { get; set; }
-    public string list { get; set; }
+    public List<TeklifBaglaList> list { get; set; }
 }

@@ -33,7 +33,7 @@ namespace Client.Pages.SatisDagitim.Fatura;
 public class FaturaCevir : ComponentBase, ITabLayoutPage, IDisposable
 {
     #region Serviceler
-    [Inject] IStringLocalizer<Components.Resources.Resource> Localizer { get; set; }
+    [Inject] IStringLocalizer<global::Client.Components.Resources.Resource> Localizer { get; set; }
     [Inject] PermissionManager permissionManager { get; set; }
     [Inject] ModernSelectBoxGridDataSources modernSelectBoxGridDataSources { get; set; }
     [Inject] MessageBoxManager messageBoxManager { get; set; }

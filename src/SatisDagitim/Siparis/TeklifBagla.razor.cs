@@ -104,9 +104,9 @@ namespace Client.Pages.SatisDagitim.Siparis
 
         [Parameter]
         public EventCallback OnClose { get; set; }
-        protected Components.General.Popup pop { get; set; }
-        protected Components.General.GridView grid { get; set; }
-        protected Components.General.ToastProvider Toast { get; set; }
+        protected global::Client.Components.General.Popup pop { get; set; }
+        protected global::Client.Components.General.GridView grid { get; set; }
+        protected global::Client.Components.General.ToastProvider Toast { get; set; }
         protected int tur { get; set; }
         protected int id { get; set; }
         protected int cid { get; set; }
@@ -183,14 +183,14 @@ namespace Client.Pages.SatisDagitim.Siparis
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            builder.OpenComponent<Components.General.Popup>(0);
+            builder.OpenComponent<global::Client.Components.General.Popup>(0);
             builder.AddComponentParameter(1, "MinWidth", "70vw");
             builder.AddComponentParameter(2, "MinHeight", "60vh");
             // The Body and Footer templates ignore the popup context and always render this
             // component's own builders.
             builder.AddAttribute(3, "Body", (RenderFragment<IPopupElementInfo>)(context => BuildBody));
             builder.AddAttribute(4, "FooterTemplate", (RenderFragment<IPopupElementInfo>)(context => BuildFooter));
-            builder.AddComponentReferenceCapture(5, value => pop = (Components.General.Popup)value);
+            builder.AddComponentReferenceCapture(5, value => pop = (global::Client.Components.General.Popup)value);
             builder.CloseComponent();
         }
 
@@ -207,7 +207,7 @@ namespace Client.Pages.SatisDagitim.Siparis
             builder.AddAttribute(8, "class", "row mx-0");
             builder.OpenElement(9, "div");
             builder.AddAttribute(10, "class", "col-12");
-            builder.OpenComponent<Components.General.GridView>(11);
+            builder.OpenComponent<global::Client.Components.General.GridView>(11);
             builder.AddComponentParameter(12, "Data", (object)DataSource);
             builder.AddComponentParameter(13, "TextWrapEnabled", false);
             builder.AddComponentParameter(14, "Pager", false);
@@ -217,7 +217,7 @@ namespace Client.Pages.SatisDagitim.Siparis
             builder.AddComponentParameter(16, "VirtualScrollingEnabled", true);
             builder.AddAttribute(17, "Columns", (RenderFragment)BuildColumns);
             // Aktar reads the selected rows through this captured reference.
-            builder.AddComponentReferenceCapture(18, value => grid = (Components.General.GridView)value);
+            builder.AddComponentReferenceCapture(18, value => grid = (global::Client.Components.General.GridView)value);
             builder.CloseComponent();
             builder.CloseElement();
             builder.CloseElement();
@@ -255,7 +255,7 @@ namespace Client.Pages.SatisDagitim.Siparis
 
         private void BuildFooter(RenderTreeBuilder builder)
         {
-            builder.OpenComponent<Components.General.QuavinexTooltipButton>(0);
+            builder.OpenComponent<global::Client.Components.General.QuavinexTooltipButton>(0);
             builder.AddComponentParameter(1, "Text", (string)Localizer["aktar"]);
             builder.AddComponentParameter(2, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, Aktar));
             builder.CloseComponent();
