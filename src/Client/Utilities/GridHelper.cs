@@ -30,12 +30,12 @@ namespace Client.Utilities
         /// An item that is not visible, or whose permission the user lacks, is built but not added
         /// to the menu, so sub items given to it are not shown either.
         /// </summary>
-        public static IContextMenuItem AddCustomItem(RowContextMenuArgs e, string text, Func<Task> click, string iconCssClass = "", bool visible = true, bool beginGroup = false, string textPermission = "", PermissionManager permissionManager = null)
+        public static IContextMenuItem AddCustomItem(RowContextMenuArgs e, string text, Func<Task> actionId, string iconCssClass = "", bool visible = true, bool beginGroup = false, string textPermission = "", PermissionManager permissionManager = null)
         {
             var item = new GridContextMenuItem(e)
             {
                 Text = text,
-                Click = click,
+                Click = actionId,
                 IconCssClass = iconCssClass,
                 BeginGroup = beginGroup,
                 Permission = textPermission
@@ -47,8 +47,8 @@ namespace Client.Utilities
             return item;
         }
 
-        public static IContextMenuItem AddCustomItem(RowContextMenuArgs e, string text, Action click, string iconCssClass = "", bool visible = true, bool beginGroup = false, string textPermission = "", PermissionManager permissionManager = null)
-            => AddCustomItem(e, text, Calistir(click), iconCssClass, visible, beginGroup, textPermission, permissionManager);
+        public static IContextMenuItem AddCustomItem(RowContextMenuArgs e, string text, Action actionId, string iconCssClass = "", bool visible = true, bool beginGroup = false, string textPermission = "", PermissionManager permissionManager = null)
+            => AddCustomItem(e, text, Calistir(actionId), iconCssClass, visible, beginGroup, textPermission, permissionManager);
 
         /// <summary>
         /// A parent item without a click of its own; its sub items are added with the overloads
