@@ -145,7 +145,7 @@ namespace Client.Utilities
         /// KimlikNo must not be null. It needs 11 digits with a non-zero first digit, and the last
         /// digit must equal the sum of the first ten mod 10.
         /// </summary>
-        public static bool TCKimlikDogrulama(string KimlikNo)
+        public static bool TCKimlikDogrulama(this string KimlikNo)
         {
             int[] ATCno = new int[11];
             int C2;
