@@ -19,7 +19,6 @@ using DocumentFormat.OpenXml.Packaging;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Server.Circuits;
 using Microsoft.Extensions.Localization;
-using Syncfusion.Blazor.Shared;
 using System;
 using System.Collections.Generic;
 using System.Linq;

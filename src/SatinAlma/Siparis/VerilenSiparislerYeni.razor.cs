@@ -16,7 +16,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using static Client.Components.Utilities.ModernComboboxKeyValues;
 
 namespace Client.Pages.SatinAlma.Siparis
 {
