@@ -1,5 +1,12 @@
 using Bunit;
 using Client.Comps;
+using Client.Components.General;
+using Client.Components.Utilities;
+using Client.Pages.Rapor;
+using Client.Reports;
+using DevExpress.Blazor.Reporting;
+using DevExpress.XtraReports.Web.Extensions;
+using Microsoft.Extensions.DependencyInjection;
 using Client.Pages.Comps;
 using Client.Pages.SatisDagitim.Components;
 using Client.Pages.SatisDagitim.Siparis;
@@ -66,15 +73,15 @@ public class ShellJobsTests
 
         notlar.WaitForAssertion(() => notlar.Find("textarea.yeni-not"));
         notlar.Find("textarea.yeni-not").Change("");
-        notlar.FindAll("button").Last().Click();
+        notlar.Find("button.not-ekle").Click();
         Assert.Empty(h.Stored("nots"));
 
         notlar.Find("textarea.yeni-not").Change("Sevkiyat cuma");
-        notlar.FindAll("button").Last().Click();
+        notlar.Find("button.not-ekle").Click();
 
-        notlar.WaitForAssertion(() => Assert.Contains("Sevkiyat cuma", notlar.Find(".not-metni").TextContent));
+        notlar.WaitForAssertion(() => Assert.Contains("Sevkiyat cuma", notlar.Find(".not-metni").TextContent), TimeSpan.FromSeconds(3));
         var kayit = Assert.Single(h.Stored("nots"));
-        Assert.Equal(12, (int)kayit["a_id"]!);
+        Assert.Equal(12, (int)kayit["belge_id"]!);
         Assert.Equal(3, (int)kayit["a_tur"]!);
     }
 
@@ -142,5 +149,195 @@ public class ShellJobsTests
             Assert.Contains("Fatura Tasarımı", picker.Markup);
             Assert.Contains("Benim Faturam", picker.Markup);
         });
+    }
+
+    [Fact]
+    public async Task J5_print_preview_shows_the_document_data_in_the_report_viewer()
+    {
+        await using var h = await Harness.Start();
+        h.Ctx.Services.AddDevExpressBlazorReporting();
+        h.Ctx.Services.AddScoped<ReportStorageWebExtension, CustomReportStorageWebExtension>();
+        h.Login();
+        h.Get<ApiService>().Send<bool>(EndPoints.DefaultRaporUpdate, new RaporModel { id = 7, dosya = "<XtraReport Name=\"Fatura\" DisplayName=\"Fatura Tasarımı\" />" });
+
+        var belge = new List<DovizResultModel> { new() { kod = "USD", adi = "Amerikan Doları", mbsatis = 32.5 } };
+        var tabs = h.Ctx.Render<TabPageLayout>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RaporAc>(
+            (nameof(RaporAc.DataSource), belge),
+            (nameof(RaporAc.SelectResult), new RaporSelectComponent.ReportSelectPopupResult { report_id = 7, id = 7, default_report = true }),
+            (nameof(RaporAc.Type), typeof(DovizResultModel)),
+            (nameof(RaporAc.OpenInNewTab), false)));
+
+        tabs.WaitForAssertion(() =>
+        {
+            Assert.Contains("Fatura Tasarımı", tabs.Find(".dxbr-report-name").TextContent);
+            Assert.Contains("Amerikan Doları", tabs.Find(".dxbr-document table").TextContent);
+        }, TimeSpan.FromSeconds(5));
+    }
+
+    [Fact]
+    public async Task J5_a_report_without_a_stored_design_leaves_the_viewer_empty()
+    {
+        await using var h = await Harness.Start();
+        h.Ctx.Services.AddDevExpressBlazorReporting();
+        h.Ctx.Services.AddScoped<ReportStorageWebExtension, CustomReportStorageWebExtension>();
+        h.Login();
+
+        var tabs = h.Ctx.Render<TabPageLayout>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RaporAc>(
+            (nameof(RaporAc.DataSource), new List<DovizResultModel> { new() { adi = "Euro" } }),
+            (nameof(RaporAc.SelectResult), new RaporSelectComponent.ReportSelectPopupResult { report_id = 8, id = 8, default_report = true }),
+            (nameof(RaporAc.Type), typeof(DovizResultModel)),
+            (nameof(RaporAc.OpenInNewTab), false)));
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
+        Assert.Empty(tabs.FindAll(".dxbr-report-name"));
+        Assert.DoesNotContain("Euro", tabs.Markup);
+    }
+
+    [Fact]
+    public async Task J2_menu_search_lists_only_the_matching_screens()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        h.Ctx.JSInterop.Setup<string>("eval", _ => true).SetResult("Kasa Raporu");
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.Contains("Cari Hesap", menu.Markup));
+
+        menu.Find("#menu-search").KeyUp("u");
+
+        menu.WaitForAssertion(() =>
+        {
+            var bulunan = menu.FindAll(".search-result-name").Select(e => e.TextContent).ToList();
+            Assert.Contains("Kasa Raporu", bulunan);
+            Assert.DoesNotContain("Dashboard", bulunan);
+        }, TimeSpan.FromSeconds(3));
+    }
+
+    [Fact]
+    public async Task J2_a_star_marks_the_screen_as_favourite_for_the_user()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".leaf-star")));
+
+        menu.FindAll(".leaf-star").First().Click();
+
+        menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".leaf-star.active")));
+        Assert.Single(h.Stored("menu_favori"));
+    }
+
+    [Fact]
+    public async Task J1_sign_out_ends_the_session_at_the_server()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        var token = ((Client.Providers.CustomAuthStateProvider)h.Get<Microsoft.AspNetCore.Components.Authorization.AuthenticationStateProvider>()).UserToken;
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".user-popup-item.danger")));
+
+        menu.Find(".user-popup-item.danger").Click();
+
+        var oturum = h.Stored("oturumlar").OfType<JObject>().Single(o => (string)o["token"]! == token);
+        Assert.False((bool)oturum["aktif"]!);
+        Assert.False(h.Get<ApiService>().Post<bool>("auth", "checktoken", ("token", token)).Response?.ICERIK);
+    }
+
+    [Fact]
+    public async Task J1_a_second_sign_in_of_the_same_user_is_told_to_the_first_session()
+    {
+        await using var h = await Harness.Start();
+        var provider = (Client.Providers.CustomAuthStateProvider)h.Get<Microsoft.AspNetCore.Components.Authorization.AuthenticationStateProvider>();
+        var birinci = h.Login();
+        birinci.WaitForAssertion(() => Assert.NotEmpty(provider.UserToken));
+        var ilkToken = provider.UserToken;
+        var ikinci = h.Login();
+        ikinci.WaitForAssertion(() => Assert.NotEqual(ilkToken, provider.UserToken));
+        var ikinciToken = provider.UserToken;
+
+        var mapping = h.Get<Client.Hub.ConnectionMapping>();
+        var istemciler = new OturumIstemcileri();
+        async Task Gonder(string baglanti, string mesaj)
+        {
+            var hub = new Client.Hub.UserSessionHub(mapping, h.Ctx.Services) { Context = new OturumBaglantisi(baglanti), Clients = istemciler };
+            await hub.Message(mesaj);
+        }
+
+        await Gonder("birinci", "BYMTKN:" + ilkToken);
+        await Gonder("ikinci", "BYMTKN:" + ikinciToken);
+        Assert.Equal(new[] { "BYMCONFLICT" }, istemciler.Gelen("birinci"));
+
+        await Gonder("birinci", "BYMKEEPALIVE");
+        Assert.Equal("BYMTOKEN:" + ikinciToken, istemciler.Gelen("birinci").Last());
+        Assert.Equal(new[] { "BYMEXIT" }, istemciler.Gelen("ikinci"));
+    }
+
+    [Fact]
+    public async Task J2_two_screens_open_as_tabs_and_ctrl_q_closes_the_active_one()
+    {
+        await using var h = await Harness.Start();
+        h.Ctx.Services.AddDevExpressBlazorReporting();
+        h.Ctx.Services.AddScoped<ReportStorageWebExtension, CustomReportStorageWebExtension>();
+        h.Login();
+        var index = h.Ctx.Render<Client.Pages.Index>();
+        var tabs = h.Get<TabLayoutManager>().GetTabLayout();
+        Assert.NotNull(tabs);
+
+        await index.InvokeAsync(() => tabs.OpenPage<Client.Pages.Dashboard>(("LEFTMENUCLICK", 123)));
+        await index.InvokeAsync(() => tabs.OpenPage<RaporAc>(("LEFTMENUCLICK", 123)));
+        index.WaitForAssertion(() => Assert.Equal(2, index.FindAll(".tab-page-title").Count));
+
+        ShortcutManager.AddFilter("Q", true, false, false);
+        await index.InvokeAsync(() => h.Get<ShortcutManager>().Press("q", true, false, false));
+
+        index.WaitForAssertion(() => Assert.Equal(new[] { "dashboard" }, index.FindAll(".tab-page-title").Select(t => t.TextContent)));
+    }
+
+    private sealed class OturumBaglantisi : Microsoft.AspNetCore.SignalR.HubCallerContext
+    {
+        public OturumBaglantisi(string id) => ConnectionId = id;
+        public override string ConnectionId { get; }
+        public override string? UserIdentifier => null;
+        public override System.Security.Claims.ClaimsPrincipal? User => null;
+        public override IDictionary<object, object?> Items { get; } = new Dictionary<object, object?>();
+        public override Microsoft.AspNetCore.Http.Features.IFeatureCollection Features { get; } = new Microsoft.AspNetCore.Http.Features.FeatureCollection();
+        public override CancellationToken ConnectionAborted => CancellationToken.None;
+        public bool Kesildi { get; private set; }
+        public override void Abort() => Kesildi = true;
+    }
+
+    private sealed class OturumIstemcileri : Microsoft.AspNetCore.SignalR.IHubCallerClients
+    {
+        private readonly Dictionary<string, List<string>> gelen = new();
+        public List<string> Gelen(string baglanti) => gelen.TryGetValue(baglanti, out var l) ? l : new List<string>();
+        public Microsoft.AspNetCore.SignalR.ISingleClientProxy Client(string connectionId) => new Vekil(this, connectionId);
+        Microsoft.AspNetCore.SignalR.IClientProxy Microsoft.AspNetCore.SignalR.IHubClients<Microsoft.AspNetCore.SignalR.IClientProxy>.Client(string connectionId) => Client(connectionId);
+        public Microsoft.AspNetCore.SignalR.ISingleClientProxy Caller => throw new NotSupportedException();
+        Microsoft.AspNetCore.SignalR.IClientProxy Microsoft.AspNetCore.SignalR.IHubCallerClients<Microsoft.AspNetCore.SignalR.IClientProxy>.Caller => Caller;
+        public Microsoft.AspNetCore.SignalR.IClientProxy Others => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy OthersInGroup(string groupName) => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy All => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy AllExcept(IReadOnlyList<string> excludedConnectionIds) => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy Clients(IReadOnlyList<string> connectionIds) => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy Group(string groupName) => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy GroupExcept(string groupName, IReadOnlyList<string> excludedConnectionIds) => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy Groups(IReadOnlyList<string> groupNames) => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy User(string userId) => throw new NotSupportedException();
+        public Microsoft.AspNetCore.SignalR.IClientProxy Users(IReadOnlyList<string> userIds) => throw new NotSupportedException();
+
+        private sealed class Vekil : Microsoft.AspNetCore.SignalR.ISingleClientProxy
+        {
+            private readonly OturumIstemcileri sahip;
+            private readonly string baglanti;
+            public Vekil(OturumIstemcileri sahip, string baglanti) { this.sahip = sahip; this.baglanti = baglanti; }
+            public Task SendCoreAsync(string method, object?[] args, CancellationToken cancellationToken = default)
+            {
+                if (!sahip.gelen.TryGetValue(baglanti, out var l)) sahip.gelen[baglanti] = l = new List<string>();
+                l.Add((string)args[0]!);
+                return Task.CompletedTask;
+            }
+            public Task<T> InvokeCoreAsync<T>(string method, object?[] args, CancellationToken cancellationToken) => throw new NotSupportedException();
+        }
     }
 }
