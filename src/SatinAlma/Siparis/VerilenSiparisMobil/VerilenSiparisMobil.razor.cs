@@ -92,5 +92,11 @@ namespace Client.Pages.SatinAlma.Siparis.VerilenSiparisMobil
             if (action == "delete")
                 await LoadMobileData();
         }
+
+        private class DevExtremeLoadResult
+        {
+            public object[] data { get; set; }
+            public int totalCount { get; set; }
+        }
     }
 }
