@@ -28,7 +28,6 @@ using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Models.Results;
 using Client.Services;
-using fNumberToWordTR3;
 
 namespace Client.Pages.SistemAraclari
 {

@@ -47,6 +47,12 @@ namespace Client.Utilities
             return item;
         }
 
+        /// <summary>
+        /// The same item for callers that name the permission argument <c>permission</c>.
+        /// </summary>
+        public static IContextMenuItem AddCustomItem(RowContextMenuArgs e, string text, Func<Task> actionId, string iconCssClass, bool visible, string permission, PermissionManager permissionManager)
+            => AddCustomItem(e, text, actionId, iconCssClass, visible, false, permission, permissionManager);
+
         public static IContextMenuItem AddCustomItem(RowContextMenuArgs e, string text, Action actionId, string iconCssClass = "", bool visible = true, bool beginGroup = false, string textPermission = "", PermissionManager permissionManager = null)
             => AddCustomItem(e, text, Calistir(actionId), iconCssClass, visible, beginGroup, textPermission, permissionManager);
 

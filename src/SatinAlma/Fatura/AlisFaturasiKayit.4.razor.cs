@@ -23,6 +23,8 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
     public bool SinglePage => false;
     public TabLayoutFooterButtonType IgnoreFooterButtons { get; set; } = TabLayoutFooterButtonType.None;
     [Parameter] public Dictionary<string, object> PageParameters { get; set; }
+    public int id { get; set; }
+    public int tur { get; set; }
 
     [Parameter]
     public RenderFragment<TabPageLayoutFooterCreatingContext> FooterFragment

@@ -38,6 +38,8 @@ public partial class VerilenSiparislerYeni : ComponentBase, ITabLayoutPage, IDis
     public TabLayoutFooterButtonType IgnoreFooterButtons { get; set; }
 
     public Dictionary<string, object> PageParameters { get; set; } = null;
+    public int id { get; set; }
+    public int tur { get; set; }
     
     public RenderFragment<TabPageLayoutFooterCreatingContext> FooterFragment
     {

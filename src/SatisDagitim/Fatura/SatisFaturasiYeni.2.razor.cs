@@ -31,6 +31,8 @@ public partial class SatisFaturasiYeni : IDisposable,ITabLayoutPage
     public bool SinglePage => false;
     public TabLayoutFooterButtonType IgnoreFooterButtons { get; set; }
     public Dictionary<string, object> PageParameters { get; set; }
+    public int id { get; set; }
+    public int tur { get; set; }
     public RenderFragment<TabPageLayoutFooterCreatingContext> FooterFragment
     {
         get { return _footerFragment; }

@@ -29,6 +29,8 @@ namespace Client.Pages.SatisDagitim.Siparis
         public string Title { get; set; } = "Alınan Siparişler Yeni Kayıt";
         public string Id { get; set; } = "satisdagitim_siparis_alinansiparislerpage";
         public TabPageFooterType FooterType { get; set; } = TabPageFooterType.Normal;
+        public int id { get; set; }
+        public int tur { get; set; }
         #endregion
 
         #region Değişkenler
