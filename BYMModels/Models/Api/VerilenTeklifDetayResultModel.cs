@@ -17,7 +17,7 @@ public class VerilenTeklifDetayResultModel
     public string a_grup6 { get; set; }
     public string a_gtip { get; set; }
     public int a_id { get; set; }
-    public double a_kdvtevora { get; set; }
+    public double? a_kdvtevora { get; set; }
     public string a_kod { get; set; }
     public string a_sadece_doviz { get; set; }
     public long a_sube_id { get; set; }
@@ -65,17 +65,17 @@ public class VerilenTeklifDetayResultModel
     public DateTime d_is_bitis { get; set; }
     public DateTime d_is_tarih { get; set; }
     public bool d_is_tut_den { get; set; }
-    public int d_iskonto1 { get; set; }
+    public double d_iskonto1 { get; set; }
     public int d_iskonto2 { get; set; }
     public int d_iskonto3 { get; set; }
     public int d_iskonto4 { get; set; }
     public int d_iskonto5 { get; set; }
-    public int d_isktoplam { get; set; }
+    public double d_isktoplam { get; set; }
     public bool d_kapat { get; set; }
     public int d_kar_oran { get; set; }
     public int d_kardurum { get; set; }
     public string d_karkod { get; set; }
-    public int d_kdv { get; set; }
+    public double d_kdv { get; set; }
     public string d_kdv_oran { get; set; }
     public string d_kur { get; set; }
     public double d_miktar { get; set; }
@@ -117,7 +117,7 @@ public class VerilenTeklifDetayResultModel
     public int d_tur { get; set; }
     public int d_turt1 { get; set; }
     public int d_turt2 { get; set; }
-    public int d_tutar { get; set; }
+    public double d_tutar { get; set; }
     public string d_uretici_kod { get; set; }
     public string d_varyantadi { get; set; }
     public string d_varyantkodu { get; set; }
@@ -132,18 +132,18 @@ public class VerilenTeklifDetayResultModel
     public string iskonto1 { get; set; }
     public string iskonto2 { get; set; }
     public string parti { get; set; }
-    public string perid { get; set; }
+    public int? perid { get; set; }
     public string sabirim { get; set; }
     public string sack { get; set; }
     public string sadi { get; set; }
     public int saktrecno { get; set; }
     public int sbayino { get; set; }
     public string sbrm { get; set; }
-    public int sbrmcarp { get; set; }
+    public double sbrmcarp { get; set; }
     public int sbrmdeg { get; set; }
     public double? sbrmfiy { get; set; }
     public double? sbrmliste { get; set; }
-    public double sbrmmik { get; set; }
+    public double? sbrmmik { get; set; }
     public string scari_kodu { get; set; }
     public int scari_sormst { get; set; }
     public string scari_unvan1 { get; set; }
@@ -154,21 +154,21 @@ public class VerilenTeklifDetayResultModel
     public double? sdovkur { get; set; }
     public int sdovtipi { get; set; }
     public int sdovtur { get; set; }
-    public double sfiyat { get; set; }
+    public double? sfiyat { get; set; }
     public int sfiyatfarkli { get; set; }
     public int sgrupno { get; set; }
     public int? sid { get; set; }
     public int sipkonsinyemi { get; set; }
     public double skar { get; set; }
     public bool skdvli { get; set; }
-    public double skdvo { get; set; }
+    public int skdvo { get; set; }
     public int skdvt { get; set; }
     public string skod { get; set; }
-    public double smik { get; set; }
+    public double? smik { get; set; }
     public int ssipbirimkatsayi { get; set; }
     public int stip { get; set; }
-    public string stipi { get; set; }
-    public double stutar { get; set; }
+    public int stipi { get; set; }
+    public double? stutar { get; set; }
     public int tip { get; set; }
     public int? a_tevsataktif { get; set; }
     public int ssirano { get; set; }
@@ -206,7 +206,7 @@ public class VerilenTeklifDetayResultModel
     public double a_tuttop { get; set; }
     public string a_tuttur { get; set; }
     public double dovtutharic_top { get; set; }
-    public double netbrmfiyat { get; set; }
+    public double? netbrmfiyat { get; set; }
     public string ozelkod1 { get; set; }
     public string ozelkod2 { get; set; }
     public string ozelkod3 { get; set; }
@@ -232,7 +232,7 @@ public class VerilenTeklifDetayResultModel
     public double? sisko3 { get; set; }
     public double? sisko4 { get; set; }
     public double? sisko5 { get; set; }
-    public double skalan { get; set; }
+    public double? skalan { get; set; }
     public string tekgrupadi { get; set; }
     public string tekgrupid { get; set; }
     public double? tut_isk { get; set; }
