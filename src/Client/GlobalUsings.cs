@@ -22,3 +22,5 @@ global using UretimEmriRotaYonetimiModel = QUAVINEXModels.Models.Api.UretimEmriR
 global using UretimProsesFormAlanModel = QUAVINEXModels.Models.Api.UretimProsesFormAlanModel;
 global using UretimProsesFormModel = QUAVINEXModels.Models.Api.UretimProsesFormModel;
 global using ZorunluAlanlarModel = QUAVINEXModels.Models.Api.ZorunluAlanlarModel;
+global using TeklifDurumModel = QUAVINEXModels.Models.Api.TeklifDurumModel;
+global using NumaratorGetModel = QUAVINEXModels.Models.Api.NumaratorGetModel;

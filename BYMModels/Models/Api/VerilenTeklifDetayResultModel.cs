@@ -161,7 +161,7 @@ public class VerilenTeklifDetayResultModel
     public int sipkonsinyemi { get; set; }
     public double skar { get; set; }
     public bool skdvli { get; set; }
-    public int skdvo { get; set; }
+    public double skdvo { get; set; }
     public int skdvt { get; set; }
     public string skod { get; set; }
     public double? smik { get; set; }

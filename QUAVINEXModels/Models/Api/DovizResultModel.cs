@@ -7,7 +7,7 @@ public class DovizResultModel : IBYMApiModel
     public string abrm { get; set; }
     public string adi { get; set; }
     public int? bsay { get; set; }
-    public string did { get; set; }
+    public int did { get; set; }
     public int id { get; set; }
     public string kod { get; set; }
     public double? mbsatis { get; set; }

@@ -91,7 +91,7 @@ public partial class VerilenTeklifYeni : ComponentBase, ITabLayoutPage, IDisposa
                 var layout = TabPageManager.GetTabLayout();
                 if (layout != null)
                 {
-                    await layout.OpenPage<Stok>(("id", model.sid));
+                    await layout.OpenPage<Stok.StokKart.Stok>(("id", model.sid));
                 }
             }
         }
@@ -159,7 +159,7 @@ public partial class VerilenTeklifYeni : ComponentBase, ITabLayoutPage, IDisposa
             {
                 var layout = TabPageManager.GetTabLayout();
                 if (layout != null)
-                    await layout.OpenPage<Stok>(("ModelObject", new StokModel { kod = guncellenenModel?.kod }));
+                    await layout.OpenPage<Stok.StokKart.Stok>(("ModelObject", new StokModel { kod = guncellenenModel?.kod }));
             }
             return;
         }
