@@ -5,4 +5,5 @@ namespace BYMModels.Models.Api;
 /// </summary>
 public class UretimProsesFormModel : QUAVINEXModels.Models.Api.UretimProsesFormModel
 {
+    public new List<UretimProsesFormAlanModel> alan_list { get; set; }
 }

@@ -5,6 +5,7 @@ public class CrmAktiviteModel
     public DateTime? baslangic_tarihi { get; set; }
     public string baslik { get; set; }
     public DateTime? bitis_tarihi { get; set; }
+    public int id { get; set; }
     public int? cari_id { get; set; }
     public string durum { get; set; }
     public int durum_id { get; set; }
@@ -13,5 +14,5 @@ public class CrmAktiviteModel
     public string sonuc_aciklamasi { get; set; }
     public int? sorumlu_personel_id { get; set; }
     public string tip { get; set; }
-    public string tur_id { get; set; }
+    public int tur_id { get; set; }
 }

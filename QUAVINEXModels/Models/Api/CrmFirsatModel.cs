@@ -11,14 +11,14 @@ public class CrmFirsatModel
     public DateTime BeklenenKapanis { get; set; }
     public int? cari_id { get; set; }
     public string eposta { get; set; }
-    public string id { get; set; }
+    public int id { get; set; }
     public string IletisimEmail { get; set; }
     public string IletisimTelefon { get; set; }
-    public string kapanis_tarihi { get; set; }
+    public DateTime? kapanis_tarihi { get; set; }
     public string kaybetme_nedeni { get; set; }
     public DateTime? kayit_tarihi { get; set; }
     public string Kaynak { get; set; }
-    public string kaynak_id { get; set; }
+    public int? kaynak_id { get; set; }
     public string kazanma_nedeni { get; set; }
     public string kod { get; set; }
     public string musteri_adi { get; set; }
@@ -26,19 +26,19 @@ public class CrmFirsatModel
     public int? oncelik { get; set; }
     public int Oncelik { get; set; }
     public string para_birimi { get; set; }
-    public string para_birimi_id { get; set; }
+    public int? para_birimi_id { get; set; }
     public int? renk { get; set; }
     public int? silindi { get; set; }
     public int sira { get; set; }
     public int Sira { get; set; }
     public string sonuc_aciklamasi { get; set; }
-    public string sonuc_tur { get; set; }
+    public int? sonuc_tur { get; set; }
     public string sorumlu_personel { get; set; }
-    public string sorumlu_personel_id { get; set; }
+    public int? sorumlu_personel_id { get; set; }
     public string SorumluKisaltma { get; set; }
     public string SorumluPersonel { get; set; }
     public double? tahmini_deger { get; set; }
-    public DateTime tahmini_kapanis_tarihi { get; set; }
+    public DateTime? tahmini_kapanis_tarihi { get; set; }
     public string telefon { get; set; }
     public double Tutar { get; set; }
 }

@@ -60,6 +60,6 @@ public class UretimEmriModel
     public double? uretim_toplam { get; set; }
     public List<UretimEmriDetayModel> uretimemri_detay { get; set; }
     public List<UretimEmriMamulModel> uretimemri_mamul { get; set; }
-    public string uretimemri_operasyon { get; set; }
+    public List<UretimEmriRotaYonetimiModel> uretimemri_operasyon { get; set; }
     public UretimEmriPlanlamaModel uretimemri_planlama { get; set; }
 }

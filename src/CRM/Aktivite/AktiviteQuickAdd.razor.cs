@@ -4,11 +4,14 @@ using QUAVINEXModels.Utilities;
 using Client.Utilities;
 using Microsoft.AspNetCore.Components;
 using System.Net;
+using CrmAktiviteTurModel = Client.Pages.CRM.Tanimlar.AktiviteTipiTanimlari.CrmAktiviteTurModel;
+using CrmAktiviteDurumModel = Client.Pages.CRM.Tanimlar.AktiviteDurumTanimlari.CrmAktiviteDurumModel;
 
 namespace Client.Pages.CRM.Aktivite;
 
 public partial class AktiviteQuickAdd
 {
+    [Inject] protected Client.Services.ApiService Api { get; set; } = default!;
     protected Components.General.Popup? popup { get; set; }
     protected Components.General.ToastProvider? Toast { get; set; }
 

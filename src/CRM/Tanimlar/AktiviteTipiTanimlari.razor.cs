@@ -1,4 +1,3 @@
-using QUAVINEXLocalizationService;
 using QUAVINEXModels;
 using QUAVINEXModels.Commons;
 using QUAVINEXModels.Enums;

@@ -14,7 +14,6 @@ using System.Net;
 using Client.Pages.CRM.Musteri.CrmMusteriKart;
 using Microsoft.AspNetCore.Hosting;
 using ClosedXML.Excel;
-using Y_Yazdirma;
 using Client.Utilities;
 using DevExpress.Data;
 using QUAVINEXModels.Enums;

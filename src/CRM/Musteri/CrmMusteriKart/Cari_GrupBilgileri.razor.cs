@@ -296,8 +296,8 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
                  // Cari holds only the type name, so the picker id comes from a name match. When
                  // names repeat, the first match wins. When nothing matches, or the list failed to
                  // load, the id is taken from a fresh model instead of staying null.
-                 _hturid = HesapTuruList.Where(l => l.adi == Cari.htur).FirstOrDefault(new()).id;
-                 _grpid = HesapGrubuList.Where(l => l.adi == Cari.hgrp).FirstOrDefault(new()).id;
+                 _hturid = HesapTuruList.Where(l => l.adi == Cari.htur).FirstOrDefault(new QUAVINEXModels.Models.Api.CariHesapTuruModel()).id;
+                 _grpid = HesapGrubuList.Where(l => l.adi == Cari.hgrp).FirstOrDefault(new QUAVINEXModels.Models.Api.CariHesapGrubuModel()).id;
                 // The loader is closed even when one or both requests failed.
                 Page.CloseLoader();
             }
@@ -310,7 +310,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
         /// </summary>
         protected virtual QUAVINEXModels.Models.Api.CariHesapTuruModel GetCariHesapTuru(int id)
         {
-            QUAVINEXModels.Models.Api.CariHesapTuruModel? result = HesapTuruList.Where(l => l.id == id).FirstOrDefault(new());
+            QUAVINEXModels.Models.Api.CariHesapTuruModel? result = HesapTuruList.Where(l => l.id == id).FirstOrDefault(new QUAVINEXModels.Models.Api.CariHesapTuruModel());
 
             return result;
         }
@@ -320,7 +320,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
         /// </summary>
         protected virtual QUAVINEXModels.Models.Api.CariHesapGrubuModel GetCariHesapGrubu(int id)
         {
-            QUAVINEXModels.Models.Api.CariHesapGrubuModel? result = HesapGrubuList.Where(l => l.id == id).FirstOrDefault(new());
+            QUAVINEXModels.Models.Api.CariHesapGrubuModel? result = HesapGrubuList.Where(l => l.id == id).FirstOrDefault(new QUAVINEXModels.Models.Api.CariHesapGrubuModel());
 
             return result;
         }

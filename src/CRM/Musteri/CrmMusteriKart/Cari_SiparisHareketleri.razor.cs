@@ -5,7 +5,6 @@ using QUAVINEXModels.Utilities;
 using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Models.Results;
-using Classes;
 using DevExpress.Blazor;
 using DevExpress.Data.Filtering;
 using DevExpress.Data.Linq.Helpers;

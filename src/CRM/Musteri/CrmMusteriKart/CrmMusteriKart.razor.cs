@@ -1350,42 +1350,42 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
 
             var panes = new (string Guid, bool Active, string LabelledBy, RenderFragment Content)[]
             {
-                (TabGuid_FaturaSevk, TabActive_FaturaSevk, "cari_faturasevkbilgileri", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Components.Cari_FaturaSevkBilgileri>()),
-                (TabGuid_TicariBilgiler, TabActive_TicariBilgiler, "cari_ticaribilgileri", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Components.Cari_TicariBilgileri>()),
-                (TabGuid_Risk, TabActive_Risk, "caririskyönetimi", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Components.Cari_RiskYonetimi>()),
-                (TabGuid_Grup, TabActive_Grup, "carigrupbilgileri", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Components.Cari_GrupBilgileri>(b =>
+                (TabGuid_FaturaSevk, TabActive_FaturaSevk, "cari_faturasevkbilgileri", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_FaturaSevkBilgileri>()),
+                (TabGuid_TicariBilgiler, TabActive_TicariBilgiler, "cari_ticaribilgileri", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_TicariBilgileri>()),
+                (TabGuid_Risk, TabActive_Risk, "caririskyönetimi", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_RiskYonetimi>()),
+                (TabGuid_Grup, TabActive_Grup, "carigrupbilgileri", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_GrupBilgileri>(b =>
                 {
                     // The group tab receives the shared callback list itself, not a copy, so the
                     // handlers it adds run in OnPopupItemSelected.
                     b.AddComponentParameter(3, "PageSelectBox_PopupSelectFunctions", PageSelectBox_PopupSelectFunctions);
                 })),
-                (TabGuid_Hareket, TabActive_Hareket, "carihareketbilgisi", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Components.Cari_HareketBilgileri>()),
-                (TabGuid_Banka, TabActive_Banka, "caribanka", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Components.Cari_BankaHesaplari>(b =>
+                (TabGuid_Hareket, TabActive_Hareket, "carihareketbilgisi", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_HareketBilgileri>()),
+                (TabGuid_Banka, TabActive_Banka, "caribanka", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_BankaHesaplari>(b =>
                 {
                     b.AddComponentParameter(3, "BankaHesapDataSource", Cari_BankaHesaplari);
                     // The changed callbacks write the tab's list back onto this page, and
                     // ClickedSaveButton sends those lists with the customer.
                     b.AddComponentParameter(4, "BankaHesapDataSourceChanged", EventCallback.Factory.Create<List<BankaHesaplarıModel>>(this, value => Cari_BankaHesaplari = value));
                 })),
-                (TabGuid_Calisan, TabActive_Calisan, "carical?an", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Components.Cari_CalisanBilgileri>(b =>
+                (TabGuid_Calisan, TabActive_Calisan, "carical?an", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_CalisanBilgileri>(b =>
                 {
                     b.AddComponentParameter(3, "DataSource", Cari_Calisan);
                     b.AddComponentParameter(4, "DataSourceChanged", EventCallback.Factory.Create<List<CariCalisanModel>>(this, value => Cari_Calisan = value));
                 })),
-                (TabGuid_Ozelgun, TabActive_Ozelgun, "cariozelgun", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Components.Cari_OzelGunler>(b =>
+                (TabGuid_Ozelgun, TabActive_Ozelgun, "cariozelgun", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_OzelGunler>(b =>
                 {
                     b.AddComponentParameter(3, "DataSource", Cari_OzelGun);
                     b.AddComponentParameter(4, "DataSourceChanged", EventCallback.Factory.Create<List<CariOzelgunModel>>(this, value => Cari_OzelGun = value));
                 })),
-                (TabGuid_SatAl, TabActive_SatAl, "carisat?lanal?nan", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Components.Cari_SatilanAlinan>()),
-                (TabGuid_DovizHareket, TabActive_DovizHareket, "carid?vizhareket", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Components.Cari_DovizliHareket>()),
-                (TabGuid_Gorusmeler, TabActive_Gorusmeler, "carig?r?smeler", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Components.Cari_Gorusmeler>(b =>
+                (TabGuid_SatAl, TabActive_SatAl, "carisat?lanal?nan", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.CrmMusteriKart_Satilan_Alinan>()),
+                (TabGuid_DovizHareket, TabActive_DovizHareket, "carid?vizhareket", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_DovizliHareket>()),
+                (TabGuid_Gorusmeler, TabActive_Gorusmeler, "carig?r?smeler", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_Gorusmeler>(b =>
                 {
                     b.AddComponentParameter(3, "DataSource", Cari_Gorusmeler);
                     b.AddComponentParameter(4, "DataSourceChanged", EventCallback.Factory.Create<List<CariGorusmelerModel>>(this, value => Cari_Gorusmeler = value));
                 })),
-                (TabGuid_Siparis, TabActive_Siparis, "carisiparis", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Components.Cari_SiparisHareketleri>()),
-                (TabGuid_EFatura, TabActive_EFatura, "cariefatura", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Components.Cari_EFaturaBilgileri>()),
+                (TabGuid_Siparis, TabActive_Siparis, "carisiparis", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_SiparisHareketleri>()),
+                (TabGuid_EFatura, TabActive_EFatura, "cariefatura", TabComponent<Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_EFaturaBilgileri>()),
                 (TabGuid_B2bB2c, TabActive_B2bB2c, "carib2bb2c", TabComponent<Cari_B2BB2C>())
             };
             foreach (var pane in panes)

@@ -8,9 +8,10 @@ using Microsoft.Extensions.Localization;
 
 namespace Client.Pages.CRM.Musteri.CrmMusteriKart
 {
-    public partial class Cari_SatilanAlinan : ComponentBase
+    public partial class CrmMusteriKart_Satilan_Alinan : ComponentBase
     {
         [Inject] IStringLocalizer<Resource> Localizer {  get; set; }
+        [Inject] Client.Services.ApiService Api { get; set; }
         ToastProvider Toast {  get; set; }
 
         [Parameter] public QUAVINEXModels.Models.Api.CariModel Cari { get; set; }

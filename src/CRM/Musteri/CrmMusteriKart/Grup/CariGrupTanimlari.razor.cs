@@ -1,6 +1,5 @@
 #pragma warning disable BL0005 // Component parameter should not be set outside of its component.
 
-using BlazorScriptRunner;
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.Signalr;
@@ -24,6 +23,7 @@ using Starterkit._keenthemes.libs;
 using System.Net;
 using System.Runtime.CompilerServices;
 using DevExpress.Data.Helpers;
+using Client.Pages.FinansYonetimi.Cari.CariKart.Grup;
 
 namespace Client.Pages.CRM.Musteri.CrmMusteriKart.Grup
 {

@@ -237,7 +237,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart.Grup
             }
         }
         protected virtual async Task ClickInsertButton() =>
-            await cariHesapGrubuPopupComponent?.Init();
+            await cariHesapGrubuPopupComponent?.Init(null);
 
         protected virtual async Task gridDoubleClickedRow(GridRowClickEventArgs e)
         {
