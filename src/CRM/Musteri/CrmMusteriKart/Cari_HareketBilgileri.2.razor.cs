@@ -6,7 +6,6 @@ using BYMModels.Models.Api;
 using Client.Components.General;
 using Client.Components.InputGroups;
 using Client.Components.Models;
-using Client.Helpers;
 using Client.Services;
 using DevExpress.Blazor;
 using DevExpress.Blazor.Reporting.Models;

@@ -600,7 +600,7 @@ namespace __Blazor.Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_HareketBilgileri
     /// DateHareket1 and DateHareket2, T becomes DateTime. Each `int` argument is the sequence
     /// number of the parameter after it, and the caller's literals must be passed in that pairing.
     /// </summary>
-    internal static class TypeInference
+    internal static partial class TypeInference
     {
         /// <summary>
         /// Used for the start date. ReadOnly, InputGroupType, the three CSS classes and the
@@ -612,7 +612,7 @@ namespace __Blazor.Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_HareketBilgileri
             // The component type is closed over T here. The Value, ValueChanged and
             // ValueExpression arguments must therefore all agree on the same T, or the call does
             // not compile.
-            __builder.OpenComponent<Client.Components.InputGroups.QUAVINEXInput<T>>(seq);
+            __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<T>>(seq);
             __builder.AddComponentParameter(__seq0, "ReadOnly", __arg0);
             __builder.AddComponentParameter(__seq1, "InputGroupType", __arg1);
             __builder.AddComponentParameter(__seq2, "CssClass", __arg2);
@@ -629,7 +629,7 @@ namespace __Blazor.Client.Pages.CRM.Musteri.CrmMusteriKart.Cari_HareketBilgileri
         /// </summary>
         public static void CreateQUAVINEXInput_9<T>(global::Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, global::System.Boolean __arg0, int __seq1, global::System.Object __arg1, int __seq2, global::System.String __arg2, int __seq3, global::System.String __arg3, int __seq4, global::System.String __arg4, int __seq5, T __arg5, int __seq6, global::Microsoft.AspNetCore.Components.EventCallback<T> __arg6, int __seq7, global::System.Linq.Expressions.Expression<global::System.Func<T>> __arg7)
         {
-            __builder.OpenComponent<Client.Components.InputGroups.QUAVINEXInput<T>>(seq);
+            __builder.OpenComponent<global::Client.Components.InputGroups.QUAVINEXInput<T>>(seq);
             __builder.AddComponentParameter(__seq0, "ReadOnly", __arg0);
             __builder.AddComponentParameter(__seq1, "InputGroupType", __arg1);
             __builder.AddComponentParameter(__seq2, "CssClass", __arg2);

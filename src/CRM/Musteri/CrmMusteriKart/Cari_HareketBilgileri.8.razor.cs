@@ -1,5 +1,4 @@
 using QUAVINEXModels.Genel;
-using Client.Helpers;
 using Client.Services;
 using DevExpress.Blazor;
 using DevExpress.Data;

@@ -1,7 +1,6 @@
 using QUAVINEXModels.Models;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.CRM.Stok;
-using Client.Classes;
 using Client.Components;
 using Client.Components.InputGroups;
 using Client.Components.Models;
