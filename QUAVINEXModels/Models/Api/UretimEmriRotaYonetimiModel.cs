@@ -18,6 +18,7 @@ public class UretimEmriRotaYonetimiModel
 
     public class Operator
     {
+        public string operator_adi { get; set; }
         public int? operator_id { get; set; }
     }
 }

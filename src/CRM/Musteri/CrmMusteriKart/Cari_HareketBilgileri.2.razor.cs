@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using BYMModels.Models.Api;
+using QUAVINEXModels.Models.Api;
 using Client.Components.General;
 using Client.Components.InputGroups;
 using Client.Components.Models;
@@ -82,7 +82,7 @@ public partial class Cari_HareketBilgileri
     builder.AddComponentParameter(452, "TooltipText", "Şube");
     builder.CloseComponent();
     builder.AddMarkupContent(453, "\r\n                                ");
-    builder.OpenComponent<BymDropdownBox<SubeModel>>(454);
+    builder.OpenComponent<QuavinexDropdownBox<SubeModel>>(454);
     builder.AddComponentParameter(455, "TextFieldName", "adi");
     builder.AddComponentParameter(456, "ListBoxData", (IEnumerable<SubeModel>)Subeler);
     builder.AddComponentParameter(457, "SelectedValues", (object)seciliSubeler);

@@ -644,6 +644,8 @@ namespace DevExpress.Blazor
         public Task InvokeRowDoubleClick(int visibleIndex) => OnRowDoubleClick(visibleIndex, null, new MouseEventArgs());
 
         // Raises RowDoubleClick as if the row's cell in the given column were double-clicked.
+        public Task InvokeRowDoubleClick(int visibleIndex, IGridColumn column) => InvokeRowDoubleClick(visibleIndex, column, false, false, default);
+
         public Task InvokeRowDoubleClick(int visibleIndex, IGridColumn column, bool ctrlKey, bool shiftKey, InputDevice inputDevice) =>
             OnRowDoubleClick(visibleIndex, column as DxGridColumn, new MouseEventArgs { CtrlKey = ctrlKey, ShiftKey = shiftKey, Detail = 2 });
 
