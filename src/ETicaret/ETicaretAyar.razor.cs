@@ -738,7 +738,7 @@ namespace Client.Pages.ETicaret
                 {
                     __builder.OpenElement(308, "div");
                     __builder.AddAttribute(309, "class", "mb-3");
-                    __builder.OpenComponent<Client.Components.InputGroups.QUAVINEXModernPageSelectBoxInput<CariModel, CariListModel, FinansYonetimi.Cari.CariKart.Cari>>(310);
+                    __builder.OpenComponent<Client.Components.InputGroups.QUAVINEXModernPageSelectBoxInput_1<CariModel, CariListModel, FinansYonetimi.Cari.CariKart.Cari>>(310);
                     __builder.AddComponentParameter(311, "PageFunctions", PageSelectBox_PopupSelectFunctions);
                     __builder.AddComponentParameter(312, "Label", (string)Localizer["varsayilancarihesabi"]);
                     __builder.AddComponentParameter(313, "InfoTooltip", (string)Localizer["tooltip_eticaret_eticaretayar_varsayilancarihesabi"]);

@@ -2,6 +2,7 @@ using QUAVINEXModels.Enums;
 using QUAVINEXModels.Extensions;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.Api.TurpakModel;
+using TurpakModel = QUAVINEXModels.Models.Api.TurpakModel;
 using QUAVINEXModels.Utilities;
 using Client.Components.General;
 using Client.Components.Interface;

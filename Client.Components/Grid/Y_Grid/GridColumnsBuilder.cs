@@ -38,9 +38,9 @@ namespace Client.Components.General.Y_Grid
         public GridColumnConfig AddPageSelectBoxColumn<TModel, TListModel, TPage>(string caption, string fieldName, int index)
             => AddPageSelectBoxColumn<TModel, TPage>(caption, fieldName, index);
 
-        public GridColumnConfig AddOpenDocumentCommandColumn(int index = 0)
+        public GridColumnConfig AddOpenDocumentCommandColumn(int visibleIndex = 0)
         {
-            var column = Add("", null, index, GridColumnType.OpenDocumentCommand);
+            var column = Add("", null, visibleIndex, GridColumnType.OpenDocumentCommand);
             column.ReadOnly = true;
             column.ColumnWidth = "40px";
             return column;

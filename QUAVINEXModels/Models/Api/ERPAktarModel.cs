@@ -7,6 +7,6 @@ public class ERPAktarModel
     public int? cari { get; set; }
     public List<ERPAktarListModel> detay { get; set; }
     public GetInvoiceLineRequest invoice { get; set; }
-    public string irsaliye_listesi { get; set; }
+    public List<FaturaBagliOlmayanIrsaliye> irsaliye_listesi { get; set; }
     public DateTime vade_tarih { get; set; }
 }

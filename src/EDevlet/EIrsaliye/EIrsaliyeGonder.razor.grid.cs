@@ -24,7 +24,7 @@ public partial class EIrsaliyeGonder
             ShowRowContextMenu = true,
             ShowCommandColumn = true,
             SelectionMode = GridSelectionMode.Multiple,
-            DetailRowDisplayMode = GridDetailRowDisplayMode.Always,
+            DetailRowDisplayMode = DevExpress.Blazor.GridDetailRowDisplayMode.Always,
             };
     /// <summary>
     /// Data columns take consecutive indexes in the order they are added, so reordering the calls

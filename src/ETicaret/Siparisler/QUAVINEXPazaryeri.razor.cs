@@ -6,7 +6,6 @@ using QUAVINEXModels.Models.BaseBussinesModels;
 using QUAVINEXModels.QueryOrders.JoinOrders;
 using QUAVINEXModels.QueryOrders.SubqueryOrderModel;
 using QUAVINEXModels.Utilities;
-using Client.Classes;
 using Client.Components.General;
 using Client.Components.General.Y_Grid;
 using Client.Components.Grid;
@@ -347,7 +346,7 @@ namespace Client.Pages.ETicaret.Siparisler
 	                {
 		                // The page is closed through the layout with the unsaved-changes check
 		                // enabled.
-		                await layout.ClosePage(MainPage, CheckForUnsavedChanges: true);
+		                await layout.ClosePage(MainPage, askQuestion: true);
 	                }
                 }));
                 builder.CloseComponent();
@@ -492,7 +491,7 @@ namespace Client.Pages.ETicaret.Siparisler
                 int? val = (int?)e.Grid.GetRowValue(e.VisibleIndex, "a_fisid");
                 if (val.HasValue)
                 {
-                    e.ApplyCssClass("success");
+                    GridHelper.ApplyCssClass(e, "success");
                 }
             }
         }

@@ -282,7 +282,7 @@ namespace Client.Pages.ETicaret.StokAktarim
                     }
 
                     // Only stok.id is sent, one entry per selected row, in selection order.
-                    RequestResultModel<List<R1ToJetStokResponseModel>?> res = await Api.Send<List<R1ToJetStokResponseModel>?>(EndPoints.ERPToJetStokCreate, selectedList.Select(l => l.stok.id).ToList());
+                    RequestResultModel<List<R1ToJetStokResponseModel>?> res = Api.Send<List<R1ToJetStokResponseModel>?>(EndPoints.ERPToJetStokCreate, selectedList.Select(l => l.stok.id).ToList());
 
                     // Success needs all three conditions: HTTP OK, a DURUM equal to NUMARATOR.OK's
                     // message, and a non-null ICERIK. Anything else falls to the general error

@@ -20,7 +20,6 @@ using Microsoft.JSInterop;
 using Serilog;
 using Starterkit._keenthemes.libs;
 using System.Net;
-using static Client.Models.SharedModels;
 
 namespace Client.Pages.ETicaret.Urunler
 {
@@ -204,7 +203,7 @@ namespace Client.Pages.ETicaret.Urunler
             }
             else if (activeEntegration == 1)
             {
-                __builder.OpenComponent<QUAVINEXPazaryeri>(72);
+                __builder.OpenComponent<BYMPazaryeri>(72);
                 __builder.AddComponentParameter(73, "MainPage", (ITabLayoutPage)this);
                 __builder.CloseComponent();
             }

@@ -1,0 +1,6 @@
+namespace BYMModels.Models.Api;
+
+public class JetStokBaseResponseModel<T>
+{
+    public T result { get; set; }
+}
