@@ -2,7 +2,10 @@ namespace QUAVINEXModels.Models.Api;
 
 public class ERPAktarListModel
 {
+    public string a_adi { get; set; }
+    public string a_birim { get; set; }
     public string a_erp { get; set; }
+    public string a_kod { get; set; }
     public double a_fatfiy { get; set; }
     public double a_isk { get; set; }
     public double a_isk1 { get; set; }
