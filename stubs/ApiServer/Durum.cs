@@ -21,6 +21,8 @@ public static class Durum
     public static string Basarili => Kelime("BASARILI", BasariliYedek);
     public static string Soru => Kelime("SORU", SoruYedek);
     public static string Hata => Kelime("HATA", HataYedek);
+    /// <summary>The e-document receiver has several mailboxes; ICERIK lists them.</summary>
+    public static string PostaKutusuSecimi => Kelime("TicarisicilikVKNTCKNSorgulama", "POSTA_KUTUSU_SECIMI");
 
     /// <summary>The success word the route's caller compares with (member name from the route table).</summary>
     public static string Basari(string uye) => string.IsNullOrEmpty(uye) ? Basarili : Kelime(uye, Basarili);

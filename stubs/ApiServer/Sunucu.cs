@@ -20,6 +20,7 @@ public class Sunucu
     private readonly Raporlar raporlar;
     private readonly Ozel ozel;
     private readonly StokEnvanter stokEnvanter;
+    private readonly EBelge eBelge;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -33,6 +34,7 @@ public class Sunucu
         raporlar = new Raporlar(store, kayitlar);
         ozel = new Ozel(store, kayitlar, raporlar);
         stokEnvanter = new StokEnvanter(store);
+        eBelge = new EBelge(store, kayitlar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -128,6 +130,8 @@ public class Sunucu
                 return ozel.CariEkstre(r);
             case "rapor/stok" when a == "envanterikitariharasi":
                 return stokEnvanter.Isle(r);
+            case "edevlet" when eBelge.Isle(r, a) is Cevap eBelgeCevabi:
+                return eBelgeCevabi;
             case "bymgenel" when a == "kayitsayisi":
                 return ozel.KayitSayisi(r);
             case "excelimport" when a is "import" or "status":
