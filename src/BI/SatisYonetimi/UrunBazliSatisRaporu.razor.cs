@@ -15,6 +15,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Newtonsoft.Json;
 using Starterkit._keenthemes.libs;
+using Microsoft.JSInterop;
 using System.Net;
 using System.Text;
 

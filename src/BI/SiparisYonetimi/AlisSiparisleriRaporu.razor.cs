@@ -131,8 +131,7 @@ public partial class AlisSiparisleriRaporu() : ComponentBase, ITabLayoutPage, ID
                 var popupContainer = TabPageManager.GetTabLayout();
                 if (popupContainer != null)
                 {
-                    // reloadParentData asks the parent tab to refresh once this page closes.
-                    await popupContainer.ClosePage(this, reloadParentData: true);
+                    await popupContainer.ClosePage(this);
                 }
             }));
             builder.CloseComponent();

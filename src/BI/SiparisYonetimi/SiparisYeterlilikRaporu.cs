@@ -1,4 +1,3 @@
-using BlazorAnimate;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.Enums;
 using QUAVINEXModels.Models.Fatura.Tanimlamalar;
@@ -19,7 +18,6 @@ using Client.Components.Models;
 using Client.Components.Resources;
 using Client.Components.Utilities;
 using Client.Pages.BI.SiparisYonetimi.SiparisYonetimiMobil;
-using Client.Pages.Shared;
 using Client.Providers;
 using Client.Services;
 using Client.Shared;

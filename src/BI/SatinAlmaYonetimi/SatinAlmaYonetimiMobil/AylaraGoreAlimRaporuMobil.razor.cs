@@ -628,7 +628,7 @@ namespace Client.Pages.BI.SatinAlmaYonetimi.SatinAlmaYonetimiMobil
             if (filterComponent == null) return;
 
             // Passing false here includes local filters, so the year filter is part of the list.
-            var filters = filterComponent.GetActiveFilters(ignoreLocalFilters: false);
+            var filters = filterComponent.GetActiveFilters(false);
 
             // ⭐ Yıl filtresini değiştir
             var yilFilter = filters.FirstOrDefault(l => l.FilterName == "yil");

@@ -136,7 +136,7 @@ namespace Client.Pages.BI.SatisYonetimi.SatisYonetimiMobil
             // The @ref is only set after the first render, so there is nothing to read before
             // then.
             if (filterComponent == null) return;
-            var activeFilters = filterComponent.GetActiveFilters(getGridFilter: false);
+            var activeFilters = filterComponent.GetActiveFilters(false);
             var dateFilter = activeFilters.FirstOrDefault(l => l.FilterName == "tarih");
             // The dates are overwritten only when both ends are present. Otherwise the request
             // keeps its earlier dates. DateTime.Parse uses the current culture and throws on text
@@ -205,7 +205,7 @@ namespace Client.Pages.BI.SatisYonetimi.SatisYonetimiMobil
         /// This counts the same filter list the loader reads, so the badge matches what a reload
         /// would apply.
         /// </summary>
-        private int GetActiveFilterCount() => filterComponent?.GetActiveFilters(getGridFilter: false).Count ?? 0;
+        private int GetActiveFilterCount() => filterComponent?.GetActiveFilters(false).Count ?? 0;
         
         /// <summary>
         /// Get paginated data
