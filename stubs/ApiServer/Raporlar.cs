@@ -42,7 +42,7 @@ public class Raporlar
         JToken sonuc;
         if (veri is JArray dizi)
         {
-            var satirlar = kayitlar.Filtrele(dizi, r.Parametreler, null);
+            var satirlar = kayitlar.Filtrele(dizi, RaporParametreleri(dizi, r.Parametreler), null);
             if (sekil == "object")
                 sonuc = satirlar.FirstOrDefault() ?? (JToken)JValue.CreateNull();
             else
@@ -67,7 +67,7 @@ public class Raporlar
         foreach (var p in kopya.Properties().ToList())
         {
             if (p.Value is JArray a && a.All(x => x is JObject))
-                p.Value = new JArray(kayitlar.Filtrele(a, r.Parametreler, null).Select(NesneFiltreleSatir(r)));
+                p.Value = new JArray(kayitlar.Filtrele(a, RaporParametreleri(a, r.Parametreler), null).Select(NesneFiltreleSatir(r)));
             else if (p.Value is JObject alt)
                 p.Value = NesneFiltrele(alt, r);
         }
@@ -75,4 +75,37 @@ public class Raporlar
     }
 
     private Func<JObject, JObject> NesneFiltreleSatir(ApiRequest r) => o => o.Properties().Any(p => p.Value is JArray) ? NesneFiltrele(o, r) : o;
+
+    /// <summary>
+    /// The report filters' "all" choice is -1 (Subeler = [-1]): such a parameter is no filter. Ids
+    /// come under a list name (Subeler, PersonelIds, TedarikciList, UrunGruplari): when the rows
+    /// carry the singular id key (SubeId, PersonelId, TedarikciId, UrunGrupId), the ids bound that key.
+    /// </summary>
+    public static Dictionary<string, List<string>> RaporParametreleri(JArray satirlar, Dictionary<string, List<string>> p)
+    {
+        var sonuc = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
+        foreach (var (ad, degerler) in p)
+        {
+            if (degerler.Any(d => d?.Trim() == "-1"))
+                continue;
+            var anahtar = degerler.Count > 0 && degerler.All(d => int.TryParse(d, out _)) ? IdAnahtari(satirlar, ad) : null;
+            sonuc[anahtar ?? ad] = degerler;
+        }
+        return sonuc;
+    }
+
+    private static string IdAnahtari(JArray satirlar, string ad)
+    {
+        var kok = ad;
+        foreach (var ek in new[] { "Ids", "List", "leri", "lari", "ler", "lar", "Id" })
+            if (kok.Length > ek.Length && kok.EndsWith(ek, StringComparison.OrdinalIgnoreCase))
+            {
+                kok = kok[..^ek.Length];
+                break;
+            }
+        foreach (var aday in new[] { kok + "Id", kok + "_id", "a_" + kok + "_id" })
+            if (Kayitlar.Anahtar(satirlar, aday) is string k)
+                return k;
+        return null;
+    }
 }
