@@ -155,7 +155,7 @@ namespace Client.Pages.Stok
                 var value = PageParameters?.FirstOrDefault(p => p.Key == "id").Value?.ToString();
                 if (!string.IsNullOrEmpty(value))
                 {
-                    RequestResultModel<QUAVINEXModels.Models.Api.StokModel> req = Api.Send<QUAVINEXModels.Models.Api.StokModel>(EndPoints.StokGet, new("id", value));
+                    RequestResultModel<QUAVINEXModels.Models.Api.StokModel> req = Api.Send<QUAVINEXModels.Models.Api.StokModel>(EndPoints.StokGet, ("id", value));
 
                     // Both an HTTP 200 and a DURUM equal to the API_OK message are required; any
                     // other result leaves the form unchanged.

@@ -1,3 +1,4 @@
+using Enums = QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
 using Client.Components;
@@ -135,7 +136,7 @@ namespace Client.Pages.Stok.MasrafKart
                 {
                     try
                     {
-                        RequestResultModel<List<StokBirimListModel>>? result = Api.Send<List<StokBirimListModel>>(EndPoints.StokLotGet, new ("id", Masraf.id.ToString()));
+                        RequestResultModel<List<StokBirimListModel>>? result = Api.Send<List<StokBirimListModel>>(EndPoints.StokLotGet, ("id", Masraf.id.ToString()));
                         if (result.Status == HttpStatusCode.OK)
                         {
                             if (result.Response?.DURUM == EnumsHelper.GetMessage(Enums.NUMARATOR.BASARILI))

@@ -301,7 +301,7 @@ namespace Client.Pages.Stok.MasrafKart
             {
                 // Masraf must be set before this runs, because its id is the key of the card whose
                 // movements are loaded.
-                var result = Api.Send<List<StokDevirliHareketModel>>($"{EndPoints.StokDevirliHareketGet}",
+                var result = Api.Send<List<StokDevirliHareketModel>>(EndPoints.StokDevirliHareketGet,
                     ("id", this.Masraf.id.ToString()),
 										("baslangicTarih", Filter_StartDate.ToString("yyyy-MM-dd")),
 										("bitisTarih", Filter_EndDate.ToString("yyyy-MM-dd")),

@@ -243,7 +243,7 @@ namespace Client.Pages.Stok.StokKart
 
             // The required-field list is fetched once per page instance. On any non-OK status or
             // DURUM it stays empty, and then only kod and adi are enforced.
-            var res = Api.Send<List<QUAVINEXModels.Models.Api.ZorunluAlanlarModel>>(EndPoints.ZorunluAlanlarGetList, new ("form", "STOK"));
+            var res = Api.Send<List<QUAVINEXModels.Models.Api.ZorunluAlanlarModel>>(EndPoints.ZorunluAlanlarGetList, ("form", "STOK"));
             if (res.Status == System.Net.HttpStatusCode.OK)
             {
                 // Success is signalled by DURUM matching the message text of NUMARATOR.OK, not by
@@ -301,7 +301,7 @@ namespace Client.Pages.Stok.StokKart
             {
                 Task.Run(() =>
                 {
-                    var res = Api.Send<QUAVINEXModels.Models.Api.StokModel>(EndPoints.StokGet, new("id", id));
+                    var res = Api.Send<QUAVINEXModels.Models.Api.StokModel>(EndPoints.StokGet, ("id", id));
                     if (res.Status == System.Net.HttpStatusCode.OK)
                     {
                         if (res.Response?.DURUM == EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.OK))
@@ -429,7 +429,7 @@ namespace Client.Pages.Stok.StokKart
             {
                 if (await MessageBox?.ShowQuestion(Localizer["silmekistediginizdeneminmisiniz"].Value, "Soru") == DialogResult.Yes)
                 {
-                    var response = Api.Send<bool>(EndPoints.StokDelete, new("id", id));
+                    var response = Api.Send<bool>(EndPoints.StokDelete, ("id", id));
                     if (response.Status == System.Net.HttpStatusCode.OK)
                     {
                         if (response.Response?.DURUM == EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.OK))

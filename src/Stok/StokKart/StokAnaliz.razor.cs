@@ -749,7 +749,7 @@ namespace Client.Pages.Stok.StokKart
                     // on this path. Toast is reached through ?. because the ToastProvider
                     // reference exists only once the page has rendered.
                     if (TabPageManager.GetTabLayout() is Components.General.TabPageLayout parent)
-                        await parent.ClosePage(this, sessionControl: true);
+                        await parent.ClosePage(this);
                     Toast?.ShowError(response.Response?.MESAJ ?? "Bir hata oluştu");
                 }
             }

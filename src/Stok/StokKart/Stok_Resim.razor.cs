@@ -1,5 +1,6 @@
 using BYMModels.Models.Api;
 using BYMModels.Utilities;
+using StokResimModel = QUAVINEXModels.Models.Api.StokResimModel;
 using Client.Components.Interface;
 using Client.Components.Resources;
 using Client.Services;
@@ -68,14 +69,14 @@ namespace Client.Pages.Stok.StokKart
         [Parameter] public ITabLayoutPage StokPage { get; set; }
         [Parameter]
         public BYMModels.Models.Api.StokModel Stok { get; set; } = new BYMModels.Models.Api.StokModel();
-        private List<BYMModels.Models.Api.StokResimModel> _resimData;
+        private List<QUAVINEXModels.Models.Api.StokResimModel> _resimData;
         /// <summary>
         /// The setter raises ResimDataChanged only when a different list reference is assigned.
         /// Adding to or removing from the same list does not raise it, which is why the editing
         /// methods reassign a freshly sorted list or call ResimDataChanged themselves.
         /// </summary>
         [Parameter]
-        public List<BYMModels.Models.Api.StokResimModel> ResimData
+        public List<QUAVINEXModels.Models.Api.StokResimModel> ResimData
         {
             get => _resimData;
             set
@@ -88,13 +89,13 @@ namespace Client.Pages.Stok.StokKart
             }
         }
         [Parameter]
-        public EventCallback<List<BYMModels.Models.Api.StokResimModel>> ResimDataChanged { get; set; }
+        public EventCallback<List<QUAVINEXModels.Models.Api.StokResimModel>> ResimDataChanged { get; set; }
         [Parameter]
         public bool IsReadOnly { get; set; }
         private Guid inputGuid { get; set; } = Guid.NewGuid();
         private Client.Components.General.Popup popup { get; set; }
         private Client.Components.General.Popup editPopup { get; set; }
-        private BYMModels.Models.Api.StokResimModel SelectedItem;
+        private QUAVINEXModels.Models.Api.StokResimModel SelectedItem;
         private string imageUrl = "";
         private string previewImageSrc = "";
         private byte[] pendingImageData;
@@ -449,7 +450,7 @@ namespace Client.Pages.Stok.StokKart
         /// always labelled image/png, whatever format they hold, and an empty string is returned
         /// when there is neither a URL nor data.
         /// </summary>
-        private static string GetImageSource(BYMModels.Models.Api.StokResimModel item)
+        private static string GetImageSource(QUAVINEXModels.Models.Api.StokResimModel item)
         {
             if (item.orjinal_url != null)
                 return item.orjinal_url + "?timestamp=" + DateTime.Now.Ticks.ToString();
@@ -468,13 +469,13 @@ namespace Client.Pages.Stok.StokKart
             {
                 try
                 {
-                    var result = await Api.Send<List<BYMModels.Models.Api.StokResimModel>>(Utilities.EndPoints.StokResimList, ("id", Stok.id.ToString()));
+                    var result = Api.Send<List<QUAVINEXModels.Models.Api.StokResimModel>>(Utilities.EndPoints.StokResimList, ("id", Stok.id.ToString()));
 
                     if (result.Status == HttpStatusCode.OK && result.Response?.DURUM == EnumsHelper.GetMessage(BYMModels.Enums.NUMARATOR.BASARILI))
                     {
                         // A null ICERIK becomes an empty list, so later Any, Max, Add and Remove
                         // calls can rely on a non-null list.
-                        ResimData = result.Response.ICERIK ?? new List<BYMModels.Models.Api.StokResimModel>();
+                        ResimData = result.Response.ICERIK ?? new List<QUAVINEXModels.Models.Api.StokResimModel>();
                         await ResimDataChanged.InvokeAsync(ResimData);
                         StateHasChanged();
                     }
