@@ -1,4 +1,4 @@
-// Stand-in for the ERP's backend API (not the real server): the stock inventory between two dates, summed from the stored stock slips and warehouse transfers.
+// Stand-in for the ERP's backend API (not the real server): the stock inventory between two dates and a card's movements, summed from the stored stock slips and warehouse transfers.
 using System.Globalization;
 using Newtonsoft.Json.Linq;
 
@@ -83,6 +83,77 @@ public class StokEnvanter
             });
         }
         return Cevap.Tamam(r, new JObject { ["rapor"] = rapor });
+    }
+
+    /// <summary>
+    /// stok/devirlihareketstok: the movements of one card (id) between baslangicTarih and bitisTarih,
+    /// from its slip lines and transfer lines (a transfer gives an issue from the source warehouse and
+    /// a receipt into the target; ambar keeps only one warehouse's), in date order with the running
+    /// balance.
+    /// </summary>
+    public Cevap Hareketler(ApiRequest r)
+    {
+        var stokId = r.Param("id");
+        var bas = Json.Tarih(r.Param("baslangicTarih"));
+        var bit = Json.Tarih(r.Param("bitisTarih"));
+        var ambar = r.Param("ambar");
+        var depoAdlari = store.Kayitlar("ambar").OfType<JObject>()
+            .GroupBy(d => Json.Metin(Json.Al(d, Json.IdAnahtari(d) ?? "id")))
+            .ToDictionary(g => g.Key, g => Json.Metin(Json.Al(g.First(), "adi")));
+
+        bool Aralikta(JObject fis)
+        {
+            var t = Json.Tarih(Json.Al(fis, "tarih"));
+            if (t == null) return true;
+            return (bas == null || t.Value.Date >= bas.Value.Date) && (bit == null || t.Value.Date <= bit.Value.Date);
+        }
+
+        var satirlar = new List<(DateTime? tarih, string evrak, string no, string depo, double miktar, JObject satir)>();
+        void Ekle(JObject fis, string evrak, JToken depoId, double isaret)
+        {
+            if (!Json.Bos(ambar) && Json.Metin(depoId) != ambar) return;
+            foreach (var satir in (Json.Al(fis, "detaylar") as JArray ?? new JArray()).OfType<JObject>())
+            {
+                if (Json.Metin(Json.Al(satir, "stok_id")) != stokId) continue;
+                satirlar.Add((Json.Tarih(Json.Al(fis, "tarih")), evrak, Json.Metin(Json.Al(fis, "belge_no")),
+                    depoAdlari.GetValueOrDefault(Json.Metin(depoId) ?? ""), isaret * Sayi(Json.Al(satir, "miktar")), satir));
+            }
+        }
+
+        foreach (var fis in store.Kayitlar("stokislem").OfType<JObject>().Where(Aralikta))
+        {
+            var giris = GirisTurleri.Contains((int)Sayi(Json.Al(fis, "tur")));
+            Ekle(fis, giris ? "Stok Giriş" : "Stok Çıkış", Json.Al(fis, "depo_id"), giris ? 1 : -1);
+        }
+        foreach (var fis in store.Kayitlar("ambar/depotransferfisi").OfType<JObject>().Where(Aralikta))
+        {
+            Ekle(fis, "Depo Transfer", Json.Al(fis, "cikis_depo_id"), -1);
+            Ekle(fis, "Depo Transfer", Json.Al(fis, "giris_depo_id"), 1);
+        }
+
+        var bakiye = 0.0;
+        var liste = new JArray();
+        foreach (var s in satirlar.OrderBy(x => x.tarih ?? DateTime.MinValue))
+        {
+            bakiye += s.miktar;
+            var fiyat = Sayi(Json.Al(s.satir, "fiyat"));
+            liste.Add(new JObject
+            {
+                ["a_tarih"] = s.tarih,
+                ["Evrak_Adi"] = s.evrak,
+                ["Evrak_No"] = s.no,
+                ["Belge_No"] = s.no,
+                ["depo_adi"] = s.depo,
+                ["a_mik"] = s.miktar,
+                ["GMik"] = s.miktar > 0 ? s.miktar.ToString(CultureInfo.InvariantCulture) : "0",
+                ["CMik"] = s.miktar < 0 ? -s.miktar : 0,
+                ["KMik"] = bakiye.ToString(CultureInfo.InvariantCulture),
+                ["Birim_Fiyat"] = fiyat,
+                ["Net_Birim_Fiyat"] = fiyat,
+                ["a_tutar"] = Math.Round(Math.Abs(s.miktar) * fiyat, 2)
+            });
+        }
+        return Cevap.Tamam(r, liste);
     }
 
     private static double Sayi(JToken t)

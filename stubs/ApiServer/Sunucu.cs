@@ -128,6 +128,8 @@ public class Sunucu
                 return ozel.CariEkstre(r);
             case "rapor/stok" when a == "envanterikitariharasi":
                 return stokEnvanter.Isle(r);
+            case "stok" when a == "devirlihareketstok":
+                return stokEnvanter.Hareketler(r);
             case "bymgenel" when a == "kayitsayisi":
                 return ozel.KayitSayisi(r);
             case "excelimport" when a is "import" or "status":
