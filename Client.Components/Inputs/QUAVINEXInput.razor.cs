@@ -4,6 +4,7 @@ using Client.Components.Models;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
+using Microsoft.AspNetCore.Components.Forms;
 
 namespace Client.Components.InputGroups
 {
@@ -11,6 +12,7 @@ namespace Client.Components.InputGroups
     {
         private ElementReference girdi;
 
+        [CascadingParameter] private EditContext CascadedEditContext { get; set; }
         [Parameter] public TInput Value { get; set; }
         [Parameter] public EventCallback<TInput> ValueChanged { get; set; }
         [Parameter] public Expression<Func<TInput>> ValueExpression { get; set; }
@@ -226,7 +228,20 @@ namespace Client.Components.InputGroups
             await ValueChanged.InvokeAsync(yeni);
             await TextChanged.InvokeAsync(yeni);
             await TextValueChanged.InvokeAsync(yeni);
+            AlanDegistiBildir();
             await OnChange.InvokeAsync(metin);
+        }
+
+        /// <summary>
+        /// Inside an EditForm the bound field is reported to its EditContext, as the framework's inputs
+        /// do, so the form's OnFieldChanged handlers (validation, save button state) run.
+        /// </summary>
+        private void AlanDegistiBildir()
+        {
+            var ifade = ValueExpression ?? For;
+            if (CascadedEditContext == null || ifade == null) return;
+            try { CascadedEditContext.NotifyFieldChanged(FieldIdentifier.Create(ifade)); }
+            catch (ArgumentException) { }
         }
 
         private bool Cevir(string metin, out TInput sonuc)
