@@ -4,7 +4,12 @@ using Client.Components.General;
 using Client.Components.Utilities;
 using Client.Pages.Comps;
 using Client.Pages.Stok;
+using Client.Pages.Stok.AbonelikTanimi;
 using Client.Pages.Stok.Depo;
+using Client.Pages.Stok.HizmetKart;
+using Client.Pages.Stok.MasrafKart;
+using Client.Pages.Stok.Raporlar;
+using Client.Pages.Stok.StokKart;
 using Client.Pages.Stok.StokGirisIslemleriKayit;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -51,6 +56,149 @@ public class StockTests
         tabs.FindAll("#stokislem-satirlar button[title='Liste'], #depotransfer-satirlar button[title='Liste']").Last().Click();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Contains(stok)));
         tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains(stok)).Click();
+    }
+
+    private static IElement Girdi(IRenderedComponent<TabPageLayout> tabs, string etiket)
+        => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input, textarea, select")!;
+
+    private static void Sekme(IRenderedComponent<TabPageLayout> tabs, string baslik)
+        => tabs.FindAll(".nav-link").Last(a => a.TextContent.Trim() == baslik).Click();
+
+    private static void Birimler(Harness h)
+        => File.WriteAllText(Path.Combine(h.DataFolder, "stokbirim.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["adi"] = "ADET" },
+            new JObject { ["id"] = 2, ["adi"] = "SAAT" }
+        }.ToString());
+
+    [Fact]
+    public async Task Stock_card_with_a_unit_and_a_price_is_stored_and_shown_in_the_list()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        var tabs = Ac<Stok>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
+        var kod = Girdi(tabs, "kodu").GetAttribute("value");
+
+        Girdi(tabs, "adi").Change("Civata");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "ADET"));
+        Girdi(tabs, "turu").Change("1");
+        Girdi(tabs, "anabirim").Change("ADET");
+        Sekme(tabs, "fiyatbilgisi");
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=number]")));
+        tabs.FindAll("input[type=number]")[0].Change("12.5");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stok"), s => (string)s["adi"] == "Civata"));
+        var kart = (JObject)h.Stored("stok").First(s => (string)s["adi"] == "Civata");
+        Assert.Equal(kod, (string)kart["kod"]);
+        Assert.Equal("ADET", (string)kart["a_birim"]);
+        Assert.Equal("1", (string)kart["a_tur"]);
+        Assert.Equal(12.5, (double)kart["a_sfiyat"]);
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokAra>());
+        tabs.WaitForAssertion(() => Assert.Contains("Civata", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Stock_card_without_code_is_not_saved()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        var tabs = Ac<Stok>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
+
+        Girdi(tabs, "adi").Change("Kodsuz");
+        Girdi(tabs, "kodu").Change("");
+
+        tabs.WaitForAssertion(() => Assert.True(Buton(tabs, "fa-save").HasAttribute("disabled")));
+        Assert.Contains("invalid", Girdi(tabs, "kodu").ParentElement!.OuterHtml);
+        Assert.DoesNotContain(h.Stored("stok"), s => (string)s["adi"] == "Kodsuz");
+    }
+
+    private static async Task KartKaydedilirVeListelenir<TKart, TListe>(string ad, string tur)
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        var tabs = Ac<TKart>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
+
+        Girdi(tabs, "adi").Change(ad);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "SAAT"));
+        Girdi(tabs, "birim").Change("SAAT");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stok"), s => (string)s["adi"] == ad));
+        var kart = (JObject)h.Stored("stok").First(s => (string)s["adi"] == ad);
+        Assert.Equal(tur, (string)kart["a_tur"]);
+        Assert.Equal("SAAT", (string)kart["a_birim"]);
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<TListe>());
+        tabs.WaitForAssertion(() => Assert.Contains(ad, tabs.Markup));
+    }
+
+    [Fact]
+    public Task Service_card_is_stored_as_a_service_and_listed() => KartKaydedilirVeListelenir<Hizmet, HizmetAra>("Montaj", "5");
+
+    [Fact]
+    public Task Expense_card_is_stored_as_an_expense_and_listed() => KartKaydedilirVeListelenir<Masraf, MasrafAra>("Kargo", "7");
+
+    [Fact]
+    public Task Subscription_card_is_stored_as_a_subscription_and_listed() => KartKaydedilirVeListelenir<AbonelikTanimi, AbonelikTanimlari>("Bakım Aboneliği", "12");
+
+    [Fact]
+    public async Task Unit_is_added_and_an_empty_name_is_refused()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        var tabs = Ac<BirimTanimlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("ADET", tabs.Markup));
+
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "birimekle").Click();
+        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Geçerli bir birim adı giriniz.", tabs.Find(".quavinex-toasts").TextContent));
+        Assert.Equal(2, h.Stored("stokbirim").Count);
+
+        Girdi(tabs, "adi").Change("KOLI");
+        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stokbirim"), b => (string)b["adi"] == "KOLI"));
+        tabs.WaitForAssertion(() => Assert.Contains("KOLI", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Quick_price_change_writes_the_new_price_to_the_card()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var tabs = Ac<HizliFiyatBilgiDegisikligi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.Markup));
+
+        var satir = tabs.FindAll("tr").First(r => r.TextContent.Contains("STK001"));
+        satir.DoubleClick();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr input")));
+        tabs.FindAll("tr input").First(i => i.GetAttribute("value") == "4").Change("5.75");
+        tabs.FindAll("button").First(b => b.TextContent.Trim().Equals("kaydet", StringComparison.OrdinalIgnoreCase)).Click();
+
+        tabs.WaitForAssertion(() => Assert.Equal(5.75, (double)h.Stored("stok").First(s => (string)s["kod"] == "STK001")["a_sfiyat"]!));
+    }
+
+    [Fact]
+    public async Task Inventory_between_two_dates_shows_the_slip_and_transfer_quantities()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var bugun = DateTime.Today.ToString("yyyy-MM-dd");
+        File.WriteAllText(Path.Combine(h.DataFolder, "stokislem.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["tarih"] = bugun, ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 10 } } },
+            new JObject { ["id"] = 2, ["tur"] = 1, ["depo_id"] = 1, ["tarih"] = bugun, ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 4 } } }
+        }.ToString());
+        var tabs = Ac<StokEnvanterIkiTarihArasi>(h);
+
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "listele").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("STK001") && r.TextContent.Contains("6")));
+        Assert.DoesNotContain(tabs.FindAll("tr"), r => r.TextContent.Contains("STK002"));
     }
 
     [Fact]
