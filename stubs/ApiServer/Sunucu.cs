@@ -132,6 +132,8 @@ public class Sunucu
                 return stokEnvanter.Isle(r);
             case "edevlet" when eBelge.Isle(r, a) is Cevap eBelgeCevabi:
                 return eBelgeCevabi;
+            case "stok" when a == "devirlihareketstok":
+                return stokEnvanter.Hareketler(r);
             case "bymgenel" when a == "kayitsayisi":
                 return ozel.KayitSayisi(r);
             case "excelimport" when a is "import" or "status":
