@@ -1,4 +1,3 @@
-using QUAVINEXLocalization;
 using QUAVINEXModels.Models.Api;
 using Client.Components.General;
 using Client.Components.InputGroups;
