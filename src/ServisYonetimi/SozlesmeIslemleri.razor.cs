@@ -217,7 +217,7 @@ namespace Client.Pages.ServisYonetimi
 				BuildRenderTree.AddAttribute(5, "IconCssClass", "fas fa-plus fs-4");
 				// Opens the record page as a new tab with this page passed as its parent. If the
 				// current layout is not a TabPageLayout, the click does nothing.
-				BuildRenderTree.AddAttribute(6, "Click", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, async () => { if (TabPageManager.GetTabLayout() is Components.General.TabPageLayout parent) { await parent.OpenPage<Pages.ServisYonetimi.SozlesmeIslemleriKayit>(this); } }));
+				BuildRenderTree.AddAttribute(6, "Click", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, async () => { if (TabPageManager.GetTabLayout() is Components.General.TabPageLayout parent) { await parent.OpenPage<SozlesmeIslemleriKayit>(this); } }));
 				BuildRenderTree.CloseComponent();
 				BuildRenderTree.AddMarkupContent(7, "\r\n                ");
 				BuildRenderTree.OpenComponent<Components.General.QuavinexTooltipButton>(8);

@@ -8,7 +8,7 @@ using Client.Services;
 using Client.Utilities;
 using Client.Components.Interface;
 using Client.Components.Grid;
-using Client.Utilities.Extensions;
+using static Client.Utilities.Extensions;
 using Client.Components.Utilities;
 using System.Net;
 using QUAVINEXModels.Models.Api;

@@ -162,7 +162,7 @@ namespace Client.Pages.SistemAraclari
         /// record is loaded and the type combo is locked, so the type cannot change while editing.
         /// tur is not used in edit mode.
         /// </summary>
-        public void Init(int tur, int? id)
+        public void Init(int tur, int? id = null)
         {
             //Eğer Idi null gelirse Ekleme Yapıyorum
             if (id == null)

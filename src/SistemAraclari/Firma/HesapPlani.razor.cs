@@ -168,7 +168,7 @@ namespace Client.Pages.SistemAraclari.Firma
                 // changes.
                 if (tur == 2)
                 {
-                    body.OpenComponent<BYMSelectBoxInput<FirmaModel>>(16);
+                    body.OpenComponent<BYMSelectBoxInput<QUAVINEXModels.Models.Api.FirmaModel>>(16);
                     body.AddComponentParameter(17, "InfoTooltip", Localizer["tooltip_sistemaraclari_hesapplani_firma"].Value);
                     body.AddComponentParameter(18, "Label", Localizer["firma"].Value);
                     body.AddComponentParameter(19, "Value", selected_firma);
