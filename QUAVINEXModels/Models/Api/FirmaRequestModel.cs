@@ -4,8 +4,8 @@ public class FirmaRequestModel
 {
     public EfirmaModel e_firma { get; set; }
     public List<EfirmaSeriModel> e_firma_seri_list { get; set; }
-    public int ebankadurum { get; set; }
-    public int efatura { get; set; }
+    public int? ebankadurum { get; set; }
+    public int? efatura { get; set; }
     public string fsehir { get; set; }
     public int? fulke { get; set; }
     public string fvn { get; set; }
