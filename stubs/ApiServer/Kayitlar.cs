@@ -112,8 +112,9 @@ public class Kayitlar
             var on = e.StartsWith("delete") ? eylem[6..] : eylem[..^3];
             return (AltTablo(controller, on), Islem.Sil, controller);
         }
-        // A PUT-only action (uretimemri/durum, plan, operasyondet) changes the controller's record.
-        if (verb == "PUT" && !rotalar.Verbler(controller + "/" + eylem).Contains("POST") && rotalar.KokVar(controller))
+        // A PUT-only action (uretimemri/durum, plan, operasyondet) changes the controller's record,
+        // unless the action lists rows of its own (firma/belgeonay with belgeonay/list).
+        if (verb == "PUT" && !rotalar.Verbler(controller + "/" + eylem).Contains("POST") && rotalar.KokVar(controller) && !rotalar.YolVar(controller + "/" + eylem + "/list"))
             return (controller, Islem.Guncelle, null);
         return (controller + "/" + eylem, VerbIslemi(), controller);
     }
@@ -170,7 +171,8 @@ public class Kayitlar
             case Islem.Guncelle:
                 {
                     // Only a root PUT or an update action adds a record it does not find.
-                    var ekleyebilir = string.IsNullOrEmpty(r.Rota.Action) || GuncelleEylemleri.Contains(r.Rota.Action) || r.Rota.Action.Equals("default", StringComparison.OrdinalIgnoreCase);
+                    var ekleyebilir = string.IsNullOrEmpty(r.Rota.Action) || GuncelleEylemleri.Contains(r.Rota.Action) || r.Rota.Action.Equals("default", StringComparison.OrdinalIgnoreCase)
+                        || rotalar.YolVar(r.Rota.Controller + "/" + r.Rota.Action + "/list");
                     var guncellenen = Guncelle(r, tablo, ekleyebilir);
                     return Cevap.Tamam(r, Yanit(guncellenen, sekil, false));
                 }
