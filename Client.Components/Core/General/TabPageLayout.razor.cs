@@ -287,9 +287,10 @@ namespace Client.Components.General
 
         /// <summary>
         /// Closes the page's tab or popup. With askQuestion the page may ask about unsaved changes
-        /// first and keep itself open (OnClosingPage, Cancel).
+        /// first and keep itself open (OnClosingPage, Cancel). Closing the active tab activates the
+        /// tab after it (the one before when it was the last), which is what getnext asks for.
         /// </summary>
-        public Task ClosePage(ITabLayoutPage page, bool askQuestion = false)
+        public Task ClosePage(ITabLayoutPage page, bool askQuestion = false, bool getnext = false)
             => InvokeAsync(() => ClosePageCore(page, askQuestion));
 
         private async Task ClosePageCore(ITabLayoutPage page, bool askQuestion)

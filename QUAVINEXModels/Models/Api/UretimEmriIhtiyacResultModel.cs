@@ -13,13 +13,13 @@ public class UretimEmriIhtiyacResultModel
     public int musteri_cari_id { get; set; }
     public string musteri_cari_kod { get; set; }
     public string stok_adi { get; set; }
-    public string stok_alis_fiyat { get; set; }
+    public double stok_alis_fiyat { get; set; }
     public string stok_birim { get; set; }
-    public string stok_id { get; set; }
+    public int? stok_id { get; set; }
     public string stok_kod { get; set; }
     public double tedarik_miktari { get; set; }
     public string tedarikci_cari_adi { get; set; }
-    public string tedarikci_cari_id { get; set; }
+    public int? tedarikci_cari_id { get; set; }
     public string tedarikci_cari_kod { get; set; }
     public string uretim_aciklama { get; set; }
     public string uretim_no { get; set; }

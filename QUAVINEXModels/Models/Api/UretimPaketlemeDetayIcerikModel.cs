@@ -2,5 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class UretimPaketlemeDetayIcerikModel
 {
-    public string sira { get; set; }
+    public int sira { get; set; }
 }

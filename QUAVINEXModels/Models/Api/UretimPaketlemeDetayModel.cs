@@ -12,7 +12,7 @@ public class UretimPaketlemeDetayModel
     public int? paket { get; set; }
     public string paket_adi { get; set; }
     public int? parca_miktari { get; set; }
-    public int? sira { get; set; }
+    public int sira { get; set; }
     public string stok_aciklamasi { get; set; }
     public string stok_adi { get; set; }
     public int? stok_id { get; set; }

@@ -289,7 +289,7 @@ namespace Client.Pages.Uretim.Form
                     // that combo box does not allow null.
                     model.sonuc = 0;
                     
-                    RequestResultModel<ProsesFormTanimlariModel> request = Api.Send<ProsesFormTanimlariModel>(EndPoints.UretimProsesFormTanimlariGet, new("id", formid.ToString()));
+                    RequestResultModel<ProsesFormTanimlariModel> request = Api.Send<ProsesFormTanimlariModel>(EndPoints.UretimProsesFormTanimlariGet, ("id", formid.ToString()));
 
                     if (request.Status == HttpStatusCode.OK)
                     {
@@ -325,7 +325,7 @@ namespace Client.Pages.Uretim.Form
                     // with "0".
                     int.TryParse(PageParameters.FirstOrDefault(p => p.Key == "id").Value?.ToString(), out int id);
 
-                    RequestResultModel<UretimProsesFormModel> request = Api.Send<UretimProsesFormModel>(EndPoints.UretimProsesFormGet, new("id", id.ToString()));
+                    RequestResultModel<UretimProsesFormModel> request = Api.Send<UretimProsesFormModel>(EndPoints.UretimProsesFormGet, ("id", id.ToString()));
 
                     if (request.Status == HttpStatusCode.OK)
                     {

@@ -17,6 +17,7 @@ namespace Client.Pages.Uretim.Form
 #nullable restore
 #line 2 "H:\pririro\Client\Client\Pages\Uretim\Form\ProsesFormTanimlari_Alan.razor"
 using Client.Components;
+using QUAVINEXModels;
 
 #line default
 #line hidden

@@ -1,3 +1,4 @@
+using QUAVINEXModels;
 using QUAVINEXModels.Models;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.Fatura;

@@ -19,7 +19,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Client.Models.Results;
-using static Client.Pages.Tanimlar.Ayarlar.KullanicilarPage;
 using System.Net.Http;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.Extensions.Localization;

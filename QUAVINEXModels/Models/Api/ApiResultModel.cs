@@ -1,0 +1,11 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class ApiResultModel<T>
+{
+    public ApiResultModel(T data)
+    {
+        this.data = data;
+    }
+
+    public T data { get; set; }
+}
