@@ -503,7 +503,7 @@ namespace Client.Pages.Uretim.Form
                 var DataSource = listInstance as IList;
                 if (TabPageManager.GetTabLayout() is { } tabPageLayout)
                 {
-                    await tabPageLayout.OpenPage<Pages.Rapor.RaporAc>(("DataSource", DataSource),
+                    await tabPageLayout.OpenPage<global::Client.Pages.Rapor.RaporAc>(("DataSource", DataSource),
                                                                                    ("SelectResult", selectResult),
                                                                                    ("Type", dynamicType)
                                                                                    );

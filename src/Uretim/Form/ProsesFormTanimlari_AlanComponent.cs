@@ -17,7 +17,7 @@ namespace Client.Pages.Uretim.Form
 #nullable restore
 #line 2 "H:\pririro\Client\Client\Pages\Uretim\Form\ProsesFormTanimlari_Alan.razor"
 using Client.Components;
-using QUAVINEXModels;
+using Enums = QUAVINEXModels.Enums;
 
 #line default
 #line hidden

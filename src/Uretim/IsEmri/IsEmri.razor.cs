@@ -185,14 +185,6 @@ namespace Client.Pages.Uretim.IsEmri
             await UretimEmriDurumChange((OPERASYON_BUTTONS?)((UretimEmriListModel)grid?.SelectedDataItem)?.durum ?? OPERASYON_BUTTONS.BASLAT, grid?.SelectedDataItem, statuid);
         }
 
-        /// <summary>
-        /// The timer callback runs on a thread pool thread, so rendering goes through InvokeAsync.
-        /// </summary>
-        public async void Tick(object state)
-        {
-            this.dt = DateTime.Now;
-            await InvokeAsync(StateHasChanged);
-        }
 
         #endregion Butonlar
 
@@ -214,7 +206,6 @@ namespace Client.Pages.Uretim.IsEmri
             _selectionCts?.Dispose();
         }
 
-        public RenderFragment<TabPageLayoutFooterCreatingContext>? _footerFragment { get; set; }
 
         #endregion Interface
     }

@@ -27,8 +27,6 @@ namespace Client.Pages.Uretim.IsEmri
         #region DI
 
         [Inject]
-        IStringLocalizer<Resource> Localizer { get; set; }
-        [Inject]
         PermissionManager permissionManager { get; set; }
         [Inject]
         ModernSelectBoxGridDataSources modernSelectBoxGridDataSources { get; set; }
@@ -39,8 +37,6 @@ namespace Client.Pages.Uretim.IsEmri
         AuthenticationStateProvider authProvider { get; set; }
         [Inject]
         HttpClient HttpClient { get; set; }
-        [Inject]
-        TabLayoutManager TabPageManager { get; set; }
         [Inject]
         EnumService EnumService { get; set; }
         [Inject]
@@ -53,8 +49,6 @@ namespace Client.Pages.Uretim.IsEmri
         [Inject] NavigationManager Navigation { get; set; }
         [Inject]
         ShortcutManager ShortcutManager { get; set; }
-        [Inject]
-        Services.ApiService Api { get; set; }
 
         [Inject]
         Services.LoadingManager LoginManager { get; set; }

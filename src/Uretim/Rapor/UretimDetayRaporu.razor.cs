@@ -1,4 +1,3 @@
-using QUAVINEXModels;
 using QUAVINEXModels.Models;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.Fatura;
@@ -11,6 +10,7 @@ using Client.Components.InputGroups;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Utilities;
+using Enums = QUAVINEXModels.Enums;
 using Client.Helper;
 using Client.Pages.Rapor;
 using Client.Pages.SatisDagitim.Fatura.Raporlar;
