@@ -43,7 +43,11 @@ namespace Client.Components.Grid
         public List<T> GetSelectedDatas<T>() => GridRef?.GetSelectedDatas<T>() ?? new List<T>();
         public GridView GetGrid() => GridRef;
         public void Reload() => GridRef?.Reload();
-        public void RefreshGrid() => GridRef?.Reload();
+        public Task RefreshGrid()
+        {
+            GridRef?.Reload();
+            return Task.CompletedTask;
+        }
         public void SelectRow(int visibleIndex, bool selected = true) => GridRef?.SelectRow(visibleIndex, selected);
         public void DeselectDataItem(object dataItem) => GridRef?.DeselectDataItem(dataItem);
         public Task DeselectAllAsync() => GridRef?.DeselectAllAsync() ?? Task.CompletedTask;

@@ -4,4 +4,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class MakineModel : IBYMApiModel
 {
+    public int? id { get; set; }
+    public string adi { get; set; }
 }

@@ -13,7 +13,7 @@ public class UretimEmriRotaListResultModel
     public int rota_id { get; set; }
     public DateTime? secilen_sure { get; set; }
     public DateTime? son_detay_tarihi { get; set; }
-    public string statu { get; set; }
+    public int? statu { get; set; }
     public int? sure { get; set; }
     public int? sure_kasilastirma { get; set; }
 

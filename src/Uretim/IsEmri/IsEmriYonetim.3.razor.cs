@@ -95,7 +95,7 @@ namespace Client.Pages.Uretim.IsEmri
             {
                 var model = e.DataItem as QUAVINEXModels.Models.Api.UretimEmriListModel;
 
-                __builder.OpenComponent<Client.Components.Uretim.QuavinexIstasyonDurumComboBox<int>>(0);
+                __builder.OpenComponent<Client.Components.General.QuavinexIstasyonDurumComboBox<int>>(0);
                 __builder.AddAttribute(1, "NullableValue", model.durum);
                 __builder.AddAttribute(2, "CssClass", "w-100");
                 __builder.AddAttribute(3, "NullableValueChange", EventCallback.Factory.Create<int?>(this, value => model.durum = value));

@@ -615,14 +615,14 @@ namespace Client.Pages.Uretim.IsEmri
                         // is the list of CheckSession values the server reports back.
                         var response = Api.Send<List<Guid>>(
                             Utilities.EndPoints.UretimEmriUpdateIslem,
-                            items.Cast<QUAVINEXModels.Models.Api.UretimEmriListModel>().ToList(), default);
+                            items.Cast<QUAVINEXModels.Models.Api.UretimEmriListModel>().ToList());
 
                         // Dönüş değeri Guid listesi ise işaretle
                         if (response.Response is var guidsku && guidsku is not null)
                         {
                             // A HashSet keeps each CheckSession lookup constant-time across the
                             // batch.
-                            var hashed = new HashSet<Guid>(guidsku ?? new());
+                            var hashed = new HashSet<Guid>(guidsku.ICERIK ?? new());
 
                             foreach (var item in datasBasari)
                             {
@@ -661,11 +661,11 @@ namespace Client.Pages.Uretim.IsEmri
 
                         var response = Api.Send<List<Guid>>(
                             Utilities.EndPoints.UretimEmriUpdateIslem,
-                            items.Cast<UretimEmriListModel>().ToList(), default);
+                            items.Cast<UretimEmriListModel>().ToList());
 
                         if (response.Response is var guidsku && guidsku is not null)
                         {
-                            var hashed = new HashSet<Guid>(guidsku ?? new());
+                            var hashed = new HashSet<Guid>(guidsku.ICERIK ?? new());
 
                             foreach (var item in origListItems)
                             {
