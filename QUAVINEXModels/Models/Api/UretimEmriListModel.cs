@@ -13,7 +13,7 @@ public class UretimEmriListModel
     public string olcubirimi { get; set; }
     public int? rota_id { get; set; }
     public DateTimeOffset? siparistarihi { get; set; }
-    public string statu { get; set; }
+    public int? statu { get; set; }
     public string stokadi { get; set; }
     public string stokkodu { get; set; }
     public int? uretim_sure { get; set; }

@@ -201,7 +201,6 @@ namespace Client.Pages.Uretim.IsEmri
         public void Dispose()
         {
             timer?.Dispose();
-            if (grid2 != null) grid2.EditModelSaving -= OnEditModelSaving;
             _selectionCts?.Cancel();
             _selectionCts?.Dispose();
         }

@@ -283,9 +283,9 @@ namespace Client.Pages.Uretim.IsEmri
         protected virtual Task YalinUretimDropDownProjeKayitlari_Clicked() => YalinUretimSayfasi("Client.Pages.ProjeYonetimi.ProjeHesapEkstresi");
         protected virtual Task YalinUretimDropDownERPSiparisKontrol_Clicked() => YalinUretimSayfasi("Client.Pages.Siparis.SiparisYonetim");
 
-        protected virtual Task ClickIhtiyacListButton(ContextMenuItemClickEventArgs e) => ContextMenu_IhtiyacListClick();
+        protected virtual Task ClickIhtiyacListButton() => ContextMenu_IhtiyacListClick();
 
-        protected virtual async Task ClickOperasyonButton(ContextMenuItemClickEventArgs e)
+        protected virtual async Task ClickOperasyonButton()
         {
             if (grid?.SelectedDataItem is UretimEmriListModel item)
             {
@@ -293,7 +293,7 @@ namespace Client.Pages.Uretim.IsEmri
             }
         }
 
-        protected virtual async Task ClickedSiparistenUretimOlustur(ContextMenuItemClickEventArgs e)
+        protected virtual async Task ClickedSiparistenUretimOlustur()
         {
             var response = Api.Send<List<AlinanSiparisListResultModel>>(EndPoints.AlinanSiparisGetList);
             if (response.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Basarili))
