@@ -85,41 +85,6 @@ namespace Client.Pages.Uretim.Recete
         {
 
         }
-        protected virtual async Task KeyUpDetInputs(KeyboardEventArgs e)
-        {
-            // && binds tighter than ||, so this reads as (Shift+Enter) or Insert.
-            if (e.Key == "Enter" && e.ShiftKey || e.Key == "Insert")
-            {
-                if (grid != null)
-                {
-                    grid.BeginUpdate();
-                    try
-                    {
-                        // The row being edited is saved first, so its values are in the data
-                        // source before blank rows are removed.
-                        if (grid.IsEditingNewRow() || grid.IsEditing())
-                        {
-                            await grid.SaveChangesAsync();
-                        }
-                        // ToArray copies the matches so Remove does not change the list while it
-                        // is being enumerated. Rows with a null or zero stok_id count as blank.
-                        var emptyRecords = ReceteMamulDataSource.Where(p1 => (!p1.stok_id.HasValue || p1.stok_id == 0)).ToArray();
-                        foreach (var t1 in emptyRecords)
-                        {
-                            ReceteMamulDataSource.Remove(t1);
-                        }
-                        await grid.StartEditNewRowAsync();
-                    }
-                    finally
-                    {
-                        // EndUpdate runs in finally so the grid leaves update mode even if saving
-                        // or starting the new row throws.
-                        grid.EndUpdate();
-                    }
-
-                }
-            }
-        }
         protected virtual async Task ChangeEditRowMamul(int visibleIndex,string fieldName)
         {
         }

@@ -19,10 +19,6 @@ using System.Threading.Tasks;
 namespace Client.Pages.Uretim.Recete;
 public partial class ReceteKayit : ComponentBase, ITabLayoutPage, IDisposable
 {
-    protected GridView grid;
-    protected GridView grid3;
-    [Inject] private IStringLocalizer<Resource> Localizer { get; set; }
-    [Inject] private ApiService Api { get; set; }
 
     /// <summary>
     /// All 23 handlers forward to KeyUpDetInputs, so they behave the same.

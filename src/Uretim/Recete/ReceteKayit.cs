@@ -1,6 +1,6 @@
-using BYMModels.Enums;
-using BYMModels.Models.Api;
-using BYMModels.Utilities;
+using QUAVINEXModels.Enums;
+using QUAVINEXModels.Models.Api;
+using QUAVINEXModels.Utilities;
 using Client.Models;
 using Client.Models.Results;
 using Client.Providers;
@@ -15,7 +15,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
-using static Client.Models.ParamModels;
 
 namespace Client.Pages.Uretim.Recete;
 
