@@ -24,3 +24,7 @@ global using UretimProsesFormModel = QUAVINEXModels.Models.Api.UretimProsesFormM
 global using ZorunluAlanlarModel = QUAVINEXModels.Models.Api.ZorunluAlanlarModel;
 global using TeklifDurumModel = QUAVINEXModels.Models.Api.TeklifDurumModel;
 global using NumaratorGetModel = QUAVINEXModels.Models.Api.NumaratorGetModel;
+global using CariModel = QUAVINEXModels.Models.Api.CariModel;
+global using AmbarModel = QUAVINEXModels.Models.Api.AmbarModel;
+global using PersonelModel = QUAVINEXModels.Models.Api.PersonelModel;
+global using TeklifDetayMasterModel = QUAVINEXModels.Models.Api.TeklifDetayMasterModel;

@@ -1,6 +1,8 @@
 namespace BYMModels.Models.Api;
 
-public class PersonelModel
+/// <summary>
+/// The same record as QUAVINEXModels' PersonelModel.
+/// </summary>
+public class PersonelModel : QUAVINEXModels.Models.Api.PersonelModel
 {
-    public int a_id { get; set; }
 }

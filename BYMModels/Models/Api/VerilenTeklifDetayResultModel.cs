@@ -2,6 +2,8 @@ namespace BYMModels.Models.Api;
 
 public class VerilenTeklifDetayResultModel
 {
+    public static explicit operator QUAVINEXModels.Models.Api.TeklifDetayMasterModel(VerilenTeklifDetayResultModel model) => BYMModels.Utilities.ModelCopy.To<QUAVINEXModels.Models.Api.TeklifDetayMasterModel>(model);
+
     public string a_aadi { get; set; }
     public string a_acik { get; set; }
     public int a_altUstTipi { get; set; }

@@ -34,7 +34,7 @@ public class TeklifBilgiMasterModel
     public string a_fcari { get; set; }
     public string a_femail { get; set; }
     public string a_filce { get; set; }
-    public int a_fl_id { get; set; }
+    public int? a_fl_id { get; set; }
     public string a_fpkod { get; set; }
     public string a_fsehir { get; set; }
     public string a_ftel { get; set; }
@@ -58,7 +58,7 @@ public class TeklifBilgiMasterModel
     public string a_mtime { get; set; }
     public string a_muser { get; set; }
     public int? a_personel { get; set; }
-    public string a_proje { get; set; }
+    public int? a_proje { get; set; }
     public string a_sadece_doviz { get; set; }
     public int? a_sube_id { get; set; }
     public string a_t_doviz { get; set; }
@@ -70,11 +70,11 @@ public class TeklifBilgiMasterModel
     public string a_unvan1 { get; set; }
     public string a_ustyazi { get; set; }
     public string carikod { get; set; }
-    public List<TeklifDetayModel> detaylar { get; set; }
-    public string ozelkod1 { get; set; }
-    public string ozelkod2 { get; set; }
-    public string ozelkod3 { get; set; }
-    public string ozelkod4 { get; set; }
+    public List<TeklifDetayMasterModel> detaylar { get; set; }
+    public int? ozelkod1 { get; set; }
+    public int? ozelkod2 { get; set; }
+    public int? ozelkod3 { get; set; }
+    public int? ozelkod4 { get; set; }
     public string teklifSatirlari { get; set; }
     public List<TeklifDetayModel> teklifDetay { get; set; }
 }

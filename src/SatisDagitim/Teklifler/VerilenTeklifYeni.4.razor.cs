@@ -27,7 +27,6 @@ using System.Linq;
 using QUAVINEXModels.Models.FaturaModels;
 using Client.Utilities;
 using QUAVINEXModels.Enums;
-using static Client.Utilities.HelperClasses;
 using Starterkit._keenthemes.libs;
 namespace Client.Pages.SatisDagitim.Teklifler
 {

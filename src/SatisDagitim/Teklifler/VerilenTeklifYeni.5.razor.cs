@@ -136,7 +136,7 @@ public partial class VerilenTeklifYeni : ComponentBase, ITabLayoutPage, IDisposa
                 await grid!.StartEditRowAsync(visibleIndex, fieldName);
             }
             // Totals are recalculated without awaiting.
-            _ = ToplamHesapla(null);
+            ToplamHesapla(null);
         }
         catch (Exception ex)
         {

@@ -21,8 +21,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 using ApiCallModel = QUAVINEXModels.Models.Api.TrendyolModel.TrendyolMarket.TrendyolMarketRequestSiparisModel;
-using CariModel = QUAVINEXModels.Models.Api.CariModel;
-using AmbarModel = QUAVINEXModels.Models.Api.AmbarModel;
 using DateTimeService = Client.Services.DateTimeService;
 using Client.Components.General;
 using HttpClient = System.Net.Http.HttpClient;

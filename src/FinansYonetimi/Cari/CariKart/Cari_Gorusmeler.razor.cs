@@ -17,7 +17,6 @@ using Client.Components.Utilities;
 using GridCustomizeEditModelEventArgs = DevExpress.Blazor.GridCustomizeEditModelEventArgs;
 using GridEditModelSavingEventArgs = DevExpress.Blazor.GridEditModelSavingEventArgs;
 using System.Net.Http;
-using CariModel = QUAVINEXModels.Models.Api.CariModel;
 
 namespace Client.Pages.FinansYonetimi.Cari.CariKart
 {

@@ -2,7 +2,6 @@ using BYMModels.Enums;
 using BYMModels.Models.Base;
 using BYMModels.Models.Api;
 using BYMModels.Utilities;
-using CariModel = QUAVINEXModels.Models.Api.CariModel;
 using CariSatilanAlinanListModel = QUAVINEXModels.Models.Api.CariSatilanAlinanListModel;
 using Client.Components.General;
 using Client.Components.Models;
