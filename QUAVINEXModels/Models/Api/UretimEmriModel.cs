@@ -62,4 +62,5 @@ public class UretimEmriModel
     public List<UretimEmriMamulModel> uretimemri_mamul { get; set; }
     public List<UretimEmriRotaYonetimiModel> uretimemri_operasyon { get; set; }
     public UretimEmriPlanlamaModel uretimemri_planlama { get; set; }
+    public List<FaturaBilgiMasterModel> uretimemri_baglifis { get; set; }
 }

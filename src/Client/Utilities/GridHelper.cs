@@ -30,14 +30,14 @@ namespace Client.Utilities
         /// An item that is not visible, or whose permission the user lacks, is built but not added
         /// to the menu, so sub items given to it are not shown either.
         /// </summary>
-        public static IContextMenuItem AddCustomItem(RowContextMenuArgs e, string text, Func<Task> actionId, string iconCssClass = "", bool visible = true, bool beginGroup = false, string textPermission = "", PermissionManager permissionManager = null)
+        public static IContextMenuItem AddCustomItem(RowContextMenuArgs e, string text, Func<Task> actionId, string iconCssClass = "", bool visible = true, bool beginGroup = false, string textPermission = "", PermissionManager permissionManager = null, bool dividerStart = false)
         {
             var item = new GridContextMenuItem(e)
             {
                 Text = text,
                 Click = actionId,
                 IconCssClass = iconCssClass,
-                BeginGroup = beginGroup,
+                BeginGroup = beginGroup || dividerStart,
                 Permission = textPermission
             };
 
@@ -53,8 +53,8 @@ namespace Client.Utilities
         public static IContextMenuItem AddCustomItem(RowContextMenuArgs e, string text, Func<Task> actionId, string iconCssClass, bool visible, string permission, PermissionManager permissionManager)
             => AddCustomItem(e, text, actionId, iconCssClass, visible, false, permission, permissionManager);
 
-        public static IContextMenuItem AddCustomItem(RowContextMenuArgs e, string text, Action actionId, string iconCssClass = "", bool visible = true, bool beginGroup = false, string textPermission = "", PermissionManager permissionManager = null)
-            => AddCustomItem(e, text, Calistir(actionId), iconCssClass, visible, beginGroup, textPermission, permissionManager);
+        public static IContextMenuItem AddCustomItem(RowContextMenuArgs e, string text, Action actionId, string iconCssClass = "", bool visible = true, bool beginGroup = false, string textPermission = "", PermissionManager permissionManager = null, bool dividerStart = false)
+            => AddCustomItem(e, text, Calistir(actionId), iconCssClass, visible, beginGroup, textPermission, permissionManager, dividerStart);
 
         /// <summary>
         /// A parent item without a click of its own; its sub items are added with the overloads
@@ -67,7 +67,7 @@ namespace Client.Utilities
         /// The sub item is placed in the menu right after its parent's last sub item, indented
         /// under it. A parent that is not in the menu takes its sub items out with it.
         /// </summary>
-        public static IContextMenuItem AddCustomItem(IContextMenuItem parent, string text, Func<Task> click, string iconCssClass = "", bool visible = true, bool beginGroup = false, string textPermission = "", PermissionManager permissionManager = null)
+        public static IContextMenuItem AddCustomItem(IContextMenuItem parent, string text, Func<Task> actionId, string iconCssClass = "", bool visible = true, bool beginGroup = false, string textPermission = "", PermissionManager permissionManager = null)
         {
             if (parent is not GridContextMenuItem ust)
                 throw new ArgumentException("Alt menü yalnızca GridHelper.AddCustomItem ile eklenen bir öğeye eklenebilir.", nameof(parent));
@@ -75,7 +75,7 @@ namespace Client.Utilities
             var item = new GridContextMenuItem(ust.Args, ust)
             {
                 Text = text,
-                Click = click,
+                Click = actionId,
                 IconCssClass = iconCssClass,
                 BeginGroup = beginGroup,
                 Permission = textPermission
@@ -92,8 +92,8 @@ namespace Client.Utilities
             return item;
         }
 
-        public static IContextMenuItem AddCustomItem(IContextMenuItem parent, string text, Action click, string iconCssClass = "", bool visible = true, bool beginGroup = false, string textPermission = "", PermissionManager permissionManager = null)
-            => AddCustomItem(parent, text, Calistir(click), iconCssClass, visible, beginGroup, textPermission, permissionManager);
+        public static IContextMenuItem AddCustomItem(IContextMenuItem parent, string text, Action actionId, string iconCssClass = "", bool visible = true, bool beginGroup = false, string textPermission = "", PermissionManager permissionManager = null)
+            => AddCustomItem(parent, text, Calistir(actionId), iconCssClass, visible, beginGroup, textPermission, permissionManager);
 
         private static bool Gorunur(bool visible, string textPermission, PermissionManager permissionManager)
         {

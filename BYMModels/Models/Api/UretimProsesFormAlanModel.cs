@@ -1,8 +1,0 @@
-namespace BYMModels.Models.Api;
-
-/// <summary>
-/// The same record as QUAVINEXModels' UretimProsesFormAlanModel.
-/// </summary>
-public class UretimProsesFormAlanModel : QUAVINEXModels.Models.Api.UretimProsesFormAlanModel
-{
-}
