@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using Client.Components.Models;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
 
 namespace Client.Components.InputGroups
@@ -15,6 +16,7 @@ namespace Client.Components.InputGroups
         [Parameter] public EventCallback<TInput> ValueChanged { get; set; }
         [Parameter] public Expression<Func<TInput>> ValueExpression { get; set; }
         [Parameter] public Expression<Func<TInput>> For { get; set; }
+        [CascadingParameter] private EditContext CascadedEditContext { get; set; }
         [Parameter] public TInput Text { get; set; }
         [Parameter] public EventCallback<TInput> TextChanged { get; set; }
         [Parameter] public Expression<Func<TInput>> TextExpression { get; set; }
@@ -54,7 +56,8 @@ namespace Client.Components.InputGroups
         [Parameter] public bool ReadOnly { get; set; }
         [Parameter] public bool IsReadOnly { get; set; }
         [Parameter] public bool Disabled { get; set; }
-        [Parameter] public bool Enabled { get; set; }
+        /// <summary>false locks the input (the pages pass their edit flag: true = editable); unset leaves it open.</summary>
+        [Parameter] public bool? Enabled { get; set; }
         [Parameter] public bool Visible { get; set; } = true;
         [Parameter] public bool AutoFocus { get; set; }
         [Parameter] public bool IsGridInput { get; set; }
@@ -148,7 +151,7 @@ namespace Client.Components.InputGroups
         private InputGroupType Tur => Type ?? InputType ?? InputGroupType ?? DataType ?? Input_GroupType ?? GroupTypes ?? TipGrubu ?? Models.InputGroupType.Default;
         private string EtiketMetni => Label ?? LabelText ?? Caption ?? Title ?? LeftLabelText;
         private string IpucuMetni => InfoTooltip ?? Tooltip ?? TooltipText;
-        private bool Kilitli => ReadOnly || IsReadOnly || Disabled || Enabled || LeftLabelReadOnly || Tur == Models.InputGroupType.Readonly;
+        private bool Kilitli => ReadOnly || IsReadOnly || Disabled || Enabled == false || LeftLabelReadOnly || Tur == Models.InputGroupType.Readonly;
         private int? EnFazla => Sayi(MaxLength) ?? MaxLenght ?? MaxCharacter ?? MaxCharacters ?? Input_MaxLength ?? InputMaxLength ?? MaximumLength ?? Length ?? MaxlengthWhenLabelFloats;
         // Sayfalar uzunluğu sayı ya da metin olarak verir.
         private static int? Sayi(object deger) => deger switch
@@ -226,6 +229,9 @@ namespace Client.Components.InputGroups
             await ValueChanged.InvokeAsync(yeni);
             await TextChanged.InvokeAsync(yeni);
             await TextValueChanged.InvokeAsync(yeni);
+            var alan = ValueExpression ?? TextExpression ?? For;
+            if (CascadedEditContext != null && alan != null)
+                CascadedEditContext.NotifyFieldChanged(FieldIdentifier.Create(alan));
             await OnChange.InvokeAsync(metin);
         }
 
