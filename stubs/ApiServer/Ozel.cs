@@ -275,6 +275,32 @@ public class Ozel
     }
 
     /// <summary>
+    /// carihesap/pagerlist: the debit/credit vouchers as list rows, each with the code and name of its
+    /// account (cari_id) and the name of its branch (sube_id).
+    /// </summary>
+    public Cevap CariIslemListesi(ApiRequest r)
+    {
+        var cariler = store.Kayitlar("cari").OfType<JObject>().ToList();
+        var subeler = store.Kayitlar("sube").OfType<JObject>().ToList();
+        var satirlar = new JArray();
+        foreach (var fis in store.Kayitlar("carihesap").OfType<JObject>())
+        {
+            var satir = (JObject)fis.DeepClone();
+            var cari = cariler.FirstOrDefault(c => Json.Esit(c["id"], Json.Metin(fis["cari_id"])));
+            if (cari != null)
+            {
+                satir["kod"] ??= cari["kod"]?.DeepClone();
+                satir["adi"] ??= cari["adi"]?.DeepClone();
+            }
+            var sube = subeler.FirstOrDefault(s => Json.Esit(s["id"], Json.Metin(fis["sube_id"])));
+            if (sube != null)
+                satir["sube_adi"] ??= sube["adi"]?.DeepClone();
+            satirlar.Add(satir);
+        }
+        return kayitlar.Sayfali(r, satirlar, null);
+    }
+
+    /// <summary>
     /// The debit and credit totals of an account over its hareket rows (<see cref="CariHareketleri"/>).
     /// </summary>
     public (decimal borc, decimal alacak) CariBorcAlacak(string cariId)

@@ -122,6 +122,8 @@ public class Sunucu
                 return ozel.StokFiyatlari(r);
             case "cari" when a == "pagerlist":
                 return ozel.CariListesi(r);
+            case "carihesap" when a == "pagerlist":
+                return ozel.CariIslemListesi(r);
             case "cari" when a == "hareketler":
                 return ozel.CariHareketListesi(r);
             case "rapor/cari/hesapekstresi" when a == "stokdetayli":
