@@ -287,6 +287,9 @@ namespace Client.Pages.FinansYonetimi.Cari
             builder.AddAttribute(6, "FooterTemplate", new RenderFragment<IPopupElementInfo>(context => BuildFooter));
             builder.AddComponentReferenceCapture(7, value => Popup = (Popup)value);
             builder.CloseComponent();
+            builder.OpenComponent<ToastProvider>(8);
+            builder.AddComponentReferenceCapture(9, value => Toast = (ToastProvider)value);
+            builder.CloseComponent();
         }
 
         private void BuildBody(RenderTreeBuilder builder)

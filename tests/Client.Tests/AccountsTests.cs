@@ -1,0 +1,189 @@
+using AngleSharp.Dom;
+using Bunit;
+using Client.Components.General;
+using Client.Components.Utilities;
+using Client.Pages.Comps;
+using Client.Pages.FinansYonetimi.Cari;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Client.Tests;
+
+public class AccountsTests
+{
+    private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
+        => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+
+    private static IElement Girdi(IRenderedComponent<TabPageLayout> tabs, string etiket)
+        => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!;
+
+    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
+    {
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        return h.Open<T>();
+    }
+
+    private static void Cariler(Harness h, params (int id, string kod, string adi)[] cariler)
+    {
+        var a = new JArray();
+        foreach (var (id, kod, adi) in cariler)
+            a.Add(new JObject { ["id"] = id, ["kod"] = kod, ["adi"] = adi });
+        File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), a.ToString());
+    }
+
+    [Fact]
+    public async Task J6_account_card_saves_a_new_account_and_the_list_shows_it()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<CariAra>(h);
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "adi"));
+        Assert.True(Buton(tabs, "la-save").HasAttribute("disabled"));
+
+        Girdi(tabs, "adi").Change("Deneme Ticaret");
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "la-save").HasAttribute("disabled")));
+        Buton(tabs, "la-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cari"), c => (string)c["adi"] == "Deneme Ticaret"));
+        tabs.WaitForAssertion(() => Assert.Contains("Deneme Ticaret", tabs.Markup));
+    }
+
+    private static void Sec(IRenderedComponent<TabPageLayout> tabs, string etiket, string satir)
+    {
+        var kutu = tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!;
+        kutu.QuerySelector("button[title='Seç']")!.Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == satir));
+        tabs.FindAll("td").Last(c => c.TextContent.Trim() == satir).DoubleClick();
+    }
+
+    [Fact]
+    public async Task J9_debit_voucher_is_recorded_for_the_chosen_account_and_listed()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
+        var tabs = Ac<CariHesapIslemleri>(h);
+        var islem = tabs.FindComponent<CariHesapIslemi>();
+        await tabs.InvokeAsync(() => islem.Instance.Init(24));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup label")));
+
+        Sec(tabs, "cari", "Alfa Ltd");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup input"), i => i.GetAttribute("value")?.Contains("Alfa Ltd") == true));
+        Girdi(tabs, "tutar").Change("150");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("carihesap"), f => (int?)f["cari_id"] == 1 && (decimal?)f["mebla"] == 150m && (int?)f["tur"] == 24));
+        Buton(tabs, "fa-repeat").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Alfa Ltd", tabs.Find(".dxbl-grid-table").TextContent));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CariAra>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Ltd") && r.TextContent.Contains("150")));
+    }
+
+    private static JObject? Kayit(Harness h, string alan, string deger)
+        => Directory.GetFiles(h.DataFolder, "*.json").SelectMany(f => JToken.Parse(File.ReadAllText(f)) is JArray a ? a.OfType<JObject>() : Enumerable.Empty<JObject>())
+            .FirstOrDefault(k => (string?)k[alan] == deger);
+
+    private static bool Uyari(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.FindAll(".quavinex-toasts").Any(t => t.TextContent.Contains(metin));
+
+    [Fact]
+    public async Task J6_account_list_keeps_the_account_when_delete_is_answered_no_and_deletes_it_on_yes()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"));
+        var kutu = h.Ctx.Render<MessageBoxModal>();
+        var tabs = Ac<CariAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Alfa Ltd", tabs.Markup));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click();
+        Buton(tabs, "la-trash-alt").Click();
+        kutu.WaitForAssertion(() => Assert.NotEmpty(kutu.FindAll(".quavinex-messagebox button")));
+        kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Contains(h.Stored("cari"), c => (string)c["adi"] == "Alfa Ltd");
+
+        Buton(tabs, "la-trash-alt").Click();
+        kutu.WaitForAssertion(() => Assert.NotEmpty(kutu.FindAll(".quavinex-messagebox button")));
+        kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("cari"), c => (string)c["adi"] == "Alfa Ltd"));
+    }
+
+    [Fact]
+    public async Task J7_account_group_is_added_and_one_without_name_is_refused()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariGrupTanimlari>(h);
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup input")));
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click();
+        tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "grupadibosolamaz")));
+
+        tabs.Find(".dxbl-popup input").Change("Bayiler");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(Kayit(h, "adi", "Bayiler")));
+    }
+
+    [Fact]
+    public async Task J7_account_group_definition_with_its_rate_is_added()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariHesapGrubu>(h);
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".dxbl-popup input").Count));
+        tabs.FindAll(".dxbl-popup input")[0].Change("Toptancılar");
+        tabs.FindAll(".dxbl-popup input")[1].Change("5");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(Kayit(h, "adi", "Toptancılar")));
+    }
+
+    [Fact]
+    public async Task J8_shipping_address_is_saved_for_the_chosen_account_and_refused_without_one()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"));
+        var tabs = Ac<CariSevkAdresi>(h);
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup label"), l => l.TextContent.Trim() == "adresbasligi"));
+        Girdi(tabs, "adresbasligi").Change("Depo");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "Cari seçiniz")));
+        Assert.Empty(h.Stored("cariadres"));
+
+        Sec(tabs, "cari", "Alfa Ltd");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup input"), i => i.GetAttribute("value")?.Contains("Alfa Ltd") == true));
+        Girdi(tabs, "adresbasligi").Change("Depo");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cariadres"), a => (int?)a["a_id"] == 1 && (string)a["a_adi"] == "Depo"));
+    }
+
+    [Fact]
+    public async Task J14_statement_asks_for_an_account_before_printing()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Client.Pages.FinansYonetimi.Cari.Raporlar.CariHesapEkstresiStokDetayli>(h);
+
+        Buton(tabs, "fa-print").Click();
+
+        tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "cariseciniz")));
+    }
+
+    [Fact]
+    public async Task J10_to_J13_screens_open_from_the_menu()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"));
+        var tabs = Ac<CariVirmanIslemleri>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<TopluIslemFisi>(("LEFTMENUCLICK", 123)));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CariHesapHizliBilgiDegisikligi>(("LEFTMENUCLICK", 123)));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CariHesapBirlestirme>(("LEFTMENUCLICK", 123)));
+
+        tabs.WaitForAssertion(() => Assert.Equal(
+            new[] { "carivirmanislemleri", "topluislemfisi", "carihesaphizlibilgidegisikligi", "carihesapbirlestirme" },
+            tabs.FindAll(".tab-page-title").Select(t => t.TextContent.Trim()).ToArray()));
+    }
+}
