@@ -275,6 +275,34 @@ public class Ozel
     }
 
     /// <summary>
+    /// ebanka/entegrasyon: the settings of one bank of the e-banking list, kept under its ebankaid.
+    /// GET id=N: the stored settings of bank N, or empty ones for it; POST: stores the posted
+    /// settings in place of that bank's earlier ones.
+    /// </summary>
+    public Cevap EBankaEntegrasyon(ApiRequest r)
+    {
+        const string tablo = "ebanka/entegrasyon";
+        if (r.Verb == "GET")
+        {
+            var id = r.Param("id", "ebankaid");
+            if (!int.TryParse(id, out var ebankaId))
+                return Cevap.Hata("bankaseciniz");
+            var kayit = store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(k => Json.Esit(k["ebankaid"], id));
+            return Cevap.Tamam(r, kayit ?? new JObject { ["ebankaid"] = ebankaId });
+        }
+        if (r.Govde is not JObject ayar || Json.Bos(Json.Metin(ayar["ebankaid"])))
+            return Cevap.Hata("bankaseciniz");
+        store.Degistir(tablo, l =>
+        {
+            foreach (var eski in l.OfType<JObject>().Where(k => Json.Esit(k["ebankaid"], Json.Metin(ayar["ebankaid"]))).ToList())
+                l.Remove(eski);
+            l.Add(ayar);
+            return true;
+        });
+        return Cevap.Tamam(r, true);
+    }
+
+    /// <summary>
     /// The debit and credit totals of an account over its hareket rows (<see cref="CariHareketleri"/>).
     /// </summary>
     public (decimal borc, decimal alacak) CariBorcAlacak(string cariId)

@@ -124,6 +124,8 @@ public class Sunucu
                 return ozel.CariListesi(r);
             case "cari" when a == "hareketler":
                 return ozel.CariHareketListesi(r);
+            case "ebanka" when a == "entegrasyon":
+                return ozel.EBankaEntegrasyon(r);
             case "rapor/cari/hesapekstresi" when a == "stokdetayli":
                 return ozel.CariEkstre(r);
             case "rapor/stok" when a == "envanterikitariharasi":
