@@ -5,9 +5,12 @@ using Client.Components.Utilities;
 using Client.Pages.Comps;
 using Client.Pages.FinansYonetimi.Banka;
 using Client.Pages.FinansYonetimi.CekSenet;
+using Client.Pages.FinansYonetimi.EBanka;
 using Client.Pages.FinansYonetimi.Kasa.Okc;
 using Client.Pages.FinansYonetimi.Personel;
 using Client.Pages.FinansYonetimi.Personel.Bolum;
+using Client.Pages.FinansYonetimi.Personel.Gorev;
+using Client.Pages.FinansYonetimi.Personel.Meslek;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -157,5 +160,134 @@ public class CashBankTests
         tabs.FindAll(".dxbl-popup input")[1].Change("Ziraat Bankası");
         tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "Ekle").Click();
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("banka"), b => (string)b["kod"] == "ZB" && (string)b["adi"] == "Ziraat Bankası"));
+    }
+
+    /// <summary>The input of a card field, found by the field's tooltip key.</summary>
+    private static IElement Alan(IRenderedComponent<TabPageLayout> tabs, string tooltip)
+        => tabs.Find($"[title='{tooltip}'] input");
+
+    private static void CekSenetKartlari(Harness h)
+    {
+        File.WriteAllText(Path.Combine(h.DataFolder, "ceksenet_kart.json"), new JArray
+        {
+            new JObject
+            {
+                ["id"] = 1, ["tur"] = 1, ["kart_grup_id"] = 2, ["portfoy_numarasi"] = "PF-001", ["seri_numarasi"] = "A123", ["borclusu"] = "Ali Veli",
+                ["vergi_numarasi"] = "1234567890", ["tutar"] = 1500.0, ["doviz_kur"] = 1.0,
+                ["tanzim_tarihi"] = "2026-12-01T00:00:00", ["vade_tarihi"] = "2026-12-31T00:00:00"
+            }
+        }.ToString());
+    }
+
+    private static IRenderedComponent<TabPageLayout> CekSenetKartiAc(Harness h)
+    {
+        CekSenetKartlari(h);
+        var tabs = Ac<CekSenetKartlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "PF-001"));
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "PF-001").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup [title='tooltip_finans_cari_ceksenetkart_serinosu'] input")));
+        return tabs;
+    }
+
+    [Fact]
+    public async Task J22_cheque_card_opens_from_the_list_and_saves_a_new_amount()
+    {
+        await using var h = await Harness.Start();
+        var tabs = CekSenetKartiAc(h);
+        Assert.Equal("A123", Alan(tabs, "tooltip_finans_cari_ceksenetkart_serinosu").GetAttribute("value"));
+
+        Alan(tabs, "tooltip_finans_cari_ceksenetkart_tltutari").Change(2500.0);
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click();
+
+        tabs.WaitForAssertion(() => Assert.Equal(2500.0, (double)h.Stored("ceksenet/kart")[0]["tutar"]));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariylaguncellendi")));
+    }
+
+    [Fact]
+    public async Task J22_cheque_card_refuses_an_empty_serial_number_and_a_zero_amount()
+    {
+        await using var h = await Harness.Start();
+        var tabs = CekSenetKartiAc(h);
+
+        Alan(tabs, "tooltip_finans_cari_ceksenetkart_serinosu").Change("");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("serinumarasibosolamaz")));
+
+        Alan(tabs, "tooltip_finans_cari_ceksenetkart_serinosu").Change("A124");
+        Alan(tabs, "tooltip_finans_cari_ceksenetkart_tltutari").Change(0.0);
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("tutari0olamaz")));
+
+        Assert.Equal("A123", (string)h.Stored("ceksenet/kart")[0]["seri_numarasi"]);
+        Assert.Equal(1500.0, (double)h.Stored("ceksenet/kart")[0]["tutar"]);
+    }
+
+    [Fact]
+    public async Task J24_cheque_opening_balance_card_shows_its_fields_and_closes()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<CekSenetDevirKartKayit>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains("devirdurumu", tabs.Markup));
+        Assert.Contains("portfoyno", tabs.Markup);
+        Assert.Contains("carihesap", tabs.Markup);
+
+        Buton(tabs, "fa-times").Click();
+        tabs.WaitForAssertion(() => Assert.DoesNotContain("devirdurumu", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J21_e_banking_settings_of_a_bank_are_saved_and_shown_again()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<EBankaEntegrasyon>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img[alt='AKBANK']")));
+
+        tabs.Find("img[alt='AKBANK']").ParentElement!.Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup input")));
+        tabs.FindAll(".dxbl-popup input")[0].Change("akbank-kullanici");
+        tabs.FindAll(".dxbl-popup input")[1].Change("gizli");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "Güncelle").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ebanka/entegrasyon"), e => (int)e["ebankaid"] == 1 && (string)e["kullanici"] == "akbank-kullanici"));
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".dxbl-popup")));
+
+        tabs.Find("img[alt='AKBANK']").ParentElement!.Click();
+        tabs.WaitForAssertion(() => Assert.Equal("akbank-kullanici", tabs.FindAll(".dxbl-popup input")[0].GetAttribute("value")));
+    }
+
+    [Fact]
+    public async Task J21_e_banking_offers_the_bank_sign_in_for_ziraat_katilim()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<EBankaEntegrasyon>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img[alt='ZIRAATKATILIM']")));
+
+        tabs.Find("img[alt='ZIRAATKATILIM']").ParentElement!.Click();
+
+        tabs.WaitForAssertion(() => Assert.Equal("/oauth2/ziraatkatilim", tabs.Find(".dxbl-popup form").GetAttribute("action")));
+        Assert.NotNull(tabs.Find(".dxbl-popup form input[name='userToken']"));
+    }
+
+    [Theory]
+    [InlineData(typeof(GorevTanimlari), "gorevikaydet", "gorevbilgilerinieksiksizdoldurunuz", "gorev")]
+    [InlineData(typeof(MeslekTanimlari), "meslegikaydet", "meslekbilgilerinieksiksizdoldurunuz", "meslek")]
+    public async Task J26_duty_and_profession_are_added_and_one_without_name_is_refused(Type ekran, string kaydet, string hata, string tablo)
+    {
+        await using var h = await Harness.Start();
+        var tabs = (IRenderedComponent<TabPageLayout>)typeof(CashBankTests).GetMethod(nameof(Ac), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!
+            .MakeGenericMethod(ekran).Invoke(null, new object[] { h })!;
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".dxbl-popup input").Count));
+        tabs.FindAll(".dxbl-popup input")[0].Change("K01");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains(kaydet)).Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains(hata)));
+        Assert.Empty(h.Stored(tablo));
+
+        tabs.FindAll(".dxbl-popup input")[1].Change("Muhasebeci");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains(kaydet)).Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored(tablo), x => (string)x["kod"] == "K01" && (string)x["adi"] == "Muhasebeci"));
+        tabs.WaitForAssertion(() => Assert.Contains("Muhasebeci", tabs.Markup));
     }
 }
