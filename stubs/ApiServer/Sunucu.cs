@@ -20,6 +20,7 @@ public class Sunucu
     private readonly Raporlar raporlar;
     private readonly Ozel ozel;
     private readonly StokEnvanter stokEnvanter;
+    private readonly KasaHareketleri kasaHareketleri;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -33,6 +34,7 @@ public class Sunucu
         raporlar = new Raporlar(store, kayitlar);
         ozel = new Ozel(store, kayitlar, raporlar);
         stokEnvanter = new StokEnvanter(store);
+        kasaHareketleri = new KasaHareketleri(store, kayitlar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -126,6 +128,8 @@ public class Sunucu
                 return ozel.CariHareketListesi(r);
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
+            case "kasa" or "kasa/kasaislem" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:
+                return kasaCevabi;
             case "rapor/cari/hesapekstresi" when a == "stokdetayli":
                 return ozel.CariEkstre(r);
             case "rapor/stok" when a == "envanterikitariharasi":

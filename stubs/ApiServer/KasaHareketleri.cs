@@ -1,0 +1,158 @@
+// Stand-in for the ERP's backend API (not the real server): cash boxes' balances and movements, summed from the stored cash vouchers.
+using System.Globalization;
+using Newtonsoft.Json.Linq;
+
+namespace ApiServer;
+
+/// <summary>
+/// The cash vouchers ("kasa/kasaislem": kasa_id, tur, mebla, tarih, ref_id) move money in and out
+/// of the cash boxes ("kasa"): a collection slip (tur 29) brings mebla in, a payment slip (30) takes
+/// it out, a transfer slip (72) takes it out of kasa_id and brings it into the box ref_id.
+/// - POST/PUT kasa/kasaislem: a voucher needs a cash box and an amount above zero;
+/// - kasa/pagerlist: the boxes with their balance (bakiye, bakiye_tur B when more came in than went out, A otherwise);
+/// - kasa/kasaislem/pagerlist: the vouchers with their in/out amounts and the box's code and name;
+/// - kasa/KasaHareket?id=K: the movements of box K between baslangicTarihi and bitisTarihi with a running balance.
+/// </summary>
+public class KasaHareketleri
+{
+    private const string Fisler = "kasa/kasaislem";
+
+    private static readonly Dictionary<int, string> TurAdlari = new()
+    {
+        [29] = "Kasa Tahsilat Fişi", [30] = "Kasa Tediye Fişi", [72] = "Kasa Virman Fişi"
+    };
+
+    private readonly Store store;
+    private readonly Kayitlar kayitlar;
+
+    public KasaHareketleri(Store store, Kayitlar kayitlar)
+    {
+        this.store = store;
+        this.kayitlar = kayitlar;
+    }
+
+    /// <summary>The answer for a cash route, or null for the routes the generic rules serve.</summary>
+    public Cevap Isle(ApiRequest r, string c, string a)
+    {
+        if (c == "kasa" && a == "kasaislem" && r.Verb is "POST" or "PUT")
+            return FisDenetle(r);
+        if (c == "kasa" && a == "pagerlist")
+            return kayitlar.Sayfali(r, Kasalar(), null);
+        if (c == "kasa/kasaislem" && a == "pagerlist")
+            return kayitlar.Sayfali(r, FisSatirlari(), null);
+        if (c == "kasa" && a == "kasahareket")
+            return Cevap.Tamam(r, Hareketler(r));
+        return null;
+    }
+
+    private static Cevap FisDenetle(ApiRequest r)
+    {
+        foreach (var fis in (r.Govde is JArray l ? l.OfType<JObject>() : new[] { r.Govde as JObject }).Where(f => f != null))
+        {
+            if (Json.Bos(Json.Metin(Json.Al(fis, "kasa_id"))))
+                return Cevap.Hata("kasaseciniz", false);
+            if (Sayi(Json.Al(fis, "mebla")) <= 0)
+                return Cevap.Hata("tutarsifirdanbuyukolmalidir", false);
+        }
+        return null;
+    }
+
+    /// <summary>What a voucher moves in (+) or out (-) of the given box.</summary>
+    private static double Etki(JObject fis, string kasaId)
+    {
+        var tutar = Sayi(Json.Al(fis, "mebla"));
+        var tur = (int)Sayi(Json.Al(fis, "tur"));
+        var kendisi = Json.Esit(Json.Al(fis, "kasa_id"), kasaId);
+        if (tur == 72)
+            return kendisi ? -tutar : Json.Esit(Json.Al(fis, "ref_id"), kasaId) ? tutar : 0;
+        if (!kendisi)
+            return 0;
+        return tur == 30 ? -tutar : tutar;
+    }
+
+    private IEnumerable<JObject> FisleriOku() => store.Kayitlar(Fisler).OfType<JObject>();
+
+    private JArray Kasalar()
+    {
+        var fisler = FisleriOku().ToList();
+        var satirlar = new JArray();
+        foreach (var kasa in store.Kayitlar("kasa").OfType<JObject>())
+        {
+            var satir = (JObject)kasa.DeepClone();
+            var id = Json.Metin(Json.Al(kasa, "id"));
+            var net = fisler.Sum(f => Etki(f, id));
+            satir["bakiye"] = Math.Abs(net);
+            satir["bakiye_tur"] = net > 0 ? "B" : net < 0 ? "A" : "";
+            satirlar.Add(satir);
+        }
+        return satirlar;
+    }
+
+    private JArray FisSatirlari()
+    {
+        var kasalar = store.Kayitlar("kasa").OfType<JObject>().ToList();
+        var cariler = store.Kayitlar("cari").OfType<JObject>().ToList();
+        JObject Bul(List<JObject> l, JToken id) => l.FirstOrDefault(k => Json.Esit(Json.Al(k, "id"), Json.Metin(id)));
+        var satirlar = new JArray();
+        foreach (var fis in FisleriOku())
+        {
+            var satir = (JObject)fis.DeepClone();
+            var tur = (int)Sayi(Json.Al(fis, "tur"));
+            var tutar = Sayi(Json.Al(fis, "mebla"));
+            var kasa = Bul(kasalar, Json.Al(fis, "kasa_id"));
+            satir["kasa_kodu"] = kasa?["kod"];
+            satir["kasa_adi"] = kasa?["adi"];
+            satir["islem_turu"] = TurAdlari.GetValueOrDefault(tur, tur.ToString(CultureInfo.InvariantCulture));
+            satir["giris_tutar"] = tur == 29 ? tutar : 0;
+            satir["cikis_tutar"] = tur is 30 or 72 ? tutar : 0;
+            var karsi = tur == 72 ? Bul(kasalar, Json.Al(fis, "ref_id")) : Bul(cariler, Json.Al(fis, "ref_id"));
+            satir["kod"] = karsi?["kod"];
+            satir["adi"] = karsi?["adi"];
+            satir["yer"] = karsi?["adi"];
+            satir["yer_id"] = Json.Al(fis, "ref_id")?.DeepClone();
+            satirlar.Add(satir);
+        }
+        return satirlar;
+    }
+
+    private JArray Hareketler(ApiRequest r)
+    {
+        var id = r.Param("id", "kasa_id");
+        var bas = Json.Tarih(r.Param("baslangicTarihi", "baslangic_tarih"));
+        var bit = Json.Tarih(r.Param("bitisTarihi", "bitis_tarih"));
+        var kasa = store.Kayitlar("kasa").OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "id"), id));
+        var fisler = FisleriOku().Where(f => Etki(f, id) != 0)
+            .OrderBy(f => Json.Tarih(Json.Al(f, "tarih")) ?? DateTime.MinValue).ThenBy(f => Sayi(Json.Al(f, "id"))).ToList();
+        double bakiye = 0;
+        var satirlar = new JArray();
+        foreach (var fis in fisler)
+        {
+            var etki = Etki(fis, id);
+            bakiye += etki;
+            var tarih = Json.Tarih(Json.Al(fis, "tarih"));
+            if (tarih != null && ((bas != null && tarih.Value.Date < bas.Value.Date) || (bit != null && tarih.Value.Date > bit.Value.Date)))
+                continue;
+            var tur = (int)Sayi(Json.Al(fis, "tur"));
+            satirlar.Add(new JObject
+            {
+                ["ref_id"] = Json.Al(fis, "id")?.DeepClone(),
+                ["tarih"] = Json.Al(fis, "tarih")?.DeepClone(),
+                ["belge_no"] = Json.Al(fis, "belge_no")?.DeepClone(),
+                ["aciklama"] = Json.Al(fis, "aciklama")?.DeepClone(),
+                ["tur"] = tur,
+                ["tur_adi"] = TurAdlari.GetValueOrDefault(tur, ""),
+                ["islem_turu"] = TurAdlari.GetValueOrDefault(tur, ""),
+                ["kasa_kodu"] = kasa?["kod"],
+                ["kasa_adi"] = kasa?["adi"],
+                ["borc"] = etki > 0 ? etki : 0,
+                ["alacak"] = etki < 0 ? -etki : 0,
+                ["tutar"] = Math.Abs(etki),
+                ["bakiye"] = bakiye
+            });
+        }
+        return satirlar;
+    }
+
+    private static double Sayi(JToken t) =>
+        double.TryParse(Json.Metin(t), NumberStyles.Any, CultureInfo.InvariantCulture, out var d) ? d : 0;
+}
