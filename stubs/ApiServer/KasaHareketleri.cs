@@ -52,7 +52,7 @@ public class KasaHareketleri
             if (Json.Bos(Json.Metin(Json.Al(fis, "kasa_id"))))
                 return Cevap.Hata("kasaseciniz", false);
             if (Sayi(Json.Al(fis, "mebla")) <= 0)
-                return Cevap.Hata("tutarsifirdanbuyukolmalidir", false);
+                return Cevap.Hata("tutarsifirdanbuyukolmali", false);
         }
         return null;
     }
