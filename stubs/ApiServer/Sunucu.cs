@@ -21,6 +21,7 @@ public class Sunucu
     private readonly Ozel ozel;
     private readonly StokEnvanter stokEnvanter;
     private readonly KasaHareketleri kasaHareketleri;
+    private readonly EBelge eBelge;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -35,6 +36,7 @@ public class Sunucu
         ozel = new Ozel(store, kayitlar, raporlar);
         stokEnvanter = new StokEnvanter(store);
         kasaHareketleri = new KasaHareketleri(store, kayitlar);
+        eBelge = new EBelge(store, kayitlar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -134,6 +136,10 @@ public class Sunucu
                 return ozel.CariEkstre(r);
             case "rapor/stok" when a == "envanterikitariharasi":
                 return stokEnvanter.Isle(r);
+            case "edevlet" when eBelge.Isle(r, a) is Cevap eBelgeCevabi:
+                return eBelgeCevabi;
+            case "stok" when a == "devirlihareketstok":
+                return stokEnvanter.Hareketler(r);
             case "bymgenel" when a == "kayitsayisi":
                 return ozel.KayitSayisi(r);
             case "excelimport" when a is "import" or "status":

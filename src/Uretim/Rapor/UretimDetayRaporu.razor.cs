@@ -10,6 +10,7 @@ using Client.Components.InputGroups;
 using Client.Components.Interface;
 using Client.Components.Models;
 using Client.Components.Utilities;
+using Enums = QUAVINEXModels.Enums;
 using Client.Helper;
 using Client.Pages.Rapor;
 using Client.Pages.SatisDagitim.Fatura.Raporlar;
