@@ -531,7 +531,7 @@ namespace Client.Pages.FinansYonetimi.Kasa
                                 });
                             }
                         }
-                        var result = Api.Send<bool>(Client.Utilities.EndPoints.KasaIslemYedekle, models);
+                        var result = Api.Send<bool>(Client.Utilities.EndPoints.KasaYedekle, models);
                         // Same three-part success rule as delete: HTTP 200, SUCCESS in DURUM and
                         // ICERIK true.
                         if (result.Status == System.Net.HttpStatusCode.OK && result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.SUCCESS) && result.Response?.ICERIK == true)
