@@ -9,9 +9,11 @@ namespace ApiServer;
 /// of the cash boxes ("kasa"): a collection slip (tur 29) brings mebla in, a payment slip (30) takes
 /// it out, a transfer slip (72) takes it out of kasa_id and brings it into the box ref_id.
 /// - POST/PUT kasa/kasaislem: a voucher needs a cash box and an amount above zero;
-/// - kasa/pagerlist: the boxes with their balance (bakiye, bakiye_tur B when more came in than went out, A otherwise);
+/// - kasa/pagerlist and kasa?id=K: the boxes with their balance (bakiye, bakiye_tur B when more came in than went out,
+///   A otherwise) counted from their opening balance and vouchers;
 /// - kasa/kasaislem/pagerlist: the vouchers with their in/out amounts and the box's code and name;
-/// - kasa/KasaHareket?id=K: the movements of box K between baslangicTarihi and bitisTarihi with a running balance.
+/// - kasa/KasaHareket?id=K: the movements of box K between baslangicTarihi and bitisTarihi with a running balance
+///   from its opening balance.
 /// </summary>
 public class KasaHareketleri
 {
@@ -42,6 +44,11 @@ public class KasaHareketleri
             return kayitlar.Sayfali(r, FisSatirlari(), null);
         if (c == "kasa" && a == "kasahareket")
             return Cevap.Tamam(r, Hareketler(r));
+        if (c == "kasa" && a == "" && r.Verb == "GET" && !Json.Bos(r.Param("id")))
+        {
+            var kasa = store.Kayitlar("kasa").OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "id"), r.Param("id")));
+            return kasa == null ? null : Cevap.Tamam(r, Bakiyeli(kasa, FisleriOku().ToList()));
+        }
         return null;
     }
 
@@ -75,17 +82,33 @@ public class KasaHareketleri
     private JArray Kasalar()
     {
         var fisler = FisleriOku().ToList();
+        var subeler = store.Kayitlar("sube").OfType<JObject>().ToList();
         var satirlar = new JArray();
         foreach (var kasa in store.Kayitlar("kasa").OfType<JObject>())
         {
-            var satir = (JObject)kasa.DeepClone();
-            var id = Json.Metin(Json.Al(kasa, "id"));
-            var net = fisler.Sum(f => Etki(f, id));
-            satir["bakiye"] = Math.Abs(net);
-            satir["bakiye_tur"] = net > 0 ? "B" : net < 0 ? "A" : "";
+            var satir = Bakiyeli(kasa, fisler);
+            satir["sube"] = subeler.FirstOrDefault(s => Json.Esit(Json.Al(s, "id"), Json.Metin(Json.Al(kasa, "sube_id"))))?["adi"];
             satirlar.Add(satir);
         }
         return satirlar;
+    }
+
+    /// <summary>
+    /// A box with its totals: the opening balance (devir_borc, devir_alacak) and the vouchers' in
+    /// and out amounts (borclu_bakiye, alacak_bakiye), the balance and its side.
+    /// </summary>
+    private static JObject Bakiyeli(JObject kasa, List<JObject> fisler)
+    {
+        var satir = (JObject)kasa.DeepClone();
+        var id = Json.Metin(Json.Al(kasa, "id"));
+        var giris = Sayi(Json.Al(kasa, "devir_borc")) + fisler.Select(f => Etki(f, id)).Where(x => x > 0).Sum();
+        var cikis = Sayi(Json.Al(kasa, "devir_alacak")) - fisler.Select(f => Etki(f, id)).Where(x => x < 0).Sum();
+        var net = giris - cikis;
+        satir["borclu_bakiye"] = giris;
+        satir["alacak_bakiye"] = cikis;
+        satir["bakiye"] = Math.Abs(net);
+        satir["bakiye_tur"] = net > 0 ? "B" : net < 0 ? "A" : "";
+        return satir;
     }
 
     private JArray FisSatirlari()
@@ -123,7 +146,7 @@ public class KasaHareketleri
         var kasa = store.Kayitlar("kasa").OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "id"), id));
         var fisler = FisleriOku().Where(f => Etki(f, id) != 0)
             .OrderBy(f => Json.Tarih(Json.Al(f, "tarih")) ?? DateTime.MinValue).ThenBy(f => Sayi(Json.Al(f, "id"))).ToList();
-        double bakiye = 0;
+        double bakiye = Sayi(Json.Al(kasa, "devir_borc")) - Sayi(Json.Al(kasa, "devir_alacak"));
         var satirlar = new JArray();
         foreach (var fis in fisler)
         {
