@@ -2,6 +2,8 @@ namespace BYMModels.Models.Api;
 
 public class VerilenTeklifDetayResultModel
 {
+    public static explicit operator QUAVINEXModels.Models.Api.TeklifDetayMasterModel(VerilenTeklifDetayResultModel model) => BYMModels.Utilities.ModelCopy.To<QUAVINEXModels.Models.Api.TeklifDetayMasterModel>(model);
+
     public string a_aadi { get; set; }
     public string a_acik { get; set; }
     public int a_altUstTipi { get; set; }
@@ -161,7 +163,7 @@ public class VerilenTeklifDetayResultModel
     public int sipkonsinyemi { get; set; }
     public double skar { get; set; }
     public bool skdvli { get; set; }
-    public int skdvo { get; set; }
+    public double skdvo { get; set; }
     public int skdvt { get; set; }
     public string skod { get; set; }
     public double? smik { get; set; }
