@@ -20,6 +20,7 @@ public class Sunucu
     private readonly Raporlar raporlar;
     private readonly Ozel ozel;
     private readonly StokEnvanter stokEnvanter;
+    private readonly KasaHareketleri kasaHareketleri;
     private readonly EBelge eBelge;
     private readonly bool istekLogu;
 
@@ -34,6 +35,7 @@ public class Sunucu
         raporlar = new Raporlar(store, kayitlar);
         ozel = new Ozel(store, kayitlar, raporlar);
         stokEnvanter = new StokEnvanter(store);
+        kasaHareketleri = new KasaHareketleri(store, kayitlar);
         eBelge = new EBelge(store, kayitlar);
     }
 
@@ -128,6 +130,10 @@ public class Sunucu
                 return ozel.CariIslemListesi(r);
             case "cari" when a == "hareketler":
                 return ozel.CariHareketListesi(r);
+            case "ebanka" when a == "entegrasyon":
+                return ozel.EBankaEntegrasyon(r);
+            case "kasa" or "kasa/kasaislem" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:
+                return kasaCevabi;
             case "rapor/cari/hesapekstresi" when a == "stokdetayli":
                 return ozel.CariEkstre(r);
             case "rapor/stok" when a == "envanterikitariharasi":
