@@ -138,6 +138,9 @@ public class Kayitlar
         var sekil = r.Rota.Sekil;
         switch (islem)
         {
+            case Islem.Sayfali when sekil == "list" && string.IsNullOrEmpty(r.Param("skip")) && string.IsNullOrEmpty(r.Param("take")):
+                // A pagerlist whose caller reads ICERIK as a list (the CRM definitions and boards) gets the envelope.
+                return Cevap.Tamam(r, Listele(r, tablo, ust));
             case Islem.Sayfali:
                 return Sayfali(r, tablo, ust);
             case Islem.Liste:
