@@ -1,0 +1,97 @@
+using AngleSharp.Dom;
+using Bunit;
+using Client.Components.General;
+using Client.Components.Utilities;
+using Client.Pages.Abone;
+using Client.Pages.Abone.PlanKart;
+using Client.Pages.ProjeYonetimi;
+using Client.Pages.TestPages;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Client.Tests;
+
+public class OtherTests
+{
+    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
+    {
+        var tabs = h.Open<T>();
+        h.Ctx.Render<LeftMenu>();
+        tabs.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        tabs.Render();
+        return tabs;
+    }
+
+    private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string baslik)
+        => tabs.FindAll("button").Last(b => b.GetAttribute("title") == baslik);
+
+    private static IElement Girdi(IRenderedComponent<TabPageLayout> tabs, string etiket)
+        => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input, textarea, select")!;
+
+    private static void Yaz(Harness h, string tablo, JArray kayitlar)
+        => File.WriteAllText(Path.Combine(h.DataFolder, tablo.Replace('/', '_') + ".json"), kayitlar.ToString());
+
+    [Fact]
+    public async Task Shift_list_shows_the_stored_shifts_and_the_card_refuses_a_shift_without_hours()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "vardiya", new JArray { new JObject { ["id"] = 3, ["kod"] = "V1", ["aciklama"] = "Sabah vardiyası", ["detay"] = new JArray() } });
+        var tabs = Ac<Client.Pages.Vardiya.List>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Sabah vardiyası", tabs.Markup));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.Vardiya.Vardiya>());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "kod"));
+        Girdi(tabs, "kod").Change("V2");
+        Girdi(tabs, "adi").Change("Akşam vardiyası");
+        tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains("fa-save") == true).Click();
+        tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", tabs.Find(".quavinex-toasts").TextContent));
+        Assert.Single(h.Stored("vardiya"));
+    }
+
+    [Fact]
+    public async Task Plan_and_subscriber_are_stored_and_listed()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<PlanKartPage>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Kaydet']")));
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Plan kodu zorunludur.", tabs.Find(".quavinex-toasts").TextContent));
+
+        Girdi(tabs, "Plan Kodu").Change("BKM");
+        Girdi(tabs, "Plan Adı").Change("Aylık Bakım");
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("aboneplan"), p => (string)p["kod"] == "BKM" && (string)p["adi"] == "Aylık Bakım"));
+        var planId = (int)h.Stored("aboneplan").First()["id"];
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<AboneKart>(("planIle", true), ("planId", planId)));
+        tabs.WaitForAssertion(() => Assert.Equal("Aylık Bakım", Girdi(tabs, "Abonelik Adı").GetAttribute("value")));
+        Girdi(tabs, "Abonelik Adı").Change("");
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Abonelik adı zorunludur.", tabs.Find(".quavinex-toasts").TextContent));
+        Assert.Empty(h.Stored("abone"));
+
+        Girdi(tabs, "Abonelik Adı").Change("Deniz Lojistik bakım");
+        Girdi(tabs, "Müşteri").Change("Deniz Lojistik");
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("abone"), a => (string)a["adi"] == "Deniz Lojistik bakım"));
+        var abone = (JObject)h.Stored("abone").First();
+        Assert.Equal(planId, (int)abone["plan_id"]);
+        Assert.Equal(2, (int)abone["yinelenmetipi"]);
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<AboneAra>());
+        tabs.WaitForAssertion(() => Assert.Contains("Deniz Lojistik bakım", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Project_statement_and_test_pages_open()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "proje", new JArray { new JObject { ["id"] = 1, ["kod"] = "PRJ1", ["aciklama"] = "Liman projesi" } });
+        var tabs = Ac<ProjeHesapEkstresi>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".tab-pane, div")));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<TestPage>());
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ExcelImportSablon>());
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RaporTestDynamicModel>());
+        tabs.WaitForAssertion(() => Assert.Contains("RaporTestDynamicModel", tabs.Markup));
+    }
+}
