@@ -123,7 +123,6 @@ namespace Client.Controllers
                     if (model == null)
                         return BadRequest();
 
-                    ExcelPackage.LicenseContext = LicenseContext.Commercial;
 
                     using var package = new ExcelPackage();
                     var ws = package.Workbook.Worksheets.Add(model.adi);
