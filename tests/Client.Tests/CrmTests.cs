@@ -35,7 +35,7 @@ public class CrmTests
     public async Task Customer_list_shows_the_accounts_and_opens_the_card()
     {
         await using var h = await Harness.Start();
-        Yaz(h, "cari", new JArray { new JObject { ["id"] = 5, ["kod"] = "M001", ["adi"] = "Deniz Lojistik", ["a_tur"] = 1 } });
+        Yaz(h, "cari", new JArray { new JObject { ["id"] = 5, ["kod"] = "M001", ["adi"] = "Deniz Lojistik", ["a_caritur"] = 1 } });
         var tabs = Ac<CrmMusteriAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Deniz Lojistik", tabs.Markup));
     }
