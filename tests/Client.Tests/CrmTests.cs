@@ -119,4 +119,22 @@ public class CrmTests
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<AktiviteKayTanimlari>());
         tabs.WaitForAssertion(() => Assert.Contains("Web formu", tabs.Markup));
     }
+
+    [Fact]
+    public async Task Quick_add_stores_an_activity_with_its_type()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "crm/aktivitetur", new JArray { new JObject { ["id"] = 4, ["kod"] = "ZYR", ["adi"] = "Ziyaret" } });
+        var tabs = Ac<AktiviteKart>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Hızlı Aktivite']")));
+
+        Buton(tabs, "Hızlı Aktivite").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "Başlık"));
+        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Başlık alanı zorunludur.", tabs.Markup));
+
+        Girdi(tabs, "Başlık").Change("Fuar ziyareti");
+        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("crm/aktivite"), a => (string)a["baslik"] == "Fuar ziyareti"));
+    }
 }

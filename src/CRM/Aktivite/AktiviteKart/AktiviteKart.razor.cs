@@ -25,6 +25,7 @@ namespace Client.Pages.CRM.Aktivite.AktiviteKart
         protected MessageBox MessageBox { get; set; }
         protected ToastProvider Toast { get; set; }
         protected Aktivite_Iliskiler iliskiler { get; set; }
+        protected AktiviteQuickAdd hizliEkle { get; set; }
         protected CrmAktiviteModel model { get; set; } = YeniModel();
         protected int AktifSekme { get; set; }
 
@@ -135,6 +136,8 @@ namespace Client.Pages.CRM.Aktivite.AktiviteKart
             await Kapat();
         }
 
+        protected Task HizliEkleAc() => hizliEkle?.Show(model.cari_id) ?? Task.CompletedTask;
+
         protected async Task Kapat()
         {
             var layout = TabPageManager.GetTabLayout();
@@ -144,7 +147,8 @@ namespace Client.Pages.CRM.Aktivite.AktiviteKart
 
         public async Task OnPopupItemSelected<TData>(TData data)
         {
-            var fonksiyonlar = iliskiler?.PageSelectBox_PopupSelectFunctions ?? PageSelectBox_PopupSelectFunctions;
+            var fonksiyonlar = new[] { hizliEkle?.PageSelectBox_PopupSelectFunctions, iliskiler?.PageSelectBox_PopupSelectFunctions }
+                .FirstOrDefault(l => l is { Count: > 0 }) ?? PageSelectBox_PopupSelectFunctions;
             foreach (var fonksiyon in fonksiyonlar.ToList())
                 await fonksiyon(data);
             fonksiyonlar.Clear();
@@ -155,6 +159,7 @@ namespace Client.Pages.CRM.Aktivite.AktiviteKart
         {
             PageSelectBox_PopupSelectFunctions.Clear();
             iliskiler?.PageSelectBox_PopupSelectFunctions.Clear();
+            hizliEkle?.PageSelectBox_PopupSelectFunctions.Clear();
             return Task.CompletedTask;
         }
 
