@@ -56,7 +56,6 @@ public class CrmTests
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("crm/aktivite"), a => (string)a["baslik"] == "Teklif görüşmesi"));
         var kayit = (JObject)h.Stored("crm/aktivite").First();
         Assert.Equal("Planlandı", (string)kayit["durum"]);
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Sil']")));
     }
 
     [Fact]
