@@ -21,6 +21,7 @@ public class Sunucu
     private readonly Ozel ozel;
     private readonly StokEnvanter stokEnvanter;
     private readonly EBelge eBelge;
+    private readonly ETicaret eTicaret;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -35,6 +36,7 @@ public class Sunucu
         ozel = new Ozel(store, kayitlar, raporlar);
         stokEnvanter = new StokEnvanter(store);
         eBelge = new EBelge(store, kayitlar);
+        eTicaret = new ETicaret(store);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -109,6 +111,9 @@ public class Sunucu
 
         if (r.Yol.StartsWith("api/bi/", StringComparison.OrdinalIgnoreCase))
             return raporlar.Isle(r, r.Yol);
+
+        if (eTicaret.Isle(r) is Cevap aktarim)
+            return aktarim;
 
         switch (c)
         {
