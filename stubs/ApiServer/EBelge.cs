@@ -223,8 +223,6 @@ public class EBelge
         if (r.Govde is not JObject istek)
             return Cevap.Hata("eksikbilgi");
         var detay = Json.Al(istek, "detay") as JArray ?? new JArray();
-        if (detay.OfType<JObject>().Any(s => Json.Bos(Json.Metin(Json.Al(s, "a_sid")))))
-            return Cevap.Hata("stokeslesmeyenkalemlervar");
         var bno = Json.Metin(Json.Al(istek, "bno"));
         var fatura = new JObject
         {

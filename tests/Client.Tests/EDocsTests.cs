@@ -1,0 +1,254 @@
+using AngleSharp.Dom;
+using Bunit;
+using Client.Components.General;
+using Client.Components.Utilities;
+using Client.Pages.Comps;
+using Client.Pages.EDevlet.Ayarlar;
+using Client.Pages.EDevlet.EFatura;
+using Client.Pages.EDevlet.EIrsaliye;
+using Client.Pages.Pobol;
+using Client.Pages.Turpak;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Client.Tests;
+
+public class EDocsTests
+{
+    private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
+        => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+
+    /// <summary>The screens' buttons follow the user's permissions, which the left menu loads after sign-in.</summary>
+    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
+    {
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        return h.Open<T>();
+    }
+
+    private static void Yaz(Harness h, string tablo, JArray kayitlar)
+        => File.WriteAllText(Path.Combine(h.DataFolder, tablo.Replace('/', '_') + ".json"), kayitlar.ToString());
+
+    private static void Irsaliye(Harness h)
+    {
+        // A stored sales waybill, as the waybill screen saves it (header values at the top, its lines beside).
+        Yaz(h, "irsaliye", new JArray
+        {
+            new JObject
+            {
+                ["a_id"] = 1, ["a_tur"] = 3, ["a_bno"] = "IRS001", ["a_fcari"] = "ABC Ltd", ["a_fvno"] = "1234567890",
+                ["a_cari_id"] = 5, ["a_tarih"] = DateTime.Today.ToString("yyyy-MM-ddT00:00:00"),
+                ["faturaDetay"] = new JArray { new JObject { ["s_stok_id"] = 1, ["s_miktar"] = 2, ["s_tutar"] = 50 } }
+            }
+        });
+    }
+
+    private static IElement Satir(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.FindAll(".dxbl-grid-table tbody tr").First(r => r.TextContent.Contains(metin));
+
+    private static void MenudenSec(IRenderedComponent<TabPageLayout> tabs, IElement satir, string ikon)
+    {
+        satir.QuerySelectorAll("td").Last().ContextMenu();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-row-context-menu")));
+        tabs.FindAll(".quavinex-row-context-menu .dropdown-item").First(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true).Click();
+    }
+
+    private static void Evet(IRenderedComponent<TabPageLayout> tabs)
+    {
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+    }
+
+    [Fact]
+    public async Task J78_edocument_parameters_save_the_switched_parameter()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Parametreler>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("ERP aktar belge toplam kontrolü", tabs.Markup));
+
+        tabs.FindAll(".form-check-input").First().Change(true);
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/parametre"), p => (string)p["parametre_id"] == "15" && (string)p["deger"] == "1"));
+        tabs.WaitForAssertion(() => Assert.Contains("parametrelerbasariylaguncellendi", tabs.Find(".quavinex-toasts").TextContent));
+    }
+
+    [Fact]
+    public async Task J76_ewaybill_send_stores_the_edocument_and_view_shows_it()
+    {
+        await using var h = await Harness.Start();
+        Irsaliye(h);
+        var tabs = Ac<EIrsaliyeGonder>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
+
+        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
+        MenudenSec(tabs, Satir(tabs, "IRS001"), "fa-paper-plane");
+        Evet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/belge"), b => (string)b["fatid"] == "1" && (string)b["belge_no"] == "IRS001"));
+        var uuid = (string)h.Stored("edevlet/belge")[0]["uuid"];
+        tabs.WaitForAssertion(() => Assert.Contains("belgerbasariylagonderildi", tabs.Find(".quavinex-toasts").TextContent));
+
+        // The list comes back with the document's uuid, and viewing it opens the document's tab.
+        tabs.WaitForAssertion(() => Assert.Contains(uuid, tabs.Markup));
+        Satir(tabs, "IRS001").QuerySelectorAll("td").Last().DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains("e-İrsaliye", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J76_ewaybill_to_a_receiver_with_two_mailboxes_asks_which_one()
+    {
+        await using var h = await Harness.Start();
+        Irsaliye(h);
+        Yaz(h, "edevlet/postakutusu", new JArray
+        {
+            new JObject { ["identifier"] = "1234567890", ["alias"] = "urn:mail:merkez@abc", ["title"] = "ABC Ltd" },
+            new JObject { ["identifier"] = "1234567890", ["alias"] = "urn:mail:sube@abc", ["title"] = "ABC Ltd" }
+        });
+        var tabs = Ac<EIrsaliyeGonder>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
+
+        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
+        MenudenSec(tabs, Satir(tabs, "IRS001"), "fa-paper-plane");
+        Evet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains("urn:mail:sube@abc", tabs.Markup));
+        Assert.Empty(h.Stored("edevlet/belge"));
+        tabs.FindAll("tr").First(r => r.TextContent.Contains("urn:mail:sube@abc")).DoubleClick();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/belge"), b => (string)b["aliciAdresi"] == "urn:mail:sube@abc"));
+    }
+
+    [Fact]
+    public async Task J76_ewaybill_send_answered_no_sends_nothing()
+    {
+        await using var h = await Harness.Start();
+        Irsaliye(h);
+        var tabs = Ac<EIrsaliyeGonder>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
+
+        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
+        MenudenSec(tabs, Satir(tabs, "IRS001"), "fa-paper-plane");
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+
+        Assert.Empty(h.Stored("edevlet/belge"));
+    }
+
+    private static void GelenFatura(Harness h)
+    {
+        // An incoming e-invoice as the integrator hands it over, its lines already matched to stock cards.
+        Yaz(h, "edevlet/gelenefatura", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 1, ["uuid"] = "u-1", ["documentId"] = "D1", ["bno"] = "GIB2026000001", ["aciklama"] = "Gelen fatura",
+                ["cari"] = 5, ["vade_tarih"] = DateTime.Today.AddDays(30).ToString("yyyy-MM-ddT00:00:00"),
+                ["invoice"] = new JObject { ["satirlar"] = new JArray { new JObject { ["SatirTutari"] = 100.0, ["vergiTutari"] = 20.0 } } },
+                ["detay"] = new JArray
+                {
+                    new JObject
+                    {
+                        ["a_sira"] = "1", ["a_adi"] = "Vida", ["a_kod"] = "STK001", ["a_erp"] = "STK001", ["a_sid"] = 1, ["a_sbrm"] = 1, ["a_sbrm_text"] = "ADET",
+                        ["a_mik"] = 10, ["a_sbrmmik"] = 10, ["a_fatfiy"] = 10, ["a_kdvor"] = 20, ["a_kdvtut"] = 20, ["a_strtut"] = 100, ["a_strtop"] = 120
+                    }
+                }
+            }
+        });
+    }
+
+    private static IRenderedComponent<TabPageLayout> ErpAktarAc(Harness h)
+    {
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = h.Ctx.Render<TabPageLayout>();
+        tabs.InvokeAsync(() => tabs.Instance.OpenPage<ErpAktar>(("documentId", "D1"), ("uuid", "u-1"), ("fattur", "1"))).GetAwaiter().GetResult();
+        return tabs;
+    }
+
+    [Fact]
+    public async Task J77_incoming_einvoice_is_taken_in_as_an_erp_invoice()
+    {
+        await using var h = await Harness.Start();
+        GelenFatura(h);
+        var tabs = ErpAktarAc(h);
+        tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.Markup));
+
+        // The currency is the one header value the document does not bring.
+        var liste = tabs.FindAll("button[title='Liste']");
+        liste[liste.Count - 1].Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dropdown-item")));
+        tabs.FindAll(".dropdown-item").First().Click();
+
+        Buton(tabs, "fa-save").Click();
+        Evet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("fatura"), f => (string)f["a_bno"] == "GIB2026000001" && (int)f["a_cari_id"] == 5));
+        tabs.WaitForAssertion(() => Assert.Contains("belgebasariylaaktarildi", tabs.Find(".quavinex-toasts").TextContent));
+        Assert.Contains(h.Stored("edevlet/gelenefatura"), g => g["erp_fatura_id"] != null);
+    }
+
+    [Fact]
+    public async Task J77_incoming_einvoice_without_currency_is_refused()
+    {
+        await using var h = await Harness.Start();
+        GelenFatura(h);
+        var tabs = ErpAktarAc(h);
+        tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.Markup));
+
+        Buton(tabs, "fa-save").Click();
+        Evet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains("eksikalanlaridoldurunuz", tabs.Find(".quavinex-toasts").TextContent));
+        Assert.Empty(h.Stored("fatura"));
+    }
+
+    [Fact]
+    public async Task J86_pobol_orders_list_and_transfer_to_invoices()
+    {
+        await using var h = await Harness.Start();
+        // The shop's order list as the stand-in holds it under the route.
+        Yaz(h, "pobol/orderslist", new JArray
+        {
+            new JObject { ["data"] = new JArray { new JObject { ["id"] = "77", ["api_orders_ordercode"] = "PB-77", ["api_orders_name"] = "Can Demir", ["items"] = new JArray() } } }
+        });
+        var tabs = Ac<PobolOrder>(h);
+        Buton(tabs, "fa-magnifying-glass").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("PB-77", tabs.Markup));
+
+        Satir(tabs, "PB-77").QuerySelector("input[type=checkbox]")!.Change(true);
+        Buton(tabs, "fa-file-invoice").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "Gönder"));
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "Gönder").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("fatura"), f => (string)f["api_orders_ordercode"] == "PB-77" && (string)f["kaynak_id"] == "77"));
+    }
+
+    [Fact]
+    public async Task J86_pobol_transfer_without_a_selected_order_says_so()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<PobolOrder>(h);
+
+        Buton(tabs, "fa-file-invoice").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("siparisaktarmakicinsecimyapiniz", tabs.Markup));
+        Assert.Empty(h.Stored("fatura"));
+    }
+
+    [Fact]
+    public async Task J88_turpak_transactions_list_what_the_stand_in_holds()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "turpak/gettransactions", new JArray
+        {
+            new JObject { ["ID"] = "T-901", ["Amount"] = "150", ["user"] = new JObject { ["User"] = "Elif Kaya", ["Email"] = "elif@ornek.local" } }
+        });
+        var tabs = Ac<TurpakTransactions>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains("T-901", tabs.Markup));
+        Assert.Contains("Elif Kaya", tabs.Markup);
+    }
+}
