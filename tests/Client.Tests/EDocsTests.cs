@@ -80,6 +80,7 @@ public class EDocsTests
         await using var h = await Harness.Start();
         Irsaliye(h);
         var tabs = Ac<EIrsaliyeGonder>(h);
+        Buton(tabs, "fa-repeat").Click();
         tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
 
         Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
@@ -92,6 +93,7 @@ public class EDocsTests
 
         // The list comes back with the document's uuid, and viewing it opens the document's tab.
         tabs.WaitForAssertion(() => Assert.Contains(uuid, tabs.Markup));
+        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
         Satir(tabs, "IRS001").QuerySelectorAll("td").Last().DoubleClick();
         tabs.WaitForAssertion(() => Assert.Contains("e-İrsaliye", tabs.Markup));
     }
@@ -107,6 +109,7 @@ public class EDocsTests
             new JObject { ["identifier"] = "1234567890", ["alias"] = "urn:mail:sube@abc", ["title"] = "ABC Ltd" }
         });
         var tabs = Ac<EIrsaliyeGonder>(h);
+        Buton(tabs, "fa-repeat").Click();
         tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
 
         Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
@@ -115,7 +118,8 @@ public class EDocsTests
 
         tabs.WaitForAssertion(() => Assert.Contains("urn:mail:sube@abc", tabs.Markup));
         Assert.Empty(h.Stored("edevlet/belge"));
-        tabs.FindAll("tr").First(r => r.TextContent.Contains("urn:mail:sube@abc")).DoubleClick();
+        tabs.FindAll("tr").First(r => r.TextContent.Contains("urn:mail:sube@abc")).QuerySelector("td")!.Click();
+        tabs.FindAll("button").First(b => b.TextContent.Contains("secimyap")).Click();
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/belge"), b => (string)b["aliciAdresi"] == "urn:mail:sube@abc"));
     }
@@ -126,6 +130,7 @@ public class EDocsTests
         await using var h = await Harness.Start();
         Irsaliye(h);
         var tabs = Ac<EIrsaliyeGonder>(h);
+        Buton(tabs, "fa-repeat").Click();
         tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
 
         Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
@@ -203,6 +208,23 @@ public class EDocsTests
 
         tabs.WaitForAssertion(() => Assert.Contains("eksikalanlaridoldurunuz", tabs.Find(".quavinex-toasts").TextContent));
         Assert.Empty(h.Stored("fatura"));
+    }
+
+    [Fact]
+    public async Task J79_integration_settings_save_the_marketplace_record()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Client.Pages.ETicaret.ETicaretGenel>(h);
+
+        tabs.FindAll(".e-ticaret.card").First(c => c.QuerySelector("img")?.GetAttribute("alt") == "POBOL").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#username")));
+        tabs.Find("#username").Change("pobol-api");
+        tabs.Find("#pas").Change("gizli");
+        tabs.Find("#endPoint").Change("http://127.0.0.1/pobol");
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "kaydet").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("pazaryeri"), p => (string)p["a_kod"] == "POBOL" && (string)p["a_kadi"] == "pobol-api" && (string)p["a_url"] == "http://127.0.0.1/pobol"));
+        tabs.WaitForAssertion(() => Assert.Contains("eticaretayarlarieklendi", tabs.Markup));
     }
 
     [Fact]
