@@ -65,7 +65,7 @@ public class EBelge
                 ["a_tarih"] = Json.Al(k, "a_tarih"),
                 ["a_tuttop"] = Toplam(k),
                 ["a_kid"] = belge?["uuid"],
-                ["irsno"] = Json.Al(k, "a_irsaliye"),
+                ["irsno"] = Json.Al(k, "a_irsaliye") ?? Json.Al(k, "a_bno"),
                 ["Plaka"] = Json.Al(sevk, "Plaka") ?? Json.Al(sevk, "a_plaka"),
                 ["Sevk_Tarih"] = Json.Metin(Json.Al(sevk, "Sevk_Tarih") ?? Json.Al(k, "a_irsaliyetar")),
             });

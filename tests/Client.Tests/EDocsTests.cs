@@ -88,11 +88,10 @@ public class EDocsTests
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/belge"), b => (string)b["fatid"] == "1" && (string)b["belge_no"] == "IRS001"));
-        var uuid = (string)h.Stored("edevlet/belge")[0]["uuid"];
         tabs.WaitForAssertion(() => Assert.Contains("belgerbasariylagonderildi", tabs.Find(".quavinex-toasts").TextContent));
 
-        // The list comes back with the document's uuid, and viewing it opens the document's tab.
-        tabs.WaitForAssertion(() => Assert.Contains(uuid, tabs.Markup));
+        // The list comes back with the row marked as sent, and viewing it opens the document's tab.
+        tabs.WaitForAssertion(() => Assert.Contains("bg-success", Satir(tabs, "IRS001").ClassName));
         Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
         Satir(tabs, "IRS001").QuerySelectorAll("td").Last().DoubleClick();
         tabs.WaitForAssertion(() => Assert.Contains("e-İrsaliye", tabs.Markup));
@@ -182,8 +181,7 @@ public class EDocsTests
         tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.Markup));
 
         // The currency is the one header value the document does not bring.
-        var liste = tabs.FindAll("button[title='Liste']");
-        liste[liste.Count - 1].Click();
+        tabs.FindAll("label").First(l => l.TextContent.Trim() == "faturatipi").ParentElement!.QuerySelector("button[title='Liste']")!.Click();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dropdown-item")));
         tabs.FindAll(".dropdown-item").First().Click();
 
