@@ -49,4 +49,22 @@ public class TurpakAccountingGetTransactionsResponseModel
     public string VIN { get; set; }
     public string VatRatio { get; set; }
     public string kWh { get; set; }
+    public TurpakUserModel user { get; set; }
+}
+
+public class TurpakUserModel
+{
+    public string User { get; set; }
+    public string Name { get; set; }
+    public string Surname { get; set; }
+    public string PhoneNumber { get; set; }
+    public string Email { get; set; }
+    public string Address { get; set; }
+    public string City { get; set; }
+    public string Country { get; set; }
+    public string District { get; set; }
+    public string PostalCode { get; set; }
+    public string TCKN { get; set; }
+    public string TaxNumber { get; set; }
+    public string TaxOffice { get; set; }
 }
