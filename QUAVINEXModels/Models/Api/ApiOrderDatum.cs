@@ -2,6 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class ApiOrderDatum
 {
+    public bool transfer { get; set; }
     public List<PobolModel.ApiOrderItem> items { get; set; }
     public string api_orders_address { get; set; }
     public string api_orders_addressname { get; set; }

@@ -2,6 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class IdeasoftOrderModel
 {
+    public bool? erpAktarildi { get; set; }
     public string createdAt { get; set; }
     public string customerFirstname { get; set; }
     public string customerSurname { get; set; }

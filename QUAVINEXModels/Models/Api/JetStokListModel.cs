@@ -2,6 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class JetStokListModel
 {
+    public int? urun_id { get; set; }
     public StokModel stok { get; set; }
-    public string guncel { get; set; }
+    public int? guncel { get; set; }
 }

@@ -2,6 +2,7 @@ namespace QUAVINEXModels.Models.Api.TurpakModel;
 
 public class TurpakAccountingGetTransactionsResponseModel
 {
+    public bool R1AktarildiMi { get; set; }
     public string ID { get; set; }
     public string UserID { get; set; }
     public string Amount { get; set; }

@@ -2,6 +2,7 @@ namespace QUAVINEXModels.Models.Api.TrendyolModel.TrendyolMarket;
 
 public class TrendyolGoMarketOrderModel
 {
+    public bool r1Aktarim { get; set; }
     public string currencyCode { get; set; }
     public string deliveryModel { get; set; }
     public string estimatedDeliveryEndDate { get; set; }
