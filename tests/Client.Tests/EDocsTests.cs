@@ -226,6 +226,25 @@ public class EDocsTests
     }
 
     [Fact]
+    public async Task J80_ecommerce_orders_show_the_active_integrations_orders()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "POBOL", ["a_adi"] = "POBOL" } });
+        Yaz(h, "pobol/orderslist", new JArray
+        {
+            new JObject { ["data"] = new JArray { new JObject { ["id"] = "78", ["api_orders_ordercode"] = "PB-78", ["api_orders_name"] = "Deniz Ak", ["items"] = new JArray() } } }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.Siparisler.ETicaretSiparisler>(h);
+
+        // The stored integration shows among the active ones; its panel fetches the shop's orders.
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.integration-inactive)[alt='Pobol']")));
+        tabs.Find("img.integration-img[alt='Pobol']").Click();
+        Buton(tabs, "fa-magnifying-glass").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("PB-78", tabs.Markup));
+    }
+
+    [Fact]
     public async Task J86_pobol_orders_list_and_transfer_to_invoices()
     {
         await using var h = await Harness.Start();
