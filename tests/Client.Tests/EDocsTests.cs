@@ -16,7 +16,7 @@ namespace Client.Tests;
 public class EDocsTests
 {
     private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
-        => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+        => tabs.FindAll("button").Last(b => b.QuerySelector("." + ikon) != null);
 
     /// <summary>The screens' buttons follow the user's permissions, which the left menu loads after sign-in.</summary>
     private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
