@@ -19,15 +19,25 @@ public class ETicaret
         ["ideasoft/aktar"] = "siparis"
     };
 
-    private readonly Store store;
+    /// <summary>The marketplace's products made from ERP stock cards (stok_id, urun_id).</summary>
+    public const string PazaryeriUrunleri = "jetstok/urun";
 
-    public ETicaret(Store store)
+    private readonly Store store;
+    private readonly Kayitlar kayitlar;
+
+    public ETicaret(Store store, Kayitlar kayitlar)
     {
         this.store = store;
+        this.kayitlar = kayitlar;
     }
 
     public Cevap Isle(ApiRequest r)
     {
+        var yol = r.Yol.Trim('/');
+        if (yol.Equals("jetstok/stok/list", StringComparison.OrdinalIgnoreCase))
+            return StokListesi(r);
+        if (yol.Equals("jetstok/erpdenjetstokolustur", StringComparison.OrdinalIgnoreCase) && r.Verb == "POST")
+            return UrunOlustur(r);
         if (r.Verb != "POST" || !Aktarimlar.TryGetValue(r.Rota.Yol, out var tablo))
             return null;
 
@@ -84,5 +94,58 @@ public class ETicaret
             return (new JObject(), new List<JObject>());
         var ortak = new JObject(o.Properties().Where(p => p != liste && p.Value is JValue).Select(p => new JProperty(p.Name, p.Value)));
         return (ortak, ((JArray)liste.Value).OfType<JObject>().ToList());
+    }
+
+    /// <summary>The ERP's stock cards for the stock sync, each with the marketplace product made from it (urun_id, guncel 1).</summary>
+    private Cevap StokListesi(ApiRequest r)
+    {
+        var urunler = store.Kayitlar(PazaryeriUrunleri).OfType<JObject>().ToList();
+        var satirlar = new JArray();
+        foreach (var stok in store.Kayitlar("stok").OfType<JObject>())
+        {
+            var id = Json.Metin(Json.Al(stok, Json.IdAnahtari(stok) ?? "id"));
+            var urun = urunler.FirstOrDefault(u => Json.Metin(u["stok_id"]) == id);
+            satirlar.Add(new JObject
+            {
+                ["stok"] = stok.DeepClone(),
+                ["urun_id"] = urun?["urun_id"],
+                ["guncel"] = urun == null ? 0 : 1
+            });
+        }
+        return kayitlar.Sayfali(r, satirlar, null);
+    }
+
+    /// <summary>Makes (or refreshes) a marketplace product from each posted stock card id.</summary>
+    private Cevap UrunOlustur(ApiRequest r)
+    {
+        var idler = r.Govde is JArray a ? a.Select(Json.Metin).Where(x => !string.IsNullOrEmpty(x)).ToList() : new List<string>();
+        if (idler.Count == 0)
+            return Cevap.Hata("stokseciniz");
+        var stoklar = store.Kayitlar("stok").OfType<JObject>().ToList();
+        var sonuclar = new JArray();
+        store.Degistir(PazaryeriUrunleri, l =>
+        {
+            foreach (var id in idler)
+            {
+                var stok = stoklar.FirstOrDefault(s => Json.Metin(Json.Al(s, Json.IdAnahtari(s) ?? "id")) == id);
+                if (stok == null)
+                {
+                    sonuclar.Add(new JObject { ["durum"] = false, ["message"] = id + " stokbulunamadi" });
+                    continue;
+                }
+                var urun = l.OfType<JObject>().FirstOrDefault(u => Json.Metin(u["stok_id"]) == id);
+                if (urun == null)
+                {
+                    urun = new JObject { ["urun_id"] = Kayitlar.YeniId(l, "urun_id"), ["stok_id"] = Json.Al(stok, Json.IdAnahtari(stok) ?? "id") };
+                    l.Add(urun);
+                }
+                urun["kod"] = Json.Al(stok, "kod") ?? Json.Al(stok, "a_kod");
+                urun["adi"] = Json.Al(stok, "adi") ?? Json.Al(stok, "a_adi");
+                urun["tarih"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
+                sonuclar.Add(new JObject { ["durum"] = true, ["message"] = Json.Metin(urun["kod"]) });
+            }
+            return 0;
+        });
+        return Cevap.Tamam(r, sonuclar);
     }
 }

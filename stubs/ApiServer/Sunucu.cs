@@ -36,7 +36,7 @@ public class Sunucu
         ozel = new Ozel(store, kayitlar, raporlar);
         stokEnvanter = new StokEnvanter(store);
         eBelge = new EBelge(store, kayitlar);
-        eTicaret = new ETicaret(store);
+        eTicaret = new ETicaret(store, kayitlar);
     }
 
     public async Task Calistir(HttpContext ctx)

@@ -245,6 +245,29 @@ public class EDocsTests
     }
 
     [Fact]
+    public async Task J82_stock_sync_makes_marketplace_products_of_the_selected_stock_cards()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "JTSTK", ["a_adi"] = "JTSTK" } });
+        Yaz(h, "stok", new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET" },
+            new JObject { ["id"] = 2, ["kod"] = "STK002", ["adi"] = "Somun", ["a_birim"] = "ADET" }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.StokAktarim.ETicaretStokAktarim>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img[alt='QUAVINEX Pazaryeri']")));
+        tabs.Find("img.integration-img[alt='QUAVINEX Pazaryeri']").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("STK002", tabs.Markup));
+
+        Satir(tabs, "STK002").QuerySelector("input[type=checkbox]")!.Change(true);
+        Buton(tabs, "fa-code-compare").Click();
+        Evet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("jetstok/urun"), u => (int)u["stok_id"] == 2));
+        Assert.DoesNotContain(h.Stored("jetstok/urun"), u => (int)u["stok_id"] == 1);
+    }
+
+    [Fact]
     public async Task J86_pobol_orders_list_and_transfer_to_invoices()
     {
         await using var h = await Harness.Start();
