@@ -22,6 +22,7 @@ public class Sunucu
     private readonly StokEnvanter stokEnvanter;
     private readonly KasaHareketleri kasaHareketleri;
     private readonly EBelge eBelge;
+    private readonly ETicaret eTicaret;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -37,6 +38,7 @@ public class Sunucu
         stokEnvanter = new StokEnvanter(store);
         kasaHareketleri = new KasaHareketleri(store, kayitlar);
         eBelge = new EBelge(store, kayitlar);
+        eTicaret = new ETicaret(store, kayitlar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -111,6 +113,9 @@ public class Sunucu
 
         if (r.Yol.StartsWith("api/bi/", StringComparison.OrdinalIgnoreCase))
             return raporlar.Isle(r, r.Yol);
+
+        if (eTicaret.Isle(r) is Cevap aktarim)
+            return aktarim;
 
         switch (c)
         {

@@ -1,0 +1,151 @@
+// Stand-in for the ERP's backend API (not the real server): the routes that take marketplace orders
+// and transactions into ERP documents. The marketplaces themselves are outside servers: their lists
+// are the rows stored under their routes (the generic rules); a transfer turns each posted order into
+// a document record of the store and answers one result per order.
+using Newtonsoft.Json.Linq;
+
+namespace ApiServer;
+
+public class ETicaret
+{
+    /// <summary>The transfer routes and the document table each one writes (invoices or orders).</summary>
+    private static readonly Dictionary<string, string> Aktarimlar = new(StringComparer.OrdinalIgnoreCase)
+    {
+        ["pobol/pobolordertor1"] = "fatura",
+        ["ticimax/importbelge"] = "fatura",
+        ["turpak/turpakfatura"] = "fatura",
+        ["jetstok/jetstoksiparis"] = "siparis",
+        ["trendyolmarket/trendyolmarketsiparis"] = "siparis",
+        ["ideasoft/aktar"] = "siparis"
+    };
+
+    /// <summary>The marketplace's products made from ERP stock cards (stok_id, urun_id).</summary>
+    public const string PazaryeriUrunleri = "jetstok/urun";
+
+    private readonly Store store;
+    private readonly Kayitlar kayitlar;
+
+    public ETicaret(Store store, Kayitlar kayitlar)
+    {
+        this.store = store;
+        this.kayitlar = kayitlar;
+    }
+
+    public Cevap Isle(ApiRequest r)
+    {
+        var yol = r.Yol.Trim('/');
+        if (yol.Equals("jetstok/stok/list", StringComparison.OrdinalIgnoreCase))
+            return StokListesi(r);
+        if (yol.Equals("jetstok/erpdenjetstokolustur", StringComparison.OrdinalIgnoreCase) && r.Verb == "POST")
+            return UrunOlustur(r);
+        if (r.Verb != "POST" || !Aktarimlar.TryGetValue(r.Rota.Yol, out var tablo))
+            return null;
+
+        var (ortak, kalemler) = Kalemler(r.Govde);
+        if (kalemler.Count == 0)
+            return Cevap.Hata("aktarilacakkayitbulunamadi");
+
+        var sonuclar = new JArray();
+        store.Degistir(tablo, l =>
+        {
+            foreach (var k in kalemler)
+            {
+                var kayit = (JObject)k.DeepClone();
+                foreach (var p in ortak.Properties())
+                    if (kayit.Property(p.Name, StringComparison.OrdinalIgnoreCase) == null)
+                        kayit[p.Name] = p.Value.DeepClone();
+                var kaynakId = Json.Metin(kayit.Properties().FirstOrDefault(p => p.Name.Equals("id", StringComparison.OrdinalIgnoreCase) || p.Name.Equals("a_id", StringComparison.OrdinalIgnoreCase) || p.Name.EndsWith("id", StringComparison.OrdinalIgnoreCase))?.Value);
+                foreach (var ad in new[] { "id", "a_id" })
+                    kayit.Property(ad, StringComparison.OrdinalIgnoreCase)?.Remove();
+                var yeniId = Kayitlar.YeniId(l, "a_id");
+                kayit["a_id"] = yeniId;
+                kayit["kaynak"] = r.Rota.Yol;
+                kayit["kaynak_id"] = kaynakId;
+                kayit["a_tarih"] ??= DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
+                l.Add(kayit);
+                var mesaj = tablo + " " + yeniId;
+                sonuclar.Add(new JObject
+                {
+                    ["durum"] = true,
+                    ["aktarim"] = true,
+                    ["message"] = mesaj,
+                    ["mesaj"] = mesaj,
+                    ["ack"] = mesaj,
+                    ["sid"] = yeniId
+                });
+            }
+            return 0;
+        });
+
+        if (r.Rota.Sekil == "string")
+            return Cevap.Tamam(r, sonuclar.Count.ToString());
+        return Cevap.Tamam(r, sonuclar);
+    }
+
+    /// <summary>The posted orders: the body itself when it is a list, else its first list of objects (order_list, ...), with the body's other values.</summary>
+    private static (JObject ortak, List<JObject> kalemler) Kalemler(JToken govde)
+    {
+        if (govde is JArray dizi)
+            return (new JObject(), dizi.OfType<JObject>().ToList());
+        if (govde is not JObject o)
+            return (new JObject(), new List<JObject>());
+        var liste = o.Properties().FirstOrDefault(p => p.Value is JArray a && a.Count > 0 && a.All(x => x is JObject));
+        if (liste == null)
+            return (new JObject(), new List<JObject>());
+        var ortak = new JObject(o.Properties().Where(p => p != liste && p.Value is JValue).Select(p => new JProperty(p.Name, p.Value)));
+        return (ortak, ((JArray)liste.Value).OfType<JObject>().ToList());
+    }
+
+    /// <summary>The ERP's stock cards for the stock sync, each with the marketplace product made from it (urun_id, guncel 1).</summary>
+    private Cevap StokListesi(ApiRequest r)
+    {
+        var urunler = store.Kayitlar(PazaryeriUrunleri).OfType<JObject>().ToList();
+        var satirlar = new JArray();
+        foreach (var stok in store.Kayitlar("stok").OfType<JObject>())
+        {
+            var id = Json.Metin(Json.Al(stok, Json.IdAnahtari(stok) ?? "id"));
+            var urun = urunler.FirstOrDefault(u => Json.Metin(u["stok_id"]) == id);
+            satirlar.Add(new JObject
+            {
+                ["stok"] = stok.DeepClone(),
+                ["urun_id"] = urun?["urun_id"],
+                ["guncel"] = urun == null ? 0 : 1
+            });
+        }
+        return kayitlar.Sayfali(r, satirlar, null);
+    }
+
+    /// <summary>Makes (or refreshes) a marketplace product from each posted stock card id.</summary>
+    private Cevap UrunOlustur(ApiRequest r)
+    {
+        var idler = r.Govde is JArray a ? a.Select(Json.Metin).Where(x => !string.IsNullOrEmpty(x)).ToList() : new List<string>();
+        if (idler.Count == 0)
+            return Cevap.Hata("stokseciniz");
+        var stoklar = store.Kayitlar("stok").OfType<JObject>().ToList();
+        var sonuclar = new JArray();
+        store.Degistir(PazaryeriUrunleri, l =>
+        {
+            foreach (var id in idler)
+            {
+                var stok = stoklar.FirstOrDefault(s => Json.Metin(Json.Al(s, Json.IdAnahtari(s) ?? "id")) == id);
+                if (stok == null)
+                {
+                    sonuclar.Add(new JObject { ["durum"] = false, ["message"] = id + " stokbulunamadi" });
+                    continue;
+                }
+                var urun = l.OfType<JObject>().FirstOrDefault(u => Json.Metin(u["stok_id"]) == id);
+                if (urun == null)
+                {
+                    urun = new JObject { ["urun_id"] = Kayitlar.YeniId(l, "urun_id"), ["stok_id"] = Json.Al(stok, Json.IdAnahtari(stok) ?? "id") };
+                    l.Add(urun);
+                }
+                urun["kod"] = Json.Al(stok, "kod") ?? Json.Al(stok, "a_kod");
+                urun["adi"] = Json.Al(stok, "adi") ?? Json.Al(stok, "a_adi");
+                urun["tarih"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
+                sonuclar.Add(new JObject { ["durum"] = true, ["message"] = Json.Metin(urun["kod"]) });
+            }
+            return 0;
+        });
+        return Cevap.Tamam(r, sonuclar);
+    }
+}
