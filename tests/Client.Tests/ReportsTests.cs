@@ -185,4 +185,35 @@ public class ReportsTests
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".d-md-block .ultra-chart-card")));
         Assert.Contains("Ege Tekstil", tabs.Find(".d-md-block .ultra-chart-card").TextContent);
     }
+
+    [Fact]
+    public async Task J68_mobile_view_applies_its_own_filters_and_lists_the_orders_as_cards()
+    {
+        await using var h = await Harness.Start();
+        Subeler(h);
+        Satirlar(h, "SatisSiparisleriRaporu",
+            new JObject { ["CariAdi"] = "Ege Tekstil", ["SiparisTarihi"] = Bugun, ["SiparisTutari"] = 500, ["SubeId"] = 1 },
+            new JObject { ["CariAdi"] = "Marmara Yapı", ["SiparisTarihi"] = Bugun, ["SiparisTutari"] = 900, ["SubeId"] = 2 });
+        var tabs = h.Open<SatisSiparisleriRaporu>();
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".d-md-none .sales-card").Count));
+
+        tabs.FindAll(".d-md-none .form-check").First(c => c.TextContent.Trim() == "Kadıköy").QuerySelector("input")!.Change(true);
+        tabs.FindAll(".d-md-none button.btn-primary").First(b => b.TextContent.Trim() == "Uygula").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".d-md-none .sales-card")));
+        Assert.Contains("Marmara Yapı", tabs.Find(".d-md-none .sales-card").TextContent);
+    }
+
+    [Fact]
+    public async Task J55_cheque_report_mobile_view_draws_its_filters_and_the_cheque_cards()
+    {
+        await using var h = await Harness.Start();
+        Satirlar(h, "CekSenetDurumRaporu",
+            new JObject { ["Cari"] = "Kaya İnşaat", ["Tutar"] = 1500, ["TanzimTarihi"] = Bugun, ["VadeTarihi"] = Bugun, ["durumId"] = 1 });
+        var tabs = h.Open<CekSenetDurumRaporu>();
+
+        tabs.WaitForAssertion(() => Assert.Contains("Kaya İnşaat", tabs.Find(".d-md-none").TextContent));
+        Assert.Equal(6, tabs.FindAll(".d-md-none .quavinex-filter-item").Count);
+        Assert.Contains("1,500.00", tabs.Find(".d-md-none").TextContent);
+    }
 }
