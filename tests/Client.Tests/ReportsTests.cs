@@ -216,4 +216,20 @@ public class ReportsTests
         Assert.Equal(6, tabs.FindAll(".d-md-none .quavinex-filter-item").Count);
         Assert.Contains("1,500.00", tabs.Find(".d-md-none").TextContent);
     }
+
+    [Fact]
+    public async Task J66_purchase_orders_footer_refreshes_from_the_stand_in_and_closes_the_tab()
+    {
+        await using var h = await Harness.Start();
+        Satirlar(h, "AlisSiparisleriRaporu", new JObject { ["Sube"] = "Merkez", ["SubeId"] = 1, ["GenelTutar"] = 1111, ["Tarih"] = Bugun });
+        var tabs = h.Open<AlisSiparisleriRaporu>();
+        tabs.WaitForAssertion(() => Assert.Contains("1111", tabs.Markup));
+
+        Satirlar(h, "AlisSiparisleriRaporu", new JObject { ["Sube"] = "Merkez", ["SubeId"] = 1, ["GenelTutar"] = 2222, ["Tarih"] = Bugun });
+        tabs.Find("button[title='yenile']").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("2222", tabs.Markup));
+
+        tabs.Find("button[title='kapat']").Click();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-title")));
+    }
 }
