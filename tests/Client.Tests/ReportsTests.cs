@@ -160,6 +160,9 @@ public class ReportsTests
         tabs.WaitForAssertion(() => Assert.Contains("1,300.00", tabs.Markup));
         Assert.Contains("250.50", tabs.Markup);
 
+        tabs.FindAll(".d-md-none .view-toggle-btn").First(b => b.QuerySelector("i.la-chart-pie") != null).Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".d-md-none .dxbl-pie-chart")));
+
         await using var bos = await Harness.Start();
         var bosTabs = bos.Open<TahsilatDurumu>();
         bosTabs.WaitForAssertion(() => Assert.NotEmpty(bosTabs.FindAll(".d-md-block .dxbl-grid-empty-data")));
