@@ -8,7 +8,7 @@ using Microsoft.AspNetCore.Components.Forms;
 
 namespace Client.Components.InputGroups
 {
-    public partial class QUAVINEXInput<TInput> : ComponentBase
+    public partial class QUAVINEXInput<TInput> : ComponentBase, IDisposable
     {
         private ElementReference girdi;
 
@@ -238,10 +238,43 @@ namespace Client.Components.InputGroups
         /// </summary>
         private void AlanDegistiBildir()
         {
-            var ifade = ValueExpression ?? For;
-            if (CascadedEditContext == null || ifade == null) return;
-            try { CascadedEditContext.NotifyFieldChanged(FieldIdentifier.Create(ifade)); }
-            catch (ArgumentException) { }
+            if (Alan is FieldIdentifier alan)
+                CascadedEditContext.NotifyFieldChanged(alan);
+        }
+
+        private FieldIdentifier? Alan
+        {
+            get
+            {
+                var ifade = ValueExpression ?? For;
+                if (CascadedEditContext == null || ifade == null) return null;
+                try { return FieldIdentifier.Create(ifade); }
+                catch (ArgumentException) { return null; }
+            }
+        }
+
+        /// <summary>The form's validation messages for the bound field, shown under the input.</summary>
+        private IEnumerable<string> DogrulamaMesajlari
+            => Alan is FieldIdentifier alan ? CascadedEditContext.GetValidationMessages(alan) : Enumerable.Empty<string>();
+
+        private EditContext dinlenenForm;
+
+        protected override void OnParametersSet()
+        {
+            if (!ReferenceEquals(dinlenenForm, CascadedEditContext))
+            {
+                if (dinlenenForm != null) dinlenenForm.OnValidationStateChanged -= DogrulamaDegisti;
+                dinlenenForm = CascadedEditContext;
+                if (dinlenenForm != null) dinlenenForm.OnValidationStateChanged += DogrulamaDegisti;
+            }
+            base.OnParametersSet();
+        }
+
+        private void DogrulamaDegisti(object sender, ValidationStateChangedEventArgs e) => InvokeAsync(StateHasChanged);
+
+        public void Dispose()
+        {
+            if (dinlenenForm != null) dinlenenForm.OnValidationStateChanged -= DogrulamaDegisti;
         }
 
         private bool Cevir(string metin, out TInput sonuc)

@@ -24,10 +24,11 @@ public class StockTests
     /// </summary>
     private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
     {
-        var tabs = h.Open<T>();
-        h.Ctx.Render<LeftMenu>();
-        tabs.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
-        tabs.Render();
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = h.Ctx.Render<TabPageLayout>();
+        tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123))).GetAwaiter().GetResult();
         return tabs;
     }
 
@@ -112,7 +113,7 @@ public class StockTests
         Girdi(tabs, "kodu").Change("");
 
         tabs.WaitForAssertion(() => Assert.True(Buton(tabs, "fa-save").HasAttribute("disabled")));
-        Assert.Contains("invalid", Girdi(tabs, "kodu").ParentElement!.OuterHtml);
+        Assert.Contains("Kod boş olamaz.", Girdi(tabs, "kodu").ParentElement!.TextContent);
         Assert.DoesNotContain(h.Stored("stok"), s => (string)s["adi"] == "Kodsuz");
     }
 
