@@ -133,7 +133,7 @@ namespace Client.Pages.Stok.MasrafKart
         /// <summary>
         /// Model nesnesi, masraf kartlarını temsil eden veri setini içerir.
         /// </summary>
-        protected virtual BYMModels.Models.Api.StokInsertModel ModelObjectStok { get; set; } = new BYMModels.Models.Api.StokInsertModel();
+        protected virtual QUAVINEXModels.Models.Api.StokInsertModel ModelObjectStok { get; set; } = new QUAVINEXModels.Models.Api.StokInsertModel();
 
         /// <summary>
         /// "Genel Tanımlar" sekmesi için benzersiz bir GUID.
@@ -314,7 +314,7 @@ namespace Client.Pages.Stok.MasrafKart
             // hide one of them. Both bind the same model, so state is shared.
             builder.AddAttribute(3, "class", "d-block d-md-none");
             builder.OpenComponent<StokKartMobil>(4);
-            builder.AddComponentParameter(5, "OnItemClick", EventCallback.Factory.Create<(string, BYMModels.Models.Api.StokModel)>(this, HandleItemClick));
+            builder.AddComponentParameter(5, "OnItemClick", EventCallback.Factory.Create<(string, QUAVINEXModels.Models.Api.StokModel)>(this, HandleItemClick));
             builder.AddComponentParameter(6, "MasrafPage", this);
             // This passes the current stok reference. When OnCreatingPage replaces it, the next
             // render hands over the new object.
@@ -323,7 +323,7 @@ namespace Client.Pages.Stok.MasrafKart
             // updates.
             builder.AddComponentParameter(8, "IsFormValid", isFormValid);
             builder.AddComponentParameter(9, "BirimData", Masraf_Birim);
-            builder.AddComponentParameter(10, "BirimDataChanged", EventCallback.Factory.Create<List<BYMModels.Models.Api.StokBirimListModel>>(this, value => Masraf_Birim = value));
+            builder.AddComponentParameter(10, "BirimDataChanged", EventCallback.Factory.Create<List<QUAVINEXModels.Models.Api.StokBirimListModel>>(this, value => Masraf_Birim = value));
             builder.AddComponentReferenceCapture(11, value => stokKartMobil = (StokKartMobil)value);
             builder.CloseComponent();
             builder.CloseElement();
@@ -587,7 +587,7 @@ namespace Client.Pages.Stok.MasrafKart
                         // The Birim tab and the mobile component share this list through the same
                         // callback, so unit edits made in either view reach the save.
                         paneBuilder.AddComponentParameter(178, "BirimData", Masraf_Birim);
-                        paneBuilder.AddComponentParameter(179, "BirimDataChanged", EventCallback.Factory.Create<List<BYMModels.Models.Api.StokBirimListModel>>(this, value => Masraf_Birim = value));
+                        paneBuilder.AddComponentParameter(179, "BirimDataChanged", EventCallback.Factory.Create<List<QUAVINEXModels.Models.Api.StokBirimListModel>>(this, value => Masraf_Birim = value));
                         paneBuilder.CloseComponent();
                     }
                     paneBuilder.CloseElement();
@@ -626,10 +626,10 @@ namespace Client.Pages.Stok.MasrafKart
         /// Keys come from the mobile component. "info" uses the item it passes, not
         /// ModelObjectStok, and unknown keys only raise an error toast.
         /// </summary>
-        private async Task HandleItemClick((string key, BYMModels.Models.Api.StokModel item) e)
+        private async Task HandleItemClick((string key, QUAVINEXModels.Models.Api.StokModel item) e)
         {
             string key = e.key;
-            BYMModels.Models.Api.StokModel item = e.item;
+            QUAVINEXModels.Models.Api.StokModel item = e.item;
             switch (key)
             {
                 case "save":
@@ -657,7 +657,7 @@ namespace Client.Pages.Stok.MasrafKart
         /// This stays null until the Birim tab or the mobile component writes it back through
         /// BirimDataChanged, and it is sent as-is in birim_listesi.
         /// </summary>
-        public List<BYMModels.Models.Api.StokBirimListModel> Masraf_Birim { get; set; }
+        public List<QUAVINEXModels.Models.Api.StokBirimListModel> Masraf_Birim { get; set; }
         #endregion
 
         #region Base Save Methods
@@ -790,14 +790,14 @@ namespace Client.Pages.Stok.MasrafKart
                 // message.
                 _ = Task.Run(() =>
                 {
-                    RequestResultModel<BYMModels.Models.Api.StokModel> res = Api.Send<BYMModels.Models.Api.StokModel>(EndPoints.StokGet, ("id", id!));
+                    RequestResultModel<QUAVINEXModels.Models.Api.StokModel> res = Api.Send<QUAVINEXModels.Models.Api.StokModel>(EndPoints.StokGet, ("id", id!));
                     if (res.Status == System.Net.HttpStatusCode.OK)
                     {
                         if (res.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
                         {
                             // A success reply with a null ICERIK still replaces the model, with a
                             // blank StokModel.
-                            BYMModels.Models.Api.StokModel stok = res.Response.ICERIK ?? new BYMModels.Models.Api.StokModel();
+                            QUAVINEXModels.Models.Api.StokModel stok = res.Response.ICERIK ?? new QUAVINEXModels.Models.Api.StokModel();
                             ModelObjectStok.stok = stok;
                             // Validation is rerun against the loaded record so required-field
                             // messages match it. The render is then marshalled back with
