@@ -59,6 +59,13 @@ public class StockTests
         tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains(stok)).Click();
     }
 
+    /// <summary>The texts of every open screen's toasts.</summary>
+    private static string Uyarilar(IRenderedComponent<TabPageLayout> tabs)
+        => string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent));
+
+    private static IElement Hucre(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.FindAll("tr.dxbl-grid-data-row td").First(td => td.TextContent.Trim() == metin);
+
     private static IElement Girdi(IRenderedComponent<TabPageLayout> tabs, string etiket)
         => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input, textarea, select")!;
 
@@ -117,12 +124,12 @@ public class StockTests
         Assert.DoesNotContain(h.Stored("stok"), s => (string)s["adi"] == "Kodsuz");
     }
 
-    private static async Task KartKaydedilirVeListelenir<TKart, TListe>(string ad, string tur)
+    private static async Task KartKaydedilirVeListelenir<TKart, TListe>(string kodEtiketi, string ad, string tur)
     {
         await using var h = await Harness.Start();
         Birimler(h);
         var tabs = Ac<TKart>(h);
-        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, kodEtiketi).GetAttribute("value"))));
 
         Girdi(tabs, "adi").Change(ad);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "SAAT"));
@@ -139,13 +146,13 @@ public class StockTests
     }
 
     [Fact]
-    public Task Service_card_is_stored_as_a_service_and_listed() => KartKaydedilirVeListelenir<Hizmet, HizmetAra>("Montaj", "5");
+    public Task Service_card_is_stored_as_a_service_and_listed() => KartKaydedilirVeListelenir<Hizmet, HizmetAra>("kod", "Montaj", "5");
 
     [Fact]
-    public Task Expense_card_is_stored_as_an_expense_and_listed() => KartKaydedilirVeListelenir<Masraf, MasrafAra>("Kargo", "7");
+    public Task Expense_card_is_stored_as_an_expense_and_listed() => KartKaydedilirVeListelenir<Masraf, MasrafAra>("kodu", "Kargo", "7");
 
     [Fact]
-    public Task Subscription_card_is_stored_as_a_subscription_and_listed() => KartKaydedilirVeListelenir<AbonelikTanimi, AbonelikTanimlari>("Bakım Aboneliği", "12");
+    public Task Subscription_card_is_stored_as_a_subscription_and_listed() => KartKaydedilirVeListelenir<AbonelikTanimi, AbonelikTanimlari>("kod", "Bakım Aboneliği", "12");
 
     [Fact]
     public async Task Unit_is_added_and_an_empty_name_is_refused()
@@ -157,7 +164,7 @@ public class StockTests
 
         tabs.FindAll("button").First(b => b.TextContent.Trim() == "birimekle").Click();
         tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("Geçerli bir birim adı giriniz.", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains("Geçerli bir birim adı giriniz.", Uyarilar(tabs)));
         Assert.Equal(2, h.Stored("stokbirim").Count);
 
         Girdi(tabs, "adi").Change("KOLI");
@@ -174,11 +181,11 @@ public class StockTests
         var tabs = Ac<HizliFiyatBilgiDegisikligi>(h);
         tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.Markup));
 
-        var satir = tabs.FindAll("tr").First(r => r.TextContent.Contains("STK001"));
-        satir.DoubleClick();
+        Hucre(tabs, "STK001").DoubleClick();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr input")));
         tabs.FindAll("tr input").First(i => i.GetAttribute("value") == "4").Change("5.75");
-        tabs.FindAll("button").First(b => b.TextContent.Trim().Equals("kaydet", StringComparison.OrdinalIgnoreCase)).Click();
+        // Opening another row for editing ends the edited one, which saves it.
+        Hucre(tabs, "STK002").DoubleClick();
 
         tabs.WaitForAssertion(() => Assert.Equal(5.75, (double)h.Stored("stok").First(s => (string)s["kod"] == "STK001")["a_sfiyat"]!));
     }
@@ -223,12 +230,14 @@ public class StockTests
     {
         await using var h = await Harness.Start();
         var tabs = Ac<Depo>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Merkez Depo", tabs.Markup));
 
         Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#depo-adi")));
         tabs.Find("#depo-adi").Change("Kodsuz Depo");
         tabs.FindAll("button").First(b => b.TextContent.Trim().Equals("kaydet", StringComparison.OrdinalIgnoreCase)).Click();
 
-        tabs.WaitForAssertion(() => Assert.Contains("kodveadibosolamaz", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains("kodveadibosolamaz", Uyarilar(tabs)));
         Assert.DoesNotContain(h.Stored("ambar"), a => (string)a["adi"] == "Kodsuz Depo");
     }
 
@@ -240,7 +249,7 @@ public class StockTests
         var tabs = Ac<StokAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("STK002", tabs.Markup));
 
-        tabs.FindAll("tr").First(r => r.TextContent.Contains("STK002")).Click();
+        Hucre(tabs, "STK002").Click();
         Buton(tabs, "fa-trash-alt").Click();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox")));
         tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
@@ -284,11 +293,11 @@ public class StockTests
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
 
         Buton(tabs, "fa-save").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("deposeciniz", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains("deposeciniz", Uyarilar(tabs)));
 
         DepoSec(tabs, 0, "Merkez Depo");
         Buton(tabs, "fa-save").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("stokvemiktarbosolamaz", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains("stokvemiktarbosolamaz", Uyarilar(tabs)));
         Assert.Empty(h.Stored("stokislem"));
     }
 
@@ -311,7 +320,7 @@ public class StockTests
         StokSec(tabs, "Somun");
         tabs.Find(".satir-miktar").Change("3");
         Buton(tabs, "fa-save").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("cikisvegirisdeposuayniolamaz", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains("cikisvegirisdeposuayniolamaz", Uyarilar(tabs)));
         Assert.Empty(h.Stored("ambar/depotransferfisi"));
 
         tabs.FindAll("button[title='Temizle']")[1].Click();
