@@ -155,6 +155,34 @@ public class StockTests
     public Task Subscription_card_is_stored_as_a_subscription_and_listed() => KartKaydedilirVeListelenir<AbonelikTanimi, AbonelikTanimlari>("kod", "Bakım Aboneliği", "12");
 
     [Fact]
+    public async Task Stock_group_is_added_under_its_upper_groups()
+    {
+        await using var h = await Harness.Start();
+        void Yaz(string tablo, JObject kayit) => File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), new JArray { kayit }.ToString());
+        Yaz("stoktur_stoktur", new JObject { ["a_id"] = 1, ["a_kod"] = "G1", ["a_adi"] = "Hırdavat", ["a_akpas"] = 1 });
+        Yaz("stoktur_stoktur1", new JObject { ["a_id"] = 1, ["a_gid"] = 1, ["a_kod"] = "G11", ["a_adi"] = "Bağlantı", ["a_akpas"] = 1 });
+        Yaz("stoktur_stoktur2", new JObject { ["a_id"] = 1, ["a_gid"] = 1, ["a_gid1"] = 1, ["a_kod"] = "G111", ["a_adi"] = "Vidalar", ["a_akpas"] = 1 });
+        var tabs = Ac<Client.Pages.StokGrupList>(h);
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "Hırdavat"));
+        Girdi(tabs, "kod").Change("G1111");
+        Girdi(tabs, "adi").Change("Sunta Vidası");
+        Girdi(tabs, "ustgrup").Change("1");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "Bağlantı"));
+        Girdi(tabs, "ustgrup 2").Change("1");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "Vidalar"));
+        Girdi(tabs, "ustgrup 3").Change("1");
+        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stoktur/stoktur3"), g => (string)g["a_kod"] == "G1111"));
+        var grup = (JObject)h.Stored("stoktur/stoktur3").First(g => (string)g["a_kod"] == "G1111");
+        Assert.Equal("Sunta Vidası", (string)grup["a_adi"]);
+        Assert.Equal(1, (int)grup["a_gid2"]);
+        tabs.WaitForAssertion(() => Assert.Contains("Grup başarıyla eklendi.", Uyarilar(tabs)));
+    }
+
+    [Fact]
     public async Task Unit_is_added_and_an_empty_name_is_refused()
     {
         await using var h = await Harness.Start();

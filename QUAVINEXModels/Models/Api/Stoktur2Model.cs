@@ -6,7 +6,7 @@ public class Stoktur2Model
     public int? a_akpas { get; set; }
     public int a_gid { get; set; }
     public int a_gid1 { get; set; }
-    public int? a_id { get; set; }
+    public int a_id { get; set; }
     public int? a_bloke { get; set; }
     public string a_kod { get; set; }
 }

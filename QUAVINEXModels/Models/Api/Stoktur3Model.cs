@@ -7,7 +7,7 @@ public class Stoktur3Model
     public int a_gid { get; set; }
     public int a_gid1 { get; set; }
     public int a_gid2 { get; set; }
-    public int? a_id { get; set; }
+    public int a_id { get; set; }
     public int? a_bloke { get; set; }
     public string a_kod { get; set; }
 }
