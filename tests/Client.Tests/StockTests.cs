@@ -183,6 +183,26 @@ public class StockTests
     }
 
     [Fact]
+    public async Task Stock_receipt_list_shows_the_slips_and_opens_a_new_receipt()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "stokislem.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["belge_no"] = "GF-9", ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd"),
+                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 3 } } }
+        }.ToString());
+        var tabs = Ac<StokGirisIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("GF-9", tabs.Markup));
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("a, button, li, span"), e => e.TextContent.Trim() == "malgirisi"));
+        tabs.FindAll("a, button, li, span").Last(e => e.TextContent.Trim() == "malgirisi").Click();
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
+    }
+
+    [Fact]
     public async Task Unit_is_added_and_an_empty_name_is_refused()
     {
         await using var h = await Harness.Start();
