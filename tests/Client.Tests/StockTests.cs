@@ -203,6 +203,24 @@ public class StockTests
     }
 
     [Fact]
+    public async Task Warehouse_transfer_list_shows_the_slips_and_opens_a_new_transfer()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "ambar_depotransferfisi.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["belge_no"] = "DT-7", ["cikis_depo_id"] = 1, ["giris_depo_id"] = 2, ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd"),
+                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 2, ["miktar"] = 5 } } }
+        }.ToString());
+        var tabs = Ac<DepoTransferFisi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("DT-7", tabs.Markup));
+
+        Buton(tabs, "fa-plus").Click();
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#depotransfer-satirlar")));
+    }
+
+    [Fact]
     public async Task Unit_is_added_and_an_empty_name_is_refused()
     {
         await using var h = await Harness.Start();
