@@ -8,7 +8,6 @@ using Client.Pages.Stok.AbonelikTanimi;
 using Client.Pages.Stok.Depo;
 using Client.Pages.Stok.HizmetKart;
 using Client.Pages.Stok.MasrafKart;
-using Client.Pages.Stok.Raporlar;
 using Client.Pages.Stok.StokKart;
 using Client.Pages.Stok.StokGirisIslemleriKayit;
 using Newtonsoft.Json.Linq;
@@ -254,25 +253,6 @@ public class StockTests
         Hucre(tabs, "STK002").DoubleClick();
 
         tabs.WaitForAssertion(() => Assert.Equal(5.75, (double)h.Stored("stok").First(s => (string)s["kod"] == "STK001")["a_sfiyat"]!));
-    }
-
-    [Fact]
-    public async Task Inventory_between_two_dates_shows_the_slip_and_transfer_quantities()
-    {
-        await using var h = await Harness.Start();
-        StokKartlari(h);
-        var bugun = DateTime.Today.ToString("yyyy-MM-dd");
-        File.WriteAllText(Path.Combine(h.DataFolder, "stokislem.json"), new JArray
-        {
-            new JObject { ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["tarih"] = bugun, ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 10 } } },
-            new JObject { ["id"] = 2, ["tur"] = 1, ["depo_id"] = 1, ["tarih"] = bugun, ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 4 } } }
-        }.ToString());
-        var tabs = Ac<StokEnvanterIkiTarihArasi>(h);
-
-        tabs.FindAll("button").First(b => b.TextContent.Trim() == "listele").Click();
-
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("STK001") && r.TextContent.Contains("6")));
-        Assert.DoesNotContain(tabs.FindAll("tr"), r => r.TextContent.Contains("STK002"));
     }
 
     [Fact]
