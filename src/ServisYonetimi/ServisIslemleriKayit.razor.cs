@@ -44,6 +44,9 @@ public partial class ServisIslemleriKayit
 
     protected ServisIslemModel ServisIslem { get; set; } = new() { a_sira = 1 };
 
+    /// <summary>The record is stored: its device and visit number are its key and stay fixed.</summary>
+    protected bool Kayitli { get; set; }
+
     protected override void OnInitialized()
     {
         _footerFragment = context => Footer;
@@ -60,6 +63,7 @@ public partial class ServisIslemleriKayit
         if (getir.Status == HttpStatusCode.OK && getir.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Basarili) && getir.Response.ICERIK != null)
         {
             ServisIslem = getir.Response.ICERIK;
+            Kayitli = true;
             Title = "Servis İşlemleri Kayıt [" + ServisIslem.a_kod + "]";
             var layout = TabPageManager.GetTabLayout();
             if (layout != null) await layout.RefreshPage(this);
@@ -72,16 +76,16 @@ public partial class ServisIslemleriKayit
 
     protected virtual async Task ClickedSaveButton()
     {
-        if (string.IsNullOrWhiteSpace(ServisIslem.a_kod))
+        if (ServisIslem.a_cid <= 0 || string.IsNullOrWhiteSpace(ServisIslem.a_kod))
         {
-            await MessageBox.ShowError("Cihaz kodu boş olamaz.", "Hata");
+            await MessageBox.ShowError("Cihaz id ve cihaz kodu boş olamaz.", "Hata");
             return;
         }
 
         var kaydet = Api.Send<int>(EndPoints.ServisInsert, ServisIslem);
         if (kaydet.Status == HttpStatusCode.OK && kaydet.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Basarili) && kaydet.Response.ICERIK != 0)
         {
-            ServisIslem.a_cid = kaydet.Response.ICERIK;
+            Kayitli = true;
             Title = "Servis İşlemleri Kayıt [" + ServisIslem.a_kod + "]";
             await MessageBox.ShowSuccess("İşleminiz başarıyla gerçekleştirildi.", "Başarılı");
         }
@@ -92,13 +96,13 @@ public partial class ServisIslemleriKayit
 
     protected virtual async Task ClickedDetayButton()
     {
-        if (ServisIslem.a_cid == 0) return;
+        if (!Kayitli) return;
         await ServisPopup.Init(ServisIslem.a_cid, ServisIslem.a_sira);
     }
 
     protected virtual async Task ClickedDeleteButton()
     {
-        if (ServisIslem.a_cid == 0) return;
+        if (!Kayitli) return;
         if (await MessageBox.ShowQuestion("Silmek istediğinize emin misiniz?", "Soru") != DialogResult.Yes) return;
 
         var sil = Api.Send<bool>(EndPoints.ServisDelete, ("sira", $"{ServisIslem.a_sira}"), ("cid", $"{ServisIslem.a_cid}"));

@@ -62,6 +62,41 @@ public class Ozel
     }
 
     /// <summary>
+    /// servisIslem/get and insert: a service record is keyed by its device (a_cid; "id" on get) and
+    /// visit number (a_sira). Get answers that record; insert writes it over the stored one with the
+    /// same key, else adds it, and answers its row id.
+    /// </summary>
+    public Cevap ServisKaydi(ApiRequest r, string eylem)
+    {
+        const string tablo = "servisIslem";
+        bool Ayni(JObject k, string cid, string sira) => Json.Esit(Json.Al(k, "a_cid"), cid) && (Json.Bos(sira) || Json.Esit(Json.Al(k, "a_sira"), sira));
+        if (eylem == "get")
+        {
+            var cid = r.Param("id", "cid");
+            var sira = r.Param("sira");
+            var kayit = store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(k => Ayni(k, cid, sira));
+            return Cevap.Tamam(r, (JToken)kayit ?? JValue.CreateNull());
+        }
+        if (r.Govde is not JObject gelen)
+            return Cevap.Hata("kayitbulunamadi");
+        var id = store.Degistir(tablo, l =>
+        {
+            var varolan = l.OfType<JObject>().FirstOrDefault(k => Ayni(k, Json.Metin(Json.Al(gelen, "a_cid")), Json.Metin(Json.Al(gelen, "a_sira"))));
+            if (varolan != null)
+            {
+                foreach (var p in gelen.Properties())
+                    varolan[p.Name] = p.Value.DeepClone();
+                return varolan["id"];
+            }
+            var yeni = (JObject)gelen.DeepClone();
+            yeni["id"] = l.OfType<JObject>().Select(k => k.Value<int?>("id") ?? 0).DefaultIfEmpty(0).Max() + 1;
+            l.Add(yeni);
+            return yeni["id"];
+        });
+        return Cevap.Tamam(r, id);
+    }
+
+    /// <summary>
     /// Report designs (table "rapor": adi, rapor_id, default_rapor, dosya as layout text, dosya_ad).
     /// rapor/list?id=R: the designs of report R; rapor?id=N: one design, its layout in base64 (as a
     /// byte column reads); rapor/defaultget: the default design of report R (raporid: its layout in
