@@ -1,0 +1,256 @@
+using AngleSharp.Dom;
+using Bunit;
+using Client.Components.General;
+using Client.Components.Utilities;
+using Client.Pages.Comps;
+using Client.Pages.ServisYonetimi;
+using Client.Pages.ServisYonetimi.YonetimPaneli;
+using Client.Pages.SistemAraclari;
+using Client.Services;
+using Client.Utilities;
+using Newtonsoft.Json.Linq;
+using QUAVINEXModels.Models.Api;
+using Xunit;
+
+namespace Client.Tests;
+
+public class SystemTests
+{
+    /// <summary>
+    /// Opens the screen as the menu does; the left menu loads the user's permissions, which the
+    /// footer buttons ask for.
+    /// </summary>
+    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
+    {
+        var tabs = h.Open<T>();
+        h.Ctx.Render<LeftMenu>();
+        tabs.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        tabs.Render();
+        return tabs;
+    }
+
+    private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
+        => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+
+    private static void Kaydet(Harness h, string tablo, JArray kayitlar)
+        => File.WriteAllText(Path.Combine(h.DataFolder, tablo.Replace('/', '_').ToLowerInvariant() + ".json"), kayitlar.ToString());
+
+    private static void Cevapla(IRenderedComponent<TabPageLayout> tabs, string cevap)
+    {
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains(cevap)).Click();
+    }
+
+    [Fact]
+    public async Task Service_record_is_added_from_the_list_and_shown_there()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<ServisIslemleri>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#servis-kod")));
+
+        tabs.Find("#servis-cid").Change("7");
+        tabs.Find("#servis-kod").Change("CHZ-7");
+        tabs.Find("#servis-durum").Change("Tamirde");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("servisIslem"), s => (string)s["a_kod"] == "CHZ-7"));
+        var kayit = (JObject)h.Stored("servisIslem").First(s => (string)s["a_kod"] == "CHZ-7");
+        Assert.Equal(7, (int)kayit["a_cid"]);
+        Assert.Equal(1, (int)kayit["a_sira"]);
+        Assert.Equal("Tamirde", (string)kayit["a_durum"]);
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleri>());
+        tabs.WaitForAssertion(() => Assert.Contains("CHZ-7", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Service_record_without_device_is_not_saved()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<ServisIslemleri>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#servis-kod")));
+
+        tabs.Find("#servis-kod").Change("CHZ-0");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("Cihaz id ve cihaz kodu boş olamaz.", tabs.Markup));
+        Assert.Empty(h.Stored("servisIslem"));
+    }
+
+    [Fact]
+    public async Task Service_record_delete_answered_No_keeps_it_and_Yes_removes_it()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
+        var tabs = Ac<ServisIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("CHZ-3", tabs.Markup));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
+        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
+
+        Buton(tabs, "fa-trash-alt").Click();
+        Cevapla(tabs, "Hayır");
+        Assert.Single(h.Stored("servisIslem"));
+
+        Buton(tabs, "fa-trash-alt").Click();
+        Cevapla(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("servisIslem")));
+    }
+
+    [Fact]
+    public async Task Service_contract_entry_and_periodic_maintenance_open_from_the_menu()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<SozlesmeIslemleri>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Sözleşme Bilgileri", tabs.Markup));
+        Assert.Contains("Sözleşme Dökümanları", tabs.Markup);
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<PeriyodikBakim>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Contains("Periyodik", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task User_with_a_role_is_stored_and_listed()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "rol", new JArray { new JObject { ["id"] = 4, ["kod"] = "4", ["adi"] = "Muhasebe", ["yetkiler"] = new JArray() } });
+        var tabs = Ac<KullaniciListesi>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#kullanici-kod")));
+
+        tabs.Find("#kullanici-kod").Change("ayse");
+        tabs.Find("#kullanici-adi").Change("Ayşe Yılmaz");
+        tabs.Find("#kullanici-sifre").Change("Gizli123!");
+        tabs.FindAll("button[title='Liste']").Last().Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Contains("Muhasebe")));
+        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains("Muhasebe")).Click();
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("kullanici"), k => (string)k["a_kod"] == "ayse"));
+        var kullanici = (JObject)h.Stored("kullanici").First(k => (string)k["a_kod"] == "ayse");
+        Assert.Equal(4, (int)kullanici["a_rolid"]);
+        Assert.Equal("Aktif", (string)kullanici["a_akpas"]);
+        tabs.WaitForAssertion(() => Assert.Contains("Ayşe Yılmaz", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task New_user_without_password_is_not_saved()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<KullaniciListesi>(h);
+        var once = h.Stored("kullanici").Count;
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#kullanici-kod")));
+
+        tabs.Find("#kullanici-kod").Change("sifresiz");
+        tabs.Find("#kullanici-adi").Change("Şifresiz");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("sifrebosolamaz", tabs.Markup));
+        Assert.Equal(once, h.Stored("kullanici").Count);
+    }
+
+    [Fact]
+    public async Task Role_copy_takes_the_role_with_the_next_code_and_saves_it_as_a_new_role()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "rol", new JArray { new JObject { ["id"] = 41, ["kod"] = "41", ["adi"] = "Satış", ["yetkiler"] = new JArray("Client.Pages.ServisYonetimi.ServisIslemleri") } });
+        var tabs = Ac<ServisIslemleri>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RolKopyala>(("id", "41")));
+        tabs.WaitForAssertion(() => Assert.Equal("Satış", tabs.Find("#rol-adi").GetAttribute("value")));
+        Assert.NotEqual("41", tabs.Find("#rol-kod").GetAttribute("value"));
+
+        tabs.Find("#rol-adi").Change("Satış 2");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("rol").Count));
+        var kopya = (JObject)h.Stored("rol").First(r => (string)r["adi"] == "Satış 2");
+        Assert.NotEqual(41, (int)kopya["id"]);
+        Assert.Contains("Client.Pages.ServisYonetimi.ServisIslemleri", kopya["yetkiler"]!.Values<string>());
+        Assert.Equal("Satış", (string)h.Stored("rol").First(r => (int)r["id"] == 41)["adi"]);
+    }
+
+    [Fact]
+    public async Task Role_without_a_name_is_not_saved_and_select_all_ticks_every_screen()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<RolKopyala>(h);
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#rol-kod")));
+
+        tabs.Find("#rol-kod").Change("9");
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("kodveadibosolamaz", tabs.Markup));
+        Assert.Empty(h.Stored("rol"));
+
+        Buton(tabs, "fa-check").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".rol-yetkiler input[type=checkbox]")));
+        Assert.All(tabs.FindAll(".rol-yetkiler input[type=checkbox]"), c => Assert.True(c.HasAttribute("checked")));
+    }
+
+    [Fact]
+    public async Task Numbering_template_is_added_for_a_document_type_and_numbers_the_next_invoice()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "maxid", new JArray { new JObject { ["Id"] = 29, ["Adi"] = "Satış Faturası", ["Tur"] = "Fatura", ["FP"] = "P", ["Kod"] = "SF" } });
+        var tabs = Ac<KayitNumaralandirmaSablonuList>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Satış Faturası", tabs.Markup));
+        tabs.FindAll(".dxbl-treeview-item-text, [data-node], span").First(e => e.TextContent.Trim() == "Satış Faturası").Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.FindAll("a.cursor-pointer").FirstOrDefault(a => a.QuerySelector("i.fa-plus") != null)));
+        tabs.FindAll("a.cursor-pointer").First(a => a.QuerySelector("i.fa-plus") != null).Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#numarator-kod")));
+
+        tabs.Find("#numarator-kod").Change("SFA");
+        tabs.Find("#numarator-aciklama").Change("Satış faturaları");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("numarator"), n => (string)n["kod"] == "SFA"));
+        var sablon = (JObject)h.Stored("numarator").First(n => (string)n["kod"] == "SFA");
+        Assert.Equal(29, (int)sablon["tur"]);
+        Assert.Equal("P", (string)sablon["firma_peryot"]);
+
+        var no = h.Get<ApiService>().Send<NumaratorGetModel>(EndPoints.NumaratorGetNo, ("tur", "29"), ("fp", "p"));
+        Assert.StartsWith("SFA", no.Response?.ICERIK?.numara ?? "");
+    }
+
+    [Fact]
+    public async Task Numbering_template_without_code_is_not_saved()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<KayitNumaralandirmaSablonuList>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<KayitNumaralandimaSablonuKayit>(("tur", 29), ("fp", "P")));
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#numarator-kod")));
+
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("kodbosolamaz", tabs.Markup));
+        Assert.Empty(h.Stored("numarator"));
+    }
+
+    [Fact]
+    public async Task System_lists_show_their_stored_records()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "firma", new JArray { new JObject { ["id"] = 7, ["kod"] = "F07", ["adi"] = "Deneme Ltd" } });
+        Kaydet(h, "faturatur", new JArray { new JObject { ["id"] = 3, ["kod"] = "FT3", ["adi"] = "Toptan" } });
+        Kaydet(h, "ozelKod", new JArray { new JObject { ["id"] = 5, ["kod"] = "OK5", ["adi"] = "Bölge" } });
+
+        var tabs = Ac<FirmaListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Deneme Ltd", tabs.Markup));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<FaturaTurTanimlari>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Contains("Toptan", tabs.Markup));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<OzelKodTanimlari>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Contains("Bölge", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Request_logs_show_the_requests_the_screens_made()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<ServisIslemleri>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RequestLogs>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button")));
+        tabs.FindAll("button").First(b => b.TextContent.Contains("loglarigetir")).Click();
+        tabs.WaitForAssertion(() => Assert.Contains("servisIslem", tabs.Markup));
+    }
+}
