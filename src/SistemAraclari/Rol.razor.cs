@@ -14,8 +14,8 @@ using System.Net;
 namespace Client.Pages.SistemAraclari
 {
     /// <summary>
-    /// The role editor: code, name and the screens the role may open (İşlem Yetkileri). A role
-    /// with an id is updated, one without is added.
+    /// The role editor: code, name and the menu entries the role may open (İşlem Yetkileri). A
+    /// role with an id is updated, one without is added.
     /// </summary>
     public partial class Rol : ComponentBase
     {
@@ -36,7 +36,7 @@ namespace Client.Pages.SistemAraclari
         protected class RolYetki
         {
             public string ad { get; set; }
-            public string reflection_name { get; set; }
+            public string menu_id { get; set; }
             public bool yetkili { get; set; }
         }
 
@@ -57,10 +57,11 @@ namespace Client.Pages.SistemAraclari
         }
 
         /// <summary>
-        /// The rows are the menu's screens; a row is ticked when the role's list names its class.
+        /// The rows are the menu's screens; a row is ticked when the role's list names its menu id
+        /// (or "*", every screen).
         /// </summary>
         protected List<RolYetki> Yetkiler => Ekranlar(permissionManager.Menus)
-            .Select(m => new RolYetki { ad = m.ad, reflection_name = m.reflection_name, yetkili = rol.yetkiler?.Contains(m.reflection_name) ?? false })
+            .Select(m => new RolYetki { ad = m.ad, menu_id = m.id.ToString(), yetkili = rol.menuler != null && (rol.menuler.Contains("*") || rol.menuler.Contains(m.id.ToString())) })
             .ToList();
 
         private static IEnumerable<MenuYetki> Ekranlar(IEnumerable<MenuYetki> menuler)
@@ -76,10 +77,11 @@ namespace Client.Pages.SistemAraclari
 
         protected void YetkiDegisti(RolYetki yetki, bool yetkili)
         {
-            rol.yetkiler ??= new List<string>();
-            rol.yetkiler.Remove(yetki.reflection_name);
+            var menuler = Yetkiler.Where(y => y.yetkili).Select(y => y.menu_id).ToList();
+            menuler.Remove(yetki.menu_id);
             if (yetkili)
-                rol.yetkiler.Add(yetki.reflection_name);
+                menuler.Add(yetki.menu_id);
+            rol.menuler = menuler;
         }
 
         protected virtual void TumunuSec()
@@ -87,7 +89,7 @@ namespace Client.Pages.SistemAraclari
             // A second press clears every tick when all are already ticked.
             var yetkiler = Yetkiler;
             bool hepsi = yetkiler.Count > 0 && yetkiler.All(y => y.yetkili);
-            rol.yetkiler = hepsi ? new List<string>() : yetkiler.Select(y => y.reflection_name).ToList();
+            rol.menuler = hepsi ? new List<string>() : yetkiler.Select(y => y.menu_id).ToList();
             activeGuid = TabGuid_IslemYetkileri;
             StateHasChanged();
         }

@@ -52,6 +52,9 @@ public class Kayitlar
         // "X/kart" is the card of X's own records when X has a root (sube/kart, firma/kart, kullanici/kart).
         if (tablo.EndsWith("/kart", StringComparison.OrdinalIgnoreCase) && rotalar.KokVar(tablo[..^5]))
             tablo = tablo[..^5];
+        // The role screens (rol) edit the roles the sign-in reads.
+        if (tablo.Equals("rol", StringComparison.OrdinalIgnoreCase))
+            tablo = Auth.Roller;
         return (tablo, islem, string.Equals(tablo, ust, StringComparison.OrdinalIgnoreCase) ? null : ust);
     }
 

@@ -35,6 +35,13 @@ public class SystemTests
     private static void Kaydet(Harness h, string tablo, JArray kayitlar)
         => File.WriteAllText(Path.Combine(h.DataFolder, tablo.Replace('/', '_').ToLowerInvariant() + ".json"), kayitlar.ToString());
 
+    private static void Ekle(Harness h, string tablo, JObject kayit)
+    {
+        var kayitlar = h.Stored(tablo);
+        kayitlar.Add(kayit);
+        Kaydet(h, tablo, kayitlar);
+    }
+
     private static void Cevapla(IRenderedComponent<TabPageLayout> tabs, string cevap)
     {
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
@@ -115,7 +122,7 @@ public class SystemTests
     public async Task User_with_a_role_is_stored_and_listed()
     {
         await using var h = await Harness.Start();
-        Kaydet(h, "rol", new JArray { new JObject { ["id"] = 4, ["kod"] = "4", ["adi"] = "Muhasebe", ["yetkiler"] = new JArray() } });
+        Ekle(h, "roller", new JObject { ["id"] = 4, ["kod"] = "4", ["adi"] = "Muhasebe", ["menuler"] = new JArray(), ["yetkiler"] = new JArray() });
         var tabs = Ac<KullaniciListesi>(h);
         Buton(tabs, "fa-plus").Click();
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#kullanici-kod")));
@@ -156,20 +163,22 @@ public class SystemTests
     public async Task Role_copy_takes_the_role_with_the_next_code_and_saves_it_as_a_new_role()
     {
         await using var h = await Harness.Start();
-        Kaydet(h, "rol", new JArray { new JObject { ["id"] = 41, ["kod"] = "41", ["adi"] = "Satış", ["yetkiler"] = new JArray("Client.Pages.ServisYonetimi.ServisIslemleri") } });
+        Ekle(h, "roller", new JObject { ["id"] = 41, ["kod"] = "41", ["adi"] = "Satış", ["menuler"] = new JArray("1074"), ["yetkiler"] = new JArray("SistemAraclari.KullaniciTanimlari.Ekle") });
         var tabs = Ac<ServisIslemleri>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RolKopyala>(("id", "41")));
         tabs.WaitForAssertion(() => Assert.Equal("Satış", tabs.Find("#rol-adi").GetAttribute("value")));
-        Assert.NotEqual("41", tabs.Find("#rol-kod").GetAttribute("value"));
+        Assert.Equal("42", tabs.Find("#rol-kod").GetAttribute("value"));
 
         tabs.Find("#rol-adi").Change("Satış 2");
         Buton(tabs, "fa-save").Click();
 
-        tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("rol").Count));
-        var kopya = (JObject)h.Stored("rol").First(r => (string)r["adi"] == "Satış 2");
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("roller"), r => (string)r["adi"] == "Satış 2"));
+        var kopya = (JObject)h.Stored("roller").First(r => (string)r["adi"] == "Satış 2");
         Assert.NotEqual(41, (int)kopya["id"]);
-        Assert.Contains("Client.Pages.ServisYonetimi.ServisIslemleri", kopya["yetkiler"]!.Values<string>());
-        Assert.Equal("Satış", (string)h.Stored("rol").First(r => (int)r["id"] == 41)["adi"]);
+        Assert.Equal("42", (string)kopya["kod"]);
+        Assert.Equal(new[] { "1074" }, kopya["menuler"]!.Values<string>());
+        Assert.Equal(new[] { "SistemAraclari.KullaniciTanimlari.Ekle" }, kopya["yetkiler"]!.Values<string>());
+        Assert.Equal("Satış", (string)h.Stored("roller").First(r => (int)r["id"] == 41)["adi"]);
     }
 
     [Fact]
@@ -180,9 +189,10 @@ public class SystemTests
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#rol-kod")));
 
         tabs.Find("#rol-kod").Change("9");
+        var roller = h.Stored("roller").Count;
         Buton(tabs, "fa-save").Click();
         tabs.WaitForAssertion(() => Assert.Contains("kodveadibosolamaz", tabs.Markup));
-        Assert.Empty(h.Stored("rol"));
+        Assert.Equal(roller, h.Stored("roller").Count);
 
         Buton(tabs, "fa-check").Click();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".rol-yetkiler input[type=checkbox]")));
@@ -252,5 +262,28 @@ public class SystemTests
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button")));
         tabs.FindAll("button").First(b => b.TextContent.Contains("loglarigetir")).Click();
         tabs.WaitForAssertion(() => Assert.Contains("servisIslem", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Document_locks_are_listed_and_removing_them_asks_first()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "belgekilit", new JArray
+        {
+            new JObject { ["kilit_id"] = 1, ["a_id"] = 12, ["a_tur"] = 1, ["a_form"] = "SatisFaturasi", ["a_tag"] = "t1", ["kullanici_adi"] = "admin" },
+            new JObject { ["kilit_id"] = 2, ["a_id"] = 13, ["a_tur"] = 2, ["a_form"] = "AlisIrsaliyesi", ["a_tag"] = "t2", ["kullanici_adi"] = "admin" }
+        });
+        var tabs = Ac<BelgeKilit>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("SatisFaturasi", tabs.Markup));
+        Assert.Contains("AlisIrsaliyesi", tabs.Markup);
+
+        Buton(tabs, "fa-trash").Click();
+        Cevapla(tabs, "Hayır");
+        Assert.Equal(2, h.Stored("belgekilit").Count);
+
+        Buton(tabs, "fa-trash").Click();
+        Cevapla(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("belgekilit")));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain("SatisFaturasi", tabs.Markup));
     }
 }
