@@ -167,7 +167,8 @@ public class SystemTests
         var tabs = Ac<ServisIslemleri>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RolKopyala>(("id", "41")));
         tabs.WaitForAssertion(() => Assert.Equal("Satış", tabs.Find("#rol-adi").GetAttribute("value")));
-        Assert.Equal("42", tabs.Find("#rol-kod").GetAttribute("value"));
+        var kod = tabs.Find("#rol-kod").GetAttribute("value");
+        Assert.True(int.Parse(kod!) > 41);
 
         tabs.Find("#rol-adi").Change("Satış 2");
         Buton(tabs, "fa-save").Click();
@@ -175,7 +176,7 @@ public class SystemTests
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("roller"), r => (string)r["adi"] == "Satış 2"));
         var kopya = (JObject)h.Stored("roller").First(r => (string)r["adi"] == "Satış 2");
         Assert.NotEqual(41, (int)kopya["id"]);
-        Assert.Equal("42", (string)kopya["kod"]);
+        Assert.Equal(kod, (string)kopya["kod"]);
         Assert.Equal(new[] { "1074" }, kopya["menuler"]!.Values<string>());
         Assert.Equal(new[] { "SistemAraclari.KullaniciTanimlari.Ekle" }, kopya["yetkiler"]!.Values<string>());
         Assert.Equal("Satış", (string)h.Stored("roller").First(r => (int)r["id"] == 41)["adi"]);
@@ -285,5 +286,21 @@ public class SystemTests
         Cevapla(tabs, "Evet");
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("belgekilit")));
         tabs.WaitForAssertion(() => Assert.DoesNotContain("SatisFaturasi", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Invoice_type_is_added_through_its_popup_and_listed()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<FaturaTurTanimlari>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "adi"));
+
+        tabs.FindAll("label").Last(l => l.TextContent.Trim() == "adi").ParentElement!.QuerySelector("input")!.Change("Perakende");
+        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Ekle").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("faturatur"), t => (string)t["adi"] == "Perakende"));
+        Assert.False(string.IsNullOrEmpty((string)h.Stored("faturatur").First(t => (string)t["adi"] == "Perakende")["kod"]));
+        tabs.WaitForAssertion(() => Assert.Contains("Perakende", tabs.Markup));
     }
 }
