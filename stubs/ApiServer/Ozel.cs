@@ -62,6 +62,66 @@ public class Ozel
     }
 
     /// <summary>
+    /// kullanici/list, kullanici (GET) and kullanici/kart: the users the sign-in reads (table
+    /// "kullanicilar"), shown as the user screens name them: a_id = a_userid, a_kod = kullanici_kodu,
+    /// a_adi = kullanici_adi (the sign-in name), a_akpas = aktif ("Aktif"/"Pasif"), a_rolid = rol_id;
+    /// a_sifre is written (sifre) but never answered.
+    /// </summary>
+    public Cevap Kullanicilar(ApiRequest r, string eylem)
+    {
+        var alanlar = new (string ekran, string tablo)[] { ("a_id", "a_userid"), ("a_kod", "kullanici_kodu"), ("a_adi", "kullanici_adi"), ("a_rolid", "rol_id") };
+        JObject Ekran(JObject k)
+        {
+            var o = new JObject();
+            foreach (var (ekran, tablo) in alanlar)
+                o[ekran] = k[tablo]?.DeepClone();
+            o["a_akpas"] = k.Value<bool?>("aktif") == false ? "Pasif" : "Aktif";
+            return o;
+        }
+        var id = r.Param("id", "a_id");
+        if (r.Verb == "GET")
+        {
+            var kullanicilar = store.Kayitlar(Auth.Kullanicilar).OfType<JObject>();
+            if (eylem == "list")
+                return Cevap.Tamam(r, new JArray(kullanicilar.Select(Ekran)));
+            var k = kullanicilar.FirstOrDefault(x => Json.Esit(x["a_userid"], id));
+            return Cevap.Tamam(r, k == null ? JValue.CreateNull() : Ekran(k));
+        }
+        if (eylem != "kart" || r.Govde is not JObject gelen)
+            return null;
+        var sonuc = store.Degistir(Auth.Kullanicilar, l =>
+        {
+            var gelenId = Json.Metin(gelen["a_id"]);
+            var k = Json.Bos(gelenId) ? null : l.OfType<JObject>().FirstOrDefault(x => Json.Esit(x["a_userid"], gelenId));
+            if (k == null)
+            {
+                if (r.Verb != "POST")
+                    return null;
+                k = new JObject { ["a_userid"] = Kayitlar.YeniId(l, "a_userid"), ["superuser"] = 0, ["a_2fa"] = false };
+                if (l.OfType<JObject>().FirstOrDefault()?["userFrm"] is JObject frm)
+                    k["userFrm"] = frm.DeepClone();
+                l.Add(k);
+            }
+            foreach (var (ekran, tablo) in alanlar.Skip(1))
+                if (gelen[ekran] != null)
+                    k[tablo] = gelen[ekran].DeepClone();
+            if (!Json.Bos(Json.Metin(gelen["a_sifre"])))
+                k["sifre"] = gelen["a_sifre"].DeepClone();
+            if (gelen["a_akpas"] != null)
+                k["aktif"] = !string.Equals(Json.Metin(gelen["a_akpas"]), "Pasif", StringComparison.OrdinalIgnoreCase);
+            if (k["userFrm"] is JObject f)
+            {
+                f["KullaniciAdi"] = k["kullanici_adi"]?.DeepClone();
+                f["KullaniciKodu"] = k["kullanici_kodu"]?.DeepClone();
+            }
+            return k;
+        });
+        if (sonuc == null)
+            return Cevap.Hata("kayitbulunamadi");
+        return r.Verb == "POST" ? Cevap.Tamam(r, sonuc["a_userid"]) : Cevap.Tamam(r, true);
+    }
+
+    /// <summary>
     /// servisIslem/get and insert: a service record is keyed by its device (a_cid; "id" on get) and
     /// visit number (a_sira). Get answers that record; insert writes it over the stored one with the
     /// same key, else adds it, and answers its row id.

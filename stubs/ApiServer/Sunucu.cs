@@ -118,6 +118,8 @@ public class Sunucu
                 return ozel.DashboardKartlari(r);
             case "rapor" when (a is "list" or "defaultget" or "default") || (a == "" && r.Verb == "GET"):
                 return ozel.RaporTasarimi(r, a);
+            case "kullanici" when a is "list" or "kart" or "":
+                return ozel.Kullanicilar(r, a) ?? Cevap.Hata("bilinmeyenislem");
             case "servisislem" when a is "get" or "insert":
                 return ozel.ServisKaydi(r, a);
             case "stok" when a == "fiyatlistesi":

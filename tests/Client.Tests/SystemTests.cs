@@ -119,27 +119,35 @@ public class SystemTests
     }
 
     [Fact]
-    public async Task User_with_a_role_is_stored_and_listed()
+    public async Task User_with_a_role_is_stored_listed_and_signs_in()
     {
         await using var h = await Harness.Start();
-        Ekle(h, "roller", new JObject { ["id"] = 4, ["kod"] = "4", ["adi"] = "Muhasebe", ["menuler"] = new JArray(), ["yetkiler"] = new JArray() });
+        Ekle(h, "roller", new JObject { ["id"] = 4, ["kod"] = "4", ["adi"] = "Muhasebe", ["menuler"] = new JArray("*"), ["yetkiler"] = new JArray() });
         var tabs = Ac<KullaniciListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(Harness.Kullanici, tabs.Markup));
         Buton(tabs, "fa-plus").Click();
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#kullanici-kod")));
 
-        tabs.Find("#kullanici-kod").Change("ayse");
-        tabs.Find("#kullanici-adi").Change("Ayşe Yılmaz");
+        tabs.Find("#kullanici-kod").Change("AYS");
+        tabs.Find("#kullanici-adi").Change("ayse");
         tabs.Find("#kullanici-sifre").Change("Gizli123!");
         tabs.FindAll("button[title='Liste']").Last().Click();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Contains("Muhasebe")));
         tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains("Muhasebe")).Click();
         Buton(tabs, "fa-save").Click();
 
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("kullanici"), k => (string)k["a_kod"] == "ayse"));
-        var kullanici = (JObject)h.Stored("kullanici").First(k => (string)k["a_kod"] == "ayse");
-        Assert.Equal(4, (int)kullanici["a_rolid"]);
-        Assert.Equal("Aktif", (string)kullanici["a_akpas"]);
-        tabs.WaitForAssertion(() => Assert.Contains("Ayşe Yılmaz", tabs.Markup));
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("kullanicilar"), k => (string)k["kullanici_adi"] == "ayse"));
+        var kullanici = (JObject)h.Stored("kullanicilar").First(k => (string)k["kullanici_adi"] == "ayse");
+        Assert.Equal("AYS", (string)kullanici["kullanici_kodu"]);
+        Assert.Equal(4, (int)kullanici["rol_id"]);
+        Assert.True((bool)kullanici["aktif"]);
+        tabs.WaitForAssertion(() => Assert.Contains("AYS", tabs.Markup));
+
+        var auth = (Client.Providers.CustomAuthStateProvider)h.Get<Microsoft.AspNetCore.Components.Authorization.AuthenticationStateProvider>();
+        var eski = auth.UserToken;
+        var giris = h.Login("ayse", "Gizli123!");
+        giris.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(auth.UserToken) || auth.UserToken == eski));
+        Assert.Empty(giris.FindAll(".alert-danger"));
     }
 
     [Fact]
@@ -147,7 +155,7 @@ public class SystemTests
     {
         await using var h = await Harness.Start();
         var tabs = Ac<KullaniciListesi>(h);
-        var once = h.Stored("kullanici").Count;
+        var once = h.Stored("kullanicilar").Count;
         Buton(tabs, "fa-plus").Click();
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#kullanici-kod")));
 
@@ -156,7 +164,7 @@ public class SystemTests
         Buton(tabs, "fa-save").Click();
 
         tabs.WaitForAssertion(() => Assert.Contains("sifrebosolamaz", tabs.Markup));
-        Assert.Equal(once, h.Stored("kullanici").Count);
+        Assert.Equal(once, h.Stored("kullanicilar").Count);
     }
 
     [Fact]
