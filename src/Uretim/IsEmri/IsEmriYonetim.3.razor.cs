@@ -27,8 +27,6 @@ namespace Client.Pages.Uretim.IsEmri
         #region DI
 
         [Inject]
-        IStringLocalizer<Resource> Localizer { get; set; }
-        [Inject]
         PermissionManager permissionManager { get; set; }
         [Inject]
         ModernSelectBoxGridDataSources modernSelectBoxGridDataSources { get; set; }
@@ -39,8 +37,6 @@ namespace Client.Pages.Uretim.IsEmri
         AuthenticationStateProvider authProvider { get; set; }
         [Inject]
         HttpClient HttpClient { get; set; }
-        [Inject]
-        TabLayoutManager TabPageManager { get; set; }
         [Inject]
         EnumService EnumService { get; set; }
         [Inject]
@@ -53,8 +49,6 @@ namespace Client.Pages.Uretim.IsEmri
         [Inject] NavigationManager Navigation { get; set; }
         [Inject]
         ShortcutManager ShortcutManager { get; set; }
-        [Inject]
-        Services.ApiService Api { get; set; }
 
         [Inject]
         Services.LoadingManager LoginManager { get; set; }
@@ -101,7 +95,7 @@ namespace Client.Pages.Uretim.IsEmri
             {
                 var model = e.DataItem as QUAVINEXModels.Models.Api.UretimEmriListModel;
 
-                __builder.OpenComponent<Client.Components.Uretim.QuavinexIstasyonDurumComboBox<int>>(0);
+                __builder.OpenComponent<Client.Components.General.QuavinexIstasyonDurumComboBox<int>>(0);
                 __builder.AddAttribute(1, "NullableValue", model.durum);
                 __builder.AddAttribute(2, "CssClass", "w-100");
                 __builder.AddAttribute(3, "NullableValueChange", EventCallback.Factory.Create<int?>(this, value => model.durum = value));
