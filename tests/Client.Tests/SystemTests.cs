@@ -311,4 +311,21 @@ public class SystemTests
         Assert.False(string.IsNullOrEmpty((string)h.Stored("faturatur").First(t => (string)t["adi"] == "Perakende")["kod"]));
         tabs.WaitForAssertion(() => Assert.Contains("Perakende", tabs.Markup));
     }
+
+    [Fact]
+    public async Task Company_card_is_added_from_the_company_list()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<FirmaListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
+
+        tabs.FindAll("label").Last(l => l.TextContent.Trim() == "firmaadi").ParentElement!.QuerySelector("input")!.Change("Yeni Firma A.Ş.");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("firma"), f => (string)f["adi"] == "Yeni Firma A.Ş."));
+        Assert.False(string.IsNullOrEmpty((string)h.Stored("firma").First(f => (string)f["adi"] == "Yeni Firma A.Ş.")["kod"]));
+        tabs.WaitForAssertion(() => Assert.Contains("Yeni Firma A.Ş.", tabs.Markup));
+    }
 }
