@@ -91,6 +91,7 @@ namespace Client.Utilities
             if (!string.IsNullOrEmpty(acceptLanguage))
                 request.Headers.AcceptLanguage.Add(new StringWithQualityHeaderValue(acceptLanguage));
 
+            var log = new Client.Services.LogModel { StartTimestamp = DateTime.Now, Type = type.ToString(), Url = url, Request = actionParam, Token = token };
             try
             {
                 using var response = client.Send(request);
@@ -98,11 +99,21 @@ namespace Client.Utilities
                 ResultsModel<T> envelope = null;
                 if (response.StatusCode == HttpStatusCode.OK && !string.IsNullOrEmpty(text))
                     envelope = JsonConvert.DeserializeObject<ResultsModel<T>>(text);
+                log.Code = response.StatusCode;
+                log.Response = envelope;
                 return new RequestResultModel<T> { Status = response.StatusCode, Response = envelope };
             }
             catch (Exception)
             {
+                log.Code = HttpStatusCode.ServiceUnavailable;
                 return new RequestResultModel<T> { Status = HttpStatusCode.ServiceUnavailable };
+            }
+            finally
+            {
+                // The request log screen (RequestLogs) lists a signed-in user's requests by token.
+                log.EndTimestamp = DateTime.Now;
+                if (!string.IsNullOrEmpty(token))
+                    Client.Services.LogService.AddLog(token, log);
             }
         }
 
