@@ -214,8 +214,10 @@ public class SystemTests
         await using var h = await Harness.Start();
         Kaydet(h, "maxid", new JArray { new JObject { ["Id"] = 29, ["Adi"] = "Satış Faturası", ["Tur"] = "Fatura", ["FP"] = "P", ["Kod"] = "SF" } });
         var tabs = Ac<KayitNumaralandirmaSablonuList>(h);
-        tabs.WaitForAssertion(() => Assert.Contains("Satış Faturası", tabs.Markup));
-        tabs.FindAll(".dxbl-treeview-item-text, [data-node], span").First(e => e.TextContent.Trim() == "Satış Faturası").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Fatura"));
+        tabs.Find(".dxbl-treeview-expand-btn").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Satış Faturası"));
+        tabs.FindAll(".dxbl-treeview-item-text").First(e => e.TextContent.Trim() == "Satış Faturası").Click();
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.FindAll("a.cursor-pointer").FirstOrDefault(a => a.QuerySelector("i.fa-plus") != null)));
         tabs.FindAll("a.cursor-pointer").First(a => a.QuerySelector("i.fa-plus") != null).Click();
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#numarator-kod")));
