@@ -7,5 +7,5 @@ public class ReceteRotaYonetimiModel
     public string operasyon_adi { get; set; }
     public int? operasyon_id { get; set; }
     public int? operasyon_sira { get; set; }
-    public string rota_id { get; set; }
+    public int? rota_id { get; set; }
 }

@@ -6,7 +6,7 @@ public class RotaYonetimiResultModel
     public string istasyon_aciklama { get; set; }
     public int? istasyon_id { get; set; }
     public string operasyon_aciklama { get; set; }
-    public string operasyon_id { get; set; }
+    public int? operasyon_id { get; set; }
     public string rota_aciklama { get; set; }
     public int? sira_no { get; set; }
     public DateTime? sure { get; set; }

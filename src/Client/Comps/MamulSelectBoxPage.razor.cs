@@ -61,6 +61,11 @@ public class MamulSelectBoxPage<TModel> : ComponentBase, ITabLayoutPage, IDispos
     public TabLayoutFooterButtonType IgnoreFooterButtons { get; set; }
     public Dictionary<string, object>? PageParameters { get; set; }
     /// <summary>
+    /// The list (or a Func giving it) the picker shows instead of loading its own; callers hand it
+    /// in through PageParameters under this name.
+    /// </summary>
+    [Parameter] public object CustomListAction { get; set; }
+    /// <summary>
     /// The null-forgiving getter depends on OnInitializedAsync having set the fragment, so it
     /// returns null before initialization.
     /// </summary>

@@ -58,7 +58,7 @@ namespace Client.Pages.Uretim.Recete
 					builder.AddAttribute(377, "tabindex", "-1");
 					builder.OpenElement(378, "span");
 					builder.AddAttribute(379, "class", "align-items-center d-flex h-100 w-100");
-					builder.OpenComponent<Client.Components.General.QuavinexPageSelectBox<StokMamulResultModel, Comps.MultipleMamulSelectBoxPage<StokMamulResultModel>>>(380);
+					builder.OpenComponent<Client.Components.General.QuavinexPageSelectBox<StokMamulResultModel, global::Client.Comps.MultipleMamulSelectBoxPage<StokMamulResultModel>>>(380);
 					builder.AddComponentParameter(381, "TextFieldName", "kod");
 					builder.AddComponentParameter(382, "InGrid", true);
 					builder.AddComponentParameter(383, "ReadOnly", false);
@@ -167,7 +167,7 @@ namespace Client.Pages.Uretim.Recete
 					builder.CreateQUAVINEXInput(496, 497, true, 498, Client.Components.Models.InputGroupType.Numeric, 499, EventCallback.Factory.Create<KeyboardEventArgs>(this, key => KeyUpDetInputs(key)), 500, model!.maliyet_dagilim_orani, 501, EventCallback.Factory.Create<double?>(this, __value => model.maliyet_dagilim_orani = __value), 502, (Expression<Func<double?>>)(() => model!.maliyet_dagilim_orani));
 					break;
 				case nameof(model.ambar):
-					builder.OpenComponent<Client.Components.General.QuavinexPageSelectBox<AmbarModel, Comps.MamulSelectBoxPage<AmbarModel>>>(503);
+					builder.OpenComponent<Client.Components.General.QuavinexPageSelectBox<AmbarModel, global::Client.Comps.MamulSelectBoxPage<AmbarModel>>>(503);
 					builder.AddComponentParameter(504, "InGrid", true);
 					builder.AddComponentParameter(505, "ShowValidationIcon", false);
 					builder.AddComponentParameter(506, "CssClass", "d-flex p-0 fs-6 btn-group-focus-visible bg-none-input-grid");
@@ -182,7 +182,7 @@ namespace Client.Pages.Uretim.Recete
 					builder.CloseComponent();
 					break;
 				case nameof(model.istasyon):
-					builder.OpenComponent<Client.Components.General.QuavinexPageSelectBox<IstasyonModel, Comps.MamulSelectBoxPage<IstasyonModel>>>(512);
+					builder.OpenComponent<Client.Components.General.QuavinexPageSelectBox<IstasyonModel, global::Client.Comps.MamulSelectBoxPage<IstasyonModel>>>(512);
 					builder.AddComponentParameter(513, "InGrid", true);
 					builder.AddComponentParameter(514, "ShowValidationIcon", false);
 					builder.AddComponentParameter(515, "CssClass", "d-flex p-0 fs-6 btn-group-focus-visible bg-none-input-grid");
@@ -205,7 +205,7 @@ namespace Client.Pages.Uretim.Recete
 					builder.CreateQUAVINEXInput(541, 542, true, 543, Client.Components.Models.InputGroupType.TextArea, 544, EventCallback.Factory.Create<KeyboardEventArgs>(this, key => KeyUpDetInputs(key)), 545, model!.varyant_adi, 546, EventCallback.Factory.Create<string>(this, __value => model.varyant_adi = __value), 547, (Expression<Func<string>>)(() => model!.varyant_adi));
 					break;
 				case nameof(model.doviz_id):
-					builder.OpenComponent<Client.Components.General.QuavinexPageSelectBox<DovizResultModel, Comps.MamulSelectBoxPage<DovizResultModel>>>(548);
+					builder.OpenComponent<Client.Components.General.QuavinexPageSelectBox<DovizResultModel, global::Client.Comps.MamulSelectBoxPage<DovizResultModel>>>(548);
 					builder.AddComponentParameter(549, "InGrid", true);
 					builder.AddComponentParameter(550, "ShowValidationIcon", false);
 					builder.AddComponentParameter(551, "CssClass", "d-flex p-0 fs-6 btn-group-focus-visible bg-none-input-grid");

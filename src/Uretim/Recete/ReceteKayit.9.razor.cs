@@ -68,7 +68,7 @@ namespace Client.Pages.Uretim.Recete
 				    // The popup gets a delegate rather than a list. It asks GetYariMamulList for
 				    // this row's items each time it loads.
 				    __builder2.AddComponentParameter(19, "PageParameters", new (string, dynamic?)[] {
-					    (nameof(StokYariMamulCardPage.CustomListAction), new Func<List<StokYariMamulResultModel>?>(() => GetYariMamulList(model)))
+					    ("CustomListAction", new Func<List<StokYariMamulResultModel>?>(() => GetYariMamulList(model)))
 				    });
 				    __builder2.AddComponentParameter(20, "CurrentPage", this);
 				    __builder2.AddComponentParameter(21, "PageFunctions", PageSelectBox_PopupSelectFunctions);
