@@ -10,19 +10,20 @@ namespace Client.Components.InputGroups
     /// <summary>
     /// Opens the library's editors from hand-written render code, in the argument order the
     /// screens pass them: each value follows the sequence number it is rendered under. inGrid
-    /// marks an editor drawn inside a grid cell; a string callback is raised after the value has
+    /// marks an editor drawn inside a grid cell, a format string (such as "N2") is its
+    /// DisplayFormat, and a string callback is raised after the value has
     /// been stored (OnChange).
     /// </summary>
     public static class RenderTreeBuilderInputExtensions
     {
         public static void CreateQUAVINEXInput<TInput>(this RenderTreeBuilder builder, int seq, int seqInGrid, bool inGrid, int seqType, InputGroupType inputGroupType,
-            int seqDecimals, int decimals, int seqChange, EventCallback<string> onChange, int seqKeyUp, EventCallback<KeyboardEventArgs> onKeyUp,
+            int seqFormat, string displayFormat, int seqChange, EventCallback<string> onChange, int seqKeyUp, EventCallback<KeyboardEventArgs> onKeyUp,
             int seqValue, TInput value, int seqValueChanged, EventCallback<TInput> valueChanged, int seqExpression, Expression<Func<TInput>> valueExpression)
         {
             builder.OpenComponent<QUAVINEXInput<TInput>>(seq);
             builder.AddComponentParameter(seqInGrid, "InGrid", inGrid);
             builder.AddComponentParameter(seqType, "InputGroupType", (InputGroupType?)inputGroupType);
-            builder.AddComponentParameter(seqDecimals, "Decimals", (int?)decimals);
+            builder.AddComponentParameter(seqFormat, "DisplayFormat", displayFormat);
             builder.AddComponentParameter(seqChange, "OnChange", onChange);
             builder.AddComponentParameter(seqKeyUp, "OnKeyUp", onKeyUp);
             builder.AddComponentParameter(seqValue, "Value", value);
@@ -32,13 +33,13 @@ namespace Client.Components.InputGroups
         }
 
         public static void CreateQUAVINEXInput<TInput>(this RenderTreeBuilder builder, int seq, int seqInGrid, bool inGrid, int seqType, InputGroupType inputGroupType,
-            int seqDecimals, int decimals, int seqKeyUp, EventCallback<KeyboardEventArgs> onKeyUp,
+            int seqFormat, string displayFormat, int seqKeyUp, EventCallback<KeyboardEventArgs> onKeyUp,
             int seqValue, TInput value, int seqValueChanged, EventCallback<TInput> valueChanged, int seqExpression, Expression<Func<TInput>> valueExpression)
         {
             builder.OpenComponent<QUAVINEXInput<TInput>>(seq);
             builder.AddComponentParameter(seqInGrid, "InGrid", inGrid);
             builder.AddComponentParameter(seqType, "InputGroupType", (InputGroupType?)inputGroupType);
-            builder.AddComponentParameter(seqDecimals, "Decimals", (int?)decimals);
+            builder.AddComponentParameter(seqFormat, "DisplayFormat", displayFormat);
             builder.AddComponentParameter(seqKeyUp, "OnKeyUp", onKeyUp);
             builder.AddComponentParameter(seqValue, "Value", value);
             builder.AddComponentParameter(seqValueChanged, "ValueChanged", valueChanged);
