@@ -77,6 +77,9 @@ public class Kayitlar
         }
         if (ListeEylemleri.Contains(e))
             return (controller, Islem.Liste, null);
+        // listfromtur, listbysube: the controller's records, filtered by the field the request names.
+        if (verb == "GET" && (e.StartsWith("listfrom") || e.StartsWith("listby")) && rotalar.KokVar(controller))
+            return (controller, Islem.Liste, null);
         if (EkleEylemleri.Contains(e))
             return (controller, Islem.Ekle, null);
         if (GuncelleEylemleri.Contains(e))
