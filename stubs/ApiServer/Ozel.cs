@@ -393,6 +393,9 @@ public class Ozel
             satirlar.Add(satir);
         }
         return kayitlar.Sayfali(r, satirlar, null);
+    }
+
+    /// <summary>
     /// ebanka/entegrasyon: the settings of one bank of the e-banking list, kept under its ebankaid.
     /// GET id=N: the stored settings of bank N, or empty ones for it; POST: stores the posted
     /// settings in place of that bank's earlier ones.
