@@ -768,6 +768,7 @@ public static class EndPoints
     public static ApiRequestOption GetSiparisRevizyonBilgi { get; private set; } = new("siparis", "siparisrevbilgi", RequestType.POST);
     public static ApiRequestOption GetSiparisRevizyonDetay { get; private set; } = new("siparis", "siparisrevdetay", RequestType.GET);
     public static ApiRequestOption GetSiparisRevizyonList { get; private set; } = new("siparis", "siparisrevlist", RequestType.GET);
+    public static ApiRequestOption SipAlturGetList { get; private set; } = new("sipaltur", "list", RequestType.GET);
     public static ApiRequestOption DeleteSiparis { get; private set; } = new("siparis", "siparissil", RequestType.DELETE);
     /// <summary>
     /// Single-row and multi-row deletes are separate actions, and fatura has the same pair.

@@ -80,7 +80,7 @@ namespace Client.Pages.SatinAlma.Siparis
         /// Runs in two steps. The first call (Sira 1) only opens the popup for the selected
         /// document type. The next call sends the request.
         /// </summary>
-        protected async Task Belgeleme()
+        protected async Task BelgeOlustur()
         {
             if (BelgeOlusturPopup_Sira == 1)
             {
@@ -164,7 +164,7 @@ namespace Client.Pages.SatinAlma.Siparis
             await (Task)genericOpenPage.Invoke(layout, new object[] { parametreler })!;
         }
 
-        private void AmbarSecildi(AmbarModel ambar)
+        private void AmbarSelected(AmbarModel ambar)
         {
             // A null warehouse or id 0 counts as no selection. Only a warehouse with cikis 0 is
             // rejected, and the order's warehouse is then cleared.
@@ -179,7 +179,7 @@ namespace Client.Pages.SatinAlma.Siparis
             }
         }
 
-        protected async Task FiyatListesiSelected(SelectBoxSelectingEventArgs<FListemModel>? flistem)
+        protected async Task FiyatListesiChanged(SelectBoxSelectingEventArgs<FListemModel>? flistem)
         {
             SiparisFiyatListesi = flistem.Model ?? new();
             // With no lines, only the price list is stored and no question is asked.

@@ -33,7 +33,7 @@ namespace Client.Pages.SatinAlma.Siparis
         /// Saves the order shown on this tab and returns true only when the server accepted it.
         /// With ekraniKapat set, a successful save also closes this tab.
         /// </summary>
-        private async Task<bool> TabLayoutTamam(bool ekraniKapat)
+        protected async Task<bool> SiparisKaydet(bool ekraniKapat)
         {
             // A row still open in the grid editor is not in SiparisDetDataSource yet, so it is
             // committed first. Otherwise the last typed line would be left out of the save.

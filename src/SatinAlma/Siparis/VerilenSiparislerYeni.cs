@@ -62,7 +62,7 @@ namespace Client.Pages.SatinAlma.Siparis
 
         #region SIPARIS KAYIT
 
-        private async Task SiparisOnayDegistir()
+        protected async Task OnayIslem()
         {
             // Pending grid edits are committed first so the detail list read below includes them.
             // Without this, a row still in edit mode would be left out.
