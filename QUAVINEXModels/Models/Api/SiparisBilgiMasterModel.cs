@@ -28,7 +28,7 @@ public class SiparisBilgiMasterModel
     public string a_fvda { get; set; }
     public string a_fvno { get; set; }
     public string a_gelsip { get; set; }
-    public string a_giskonto { get; set; }
+    public double? a_giskonto { get; set; }
     public int a_id { get; set; }
     public string a_ilgili { get; set; }
     public string a_is_ambsek { get; set; }

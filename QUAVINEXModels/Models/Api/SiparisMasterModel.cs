@@ -4,11 +4,11 @@ public class SiparisMasterModel
 {
     public string a_ack { get; set; }
     public int? a_adresid { get; set; }
-    public string a_ambar_id { get; set; }
+    public int? a_ambar_id { get; set; }
     public int a_bloke { get; set; }
     public string a_bno { get; set; }
     public int? a_cambar_id { get; set; }
-    public string a_cari_id { get; set; }
+    public int? a_cari_id { get; set; }
     public string a_cyansit { get; set; }
     public int? a_did { get; set; }
     public double? a_dkur { get; set; }
@@ -24,7 +24,7 @@ public class SiparisMasterModel
     public string a_fvda { get; set; }
     public string a_fvno { get; set; }
     public string a_gelsip { get; set; }
-    public string a_giskonto { get; set; }
+    public double? a_giskonto { get; set; }
     public int a_id { get; set; }
     public string a_is_ambsek { get; set; }
     public string a_is_naksek { get; set; }

@@ -75,6 +75,6 @@ public class TeklifBilgiMasterModel
     public int? ozelkod2 { get; set; }
     public int? ozelkod3 { get; set; }
     public int? ozelkod4 { get; set; }
-    public string teklifSatirlari { get; set; }
+    public List<TeklifBilgiDetayModel> teklifSatirlari { get; set; }
     public List<TeklifDetayModel> teklifDetay { get; set; }
 }

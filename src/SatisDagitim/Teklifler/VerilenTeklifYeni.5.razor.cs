@@ -30,7 +30,7 @@ public partial class VerilenTeklifYeni : ComponentBase, ITabLayoutPage, IDisposa
     /// Handles keyboard shortcuts on the quote line being edited. It acts only when the edit model
     /// is a quote line that already has a stock id.
     /// </summary>
-    async Task Grid_KeyDown(KeyboardEventArgs key)
+    async Task Grid_BrFiyat_OnKeyUp(KeyboardEventArgs key)
     {
         var model = TeklifGrid?.GetEditContext().Model;
         if (model is VerilenTeklifDetayResultModel verilenTeklif)

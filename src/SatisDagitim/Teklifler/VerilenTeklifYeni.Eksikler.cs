@@ -83,34 +83,6 @@ namespace Client.Pages.SatisDagitim.Teklifler
                 await Grid_KeyUp(e, TeklifDetDataSource, TeklifGrid, "sid", typeof(int?));
         }
 
-        /// <summary>
-        /// H turns a VAT-inclusive unit price into the net one, F3 brings the price from the price
-        /// list, F4 opens the currency details, F6 divides an amount by the quantity.
-        /// </summary>
-        protected virtual async Task Grid_BrFiyat_OnKeyUp(KeyboardEventArgs key)
-        {
-            if (TeklifGrid?.GetEditContext()?.Model is not VerilenTeklifDetayResultModel model || model.sid == null)
-                return;
-
-            if (key.Key == "h" || key.Key == "H")
-            {
-                await JsRuntime.InvokeVoidAsync("window.pressKey", "enter");
-                model.sbrmfiy = model.sbrmfiy / (1 + (model.skdvo / 100));
-                KalemHesapla(model);
-            }
-            else if (key.Key == "F3")
-                await FiyatListesiPopup?.SetStokFiyat(model.sid.GetValueOrDefault(), TeklifCari?.id ?? 0);
-            else if (key.Key == "F4")
-                DovizBilgisiPopup?.OpenPopup();
-            else if (key.Key == "F6" && model.sbrmmik > 0)
-            {
-                await JsRuntime.InvokeVoidAsync("window.pressKey", "enter");
-                model.sbrmfiy = model.sbrmfiy / model.sbrmmik;
-                KalemHesapla(model);
-            }
-            await Grid_KeyUp(key, TeklifDetDataSource, TeklifGrid, "sid", typeof(int?));
-        }
-
         protected virtual void OnGridCustomizeEditModel(GridCustomizeEditModelEventArgs e)
         {
             if (e.IsNew && e.EditModel is VerilenTeklifDetayResultModel satir)
@@ -134,11 +106,6 @@ namespace Client.Pages.SatisDagitim.Teklifler
                 DeleteTeklifDet(e.VisibleIndex);
                 ToplamHesapla();
             }, "fas fa-x", !BelgeKilit);
-        }
-
-        protected virtual void FiyatListesiChanged(SelectBoxSelectingEventArgs<FListemModel> e)
-        {
-            Teklif.a_fl_id = e.Model?.id ?? 0;
         }
 
         /// <summary>

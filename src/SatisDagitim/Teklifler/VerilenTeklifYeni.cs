@@ -105,7 +105,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
             }
         }
 
-        async Task FiyatListesiOnPopup(SelectBoxSelectingEventArgs<FListemModel> flistem)
+        async Task FiyatListesiChanged(SelectBoxSelectingEventArgs<FListemModel> flistem)
         {
             // The chosen price list is stored even when the user later declines to reprice the
             // lines.
