@@ -61,5 +61,6 @@ public class UretimEmriModel
     public List<UretimEmriDetayModel> uretimemri_detay { get; set; }
     public List<UretimEmriMamulModel> uretimemri_mamul { get; set; }
     public List<UretimEmriRotaYonetimiModel> uretimemri_operasyon { get; set; }
+    public List<FaturaBilgiMasterModel> uretimemri_baglifis { get; set; }
     public UretimEmriPlanlamaModel uretimemri_planlama { get; set; }
 }

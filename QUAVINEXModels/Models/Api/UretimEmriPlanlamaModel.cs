@@ -22,4 +22,6 @@ public class UretimEmriPlanlamaModel
     public DateTime termin_tarih { get; set; }
     public string uretim_ambar { get; set; }
     public string uretim_no { get; set; }
+    public List<UretimEmriPlanlamaDetayModel> uretimemri_detay { get; set; }
+    public List<UretimEmriPlanlamaMamulModel> uretimemri_mamul { get; set; }
 }

@@ -3,8 +3,8 @@ namespace QUAVINEXModels.Models.Api;
 public class UretimEmriRotaYonetimiModel
 {
     public string aciklama { get; set; }
-    public DateTime baslangic_tarih { get; set; }
-    public DateTime bitis_tarih { get; set; }
+    public DateTime? baslangic_tarih { get; set; }
+    public DateTime? bitis_tarih { get; set; }
     public string istasyon_adi { get; set; }
     public int? istasyon_id { get; set; }
     public string istasyon_kod { get; set; }
@@ -14,7 +14,7 @@ public class UretimEmriRotaYonetimiModel
     public int? operasyon_sira { get; set; }
     public List<Operator> operatorler { get; set; }
     public int rota_id { get; set; }
-    public long sure { get; set; }
+    public long? sure { get; set; }
 
     public class Operator
     {
