@@ -30,3 +30,7 @@ global using OperatorModel = QUAVINEXModels.Models.Api.OperatorModel;
 global using MakineModel = QUAVINEXModels.Models.Api.MakineModel;
 global using OperasyonKuralModel = QUAVINEXModels.Models.Api.OperasyonKuralModel;
 global using StokBirimModel = QUAVINEXModels.Models.Api.StokBirimModel;
+global using CariModel = QUAVINEXModels.Models.Api.CariModel;
+global using AmbarModel = QUAVINEXModels.Models.Api.AmbarModel;
+global using PersonelModel = QUAVINEXModels.Models.Api.PersonelModel;
+global using TeklifDetayMasterModel = QUAVINEXModels.Models.Api.TeklifDetayMasterModel;
