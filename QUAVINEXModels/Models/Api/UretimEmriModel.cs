@@ -63,5 +63,4 @@ public class UretimEmriModel
     public List<UretimEmriRotaYonetimiModel> uretimemri_operasyon { get; set; }
     public List<FaturaBilgiMasterModel> uretimemri_baglifis { get; set; }
     public UretimEmriPlanlamaModel uretimemri_planlama { get; set; }
-    public List<FaturaBilgiMasterModel> uretimemri_baglifis { get; set; }
 }
