@@ -17,15 +17,17 @@ namespace Client.Tests;
 public class SystemTests
 {
     /// <summary>
-    /// Opens the screen as the menu does; the left menu loads the user's permissions, which the
-    /// footer buttons ask for.
+    /// Opens the screen as the menu does: signed in, the left menu has loaded the user's menu and
+    /// permissions (the footer buttons ask for them), then the entry is opened through the tab
+    /// layout with LeftMenu.OpenPageTabLayout's parameter.
     /// </summary>
     private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
     {
-        var tabs = h.Open<T>();
+        h.Login();
         h.Ctx.Render<LeftMenu>();
+        var tabs = h.Ctx.Render<TabPageLayout>();
         tabs.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
-        tabs.Render();
+        tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123))).GetAwaiter().GetResult();
         return tabs;
     }
 
@@ -61,8 +63,8 @@ public class SystemTests
         tabs.Find("#servis-durum").Change("Tamirde");
         Buton(tabs, "fa-save").Click();
 
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("servisIslem"), s => (string)s["a_kod"] == "CHZ-7"));
-        var kayit = (JObject)h.Stored("servisIslem").First(s => (string)s["a_kod"] == "CHZ-7");
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("servisislem"), s => (string)s["a_kod"] == "CHZ-7"));
+        var kayit = (JObject)h.Stored("servisislem").First(s => (string)s["a_kod"] == "CHZ-7");
         Assert.Equal(7, (int)kayit["a_cid"]);
         Assert.Equal(1, (int)kayit["a_sira"]);
         Assert.Equal("Tamirde", (string)kayit["a_durum"]);
@@ -83,7 +85,7 @@ public class SystemTests
         Buton(tabs, "fa-save").Click();
 
         tabs.WaitForAssertion(() => Assert.Contains("Cihaz id ve cihaz kodu boş olamaz.", tabs.Markup));
-        Assert.Empty(h.Stored("servisIslem"));
+        Assert.Empty(h.Stored("servisislem"));
     }
 
     [Fact]
@@ -98,11 +100,11 @@ public class SystemTests
 
         Buton(tabs, "fa-trash-alt").Click();
         Cevapla(tabs, "Hayır");
-        Assert.Single(h.Stored("servisIslem"));
+        Assert.Single(h.Stored("servisislem"));
 
         Buton(tabs, "fa-trash-alt").Click();
         Cevapla(tabs, "Evet");
-        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("servisIslem")));
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("servisislem")));
     }
 
     [Fact]
@@ -240,12 +242,13 @@ public class SystemTests
     {
         await using var h = await Harness.Start();
         var tabs = Ac<KayitNumaralandirmaSablonuList>(h);
+        var sablonlar = h.Stored("numarator").Count;
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<KayitNumaralandimaSablonuKayit>(("tur", 29), ("fp", "P")));
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#numarator-kod")));
 
         Buton(tabs, "fa-save").Click();
         tabs.WaitForAssertion(() => Assert.Contains("kodbosolamaz", tabs.Markup));
-        Assert.Empty(h.Stored("numarator"));
+        Assert.Equal(sablonlar, h.Stored("numarator").Count);
     }
 
     [Fact]

@@ -93,6 +93,9 @@ namespace Client.Components.General
                             Parameters = item.Parameters,
                             Parent = item.Parent
                         });
+                        // What the page loaded while being created shows without waiting for an event.
+                        if (item.Page is ComponentBase sayfa && Find(item.Page) != null)
+                            StateHasChangedMethod?.Invoke(sayfa, null);
                     }
                 }
                 StateHasChanged();
