@@ -46,6 +46,19 @@ public partial class KullaniciTanimlari
 
     private bool Aktif => KullaniciModel.a_akpas != PasifMetni;
 
+    private List<RolListModel>? roller;
+
+    private List<RolListModel> Roller()
+    {
+        if (roller == null)
+        {
+            var liste = Api.Send<List<RolListModel>>(EndPoints.RolGetList);
+            if (liste.Status == HttpStatusCode.OK && liste.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
+                roller = liste.Response.ICERIK ?? new List<RolListModel>();
+        }
+        return roller ?? new List<RolListModel>();
+    }
+
     protected override void OnInitialized()
     {
         _footerFragment = context => Footer;
