@@ -328,6 +328,8 @@ public class SystemTests
 
         tabs.FindAll("label").Last(l => l.TextContent.Trim() == "firmaadi").ParentElement!.QuerySelector("input")!.Change("Yeni Firma A.Ş.");
         Buton(tabs, "fa-save").Click();
+        // The server asks before storing a second company of the database; the user goes on.
+        Cevapla(tabs, "Evet");
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("firma"), f => (string)f["adi"] == "Yeni Firma A.Ş."));
         Assert.False(string.IsNullOrEmpty((string)h.Stored("firma").First(f => (string)f["adi"] == "Yeni Firma A.Ş.")["kod"]));

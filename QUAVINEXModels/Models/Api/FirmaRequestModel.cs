@@ -2,8 +2,8 @@ namespace QUAVINEXModels.Models.Api;
 
 public class FirmaRequestModel
 {
-    public EfirmaModel e_firma { get; set; }
-    public List<EfirmaSeriModel> e_firma_seri_list { get; set; }
+    public EfirmaModel e_firma { get; set; } = new();
+    public List<EfirmaSeriModel> e_firma_seri_list { get; set; } = new();
     public int? ebankadurum { get; set; }
     public int? efatura { get; set; }
     public string fsehir { get; set; }
