@@ -333,6 +333,7 @@ public class SystemTests
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("firma"), f => (string)f["adi"] == "Yeni Firma A.Ş."));
         Assert.False(string.IsNullOrEmpty((string)h.Stored("firma").First(f => (string)f["adi"] == "Yeni Firma A.Ş.")["kod"]));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<FirmaListesi>());
         tabs.WaitForAssertion(() => Assert.Contains("Yeni Firma A.Ş.", tabs.Markup));
     }
 }

@@ -148,7 +148,7 @@ namespace Client.Components.General
                         Parameters = pageParameters,
                         Parent = parent
                     });
-                    await InvokeAsync(StateHasChanged);
+                    await RefreshPage(open.Page);
                     return;
                 }
             }

@@ -5,6 +5,7 @@ public class FirmaRequestModel
     public EfirmaModel e_firma { get; set; } = new();
     public List<EfirmaSeriModel> e_firma_seri_list { get; set; } = new();
     public int? ebankadurum { get; set; }
+    public string ApprovedQuestions { get; set; }
     public int? efatura { get; set; }
     public string fsehir { get; set; }
     public int? fulke { get; set; }
