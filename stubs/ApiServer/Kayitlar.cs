@@ -80,6 +80,9 @@ public class Kayitlar
         }
         if (ListeEylemleri.Contains(e))
             return (controller, Islem.Liste, null);
+        // listfromtur, listbysube: the controller's records, filtered by the field the request names.
+        if (verb == "GET" && (e.StartsWith("listfrom") || e.StartsWith("listby")) && rotalar.KokVar(controller))
+            return (controller, Islem.Liste, null);
         if (EkleEylemleri.Contains(e))
             return (controller, Islem.Ekle, null);
         if (GuncelleEylemleri.Contains(e))
@@ -141,6 +144,9 @@ public class Kayitlar
         var sekil = r.Rota.Sekil;
         switch (islem)
         {
+            case Islem.Sayfali when sekil == "list" && string.IsNullOrEmpty(r.Param("skip")) && string.IsNullOrEmpty(r.Param("take")):
+                // A pagerlist whose caller reads ICERIK as a list (the CRM definitions and boards) gets the envelope.
+                return Cevap.Tamam(r, Listele(r, tablo, ust));
             case Islem.Sayfali:
                 return Sayfali(r, tablo, ust);
             case Islem.Liste:

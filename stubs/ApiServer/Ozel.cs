@@ -370,6 +370,60 @@ public class Ozel
     }
 
     /// <summary>
+    /// carihesap/pagerlist: the debit/credit vouchers as list rows, each with the code and name of its
+    /// account (cari_id) and the name of its branch (sube_id).
+    /// </summary>
+    public Cevap CariIslemListesi(ApiRequest r)
+    {
+        var cariler = store.Kayitlar("cari").OfType<JObject>().ToList();
+        var subeler = store.Kayitlar("sube").OfType<JObject>().ToList();
+        var satirlar = new JArray();
+        foreach (var fis in store.Kayitlar("carihesap").OfType<JObject>())
+        {
+            var satir = (JObject)fis.DeepClone();
+            var cari = cariler.FirstOrDefault(c => Json.Esit(c["id"], Json.Metin(fis["cari_id"])));
+            if (cari != null)
+            {
+                satir["kod"] ??= cari["kod"]?.DeepClone();
+                satir["adi"] ??= cari["adi"]?.DeepClone();
+            }
+            var sube = subeler.FirstOrDefault(s => Json.Esit(s["id"], Json.Metin(fis["sube_id"])));
+            if (sube != null)
+                satir["sube_adi"] ??= sube["adi"]?.DeepClone();
+            satirlar.Add(satir);
+        }
+        return kayitlar.Sayfali(r, satirlar, null);
+    }
+
+    /// <summary>
+    /// ebanka/entegrasyon: the settings of one bank of the e-banking list, kept under its ebankaid.
+    /// GET id=N: the stored settings of bank N, or empty ones for it; POST: stores the posted
+    /// settings in place of that bank's earlier ones.
+    /// </summary>
+    public Cevap EBankaEntegrasyon(ApiRequest r)
+    {
+        const string tablo = "ebanka/entegrasyon";
+        if (r.Verb == "GET")
+        {
+            var id = r.Param("id", "ebankaid");
+            if (!int.TryParse(id, out var ebankaId))
+                return Cevap.Hata("bankaseciniz");
+            var kayit = store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(k => Json.Esit(k["ebankaid"], id));
+            return Cevap.Tamam(r, kayit ?? new JObject { ["ebankaid"] = ebankaId });
+        }
+        if (r.Govde is not JObject ayar || Json.Bos(Json.Metin(ayar["ebankaid"])))
+            return Cevap.Hata("bankaseciniz");
+        store.Degistir(tablo, l =>
+        {
+            foreach (var eski in l.OfType<JObject>().Where(k => Json.Esit(k["ebankaid"], Json.Metin(ayar["ebankaid"]))).ToList())
+                l.Remove(eski);
+            l.Add(ayar);
+            return true;
+        });
+        return Cevap.Tamam(r, true);
+    }
+
+    /// <summary>
     /// The debit and credit totals of an account over its hareket rows (<see cref="CariHareketleri"/>).
     /// </summary>
     public (decimal borc, decimal alacak) CariBorcAlacak(string cariId)
