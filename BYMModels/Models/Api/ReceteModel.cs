@@ -1,5 +1,8 @@
 namespace BYMModels.Models.Api;
 
-public class ReceteModel
+/// <summary>
+/// The same record as QUAVINEXModels' ReceteModel.
+/// </summary>
+public class ReceteModel : QUAVINEXModels.Models.Api.ReceteModel
 {
 }

@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using QUAVINEXModels.Attributes;
 using QUAVINEXModels.Models.Api;
 using Client.Components.Attributes;
-using ReceteModel = BYMModels.Models.Api.ReceteModel;
+using ReceteModel = QUAVINEXModels.Models.Api.ReceteModel;
 using StokMasrafResultModel = BYMModels.Models.Api.StokMasrafResultModel;
 
 namespace Client.Utilities;
