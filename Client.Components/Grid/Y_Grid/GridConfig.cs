@@ -16,7 +16,12 @@ namespace Client.Components.General.Y_Grid
         public bool AllowChangePageSize { get; set; } = true;
         public int PageSize { get; set; } = 50;
         public GridSelectionMode SelectionMode { get; set; } = GridSelectionMode.Single;
-        public GridEditMode EditMode { get; set; } = GridEditMode.None;
+        /// <summary>
+        /// A grid that shows the command column (new, edit, delete) edits its rows in place unless
+        /// its page names another mode.
+        /// </summary>
+        public GridEditMode EditMode { get => editMode ?? (ShowCommandColumn ? GridEditMode.EditRow : GridEditMode.None); set => editMode = value; }
+        private GridEditMode? editMode;
         public string EditNewColumnName { get; set; }
         public List<Func<object, Task>> SelectBoxPageFunctions { get; set; }
         public object Page { get; set; }

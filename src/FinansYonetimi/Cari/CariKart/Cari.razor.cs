@@ -1313,7 +1313,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
         }
 
         /// <summary>
-        /// Updates when PageParameters holds an "id" and inserts otherwise. In popup mode vn and
+        /// Updates when PageParameters holds an "id" and inserts otherwise; a copy (Kopyala) always inserts. In popup mode vn and
         /// adi must be filled before either path runs. The child lists start null and are filled
         /// through the tab panes' DataSourceChanged callbacks. An update succeeds when ICERIK is
         /// true, an insert when the returned id is above 0. On success the account search page
@@ -1337,7 +1337,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
             }
 
             var id = PageParameters?.FirstOrDefault(p => p.Key == "id").Value?.ToString();
-            if (!string.IsNullOrEmpty(id))
+            if (!string.IsNullOrEmpty(id) && !Kopyala)
             {
                 var result = Api.Send<bool>(EndPoints.CariUpdate, new CariInsertModel()
                 {
