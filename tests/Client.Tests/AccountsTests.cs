@@ -186,4 +186,25 @@ public class AccountsTests
             new[] { "carivirmanislemleri", "topluislemfisi", "carihesaphizlibilgidegisikligi", "carihesapbirlestirme" },
             tabs.FindAll(".tab-page-title").Select(t => t.TextContent.Trim()).ToArray()));
     }
+
+    [Fact]
+    public async Task J6_copy_of_an_account_is_saved_as_a_new_account()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"));
+        var tabs = Ac<CariAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Alfa Ltd", tabs.Markup));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click();
+        Buton(tabs, "la-copy").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Alfa Ltd", Girdi(tabs, "adi").GetAttribute("value")));
+        Girdi(tabs, "kodu").Change("C2");
+        Girdi(tabs, "adi").Change("Alfa Ltd Şube");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("cari").Count));
+        Assert.Contains(h.Stored("cari"), c => (string)c["adi"] == "Alfa Ltd" && (string)c["kod"] == "C1");
+        Assert.Contains(h.Stored("cari"), c => (string)c["adi"] == "Alfa Ltd Şube" && (string)c["kod"] == "C2");
+    }
+
 }

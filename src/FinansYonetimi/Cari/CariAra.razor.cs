@@ -165,6 +165,10 @@ namespace Client.Pages.FinansYonetimi.Cari
                 if (grid?.GetDataItem(e.VisibleIndex) is CariListModel item)
                     await KartAc(item);
             }, "fas fa-edit", textPermission: "Finans.Cari.Kart.Duzenle", permissionManager: permissionManager);
+            Client.Utilities.GridHelper.AddCustomItem(e, Localizer["kopyala"], async () =>
+            {
+                await Kopyala();
+            }, "fas fa-copy", textPermission: "Finans.Cari.Kart.Ekle", permissionManager: permissionManager);
             Client.Utilities.GridHelper.AddCustomItem(e, Localizer["sil"], async () =>
             {
                 await ClickedDeleteButton();
@@ -232,6 +236,20 @@ namespace Client.Pages.FinansYonetimi.Cari
                 await KartAc(item);
             else
                 Toast?.ShowError(Localizer["duzenlemekicinsatirseciniz"]);
+        }
+
+        /// <summary>
+        /// Seçili cariyi kopyalama sayfasında açar; kayıt yeni cari olarak eklenir.
+        /// </summary>
+        protected async Task Kopyala()
+        {
+            var layout = TabPageManager.GetTabLayout();
+            if (layout == null)
+                return;
+            if (grid?.SelectedDataItem is CariListModel item && int.TryParse(item.id, out var id))
+                await layout.OpenPage<Cari_Kopyala>(("id", id));
+            else
+                Toast?.ShowError(Localizer["kopyalamakicinsatirseciniz"]);
         }
 
         protected virtual async Task ClickedDeleteButton()
