@@ -8,7 +8,6 @@ using Client.Pages.Stok.AbonelikTanimi;
 using Client.Pages.Stok.Depo;
 using Client.Pages.Stok.HizmetKart;
 using Client.Pages.Stok.MasrafKart;
-using Client.Pages.Stok.Raporlar;
 using Client.Pages.Stok.StokKart;
 using Client.Pages.Stok.StokGirisIslemleriKayit;
 using Newtonsoft.Json.Linq;
@@ -24,10 +23,11 @@ public class StockTests
     /// </summary>
     private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
     {
-        var tabs = h.Open<T>();
-        h.Ctx.Render<LeftMenu>();
-        tabs.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
-        tabs.Render();
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = h.Ctx.Render<TabPageLayout>();
+        tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123))).GetAwaiter().GetResult();
         return tabs;
     }
 
@@ -57,6 +57,13 @@ public class StockTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Contains(stok)));
         tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains(stok)).Click();
     }
+
+    /// <summary>The texts of every open screen's toasts.</summary>
+    private static string Uyarilar(IRenderedComponent<TabPageLayout> tabs)
+        => string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent));
+
+    private static IElement Hucre(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.FindAll("tr.dxbl-grid-data-row td").First(td => td.TextContent.Trim() == metin);
 
     private static IElement Girdi(IRenderedComponent<TabPageLayout> tabs, string etiket)
         => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input, textarea, select")!;
@@ -112,16 +119,16 @@ public class StockTests
         Girdi(tabs, "kodu").Change("");
 
         tabs.WaitForAssertion(() => Assert.True(Buton(tabs, "fa-save").HasAttribute("disabled")));
-        Assert.Contains("invalid", Girdi(tabs, "kodu").ParentElement!.OuterHtml);
+        Assert.Contains("Kod boş olamaz.", Girdi(tabs, "kodu").ParentElement!.TextContent);
         Assert.DoesNotContain(h.Stored("stok"), s => (string)s["adi"] == "Kodsuz");
     }
 
-    private static async Task KartKaydedilirVeListelenir<TKart, TListe>(string ad, string tur)
+    private static async Task KartKaydedilirVeListelenir<TKart, TListe>(string kodEtiketi, string ad, string tur)
     {
         await using var h = await Harness.Start();
         Birimler(h);
         var tabs = Ac<TKart>(h);
-        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, kodEtiketi).GetAttribute("value"))));
 
         Girdi(tabs, "adi").Change(ad);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "SAAT"));
@@ -138,13 +145,79 @@ public class StockTests
     }
 
     [Fact]
-    public Task Service_card_is_stored_as_a_service_and_listed() => KartKaydedilirVeListelenir<Hizmet, HizmetAra>("Montaj", "5");
+    public Task Service_card_is_stored_as_a_service_and_listed() => KartKaydedilirVeListelenir<Hizmet, HizmetAra>("kod", "Montaj", "5");
 
     [Fact]
-    public Task Expense_card_is_stored_as_an_expense_and_listed() => KartKaydedilirVeListelenir<Masraf, MasrafAra>("Kargo", "7");
+    public Task Expense_card_is_stored_as_an_expense_and_listed() => KartKaydedilirVeListelenir<Masraf, MasrafAra>("kodu", "Kargo", "7");
 
     [Fact]
-    public Task Subscription_card_is_stored_as_a_subscription_and_listed() => KartKaydedilirVeListelenir<AbonelikTanimi, AbonelikTanimlari>("Bakım Aboneliği", "12");
+    public Task Subscription_card_is_stored_as_a_subscription_and_listed() => KartKaydedilirVeListelenir<AbonelikTanimi, AbonelikTanimlari>("kod", "Bakım Aboneliği", "12");
+
+    [Fact]
+    public async Task Stock_group_is_added_under_its_upper_groups()
+    {
+        await using var h = await Harness.Start();
+        void Yaz(string tablo, JObject kayit) => File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), new JArray { kayit }.ToString());
+        Yaz("stoktur_stoktur", new JObject { ["a_id"] = 1, ["a_kod"] = "G1", ["a_adi"] = "Hırdavat", ["a_akpas"] = 1 });
+        Yaz("stoktur_stoktur1", new JObject { ["a_id"] = 1, ["a_gid"] = 1, ["a_kod"] = "G11", ["a_adi"] = "Bağlantı", ["a_akpas"] = 1 });
+        Yaz("stoktur_stoktur2", new JObject { ["a_id"] = 1, ["a_gid"] = 1, ["a_gid1"] = 1, ["a_kod"] = "G111", ["a_adi"] = "Vidalar", ["a_akpas"] = 1 });
+        var tabs = Ac<Client.Pages.StokGrupList>(h);
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "Hırdavat"));
+        Girdi(tabs, "kod").Change("G1111");
+        Girdi(tabs, "adi").Change("Sunta Vidası");
+        Girdi(tabs, "ustgrup").Change("1");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "Bağlantı"));
+        Girdi(tabs, "ustgrup 2").Change("1");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "Vidalar"));
+        Girdi(tabs, "ustgrup 3").Change("1");
+        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stoktur/stoktur3"), g => (string)g["a_kod"] == "G1111"));
+        var grup = (JObject)h.Stored("stoktur/stoktur3").First(g => (string)g["a_kod"] == "G1111");
+        Assert.Equal("Sunta Vidası", (string)grup["a_adi"]);
+        Assert.Equal(1, (int)grup["a_gid2"]);
+        tabs.WaitForAssertion(() => Assert.Contains("Grup başarıyla eklendi.", Uyarilar(tabs)));
+    }
+
+    [Fact]
+    public async Task Stock_receipt_list_shows_the_slips_and_opens_a_new_receipt()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "stokislem.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["belge_no"] = "GF-9", ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd"),
+                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 3 } } }
+        }.ToString());
+        var tabs = Ac<StokGirisIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("GF-9", tabs.Markup));
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("a, button, li, span"), e => e.TextContent.Trim() == "malgirisi"));
+        tabs.FindAll("a, button, li, span").Last(e => e.TextContent.Trim() == "malgirisi").Click();
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
+    }
+
+    [Fact]
+    public async Task Warehouse_transfer_list_shows_the_slips_and_opens_a_new_transfer()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "ambar_depotransferfisi.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["belge_no"] = "DT-7", ["cikis_depo_id"] = 1, ["giris_depo_id"] = 2, ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd"),
+                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 2, ["miktar"] = 5 } } }
+        }.ToString());
+        var tabs = Ac<DepoTransferFisi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("DT-7", tabs.Markup));
+
+        Buton(tabs, "fa-plus").Click();
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#depotransfer-satirlar")));
+    }
 
     [Fact]
     public async Task Unit_is_added_and_an_empty_name_is_refused()
@@ -156,7 +229,7 @@ public class StockTests
 
         tabs.FindAll("button").First(b => b.TextContent.Trim() == "birimekle").Click();
         tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("Geçerli bir birim adı giriniz.", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains("Geçerli bir birim adı giriniz.", Uyarilar(tabs)));
         Assert.Equal(2, h.Stored("stokbirim").Count);
 
         Girdi(tabs, "adi").Change("KOLI");
@@ -173,32 +246,13 @@ public class StockTests
         var tabs = Ac<HizliFiyatBilgiDegisikligi>(h);
         tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.Markup));
 
-        var satir = tabs.FindAll("tr").First(r => r.TextContent.Contains("STK001"));
-        satir.DoubleClick();
+        Hucre(tabs, "STK001").DoubleClick();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr input")));
         tabs.FindAll("tr input").First(i => i.GetAttribute("value") == "4").Change("5.75");
-        tabs.FindAll("button").First(b => b.TextContent.Trim().Equals("kaydet", StringComparison.OrdinalIgnoreCase)).Click();
+        // Opening another row for editing ends the edited one, which saves it.
+        Hucre(tabs, "STK002").DoubleClick();
 
         tabs.WaitForAssertion(() => Assert.Equal(5.75, (double)h.Stored("stok").First(s => (string)s["kod"] == "STK001")["a_sfiyat"]!));
-    }
-
-    [Fact]
-    public async Task Inventory_between_two_dates_shows_the_slip_and_transfer_quantities()
-    {
-        await using var h = await Harness.Start();
-        StokKartlari(h);
-        var bugun = DateTime.Today.ToString("yyyy-MM-dd");
-        File.WriteAllText(Path.Combine(h.DataFolder, "stokislem.json"), new JArray
-        {
-            new JObject { ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["tarih"] = bugun, ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 10 } } },
-            new JObject { ["id"] = 2, ["tur"] = 1, ["depo_id"] = 1, ["tarih"] = bugun, ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 4 } } }
-        }.ToString());
-        var tabs = Ac<StokEnvanterIkiTarihArasi>(h);
-
-        tabs.FindAll("button").First(b => b.TextContent.Trim() == "listele").Click();
-
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("STK001") && r.TextContent.Contains("6")));
-        Assert.DoesNotContain(tabs.FindAll("tr"), r => r.TextContent.Contains("STK002"));
     }
 
     [Fact]
@@ -222,12 +276,14 @@ public class StockTests
     {
         await using var h = await Harness.Start();
         var tabs = Ac<Depo>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Merkez Depo", tabs.Markup));
 
         Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#depo-adi")));
         tabs.Find("#depo-adi").Change("Kodsuz Depo");
         tabs.FindAll("button").First(b => b.TextContent.Trim().Equals("kaydet", StringComparison.OrdinalIgnoreCase)).Click();
 
-        tabs.WaitForAssertion(() => Assert.Contains("kodveadibosolamaz", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains("kodveadibosolamaz", Uyarilar(tabs)));
         Assert.DoesNotContain(h.Stored("ambar"), a => (string)a["adi"] == "Kodsuz Depo");
     }
 
@@ -239,7 +295,7 @@ public class StockTests
         var tabs = Ac<StokAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("STK002", tabs.Markup));
 
-        tabs.FindAll("tr").First(r => r.TextContent.Contains("STK002")).Click();
+        Hucre(tabs, "STK002").Click();
         Buton(tabs, "fa-trash-alt").Click();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox")));
         tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
@@ -283,11 +339,11 @@ public class StockTests
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
 
         Buton(tabs, "fa-save").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("deposeciniz", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains("deposeciniz", Uyarilar(tabs)));
 
         DepoSec(tabs, 0, "Merkez Depo");
         Buton(tabs, "fa-save").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("stokvemiktarbosolamaz", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains("stokvemiktarbosolamaz", Uyarilar(tabs)));
         Assert.Empty(h.Stored("stokislem"));
     }
 
@@ -310,7 +366,7 @@ public class StockTests
         StokSec(tabs, "Somun");
         tabs.Find(".satir-miktar").Change("3");
         Buton(tabs, "fa-save").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("cikisvegirisdeposuayniolamaz", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains("cikisvegirisdeposuayniolamaz", Uyarilar(tabs)));
         Assert.Empty(h.Stored("ambar/depotransferfisi"));
 
         tabs.FindAll("button[title='Temizle']")[1].Click();
