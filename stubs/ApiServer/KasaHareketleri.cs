@@ -13,7 +13,8 @@ namespace ApiServer;
 ///   A otherwise) counted from their opening balance and vouchers;
 /// - kasa/kasaislem/pagerlist: the vouchers with their in/out amounts and the box's code and name;
 /// - kasa/KasaHareket?id=K: the movements of box K between baslangicTarihi and bitisTarihi with a running balance
-///   from its opening balance.
+///   from its opening balance;
+/// - rapor/kasa/*: the cash reports made from the same movements (see Rapor).
 /// </summary>
 public class KasaHareketleri
 {
@@ -42,6 +43,8 @@ public class KasaHareketleri
             return kayitlar.Sayfali(r, Kasalar(), null);
         if (c == "kasa/kasaislem" && a == "pagerlist")
             return kayitlar.Sayfali(r, FisSatirlari(), null);
+        if (c == "rapor/kasa")
+            return Rapor(r, a);
         if (c == "kasa" && a == "kasahareket")
             return Cevap.Tamam(r, Hareketler(r));
         if (c == "kasa" && a == "" && r.Verb == "GET" && !Json.Bos(r.Param("id")))
@@ -138,11 +141,12 @@ public class KasaHareketleri
         return satirlar;
     }
 
-    private JArray Hareketler(ApiRequest r)
+    private JArray Hareketler(ApiRequest r) =>
+        HareketSatirlari(r.Param("id", "kasa_id"), Json.Tarih(r.Param("baslangicTarihi", "baslangic_tarih")), Json.Tarih(r.Param("bitisTarihi", "bitis_tarih")));
+
+    /// <summary>The movements of a box between two dates, the running balance counted from its opening balance.</summary>
+    private JArray HareketSatirlari(string id, DateTime? bas, DateTime? bit)
     {
-        var id = r.Param("id", "kasa_id");
-        var bas = Json.Tarih(r.Param("baslangicTarihi", "baslangic_tarih"));
-        var bit = Json.Tarih(r.Param("bitisTarihi", "bitis_tarih"));
         var kasa = store.Kayitlar("kasa").OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "id"), id));
         var fisler = FisleriOku().Where(f => Etki(f, id) != 0)
             .OrderBy(f => Json.Tarih(Json.Al(f, "tarih")) ?? DateTime.MinValue).ThenBy(f => Sayi(Json.Al(f, "id"))).ToList();
@@ -174,6 +178,54 @@ public class KasaHareketleri
             });
         }
         return satirlar;
+    }
+
+    /// <summary>
+    /// rapor/kasa/*, when no rows are stored under the route: the statement of a box (ekstre,
+    /// ekstrerapor, rapor: KasaId, BasTarih, BitTarih), the daily statement and the totals of the
+    /// asked boxes (ekstregunlukrapor, kasatoplamlarirapor: Kasalar, Baslangic_Tarihi, Bitis_Tarihi),
+    /// the receipt of a voucher (makbuz: id).
+    /// </summary>
+    public Cevap Rapor(ApiRequest r, string a)
+    {
+        if (store.Var("rapor/kasa/" + a))
+            return null;
+        var bas = Json.Tarih(r.Param("BasTarih", "Baslangic_Tarihi", "baslangic_tarih"));
+        var bit = Json.Tarih(r.Param("BitTarih", "Bitis_Tarihi", "bitis_tarih"));
+        JObject Ekstre(string kasaId)
+        {
+            var kasa = store.Kayitlar("kasa").OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "id"), kasaId));
+            var satirlar = HareketSatirlari(kasaId, bas, bit);
+            return new JObject
+            {
+                ["KasaId"] = kasa?["id"], ["kasa_kodu"] = kasa?["kod"], ["kasa_adi"] = kasa?["adi"],
+                ["BasTarih"] = bas, ["BitTarih"] = bit, ["Hareketler"] = satirlar,
+                ["ToplamBorc"] = satirlar.Sum(s => Sayi(s["borc"])), ["ToplamAlacak"] = satirlar.Sum(s => Sayi(s["alacak"])),
+                ["Bakiye"] = satirlar.LastOrDefault()?["bakiye"] ?? Sayi(Json.Al(kasa, "devir_borc")) - Sayi(Json.Al(kasa, "devir_alacak"))
+            };
+        }
+        switch (a)
+        {
+            case "ekstre":
+            case "ekstrerapor":
+            case "rapor":
+                return Cevap.Tamam(r, Ekstre(r.Param("KasaId", "kasa_id", "id")));
+            case "ekstregunlukrapor":
+            case "kasatoplamlarirapor":
+                {
+                    var istenen = r.Params("Kasalar").SelectMany(x => x.Split(',')).Where(x => !Json.Bos(x)).ToHashSet();
+                    var kasalar = store.Kayitlar("kasa").OfType<JObject>()
+                        .Where(k => istenen.Count == 0 || istenen.Contains(Json.Metin(Json.Al(k, "id"))))
+                        .Select(k => Ekstre(Json.Metin(Json.Al(k, "id"))));
+                    return Cevap.Tamam(r, new JObject { ["Baslangic_Tarihi"] = bas, ["Bitis_Tarihi"] = bit, ["Kasalar"] = new JArray(kasalar) });
+                }
+            case "makbuz":
+                {
+                    var fis = FisSatirlari().OfType<JObject>().FirstOrDefault(f => Json.Esit(Json.Al(f, "id"), r.Param("id", "fisId")));
+                    return fis == null ? Cevap.Hata("kayitbulunamadi") : Cevap.Tamam(r, fis);
+                }
+        }
+        return null;
     }
 
     private static double Sayi(JToken t) =>

@@ -130,7 +130,7 @@ public class Sunucu
                 return ozel.CariHareketListesi(r);
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
-            case "kasa" or "kasa/kasaislem" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:
+            case "kasa" or "kasa/kasaislem" or "rapor/kasa" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:
                 return kasaCevabi;
             case "rapor/cari/hesapekstresi" when a == "stokdetayli":
                 return ozel.CariEkstre(r);
