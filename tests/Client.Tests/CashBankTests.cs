@@ -6,11 +6,13 @@ using Client.Pages.Comps;
 using Client.Pages.FinansYonetimi.Banka;
 using Client.Pages.FinansYonetimi.CekSenet;
 using Client.Pages.FinansYonetimi.EBanka;
+using Client.Pages.FinansYonetimi.Kasa.Raporlar;
 using Client.Pages.FinansYonetimi.Kasa.Okc;
 using Client.Pages.FinansYonetimi.Personel;
 using Client.Pages.FinansYonetimi.Personel.Bolum;
 using Client.Pages.FinansYonetimi.Personel.Gorev;
 using Client.Pages.FinansYonetimi.Personel.Meslek;
+using DevExpress.Blazor.Reporting;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -289,5 +291,27 @@ public class CashBankTests
         tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains(kaydet)).Click();
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored(tablo), x => (string)x["kod"] == "K01" && (string)x["adi"] == "Muhasebeci"));
         tabs.WaitForAssertion(() => Assert.Contains("Muhasebeci", tabs.Markup));
+    }
+
+    [Theory]
+    [InlineData(typeof(KasaRapor))]
+    [InlineData(typeof(KasaEkstreRapor))]
+    [InlineData(typeof(KasaEkstreGunlukRapor))]
+    [InlineData(typeof(KasaToplamlariRapor))]
+    public async Task J17_cash_report_opens_in_the_report_viewer(Type rapor)
+    {
+        await using var h = await Harness.Start();
+        // The report viewer's services, as Program.cs adds them.
+        h.Ctx.Services.AddDevExpressBlazorReporting();
+        File.WriteAllText(Path.Combine(h.DataFolder, "kasa.json"), new JArray { new JObject { ["id"] = 1, ["kod"] = "K01", ["adi"] = "Merkez Kasa", ["sube_id"] = 1 } }.ToString());
+        var tabs = (IRenderedComponent<TabPageLayout>)typeof(CashBankTests).GetMethod(nameof(Ac), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!
+            .MakeGenericMethod(rapor).Invoke(null, new object[] { h })!;
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".tab-page-title")));
+        var baslik = tabs.Find(".tab-page-title").TextContent.Trim();
+
+        Buton(tabs, "fa-print").Click();
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
+        Assert.DoesNotContain(tabs.FindAll(".tab-page-title"), t => t.TextContent.Trim() == baslik);
     }
 }
