@@ -11,7 +11,8 @@ namespace ApiServer;
 /// - POST/PUT kasa/kasaislem: a voucher needs a cash box and an amount above zero;
 /// - kasa/pagerlist and kasa?id=K: the boxes with their balance (bakiye, bakiye_tur B when more came in than went out,
 ///   A otherwise) counted from their opening balance and vouchers;
-/// - kasa/kasaislem/pagerlist: the vouchers with their in/out amounts and the box's code and name;
+/// - kasa/kasaislem/pagerlist: the vouchers with their in/out amounts, the box's code and name, the counterparty and
+///   the module they were entered in (yer, KASA unless stored);
 /// - kasa/KasaHareket?id=K: the movements of box K between baslangicTarihi and bitisTarihi with a running balance
 ///   from its opening balance;
 /// - rapor/kasa/*: the cash reports made from the same movements (see Rapor).
@@ -134,8 +135,8 @@ public class KasaHareketleri
             var karsi = tur == 72 ? Bul(kasalar, Json.Al(fis, "ref_id")) : Bul(cariler, Json.Al(fis, "ref_id"));
             satir["kod"] = karsi?["kod"];
             satir["adi"] = karsi?["adi"];
-            satir["yer"] = karsi?["adi"];
-            satir["yer_id"] = Json.Al(fis, "ref_id")?.DeepClone();
+            // Vouchers entered in the cash module are "KASA" ones; the list opens and deletes only those.
+            satir["yer"] = Json.Al(fis, "yer")?.DeepClone() ?? "KASA";
             satirlar.Add(satir);
         }
         return satirlar;

@@ -6,6 +6,7 @@ using Client.Pages.Comps;
 using Client.Pages.FinansYonetimi.Banka;
 using Client.Pages.FinansYonetimi.CekSenet;
 using Client.Pages.FinansYonetimi.EBanka;
+using Client.Pages.FinansYonetimi.Kasa;
 using Client.Pages.FinansYonetimi.Kasa.Raporlar;
 using Client.Pages.FinansYonetimi.Kasa.Okc;
 using Client.Pages.FinansYonetimi.Personel;
@@ -313,5 +314,123 @@ public class CashBankTests
 
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
         Assert.DoesNotContain(tabs.FindAll(".tab-page-title"), t => t.TextContent.Trim() == baslik);
+    }
+
+    private static void Kasalar(Harness h, params JObject[] fisler)
+    {
+        File.WriteAllText(Path.Combine(h.DataFolder, "kasa.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "K01", ["adi"] = "Merkez Kasa", ["sube_id"] = 1 },
+            new JObject { ["id"] = 2, ["kod"] = "K02", ["adi"] = "Şube Kasa", ["sube_id"] = 1 }
+        }.ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "kasa_kasaislem.json"), new JArray(fisler).ToString());
+    }
+
+    private static JObject Fis(int id, int tur, double tutar, int kasa = 1, int? karsi = null) => new JObject
+    {
+        ["id"] = id, ["tur"] = tur, ["mebla"] = tutar, ["kasa_id"] = kasa, ["ref_id"] = karsi,
+        ["tarih"] = DateTime.Today.ToString("yyyy-MM-ddT00:00:00"), ["islem_no"] = "KF00000" + id, ["belge_no"] = "KF00000" + id, ["aciklama"] = "fiş " + id
+    };
+
+    private static void YeniFis(IRenderedComponent<TabPageLayout> tabs, string fisTuru)
+    {
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-menu-item")));
+        tabs.FindAll(".dxbl-menu-item").First(m => m.TextContent.Contains(fisTuru)).Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input")));
+    }
+
+    private static void FisKaydet(IRenderedComponent<TabPageLayout> tabs)
+        => tabs.FindAll(".dxbl-popup button").Last(b => b.QuerySelector("i.fa-save, span.fa-save") != null || b.ClassList.Contains("btn-light-success")).Click();
+
+    [Fact]
+    public async Task J16_cash_receipt_and_payment_are_recorded_and_listed()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h);
+        var tabs = Ac<KasaIslemleri>(h);
+
+        YeniFis(tabs, "kasatahsilatfisi");
+        tabs.Find(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input").Change(500.0);
+        FisKaydet(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("kasa/kasaislem"), f => (int)f["tur"] == 29 && (double)f["mebla"] == 500.0 && (int)f["kasa_id"] == 1));
+
+        YeniFis(tabs, "kasatediyefisi");
+        tabs.Find(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input").Change(120.0);
+        FisKaydet(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("kasa/kasaislem"), f => (int)f["tur"] == 30 && (double)f["mebla"] == 120.0));
+
+        Buton(tabs, "fa-repeat").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Kasa Tediye Fişi"));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Kasa Tahsilat Fişi");
+    }
+
+    [Fact]
+    public async Task J16_cash_voucher_without_amount_is_refused_and_says_why()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h);
+        var tabs = Ac<KasaIslemleri>(h);
+
+        YeniFis(tabs, "kasatahsilatfisi");
+        FisKaydet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("tutarsifirdanbuyukolmali")));
+        Assert.Empty(h.Stored("kasa/kasaislem"));
+        Assert.NotEmpty(tabs.FindAll(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input"));
+    }
+
+    [Fact]
+    public async Task J16_cash_voucher_delete_answered_no_keeps_it_and_yes_deletes_it()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h, Fis(1, 29, 500));
+        var tabs = Ac<KasaIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000001"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "KF000001").Click();
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Single(h.Stored("kasa/kasaislem"));
+
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("kasa/kasaislem")));
+    }
+
+    [Fact]
+    public async Task J15_cash_box_list_shows_each_box_with_its_balance()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h, Fis(1, 29, 500), Fis(2, 30, 120), Fis(3, 72, 80, karsi: 2));
+        var tabs = Ac<KasaAra>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Merkez Kasa") && r.TextContent.Contains("300")));
+        Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Şube Kasa") && r.TextContent.Contains("80"));
+    }
+
+    [Fact]
+    public async Task J15_cash_box_delete_answered_no_keeps_it_and_yes_deletes_it()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h);
+        var tabs = Ac<KasaAra>(h);
+        // The list asks through the session's message box, which the main layout draws.
+        var kutu = h.Ctx.Render<MessageBoxModal>();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Şube Kasa"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Şube Kasa").Click();
+        Buton(tabs, "la-trash-alt").Click();
+        kutu.WaitForAssertion(() => Assert.NotEmpty(kutu.FindAll(".quavinex-messagebox button")));
+        kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Equal(2, h.Stored("kasa").Count);
+
+        Buton(tabs, "la-trash-alt").Click();
+        kutu.WaitForAssertion(() => Assert.NotEmpty(kutu.FindAll(".quavinex-messagebox button")));
+        kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("kasa"), k => (string)k["adi"] == "Şube Kasa"));
+        Assert.Contains(h.Stored("kasa"), k => (string)k["adi"] == "Merkez Kasa");
     }
 }

@@ -618,13 +618,15 @@ namespace Client.Pages.FinansYonetimi.Kasa
 
         /// <summary>
         /// Loading waits for the first render because the data source reads gridView and grid,
-        /// which exist only after rendering has captured their references.
+        /// which exist only after rendering has captured their references. The source reaches the
+        /// grid through the render asked for here.
         /// </summary>
         protected override void OnAfterRender(bool firstRender)
         {
             if (firstRender)
             {
                 LoadGridData();
+                StateHasChanged();
                 if (firstRender && kasaIslemMobil is not null)
                 {
                     kasaIslemMobil?.LoadMobileData();
