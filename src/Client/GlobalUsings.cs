@@ -28,3 +28,4 @@ global using CariModel = QUAVINEXModels.Models.Api.CariModel;
 global using AmbarModel = QUAVINEXModels.Models.Api.AmbarModel;
 global using PersonelModel = QUAVINEXModels.Models.Api.PersonelModel;
 global using TeklifDetayMasterModel = QUAVINEXModels.Models.Api.TeklifDetayMasterModel;
+global using BankaHesapModel = BYMModels.Models.Api.BankaHesapModel;

@@ -1,11 +1,13 @@
 namespace BYMModels.Models.Api;
 
-public class BankaHesapModel
+/// <summary>
+/// The bank account record of QUAVINEXModels with the contact, opening balance and total fields the
+/// card's general tab edits; the card and all its tabs hold this one type.
+/// </summary>
+public class BankaHesapModel : QUAVINEXModels.Models.Api.BankaHesapModel
 {
     public string adres { get; set; }
     public string alacak_bakiye { get; set; }
-    public double? bakiye { get; set; }
-    public string bakiyetur { get; set; }
     public string borc_bakiye { get; set; }
     public string devir_alacak { get; set; }
     public int? devir_alacak_doviz { get; set; }
@@ -20,5 +22,4 @@ public class BankaHesapModel
     public string ilgili { get; set; }
     public int? islem_doviz { get; set; }
     public string tel { get; set; }
-    public string tur { get; set; }
 }
