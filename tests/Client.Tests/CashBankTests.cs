@@ -433,4 +433,35 @@ public class CashBankTests
         tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("kasa"), k => (string)k["adi"] == "Şube Kasa"));
         Assert.Contains(h.Stored("kasa"), k => (string)k["adi"] == "Merkez Kasa");
     }
+
+    [Fact]
+    public async Task J20_bank_account_card_saves_a_new_account_with_its_contact_and_lists_it()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<BankaHesapAra>(h);
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("[title='tooltip_finans_banka_bankahesapkarti_adi'] input")));
+        Alan(tabs, "tooltip_finans_banka_bankahesapkarti_adi").Change("Ziraat Vadesiz");
+        Alan(tabs, "tooltip_finans_banka_bankahesapkarti_hesapno").Change("12345");
+        Alan(tabs, "tooltip_finans_banka_bankahesapkarti_genelbilgiler_telefon").Change("2125550000");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("bankahesap"), b => (string)b["adi"] == "Ziraat Vadesiz" && (string)b["hesap_nosu"] == "12345" && (string)b["tel"] == "2125550000"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat Vadesiz"));
+    }
+
+    [Fact]
+    public async Task J20_bank_account_card_refuses_an_account_without_name()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<BankaHesapAra>(h);
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("[title='tooltip_finans_banka_bankahesapkarti_adi'] input")));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("bankakoduveadibosoalamaz")));
+        Assert.Empty(h.Stored("bankahesap"));
+    }
 }
