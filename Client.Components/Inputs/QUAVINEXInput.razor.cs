@@ -8,7 +8,7 @@ using Microsoft.AspNetCore.Components.Forms;
 
 namespace Client.Components.InputGroups
 {
-    public partial class QUAVINEXInput<TInput> : ComponentBase
+    public partial class QUAVINEXInput<TInput> : ComponentBase, IDisposable
     {
         private ElementReference girdi;
 
@@ -56,7 +56,8 @@ namespace Client.Components.InputGroups
         [Parameter] public bool ReadOnly { get; set; }
         [Parameter] public bool IsReadOnly { get; set; }
         [Parameter] public bool Disabled { get; set; }
-        [Parameter] public bool Enabled { get; set; }
+        /// <summary>false locks the input (the pages pass their edit flag: true = editable); unset leaves it open.</summary>
+        [Parameter] public bool? Enabled { get; set; }
         [Parameter] public bool Visible { get; set; } = true;
         [Parameter] public bool AutoFocus { get; set; }
         [Parameter] public bool IsGridInput { get; set; }
@@ -150,7 +151,7 @@ namespace Client.Components.InputGroups
         private InputGroupType Tur => Type ?? InputType ?? InputGroupType ?? DataType ?? Input_GroupType ?? GroupTypes ?? TipGrubu ?? Models.InputGroupType.Default;
         private string EtiketMetni => Label ?? LabelText ?? Caption ?? Title ?? LeftLabelText;
         private string IpucuMetni => InfoTooltip ?? Tooltip ?? TooltipText;
-        private bool Kilitli => ReadOnly || IsReadOnly || Disabled || Enabled || LeftLabelReadOnly || Tur == Models.InputGroupType.Readonly;
+        private bool Kilitli => ReadOnly || IsReadOnly || Disabled || Enabled == false || LeftLabelReadOnly || Tur == Models.InputGroupType.Readonly;
         private int? EnFazla => Sayi(MaxLength) ?? MaxLenght ?? MaxCharacter ?? MaxCharacters ?? Input_MaxLength ?? InputMaxLength ?? MaximumLength ?? Length ?? MaxlengthWhenLabelFloats;
         // Sayfalar uzunluğu sayı ya da metin olarak verir.
         private static int? Sayi(object deger) => deger switch
@@ -238,10 +239,43 @@ namespace Client.Components.InputGroups
         /// </summary>
         private void AlanDegistiBildir()
         {
-            var ifade = ValueExpression ?? For;
-            if (CascadedEditContext == null || ifade == null) return;
-            try { CascadedEditContext.NotifyFieldChanged(FieldIdentifier.Create(ifade)); }
-            catch (ArgumentException) { }
+            if (Alan is FieldIdentifier alan)
+                CascadedEditContext.NotifyFieldChanged(alan);
+        }
+
+        private FieldIdentifier? Alan
+        {
+            get
+            {
+                var ifade = ValueExpression ?? For;
+                if (CascadedEditContext == null || ifade == null) return null;
+                try { return FieldIdentifier.Create(ifade); }
+                catch (ArgumentException) { return null; }
+            }
+        }
+
+        /// <summary>The form's validation messages for the bound field, shown under the input.</summary>
+        private IEnumerable<string> DogrulamaMesajlari
+            => Alan is FieldIdentifier alan ? CascadedEditContext.GetValidationMessages(alan) : Enumerable.Empty<string>();
+
+        private EditContext dinlenenForm;
+
+        protected override void OnParametersSet()
+        {
+            if (!ReferenceEquals(dinlenenForm, CascadedEditContext))
+            {
+                if (dinlenenForm != null) dinlenenForm.OnValidationStateChanged -= DogrulamaDegisti;
+                dinlenenForm = CascadedEditContext;
+                if (dinlenenForm != null) dinlenenForm.OnValidationStateChanged += DogrulamaDegisti;
+            }
+            base.OnParametersSet();
+        }
+
+        private void DogrulamaDegisti(object sender, ValidationStateChangedEventArgs e) => InvokeAsync(StateHasChanged);
+
+        public void Dispose()
+        {
+            if (dinlenenForm != null) dinlenenForm.OnValidationStateChanged -= DogrulamaDegisti;
         }
 
         private bool Cevir(string metin, out TInput sonuc)
