@@ -464,4 +464,18 @@ public class CashBankTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("bankakoduveadibosoalamaz")));
         Assert.Empty(h.Stored("bankahesap"));
     }
+
+    [Fact]
+    public async Task J21_e_banking_matching_rule_is_saved_from_its_menu_entry()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<E_BankaKurallariKayit>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("[title='tooltip_finans_cari_ebankakurallarikayit_kod'] input")));
+
+        Alan(tabs, "tooltip_finans_cari_ebankakurallarikayit_kod").Change("KRL1");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ebanka/kural"), k => (string)k["kod"] == "KRL1"));
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll("[title='tooltip_finans_cari_ebankakurallarikayit_kod'] input")));
+    }
 }

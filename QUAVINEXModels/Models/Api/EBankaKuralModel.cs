@@ -11,7 +11,7 @@ public class EBankaKuralModel
     public int? fis_tur { get; set; }
     public string gonderen_iban { get; set; }
     public string gonderen_tc_vkn { get; set; }
-    public List<QUAVINEXModels.Enums.EBANKARULE.DetailData> hesap_data { get; set; }
+    public List<QUAVINEXModels.Enums.EBANKARULE.DetailData> hesap_data { get; set; } = new();
     public string islem_tur { get; set; }
     public string kod { get; set; }
     public int? oncelik { get; set; }
