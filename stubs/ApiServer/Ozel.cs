@@ -396,6 +396,34 @@ public class Ozel
     }
 
     /// <summary>
+    /// okc/zreport?tarih=D: takes the Z report of the date from every stored fiscal register ("okc"):
+    /// one row a register and date in "okc/zreport" (taken again, the row is replaced). No register
+    /// stored: an error.
+    /// </summary>
+    public Cevap OkcZRaporu(ApiRequest r)
+    {
+        var tarih = Json.Tarih(r.Param("tarih"));
+        if (tarih == null)
+            return Cevap.Hata("tarihseciniz", false);
+        var kasalar = store.Kayitlar("okc").OfType<JObject>().ToList();
+        if (kasalar.Count == 0)
+            return Cevap.Hata("okcbulunamadi", false);
+        var gun = tarih.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        store.Degistir("okc/zreport", l =>
+        {
+            foreach (var okc in kasalar)
+            {
+                var okcId = Json.Metin(Json.Al(okc, "a_id") ?? Json.Al(okc, "id"));
+                foreach (var eski in l.OfType<JObject>().Where(z => Json.Esit(z["okc_id"], okcId) && Json.Esit(z["tarih"], gun)).ToList())
+                    l.Remove(eski);
+                l.Add(new JObject { ["id"] = Kayitlar.YeniId(l, "id"), ["okc_id"] = Json.Al(okc, "a_id") ?? Json.Al(okc, "id"), ["okc_kod"] = Json.Al(okc, "a_kod"), ["tarih"] = gun });
+            }
+            return 0;
+        });
+        return Cevap.Tamam(r, true);
+    }
+
+    /// <summary>
     /// ebanka/entegrasyon: the settings of one bank of the e-banking list, kept under its ebankaid.
     /// GET id=N: the stored settings of bank N, or empty ones for it; POST: stores the posted
     /// settings in place of that bank's earlier ones.

@@ -478,4 +478,26 @@ public class CashBankTests
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ebanka/kural"), k => (string)k["kod"] == "KRL1"));
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll("[title='tooltip_finans_cari_ebankakurallarikayit_kod'] input")));
     }
+
+    [Fact]
+    public async Task J18_z_report_is_taken_from_the_fiscal_registers_and_refused_without_one()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<OkcAra>(h);
+
+        Buton(tabs, "fa-receipt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
+        tabs.Find("input[type=date]").Change(new DateTime(2026, 12, 1));
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "Tamam").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("okcbulunamadi")));
+        Assert.Empty(h.Stored("okc/zreport"));
+
+        File.WriteAllText(Path.Combine(h.DataFolder, "okc.json"), new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "OKC1", ["a_adi"] = "Mağaza Kasası" } }.ToString());
+        Buton(tabs, "fa-receipt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
+        tabs.Find("input[type=date]").Change(new DateTime(2026, 12, 1));
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "Tamam").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("zraporubasariylaalindi")));
+        Assert.Contains(h.Stored("okc/zreport"), z => (int)z["okc_id"] == 1 && (string)z["tarih"] == "2026-12-01");
+    }
 }
