@@ -500,4 +500,21 @@ public class CashBankTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("zraporubasariylaalindi")));
         Assert.Contains(h.Stored("okc/zreport"), z => (int)z["okc_id"] == 1 && (string)z["tarih"] == "2026-12-01");
     }
+
+    [Fact]
+    public async Task J16_cash_voucher_receipt_prints_in_the_report_viewer()
+    {
+        await using var h = await Harness.Start();
+        h.Ctx.Services.AddDevExpressBlazorReporting();
+        Kasalar(h, Fis(1, 29, 500));
+        var tabs = Ac<KasaIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000001"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "KF000001").Click();
+        Buton(tabs, "fa-print").Click();
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".tab-page-title").Count));
+        Buton(tabs, "fa-print").Click();
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
+    }
 }
