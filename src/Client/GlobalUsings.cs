@@ -35,3 +35,4 @@ global using AmbarModel = QUAVINEXModels.Models.Api.AmbarModel;
 global using PersonelModel = QUAVINEXModels.Models.Api.PersonelModel;
 global using TeklifDetayMasterModel = QUAVINEXModels.Models.Api.TeklifDetayMasterModel;
 global using TeklifBilgiDetayModel = QUAVINEXModels.Models.Api.TeklifBilgiDetayModel;
+global using BankaHesapModel = BYMModels.Models.Api.BankaHesapModel;
