@@ -303,7 +303,6 @@ public class CashBankTests
     {
         await using var h = await Harness.Start();
         // The report viewer's services, as Program.cs adds them.
-        h.Ctx.Services.AddDevExpressBlazorReporting();
         File.WriteAllText(Path.Combine(h.DataFolder, "kasa.json"), new JArray { new JObject { ["id"] = 1, ["kod"] = "K01", ["adi"] = "Merkez Kasa", ["sube_id"] = 1 } }.ToString());
         var tabs = (IRenderedComponent<TabPageLayout>)typeof(CashBankTests).GetMethod(nameof(Ac), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!
             .MakeGenericMethod(rapor).Invoke(null, new object[] { h })!;
@@ -505,7 +504,6 @@ public class CashBankTests
     public async Task J16_cash_voucher_receipt_prints_in_the_report_viewer()
     {
         await using var h = await Harness.Start();
-        h.Ctx.Services.AddDevExpressBlazorReporting();
         Kasalar(h, Fis(1, 29, 500));
         var tabs = Ac<KasaIslemleri>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000001"));

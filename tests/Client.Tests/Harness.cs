@@ -6,6 +6,7 @@ using Client.Providers;
 using Client.Services;
 using Client.Utilities;
 using DevExpress.Blazor.Localization;
+using DevExpress.Blazor.Reporting;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
@@ -83,6 +84,8 @@ public sealed class Harness : IAsyncDisposable
         s.AddSingleton<IKTTheme, KTTheme>();
         s.AddSingleton<IBootstrapBase, BootstrapBase>();
         s.AddSingleton<IDxLocalizationService, LocalizationService>();
+        s.AddDevExpressBlazorReporting();
+        s.AddScoped<DevExpress.XtraReports.Web.Extensions.ReportStorageWebExtension, Client.Reports.CustomReportStorageWebExtension>();
         s.AddSingleton<ConnectionMapping>();
         s.AddSingleton<IStringLocalizerFactory, DbStringLocalizerFactory>();
         s.AddTransient(typeof(IStringLocalizer<>), typeof(StringLocalizer<>));

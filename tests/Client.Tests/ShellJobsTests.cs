@@ -155,7 +155,6 @@ public class ShellJobsTests
     public async Task J5_print_preview_shows_the_document_data_in_the_report_viewer()
     {
         await using var h = await Harness.Start();
-        h.Ctx.Services.AddDevExpressBlazorReporting();
         h.Ctx.Services.AddScoped<ReportStorageWebExtension, CustomReportStorageWebExtension>();
         h.Login();
         h.Get<ApiService>().Send<bool>(EndPoints.DefaultRaporUpdate, new RaporModel { id = 7, dosya = "<XtraReport Name=\"Fatura\" DisplayName=\"Fatura Tasarımı\" />" });
@@ -179,7 +178,6 @@ public class ShellJobsTests
     public async Task J5_a_report_without_a_stored_design_leaves_the_viewer_empty()
     {
         await using var h = await Harness.Start();
-        h.Ctx.Services.AddDevExpressBlazorReporting();
         h.Ctx.Services.AddScoped<ReportStorageWebExtension, CustomReportStorageWebExtension>();
         h.Login();
 
@@ -277,7 +275,6 @@ public class ShellJobsTests
     public async Task J2_two_screens_open_as_tabs_and_ctrl_q_closes_the_active_one()
     {
         await using var h = await Harness.Start();
-        h.Ctx.Services.AddDevExpressBlazorReporting();
         h.Ctx.Services.AddScoped<ReportStorageWebExtension, CustomReportStorageWebExtension>();
         h.Login();
         var index = h.Ctx.Render<Client.Pages.Index>();
