@@ -5,7 +5,7 @@ public class FaturaKapatModel
     public string aciklama { get; set; }
     public int cekim_taksit { get; set; }
     public string cekim_turu { get; set; }
-    public int doviz_id { get; set; }
+    public int? doviz_id { get; set; }
     public double? doviz_kur { get; set; }
     public double? doviz_tutar { get; set; }
     public int? evrak_id { get; set; }
