@@ -13,12 +13,12 @@ public class AlisIrsaliyesiDetayModel
     public string a_grup5 { get; set; }
     public string a_grup6 { get; set; }
     public string a_gtip { get; set; }
-    public int a_indirim { get; set; }
+    public double a_indirim { get; set; }
     public long a_kdvtevora { get; set; }
     public string a_reftip { get; set; }
     public int a_selo { get; set; }
-    public int otvt { get; set; }
-    public int otvy { get; set; }
+    public double otvt { get; set; }
+    public double otvy { get; set; }
     public string sabirim { get; set; }
     public string sack { get; set; }
     public string sadi { get; set; }
@@ -29,7 +29,7 @@ public class AlisIrsaliyesiDetayModel
     public string sdovadi { get; set; }
     public double sdovkur { get; set; }
     public int sdovtur { get; set; }
-    public string sfiyat { get; set; }
+    public double sfiyat { get; set; }
     public int? sid { get; set; }
     public double sisko { get; set; }
     public double sisko1 { get; set; }
@@ -40,5 +40,65 @@ public class AlisIrsaliyesiDetayModel
     public double skdvo { get; set; }
     public string skod { get; set; }
     public double smik { get; set; }
-    public string stutar { get; set; }
+    public double stutar { get; set; }
+    public int sira { get; set; }
+    public int? sirano { get; set; }
+    public bool Selected { get; set; }
+    public int? proje { get; set; }
+    public int? per_id { get; set; }
+    public double a_gsisko { get; set; }
+    public double a_gsiskt { get; set; }
+    public double a_kdvtevtut { get; set; }
+    public double a_stpjtut { get; set; }
+    public double tut_kdv { get; set; }
+    public double tut_isk { get; set; }
+    public double tut_top { get; set; }
+    public double sdovtut { get; set; }
+    public double sdovtutharic { get; set; }
+    public double sataratop { get; set; }
+    public double netbrmfiyat { get; set; }
+    public int? s_hareket_id { get; set; }
+    public int? s_kid { get; set; }
+    public int? s_ambar_id { get; set; }
+    public int? s_varyanid { get; set; }
+    public int? s_k_did { get; set; }
+    public int? s_mustahid { get; set; }
+    public int? s_trh_map_id { get; set; }
+    public int? s_pbu_id { get; set; }
+    public int? s_sip_id { get; set; }
+    public int? s_tip_id { get; set; }
+    public double? s_kalan { get; set; }
+    public double? s_fiyat { get; set; }
+    public double? s_dfiyat { get; set; }
+    public double? s_kur { get; set; }
+    public double? s_birim1 { get; set; }
+    public double? s_birim2 { get; set; }
+    public double? s_birim3 { get; set; }
+    public double? s_birim4 { get; set; }
+    public double? s_nettutar { get; set; }
+    public double? s_isktop { get; set; }
+    public double? s_iskyuz { get; set; }
+    public double? s_iskoran { get; set; }
+    public double? s_kdv1 { get; set; }
+    public double? s_kdv2 { get; set; }
+    public double? s_kdv3 { get; set; }
+    public double? s_kdv4 { get; set; }
+    public double? s_dkalan { get; set; }
+    public double? s_dkur { get; set; }
+    public double? s_ooran { get; set; }
+    public double? s_igtop { get; set; }
+    public double? s_maliyet { get; set; }
+    public string s_kkod { get; set; }
+    public string s_kack { get; set; }
+    public string s_muh_kod { get; set; }
+    public string s_miktar { get; set; }
+    public string s_silindi { get; set; }
+    public string s_aciklama { get; set; }
+    public string s_enikodu { get; set; }
+    public string s_ekstra0 { get; set; }
+    public string s_ekstra1 { get; set; }
+    public string s_ekstra2 { get; set; }
+    public string s_ekstra3 { get; set; }
+    public string s_ekstra4 { get; set; }
+    public string per_ad { get; set; }
 }

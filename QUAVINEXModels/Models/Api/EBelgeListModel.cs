@@ -2,7 +2,8 @@ namespace QUAVINEXModels.Models.Api;
 
 public class EBelgeListModel
 {
-    public List<EBelgeTip> ebelge_tip_list { get; set; }
+    public List<AzureEBelgeTipModel> ebelge_tip_list { get; set; } = new();
+    public List<AzureEBelgeSenaryoModel> ebelge_senaryo_list { get; set; } = new();
 
     public class EBelgeTip
     {

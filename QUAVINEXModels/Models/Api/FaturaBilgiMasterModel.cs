@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class FaturaBilgiMasterModel
 {
     public string a_ack { get; set; }
-    public string a_adresid { get; set; }
+    public int? a_adresid { get; set; }
     public int? a_ambar_id { get; set; }
     public string a_bloke { get; set; }
     public string a_bno { get; set; }
@@ -31,7 +31,7 @@ public class FaturaBilgiMasterModel
     public string a_ftel { get; set; }
     public string a_fvda { get; set; }
     public string a_fvno { get; set; }
-    public double a_giskonto { get; set; }
+    public double? a_giskonto { get; set; }
     public int a_id { get; set; }
     public string a_ilgili { get; set; }
     public string a_irsaliye { get; set; }
@@ -52,9 +52,9 @@ public class FaturaBilgiMasterModel
     public string a_muser { get; set; }
     public int a_onay { get; set; }
     public string a_oplan_id { get; set; }
-    public string a_personel { get; set; }
+    public int? a_personel { get; set; }
     public string a_plasiyer_id { get; set; }
-    public string a_proje { get; set; }
+    public int? a_proje { get; set; }
     public DateTime a_saat { get; set; }
     public string a_seri { get; set; }
     public string a_sevkbilgi { get; set; }
@@ -72,9 +72,11 @@ public class FaturaBilgiMasterModel
     public string a_yertur { get; set; }
     public int a_yurtdisi { get; set; }
     public List<FaturaDetayModel> faturaSatirlari { get; set; }
-    public string irsaliyeSevkBilgi { get; set; }
+    public IrsaliyeSevkBilgiModel irsaliyeSevkBilgi { get; set; } = new();
     public int? ozelkod1 { get; set; }
     public int? ozelkod2 { get; set; }
     public int? ozelkod3 { get; set; }
     public int? ozelkod4 { get; set; }
+
+    public string fatura_no { get; set; }
 }

@@ -78,16 +78,16 @@ public class FaturaDetayModel
     public string s_acik_aciklama { get; set; }
     public string s_aciklama { get; set; }
     public string s_ack { get; set; }
-    public string s_ambar_id { get; set; }
-    public string s_birim1 { get; set; }
-    public string s_birim2 { get; set; }
-    public string s_birim3 { get; set; }
-    public string s_birim4 { get; set; }
+    public int s_ambar_id { get; set; }
+    public double s_birim1 { get; set; }
+    public double s_birim2 { get; set; }
+    public double s_birim3 { get; set; }
+    public double s_birim4 { get; set; }
     public string s_blm { get; set; }
     public string s_cikan { get; set; }
-    public string s_dfiyat { get; set; }
-    public string s_dkalan { get; set; }
-    public string s_dkur { get; set; }
+    public double s_dfiyat { get; set; }
+    public double s_dkalan { get; set; }
+    public double s_dkur { get; set; }
     public string s_e_adet { get; set; }
     public string s_ebelgeack { get; set; }
     public string s_ekstra0 { get; set; }
@@ -96,63 +96,63 @@ public class FaturaDetayModel
     public string s_ekstra3 { get; set; }
     public string s_ekstra4 { get; set; }
     public string s_enikodu { get; set; }
-    public string s_fiyat { get; set; }
+    public double s_fiyat { get; set; }
     public string s_fyt_id { get; set; }
     public string s_giren { get; set; }
-    public string s_hareket_id { get; set; }
-    public string s_igtop { get; set; }
+    public int s_hareket_id { get; set; }
+    public double s_igtop { get; set; }
     public string s_iskonto { get; set; }
     public string s_iskonto2 { get; set; }
     public string s_iskonto3 { get; set; }
     public string s_iskonto4 { get; set; }
     public string s_iskonto5 { get; set; }
     public string s_iskonto6 { get; set; }
-    public string s_iskoran { get; set; }
-    public string s_isktop { get; set; }
+    public double s_iskoran { get; set; }
+    public double s_isktop { get; set; }
     public string s_isktut { get; set; }
     public string s_isktut2 { get; set; }
-    public string s_iskyuz { get; set; }
-    public string s_k_did { get; set; }
+    public double s_iskyuz { get; set; }
+    public int s_k_did { get; set; }
     public string s_kack { get; set; }
-    public string s_kalan { get; set; }
-    public string s_kdv1 { get; set; }
-    public string s_kdv2 { get; set; }
-    public string s_kdv3 { get; set; }
-    public string s_kdv4 { get; set; }
-    public string s_kid { get; set; }
+    public double s_kalan { get; set; }
+    public double s_kdv1 { get; set; }
+    public double s_kdv2 { get; set; }
+    public double s_kdv3 { get; set; }
+    public double s_kdv4 { get; set; }
+    public int s_kid { get; set; }
     public string s_kkod { get; set; }
-    public string s_kur { get; set; }
+    public double s_kur { get; set; }
     public string s_lot { get; set; }
     public string s_malbirimad { get; set; }
-    public string s_maliyet { get; set; }
+    public double s_maliyet { get; set; }
     public string s_malkod { get; set; }
     public string s_miktar { get; set; }
     public string s_mkod { get; set; }
     public string s_muh_kod { get; set; }
-    public string s_mustahid { get; set; }
+    public int s_mustahid { get; set; }
     public string s_mustkdvdahil { get; set; }
-    public string s_nettutar { get; set; }
+    public double s_nettutar { get; set; }
     public string s_nitelik { get; set; }
     public string s_okutulan_barkod { get; set; }
-    public string s_ooran { get; set; }
+    public double s_ooran { get; set; }
     public string s_paket { get; set; }
     public string s_paket_kod { get; set; }
     public string s_parti { get; set; }
-    public string s_pbu_id { get; set; }
+    public int s_pbu_id { get; set; }
     public string s_pesin_sermaye { get; set; }
     public string s_seri { get; set; }
     public string s_sid { get; set; }
     public string s_silindi { get; set; }
-    public string s_sip_id { get; set; }
+    public int s_sip_id { get; set; }
     public string s_skonto { get; set; }
     public string s_stok_id { get; set; }
-    public string s_tip_id { get; set; }
-    public string s_trh_map_id { get; set; }
+    public int s_tip_id { get; set; }
+    public int s_trh_map_id { get; set; }
     public string s_tur { get; set; }
     public string s_tutar { get; set; }
-    public string s_varyanid { get; set; }
+    public int s_varyanid { get; set; }
     public string s_varyantkod { get; set; }
-    public string Selected { get; set; }
+    public bool Selected { get; set; }
     public int? sid { get; set; }
     public int sira { get; set; }
 }

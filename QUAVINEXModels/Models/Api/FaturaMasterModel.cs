@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class FaturaMasterModel
 {
     public string a_ack { get; set; }
-    public string a_adresid { get; set; }
+    public int? a_adresid { get; set; }
     public int? a_ambar_id { get; set; }
     public string a_bloke { get; set; }
     public string a_bno { get; set; }
@@ -27,7 +27,7 @@ public class FaturaMasterModel
     public string a_ftel { get; set; }
     public string a_fvda { get; set; }
     public string a_fvno { get; set; }
-    public double a_giskonto { get; set; }
+    public double? a_giskonto { get; set; }
     public int a_id { get; set; }
     public string a_ilgili { get; set; }
     public string a_irsaliye { get; set; }
@@ -40,8 +40,8 @@ public class FaturaMasterModel
     public string a_kod { get; set; }
     public string a_komtut { get; set; }
     public string a_oplan_id { get; set; }
-    public string a_personel { get; set; }
-    public string a_proje { get; set; }
+    public int? a_personel { get; set; }
+    public int? a_proje { get; set; }
     public string a_saat { get; set; }
     public string a_sevkbilgi { get; set; }
     public string a_sipno { get; set; }

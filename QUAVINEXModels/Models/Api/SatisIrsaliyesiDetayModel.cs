@@ -51,7 +51,7 @@ public class SatisIrsaliyesiDetayModel
     public string s_cikan { get; set; }
     public string s_e_adet { get; set; }
     public string s_ebelgeack { get; set; }
-    public string s_fiyat { get; set; }
+    public double s_fiyat { get; set; }
     public string s_fyt_id { get; set; }
     public string s_giren { get; set; }
     public string s_iskonto { get; set; }

@@ -991,6 +991,7 @@ public static class EndPoints
     public static ApiRequestOption DeleteIrsaliye { get; private set; } = new("irsaliye", "irsaliyesil", RequestType.DELETE);
     public static ApiRequestOption DeleteIrsaliyeSatir { get; private set; } = new("irsaliye", "irsaliyesatirsil", RequestType.DELETE);
     public static ApiRequestOption GetSatisIrsaliyesiList { get; private set; } = new("irsaliye", "satisirsaliyesilist", RequestType.GET);
+    public static ApiRequestOption GetAlisIrsaliyesiList { get; private set; } = new("irsaliye", "alisirsaliyesilist", RequestType.GET);
     public static ApiRequestOption GetSatisIrsaliyesiDetay { get; private set; } = new("irsaliye", "satisirsaliyesidetay", RequestType.GET);
     public static ApiRequestOption GetAlisIrsaliyesiDetay { get; private set; } = new("irsaliye", "alisirsaliyesidetay", RequestType.GET);
 

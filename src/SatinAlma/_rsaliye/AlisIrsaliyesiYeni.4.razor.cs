@@ -279,7 +279,7 @@ namespace Client.Pages.SatinAlma.İrsaliye
         /// first. If it is not approved, the note is saved first and approval is requested only
         /// when the save returns true.
         /// </summary>
-        public async Task FaturaOnayla()
+        public async Task FaturaOnayIslem()
         {
             if (IrsaliyeGrid.IsEditingNewRow() || IrsaliyeGrid.IsEditing())
             {

@@ -163,7 +163,7 @@ public partial class AlisIrsaliyesiYeni : ITabLayoutPage
         }
     }
 
-    private async Task GetFiyat(SelectBoxSelectingEventArgs<FListemModel> flistem)
+    private async Task FiyatListesiChanged(SelectBoxSelectingEventArgs<FListemModel> flistem)
     {
         // The chosen price list is stored whether or not the lines are repriced.
         IrsaliyeFiyatListesi = flistem.Model ?? new();

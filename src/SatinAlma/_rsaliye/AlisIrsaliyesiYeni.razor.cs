@@ -31,10 +31,10 @@ namespace Client.Pages.SatinAlma.İrsaliye
             await IrsaliyeGrid?.DeselectAllAsync();
             IrsaliyeGrid?.SelectRow(e.VisibleIndex, true);
 
-            AddCustomItem(e, Localizer["stokkartduzenle"], () =>
+            AddCustomItem(e, Localizer["stokkartduzenle"], async () =>
             {
                 // The grid reloads so it shows the changes made on the product card.
-                e.EventArgs?.Grid.Reload();
+                await StokKartIcerik(); IrsaliyeGrid?.Reload();
             }, "fas fa-edit", beginGroup: true);
 
 

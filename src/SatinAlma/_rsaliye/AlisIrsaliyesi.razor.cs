@@ -1,0 +1,71 @@
+using QUAVINEXModels.Enums;
+using QUAVINEXModels.Models.Api;
+using QUAVINEXModels.Utilities;
+using Client.Components.General;
+using Client.Components.General.Y_Grid;
+using Client.Components.Grid;
+using Client.Components.Interface;
+using Client.Components.Resources;
+using Client.Components.Utilities;
+using Client.Services;
+using Client.Utilities;
+using DevExpress.Blazor;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.Localization;
+
+namespace Client.Pages.SatinAlma.İrsaliye
+{
+    public partial class AlisIrsaliyesi : ComponentBase, ITabLayoutPage, IDisposable
+    {
+        [Inject] private IStringLocalizer<Resource> Localizer { get; set; }
+        [Inject] private TabLayoutManager TabPageManager { get; set; }
+        [Inject] private ApiService Api { get; set; }
+
+        public string Title { get; set; } = "Alış İrsaliyeleri";
+        public string Id { get; set; } = "satinalma_irsaliye_alisirsaliyelerilist";
+        public bool SinglePage => true;
+
+        private YGrid<FaturaBilgiMasterModel> grid;
+        private ToastProvider Toast;
+        private List<FaturaBilgiMasterModel> DataSource { get; set; } = new();
+        private List<GridColumnConfig> GridColumns { get; set; } = new();
+        private GridConfig GridConfig => new() { Id = "grid-alis-irsaliyeleri", Height = "70vh", EnablePaging = true };
+
+        protected override void OnInitialized()
+        {
+            var builder = new GridColumnsBuilder();
+            int colIndex = 0;
+            builder.AddIntColumn(Localizer["id"], "a_id", colIndex++).DisplayOnly().Hidden();
+            builder.AddTextColumn(Localizer["islemno"], "a_kod", colIndex++).DisplayOnly();
+            builder.AddTextColumn(Localizer["belgeno"], "a_bno", colIndex++).DisplayOnly();
+            builder.AddTextColumn(Localizer["cari"], "a_fcari", colIndex++).DisplayOnly();
+            GridColumns = builder.Build();
+            LoadGridData();
+        }
+
+        private void LoadGridData()
+        {
+            var sonuc = Api.Send<List<FaturaBilgiMasterModel>>(EndPoints.GetAlisIrsaliyesiList, (object)null);
+            if (sonuc.Status == System.Net.HttpStatusCode.OK && sonuc.Response?.ICERIK != null)
+                DataSource = sonuc.Response.ICERIK;
+            else
+                Toast?.ShowError(Localizer["irsaliyelistesineerisilmedi"]);
+        }
+
+        private async Task gridDoubleClickedRow(GridRowClickEventArgs e)
+        {
+            if (grid?.GetFocusedDataItem() is FaturaBilgiMasterModel irsaliye && TabPageManager.GetTabLayout() is { } layout)
+                await layout.OpenPage<AlisIrsaliyesiYeni>(("id", irsaliye.a_id), ("tur", irsaliye.a_tur));
+        }
+
+        private async Task YeniKayit()
+        {
+            if (TabPageManager.GetTabLayout() is { } layout)
+                await layout.OpenPage<AlisIrsaliyesiYeni>(("tur", 40));
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}
