@@ -240,4 +240,37 @@ public class VerilenTeklifDetayResultModel
     public double? tut_isk { get; set; }
     public double? tut_kdv { get; set; }
     public double? tut_top { get; set; }
+    public string a_cid { get; set; }
+    public int? a_stok_id { get; set; }
+    public double a_isk1 { get; set; }
+    public double a_isk2 { get; set; }
+    public double a_isk3 { get; set; }
+    public double a_isk4 { get; set; }
+    public string a_isk5 { get; set; }
+    public string a_isk6 { get; set; }
+    public string a_brut { get; set; }
+    public string a_kdv { get; set; }
+    public string a_sirano { get; set; }
+    public string a_stok_kod { get; set; }
+    public string aciklama { get; set; }
+    public string a_ambar { get; set; }
+    public string a_dtutar { get; set; }
+    public string a_evrak_tarih { get; set; }
+    public string a_evrak_seri { get; set; }
+    public string a_evrak_sira { get; set; }
+    public string a_fiyat { get; set; }
+    public string a_net { get; set; }
+    public string garanti { get; set; }
+    public string a_cdate { get; set; }
+    public string a_ctime { get; set; }
+    public string a_cuser { get; set; }
+    public string a_mdate { get; set; }
+    public string a_mtime { get; set; }
+    public string a_muser { get; set; }
+    public string a_aciklama { get; set; }
+    public string a_aciklama2 { get; set; }
+    public string a_doviz_tutar { get; set; }
+    public string seri_cikis { get; set; }
+    public string seri_giris { get; set; }
+    public string stokTakip { get; set; }
 }

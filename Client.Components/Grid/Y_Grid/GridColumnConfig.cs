@@ -69,6 +69,7 @@ namespace Client.Components.General.Y_Grid
         public GridColumnConfig OnSelecting(Action<object, SelectBoxSelectingEventArgs<object>> action) { SelectingAction = action; return this; }
         public GridColumnConfig OnMultipleSelected(Action<object, object> action) { MultipleSelectedAction = action; return this; }
         public GridColumnConfig DataSourceAsync(Func<(CancellationToken, object), Task<List<object>>> func) { DataSourceFunc = func; return this; }
+        public GridColumnConfig DataSourceAsync<T>(Func<(CancellationToken, object), Task<List<T>>> func) { DataSourceFunc = async a => (await func(a)).Cast<object>().ToList(); return this; }
         public GridColumnConfig SetCustomValueProvider(Func<object, string> provider) { ValueProvider = provider; return this; }
         public GridColumnConfig CustomTextGetAction(Func<int?, string> action) { TextGetAction = action; return this; }
         public GridColumnConfig ModernPageSelectBoxCustomGet(Func<int?, object> action) { CustomGetAction = action; return this; }

@@ -27,16 +27,16 @@ namespace Client.Components.General.Y_Grid
         public GridColumnConfig AddCheckboxColumn(string caption, string fieldName, int index) => Add(caption, fieldName, index, GridColumnType.Checkbox).AlignCenter();
         public GridColumnConfig AddComboBoxColumn(string caption, string fieldName, int index) => Add(caption, fieldName, index, GridColumnType.ComboBox);
 
-        public GridColumnConfig AddPageSelectBoxColumn<TModel, TPage>(string caption, string fieldName, int index)
+        public GridColumnConfig AddPageSelectBoxColumn<TModel, TPage>(string caption, string fieldName, int colIndex)
         {
-            var column = Add(caption, fieldName, index, GridColumnType.PageSelectBox);
+            var column = Add(caption, fieldName, colIndex, GridColumnType.PageSelectBox);
             column.ModelType = typeof(TModel);
             column.PageType = typeof(TPage);
             return column;
         }
 
-        public GridColumnConfig AddPageSelectBoxColumn<TModel, TListModel, TPage>(string caption, string fieldName, int index)
-            => AddPageSelectBoxColumn<TModel, TPage>(caption, fieldName, index);
+        public GridColumnConfig AddPageSelectBoxColumn<TModel, TListModel, TPage>(string caption, string fieldName, int colIndex)
+            => AddPageSelectBoxColumn<TModel, TPage>(caption, fieldName, colIndex);
 
         public GridColumnConfig AddOpenDocumentCommandColumn(int visibleIndex = 0)
         {

@@ -26,7 +26,7 @@ public class TeklifDetayModel
     public string a_fiytop { get; set; }
     public string a_has { get; set; }
     public string a_iade { get; set; }
-    public string a_id { get; set; }
+    public int a_id { get; set; }
     public double a_isk1 { get; set; }
     public double a_isk2 { get; set; }
     public double a_isk3 { get; set; }

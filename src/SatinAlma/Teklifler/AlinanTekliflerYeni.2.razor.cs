@@ -25,7 +25,7 @@ namespace Client.Pages.SatinAlma.Teklifler
         /// Requires an approved quote, then links it to a new purchase document whose type is given
         /// by tur.
         /// </summary>
-        async Task SaveAndSendMail(int tur)
+        async Task YeniBelgeOlustur(int tur)
         {
             if (BelgeOnay == false)
             {

@@ -31,7 +31,7 @@ namespace Client.Pages.SatinAlma.Teklifler
 {
     public partial class AlinanTekliflerYeni : ComponentBase, ITabLayoutPage
     {
-        async Task<bool> KayitClicked(bool ekraniKapat = false)
+        protected async Task<bool> TeklifKaydet(bool ekraniKapat = false)
         {
             // Commits any row still being edited in the grid, so that its values are in
             // TeklifDetDataSource before the rows are filtered and copied. Otherwise the open row
