@@ -39,7 +39,6 @@ namespace Client.Pages.SatinAlma.Teklifler
         protected MessageBox MessageBox;
         protected ToastProvider Toast;
         protected YGrid<VerilenTeklifDetayResultModel> TeklifGrid;
-        protected GridView RevizyonGrid;
         protected FiyatListesiPopup FiyatListesiPopup;
         protected DovizBilgisiPopup DovizBilgisiPopup;
         protected DepoSubeBazindaStokMiktariPopup DepoSubeBazindaStokMiktariPopup;
@@ -48,7 +47,6 @@ namespace Client.Pages.SatinAlma.Teklifler
         protected StokBazliFaturaList StokBazliFaturaList;
         protected RevizyonDialog TeklifRevizyonDialog;
 
-        private BymPageSelectBox<CariModel, CariAra> cariSecimi;
         private BymPageSelectBox<StokModel, StokAra> stokSecimi;
         private BymSelectBoxGridDataSource<CariModel, CariListModel, Cari> _cariDataSource;
         private BymSelectBoxGridDataSource<AmbarModel, Depo> _ambarDataSource;
@@ -139,14 +137,10 @@ namespace Client.Pages.SatinAlma.Teklifler
 
         protected string BelgeKapatMesaj { get; set; } = "";
 
-        protected List<ReceteDetModel> RevizyonDataSource = new List<ReceteDetModel>();
 
-        private string TextValue = "";
-        private DateTime DateTimeValue = DateTime.Now;
 
         protected QUAVINEXModels.Models.Api.TeklifBilgiMasterModel Teklif = new QUAVINEXModels.Models.Api.TeklifBilgiMasterModel();
         protected List<VerilenTeklifDetayResultModel> TeklifDetDataSource = new List<VerilenTeklifDetayResultModel>();
-        protected List<VerilenTeklifDetayResultModel> TeklifSilinenler = new List<VerilenTeklifDetayResultModel>();
         /*Select Boxlara dışarıdan SelectPopup Funcționlarını ekler*/
         public List<Func<object, Task>> PageSelectBox_PopupSelectFunctions { get; set; } = new List<Func<object, Task>>();
         protected CariModel TeklifCari = new CariModel();
@@ -156,8 +150,6 @@ namespace Client.Pages.SatinAlma.Teklifler
         protected DovizResultModel Doviz = new DovizResultModel();
         protected List<DovizResultModel> DovizList = new List<DovizResultModel>();
         protected PersonelModel Personel = new PersonelModel();
-        protected QUAVINEXModels.Models.Api.FaturaTurModel FaturaTur = new QUAVINEXModels.Models.Api.FaturaTurModel();
-        protected QUAVINEXModels.Models.Api.CariAdresModel CariAdres = new QUAVINEXModels.Models.Api.CariAdresModel();
         protected FListemModel TeklifFiyatListesi = new FListemModel();
         protected List<TevkifatModel> TevkifatList = new List<TevkifatModel>();
         protected TevkifatModel Tevkifat = new TevkifatModel();
@@ -220,7 +212,7 @@ namespace Client.Pages.SatinAlma.Teklifler
             {
                 if (teklifDurumlari.Response.ICERIK.Count == 0)
                 {
-                    // With no quotation statuses defined the page cannot be used. The message set
+                    // With no quote statuses defined the page cannot be used. The message set
                     // here is matched in OnAfterRenderAsync to open the status page and close this
                     // one.
                     BelgeKapat = true;
@@ -268,7 +260,7 @@ namespace Client.Pages.SatinAlma.Teklifler
                 }
 
 
-                // The customer is checked on TeklifCari, where the selection lives until
+                // The supplier is checked on TeklifCari, where the selection lives until
                 // TeklifKaydet copies it into a_cari_id. The message is still attached to
                 // a_cari_id so it shows on that field.
                 if (TeklifCari.id == 0 || TeklifCari.id == null)
@@ -408,7 +400,7 @@ namespace Client.Pages.SatinAlma.Teklifler
 
         /// <summary>
         /// Reads id, tur and cari from the page parameters. A missing or unparsable value stays 0.
-        /// A non-zero id opens an existing quotation; otherwise a new one is prepared.
+        /// A non-zero id opens an existing quote; otherwise a new one is prepared.
         /// </summary>
         public async Task OnCreatingPage(TabLayoutCreatingPageEventArgs e)
         {
@@ -518,7 +510,7 @@ namespace Client.Pages.SatinAlma.Teklifler
                     {
                         if (teklifRequest.Response.ICERIK.teklifList.Count > 0)
                         {
-                            // Only the first quotation returned is used. The branch is copied only
+                            // Only the first quote returned is used. The branch is copied only
                             // when it is set and non-zero, so TeklifSube otherwise keeps its
                             // current id.
                             this.Teklif = teklifRequest.Response.ICERIK.teklifList.First();
@@ -529,7 +521,7 @@ namespace Client.Pages.SatinAlma.Teklifler
 
                             this.StateHasChanged();
 
-                            // Also sets BelgeKilit, so an approved quotation (a_kesin 1) opens
+                            // Also sets BelgeKilit, so an approved quote (a_kesin 1) opens
                             // locked.
                             this.BelgeOnay = (this.Teklif.a_kesin == 1);
                             Task.Run(delegate
@@ -571,12 +563,12 @@ namespace Client.Pages.SatinAlma.Teklifler
                         }
                     }
                 }
-                // Reached when the request fails, reports no success, or returns no quotation.
+                // Reached when the request fails, reports no success, or returns no quote.
                 Toast?.ShowError(Localizer["boylebirkayitbulunamadi"]);
             }
             else
             {
-                // A new quotation starts on the user's depot and branch (0 when unknown), with
+                // A new quote starts on the user's depot and branch (0 when unknown), with
                 // currency id 0 at rate 1, today's dates, status 1, zero totals and empty address
                 // texts.
                 Teklif.a_ambar_id = user?.DepoId ?? 0;
@@ -637,7 +629,7 @@ namespace Client.Pages.SatinAlma.Teklifler
                             }
                         }
                     }
-                    // CariBilgisiDoldur still runs when the customer could not be loaded.
+                    // CariBilgisiDoldur still runs when the supplier could not be loaded.
                     if (!cariBulundu)
                         Toast?.ShowError(Localizer["caribilgilerineerisilemedi"]);
                     CariBilgisiDoldur();
@@ -645,7 +637,7 @@ namespace Client.Pages.SatinAlma.Teklifler
 
                 BelgeKilit = false;
 
-                // Called after the customer, branch and depot are set because all three are sent
+                // Called after the supplier, branch and depot are set because all three are sent
                 // to the numbering service.
                 BelgeNoGetir();
 
@@ -658,7 +650,7 @@ namespace Client.Pages.SatinAlma.Teklifler
         }
 
         /// <summary>
-        /// Requests the next document number for the type, customer, branch and depot. It stores
+        /// Requests the next document number for the type, supplier, branch and depot. It stores
         /// the number and the template id, then notifies the a_bno change so the "Belge No" message
         /// clears.
         /// </summary>
@@ -691,7 +683,7 @@ namespace Client.Pages.SatinAlma.Teklifler
         /// <summary>
         /// Prepares a picked stock row as a new line. Unit, VAT rate and type come from the stock
         /// record, quantities and amounts start at zero, and the currency defaults to "TRY" when
-        /// the quotation has none.
+        /// the quote has none.
         /// </summary>
         protected virtual async void KalemEkle(VerilenTeklifDetayResultModel row, StokModel stok, double Miktar)
         {

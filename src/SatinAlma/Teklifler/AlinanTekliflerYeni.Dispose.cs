@@ -4,6 +4,9 @@ namespace Client.Pages.SatinAlma.Teklifler
     {
         public void Dispose()
         {
+            BelgeKilidiBirak();
         }
+
+        partial void BelgeKilidiBirak();
     }
 }

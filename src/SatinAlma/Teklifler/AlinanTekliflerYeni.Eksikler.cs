@@ -25,7 +25,7 @@ namespace Client.Pages.SatinAlma.Teklifler
 {
     /// <summary>
     /// The handlers the purchase quote's markup and code call that no fragment of the page holds.
-    /// They follow the sales quote (AlinanTekliflerYeni), which holds the same members for the same
+    /// They follow the sales quote (VerilenTeklifYeni), which holds the same members for the same
     /// line model.
     /// </summary>
     public partial class AlinanTekliflerYeni
@@ -528,7 +528,7 @@ namespace Client.Pages.SatinAlma.Teklifler
             if (key.Key == "F5")
             {
                 if (detay == null || detay.sid == null) return;
-                // With no customer selected, 0 is passed as the customer id.
+                // With no supplier selected, 0 is passed as the supplier id.
                 StokHareketKayitlariPopup?.Init(detay.sid, TeklifCari.id ?? 0, Teklif.a_tur);
             }
         }
@@ -567,7 +567,7 @@ namespace Client.Pages.SatinAlma.Teklifler
                     foreach (var teklifdet in TeklifDetDataSource)
                     {
                         // Each line is repriced with one server call, using its own sid and skod
-                        // plus the quote's type, price list, customer, branch and date.
+                        // plus the quote's type, price list, supplier, branch and date.
                         var result = Api.Send<FaturaKalemFiyatGetirModel>(EndPoints.GetBelgeKalemFiyat,
                             ("sid", teklifdet.sid.ToString()),
                             ("skod", teklifdet.skod.ToString()), ("alSat", "AL"), ("tur", Teklif.a_tur.ToString()),
@@ -608,26 +608,26 @@ namespace Client.Pages.SatinAlma.Teklifler
         async Task Grid_BrFiyat_OnKeyUp(KeyboardEventArgs key)
         {
             var model = TeklifGrid?.GetEditContext().Model;
-            if (model is VerilenTeklifDetayResultModel verilenTeklif)
+            if (model is VerilenTeklifDetayResultModel alinanTeklif)
             {
-                if (verilenTeklif.sid != null)
+                if (alinanTeklif.sid != null)
                 {
                     // The "h" key removes tax from the unit price. For example, skdvo 20 and sbrmfiy
                     // 120 give 120 / 1.2 = 100. The line is then recalculated.
                     if (key.Key.ToLower() == "h")
                     {
                         await JsRuntime.InvokeVoidAsync("window.pressKey", "enter");
-                        double kdv = 1 + ((double)verilenTeklif.skdvo / 100);
-                        verilenTeklif.sbrmfiy = verilenTeklif.sbrmfiy / kdv;
+                        double kdv = 1 + ((double)alinanTeklif.skdvo / 100);
+                        alinanTeklif.sbrmfiy = alinanTeklif.sbrmfiy / kdv;
 
                         StateHasChanged();
-                        KalemHesapla(verilenTeklif);
+                        KalemHesapla(alinanTeklif);
                     }
                     if (key.Key == "F3")
                     {
-                        // The price list is opened for this stock and the quote's customer. A missing
-                        // customer id is sent as 0.
-                        await FiyatListesiPopup?.SetStokFiyat((int)verilenTeklif.sid!, TeklifCari.id.GetValueOrDefault());
+                        // The price list is opened for this stock and the quote's supplier. A missing
+                        // supplier id is sent as 0.
+                        await FiyatListesiPopup?.SetStokFiyat((int)alinanTeklif.sid!, TeklifCari.id.GetValueOrDefault());
                     }
                     if (key.Key == "F4")
                     {
@@ -638,9 +638,9 @@ namespace Client.Pages.SatinAlma.Teklifler
                     if (key.Key == "F6")
                     {
                         await JsRuntime.InvokeVoidAsync("window.pressKey", "enter");
-                        verilenTeklif.sbrmfiy = verilenTeklif.sbrmfiy / verilenTeklif.sbrmmik;
+                        alinanTeklif.sbrmfiy = alinanTeklif.sbrmfiy / alinanTeklif.sbrmmik;
                         StateHasChanged();
-                        KalemHesapla(verilenTeklif);
+                        KalemHesapla(alinanTeklif);
                     }
 
                     // Every key, including the shortcuts above, is also passed to the shared key-up
@@ -851,6 +851,16 @@ namespace Client.Pages.SatinAlma.Teklifler
             };
             var parent = TabPageManager.GetTabLayout();
             if (parent != null) await parent.RefreshPage(this);
+        }
+
+        /// <summary>
+        /// Run by Dispose: stops the shortcut handler and releases the document lock of a saved quote.
+        /// </summary>
+        partial void BelgeKilidiBirak()
+        {
+            ShortcutManager.Pressed -= PressedKey;
+            if (Teklif.a_id != 0)
+                ApiManager.BelgeKilitKaldir(Api, "TEKLIFLER", Convert.ToInt32(Teklif.a_tur), Convert.ToInt32(Teklif.a_id));
         }
     }
 }
