@@ -813,7 +813,7 @@ namespace Client.Pages.SatinAlma.Teklifler
                     __builder.CloseComponent();
 
                     __builder.OpenComponent<QuavinexTooltipButton>(17);
-                    __builder.AddComponentParameter(18, "TooltipText", (string)(BelgeOnay ? Localizer["onaykaldir"] : Localizer["onayagonder"]));
+                    __builder.AddComponentParameter(18, "TooltipText", (string)(BelgeOnay ? Localizer["onayiptal"] : Localizer["onayla"]));
                     __builder.AddComponentParameter(19, "CssClass", "w-35px h-35px btn btn-icon btn-light-primary hover-elevate-up me-2 p-2");
                     __builder.AddComponentParameter(20, "IconCssClass", BelgeOnay ? "fas fa-lock-open fs-4" : "fas fa-check fs-4");
                     __builder.AddComponentParameter(21, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, BelgeOnayaGonderClicked));
