@@ -36,3 +36,5 @@ global using PersonelModel = QUAVINEXModels.Models.Api.PersonelModel;
 global using TeklifDetayMasterModel = QUAVINEXModels.Models.Api.TeklifDetayMasterModel;
 global using TeklifBilgiDetayModel = QUAVINEXModels.Models.Api.TeklifBilgiDetayModel;
 global using BankaHesapModel = BYMModels.Models.Api.BankaHesapModel;
+global using TeklifBilgiModel = BYMModels.Models.Api.TeklifBilgiModel;
+global using TeklifBilgiRequestModel = BYMModels.Models.Api.TeklifBilgiRequestModel;
