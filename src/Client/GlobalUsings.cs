@@ -38,3 +38,4 @@ global using TeklifBilgiDetayModel = QUAVINEXModels.Models.Api.TeklifBilgiDetayM
 global using BankaHesapModel = BYMModels.Models.Api.BankaHesapModel;
 global using TeklifBilgiModel = BYMModels.Models.Api.TeklifBilgiModel;
 global using TeklifBilgiRequestModel = BYMModels.Models.Api.TeklifBilgiRequestModel;
+global using AlinanSiparisDetayResultModel = QUAVINEXModels.Models.Api.AlinanSiparisDetayResultModel;

@@ -2,7 +2,7 @@ namespace BYMModels.Models.Api;
 
 public class SiparisRevBilgiRequestModel
 {
-    public string rev_no { get; set; }
-    public string siparis_id { get; set; }
-    public string siparis_tur { get; set; }
+    public int rev_no { get; set; }
+    public int siparis_id { get; set; }
+    public int siparis_tur { get; set; }
 }

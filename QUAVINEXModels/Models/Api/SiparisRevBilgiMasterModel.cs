@@ -42,4 +42,8 @@ public class SiparisRevBilgiMasterModel
     public int? ozelkod2 { get; set; }
     public int? ozelkod3 { get; set; }
     public int? ozelkod4 { get; set; }
+    public string a_is_odesek { get; set; }
+    public string a_is_sevsek { get; set; }
+    public string a_is_ambsek { get; set; }
+    public string a_is_naksek { get; set; }
 }

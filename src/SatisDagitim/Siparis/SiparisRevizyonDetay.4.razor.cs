@@ -27,7 +27,7 @@ namespace Client.Pages.SatisDagitim.Siparis
 {
     public partial class SiparisRevizyonDetay : ComponentBase, ITabLayoutPage, IDisposable
     {
-        public async Task InvokeTabLayoutCreatingPageAsync(TabLayoutCreatingPageEventArgs e)
+        public async Task OnCreatingPage(TabLayoutCreatingPageEventArgs e)
         {
             int.TryParse(e.Parameters.FirstOrDefault(p => p.Key == "id").Value?.ToString(), out var tempid1);
             int.TryParse(e.Parameters.FirstOrDefault(p => p.Key == "tur").Value?.ToString(), out var tempid2);
@@ -59,7 +59,7 @@ namespace Client.Pages.SatisDagitim.Siparis
             }
         }
 
-        private RenderFragment GridCellDisplayTemplate(GridDataColumnCellDisplayTemplateContext context) => builder =>
+        private RenderFragment SiparisDetCellDisplayTemplate(GridDataColumnCellDisplayTemplateContext context) => builder =>
         {
             // The grid's own right-align class is translated to flex end alignment, so the inner
             // span follows the column's alignment; with no grid reference, cells stay

@@ -5,7 +5,6 @@ using Client.Components;
 using Client.Components.General;
 using Client.Components.InputGroups;
 using Client.Components.Models;
-using Client.Helpers;
 using Client.Models;
 using Client.Pages.FinansYonetimi.Cari;
 using DevExpress.Blazor;
@@ -16,7 +15,7 @@ using Microsoft.JSInterop;
 
 namespace Client.Pages.SatisDagitim.Siparis
 {
-    public partial class SiparisRevizyonDetay : ComponentBase, Components.Interface.ITabLayoutPage, IDisposable
+    public partial class SiparisRevizyonDetay : ComponentBase, Client.Components.Interface.ITabLayoutPage, IDisposable
     {
         /// <summary>
         /// Sequence numbers here must stay literal constants that rise in source order, because
