@@ -14,7 +14,7 @@ public class FaturaKapatModel
     public int fatura_tur { get; set; }
     public int? referans_id { get; set; }
     public int sira { get; set; }
-    public int sube { get; set; }
+    public int? sube { get; set; }
     public DateTime tarih { get; set; }
     public double? tutar { get; set; }
 }

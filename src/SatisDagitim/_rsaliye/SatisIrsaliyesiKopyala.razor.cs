@@ -28,12 +28,12 @@ namespace Client.Pages.SatisDagitim.İrsaliye
     {
         [Inject]
         private IStringLocalizer<Resource> Localizer { get; set; }
-        [Inject] private Components.Utilities.PermissionManager permissionManager { get; set; }
+        [Inject] private Client.Components.Utilities.PermissionManager permissionManager { get; set; }
         [Inject] private Utilities.ModernSelectBoxGridDataSources modernSelectBoxGridDataSources { get; set; }
         [Inject] private Services.MessageBoxManager messageBoxManager { get; set; }
         [Inject] private AuthenticationStateProvider authProvider { get; set; }
         [Inject] private HttpClient HttpClient { get; set; }
-        [Inject] private Components.Utilities.TabLayoutManager TabPageManager { get; set; }
+        [Inject] private Client.Components.Utilities.TabLayoutManager TabPageManager { get; set; }
         [Inject] private EnumService EnumService { get; set; }
         [Inject] private DateTimeService DateTimeService { get; set; }
         [Inject] private IJSRuntime JsRuntime { get; set; }
@@ -42,7 +42,7 @@ namespace Client.Pages.SatisDagitim.İrsaliye
         [Inject]
         private NavigationManager Navigation { get; set; }
         [Inject]
-        private Components.Utilities.ShortcutManager ShortcutManager { get; set; }
+        private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Inject]
         private ApiService Api { get; set; }
         [Inject] private Services.LoadingManager LoginManager { get; set; }
