@@ -13,7 +13,7 @@ public class TalepDetayModel
     public string a_cdate { get; set; }
     public string a_ctime { get; set; }
     public string a_cuser { get; set; }
-    public string a_giskonto { get; set; }
+    public double? a_giskonto { get; set; }
     public string a_grup1 { get; set; }
     public string a_grup2 { get; set; }
     public string a_grup3 { get; set; }
@@ -21,13 +21,13 @@ public class TalepDetayModel
     public string a_grup5 { get; set; }
     public string a_grup6 { get; set; }
     public string a_iad { get; set; }
-    public string a_id { get; set; }
-    public string a_indirim { get; set; }
-    public string a_isktop { get; set; }
+    public int a_id { get; set; }
+    public double? a_indirim { get; set; }
+    public double? a_isktop { get; set; }
     public string a_kdvleddurum { get; set; }
     public string a_kdvplevel { get; set; }
     public int a_kdvtevora { get; set; }
-    public string a_kdvtop { get; set; }
+    public double? a_kdvtop { get; set; }
     public string a_kdvtutkdv { get; set; }
     public string a_kdvtutucr { get; set; }
     public string a_kdvyuzde { get; set; }
@@ -47,7 +47,7 @@ public class TalepDetayModel
     public string a_teslim_id { get; set; }
     public string a_tipi { get; set; }
     public int a_tur { get; set; }
-    public string a_tuttop { get; set; }
+    public double? a_tuttop { get; set; }
     public string ozel_kod_1 { get; set; }
     public string ozel_kod_2 { get; set; }
     public string ozel_kod_3 { get; set; }
@@ -61,22 +61,22 @@ public class TalepDetayModel
     public string sadi { get; set; }
     public string sbrm { get; set; }
     public double sbrmcarp { get; set; }
-    public double sbrmfiy { get; set; }
+    public double? sbrmfiy { get; set; }
     public double? sbrmmik { get; set; }
     public string sdovadi { get; set; }
-    public string sdovkur { get; set; }
+    public double? sdovkur { get; set; }
     public int sdovtur { get; set; }
-    public string sdovtutharic { get; set; }
+    public double? sdovtutharic { get; set; }
     public double? sfiyat { get; set; }
     public int? sid { get; set; }
     public int sira { get; set; }
     public int? sirano { get; set; }
-    public string sisko { get; set; }
-    public string sisko1 { get; set; }
-    public string sisko2 { get; set; }
-    public string sisko3 { get; set; }
-    public string sisko4 { get; set; }
-    public string sisko5 { get; set; }
+    public double? sisko { get; set; }
+    public double? sisko1 { get; set; }
+    public double? sisko2 { get; set; }
+    public double? sisko3 { get; set; }
+    public double? sisko4 { get; set; }
+    public double? sisko5 { get; set; }
     public double skdvo { get; set; }
     public string skod { get; set; }
     public double smik { get; set; }

@@ -4,6 +4,6 @@ public class TalepModel
 {
     public int numarator_id { get; set; }
     public bool onaylı { get; set; }
-    public string talepBaslik { get; set; }
+    public TalepBilgiMasterModel talepBaslik { get; set; }
     public List<TalepDetayModel> talepSatir { get; set; }
 }

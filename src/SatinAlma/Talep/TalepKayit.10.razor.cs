@@ -36,7 +36,7 @@ namespace Client.Pages.SatinAlma.Talep
         /// Builds the edit cell for each line-item column by field name. Editable columns get an
         /// editor; any other column falls to the default branch and is shown as a clickable span.
         /// </summary>
-        public RenderFragment GridKalemTemplates(GridDataColumnCellEditTemplateContext context) => builder =>
+        public RenderFragment GridCellEditTemplate(GridDataColumnCellEditTemplateContext context) => builder =>
         {
             string fieldName = context.DataColumn.FieldName;
             TalepDetayModel model = context.EditModel as TalepDetayModel;

@@ -49,7 +49,7 @@ namespace Client.Pages.SatinAlma.Talep
             }
         }
 
-        async Task OnCheckedChange(string deger, int visibleIndex)
+        async Task Grid_ContextMenu_DegeriYay(string deger, int visibleIndex)
         {
             // Pending edits are saved first, so the values copied come from the committed row.
             if (TalepGrid.IsEditingNewRow() || TalepGrid.IsEditing())
@@ -145,7 +145,7 @@ namespace Client.Pages.SatinAlma.Talep
             ToplamHesapla(null);
         }
 
-        private async Task OnItemClicked()
+        private async Task Grid_ContextMenu_StokKartDuzenleClick()
         {
             var focusedRows = TalepGrid?.SelectedDataItems.Cast<TalepDetayModel>().Select(p1 => new { p1.a_id, p1.a_tur, p1.sira, p1.sirano }).ToList() ?? [];
             if (focusedRows.Count == 0)

@@ -41,7 +41,7 @@ namespace Client.Pages.SatinAlma.Talep
                 {
                     foreach (var p in TalepDetDataSource)
                     {
-                        p.proje = e.Model.id;
+                        p.proje = int.TryParse(e.Model.id, out var proje) ? proje : null;
                         p.proje_aciklama = e.Model.aciklama;
                         p.proje_kod = e.Model.kod;
                         // Each line is recalculated after its project changes.

@@ -16,7 +16,7 @@ namespace Client.Pages.SatinAlma.Talep
     {
         #region Ödeme Kayıt
 
-        void Txt_KeyUp(KeyboardEventArgs e)
+        void IslemNo_KeyDown(KeyboardEventArgs e)
         {
             // Every key release replaces the code with one generated for the request type.
             Talep.a_kod = ApiManager.GetFaturaKod(Api, Talep.a_tur);
@@ -27,7 +27,7 @@ namespace Client.Pages.SatinAlma.Talep
             Talep.a_kod = value;
         }
 
-        System.Threading.Tasks.Task BelgeNoKeyup(KeyboardEventArgs e)
+        System.Threading.Tasks.Task BelgeNo_KeyDown(KeyboardEventArgs e)
         {
             return BelgeNoGetir();
         }
@@ -42,7 +42,7 @@ namespace Client.Pages.SatinAlma.Talep
             Talep.a_tarih = value;
         }
 
-        void Cbo_Ambar(AmbarModel ambar)
+        void Ambar_Selected(AmbarModel ambar)
         {
             // A selection with id 0 leaves the stored warehouse unchanged.
             if (ambar.id != 0)
@@ -61,7 +61,7 @@ namespace Client.Pages.SatinAlma.Talep
             }
         }
 
-        void Cbo_AmbarSelecting(SelectBoxSelectingEventArgs<AmbarModel> ambar)
+        void Ambar_Selecting(SelectBoxSelectingEventArgs<AmbarModel> ambar)
         {
             BelgeNoGetir();
         }
@@ -71,7 +71,7 @@ namespace Client.Pages.SatinAlma.Talep
             Talep.a_ambar_id = value;
         }
 
-        void Cbo_Sube(SelectBoxSelectingEventArgs<SubeModel> sube)
+        void Sube_Selecting(SelectBoxSelectingEventArgs<SubeModel> sube)
         {
             // With no model, the branch id becomes null and an empty SubeModel is kept.
             TalepSube = sube.Model ?? new SubeModel();
@@ -89,7 +89,7 @@ namespace Client.Pages.SatinAlma.Talep
             Talep.a_ihtiyactarihi = value;
         }
 
-        void Cbo_Doviz(DovizResultModel e)
+        void Doviz_Selected(DovizResultModel e)
         {
             Doviz = e;
             Talep.a_did = e.id;
@@ -113,14 +113,14 @@ namespace Client.Pages.SatinAlma.Talep
 
         #region GridContextMenu
 
-        async System.Threading.Tasks.Task Grid_ContextMenu(RowContextMenuItemTemplateContext context)
+        async System.Threading.Tasks.Task Grid_RowContextMenuShown(RowContextMenuItemTemplateContext context)
         {
             // Clear the selection first so the menu acts on only the right-clicked row.
             await TalepGrid?.DeselectAllAsync();
             TalepGrid?.SelectRow(context.VisibleIndex);
         }
 
-        RenderFragment Grid_ItemTemplate(RowContextMenuItemTemplateContext context) => __builder =>
+        RenderFragment GridRowContextMenuItemTemplate(RowContextMenuItemTemplateContext context) => __builder =>
         {
             __builder.OpenComponent<QuavinexRowContextMenuItem>(0);
             __builder.AddComponentParameter(1, "Text", (string)Localizer["stokkartduzenle"]);

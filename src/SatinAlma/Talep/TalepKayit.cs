@@ -226,7 +226,7 @@ namespace Client.Pages.SatinAlma.Talep
         /// Toggles approval. An approved request has its approval cancelled. Otherwise it is saved
         /// and then approved, and the page is rebuilt after success.
         /// </summary>
-        private async Task TalepKaydetTamamla()
+        private async Task OnayIslem()
         {
             if (TalepGrid.IsEditingNewRow() || TalepGrid.IsEditing())
                 await TalepGrid.SaveChangesAsync();

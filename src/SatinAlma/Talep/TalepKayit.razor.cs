@@ -547,7 +547,7 @@ public partial class TalepKayit : ComponentBase, ITabLayoutPage, IDisposable
     /// Only sirano is renumbered, in list order; the given row then gets the next number, for
     /// example 4 when three rows are listed.
     /// </summary>
-    protected virtual void TalepSiraDuzelt(TalepDetayModel? row)
+    protected virtual void TalepSiraDuzelt(TalepDetayModel? row = null)
     {
         int sirano_ = 1;
         foreach (var value in TalepDetDataSource)
