@@ -269,34 +269,34 @@ namespace Client.Pages.SatinAlma.Talep
         /// The line columns in grid order; the edit cells are drawn by GridCellEditTemplate by
         /// field name, the amounts are computed by KalemHesapla.
         /// </summary>
-        private static readonly (string Caption, string FieldName, bool Visible, bool Numeric, bool Editor)[] TalepDetKolonlar =
+        private static readonly (string Caption, string CaptionSuffix, string FieldName, bool Visible, bool Numeric, bool Editor)[] TalepDetKolonlar =
         {
-            ("sira", "sirano", true, false, false),
-            ("stokkodu", "skod", true, false, true),
-            ("stokadi", "sadi", true, false, true),
-            ("imiktar", "sbrmmik", true, true, true),
-            ("ibirim", "sabirim", true, false, true),
-            ("ibirimfiyat", "sbrmfiy", true, true, true),
-            ("kdv", "skdvo", true, true, true),
-            ("isk", "sisko", true, true, true),
-            ("tutar", "stutar", true, true, false),
-            ("iskontotutari", "a_isktop", true, true, false),
-            ("kdvtutari", "a_kdvtop", true, true, false),
-            ("satirtutari", "a_tuttop", true, true, false),
-            ("isk 1", "sisko1", false, true, true),
-            ("isk 2", "sisko2", false, true, true),
-            ("isk 3", "sisko3", false, true, true),
-            ("isk 4", "sisko4", false, true, true),
-            ("isk 5", "sisko5", false, true, true),
-            ("satirindirimi", "a_indirim", false, true, true),
-            ("gisktutari", "a_giskonto", false, true, false),
-            ("dovizturu", "sdovadi", false, false, true),
-            ("dovizkuru", "sdovkur", false, true, true),
-            ("dovizbirimfiyat", "sdovtutharic", false, true, true),
-            ("tevkifatorani", "a_kdvtevora", false, true, true),
-            ("stokaciklama", "a_acik", false, false, true),
-            ("proje", "proje_kod", false, false, true),
-            ("projeaciklamasi", "proje_aciklama", false, false, false),
+            ("sira", "", "sirano", true, false, false),
+            ("stokkodu", "", "skod", true, false, true),
+            ("stokadi", "", "sadi", true, false, true),
+            ("imiktar", "", "sbrmmik", true, true, true),
+            ("ibirim", "", "sabirim", true, false, true),
+            ("ibirimfiyat", "", "sbrmfiy", true, true, true),
+            ("kdv", "", "skdvo", true, true, true),
+            ("isk", "", "sisko", true, true, true),
+            ("tutar", "", "stutar", true, true, false),
+            ("iskontotutari", "", "a_isktop", true, true, false),
+            ("kdvtutari", "", "a_kdvtop", true, true, false),
+            ("satirtutari", "", "a_tuttop", true, true, false),
+            ("isk", " 1", "sisko1", false, true, true),
+            ("isk", " 2", "sisko2", false, true, true),
+            ("isk", " 3", "sisko3", false, true, true),
+            ("isk", " 4", "sisko4", false, true, true),
+            ("isk", " 5", "sisko5", false, true, true),
+            ("satirindirimi", "", "a_indirim", false, true, true),
+            ("gisktutari", "", "a_giskonto", false, true, false),
+            ("dovizturu", "", "sdovadi", false, false, true),
+            ("dovizkuru", "", "sdovkur", false, true, true),
+            ("dovizbirimfiyat", "", "sdovtutharic", false, true, true),
+            ("tevkifatorani", "", "a_kdvtevora", false, true, true),
+            ("stokaciklama", "", "a_acik", false, false, true),
+            ("proje", "", "proje_kod", false, false, true),
+            ("projeaciklamasi", "", "proje_aciklama", false, false, false),
         };
 
         private void GridColumnsContent(RenderTreeBuilder builder)
@@ -305,24 +305,46 @@ namespace Client.Pages.SatinAlma.Talep
             builder.AddComponentParameter(211, "Width", "20px");
             builder.CloseComponent();
 
+            // The plus button raises an Insert key so that a new line goes through Grid_KeyUp like
+            // the keyboard shortcut; the trash button removes the row it is drawn in.
+            builder.OpenComponent<DxGridCommandColumn>(212);
+            builder.AddComponentParameter(213, "Width", "65px");
+            builder.AddComponentParameter(214, "HeaderTemplate", (RenderFragment<GridCommandColumnHeaderTemplateContext>)(context => b =>
+                GridIkonButon(b, "fa-plus", () => Grid_KeyUp<TalepDetayModel>(new KeyboardEventArgs { Key = "Insert" }, TalepDetDataSource, TalepGrid, "sid", typeof(int?)))));
+            builder.AddComponentParameter(215, "CellDisplayTemplate", (RenderFragment<GridCommandColumnCellDisplayTemplateContext>)(context => b =>
+                GridIkonButon(b, "fa-trash-alt", () => { DeleteTalepDet(context.VisibleIndex); ToplamHesapla(); return Task.CompletedTask; })));
+            builder.CloseComponent();
+
             foreach (var kolon in TalepDetKolonlar)
             {
-                var parca = kolon.Caption.Split(' ');
-                builder.OpenComponent<DxGridDataColumn>(212);
-                builder.AddComponentParameter(213, "Caption", parca.Length > 1 ? $"{Localizer[parca[0]]} {parca[1]}" : (string)Localizer[kolon.Caption]);
-                builder.AddComponentParameter(214, "FieldName", kolon.FieldName);
-                builder.AddComponentParameter(215, "MinWidth", 90);
+                builder.OpenComponent<DxGridDataColumn>(216);
+                builder.AddComponentParameter(217, "Caption", $"{Localizer[kolon.Caption]}{kolon.CaptionSuffix}");
+                builder.AddComponentParameter(218, "FieldName", kolon.FieldName);
+                builder.AddComponentParameter(219, "MinWidth", 90);
                 if (!kolon.Visible)
-                    builder.AddComponentParameter(216, "Visible", false);
+                    builder.AddComponentParameter(220, "Visible", false);
                 if (kolon.Numeric)
                 {
-                    builder.AddComponentParameter(217, "DisplayFormat", "N2");
-                    builder.AddComponentParameter(218, "TextAlignment", GridTextAlignment.Right);
+                    builder.AddComponentParameter(221, "DisplayFormat", "N2");
+                    builder.AddComponentParameter(222, "TextAlignment", GridTextAlignment.Right);
                 }
                 if (!kolon.Editor)
-                    builder.AddComponentParameter(219, "DataRowEditorVisible", false);
+                    builder.AddComponentParameter(223, "DataRowEditorVisible", false);
                 builder.CloseComponent();
             }
+        }
+
+        private void GridIkonButon(RenderTreeBuilder builder, string icon, Func<Task> onClick)
+        {
+            builder.OpenElement(0, "a");
+            builder.AddAttribute(1, "style", "text-decoration: none;");
+            builder.AddAttribute(2, "class", BelgeKilit ? "" : "cursor-pointer");
+            if (!BelgeKilit)
+                builder.AddAttribute(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClick));
+            builder.OpenElement(4, "i");
+            builder.AddAttribute(5, "class", (BelgeKilit ? "text-muted" : "text-primary") + $" fas {icon} user-select-none fs-2");
+            builder.CloseElement();
+            builder.CloseElement();
         }
 
         private RenderFragment GridCellDisplayTemplate(GridDataColumnCellDisplayTemplateContext context) => builder =>
