@@ -133,6 +133,8 @@ public class DepoTransferFisi : ComponentBase, ITabLayoutPage, IDisposable
         if (firstRender)
         {
             LoadGridData();
+            // The grid receives the data source made here on the next render.
+            StateHasChanged();
 
             // Null while the mobile list has not been captured, in which case mobile data is not
             // loaded here.

@@ -68,6 +68,8 @@ namespace Client.Pages.Stok
             if (firstRender)
             {
                 LoadGridData();
+                // The grid receives the data source made here on the next render.
+                StateHasChanged();
                 // The mobile list sits in the DOM even on wide screens, so both lists load their
                 // data here, not only the visible one.
                 if (stokGirisMobil != null)

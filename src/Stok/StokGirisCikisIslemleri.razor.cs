@@ -80,6 +80,8 @@ namespace Client.Pages.Stok
             if (firstRender)
             {
                 LoadGridData();
+                // The grid receives the data source made here on the next render.
+                StateHasChanged();
 
                 if (_stokGirisCikisMobile != null)
                 {

@@ -99,6 +99,8 @@ namespace Client.Pages.Stok
             if (firstRender)
             {
                 LoadGridData();
+                // The grid receives the data source made here on the next render.
+                StateHasChanged();
 
                 // The mobile list is in the markup on every screen size, so it loads even when it
                 // is hidden.

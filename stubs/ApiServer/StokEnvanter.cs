@@ -1,4 +1,4 @@
-// Stand-in for the ERP's backend API (not the real server): the stock inventory between two dates and a card's movements, summed from the stored stock slips and warehouse transfers.
+// Stand-in for the ERP's backend API (not the real server): the stock inventory between two dates, a card's movements and the receipt and issue slip lists, from the stored stock slips and warehouse transfers.
 using System.Globalization;
 using Newtonsoft.Json.Linq;
 
@@ -155,6 +155,10 @@ public class StokEnvanter
         }
         return Cevap.Tamam(r, liste);
     }
+
+    /// <summary>The stored stock slips of the receipt list (receipt types) or of the issue list (the others).</summary>
+    public JArray Fisler(bool giris)
+        => new JArray(store.Kayitlar("stokislem").OfType<JObject>().Where(f => GirisTurleri.Contains((int)Sayi(Json.Al(f, "tur"))) == giris));
 
     private static double Sayi(JToken t)
         => double.TryParse(Json.Metin(t), NumberStyles.Any, CultureInfo.InvariantCulture, out var d) ? d : 0;

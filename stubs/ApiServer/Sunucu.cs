@@ -134,6 +134,8 @@ public class Sunucu
                 return eBelgeCevabi;
             case "stok" when a == "devirlihareketstok":
                 return stokEnvanter.Hareketler(r);
+            case "stokislem" when a is "girisislemlistpager" or "cikisislemlistpager":
+                return kayitlar.Sayfali(r, stokEnvanter.Fisler(a == "girisislemlistpager"), null);
             case "bymgenel" when a == "kayitsayisi":
                 return ozel.KayitSayisi(r);
             case "excelimport" when a is "import" or "status":

@@ -62,6 +62,9 @@ public class StockTests
     private static string Uyarilar(IRenderedComponent<TabPageLayout> tabs)
         => string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent));
 
+    private static List<string> Hucreler(IRenderedComponent<TabPageLayout> tabs)
+        => tabs.FindAll("tr.dxbl-grid-data-row td").Select(td => td.TextContent.Trim()).ToList();
+
     private static IElement Hucre(IRenderedComponent<TabPageLayout> tabs, string metin)
         => tabs.FindAll("tr.dxbl-grid-data-row td").First(td => td.TextContent.Trim() == metin);
 
@@ -181,18 +184,47 @@ public class StockTests
         tabs.WaitForAssertion(() => Assert.Contains("Grup başarıyla eklendi.", Uyarilar(tabs)));
     }
 
+    private static void Fisler(Harness h)
+        => File.WriteAllText(Path.Combine(h.DataFolder, "stokislem.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["belge_no"] = "GF-9", ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd"),
+                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 3 } } },
+            new JObject { ["id"] = 2, ["tur"] = 1, ["depo_id"] = 1, ["belge_no"] = "CF-3", ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd"),
+                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 1 } } }
+        }.ToString());
+
+    [Fact]
+    public async Task Stock_issue_list_shows_only_the_issue_slips()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Fisler(h);
+        var tabs = Ac<StokCikisIslemleri>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains("CF-3", Hucreler(tabs)));
+        Assert.DoesNotContain("GF-9", Hucreler(tabs));
+    }
+
+    [Fact]
+    public async Task Stock_in_and_out_list_shows_both_kinds_of_slips()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Fisler(h);
+        var tabs = Ac<StokGirisCikisIslemleri>(h);
+
+        tabs.WaitForAssertion(() => Assert.Equal(new[] { "CF-3", "GF-9" }, Hucreler(tabs).Where(x => x is "CF-3" or "GF-9").Order()));
+    }
+
     [Fact]
     public async Task Stock_receipt_list_shows_the_slips_and_opens_a_new_receipt()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
-        File.WriteAllText(Path.Combine(h.DataFolder, "stokislem.json"), new JArray
-        {
-            new JObject { ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["belge_no"] = "GF-9", ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd"),
-                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 3 } } }
-        }.ToString());
+        Fisler(h);
         var tabs = Ac<StokGirisIslemleri>(h);
-        tabs.WaitForAssertion(() => Assert.Contains("GF-9", tabs.Markup));
+        tabs.WaitForAssertion(() => Assert.Contains("GF-9", Hucreler(tabs)));
+        Assert.DoesNotContain("CF-3", Hucreler(tabs));
 
         Buton(tabs, "fa-plus").Click();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("a, button, li, span"), e => e.TextContent.Trim() == "malgirisi"));
@@ -212,7 +244,7 @@ public class StockTests
                 ["detaylar"] = new JArray { new JObject { ["stok_id"] = 2, ["miktar"] = 5 } } }
         }.ToString());
         var tabs = Ac<DepoTransferFisi>(h);
-        tabs.WaitForAssertion(() => Assert.Contains("DT-7", tabs.Markup));
+        tabs.WaitForAssertion(() => Assert.Contains("DT-7", Hucreler(tabs)));
 
         Buton(tabs, "fa-plus").Click();
 
