@@ -56,7 +56,8 @@ namespace Client.Components.InputGroups
         [Parameter] public bool ReadOnly { get; set; }
         [Parameter] public bool IsReadOnly { get; set; }
         [Parameter] public bool Disabled { get; set; }
-        [Parameter] public bool Enabled { get; set; }
+        /// <summary>false locks the input (the pages pass their edit flag: true = editable); unset leaves it open.</summary>
+        [Parameter] public bool? Enabled { get; set; }
         [Parameter] public bool Visible { get; set; } = true;
         [Parameter] public bool AutoFocus { get; set; }
         [Parameter] public bool IsGridInput { get; set; }
@@ -150,7 +151,7 @@ namespace Client.Components.InputGroups
         private InputGroupType Tur => Type ?? InputType ?? InputGroupType ?? DataType ?? Input_GroupType ?? GroupTypes ?? TipGrubu ?? Models.InputGroupType.Default;
         private string EtiketMetni => Label ?? LabelText ?? Caption ?? Title ?? LeftLabelText;
         private string IpucuMetni => InfoTooltip ?? Tooltip ?? TooltipText;
-        private bool Kilitli => ReadOnly || IsReadOnly || Disabled || Enabled || LeftLabelReadOnly || Tur == Models.InputGroupType.Readonly;
+        private bool Kilitli => ReadOnly || IsReadOnly || Disabled || Enabled == false || LeftLabelReadOnly || Tur == Models.InputGroupType.Readonly;
         private int? EnFazla => Sayi(MaxLength) ?? MaxLenght ?? MaxCharacter ?? MaxCharacters ?? Input_MaxLength ?? InputMaxLength ?? MaximumLength ?? Length ?? MaxlengthWhenLabelFloats;
         // Sayfalar uzunluğu sayı ya da metin olarak verir.
         private static int? Sayi(object deger) => deger switch

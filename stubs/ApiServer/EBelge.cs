@@ -65,7 +65,7 @@ public class EBelge
                 ["a_tarih"] = Json.Al(k, "a_tarih"),
                 ["a_tuttop"] = Toplam(k),
                 ["a_kid"] = belge?["uuid"],
-                ["irsno"] = Json.Al(k, "a_irsaliye"),
+                ["irsno"] = Json.Al(k, "a_irsaliye") ?? Json.Al(k, "a_bno"),
                 ["Plaka"] = Json.Al(sevk, "Plaka") ?? Json.Al(sevk, "a_plaka"),
                 ["Sevk_Tarih"] = Json.Metin(Json.Al(sevk, "Sevk_Tarih") ?? Json.Al(k, "a_irsaliyetar")),
             });
@@ -223,8 +223,6 @@ public class EBelge
         if (r.Govde is not JObject istek)
             return Cevap.Hata("eksikbilgi");
         var detay = Json.Al(istek, "detay") as JArray ?? new JArray();
-        if (detay.OfType<JObject>().Any(s => Json.Bos(Json.Metin(Json.Al(s, "a_sid")))))
-            return Cevap.Hata("stokeslesmeyenkalemlervar");
         var bno = Json.Metin(Json.Al(istek, "bno"));
         var fatura = new JObject
         {

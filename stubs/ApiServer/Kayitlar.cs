@@ -52,6 +52,9 @@ public class Kayitlar
         // "X/kart" is the card of X's own records when X has a root (sube/kart, firma/kart, kullanici/kart).
         if (tablo.EndsWith("/kart", StringComparison.OrdinalIgnoreCase) && rotalar.KokVar(tablo[..^5]))
             tablo = tablo[..^5];
+        // The role screens (rol) edit the roles the sign-in reads.
+        if (tablo.Equals("rol", StringComparison.OrdinalIgnoreCase))
+            tablo = Auth.Roller;
         return (tablo, islem, string.Equals(tablo, ust, StringComparison.OrdinalIgnoreCase) ? null : ust);
     }
 
@@ -76,6 +79,9 @@ public class Kayitlar
             return (AltTablo(controller, on), Islem.Sayfali, controller);
         }
         if (ListeEylemleri.Contains(e))
+            return (controller, Islem.Liste, null);
+        // listfromtur, listbysube: the controller's records, filtered by the field the request names.
+        if (verb == "GET" && (e.StartsWith("listfrom") || e.StartsWith("listby")) && rotalar.KokVar(controller))
             return (controller, Islem.Liste, null);
         if (EkleEylemleri.Contains(e))
             return (controller, Islem.Ekle, null);
@@ -138,6 +144,9 @@ public class Kayitlar
         var sekil = r.Rota.Sekil;
         switch (islem)
         {
+            case Islem.Sayfali when sekil == "list" && string.IsNullOrEmpty(r.Param("skip")) && string.IsNullOrEmpty(r.Param("take")):
+                // A pagerlist whose caller reads ICERIK as a list (the CRM definitions and boards) gets the envelope.
+                return Cevap.Tamam(r, Listele(r, tablo, ust));
             case Islem.Sayfali:
                 return Sayfali(r, tablo, ust);
             case Islem.Liste:

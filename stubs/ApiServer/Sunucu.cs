@@ -20,7 +20,9 @@ public class Sunucu
     private readonly Raporlar raporlar;
     private readonly Ozel ozel;
     private readonly StokEnvanter stokEnvanter;
+    private readonly KasaHareketleri kasaHareketleri;
     private readonly EBelge eBelge;
+    private readonly ETicaret eTicaret;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -34,7 +36,9 @@ public class Sunucu
         raporlar = new Raporlar(store, kayitlar);
         ozel = new Ozel(store, kayitlar, raporlar);
         stokEnvanter = new StokEnvanter(store);
+        kasaHareketleri = new KasaHareketleri(store, kayitlar);
         eBelge = new EBelge(store, kayitlar);
+        eTicaret = new ETicaret(store, kayitlar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -110,6 +114,9 @@ public class Sunucu
         if (r.Yol.StartsWith("api/bi/", StringComparison.OrdinalIgnoreCase))
             return raporlar.Isle(r, r.Yol);
 
+        if (eTicaret.Isle(r) is Cevap aktarim)
+            return aktarim;
+
         switch (c)
         {
             case "dashboard" when a == "":
@@ -120,12 +127,22 @@ public class Sunucu
                 return ozel.DashboardKartlari(r);
             case "rapor" when (a is "list" or "defaultget" or "default") || (a == "" && r.Verb == "GET"):
                 return ozel.RaporTasarimi(r, a);
+            case "kullanici" when a is "list" or "kart" or "":
+                return ozel.Kullanicilar(r, a) ?? Cevap.Hata("bilinmeyenislem");
+            case "servisislem" when a is "get" or "insert":
+                return ozel.ServisKaydi(r, a);
             case "stok" when a == "fiyatlistesi":
                 return ozel.StokFiyatlari(r);
             case "cari" when a == "pagerlist":
                 return ozel.CariListesi(r);
+            case "carihesap" when a == "pagerlist":
+                return ozel.CariIslemListesi(r);
             case "cari" when a == "hareketler":
                 return ozel.CariHareketListesi(r);
+            case "ebanka" when a == "entegrasyon":
+                return ozel.EBankaEntegrasyon(r);
+            case "kasa" or "kasa/kasaislem" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:
+                return kasaCevabi;
             case "rapor/cari/hesapekstresi" when a == "stokdetayli":
                 return ozel.CariEkstre(r);
             case "rapor/stok" when a == "envanterikitariharasi":

@@ -1,0 +1,333 @@
+using AngleSharp.Dom;
+using Bunit;
+using Client.Components.General;
+using Client.Components.Utilities;
+using Client.Pages.Comps;
+using Client.Pages.ServisYonetimi;
+using Client.Pages.ServisYonetimi.YonetimPaneli;
+using Client.Pages.SistemAraclari;
+using Client.Services;
+using Client.Utilities;
+using Newtonsoft.Json.Linq;
+using QUAVINEXModels.Models.Api;
+using Xunit;
+
+namespace Client.Tests;
+
+public class SystemTests
+{
+    /// <summary>
+    /// Opens the screen as the menu does; the left menu loads the user's permissions, which the
+    /// footer buttons ask for.
+    /// </summary>
+    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
+    {
+        var tabs = h.Open<T>();
+        h.Ctx.Render<LeftMenu>();
+        tabs.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        tabs.Render();
+        return tabs;
+    }
+
+    private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
+        => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+
+    private static void Kaydet(Harness h, string tablo, JArray kayitlar)
+        => File.WriteAllText(Path.Combine(h.DataFolder, tablo.Replace('/', '_').ToLowerInvariant() + ".json"), kayitlar.ToString());
+
+    private static void Ekle(Harness h, string tablo, JObject kayit)
+    {
+        var kayitlar = h.Stored(tablo);
+        kayitlar.Add(kayit);
+        Kaydet(h, tablo, kayitlar);
+    }
+
+    private static void Cevapla(IRenderedComponent<TabPageLayout> tabs, string cevap)
+    {
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains(cevap)).Click();
+    }
+
+    [Fact]
+    public async Task Service_record_is_added_from_the_list_and_shown_there()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<ServisIslemleri>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#servis-kod")));
+
+        tabs.Find("#servis-cid").Change("7");
+        tabs.Find("#servis-kod").Change("CHZ-7");
+        tabs.Find("#servis-durum").Change("Tamirde");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("servisIslem"), s => (string)s["a_kod"] == "CHZ-7"));
+        var kayit = (JObject)h.Stored("servisIslem").First(s => (string)s["a_kod"] == "CHZ-7");
+        Assert.Equal(7, (int)kayit["a_cid"]);
+        Assert.Equal(1, (int)kayit["a_sira"]);
+        Assert.Equal("Tamirde", (string)kayit["a_durum"]);
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleri>());
+        tabs.WaitForAssertion(() => Assert.Contains("CHZ-7", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Service_record_without_device_is_not_saved()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<ServisIslemleri>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#servis-kod")));
+
+        tabs.Find("#servis-kod").Change("CHZ-0");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("Cihaz id ve cihaz kodu boş olamaz.", tabs.Markup));
+        Assert.Empty(h.Stored("servisIslem"));
+    }
+
+    [Fact]
+    public async Task Service_record_delete_answered_No_keeps_it_and_Yes_removes_it()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
+        var tabs = Ac<ServisIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("CHZ-3", tabs.Markup));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
+        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
+
+        Buton(tabs, "fa-trash-alt").Click();
+        Cevapla(tabs, "Hayır");
+        Assert.Single(h.Stored("servisIslem"));
+
+        Buton(tabs, "fa-trash-alt").Click();
+        Cevapla(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("servisIslem")));
+    }
+
+    [Fact]
+    public async Task Service_contract_entry_and_periodic_maintenance_open_from_the_menu()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<SozlesmeIslemleri>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Sözleşme Bilgileri", tabs.Markup));
+        Assert.Contains("Sözleşme Dökümanları", tabs.Markup);
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<PeriyodikBakim>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Contains("Periyodik", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task User_with_a_role_is_stored_listed_and_signs_in()
+    {
+        await using var h = await Harness.Start();
+        Ekle(h, "roller", new JObject { ["id"] = 4, ["kod"] = "4", ["adi"] = "Muhasebe", ["menuler"] = new JArray("*"), ["yetkiler"] = new JArray() });
+        var tabs = Ac<KullaniciListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(Harness.Kullanici, tabs.Markup));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#kullanici-kod")));
+
+        tabs.Find("#kullanici-kod").Change("AYS");
+        tabs.Find("#kullanici-adi").Change("ayse");
+        tabs.Find("#kullanici-sifre").Change("Gizli123!");
+        tabs.FindAll("button[title='Liste']").Last().Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Contains("Muhasebe")));
+        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains("Muhasebe")).Click();
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("kullanicilar"), k => (string)k["kullanici_adi"] == "ayse"));
+        var kullanici = (JObject)h.Stored("kullanicilar").First(k => (string)k["kullanici_adi"] == "ayse");
+        Assert.Equal("AYS", (string)kullanici["kullanici_kodu"]);
+        Assert.Equal(4, (int)kullanici["rol_id"]);
+        Assert.True((bool)kullanici["aktif"]);
+        tabs.WaitForAssertion(() => Assert.Contains("AYS", tabs.Markup));
+
+        var auth = (Client.Providers.CustomAuthStateProvider)h.Get<Microsoft.AspNetCore.Components.Authorization.AuthenticationStateProvider>();
+        var eski = auth.UserToken;
+        var giris = h.Login("ayse", "Gizli123!");
+        giris.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(auth.UserToken) || auth.UserToken == eski));
+        Assert.Empty(giris.FindAll(".alert-danger"));
+    }
+
+    [Fact]
+    public async Task New_user_without_password_is_not_saved()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<KullaniciListesi>(h);
+        var once = h.Stored("kullanicilar").Count;
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#kullanici-kod")));
+
+        tabs.Find("#kullanici-kod").Change("sifresiz");
+        tabs.Find("#kullanici-adi").Change("Şifresiz");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("sifrebosolamaz", tabs.Markup));
+        Assert.Equal(once, h.Stored("kullanicilar").Count);
+    }
+
+    [Fact]
+    public async Task Role_copy_takes_the_role_with_the_next_code_and_saves_it_as_a_new_role()
+    {
+        await using var h = await Harness.Start();
+        Ekle(h, "roller", new JObject { ["id"] = 41, ["kod"] = "41", ["adi"] = "Satış", ["menuler"] = new JArray("1074"), ["yetkiler"] = new JArray("SistemAraclari.KullaniciTanimlari.Ekle") });
+        var tabs = Ac<ServisIslemleri>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RolKopyala>(("id", "41")));
+        tabs.WaitForAssertion(() => Assert.Equal("Satış", tabs.Find("#rol-adi").GetAttribute("value")));
+        var kod = tabs.Find("#rol-kod").GetAttribute("value");
+        Assert.True(int.Parse(kod!) > 41);
+
+        tabs.Find("#rol-adi").Change("Satış 2");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("roller"), r => (string)r["adi"] == "Satış 2"));
+        var kopya = (JObject)h.Stored("roller").First(r => (string)r["adi"] == "Satış 2");
+        Assert.NotEqual(41, (int)kopya["id"]);
+        Assert.Equal(kod, (string)kopya["kod"]);
+        Assert.Equal(new[] { "1074" }, kopya["menuler"]!.Values<string>());
+        Assert.Equal(new[] { "SistemAraclari.KullaniciTanimlari.Ekle" }, kopya["yetkiler"]!.Values<string>());
+        Assert.Equal("Satış", (string)h.Stored("roller").First(r => (int)r["id"] == 41)["adi"]);
+    }
+
+    [Fact]
+    public async Task Role_without_a_name_is_not_saved_and_select_all_ticks_every_screen()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<RolKopyala>(h);
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#rol-kod")));
+
+        tabs.Find("#rol-kod").Change("9");
+        var roller = h.Stored("roller").Count;
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("kodveadibosolamaz", tabs.Markup));
+        Assert.Equal(roller, h.Stored("roller").Count);
+
+        Buton(tabs, "fa-check").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".rol-yetkiler input[type=checkbox]")));
+        Assert.All(tabs.FindAll(".rol-yetkiler input[type=checkbox]"), c => Assert.True(c.HasAttribute("checked")));
+    }
+
+    [Fact]
+    public async Task Numbering_template_is_added_for_a_document_type_and_numbers_the_next_invoice()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "maxid", new JArray { new JObject { ["Id"] = 29, ["Adi"] = "Satış Faturası", ["Tur"] = "Fatura", ["FP"] = "P", ["Kod"] = "SF" } });
+        var tabs = Ac<KayitNumaralandirmaSablonuList>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Fatura"));
+        tabs.Find(".dxbl-treeview-expand-btn").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Satış Faturası"));
+        tabs.FindAll(".dxbl-treeview-item-text").First(e => e.TextContent.Trim() == "Satış Faturası").Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.FindAll("a.cursor-pointer").FirstOrDefault(a => a.QuerySelector("i.fa-plus") != null)));
+        tabs.FindAll("a.cursor-pointer").First(a => a.QuerySelector("i.fa-plus") != null).Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#numarator-kod")));
+
+        tabs.Find("#numarator-kod").Change("SFA");
+        tabs.Find("#numarator-aciklama").Change("Satış faturaları");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("numarator"), n => (string)n["kod"] == "SFA"));
+        var sablon = (JObject)h.Stored("numarator").First(n => (string)n["kod"] == "SFA");
+        Assert.Equal(29, (int)sablon["tur"]);
+        Assert.Equal("P", (string)sablon["firma_peryot"]);
+
+        var no = h.Get<ApiService>().Send<NumaratorGetModel>(EndPoints.NumaratorGetNo, ("tur", "29"), ("fp", "p"));
+        Assert.StartsWith("SFA", no.Response?.ICERIK?.numara ?? "");
+    }
+
+    [Fact]
+    public async Task Numbering_template_without_code_is_not_saved()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<KayitNumaralandirmaSablonuList>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<KayitNumaralandimaSablonuKayit>(("tur", 29), ("fp", "P")));
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#numarator-kod")));
+
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("kodbosolamaz", tabs.Markup));
+        Assert.Empty(h.Stored("numarator"));
+    }
+
+    [Fact]
+    public async Task System_lists_show_their_stored_records()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "firma", new JArray { new JObject { ["id"] = 7, ["kod"] = "F07", ["adi"] = "Deneme Ltd" } });
+        Kaydet(h, "faturatur", new JArray { new JObject { ["id"] = 3, ["kod"] = "FT3", ["adi"] = "Toptan" } });
+        Kaydet(h, "ozelKod", new JArray { new JObject { ["id"] = 5, ["kod"] = "OK5", ["adi"] = "Bölge" } });
+
+        var tabs = Ac<FirmaListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Deneme Ltd", tabs.Markup));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<FaturaTurTanimlari>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Contains("Toptan", tabs.Markup));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<OzelKodTanimlari>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Contains("Bölge", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Request_logs_show_the_requests_the_screens_made()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<ServisIslemleri>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RequestLogs>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button")));
+        tabs.FindAll("button").First(b => b.TextContent.Contains("loglarigetir")).Click();
+        tabs.WaitForAssertion(() => Assert.Contains("servisIslem", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Document_locks_are_listed_and_removing_them_asks_first()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "belgekilit", new JArray
+        {
+            new JObject { ["kilit_id"] = 1, ["a_id"] = 12, ["a_tur"] = 1, ["a_form"] = "SatisFaturasi", ["a_tag"] = "t1", ["kullanici_adi"] = "admin" },
+            new JObject { ["kilit_id"] = 2, ["a_id"] = 13, ["a_tur"] = 2, ["a_form"] = "AlisIrsaliyesi", ["a_tag"] = "t2", ["kullanici_adi"] = "admin" }
+        });
+        var tabs = Ac<BelgeKilit>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("SatisFaturasi", tabs.Markup));
+        Assert.Contains("AlisIrsaliyesi", tabs.Markup);
+
+        Buton(tabs, "fa-trash").Click();
+        Cevapla(tabs, "Hayır");
+        Assert.Equal(2, h.Stored("belgekilit").Count);
+
+        Buton(tabs, "fa-trash").Click();
+        Cevapla(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("belgekilit")));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain("SatisFaturasi", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Invoice_type_is_added_through_its_popup_and_listed()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<FaturaTurTanimlari>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "adi"));
+
+        tabs.FindAll("label").Last(l => l.TextContent.Trim() == "adi").ParentElement!.QuerySelector("input")!.Change("Perakende");
+        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Ekle").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("faturatur"), t => (string)t["adi"] == "Perakende"));
+        Assert.False(string.IsNullOrEmpty((string)h.Stored("faturatur").First(t => (string)t["adi"] == "Perakende")["kod"]));
+        tabs.WaitForAssertion(() => Assert.Contains("Perakende", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Company_card_is_added_from_the_company_list()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<FirmaListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
+
+        tabs.FindAll("label").Last(l => l.TextContent.Trim() == "firmaadi").ParentElement!.QuerySelector("input")!.Change("Yeni Firma A.Ş.");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("firma"), f => (string)f["adi"] == "Yeni Firma A.Ş."));
+        Assert.False(string.IsNullOrEmpty((string)h.Stored("firma").First(f => (string)f["adi"] == "Yeni Firma A.Ş.")["kod"]));
+        tabs.WaitForAssertion(() => Assert.Contains("Yeni Firma A.Ş.", tabs.Markup));
+    }
+}
