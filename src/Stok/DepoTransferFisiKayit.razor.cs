@@ -65,6 +65,19 @@ namespace Client.Pages.Stok
         {
             _footerFragment = AltButonlar;
 
+            if (Kayit.detaylar.Count == 0)
+                Kayit.detaylar.Add(new DepoTransferFisiDetayModel());
+
+            Title = Localizer["depotransferfisi"];
+            base.OnInitialized();
+        }
+
+        /// <summary>
+        /// The opening parameters (the id of a stored transfer) reach the page after its first
+        /// render, so the transfer is loaded here.
+        /// </summary>
+        public Task OnCreatingPage(TabLayoutCreatingPageEventArgs e)
+        {
             var id = PageParameters?.FirstOrDefault(p => p.Key == "id").Value?.ToString();
             if (!string.IsNullOrEmpty(id) && id != "0")
             {
@@ -82,9 +95,8 @@ namespace Client.Pages.Stok
 
             if (Kayit.detaylar.Count == 0)
                 Kayit.detaylar.Add(new DepoTransferFisiDetayModel());
-
-            Title = Localizer["depotransferfisi"];
-            base.OnInitialized();
+            StateHasChanged();
+            return Task.CompletedTask;
         }
 
         protected void SatirEkle() => Kayit.detaylar.Add(new DepoTransferFisiDetayModel());

@@ -44,18 +44,19 @@ public class StockTests
         }.ToString());
     }
 
+    /// <summary>Picks a warehouse with the picker's list page, as a user does: the page opens as a popup and a double click sends the row back.</summary>
     private static void DepoSec(IRenderedComponent<TabPageLayout> tabs, int sira, string depo)
     {
-        tabs.FindAll("button[title='Liste']")[sira].Click();
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Contains(depo)));
-        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains(depo)).Click();
+        tabs.FindAll("button[title='Seç']")[sira].Click();
+        tabs.WaitForAssertion(() => Assert.Contains(depo, Hucreler(tabs)));
+        SonHucre(tabs, depo).DoubleClick();
     }
 
     private static void StokSec(IRenderedComponent<TabPageLayout> tabs, string stok)
     {
-        tabs.FindAll("#stokislem-satirlar button[title='Liste'], #depotransfer-satirlar button[title='Liste']").Last().Click();
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Contains(stok)));
-        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains(stok)).Click();
+        tabs.FindAll("#stokislem-satirlar button[title='Seç'], #depotransfer-satirlar button[title='Seç']").Last().Click();
+        tabs.WaitForAssertion(() => Assert.Contains(stok, Hucreler(tabs)));
+        SonHucre(tabs, stok).DoubleClick();
     }
 
     /// <summary>The texts of every open screen's toasts.</summary>
@@ -64,6 +65,10 @@ public class StockTests
 
     private static List<string> Hucreler(IRenderedComponent<TabPageLayout> tabs)
         => tabs.FindAll("tr.dxbl-grid-data-row td").Select(td => td.TextContent.Trim()).ToList();
+
+    /// <summary>The cell in the screen opened last (the picker's popup list comes after the tabs).</summary>
+    private static IElement SonHucre(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == metin);
 
     private static IElement Hucre(IRenderedComponent<TabPageLayout> tabs, string metin)
         => tabs.FindAll("tr.dxbl-grid-data-row td").First(td => td.TextContent.Trim() == metin);
@@ -260,6 +265,7 @@ public class StockTests
         tabs.WaitForAssertion(() => Assert.Contains("ADET", tabs.Markup));
 
         tabs.FindAll("button").First(b => b.TextContent.Trim() == "birimekle").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "ekle"));
         tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click();
         tabs.WaitForAssertion(() => Assert.Contains("Geçerli bir birim adı giriniz.", Uyarilar(tabs)));
         Assert.Equal(2, h.Stored("stokbirim").Count);
@@ -340,7 +346,7 @@ public class StockTests
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
-        var tabs = Ac<StokAra>(h);
+        var tabs = Ac<StokGirisIslemleri>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisIslemleriKayit>(("id", 0), ("tur", 6)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
 
@@ -366,7 +372,7 @@ public class StockTests
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
-        var tabs = Ac<StokAra>(h);
+        var tabs = Ac<StokGirisIslemleri>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisIslemleriKayit>(("id", 0), ("tur", 1)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
 
@@ -389,7 +395,7 @@ public class StockTests
             new JObject { ["id"] = 1, ["kod"] = "D01", ["adi"] = "Merkez Depo" },
             new JObject { ["id"] = 2, ["kod"] = "D02", ["adi"] = "Şube Depo" }
         }.ToString());
-        var tabs = Ac<StokAra>(h);
+        var tabs = Ac<DepoTransferFisi>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<DepoTransferFisiKayit>(("id", 0)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#depotransfer-satirlar")));
 

@@ -75,6 +75,19 @@ namespace Client.Pages.Stok.StokGirisIslemleriKayit
         {
             _footerFragment = AltButonlar;
 
+            if (Kayit.detaylar.Count == 0)
+                Kayit.detaylar.Add(new StokIslemDetayModel());
+
+            Title = BelgeTuruAdi;
+            base.OnInitialized();
+        }
+
+        /// <summary>
+        /// The opening parameters (the slip type and the id of a stored slip) reach the page after
+        /// its first render, so the slip is set up here.
+        /// </summary>
+        public Task OnCreatingPage(TabLayoutCreatingPageEventArgs e)
+        {
             if (PageParameters != null && PageParameters.TryGetValue("tur", out var tur) && tur != null)
                 Kayit.tur = Convert.ToInt32(tur);
 
@@ -97,7 +110,8 @@ namespace Client.Pages.Stok.StokGirisIslemleriKayit
                 Kayit.detaylar.Add(new StokIslemDetayModel());
 
             Title = BelgeTuruAdi;
-            base.OnInitialized();
+            StateHasChanged();
+            return Task.CompletedTask;
         }
 
         protected void SatirEkle() => Kayit.detaylar.Add(new StokIslemDetayModel());
