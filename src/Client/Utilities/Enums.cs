@@ -18,6 +18,6 @@ namespace Client.Pages.CRM.Firsat
     /// Kanban is declared first, so default(FirsatGorunum) is Kanban.
     /// </summary>
     public enum FirsatGorunum { Kanban, Liste, Takvim }
-    public enum FirsatAsamaTipi { Acik, Kazanilmis, Kaybedilmis, Normal = Acik }
+    public enum FirsatAsamaTipi { Acik, Kazanilmis, Kaybedilmis }
     public enum FirsatAktiviteTipi { Arama, Eposta, Toplanti, Gorev }
 }
