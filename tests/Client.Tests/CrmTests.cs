@@ -2,6 +2,7 @@ using AngleSharp.Dom;
 using Bunit;
 using Client.Components.General;
 using Client.Components.Utilities;
+using Client.Pages.Comps;
 using Client.Pages.CRM.Aktivite.AktiviteKart;
 using Client.Pages.CRM.Firsat;
 using Client.Pages.CRM.Musteri;
