@@ -6,11 +6,14 @@ using Client.Pages.Comps;
 using Client.Pages.FinansYonetimi.Banka;
 using Client.Pages.FinansYonetimi.CekSenet;
 using Client.Pages.FinansYonetimi.EBanka;
+using Client.Pages.FinansYonetimi.Kasa;
+using Client.Pages.FinansYonetimi.Kasa.Raporlar;
 using Client.Pages.FinansYonetimi.Kasa.Okc;
 using Client.Pages.FinansYonetimi.Personel;
 using Client.Pages.FinansYonetimi.Personel.Bolum;
 using Client.Pages.FinansYonetimi.Personel.Gorev;
 using Client.Pages.FinansYonetimi.Personel.Meslek;
+using DevExpress.Blazor.Reporting;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -289,5 +292,227 @@ public class CashBankTests
         tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains(kaydet)).Click();
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored(tablo), x => (string)x["kod"] == "K01" && (string)x["adi"] == "Muhasebeci"));
         tabs.WaitForAssertion(() => Assert.Contains("Muhasebeci", tabs.Markup));
+    }
+
+    [Theory]
+    [InlineData(typeof(KasaRapor))]
+    [InlineData(typeof(KasaEkstreRapor))]
+    [InlineData(typeof(KasaEkstreGunlukRapor))]
+    [InlineData(typeof(KasaToplamlariRapor))]
+    public async Task J17_cash_report_opens_in_the_report_viewer(Type rapor)
+    {
+        await using var h = await Harness.Start();
+        // The report viewer's services, as Program.cs adds them.
+        File.WriteAllText(Path.Combine(h.DataFolder, "kasa.json"), new JArray { new JObject { ["id"] = 1, ["kod"] = "K01", ["adi"] = "Merkez Kasa", ["sube_id"] = 1 } }.ToString());
+        var tabs = (IRenderedComponent<TabPageLayout>)typeof(CashBankTests).GetMethod(nameof(Ac), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!
+            .MakeGenericMethod(rapor).Invoke(null, new object[] { h })!;
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".tab-page-title")));
+        var baslik = tabs.Find(".tab-page-title").TextContent.Trim();
+
+        Buton(tabs, "fa-print").Click();
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
+        Assert.DoesNotContain(tabs.FindAll(".tab-page-title"), t => t.TextContent.Trim() == baslik);
+    }
+
+    private static void Kasalar(Harness h, params JObject[] fisler)
+    {
+        File.WriteAllText(Path.Combine(h.DataFolder, "kasa.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "K01", ["adi"] = "Merkez Kasa", ["sube_id"] = 1 },
+            new JObject { ["id"] = 2, ["kod"] = "K02", ["adi"] = "Şube Kasa", ["sube_id"] = 1 }
+        }.ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "kasa_kasaislem.json"), new JArray(fisler).ToString());
+    }
+
+    private static JObject Fis(int id, int tur, double tutar, int kasa = 1, int? karsi = null) => new JObject
+    {
+        ["id"] = id, ["tur"] = tur, ["mebla"] = tutar, ["kasa_id"] = kasa, ["ref_id"] = karsi,
+        ["tarih"] = DateTime.Today.ToString("yyyy-MM-ddT00:00:00"), ["islem_no"] = "KF00000" + id, ["belge_no"] = "KF00000" + id, ["aciklama"] = "fiş " + id
+    };
+
+    private static void YeniFis(IRenderedComponent<TabPageLayout> tabs, string fisTuru)
+    {
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-menu-item")));
+        tabs.FindAll(".dxbl-menu-item").First(m => m.TextContent.Contains(fisTuru)).Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input")));
+    }
+
+    private static void FisKaydet(IRenderedComponent<TabPageLayout> tabs)
+        => tabs.FindAll(".dxbl-popup button").Last(b => b.QuerySelector("i.fa-save, span.fa-save") != null || b.ClassList.Contains("btn-light-success")).Click();
+
+    [Fact]
+    public async Task J16_cash_receipt_and_payment_are_recorded_and_listed()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h);
+        var tabs = Ac<KasaIslemleri>(h);
+
+        YeniFis(tabs, "kasatahsilatfisi");
+        tabs.Find(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input").Change(500.0);
+        FisKaydet(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("kasa/kasaislem"), f => (int)f["tur"] == 29 && (double)f["mebla"] == 500.0 && (int)f["kasa_id"] == 1));
+
+        YeniFis(tabs, "kasatediyefisi");
+        tabs.Find(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input").Change(120.0);
+        FisKaydet(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("kasa/kasaislem"), f => (int)f["tur"] == 30 && (double)f["mebla"] == 120.0));
+
+        Buton(tabs, "fa-repeat").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Kasa Tediye Fişi"));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Kasa Tahsilat Fişi");
+    }
+
+    [Fact]
+    public async Task J16_cash_voucher_without_amount_is_refused_and_says_why()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h);
+        var tabs = Ac<KasaIslemleri>(h);
+
+        YeniFis(tabs, "kasatahsilatfisi");
+        FisKaydet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("tutarsifirdanbuyukolmali")));
+        Assert.Empty(h.Stored("kasa/kasaislem"));
+        Assert.NotEmpty(tabs.FindAll(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input"));
+    }
+
+    [Fact]
+    public async Task J16_cash_voucher_delete_answered_no_keeps_it_and_yes_deletes_it()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h, Fis(1, 29, 500));
+        var tabs = Ac<KasaIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000001"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "KF000001").Click();
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Single(h.Stored("kasa/kasaislem"));
+
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("kasa/kasaislem")));
+    }
+
+    [Fact]
+    public async Task J15_cash_box_list_shows_each_box_with_its_balance()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h, Fis(1, 29, 500), Fis(2, 30, 120), Fis(3, 72, 80, karsi: 2));
+        var tabs = Ac<KasaAra>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Merkez Kasa") && r.TextContent.Contains("300")));
+        Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Şube Kasa") && r.TextContent.Contains("80"));
+    }
+
+    [Fact]
+    public async Task J15_cash_box_delete_answered_no_keeps_it_and_yes_deletes_it()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h);
+        var tabs = Ac<KasaAra>(h);
+        // The list asks through the session's message box, which the main layout draws.
+        var kutu = h.Ctx.Render<MessageBoxModal>();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Şube Kasa"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Şube Kasa").Click();
+        Buton(tabs, "la-trash-alt").Click();
+        kutu.WaitForAssertion(() => Assert.NotEmpty(kutu.FindAll(".quavinex-messagebox button")));
+        kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Equal(2, h.Stored("kasa").Count);
+
+        Buton(tabs, "la-trash-alt").Click();
+        kutu.WaitForAssertion(() => Assert.NotEmpty(kutu.FindAll(".quavinex-messagebox button")));
+        kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("kasa"), k => (string)k["adi"] == "Şube Kasa"));
+        Assert.Contains(h.Stored("kasa"), k => (string)k["adi"] == "Merkez Kasa");
+    }
+
+    [Fact]
+    public async Task J20_bank_account_card_saves_a_new_account_with_its_contact_and_lists_it()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<BankaHesapAra>(h);
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("[title='tooltip_finans_banka_bankahesapkarti_adi'] input")));
+        Alan(tabs, "tooltip_finans_banka_bankahesapkarti_adi").Change("Ziraat Vadesiz");
+        Alan(tabs, "tooltip_finans_banka_bankahesapkarti_hesapno").Change("12345");
+        Alan(tabs, "tooltip_finans_banka_bankahesapkarti_genelbilgiler_telefon").Change("2125550000");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("bankahesap"), b => (string)b["adi"] == "Ziraat Vadesiz" && (string)b["hesap_nosu"] == "12345" && (string)b["tel"] == "2125550000"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat Vadesiz"));
+    }
+
+    [Fact]
+    public async Task J20_bank_account_card_refuses_an_account_without_name()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<BankaHesapAra>(h);
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("[title='tooltip_finans_banka_bankahesapkarti_adi'] input")));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("bankakoduveadibosoalamaz")));
+        Assert.Empty(h.Stored("bankahesap"));
+    }
+
+    [Fact]
+    public async Task J21_e_banking_matching_rule_is_saved_from_its_menu_entry()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<E_BankaKurallariKayit>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("[title='tooltip_finans_cari_ebankakurallarikayit_kod'] input")));
+
+        Alan(tabs, "tooltip_finans_cari_ebankakurallarikayit_kod").Change("KRL1");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ebanka/kural"), k => (string)k["kod"] == "KRL1"));
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll("[title='tooltip_finans_cari_ebankakurallarikayit_kod'] input")));
+    }
+
+    [Fact]
+    public async Task J18_z_report_is_taken_from_the_fiscal_registers_and_refused_without_one()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<OkcAra>(h);
+
+        Buton(tabs, "fa-receipt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
+        tabs.Find("input[type=date]").Change(new DateTime(2026, 12, 1));
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "Tamam").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("okcbulunamadi")));
+        Assert.Empty(h.Stored("okc/zreport"));
+
+        File.WriteAllText(Path.Combine(h.DataFolder, "okc.json"), new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "OKC1", ["a_adi"] = "Mağaza Kasası" } }.ToString());
+        Buton(tabs, "fa-receipt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
+        tabs.Find("input[type=date]").Change(new DateTime(2026, 12, 1));
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "Tamam").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("zraporubasariylaalindi")));
+        Assert.Contains(h.Stored("okc/zreport"), z => (int)z["okc_id"] == 1 && (string)z["tarih"] == "2026-12-01");
+    }
+
+    [Fact]
+    public async Task J16_cash_voucher_receipt_prints_in_the_report_viewer()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h, Fis(1, 29, 500));
+        var tabs = Ac<KasaIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000001"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "KF000001").Click();
+        Buton(tabs, "fa-print").Click();
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".tab-page-title").Count));
+        Buton(tabs, "fa-print").Click();
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
     }
 }

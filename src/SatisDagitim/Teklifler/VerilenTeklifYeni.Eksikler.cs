@@ -242,7 +242,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
         {
             ShortcutManager.Pressed -= PressedKey;
             if (Teklif.a_id != 0)
-                ApiManager.BelgeKilitKaldir(Api, "TEKLIF", Convert.ToInt32(Teklif.a_tur), Convert.ToInt32(Teklif.a_id));
+                ApiManager.BelgeKilitKaldir(Api, "TEKLIFLER", Convert.ToInt32(Teklif.a_tur), Convert.ToInt32(Teklif.a_id));
         }
     }
 }
