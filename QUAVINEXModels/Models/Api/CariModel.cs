@@ -98,4 +98,5 @@ public class CariModel
     public int sulkeID { get; set; }
     public string vguna { get; set; }
     public string vguns { get; set; }
+    public string a_tevora { get; set; }
 }

@@ -7,5 +7,6 @@ public class EBelgeListModel
     public class EBelgeTip
     {
         public int? etur { get; set; }
+        public int id { get; set; }
     }
 }

@@ -7,4 +7,5 @@ public class EBelgeModel
     public int ebelge_senaryo { get; set; }
     public int ebelge_tip { get; set; }
     public string xslt { get; set; }
+    public int? mufkod { get; set; }
 }

@@ -31,7 +31,7 @@ public class FaturaDetayModel
     public int a_kdvtevora { get; set; }
     public string a_kdvtevtur { get; set; }
     public double a_mik { get; set; }
-    public string a_navtut { get; set; }
+    public double a_navtut { get; set; }
     public string a_netagr { get; set; }
     public double a_oivy { get; set; }
     public string a_otv { get; set; }

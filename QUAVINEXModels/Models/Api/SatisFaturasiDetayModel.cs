@@ -6,7 +6,7 @@ public class SatisFaturasiDetayModel
     public string a_aadi { get; set; }
     public string a_acik { get; set; }
     public string a_ambar_adi { get; set; }
-    public string a_ambar_id { get; set; }
+    public int a_ambar_id { get; set; }
     public string a_barkod { get; set; }
     public int a_ekverid { get; set; }
     public double a_ekvertut { get; set; }
@@ -17,7 +17,7 @@ public class SatisFaturasiDetayModel
     public string a_grup5 { get; set; }
     public string a_grup6 { get; set; }
     public string a_gtip { get; set; }
-    public string a_id { get; set; }
+    public int a_id { get; set; }
     public int a_kdvtevora { get; set; }
     public string a_otvturu { get; set; }
     public string a_reftip { get; set; }
@@ -30,12 +30,12 @@ public class SatisFaturasiDetayModel
     public double oivt { get; set; }
     public double oivy { get; set; }
     public string per_ad { get; set; }
-    public string per_id { get; set; }
+    public int per_id { get; set; }
     public string sabirim { get; set; }
     public string sack { get; set; }
     public string sadi { get; set; }
     public string sbrm { get; set; }
-    public string sbrmcarp { get; set; }
+    public double sbrmcarp { get; set; }
     public double sbrmfiy { get; set; }
     public double sbrmmik { get; set; }
     public string sdovadi { get; set; }
@@ -43,7 +43,7 @@ public class SatisFaturasiDetayModel
     public int sdovtur { get; set; }
     public double sfiyat { get; set; }
     public int? sid { get; set; }
-    public int? sira { get; set; }
+    public int sira { get; set; }
     public int sirano { get; set; }
     public double sisko { get; set; }
     public double skdvo { get; set; }
@@ -56,4 +56,44 @@ public class SatisFaturasiDetayModel
     public int stokparti_cikan { get; set; }
     public double stutar { get; set; }
     public double tut_isk { get; set; }
+    public string a_asorti_id { get; set; }
+    public double a_brmnetfiy { get; set; }
+    public string a_brutagr { get; set; }
+    public string a_fatfiyat { get; set; }
+    public string a_gndetay { get; set; }
+    public string a_gnsekil { get; set; }
+    public double a_gsisko { get; set; }
+    public double a_gsiskt { get; set; }
+    public string a_gtno { get; set; }
+    public double a_indirim { get; set; }
+    public string a_kapadet { get; set; }
+    public string a_kaptur { get; set; }
+    public string a_kargono { get; set; }
+    public int a_kdvtevtur { get; set; }
+    public double a_kdvtevtut { get; set; }
+    public double a_navtut { get; set; }
+    public string a_netagr { get; set; }
+    public double a_sgtut { get; set; }
+    public double a_stpj { get; set; }
+    public string a_stpjtur { get; set; }
+    public double a_stpjtut { get; set; }
+    public string a_tastur { get; set; }
+    public string a_tesyer { get; set; }
+    public double dovtutharic_top { get; set; }
+    public double netbrmfiyat { get; set; }
+    public double otvt { get; set; }
+    public double otvy { get; set; }
+    public string proje { get; set; }
+    public double sataratop { get; set; }
+    public double sbrmfykdv { get; set; }
+    public double sdovtut { get; set; }
+    public double sdovtutharic { get; set; }
+    public double sisko1 { get; set; }
+    public double sisko2 { get; set; }
+    public double sisko3 { get; set; }
+    public double sisko4 { get; set; }
+    public double sisko5 { get; set; }
+    public double sisktut { get; set; }
+    public double tut_kdv { get; set; }
+    public double tut_top { get; set; }
 }

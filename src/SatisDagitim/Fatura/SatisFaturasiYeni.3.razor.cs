@@ -23,7 +23,7 @@ namespace Client.Pages.SatisDagitim.Fatura
         /// Saves the header and lines. Returns true only when the server confirmed the insert or
         /// update. sayfayiKapat closes the tab after a successful save.
         /// </summary>
-        private async Task<bool> Kaydet(bool sayfayiKapat)
+        protected virtual async Task<bool> FaturaKaydet(bool sayfayiKapat)
         {
             var eBelgeTur = EBelgeList.ebelge_tip_list.FirstOrDefault(l => l.id == EBelge.ebelge_tip);
             // Pending grid edits are committed first. Otherwise the row being edited would be

@@ -36,7 +36,7 @@ public partial class SatisFaturasiYeni : ComponentBase, ITabLayoutPage, IDisposa
     /// Cancels confirmation when the invoice is already confirmed, otherwise saves it and then
     /// confirms it; on success the page is rebuilt and the active tab refreshed.
     /// </summary>
-    private async Task BelgeOnayla()
+    protected virtual async Task FaturaOnayIslem()
     {
         // Pending grid edits are saved first so the row being edited is included when the invoice
         // is confirmed.

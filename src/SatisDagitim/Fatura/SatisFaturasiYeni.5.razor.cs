@@ -21,7 +21,7 @@ public partial class SatisFaturasiYeni : ComponentBase, ITabLayoutPage, IDisposa
    /// <param name="row">SatisFaturasiDetayModel</param>
    /// <param name="Miktar">Girilen Miktar</param>
    /// <param name="stok">Stok bilgisi</param>
-   private async void KalemStokHesapla(SatisFaturasiDetayModel? row, double Miktar, StokModel? stok)
+   protected virtual async void KalemEkle(SatisFaturasiDetayModel? row, StokModel? stok, double Miktar)
    {
       // A null stock or an id of 0 counts as missing. The user may open a new stock card with the
       // typed code. Either way the row is left unchanged.

@@ -1,5 +1,8 @@
 using Client.Components.Utilities;
+using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
+using Client.Utilities;
+using System.Net;
 using Enums = QUAVINEXModels.Enums;
 
 namespace Client.Pages.SatisDagitim.Fatura;

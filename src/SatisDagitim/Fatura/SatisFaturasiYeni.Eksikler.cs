@@ -1,0 +1,206 @@
+using System.Net;
+using Client.Components.General;
+using Client.Components.Models;
+using Client.Components.Utilities;
+using Client.Providers;
+using Client.Services;
+using Client.Utilities;
+using Microsoft.AspNetCore.Components;
+using QUAVINEXModels.Enums;
+using QUAVINEXModels.Models.Api;
+using QUAVINEXModels.Utilities;
+
+namespace Client.Pages.SatisDagitim.Fatura
+{
+    /// <summary>
+    /// Results of the document checks (BelgeDogrula / LocalBelgeDogrula): 0 blocks the save, 1
+    /// passes, 2 asks a question the user must confirm.
+    /// </summary>
+    public static class GecerlilikDurum
+    {
+        public const int Gecersiz = 0;
+        public const int Gecerli = 1;
+        public const int Beklemede = 2;
+    }
+
+    /// <summary>
+    /// The page events and handlers the sales invoice's fragments call that none of them holds,
+    /// in the purchase invoice's shape.
+    /// </summary>
+    public partial class SatisFaturasiYeni
+    {
+        public virtual async Task OnCreatingPage(TabLayoutCreatingPageEventArgs e)
+        {
+            var parameters = e.Parameters ??= new Dictionary<string, object>();
+            PageParameters = parameters;
+            long.TryParse(parameters.FirstOrDefault(p => p.Key == "id").Value?.ToString(), out long id);
+            long.TryParse(parameters.FirstOrDefault(p => p.Key == "tur").Value?.ToString(), out long tur);
+            var userFrm = ((CustomAuthStateProvider)authProvider).UserFrm;
+
+            if (id != 0 && tur != 0)
+            {
+                // A "lock" entry means this page already holds the lock (a reload after approval).
+                if (parameters.ContainsKey("lock"))
+                    parameters.Remove("lock");
+                else if (!permissionManager.HasPermission("SatisDagitim.SatisFaturasi.Duzenle"))
+                {
+                    BelgeKilit = true;
+                    _belgeKullanimda = true;
+                }
+                else
+                {
+                    var kilitRequest = Api.Send<BelgeKilitModel>(EndPoints.KilitGet, ("tur", tur.ToString()), ("id", id.ToString()));
+                    if (kilitRequest.Status == HttpStatusCode.OK && kilitRequest.Response != null && kilitRequest.Response.ICERIK != null)
+                    {
+                        BelgeKapat = true;
+                        _belgeKullanimda = true;
+                    }
+                    else
+                    {
+                        _ = Task.Run(() => ApiManager.BelgeKilitle(Api, "FATURA", Convert.ToInt32(tur), Convert.ToInt32(id), Id));
+                    }
+                }
+            }
+
+            var basamak = parametreler.GetBirimFiyatKurusHassasiyet().Replace("N", "");
+            BASAMAK = Convert.ToInt32(basamak);
+            BRF_BASAMAK = Convert.ToInt32(basamak);
+
+            if (id != 0)
+            {
+                var faturaBilgi = Api.Send<FaturaBilgiModel>(EndPoints.GetFaturaBilgi, new List<FaturaBilgiRequestModel>
+                {
+                    new FaturaBilgiRequestModel { fatura_id = id, fatura_tur = tur }
+                });
+                if (faturaBilgi.Status == HttpStatusCode.OK && faturaBilgi.Response?.ICERIK != null && faturaBilgi.Response.ICERIK.faturaList?.Count > 0)
+                {
+                    SFat = faturaBilgi.Response.ICERIK.faturaList.First();
+                    SFatCari.id = SFat.a_cari_id;
+                    SFatAmbar.id = SFat.a_ambar_id ?? 0;
+                    if (SFat.a_sube_id != null && SFat.a_sube_id != 0)
+                        SFatSube.id = (int)SFat.a_sube_id;
+                    BelgeOnay = SFat.a_kesin == 1;
+                    GetFaturaDetay();
+                }
+                else
+                {
+                    Toast?.ShowError(Localizer["boylebirkayitbulunamadi"]);
+                }
+            }
+            else
+            {
+                // A new invoice takes the user's warehouse and branch.
+                SFat.a_ambar_id = userFrm?.DepoId ?? 0;
+                SFat.a_sube_id = userFrm?.SubeId ?? 0;
+                SFat.a_did = 0;
+                SFat.a_tarih = DateTime.Now;
+                SFat.a_saat = DateTime.Now;
+                SFat.a_tur = Convert.ToInt32(tur);
+                SFat.a_fl_id = 0;
+                SFat.a_kod = ApiManager.GetFaturaKod(Api, SFat.a_tur);
+                BelgeKilit = false;
+            }
+
+            await FaturaHazirlikBilgileriniYukle(SFat.a_tur, SFat.a_id);
+            Tevkifat = TevkifatList?.Find(l => l.id == SFat.a_tevtur) ?? new TevkifatModel();
+            await SetFooterButtons();
+            await InvokeAsync(StateHasChanged);
+        }
+
+        protected override async Task OnAfterRenderAsync(bool firstRender)
+        {
+            if (firstRender)
+            {
+                if (BelgeKapat)
+                    Toast?.ShowError(Localizer["belgebaskakullanicitarafindankullanilmaktaduzenlenemez"]);
+                // Subscribed once per page, so one key press never runs the handler twice.
+                if (!keyPressedInitalized)
+                {
+                    ShortcutManager.Pressed += PressedKey;
+                    keyPressedInitalized = true;
+                }
+                // Component references exist only after the first render.
+                if (FaturaKapat != null && SFat.a_id != 0)
+                {
+                    FaturaKapat.bno = SFat.a_bno;
+                    FaturaKapat.maxid_adi = MaxId.Adi;
+                    FaturaKapat.Init(SFat.a_id, SFat.a_tur);
+                }
+            }
+            await base.OnAfterRenderAsync(firstRender);
+        }
+
+        /// <summary>
+        /// Shortcuts act only on the active tab, since every open tab receives the same event.
+        /// Insert starts a new line on the invoice grid.
+        /// </summary>
+        private async void PressedKey(object sender, ShortcutEventArgs e)
+        {
+            if (BelgeKilit)
+                return;
+            var tabPageLayout = TabPageManager.GetTabLayout();
+            if (tabPageLayout != null && tabPageLayout.GetActivePage() == this && e.Key == "Insert")
+                await InvokeAsync(async () => await FaturaGrid?.AddNewRow());
+        }
+
+        /// <summary>
+        /// Keeps the e-document kind in step with the chosen e-document type: its etur (1 is an
+        /// e-invoice), or 0 when the type is not in the list.
+        /// </summary>
+        protected virtual async Task TurKontrol()
+        {
+            EBelge.ebelge = EBelgeList?.ebelge_tip_list?.FirstOrDefault(l => l.id == EBelge.ebelge_tip)?.etur ?? 0;
+            EFaturaDurum = EBelge.ebelge == 1;
+            await InvokeAsync(StateHasChanged);
+        }
+
+        /// <summary>
+        /// Sets the e-document defaults from the company's e-invoice/e-archive use and whether the
+        /// customer is an e-invoice taxpayer.
+        /// </summary>
+        protected virtual void EFaturaInputGuncelle()
+        {
+            // A company not using e-invoicing turns both flags off but leaves the EBelge values.
+            if (Firma == null || Firma.efatura != 1)
+            {
+                EBelgeDurum = false;
+                EFaturaDurum = false;
+                return;
+            }
+            // With no customer selected, the previous e-document state is kept.
+            if (SFatCari == null || SFatCari.id == null)
+                return;
+            if (SFatCari.efat == 1)
+            {
+                EBelgeDurum = true;
+                EFaturaDurum = true;
+                EBelge.ebelge = 1;
+                // A missing or zero efatkontrol becomes scenario 1.
+                EBelge.ebelge_senaryo = SFatCari.efatkontrol != null && SFatCari.efatkontrol != 0 ? SFatCari.efatkontrol ?? 1 : 1;
+                EBelge.ebelge_tip = 4;
+                EBelge.ebelge_sekli = 1;
+            }
+            else if (Firma.earsiv == 1)
+            {
+                // With e-archive, a customer who is not an e-invoice taxpayer gets an e-archive
+                // invoice.
+                EBelgeDurum = true;
+                EFaturaDurum = false;
+                EBelge.ebelge = 2;
+                EBelge.ebelge_senaryo = 5;
+                EBelge.ebelge_tip = 14;
+                EBelge.ebelge_sekli = 1;
+            }
+            else
+            {
+                EBelgeDurum = false;
+                EFaturaDurum = false;
+                EBelge.ebelge = 0;
+                EBelge.ebelge_senaryo = 0;
+                EBelge.ebelge_tip = 0;
+                EBelge.ebelge_sekli = 0;
+            }
+            StateHasChanged();
+        }
+    }
+}
