@@ -91,7 +91,7 @@ public class CariModel
     public string mersis_no { get; set; }
     public string puancarp { get; set; }
     public int? risk { get; set; }
-    public string risklim { get; set; }
+    public double? risklim { get; set; }
     public string sicil_no { get; set; }
     public string silce { get; set; }
     public int? son { get; set; }

@@ -65,13 +65,13 @@ public class FaturaBilgiMasterModel
     public int a_tevkifat_id1 { get; set; }
     public int a_tevtur { get; set; }
     public int a_tur { get; set; }
-    public string a_vadetarihi { get; set; }
+    public DateTime? a_vadetarihi { get; set; }
     public string a_var_id { get; set; }
     public string a_yer { get; set; }
     public string a_yerid { get; set; }
     public string a_yertur { get; set; }
     public int a_yurtdisi { get; set; }
-    public List<FaturaDetayModel> faturaSatirlari { get; set; }
+    public List<FaturaBilgiDetayModel> faturaSatirlari { get; set; }
     public string irsaliyeSevkBilgi { get; set; }
     public int? ozelkod1 { get; set; }
     public int? ozelkod2 { get; set; }

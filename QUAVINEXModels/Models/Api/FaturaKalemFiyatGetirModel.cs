@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class FaturaKalemFiyatGetirModel
 {
-    public string opsgun { get; set; }
+    public int opsgun { get; set; }
     public int RET_DovizID { get; set; }
     public double RET_DovizKur { get; set; }
     public double RET_Fiyat { get; set; }
@@ -14,7 +14,7 @@ public class FaturaKalemFiyatGetirModel
     public double RET_Isk6 { get; set; }
     public string sabirim { get; set; }
     public string sbarkod { get; set; }
-    public string sbrmcarp { get; set; }
+    public double sbrmcarp { get; set; }
     public int selo { get; set; }
     public string sgtipno { get; set; }
     public string stur { get; set; }

@@ -42,7 +42,7 @@ public class FaturaMasterModel
     public string a_oplan_id { get; set; }
     public string a_personel { get; set; }
     public string a_proje { get; set; }
-    public string a_saat { get; set; }
+    public DateTime a_saat { get; set; }
     public string a_sevkbilgi { get; set; }
     public string a_sipno { get; set; }
     public int? a_sube_id { get; set; }
@@ -50,7 +50,7 @@ public class FaturaMasterModel
     public DateTime? a_tarih { get; set; }
     public int a_tevtur { get; set; }
     public int a_tur { get; set; }
-    public string a_vadetarihi { get; set; }
+    public DateTime? a_vadetarihi { get; set; }
     public string a_var_id { get; set; }
     public string a_yer { get; set; }
     public string a_yerid { get; set; }

@@ -49,7 +49,7 @@ public class SatisFaturasiDetayModel
     public double skdvo { get; set; }
     public string skod { get; set; }
     public double smik { get; set; }
-    public string sopsgun { get; set; }
+    public int sopsgun { get; set; }
     public string sstur { get; set; }
     public string stok_dip_doviz { get; set; }
     public double stok_dip_fiyat { get; set; }

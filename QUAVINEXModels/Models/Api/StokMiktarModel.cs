@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class StokMiktarModel
 {
-    public string id { get; set; }
+    public int id { get; set; }
     public double kalan { get; set; }
     public double min_stok { get; set; }
     public double satis_fiyati { get; set; }

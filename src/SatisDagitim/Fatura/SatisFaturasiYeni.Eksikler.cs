@@ -1,4 +1,5 @@
 using System.Net;
+using System.Reflection;
 using Client.Components.General;
 using Client.Components.Models;
 using Client.Components.Utilities;
@@ -6,6 +7,7 @@ using Client.Providers;
 using Client.Services;
 using Client.Utilities;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Utilities;
@@ -141,6 +143,27 @@ namespace Client.Pages.SatisDagitim.Fatura
             var tabPageLayout = TabPageManager.GetTabLayout();
             if (tabPageLayout != null && tabPageLayout.GetActivePage() == this && e.Key == "Insert")
                 await InvokeAsync(async () => await FaturaGrid?.AddNewRow());
+        }
+
+        /// <summary>
+        /// Insert (or Shift+Enter) saves the line in edit and starts a new one; blank lines, whose id
+        /// is null or 0, are dropped first.
+        /// </summary>
+        protected virtual async Task Grid_KeyUp<TList>(KeyboardEventArgs e, List<TList> dataSource, Client.Components.Grid.YGrid<TList> grid, string idPropertyName, Type type)
+        {
+            if (BelgeKilit || grid == null)
+                return;
+            if ((e.Key == "Enter" && e.ShiftKey) || e.Key == "Insert")
+            {
+                if (grid.IsEditingNewRow() || grid.IsEditing())
+                    await grid.SaveChangesAsync();
+
+                var idProperty = typeof(TList).GetProperty(idPropertyName, BindingFlags.Instance | BindingFlags.Public);
+                if (idProperty is not null)
+                    dataSource.RemoveAll(p => idProperty.GetValue(p) == null || idProperty.GetValue(p)?.Equals(0) == true);
+
+                await grid.StartEditNewRowAsync();
+            }
         }
 
         /// <summary>
