@@ -35,6 +35,10 @@ namespace Client.Pages.SatisDagitim.Fatura
         {
             var parameters = e.Parameters ??= new Dictionary<string, object>();
             PageParameters = parameters;
+            // The copy page reads its source invoice itself (SatisFaturasiKopyala.OnAfterRenderAsync):
+            // that invoice is neither locked nor opened for editing.
+            if (this is SatisFaturasiKopyala)
+                return;
             long.TryParse(parameters.FirstOrDefault(p => p.Key == "id").Value?.ToString(), out long id);
             long.TryParse(parameters.FirstOrDefault(p => p.Key == "tur").Value?.ToString(), out long tur);
             var userFrm = ((CustomAuthStateProvider)authProvider).UserFrm;
@@ -143,6 +147,43 @@ namespace Client.Pages.SatisDagitim.Fatura
             var tabPageLayout = TabPageManager.GetTabLayout();
             if (tabPageLayout != null && tabPageLayout.GetActivePage() == this && e.Key == "Insert")
                 await InvokeAsync(async () => await FaturaGrid?.AddNewRow());
+        }
+
+        /// <summary>
+        /// The customer picked on the header: its name goes to the invoice and the e-document
+        /// state is worked out again.
+        /// </summary>
+        protected virtual void CariSecildi(CariModel cari)
+        {
+            SFatCari = cari ?? new CariModel();
+            SFat.a_cari_id = SFatCari.id;
+            SFat.a_fcari = SFatCari.adi;
+            _ = MukellefSorgula();
+        }
+
+        /// <summary>
+        /// A line field changed in the grid: the line, then the totals are worked out again.
+        /// </summary>
+        protected virtual async Task SatirDegisti(SatisFaturasiDetayModel row, string fieldName)
+        {
+            await ChangeRowField(row, fieldName);
+            await ToplamHesapla(row);
+        }
+
+        /// <summary>
+        /// A stock picked by id (the grid's picker) comes back as the record, one asked for by text
+        /// as its code.
+        /// </summary>
+        protected virtual dynamic StokGet(int? val = null, int? id = null)
+        {
+            var stokId = val ?? id;
+            if (stokId is null or 0)
+                return val != null ? "" : null;
+            var sonuc = Api.Send<StokModel>(EndPoints.StokGet, ("id", stokId.ToString()));
+            var stok = sonuc.Status == HttpStatusCode.OK ? sonuc.Response?.ICERIK : null;
+            if (val != null)
+                return stok?.kod ?? "";
+            return stok;
         }
 
         /// <summary>
