@@ -42,6 +42,10 @@ namespace Client.Pages.SatisDagitim.Fatura
             long.TryParse(parameters.FirstOrDefault(p => p.Key == "id").Value?.ToString(), out long id);
             long.TryParse(parameters.FirstOrDefault(p => p.Key == "tur").Value?.ToString(), out long tur);
             var userFrm = ((CustomAuthStateProvider)authProvider).UserFrm;
+            // Opened from the menu without a type: a new sales invoice (type 10, the first of the
+            // sales invoice types the account card opens this page with).
+            if (id == 0 && tur == 0)
+                tur = 10;
 
             if (id != 0 && tur != 0)
             {
@@ -105,6 +109,13 @@ namespace Client.Pages.SatisDagitim.Fatura
                 SFat.a_fl_id = 0;
                 SFat.a_kod = ApiManager.GetFaturaKod(Api, SFat.a_tur);
                 BelgeKilit = false;
+                // Opened from an account card: the invoice starts with that customer.
+                if (int.TryParse(parameters.FirstOrDefault(p => p.Key == "cari").Value?.ToString(), out int cariId) && cariId != 0)
+                {
+                    var cari = Api.Send<CariModel>(EndPoints.CariGet, new { id = cariId });
+                    if (cari.Status == HttpStatusCode.OK && cari.Response?.ICERIK != null)
+                        CariSecildi(cari.Response.ICERIK);
+                }
             }
 
             await FaturaHazirlikBilgileriniYukle(SFat.a_tur, SFat.a_id);
