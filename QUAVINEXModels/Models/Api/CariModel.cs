@@ -91,11 +91,12 @@ public class CariModel
     public string mersis_no { get; set; }
     public string puancarp { get; set; }
     public int? risk { get; set; }
-    public string risklim { get; set; }
+    public double? risklim { get; set; }
     public string sicil_no { get; set; }
     public string silce { get; set; }
     public int? son { get; set; }
     public int sulkeID { get; set; }
     public string vguna { get; set; }
     public string vguns { get; set; }
+    public string a_tevora { get; set; }
 }
