@@ -65,7 +65,7 @@ public class FaturaBilgiMasterModel
     public int a_tevkifat_id1 { get; set; }
     public int a_tevtur { get; set; }
     public int a_tur { get; set; }
-    public string a_vadetarihi { get; set; }
+    public DateTime? a_vadetarihi { get; set; }
     public string a_var_id { get; set; }
     public string a_yer { get; set; }
     public string a_yerid { get; set; }
