@@ -12,6 +12,8 @@ namespace Client.Components.Interface
     {
         string Title { get => GetType().Name; }
         string Id { get => GetType().FullName; }
+        string Baslik { get => Title; }
+        string TabId { get => Id; set { } }
         Guid GUID { get => Guid.Empty; set { } }
         bool FromPopup { get => false; set { } }
         TabPageFooterType FooterType { get => TabPageFooterType.Custom; }

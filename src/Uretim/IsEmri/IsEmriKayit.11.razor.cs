@@ -25,7 +25,7 @@ namespace Client.Pages.Uretim.IsEmri
         /// Builds the in-row edit cell for the workstation, machine and operator columns. Any other
         /// column gets a fragment that renders nothing.
         /// </summary>
-        private RenderFragment CustomGrid_CustomizeEditModelTemplate(GridDataColumnCellEditTemplateContext context)
+        private RenderFragment RotaYonetimiGridCellEditTemplate(GridDataColumnCellEditTemplateContext context)
         {
             return builder =>
             {

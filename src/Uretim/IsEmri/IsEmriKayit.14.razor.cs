@@ -22,7 +22,7 @@ namespace Client.Pages.Uretim.IsEmri
         /// column's field name. Columns without a case fall to the default branch and show
         /// read-only text.
         /// </summary>
-        RenderFragment? customEditTemplateDetay(GridEditFormTemplateContext context)
+        RenderFragment? UretimDetayGridCellEditTemplate(GridDataColumnCellEditTemplateContext context)
         {
             return __builder2 =>
             {

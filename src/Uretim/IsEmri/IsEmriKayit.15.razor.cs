@@ -57,7 +57,7 @@ namespace Client.Pages.Uretim.IsEmri
         /// <summary>
         /// Recalculates the row's dependent values from whichever field changed.
         /// </summary>
-        async Task CellValueChanged(UretimEmriDetayModel row, string fieldName)
+        async Task ChangedRowField(UretimEmriDetayModel row, string fieldName)
         {
 
             // A missing or zero multiplier is treated as 1, so quantity equals the unit quantity

@@ -104,7 +104,7 @@ namespace Client.Pages.Uretim.IsEmri
                 }
             }
         }
-        private async Task ChangedMamulFields(UretimEmriMamulModel row, string fieldName)
+        private async Task MamulKalemHesapla(UretimEmriMamulModel row, string fieldName)
         {
             // A missing or zero multiplier becomes 1, so the divisions below never divide by zero.
             if (row.stok_birim_carpani.GetValueOrDefault() == 0)

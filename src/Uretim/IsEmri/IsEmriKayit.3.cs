@@ -28,7 +28,7 @@ namespace Client.Pages.Uretim.IsEmri
         /// match elements between renders, so the numbers must stay unique and increasing within
         /// this method. A new column needs fresh numbers that keep that order.
         /// </summary>
-        private void RenderMaterialGridColumns(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        private void UretimDetayPlanlamaGridColumns(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
 
         {
             
@@ -356,7 +356,7 @@ namespace Client.Pages.Uretim.IsEmri
         /// RenderMaterialCellDisplay only when the grid renders that cell, so it always draws from
         /// the context it was created with.
         /// </summary>
-        private RenderFragment MaterialCellDisplayTemplate(GridDataColumnCellDisplayTemplateContext context)
+        private RenderFragment UretimDetayPlanlamaGridCellDisplayTemplate(GridDataColumnCellDisplayTemplateContext context)
         {
             return __builder => RenderMaterialCellDisplay(__builder, context);
         }
@@ -375,7 +375,7 @@ namespace Client.Pages.Uretim.IsEmri
         /// because Calc has to work from the new rule, not the previous one. Swapping the two lines
         /// would recalculate with the old rule. A null selection throws here before Calc runs.
         /// </summary>
-        private void OnRotaSelected(RotaModel selected)
+        private void RotaSecildi(RotaModel selected)
         {
             rotaKural = selected.kural;
             Calc();
@@ -383,9 +383,9 @@ namespace Client.Pages.Uretim.IsEmri
 
         /// <summary>
         /// Runs while the choice is still being made and hands the candidate route to
-        /// SelectedRotaSelectBox; the rule and the recalculation wait for OnRotaSelected.
+        /// SelectedRotaSelectBox; the rule and the recalculation wait for RotaSecildi.
         /// </summary>
-        private void OnRotaSelecting(SelectBoxSelectingEventArgs<RotaModel> e)
+        private void RotaSeciliyor(SelectBoxSelectingEventArgs<RotaModel> e)
         {
             SelectedRotaSelectBox(e.Model);
         }
@@ -403,7 +403,7 @@ namespace Client.Pages.Uretim.IsEmri
         /// Returns the status-change task rather than awaiting it here, so the caller awaits
         /// OperasyonChangeDurum itself and receives its exceptions.
         /// </summary>
-        private Task OnOperasyonDurumChanged(SelectedDataItemChangedEventArgs<DurumModel<int>> e)
+        private Task GenelOperasyonDurumSecildi(SelectedDataItemChangedEventArgs<DurumModel<int>> e)
         {
             return OperasyonChangeDurum(e.DataItem);
         }

@@ -82,7 +82,7 @@ namespace Client.Pages.Uretim.IsEmri
             {
                 await Task.Delay(1);
                 // The lock is identified by this page's GUID, and preview mode never releases it.
-                var result = Api.Send<bool>(EndPoints.KilitDelete, new("tag", GUID.ToString()));
+                var result = Api.Send<bool>(EndPoints.KilitDelete, ("tag", GUID.ToString()));
                 if (result.Status == HttpStatusCode.OK)
                 {
                     if (result.Response?.DURUM == EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.Basarili))

@@ -60,7 +60,7 @@ public partial class IsEmriKayit : ComponentBase, ITabLayoutPage, IDisposable
         new("dovizkuru", "doviz_kur", "90", "N2"),
     };
 
-    private RenderFragment UretimMamulColumns => builder =>
+    private RenderFragment UretimMamulGridColumns => builder =>
     {
         // The command column is added before the data columns, so it is the leftmost column.
         builder.OpenComponent<DxGridCommandColumn>(0);

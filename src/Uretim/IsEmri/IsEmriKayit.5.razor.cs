@@ -23,7 +23,7 @@ namespace Client.Pages.Uretim.IsEmri
         /// literals that Blazor's diff uses to match frames between renders. A new column needs
         /// numbers not used elsewhere in this builder, and they must never be computed at runtime.
         /// </summary>
-        RenderFragment DetayGrid() => builder =>
+        RenderFragment UretimDetayGridColumns => builder =>
         {
 
 

@@ -6,8 +6,6 @@ namespace Client.Pages.Uretim.IsEmri
 {
     public partial class IsEmriKayit
     {
-        GridView grid2;
-        GridView grid6;
 
         private RenderFragment SiparisKolonlari => builder =>
         {

@@ -27,7 +27,7 @@ namespace Client.Pages.Uretim.IsEmri
         /// order. A new column needs unused numbers rather than shifting the existing ones;
         /// otherwise every later column is treated as replaced and rebuilt.
         /// </summary>
-        private void GridView4DataColumns(RenderTreeBuilder __builder2)
+        private void UretimMamulPlanlamaGridColumns(RenderTreeBuilder __builder2)
         {
             // This is the only column with sort settings, so rows first appear in ascending
             // sira_no order. SortMode Value sorts on the raw number rather than the displayed

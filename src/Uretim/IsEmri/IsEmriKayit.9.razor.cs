@@ -22,7 +22,7 @@ namespace Client.Pages.Uretim.IsEmri
 {
     public partial class IsEmriKayit : ComponentBase, ITabLayoutPage, IDisposable
     {
-        private void BuildOperasyonColumns(RenderTreeBuilder builder)
+        private void RotaYonetimiGridColumns(RenderTreeBuilder builder)
         {
             builder.OpenComponent<DxGridSelectionColumn>(0);
             builder.AddComponentParameter(1, "FixedPosition", GridColumnFixedPosition.Left);
