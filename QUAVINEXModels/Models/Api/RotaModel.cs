@@ -3,6 +3,6 @@ namespace QUAVINEXModels.Models.Api;
 public class RotaModel
 {
     public int id { get; set; }
-    public string kural { get; set; }
+    public OperasyonKuralModel kural { get; set; }
     public string oid { get; set; }
 }

@@ -8,17 +8,11 @@ public class UretimEmriRotaYonetimiModel
     public string istasyon_adi { get; set; }
     public int? istasyon_id { get; set; }
     public string istasyon_kod { get; set; }
-    public List<OperasyonTimelineListModel> makineler { get; set; }
+    public List<UretimEmriRotaYonetimiMakineModel> makineler { get; set; }
     public string operasyon_adi { get; set; }
     public string operasyon_id { get; set; }
     public int? operasyon_sira { get; set; }
-    public List<Operator> operatorler { get; set; }
+    public List<UretimEmriRotaYonetimiOperatorModel> operatorler { get; set; }
     public int rota_id { get; set; }
     public long? sure { get; set; }
-
-    public class Operator
-    {
-        public string operator_adi { get; set; }
-        public int? operator_id { get; set; }
-    }
 }

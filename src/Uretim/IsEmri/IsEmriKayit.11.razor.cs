@@ -4,7 +4,6 @@ using Client.Comps;
 using Client.Components.General;
 using Client.Components.Interface;
 using Client.Components.Models;
-using Client.Helpers;
 using DevExpress.Blazor;
 using DevExpress.Drawing;
 using DevExpress.XtraPrinting.Native;
@@ -15,7 +14,6 @@ using Microsoft.IdentityModel.Tokens;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using static Client.Components.General.QuavinexMultipleSelectPopup;
 
 namespace Client.Pages.Uretim.IsEmri
 {

@@ -269,7 +269,7 @@ public partial class IsEmriKayit : ComponentBase, ITabLayoutPage, IDisposable
                     {
                         aciklama = p1.rota_aciklama,
                         rota_id = rotaId,
-                        operasyon_id = p1.operasyon_id,
+                        operasyon_id = p1.operasyon_id?.ToString(),
                         istasyon_id = p1.istasyon_id,
                         baslangic_tarih = now,
                         bitis_tarih = now.AddTicks(time),

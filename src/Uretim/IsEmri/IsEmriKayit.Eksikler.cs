@@ -1,6 +1,9 @@
 using QUAVINEXModels.Models.Api;
 using Client.Components.General;
 using Client.Components.Interface;
+using Client.Components.Models;
+using Client.Components.Utilities;
+using Client.Utilities;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -73,6 +76,9 @@ namespace Client.Pages.Uretim.IsEmri
             builder.CloseRegion();
         }
 
+        private void RenderMaterialCellDisplay(RenderTreeBuilder builder, GridDataColumnCellDisplayTemplateContext context) =>
+            HucreMetni(builder, 2346, context, null);
+
         private async Task ChangeEditRowMamul(int visibleIndex, string fieldName)
         {
             await grid.StartEditRowAsync(visibleIndex, fieldName);
@@ -82,6 +88,101 @@ namespace Client.Pages.Uretim.IsEmri
         private async Task ChangeEditRowDetay(int visibleIndex, string fieldName)
         {
             await grid2.StartEditRowAsync(visibleIndex, fieldName);
+            StateHasChanged();
+        }
+
+        protected virtual void MakineSelected(UretimEmriRotaYonetimiModel model, List<MakineModel> makineList)
+        {
+            // An empty selection clears the row's machines.
+            model.makineler = makineList.Select(l => new UretimEmriRotaYonetimiMakineModel()
+            {
+                makine_adi = l.adi,
+                makine_id = l.id
+            }).ToList();
+            StateHasChanged();
+        }
+
+        /// <summary>
+        /// A chosen recipe fills the order: its products and materials become the order's lines,
+        /// its route the order's operations. With sor, lines already entered are only replaced
+        /// after a Yes.
+        /// </summary>
+        protected virtual async Task OnSelectingRecete(SelectBoxSelectingEventArgs<ReceteModel> e, bool sor)
+        {
+            if (PreviewMode || e.Model == null) { return; }
+            if (sor && (UretimMamulDataSource.Count > 0 || UretimDetayDataSource.Count > 0))
+            {
+                DialogResult? cevap = await MessageBox?.ShowQuestion(Localizer["recetesatirlarimevcutsatirlarinyerinegecsinmi"].Value, "Soru");
+                if (cevap != DialogResult.Yes) { e.Cancel = true; return; }
+            }
+
+            var result = Api.Send<ReceteModel>(EndPoints.ReceteGet, ("id", e.Model.id.ToString()));
+            if (result.Status != System.Net.HttpStatusCode.OK || result.Response?.ICERIK == null)
+            {
+                Toast?.ShowError(result.Response?.MESAJ ?? Localizer["birhatailekarsilastimlutfensonradantekrardeneiniz"]);
+                return;
+            }
+            ReceteModel recete = result.Response.ICERIK;
+            selectedRecete = recete;
+            ModelObject.recete_id = recete.id;
+
+            UretimMamulDataSource = (recete.recete_mamul ?? new()).Select(p => new UretimEmriMamulModel
+            {
+                sira_no = p.sira_no,
+                tur = p.tur,
+                stok_id = p.stok_id,
+                stok_kod = p.stok_kod,
+                stok_adi = p.stok_adi,
+                stok_birim = p.stok_birim,
+                stok_birim_carpani = p.stok_birim_carpani,
+                stok_birim_miktari = p.stok_birim_miktari,
+                stok_birim_fiyati = p.stok_birim_fiyati,
+                miktar = p.miktar,
+                miktar_oran = p.miktar_orani,
+                maliyet_dagilim_orani = p.maliyet_dagilim_orani,
+                ambar_id = p.ambar,
+                islem_sirasi = p.islem_sirasi,
+                eni = p.eni,
+                boyu = p.boyu,
+                yukseklik = p.yukseklik,
+                miktar_metrekare = p.miktar_metrekare,
+                miktar_metrekup = p.miktar_metrekup,
+                doviz_id = p.doviz_id,
+                doviz_adi = p.doviz_adi,
+                doviz_kur = p.doviz_kuru,
+                fiyat = p.fiyat,
+                tutar = p.tutar
+            }).ToList();
+
+            UretimDetayDataSource = (recete.recete_detay ?? new()).Select(p => new UretimEmriDetayModel
+            {
+                sira_no = p.sira_no,
+                tur = p.tur,
+                stok_id = p.stok_id,
+                stok_kod = p.stok_kod,
+                stok_adi = p.stok_adi,
+                stok_birim = p.stok_birim,
+                stok_birim_miktari = p.stok_birim_miktari,
+                stok_birim_fiyati = p.stok_birim_fiyati,
+                miktar = p.miktar,
+                birim_fiyati = p.birim_maliyet,
+                ambar_id = p.ambar,
+                doviz_adi = p.doviz_adi,
+                doviz_kur = p.doviz_kur,
+                fire_orani = p.fire_yuzde,
+                fire_miktar = p.fire_miktar,
+                operasyon_list = p.operasyon_list,
+                aciklama = p.aciklama,
+                tutar = p.tutar
+            }).ToList();
+
+            if (recete.rota_id != null)
+                SetRotaYonetimList(recete.rota_id.Value);
+
+            CalcUretimMamul();
+            CalcMamulMaliyet();
+            grid?.Reload();
+            grid2?.Reload();
             StateHasChanged();
         }
 

@@ -198,13 +198,13 @@ namespace Client.Pages.Uretim.IsEmri
                     DateTime? degisenBitisTarihi = degisenOperasyon.bitis_tarih;
                     if (degisenBitisTarihi != null)
                     {
-                        foreach (var masterKural in rotaKural.kural_master_list)
+                        foreach (var bagliKural in rotaKural.kural_master_list)
                         {
-                            foreach (var detayKural in masterKural.kural_detay_list)
+                            foreach (var detayKural in bagliKural.kural_detay_list)
                             {
                                 if (detayKural.operasyon_id == degisenOperasyon.operasyon_id)
                                 {
-                                    var sayacOperasyon = RotaYonetimiDataSource.FirstOrDefault(op => op.operasyon_id == masterKural.operasyon_id);
+                                    var sayacOperasyon = RotaYonetimiDataSource.FirstOrDefault(op => op.operasyon_id == bagliKural.operasyon_id);
                                     if (sayacOperasyon != null)
                                     {
                                         // A dependent with no start compares as false and is left
@@ -437,7 +437,7 @@ namespace Client.Pages.Uretim.IsEmri
 
         private BymSelectBoxGridDataSource<CariModel, CariListModel, Cari> _cariDataSource;
         protected OperasyonKuralModel rotaKural = null;
-        protected BYMModels.Models.Api.ReceteModel selectedRecete { get; set; }
+        protected QUAVINEXModels.Models.Api.ReceteModel selectedRecete { get; set; }
         private bool dovizkurlarChecked;
         private List<StokBirimModel> birimler;
         protected MessageBox MessageBox;

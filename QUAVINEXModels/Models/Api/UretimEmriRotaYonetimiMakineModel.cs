@@ -1,0 +1,7 @@
+namespace QUAVINEXModels.Models.Api;
+
+public class UretimEmriRotaYonetimiMakineModel
+{
+    public string makine_adi { get; set; }
+    public int? makine_id { get; set; }
+}
