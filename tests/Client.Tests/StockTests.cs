@@ -44,23 +44,31 @@ public class StockTests
         }.ToString());
     }
 
+    /// <summary>Picks a warehouse with the picker's list page, as a user does: the page opens as a popup and a double click sends the row back.</summary>
     private static void DepoSec(IRenderedComponent<TabPageLayout> tabs, int sira, string depo)
     {
-        tabs.FindAll("button[title='Liste']")[sira].Click();
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Contains(depo)));
-        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains(depo)).Click();
+        tabs.FindAll("button[title='Seç']")[sira].Click();
+        tabs.WaitForAssertion(() => Assert.Contains(depo, Hucreler(tabs)));
+        SonHucre(tabs, depo).DoubleClick();
     }
 
     private static void StokSec(IRenderedComponent<TabPageLayout> tabs, string stok)
     {
-        tabs.FindAll("#stokislem-satirlar button[title='Liste'], #depotransfer-satirlar button[title='Liste']").Last().Click();
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Contains(stok)));
-        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains(stok)).Click();
+        tabs.FindAll("#stokislem-satirlar button[title='Seç'], #depotransfer-satirlar button[title='Seç']").Last().Click();
+        tabs.WaitForAssertion(() => Assert.Contains(stok, Hucreler(tabs)));
+        SonHucre(tabs, stok).DoubleClick();
     }
 
     /// <summary>The texts of every open screen's toasts.</summary>
     private static string Uyarilar(IRenderedComponent<TabPageLayout> tabs)
         => string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent));
+
+    private static List<string> Hucreler(IRenderedComponent<TabPageLayout> tabs)
+        => tabs.FindAll("tr.dxbl-grid-data-row td").Select(td => td.TextContent.Trim()).ToList();
+
+    /// <summary>The cell in the screen opened last (the picker's popup list comes after the tabs).</summary>
+    private static IElement SonHucre(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == metin);
 
     private static IElement Hucre(IRenderedComponent<TabPageLayout> tabs, string metin)
         => tabs.FindAll("tr.dxbl-grid-data-row td").First(td => td.TextContent.Trim() == metin);
@@ -181,18 +189,47 @@ public class StockTests
         tabs.WaitForAssertion(() => Assert.Contains("Grup başarıyla eklendi.", Uyarilar(tabs)));
     }
 
+    private static void Fisler(Harness h)
+        => File.WriteAllText(Path.Combine(h.DataFolder, "stokislem.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["belge_no"] = "GF-9", ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd"),
+                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 3 } } },
+            new JObject { ["id"] = 2, ["tur"] = 1, ["depo_id"] = 1, ["belge_no"] = "CF-3", ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd"),
+                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 1 } } }
+        }.ToString());
+
+    [Fact]
+    public async Task Stock_issue_list_shows_only_the_issue_slips()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Fisler(h);
+        var tabs = Ac<StokCikisIslemleri>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains("CF-3", Hucreler(tabs)));
+        Assert.DoesNotContain("GF-9", Hucreler(tabs));
+    }
+
+    [Fact]
+    public async Task Stock_in_and_out_list_shows_both_kinds_of_slips()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Fisler(h);
+        var tabs = Ac<StokGirisCikisIslemleri>(h);
+
+        tabs.WaitForAssertion(() => Assert.Equal(new[] { "CF-3", "GF-9" }, Hucreler(tabs).Where(x => x is "CF-3" or "GF-9").Order()));
+    }
+
     [Fact]
     public async Task Stock_receipt_list_shows_the_slips_and_opens_a_new_receipt()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
-        File.WriteAllText(Path.Combine(h.DataFolder, "stokislem.json"), new JArray
-        {
-            new JObject { ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["belge_no"] = "GF-9", ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd"),
-                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 3 } } }
-        }.ToString());
+        Fisler(h);
         var tabs = Ac<StokGirisIslemleri>(h);
-        tabs.WaitForAssertion(() => Assert.Contains("GF-9", tabs.Markup));
+        tabs.WaitForAssertion(() => Assert.Contains("GF-9", Hucreler(tabs)));
+        Assert.DoesNotContain("CF-3", Hucreler(tabs));
 
         Buton(tabs, "fa-plus").Click();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("a, button, li, span"), e => e.TextContent.Trim() == "malgirisi"));
@@ -212,7 +249,7 @@ public class StockTests
                 ["detaylar"] = new JArray { new JObject { ["stok_id"] = 2, ["miktar"] = 5 } } }
         }.ToString());
         var tabs = Ac<DepoTransferFisi>(h);
-        tabs.WaitForAssertion(() => Assert.Contains("DT-7", tabs.Markup));
+        tabs.WaitForAssertion(() => Assert.Contains("DT-7", Hucreler(tabs)));
 
         Buton(tabs, "fa-plus").Click();
 
@@ -228,6 +265,7 @@ public class StockTests
         tabs.WaitForAssertion(() => Assert.Contains("ADET", tabs.Markup));
 
         tabs.FindAll("button").First(b => b.TextContent.Trim() == "birimekle").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "ekle"));
         tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click();
         tabs.WaitForAssertion(() => Assert.Contains("Geçerli bir birim adı giriniz.", Uyarilar(tabs)));
         Assert.Equal(2, h.Stored("stokbirim").Count);
@@ -308,7 +346,7 @@ public class StockTests
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
-        var tabs = Ac<StokAra>(h);
+        var tabs = Ac<StokGirisIslemleri>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisIslemleriKayit>(("id", 0), ("tur", 6)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
 
@@ -334,7 +372,7 @@ public class StockTests
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
-        var tabs = Ac<StokAra>(h);
+        var tabs = Ac<StokGirisIslemleri>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisIslemleriKayit>(("id", 0), ("tur", 1)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
 
@@ -357,7 +395,7 @@ public class StockTests
             new JObject { ["id"] = 1, ["kod"] = "D01", ["adi"] = "Merkez Depo" },
             new JObject { ["id"] = 2, ["kod"] = "D02", ["adi"] = "Şube Depo" }
         }.ToString());
-        var tabs = Ac<StokAra>(h);
+        var tabs = Ac<DepoTransferFisi>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<DepoTransferFisiKayit>(("id", 0)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#depotransfer-satirlar")));
 
