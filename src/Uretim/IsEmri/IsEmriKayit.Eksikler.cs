@@ -13,8 +13,8 @@ namespace Client.Pages.Uretim.IsEmri
 {
     /// <summary>
     /// The members of the work order entry that its pieces call but no piece declares: the grid
-    /// references and templates the code-built page (IsEmriKayit.2.cs) names, the route operation
-    /// buttons, the planning footers and the cleanup.
+    /// references and templates the code-built page (IsEmriKayit.2.cs) names, the recipe fill, the
+    /// route operation buttons, the planning footers and the cleanup.
     /// </summary>
     public partial class IsEmriKayit
     {
