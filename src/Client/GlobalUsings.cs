@@ -35,3 +35,5 @@ global using AmbarModel = QUAVINEXModels.Models.Api.AmbarModel;
 global using PersonelModel = QUAVINEXModels.Models.Api.PersonelModel;
 global using TeklifDetayMasterModel = QUAVINEXModels.Models.Api.TeklifDetayMasterModel;
 global using TeklifBilgiDetayModel = QUAVINEXModels.Models.Api.TeklifBilgiDetayModel;
+global using FaturaBilgiModel = QUAVINEXModels.Models.Api.FaturaBilgiModel;
+global using FaturaBilgiRequestModel = QUAVINEXModels.Models.Api.FaturaBilgiRequestModel;

@@ -21,20 +21,20 @@ public class AlisFaturasiDetayModel
     public string a_grup5 { get; set; }
     public string a_grup6 { get; set; }
     public double a_gsisko { get; set; }
-    public string a_gsiskt { get; set; }
+    public double a_gsiskt { get; set; }
     public string a_gtip { get; set; }
     public string a_gtno { get; set; }
     public int a_id { get; set; }
-    public string a_indirim { get; set; }
+    public double a_indirim { get; set; }
     public int a_kdvtevora { get; set; }
     public string a_kdvtevtur { get; set; }
     public string a_netagr { get; set; }
     public string a_reftip { get; set; }
     public int? a_selo { get; set; }
-    public string a_sgtut { get; set; }
-    public string a_stpj { get; set; }
+    public double a_sgtut { get; set; }
+    public double a_stpj { get; set; }
     public string a_stpjtur { get; set; }
-    public string a_stpjtut { get; set; }
+    public double a_stpjtut { get; set; }
     public string a_tesyer { get; set; }
     public int a_tur { get; set; }
     public int ino { get; set; }
@@ -42,10 +42,10 @@ public class AlisFaturasiDetayModel
     public int MMSEV { get; set; }
     public double oivt { get; set; }
     public double oivy { get; set; }
-    public string otvt { get; set; }
-    public string otvy { get; set; }
+    public double otvt { get; set; }
+    public double otvy { get; set; }
     public string per_ad { get; set; }
-    public string per_id { get; set; }
+    public int per_id { get; set; }
     public string proje { get; set; }
     public int s_sonlandi { get; set; }
     public string s_sonlandi_nott { get; set; }
@@ -82,4 +82,11 @@ public class AlisFaturasiDetayModel
     public double stutar { get; set; }
     public double tut_isk { get; set; }
     public double tut_kdv { get; set; }
+    public double tut_top { get; set; }
+    public string a_otvturu { get; set; }
+    public double a_kdvtevtut { get; set; }
+    public double a_navtut { get; set; }
+    public double sataratop { get; set; }
+    public double netbrmfiyat { get; set; }
+    public double dovtutharic_top { get; set; }
 }

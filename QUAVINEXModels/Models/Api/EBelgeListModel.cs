@@ -2,10 +2,6 @@ namespace QUAVINEXModels.Models.Api;
 
 public class EBelgeListModel
 {
-    public List<EBelgeTip> ebelge_tip_list { get; set; }
-
-    public class EBelgeTip
-    {
-        public int? etur { get; set; }
-    }
+    public List<AzureEBelgeTipModel> ebelge_tip_list { get; set; } = new();
+    public List<AzureEBelgeSenaryoModel> ebelge_senaryo_list { get; set; } = new();
 }

@@ -6,5 +6,6 @@ public class EBelgeModel
     public int ebelge_sekli { get; set; }
     public int ebelge_senaryo { get; set; }
     public int ebelge_tip { get; set; }
+    public int? mufkod { get; set; }
     public string xslt { get; set; }
 }

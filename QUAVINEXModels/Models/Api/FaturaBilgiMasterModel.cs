@@ -31,7 +31,7 @@ public class FaturaBilgiMasterModel
     public string a_ftel { get; set; }
     public string a_fvda { get; set; }
     public string a_fvno { get; set; }
-    public double a_giskonto { get; set; }
+    public double? a_giskonto { get; set; }
     public int a_id { get; set; }
     public string a_ilgili { get; set; }
     public string a_irsaliye { get; set; }
@@ -52,10 +52,10 @@ public class FaturaBilgiMasterModel
     public string a_muser { get; set; }
     public int a_onay { get; set; }
     public string a_oplan_id { get; set; }
-    public string a_personel { get; set; }
+    public int? a_personel { get; set; }
     public string a_plasiyer_id { get; set; }
-    public string a_proje { get; set; }
-    public DateTime a_saat { get; set; }
+    public int? a_proje { get; set; }
+    public DateTime? a_saat { get; set; }
     public string a_seri { get; set; }
     public string a_sevkbilgi { get; set; }
     public string a_sipno { get; set; }
@@ -65,7 +65,7 @@ public class FaturaBilgiMasterModel
     public int a_tevkifat_id1 { get; set; }
     public int a_tevtur { get; set; }
     public int a_tur { get; set; }
-    public string a_vadetarihi { get; set; }
+    public DateTime? a_vadetarihi { get; set; }
     public string a_var_id { get; set; }
     public string a_yer { get; set; }
     public string a_yerid { get; set; }

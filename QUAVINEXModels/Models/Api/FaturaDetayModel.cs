@@ -14,11 +14,11 @@ public class FaturaDetayModel
     public string a_gndetay { get; set; }
     public string a_gnsekil { get; set; }
     public double a_gsisko { get; set; }
-    public string a_gsiskt { get; set; }
+    public double a_gsiskt { get; set; }
     public string a_gtip { get; set; }
     public string a_gtno { get; set; }
     public string a_id { get; set; }
-    public string a_indirim { get; set; }
+    public double a_indirim { get; set; }
     public double a_isk { get; set; }
     public double a_isk1 { get; set; }
     public double a_isk2 { get; set; }
@@ -34,21 +34,21 @@ public class FaturaDetayModel
     public string a_navtut { get; set; }
     public string a_netagr { get; set; }
     public double a_oivy { get; set; }
-    public string a_otv { get; set; }
-    public string a_otvtut { get; set; }
-    public string a_perid { get; set; }
+    public double a_otv { get; set; }
+    public double a_otvtut { get; set; }
+    public int a_perid { get; set; }
     public string a_proje { get; set; }
     public string a_sbrm { get; set; }
     public double a_sbrmcrp { get; set; }
     public double a_sbrmfiy { get; set; }
     public double a_sbrmmik { get; set; }
-    public string a_sgtut { get; set; }
+    public double a_sgtut { get; set; }
     public int a_sira { get; set; }
     public int a_sirano { get; set; }
     public int? a_stok_id { get; set; }
-    public string a_stpj { get; set; }
+    public double a_stpj { get; set; }
     public string a_stpjtur { get; set; }
-    public string a_stpjtut { get; set; }
+    public double a_stpjtut { get; set; }
     public string a_tastur { get; set; }
     public string a_tesyer { get; set; }
     public string k1_1 { get; set; }

@@ -27,7 +27,7 @@ public class FaturaMasterModel
     public string a_ftel { get; set; }
     public string a_fvda { get; set; }
     public string a_fvno { get; set; }
-    public double a_giskonto { get; set; }
+    public double? a_giskonto { get; set; }
     public int a_id { get; set; }
     public string a_ilgili { get; set; }
     public string a_irsaliye { get; set; }
@@ -40,9 +40,9 @@ public class FaturaMasterModel
     public string a_kod { get; set; }
     public string a_komtut { get; set; }
     public string a_oplan_id { get; set; }
-    public string a_personel { get; set; }
-    public string a_proje { get; set; }
-    public string a_saat { get; set; }
+    public int? a_personel { get; set; }
+    public int? a_proje { get; set; }
+    public DateTime? a_saat { get; set; }
     public string a_sevkbilgi { get; set; }
     public string a_sipno { get; set; }
     public int? a_sube_id { get; set; }
@@ -50,7 +50,7 @@ public class FaturaMasterModel
     public DateTime? a_tarih { get; set; }
     public int a_tevtur { get; set; }
     public int a_tur { get; set; }
-    public string a_vadetarihi { get; set; }
+    public DateTime? a_vadetarihi { get; set; }
     public string a_var_id { get; set; }
     public string a_yer { get; set; }
     public string a_yerid { get; set; }

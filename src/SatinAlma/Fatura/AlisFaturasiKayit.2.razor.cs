@@ -211,7 +211,7 @@ namespace Client.Pages.SatinAlma.Fatura
             ToplamHesapla();
         }
 
-        protected virtual void FaturaSiraDuzelt(AlisFaturasiDetayModel? row)
+        protected virtual void FaturaSiraDuzelt(AlisFaturasiDetayModel? row = null)
         {
             int sira = 1;
             foreach (var item in FaturaDetDataSource)

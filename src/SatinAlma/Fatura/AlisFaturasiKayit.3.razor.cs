@@ -101,7 +101,7 @@ namespace Client.Pages.SatinAlma.Fatura
             {
                 foreach (var item in FaturaDetDataSource)
                 {
-                    StokMiktarModel? stok = stokMiktarResponse.Response.ICERIK?.Where(l => l.stokId == item.sid && l.id == item.a_ambar_id).FirstOrDefault();
+                    StokMiktarModel? stok = stokMiktarResponse.Response.ICERIK?.Where(l => l.stokId == item.sid && l.id == item.a_ambar_id.ToString()).FirstOrDefault();
                     if (stok != null)
                     {
                         // The line price is compared with the stock's satis_fiyati for the line's
@@ -160,7 +160,7 @@ namespace Client.Pages.SatinAlma.Fatura
                     string stoklot = "";
                     foreach (var item in FaturaDetDataSource)
                     {
-                        StokMiktarModel? stok = stokMiktarResult1.Response.ICERIK?.Where(l => l.stokId == item.sid && l.id == item.a_ambar_id).FirstOrDefault();
+                        StokMiktarModel? stok = stokMiktarResult1.Response.ICERIK?.Where(l => l.stokId == item.sid && l.id == item.a_ambar_id.ToString()).FirstOrDefault();
 
                         // MMSEV is reset on every line, so flags from an earlier pass do not
                         // linger.
@@ -511,7 +511,7 @@ namespace Client.Pages.SatinAlma.Fatura
             if (sonuc)
             {
                 if (sayfayiKapat)
-                    await PageCloser.CloseTab(this);
+                    await TabPageManager.GetTabLayout().ClosePage(this, false);
             }
 
             return sonuc;
@@ -525,7 +525,7 @@ namespace Client.Pages.SatinAlma.Fatura
         {
             Task.Run(async () =>
             {
-                if (ParametreService.ReturnValues.TryGetValue(ParametreService.ParametreType.FATURABELGENO, out string? faturaBelgeNoValue))
+                if (parametreler.GetValue("FATURABELGENO") is string faturaBelgeNoValue)
                 {
                     // The parameter value "0" turns automatic document numbers off.
                     if (faturaBelgeNoValue != "0")
@@ -539,10 +539,10 @@ namespace Client.Pages.SatinAlma.Fatura
                         }
                         // The same returned number is used for both a_bno and a_mkodu.
                         // MaxId.evrak_ara.id is set to one past the returned id.
-                        AFat.a_bno = result1.Response;
-                        AFat.a_mkodu = result1.Response;
-                        AFat.a_id = result2.Response;
-                        MaxId.evrak_ara.id = result2.Response + 1;
+                        AFat.a_bno = result1.Response?.ICERIK;
+                        AFat.a_mkodu = result1.Response?.ICERIK;
+                        AFat.a_id = result2.Response.ICERIK;
+                        MaxId.evrak_ara.id = result2.Response.ICERIK + 1;
                         StateHasChanged();
                     }
                 }

@@ -26,7 +26,6 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels;
-using Y_MessageBox;
 using System.Reflection.Metadata;
 using DevExpress.Data.TreeList;
 using System.Net;

@@ -11,8 +11,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.WebUtilities;
 using System.Linq.Expressions;
 using System.Reflection;
-using static Client.Pages.SatinAlma.IrsaliyeliFatura.AlisFaturasiServisKayit;
-using static Client.Utilities.Helper.GridPopupEditFormCustomization;
 
 namespace Client.Pages.SatinAlma.Fatura
 {

@@ -31,7 +31,6 @@ using System.Net;
 using System.Reflection;
 using static Client.Utilities.EndPoints;
 using static Client.Utilities.ApiManager;
-using static Client.Utilities.SayfaFieldManager;
 
 namespace Client.Pages.SatinAlma.Fatura;
 
@@ -334,11 +333,11 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
                             {
                                 FiyatGunceleButton.Visible = true;
                                 FiyatGunceleButton.Enabled = true;
-                                Api.Send<BelgeKilitModel>(KilitAdd, new BelgeKilitModel
+                                Api.Send<BelgeKilitModel>(KilitInsert, new BelgeKilitModel
                                 {
                                     kul_adi = userFrm.KullaniciAdi,
                                     kul_kod = userFrm.KullaniciKodu,
-                                    frm_adi = CurrPageCode,
+                                    frm_adi = Id,
                                     frm_acan_kod = userFrm.KullaniciKodu,
                                     tur_evrak_id = tur.ToString(),
                                     id = id,
@@ -354,7 +353,7 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
         {
             // Page access comes first from the type alone. For an existing invoice it is set again
             // once the invoice status is known.
-            await SetPageAccess(p => ButtonVisiblity(p), p => ButtonEnabled(p), new SatinAlmaFaturalari().Yetkiler().TpYetkiler(((BYMModels.Enums.FATURATUR)TurFatGetir(tur).id)));
+            await InvokeAsync(SetFooterButtons);
         });
         var basamak = parametreler.GetBirimFiyatKurusHassasiyet();
         var div = basamak.Replace("N","");
@@ -401,7 +400,7 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
                         // status and supplier tax number.
                         Task.Run(async () =>
                         {
-                            await SetPageAccess(p => ButtonVisiblity(p), p => ButtonEnabled(p), new SatinAlmaFaturalari().Yetkiler().TpYetkiler((BYMModels.Enums.FATURATUR)AFat.a_tur, (FATURADURUM?)AFat.a_fatura_durum));
+                            await InvokeAsync(SetFooterButtons);
                             await MukellefSorgula();
                         });
                         Tevkifat = TevkifatList.Find(p => p.id == AFat.a_tevkifat_id1) ?? new TevkifatModel();
@@ -428,7 +427,7 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
             AFat.a_tur = Convert.ToInt32(tur);
             AFat.a_fl_id = 0;
             // The code depends on the type, so a_tur must be set first.
-            AFat.a_kod = GetFaturaKod(Api, AFat.a_tur);
+            AFat.a_kod = ApiManager.GetFaturaKod(Api, AFat.a_tur);
             BelgeKilit = false;
             BelgeNoGetir();
             InvokeAsync(StateHasChanged);
