@@ -2,4 +2,5 @@ namespace QUAVINEXModels.Models.Api;
 
 public class FaturaBilgiDetayModel
 {
+    public int a_sira { get; set; }
 }

@@ -71,7 +71,7 @@ public class FaturaBilgiMasterModel
     public string a_yerid { get; set; }
     public string a_yertur { get; set; }
     public int a_yurtdisi { get; set; }
-    public List<FaturaDetayModel> faturaSatirlari { get; set; }
+    public List<FaturaBilgiDetayModel> faturaSatirlari { get; set; } = new();
     public string irsaliyeSevkBilgi { get; set; }
     public int? ozelkod1 { get; set; }
     public int? ozelkod2 { get; set; }

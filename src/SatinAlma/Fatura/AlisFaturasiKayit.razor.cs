@@ -351,8 +351,8 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
         }
         Task.Run(async () =>
         {
-            // Page access comes first from the type alone. For an existing invoice it is set again
-            // once the invoice status is known.
+            // The footer buttons are set first for a new invoice. For an existing one they are set
+            // again once the invoice status is known.
             await InvokeAsync(SetFooterButtons);
         });
         var basamak = parametreler.GetBirimFiyatKurusHassasiyet();
@@ -396,8 +396,8 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
                         AFatFiyatListesi.id = AFat.a_fl_id ?? 0;
                         BelgeOnay = AFat.a_kesin == 1;
                         StateHasChanged();
-                        // Runs after the invoice is known because both calls depend on its type,
-                        // status and supplier tax number.
+                        // Runs after the invoice is known because the footer depends on its approval
+                        // and the query on its supplier tax number.
                         Task.Run(async () =>
                         {
                             await InvokeAsync(SetFooterButtons);
