@@ -109,28 +109,15 @@ namespace Client.Pages.SatinAlma.Fatura
         }
 
         /// <summary>
-        /// Maps a required-field row's control name to the invoice's property and the tab that
-        /// holds it (1 invoice, 2 details, 3 payment, 4 invoice account, 5 e-documents). Names not
-        /// listed give null and their rows are skipped.
+        /// A required-field row names an invoice property; it is checked on the invoice account tab
+        /// (4) when it is one of the a_f* account fields, otherwise on the details tab (2). Names
+        /// that are no property of the invoice give null and their rows are skipped.
         /// </summary>
         private (string ModelProp, int Tab)? ZorunluAlanlar_R1InputToModelProp(string obje)
         {
-            switch (obje)
-            {
-                case "FaturaGrubu": return (nameof(FaturaBilgiMasterModel.a_fattur), 2);
-                case "Personel": return (nameof(FaturaBilgiMasterModel.a_personel), 2);
-                case "Aciklama": return (nameof(FaturaBilgiMasterModel.a_ack), 2);
-                case "Proje": return (nameof(FaturaBilgiMasterModel.a_proje), 2);
-                case "VadeTarihi": return (nameof(FaturaBilgiMasterModel.a_vadetarihi), 2);
-                case "OzelKod1": return (nameof(FaturaBilgiMasterModel.ozelkod1), 2);
-                case "OzelKod2": return (nameof(FaturaBilgiMasterModel.ozelkod2), 2);
-                case "OzelKod3": return (nameof(FaturaBilgiMasterModel.ozelkod3), 2);
-                case "OzelKod4": return (nameof(FaturaBilgiMasterModel.ozelkod4), 2);
-                case "CariAdi": return (nameof(FaturaBilgiMasterModel.a_fcari), 4);
-                case "VergiNo": return (nameof(FaturaBilgiMasterModel.a_fvno), 4);
-                case "VergiDairesi": return (nameof(FaturaBilgiMasterModel.a_fvda), 4);
-                default: return null;
-            }
+            if (string.IsNullOrWhiteSpace(obje) || typeof(FaturaBilgiMasterModel).GetProperty(obje) == null)
+                return null;
+            return (obje, obje.StartsWith("a_f") && obje != "a_fattur" && obje != "a_fl_id" ? 4 : 2);
         }
 
         protected virtual List<GruplarModel> SelectBox_GetOzelKodList(int gruptur)
