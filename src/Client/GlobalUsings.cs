@@ -37,3 +37,6 @@ global using TeklifDetayMasterModel = QUAVINEXModels.Models.Api.TeklifDetayMaste
 global using TeklifBilgiDetayModel = QUAVINEXModels.Models.Api.TeklifBilgiDetayModel;
 global using FaturaBilgiModel = QUAVINEXModels.Models.Api.FaturaBilgiModel;
 global using FaturaBilgiRequestModel = QUAVINEXModels.Models.Api.FaturaBilgiRequestModel;
+global using BankaHesapModel = BYMModels.Models.Api.BankaHesapModel;
+global using TeklifBilgiModel = BYMModels.Models.Api.TeklifBilgiModel;
+global using TeklifBilgiRequestModel = BYMModels.Models.Api.TeklifBilgiRequestModel;

@@ -4,5 +4,5 @@ public class AzureEBelgeSenaryoModel
 {
     public int id { get; set; }
     public string adi { get; set; }
-    public int etur { get; set; }
+    public int? etur { get; set; }
 }

@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class FaturaBilgiMasterModel
 {
     public string a_ack { get; set; }
-    public string a_adresid { get; set; }
+    public int? a_adresid { get; set; }
     public int? a_ambar_id { get; set; }
     public string a_bloke { get; set; }
     public string a_bno { get; set; }
@@ -72,9 +72,11 @@ public class FaturaBilgiMasterModel
     public string a_yertur { get; set; }
     public int a_yurtdisi { get; set; }
     public List<FaturaBilgiDetayModel> faturaSatirlari { get; set; } = new();
-    public string irsaliyeSevkBilgi { get; set; }
+    public IrsaliyeSevkBilgiModel irsaliyeSevkBilgi { get; set; } = new();
     public int? ozelkod1 { get; set; }
     public int? ozelkod2 { get; set; }
     public int? ozelkod3 { get; set; }
     public int? ozelkod4 { get; set; }
+
+    public string fatura_no { get; set; }
 }

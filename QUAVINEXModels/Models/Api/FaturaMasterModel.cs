@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class FaturaMasterModel
 {
     public string a_ack { get; set; }
-    public string a_adresid { get; set; }
+    public int? a_adresid { get; set; }
     public int? a_ambar_id { get; set; }
     public string a_bloke { get; set; }
     public string a_bno { get; set; }
