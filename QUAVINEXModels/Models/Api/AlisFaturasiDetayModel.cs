@@ -82,4 +82,11 @@ public class AlisFaturasiDetayModel
     public double stutar { get; set; }
     public double tut_isk { get; set; }
     public double tut_kdv { get; set; }
+    public double tut_top { get; set; }
+    public string a_otvturu { get; set; }
+    public double a_kdvtevtut { get; set; }
+    public double a_navtut { get; set; }
+    public double sataratop { get; set; }
+    public double netbrmfiyat { get; set; }
+    public double dovtutharic_top { get; set; }
 }

@@ -55,7 +55,7 @@ public class FaturaBilgiMasterModel
     public int? a_personel { get; set; }
     public string a_plasiyer_id { get; set; }
     public int? a_proje { get; set; }
-    public DateTime a_saat { get; set; }
+    public DateTime? a_saat { get; set; }
     public string a_seri { get; set; }
     public string a_sevkbilgi { get; set; }
     public string a_sipno { get; set; }
@@ -71,7 +71,7 @@ public class FaturaBilgiMasterModel
     public string a_yerid { get; set; }
     public string a_yertur { get; set; }
     public int a_yurtdisi { get; set; }
-    public List<FaturaBilgiDetayModel> faturaSatirlari { get; set; }
+    public List<FaturaBilgiDetayModel> faturaSatirlari { get; set; } = new();
     public IrsaliyeSevkBilgiModel irsaliyeSevkBilgi { get; set; } = new();
     public int? ozelkod1 { get; set; }
     public int? ozelkod2 { get; set; }
