@@ -8,5 +8,4 @@ public class EBelgeModel
     public int ebelge_tip { get; set; }
     public int? mufkod { get; set; }
     public string xslt { get; set; }
-    public int? mufkod { get; set; }
 }
