@@ -3,7 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class UretimEmriIhtiyacResultModel
 {
     public string depo { get; set; }
-    public string depo_id { get; set; }
+    public int? depo_id { get; set; }
     public double depo_miktari { get; set; }
     public int? depo_sube_id { get; set; }
     public double ihtiyac_miktari { get; set; }
@@ -19,7 +19,7 @@ public class UretimEmriIhtiyacResultModel
     public string stok_kod { get; set; }
     public double tedarik_miktari { get; set; }
     public string tedarikci_cari_adi { get; set; }
-    public string tedarikci_cari_id { get; set; }
+    public int? tedarikci_cari_id { get; set; }
     public string tedarikci_cari_kod { get; set; }
     public string uretim_aciklama { get; set; }
     public string uretim_no { get; set; }

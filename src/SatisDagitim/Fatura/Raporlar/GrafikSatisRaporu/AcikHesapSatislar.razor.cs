@@ -23,6 +23,8 @@ namespace Client.Pages.SatisDagitim.Fatura.Raporlar.GrafikSatisRaporu
     public partial class AcikHesapSatislar
     {
         private ToastProvider Toast;
+        [Inject] private IStringLocalizer<Resource> Localizer { get; set; }
+        [Inject] private ApiService Api { get; set; }
 
         [Parameter] public FaturaGrafikSatisRaporu GrafikRaporPage { get; set; }
         [Parameter] public bool Loader { get; set; }

@@ -25,7 +25,7 @@ namespace Client.Pages.SatisDagitim.Fatura.Raporlar.GrafikSatisRaporu
         protected List<SatisOrtalamalariList> GridData { get; set; } = new List<SatisOrtalamalariList>();
 
         [Inject]
-        private IStringLocalizer<Components.Resources.Resource> Localizer { get; set; }
+        private IStringLocalizer<Client.Components.Resources.Resource> Localizer { get; set; }
         [Inject]
         private PermissionManager permissionManager { get; set; }
 
@@ -59,7 +59,7 @@ namespace Client.Pages.SatisDagitim.Fatura.Raporlar.GrafikSatisRaporu
         private LoadingManager LoginManager { get; set; }
         [Inject]
         private IKTTheme KTTheme { get; set; }
-        private Components.General.ToastProvider Toast;
+        private Client.Components.General.ToastProvider Toast;
 
         protected override async Task OnInitializedAsync()
         {
@@ -193,7 +193,7 @@ namespace Client.Pages.SatisDagitim.Fatura.Raporlar.GrafikSatisRaporu
         public EventCallback<bool> LoaderChanged { get; set; }
         [Parameter]
         public FaturaGrafikSatisRaporu GrafikRaporPage { get; set; }
-        protected Components.General.GridView? grid { get; set; }
-        protected Components.General.GridViewTemplate? gridView { get; set; }
+        protected Client.Components.General.GridView? grid { get; set; }
+        protected Client.Components.General.GridViewTemplate? gridView { get; set; }
     }
 }

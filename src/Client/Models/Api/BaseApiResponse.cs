@@ -1,0 +1,5 @@
+namespace Client.Models.Api;
+
+public class BaseApiResponse
+{
+}
