@@ -101,7 +101,7 @@ namespace Client.Pages.SatinAlma.Fatura
             {
                 foreach (var item in FaturaDetDataSource)
                 {
-                    StokMiktarModel? stok = stokMiktarResponse.Response.ICERIK?.Where(l => l.stokId == item.sid && l.id == item.a_ambar_id.ToString()).FirstOrDefault();
+                    StokMiktarModel? stok = stokMiktarResponse.Response.ICERIK?.Where(l => l.stokId == item.sid && l.id == item.a_ambar_id).FirstOrDefault();
                     if (stok != null)
                     {
                         // The line price is compared with the stock's satis_fiyati for the line's
@@ -160,7 +160,7 @@ namespace Client.Pages.SatinAlma.Fatura
                     string stoklot = "";
                     foreach (var item in FaturaDetDataSource)
                     {
-                        StokMiktarModel? stok = stokMiktarResult1.Response.ICERIK?.Where(l => l.stokId == item.sid && l.id == item.a_ambar_id.ToString()).FirstOrDefault();
+                        StokMiktarModel? stok = stokMiktarResult1.Response.ICERIK?.Where(l => l.stokId == item.sid && l.id == item.a_ambar_id).FirstOrDefault();
 
                         // MMSEV is reset on every line, so flags from an earlier pass do not
                         // linger.
