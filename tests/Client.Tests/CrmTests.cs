@@ -49,7 +49,7 @@ public class CrmTests
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Kaydet']")));
 
         Buton(tabs, "Kaydet").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("Başlık alanı zorunludur.", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Başlık alanı zorunludur.")));
         Assert.Empty(h.Stored("crm/aktivite"));
 
         Girdi(tabs, "baslik").Change("Teklif görüşmesi");
@@ -92,7 +92,7 @@ public class CrmTests
         Buton(tabs, "ekle").Click();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "ekle"));
         tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("adialanizorunludur", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("adialanizorunludur")));
         Assert.Empty(h.Stored("crm/firsatasama"));
 
         Girdi(tabs, "adi").Change("Teklif Verildi");

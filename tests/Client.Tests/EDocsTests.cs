@@ -71,7 +71,7 @@ public class EDocsTests
         Buton(tabs, "fa-save").Click();
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/parametre"), p => (string)p["parametre_id"] == "15" && (string)p["deger"] == "1"));
-        tabs.WaitForAssertion(() => Assert.Contains("parametrelerbasariylaguncellendi", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("parametrelerbasariylaguncellendi")));
     }
 
     [Fact]
@@ -88,7 +88,7 @@ public class EDocsTests
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/belge"), b => (string)b["fatid"] == "1" && (string)b["belge_no"] == "IRS001"));
-        tabs.WaitForAssertion(() => Assert.Contains("belgerbasariylagonderildi", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("belgerbasariylagonderildi")));
 
         // The list comes back with the row marked as sent, and viewing it opens the document's tab.
         tabs.WaitForAssertion(() => Assert.Contains("bg-success", Satir(tabs, "IRS001").ClassName));
@@ -189,7 +189,7 @@ public class EDocsTests
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("fatura"), f => (string)f["a_bno"] == "GIB2026000001" && (int)f["a_cari_id"] == 5));
-        tabs.WaitForAssertion(() => Assert.Contains("belgebasariylaaktarildi", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("belgebasariylaaktarildi")));
         Assert.Contains(h.Stored("edevlet/gelenefatura"), g => g["erp_fatura_id"] != null);
     }
 
@@ -204,7 +204,7 @@ public class EDocsTests
         Buton(tabs, "fa-save").Click();
         Evet(tabs);
 
-        tabs.WaitForAssertion(() => Assert.Contains("eksikalanlaridoldurunuz", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("eksikalanlaridoldurunuz")));
         Assert.Empty(h.Stored("fatura"));
     }
 

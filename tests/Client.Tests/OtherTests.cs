@@ -45,7 +45,7 @@ public class OtherTests
         Girdi(tabs, "kod").Change("V2");
         Girdi(tabs, "adi").Change("Akşam vardiyası");
         tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains("fa-save") == true).Click();
-        tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("satirlariolmayanbelgeeklenemez")));
         Assert.Single(h.Stored("vardiya"));
     }
 
@@ -56,7 +56,7 @@ public class OtherTests
         var tabs = Ac<PlanKartPage>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Kaydet']")));
         Buton(tabs, "Kaydet").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("Plan kodu zorunludur.", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Plan kodu zorunludur.")));
 
         Girdi(tabs, "Plan Kodu").Change("BKM");
         Girdi(tabs, "Plan Adı").Change("Aylık Bakım");
@@ -68,7 +68,7 @@ public class OtherTests
         tabs.WaitForAssertion(() => Assert.Equal("Aylık Bakım", Girdi(tabs, "Abonelik Adı").GetAttribute("value")));
         Girdi(tabs, "Abonelik Adı").Change("");
         Buton(tabs, "Kaydet").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("Abonelik adı zorunludur.", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Abonelik adı zorunludur.")));
         Assert.Empty(h.Stored("abone"));
 
         Girdi(tabs, "Abonelik Adı").Change("Deniz Lojistik bakım");
