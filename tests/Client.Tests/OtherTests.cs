@@ -16,11 +16,10 @@ public class OtherTests
 {
     private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
     {
-        var tabs = h.Open<T>();
-        h.Ctx.Render<LeftMenu>();
-        tabs.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
-        tabs.Render();
-        return tabs;
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        return h.Open<T>();
     }
 
     private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string baslik)

@@ -223,7 +223,6 @@ namespace Client.Components.General
 
         private static readonly HashSet<TabPageFooterType> NoFooter = new()
         {
-            TabPageFooterType.None,
             TabPageFooterType.WithoutFooter,
             TabPageFooterType.NoBottomMenus,
             TabPageFooterType.Disable
@@ -245,7 +244,7 @@ namespace Client.Components.General
                 return;
             }
 
-            if (page.FooterType == TabPageFooterType.Custom || page.IgnoreFooterButtons.HasFlag(TabLayoutFooterButtonType.Close))
+            if (page.FooterType is TabPageFooterType.Custom or TabPageFooterType.None || page.IgnoreFooterButtons.HasFlag(TabLayoutFooterButtonType.Close))
                 return;
 
             builder.OpenElement(3, "div");
