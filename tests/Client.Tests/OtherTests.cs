@@ -35,7 +35,7 @@ public class OtherTests
     public async Task Shift_list_shows_the_stored_shifts_and_the_card_refuses_a_shift_without_hours()
     {
         await using var h = await Harness.Start();
-        Yaz(h, "vardiya", new JArray { new JObject { ["id"] = 3, ["kod"] = "V1", ["aciklama"] = "Sabah vardiyası", ["detay"] = new JArray() } });
+        Yaz(h, "vardiya", new JArray { new JObject { ["id"] = 3, ["kod"] = "V1", ["aciklama"] = "Sabah vardiyası", ["akpas"] = 1, ["detay"] = new JArray() } });
         var tabs = Ac<Client.Pages.Vardiya.List>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Sabah vardiyası", tabs.Markup));
 

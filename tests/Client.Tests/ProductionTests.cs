@@ -47,7 +47,7 @@ public class ProductionTests
 
         tabs.FindAll("#uretim_statu i.fa-plus").First().ParentElement!.Click();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#uretim_statu i.fa-save")));
-        tabs.FindAll("#uretim_statu tr input").First(i => i.GetAttribute("type") != "checkbox").Change("Planlandi");
+        tabs.FindAll("#uretim_statu tr.dxbl-grid-edit-row input").First(i => i.GetAttribute("type") != "checkbox").Change("Planlandi");
         tabs.FindAll("#uretim_statu i.fa-save").First().ParentElement!.Click();
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("uretimstatu"), s => (string)s["aciklama"] == "Planlandi"));

@@ -214,7 +214,7 @@ public class SystemTests
     public async Task Numbering_template_is_added_for_a_document_type_and_numbers_the_next_invoice()
     {
         await using var h = await Harness.Start();
-        Kaydet(h, "maxid", new JArray { new JObject { ["Id"] = 29, ["Adi"] = "Satış Faturası", ["Tur"] = "Fatura", ["FP"] = "P", ["Kod"] = "SF" } });
+        Kaydet(h, "maxid", new JArray { new JObject { ["Id"] = 3, ["Adi"] = "Satış Faturası", ["Tur"] = "Fatura", ["FP"] = "P", ["Kod"] = "SF" } });
         var tabs = Ac<KayitNumaralandirmaSablonuList>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Fatura"));
         tabs.Find(".dxbl-treeview-expand-btn").Click();
@@ -230,10 +230,10 @@ public class SystemTests
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("numarator"), n => (string)n["kod"] == "SFA"));
         var sablon = (JObject)h.Stored("numarator").First(n => (string)n["kod"] == "SFA");
-        Assert.Equal(29, (int)sablon["tur"]);
+        Assert.Equal(3, (int)sablon["tur"]);
         Assert.Equal("P", (string)sablon["firma_peryot"]);
 
-        var no = h.Get<ApiService>().Send<NumaratorGetModel>(EndPoints.NumaratorGetNo, ("tur", "29"), ("fp", "p"));
+        var no = h.Get<ApiService>().Send<NumaratorGetModel>(EndPoints.NumaratorGetNo, ("tur", "3"), ("fp", "p"));
         Assert.StartsWith("SFA", no.Response?.ICERIK?.numara ?? "");
     }
 

@@ -8,7 +8,7 @@ public class ReceteDetModel
     public string doviz_adi { get; set; }
     public decimal doviz_birim_fiyati { get; set; }
     public double? doviz_birim_maliyeti { get; set; }
-    public double? doviz_id { get; set; }
+    public int? doviz_id { get; set; }
     public double? doviz_kur { get; set; }
     public double? doviz_toplami { get; set; }
     public string ek_aciklama { get; set; }

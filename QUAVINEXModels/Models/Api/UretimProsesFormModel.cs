@@ -2,7 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class UretimProsesFormModel
 {
-    public List<UretimProsesFormAlanModel> alan_list { get; set; }
+    public List<UretimProsesFormAlanModel> alan_list { get; set; } = new();
     public string degistiren_kullanici { get; set; }
     public string degistirilme_saati { get; set; }
     public string degistirilme_tarihi { get; set; }
