@@ -4,7 +4,7 @@ public class VardiyaModel
 {
     public string aciklama { get; set; }
     public int? akpas { get; set; }
-    public List<VardiyaDetModel> detay { get; set; }
+    public List<VardiyaDetModel> detay { get; set; } = new();
     public int? id { get; set; }
     public string kod { get; set; }
 }
