@@ -16,11 +16,10 @@ public class OtherTests
 {
     private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
     {
-        var tabs = h.Open<T>();
-        h.Ctx.Render<LeftMenu>();
-        tabs.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
-        tabs.Render();
-        return tabs;
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        return h.Open<T>();
     }
 
     private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string baslik)
@@ -36,7 +35,7 @@ public class OtherTests
     public async Task Shift_list_shows_the_stored_shifts_and_the_card_refuses_a_shift_without_hours()
     {
         await using var h = await Harness.Start();
-        Yaz(h, "vardiya", new JArray { new JObject { ["id"] = 3, ["kod"] = "V1", ["aciklama"] = "Sabah vardiyası", ["detay"] = new JArray() } });
+        Yaz(h, "vardiya", new JArray { new JObject { ["id"] = 3, ["kod"] = "V1", ["aciklama"] = "Sabah vardiyası", ["akpas"] = 1, ["detay"] = new JArray() } });
         var tabs = Ac<Client.Pages.Vardiya.List>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Sabah vardiyası", tabs.Markup));
 
@@ -45,7 +44,7 @@ public class OtherTests
         Girdi(tabs, "kod").Change("V2");
         Girdi(tabs, "adi").Change("Akşam vardiyası");
         tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains("fa-save") == true).Click();
-        tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("satirlariolmayanbelgeeklenemez")));
         Assert.Single(h.Stored("vardiya"));
     }
 
@@ -56,7 +55,7 @@ public class OtherTests
         var tabs = Ac<PlanKartPage>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Kaydet']")));
         Buton(tabs, "Kaydet").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("Plan kodu zorunludur.", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Plan kodu zorunludur.")));
 
         Girdi(tabs, "Plan Kodu").Change("BKM");
         Girdi(tabs, "Plan Adı").Change("Aylık Bakım");
@@ -68,7 +67,7 @@ public class OtherTests
         tabs.WaitForAssertion(() => Assert.Equal("Aylık Bakım", Girdi(tabs, "Abonelik Adı").GetAttribute("value")));
         Girdi(tabs, "Abonelik Adı").Change("");
         Buton(tabs, "Kaydet").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("Abonelik adı zorunludur.", tabs.Find(".quavinex-toasts").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Abonelik adı zorunludur.")));
         Assert.Empty(h.Stored("abone"));
 
         Girdi(tabs, "Abonelik Adı").Change("Deniz Lojistik bakım");

@@ -19,11 +19,10 @@ public class ProductionTests
     /// </summary>
     private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
     {
-        var tabs = h.Open<T>();
-        h.Ctx.Render<LeftMenu>();
-        tabs.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
-        tabs.Render();
-        return tabs;
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        return h.Open<T>();
     }
 
     private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
@@ -48,7 +47,7 @@ public class ProductionTests
 
         tabs.FindAll("#uretim_statu i.fa-plus").First().ParentElement!.Click();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#uretim_statu i.fa-save")));
-        tabs.FindAll("#uretim_statu tr input").First(i => i.GetAttribute("type") != "checkbox").Change("Planlandi");
+        tabs.FindAll("#uretim_statu tr.dxbl-grid-edit-row input").First(i => i.GetAttribute("type") != "checkbox").Change("Planlandi");
         tabs.FindAll("#uretim_statu i.fa-save").First().ParentElement!.Click();
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("uretimstatu"), s => (string)s["aciklama"] == "Planlandi"));
