@@ -23,6 +23,7 @@ public class Sunucu
     private readonly KasaHareketleri kasaHareketleri;
     private readonly EBelge eBelge;
     private readonly ETicaret eTicaret;
+    private readonly Satis satis;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -39,6 +40,7 @@ public class Sunucu
         kasaHareketleri = new KasaHareketleri(store, kayitlar);
         eBelge = new EBelge(store, kayitlar);
         eTicaret = new ETicaret(store, kayitlar);
+        satis = new Satis(store, kayitlar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -116,6 +118,9 @@ public class Sunucu
 
         if (eTicaret.Isle(r) is Cevap aktarim)
             return aktarim;
+
+        if (satis.Isle(r, c, a) is Cevap satisCevabi)
+            return satisCevabi;
 
         switch (c)
         {

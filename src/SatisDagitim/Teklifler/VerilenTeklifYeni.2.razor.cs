@@ -27,7 +27,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
             {
                 // A unit quantity of zero or less becomes 1. A null one passes as 0, because a
                 // lifted comparison with null is false.
-                KalemEkle(model, list.First(), model.sbrmmik <= 0 ? 1 : model.sbrmmik ?? 0);
+                stok_func(list.First(), model, model.sbrmmik <= 0 ? 1 : model.sbrmmik ?? 0);
             }
             else
             {
@@ -60,7 +60,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
                         TeklifDetDataSource.Add(yeniRow);
 
 
-                    KalemEkle(yeniRow, stokKarti, model.sbrmmik <= 0 ? 1 : model.sbrmmik ?? 0);
+                    stok_func(stokKarti, yeniRow, model.sbrmmik <= 0 ? 1 : model.sbrmmik ?? 0);
                 }
 
                 TeklifSiraDuzelt(null);

@@ -80,7 +80,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
                 {
                     // A null quantity compares false against 0, so it reaches KalemEkle as 0. Only
                     // a zero or negative quantity is replaced by 1.
-                    KalemEkle(row, model, row.sbrmmik <= 0 ? 1 : row.sbrmmik.GetValueOrDefault());
+                    stok_func(model, row, row.sbrmmik <= 0 ? 1 : row.sbrmmik.GetValueOrDefault());
                 }
             })
             .CustomTextGetAction(val => StokGet(val))
@@ -112,7 +112,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
 
                 if (row != null && model != null)
                 {
-                    KalemEkle(row, model, row.sbrmmik <= 0 ? 1 : row.sbrmmik.GetValueOrDefault());
+                    stok_func(model, row, row.sbrmmik <= 0 ? 1 : row.sbrmmik.GetValueOrDefault());
                 }
             })
             .CustomTextGetAction(val => StokGet(val))

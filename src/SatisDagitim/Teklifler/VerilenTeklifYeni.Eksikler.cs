@@ -33,6 +33,24 @@ namespace Client.Pages.SatisDagitim.Teklifler
 
         protected string VerilenTeklifler => TabGuid_Teklif;
 
+        public async Task ClearPopupSelectedFunctions()
+        {
+            PageSelectBox_PopupSelectFunctions.Clear();
+        }
+
+        /// <summary>
+        /// The row picked in a popup list goes to the pickers that opened it (the account and line
+        /// pickers), as on the quote list.
+        /// </summary>
+        public async Task OnPopupItemSelected<TData>(TData data)
+        {
+            foreach (var func in PageSelectBox_PopupSelectFunctions.ToList())
+            {
+                await func(data);
+            }
+            PageSelectBox_PopupSelectFunctions.Clear();
+        }
+
         protected class TabDurumu
         {
             public string page { get; set; }
@@ -86,7 +104,12 @@ namespace Client.Pages.SatisDagitim.Teklifler
         protected virtual void OnGridCustomizeEditModel(GridCustomizeEditModelEventArgs e)
         {
             if (e.IsNew && e.EditModel is VerilenTeklifDetayResultModel satir)
+            {
+                // A new line takes the next sira, as StokSelected numbers the lines it adds; the
+                // totals tell the edited line from the others by it.
+                satir.sira = TeklifDetDataSource.Count > 0 ? TeklifDetDataSource.Max(p => p.sira) + 1 : 1;
                 TeklifSiraDuzelt(satir);
+            }
         }
 
         protected virtual void OnGridEditModelSaving(GridEditModelSavingEventArgs e)

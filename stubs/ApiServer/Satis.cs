@@ -1,0 +1,113 @@
+// Stand-in for the ERP's backend API (not the real server): the sales documents (given quotes) kept with their lines, and the line price of a stock.
+using Newtonsoft.Json.Linq;
+
+namespace ApiServer;
+
+/// <summary>
+/// Table "teklif": one record a quote (the screen's master fields, a_id, a_tur, and its lines under
+/// "detaylar"). The list rows carry the names the list screens read (id, tur, kod, belge_no, tarih,
+/// cari_kod, cari_adi, tutar_toplam, onay); the account comes from the stored accounts.
+/// </summary>
+public class Satis
+{
+    public const string Teklifler = "teklif";
+
+    private readonly Store store;
+    private readonly Kayitlar kayitlar;
+
+    public Satis(Store store, Kayitlar kayitlar)
+    {
+        this.store = store;
+        this.kayitlar = kayitlar;
+    }
+
+    public Cevap Isle(ApiRequest r, string c, string a)
+    {
+        switch (c, a)
+        {
+            case ("fatura", "kalemfiyatgetir"):
+                return Cevap.Tamam(r, KalemFiyati(r));
+            case ("teklif", "verilenteklifkaydet"):
+                Kaydet(Teklifler, (r.Govde as JObject)?["teklif_master"] as JObject);
+                return Cevap.Tamam(r, true);
+            case ("teklif", "verilentekliflistpager"):
+                return kayitlar.Sayfali(r, new JArray(store.Kayitlar(Teklifler).OfType<JObject>().Select(ListeSatiri)), null);
+            case ("teklif", "teklifbilgi"):
+                {
+                    var istenen = (r.Govde as JArray ?? new JArray()).OfType<JObject>();
+                    var liste = istenen.Select(i => Bul(Teklifler, Json.Metin(Json.Al(i, "teklif_id")), Json.Metin(Json.Al(i, "teklif_tur"))))
+                        .Where(k => k != null).Select(Basligi);
+                    return Cevap.Tamam(r, new JObject { ["teklifList"] = new JArray(liste) });
+                }
+            case ("teklif", "verilenteklifdetay"):
+                return Cevap.Tamam(r, Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"))?["detaylar"]?.DeepClone() ?? new JArray());
+        }
+        return null;
+    }
+
+    /// <summary>The sale (SAT) or purchase price of the stock card, in its unit, without currency.</summary>
+    private JObject KalemFiyati(ApiRequest r)
+    {
+        var stok = store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(s => Json.Esit(Json.Al(s, "id"), r.Param("sid")));
+        if (stok == null)
+            return null;
+        var satis = !string.Equals(r.Param("alSat"), "ALS", StringComparison.OrdinalIgnoreCase);
+        return new JObject
+        {
+            ["RET_Fiyat"] = Json.Al(stok, satis ? "a_sfiyat" : "a_afiyat") ?? 0,
+            ["RET_DovizID"] = 0,
+            ["RET_DovizKur"] = 1,
+            ["sabirim"] = Json.Al(stok, "a_birim"),
+            ["sbrmcarp"] = 1
+        };
+    }
+
+    private JObject Bul(string tablo, string id, string tur) =>
+        store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "a_id"), id) && (string.IsNullOrEmpty(tur) || Json.Esit(Json.Al(k, "a_tur"), tur)));
+
+    /// <summary>Inserts the document (a_id 0 gets the next id of its table) or replaces the stored one.</summary>
+    private int Kaydet(string tablo, JObject belge)
+    {
+        if (belge == null)
+            return 0;
+        return store.Degistir(tablo, l =>
+        {
+            var id = int.TryParse(Json.Metin(Json.Al(belge, "a_id")), out var n) ? n : 0;
+            var eski = id == 0 ? null : l.OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "a_id"), id.ToString()));
+            if (eski != null)
+                eski.Replace(belge);
+            else
+            {
+                belge["a_id"] = Kayitlar.YeniId(l, "a_id");
+                l.Add(belge);
+            }
+            return (int)belge["a_id"];
+        });
+    }
+
+    private static JObject Basligi(JObject belge)
+    {
+        var b = (JObject)belge.DeepClone();
+        b.Remove("detaylar");
+        return b;
+    }
+
+    private JObject ListeSatiri(JObject belge)
+    {
+        var cari = store.Kayitlar("cari").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(belge, "a_cari_id"))));
+        return new JObject
+        {
+            ["id"] = Json.Al(belge, "a_id"),
+            ["tur"] = Json.Al(belge, "a_tur"),
+            ["a_tur"] = Json.Al(belge, "a_tur"),
+            ["kod"] = Json.Al(belge, "a_kod"),
+            ["belge_no"] = Json.Al(belge, "a_bno"),
+            ["tarih"] = Json.Al(belge, "a_tarih"),
+            ["cari_kod"] = Json.Al(cari, "kod"),
+            ["cari_adi"] = Json.Al(cari, "adi"),
+            ["tutar_toplam"] = Json.Al(belge, "a_tuttop"),
+            ["onay"] = Json.Esit(Json.Al(belge, "a_kesin"), "1"),
+            ["aciklama"] = Json.Al(belge, "a_ack")
+        };
+    }
+}

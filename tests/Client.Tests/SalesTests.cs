@@ -1,0 +1,133 @@
+using AngleSharp.Dom;
+using Bunit;
+using Client.Components.General;
+using Client.Components.Utilities;
+using Client.Pages.Comps;
+using Client.Pages.SatisDagitim.Teklifler;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Client.Tests;
+
+public class SalesTests
+{
+    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
+    {
+        h.Login();
+        // The program's layout: it registers the pickers' lookups and draws the left menu, which loads the permissions.
+        var layout = h.Ctx.Render<Client.Shared.MainLayout>();
+        layout.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized), TimeSpan.FromSeconds(10));
+        return h.Open<T>();
+    }
+
+    private static void Bekle(IRenderedComponent<TabPageLayout> tabs, Action kosul) => tabs.WaitForAssertion(kosul, TimeSpan.FromSeconds(10));
+
+    private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
+        => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+
+    private static void Yaz(Harness h, string tablo, JArray kayitlar)
+        => File.WriteAllText(Path.Combine(h.DataFolder, tablo.Replace('/', '_') + ".json"), kayitlar.ToString());
+
+    private static void Kartlar(Harness h)
+    {
+        Yaz(h, "cari", new JArray { new JObject { ["id"] = 1, ["kod"] = "C001", ["adi"] = "Kaya İnşaat" } });
+        Yaz(h, "stok", new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_sfiyat"] = 10.0, ["a_sakdvor"] = 20, ["a_tur"] = "1" },
+            new JObject { ["id"] = 2, ["kod"] = "STK002", ["adi"] = "Somun", ["a_birim"] = "ADET", ["a_sfiyat"] = 5.0, ["a_sakdvor"] = 20, ["a_tur"] = "1" }
+        });
+        // The documents start in the local currency, id 0.
+        Yaz(h, "doviz", new JArray { new JObject { ["id"] = 0, ["kod"] = "TL", ["adi"] = "Türk Lirası", ["kisaAdi"] = "TRY", ["mbsatis"] = 1, ["kur"] = 1 } });
+        Yaz(h, "teklifdurum", new JArray { new JObject { ["id"] = 1, ["kod"] = "ACIK", ["adi"] = "Açık" } });
+    }
+
+    private static List<string> Hucreler(IRenderedComponent<TabPageLayout> tabs)
+        => tabs.FindAll("tr.dxbl-grid-data-row td").Select(td => td.TextContent.Trim()).ToList();
+
+    private static IElement SonHucre(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == metin);
+
+    /// <summary>Picks with a picker's list page: "Seç" opens it as a popup, a double click sends the row back.</summary>
+    private static void Sec(IRenderedComponent<TabPageLayout> tabs, IElement sec, string metin)
+    {
+        sec.Click();
+        Bekle(tabs, () => Assert.Contains(metin, Hucreler(tabs)));
+        SonHucre(tabs, metin).DoubleClick();
+    }
+
+    /// <summary>Picks from a picker's drop-down list ("Liste"), as a user does with a click on the row.</summary>
+    private static void Listeden(IRenderedComponent<TabPageLayout> tabs, string etiket, string metin)
+    {
+        tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Liste']")!.Click();
+        Bekle(tabs, () => Assert.Contains(metin, Hucreler(tabs)));
+        SonHucre(tabs, metin).Click();
+        Bekle(tabs, () => Assert.False(string.IsNullOrEmpty(tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!.GetAttribute("value"))));
+    }
+
+    private static IElement Secici(IRenderedComponent<TabPageLayout> tabs, string etiket)
+        => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Seç']")!;
+
+    /// <summary>A new line of the document grid: the stock from the stock list, then the quantity, then the line is kept.</summary>
+    private static void Satir(IRenderedComponent<TabPageLayout> tabs, string stok, double miktar)
+    {
+        tabs.FindAll("a.dxbl-grid-command-new").Last().Click();
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row")));
+        Sec(tabs, tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']").First(), stok);
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("tr.dxbl-grid-edit-row input"), i => i.GetAttribute("value")?.Contains(stok) == true));
+        tabs.FindAll("tr.dxbl-grid-edit-row input[type=number]").First().Change(miktar.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet").Click();
+        Bekle(tabs, () => Assert.Empty(tabs.FindAll("tr.dxbl-grid-edit-row")));
+    }
+
+    private static void Dok(IRenderedComponent<TabPageLayout> tabs, string ad)
+    {
+        var s = tabs.Markup;
+        var i = s.LastIndexOf("tab-page-pane h-100\" style=\"\"");
+        File.WriteAllText("/work/tools/s3sales/" + ad + ".html", i > 0 ? s[i..] : s);
+    }
+
+    /// <summary>The text shown under a caption of the totals panel.</summary>
+    private static string Toplam(IRenderedComponent<TabPageLayout> tabs, string baslik)
+    {
+        var m = System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(tabs.Markup, "<[^>]+>", " "), @"\s+", " ");
+        var i = m.LastIndexOf(" " + baslik + " ");
+        return m[(i + baslik.Length + 2)..].Split(' ')[0];
+    }
+
+    /// <summary>A new quote for the account with two lines (2 x Vida at 10, 4 x Somun at 5, VAT 20%).</summary>
+    private static IRenderedComponent<TabPageLayout> TeklifGir(Harness h)
+    {
+        var tabs = Ac<VerilenTeklifler>(h);
+        Buton(tabs, "fa-plus").Click();
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("a.dxbl-grid-command-new")));
+        Listeden(tabs, "cari", "Kaya İnşaat");
+        Satir(tabs, "Vida", 2);
+        Satir(tabs, "Somun", 4);
+        return tabs;
+    }
+
+    [Fact]
+    public async Task J27_quote_with_two_lines_shows_its_totals_is_stored_and_listed()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        var tabs = TeklifGir(h);
+
+        Bekle(tabs, () => Assert.Equal("48.00", Toplam(tabs, "geneltoplam")));
+        Assert.Equal("40.00", Toplam(tabs, "aratoplam"));
+        Assert.Equal("8.00", Toplam(tabs, "kdvtoplami"));
+        Buton(tabs, "fa-save").Click();
+
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("teklif")));
+        var teklif = (JObject)h.Stored("teklif")[0];
+        Assert.Equal(1, (int)teklif["a_cari_id"]);
+        Assert.Equal(39, (int)teklif["a_tur"]);
+        Assert.Equal(48, (double)teklif["a_tuttop"]);
+        Assert.Equal(new[] { "STK001", "STK002" }, teklif["detaylar"]!.Select(d => (string)d["skod"]));
+        Assert.False(string.IsNullOrEmpty((string)teklif["a_bno"]));
+
+        Buton(tabs, "fa-repeat").Click();
+        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
+        Assert.Contains("48.00", Hucreler(tabs));
+    }
+}
