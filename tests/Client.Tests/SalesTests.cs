@@ -22,8 +22,12 @@ public class SalesTests
 
     private static void Bekle(IRenderedComponent<TabPageLayout> tabs, Action kosul) => tabs.WaitForAssertion(kosul, TimeSpan.FromSeconds(10));
 
-    private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
-        => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+    /// <summary>Finds and clicks in one step on the renderer, so the screen cannot draw itself in between.</summary>
+    private static void Tikla(IRenderedComponent<TabPageLayout> tabs, Func<IElement> bul)
+        => tabs.InvokeAsync(() => bul().Click()).GetAwaiter().GetResult();
+
+    private static void Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
+        => Tikla(tabs, () => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true));
 
     private static void Yaz(Harness h, string tablo, JArray kayitlar)
         => File.WriteAllText(Path.Combine(h.DataFolder, tablo.Replace('/', '_') + ".json"), kayitlar.ToString());
@@ -48,34 +52,42 @@ public class SalesTests
         => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == metin);
 
     /// <summary>Picks with a picker's list page: "Seç" opens it as a popup, a double click sends the row back.</summary>
-    private static void Sec(IRenderedComponent<TabPageLayout> tabs, IElement sec, string metin)
+    private static void Sec(IRenderedComponent<TabPageLayout> tabs, Func<IElement> sec, string metin)
     {
-        sec.Click();
+        Tikla(tabs, sec);
         Bekle(tabs, () => Assert.Contains(metin, Hucreler(tabs)));
         SonHucre(tabs, metin).DoubleClick();
     }
 
-    /// <summary>Picks from a picker's drop-down list ("Liste"), as a user does with a click on the row.</summary>
+    /// <summary>Picks from a picker's drop-down list ("Liste"), as a user does with a click on the row (a grid or a plain list).</summary>
     private static void Listeden(IRenderedComponent<TabPageLayout> tabs, string etiket, string metin)
     {
-        tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Liste']")!.Click();
-        Bekle(tabs, () => Assert.Contains(metin, Hucreler(tabs)));
-        SonHucre(tabs, metin).Click();
-        Bekle(tabs, () => Assert.False(string.IsNullOrEmpty(tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!.GetAttribute("value"))));
+        IElement Kutu() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!;
+        Tikla(tabs, () => Kutu().QuerySelector("button[title='Liste']")!);
+        Bekle(tabs, () => Assert.Contains(Kutu().QuerySelectorAll("td, .dropdown-item"), e => e.TextContent.Trim() == metin || e.TextContent.Trim().EndsWith(" - " + metin)));
+        Tikla(tabs, () => Kutu().QuerySelectorAll("td, .dropdown-item").Last(e => e.TextContent.Trim() == metin || e.TextContent.Trim().EndsWith(" - " + metin)));
+        Bekle(tabs, () => Assert.False(string.IsNullOrEmpty(Kutu().QuerySelector("input")!.GetAttribute("value"))));
     }
 
     private static IElement Secici(IRenderedComponent<TabPageLayout> tabs, string etiket)
         => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Seç']")!;
 
+    /// <summary>Opens a new document from the list and waits until it has its document number.</summary>
+    private static void YeniBelge(IRenderedComponent<TabPageLayout> tabs)
+    {
+        Buton(tabs, "fa-plus");
+        Bekle(tabs, () => Assert.False(string.IsNullOrEmpty(tabs.FindAll("label").LastOrDefault(l => l.TextContent.Trim() == "belgeno")?.ParentElement!.QuerySelector("input")!.GetAttribute("value"))));
+    }
+
     /// <summary>A new line of the document grid: the stock from the stock list, then the quantity, then the line is kept.</summary>
     private static void Satir(IRenderedComponent<TabPageLayout> tabs, string stok, double miktar)
     {
-        tabs.FindAll("a.dxbl-grid-command-new").Last().Click();
+        Tikla(tabs, () => tabs.FindAll("a.dxbl-grid-command-new").Last());
         Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row")));
-        Sec(tabs, tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']").First(), stok);
+        Sec(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']").First(), stok);
         Bekle(tabs, () => Assert.Contains(tabs.FindAll("tr.dxbl-grid-edit-row input"), i => i.GetAttribute("value")?.Contains(stok) == true));
         tabs.FindAll("tr.dxbl-grid-edit-row input[type=number]").First().Change(miktar.ToString(System.Globalization.CultureInfo.InvariantCulture));
-        tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet").Click();
+        Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet"));
         Bekle(tabs, () => Assert.Empty(tabs.FindAll("tr.dxbl-grid-edit-row")));
     }
 
@@ -98,8 +110,7 @@ public class SalesTests
     private static IRenderedComponent<TabPageLayout> TeklifGir(Harness h)
     {
         var tabs = Ac<VerilenTeklifler>(h);
-        Buton(tabs, "fa-plus").Click();
-        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("a.dxbl-grid-command-new")));
+        YeniBelge(tabs);
         Listeden(tabs, "cari", "Kaya İnşaat");
         Satir(tabs, "Vida", 2);
         Satir(tabs, "Somun", 4);
@@ -116,7 +127,7 @@ public class SalesTests
         Bekle(tabs, () => Assert.Equal("48.00", Toplam(tabs, "geneltoplam")));
         Assert.Equal("40.00", Toplam(tabs, "aratoplam"));
         Assert.Equal("8.00", Toplam(tabs, "kdvtoplami"));
-        Buton(tabs, "fa-save").Click();
+        Buton(tabs, "fa-save");
 
         Bekle(tabs, () => Assert.NotEmpty(h.Stored("teklif")));
         var teklif = (JObject)h.Stored("teklif")[0];
@@ -126,8 +137,23 @@ public class SalesTests
         Assert.Equal(new[] { "STK001", "STK002" }, teklif["detaylar"]!.Select(d => (string)d["skod"]));
         Assert.False(string.IsNullOrEmpty((string)teklif["a_bno"]));
 
-        Buton(tabs, "fa-repeat").Click();
+        Buton(tabs, "fa-repeat");
         Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
         Assert.Contains("48.00", Hucreler(tabs));
+    }
+
+    [Fact]
+    public async Task J27_quote_without_an_account_is_refused_with_missing_information()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        var tabs = Ac<VerilenTeklifler>(h);
+        YeniBelge(tabs);
+        Satir(tabs, "Vida", 1);
+
+        Buton(tabs, "fa-save");
+
+        Bekle(tabs, () => Assert.Contains("eksikbilgiler", string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent))));
+        Assert.Empty(h.Stored("teklif"));
     }
 }

@@ -417,11 +417,21 @@ namespace Client.Components.General
 
         /// <summary>
         /// Checks the open pages before a save that spans them: valid when every open tab and popup
-        /// holds its created page.
+        /// holds its created page and the forms of those pages (their EditContexts) validate.
         /// </summary>
         public Task<TabLayoutValidateResult> TabLayoutValidate()
         {
-            return Task.FromResult(new TabLayoutValidateResult(tabs.Concat(popups).All(t => t.Instance != null)));
+            var sayfalar = tabs.Concat(popups).ToList();
+            var gecerli = sayfalar.All(t => t.Instance != null);
+            foreach (var sayfa in sayfalar.Where(t => t.Instance != null))
+            {
+                foreach (var alan in sayfa.Instance.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(Microsoft.AspNetCore.Components.Forms.EditContext)))
+                {
+                    if (alan.GetValue(sayfa.Instance) is Microsoft.AspNetCore.Components.Forms.EditContext form && !form.Validate())
+                        gecerli = false;
+                }
+            }
+            return Task.FromResult(new TabLayoutValidateResult(gecerli));
         }
 
         #region Saving the open pages

@@ -524,6 +524,8 @@ namespace Client.Pages.SatisDagitim.Teklifler
                 // texts.
                 Teklif.a_ambar_id = user?.DepoId ?? 0;
                 Teklif.a_sube_id = user?.SubeId ?? 0;
+                TeklifAmbar.id = Teklif.a_ambar_id ?? 0;
+                TeklifSube.id = Teklif.a_sube_id ?? 0;
                 Teklif.a_did = 0;
                 Teklif.a_dkur = 1;
                 Teklif.a_tarih = DateTime.Now;
