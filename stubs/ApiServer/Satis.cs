@@ -7,10 +7,14 @@ namespace ApiServer;
 /// Table "teklif": one record a quote (the screen's master fields, a_id, a_tur, and its lines under
 /// "detaylar"). The list rows carry the names the list screens read (id, tur, kod, belge_no, tarih,
 /// cari_kod, cari_adi, tutar_toplam, onay); the account comes from the stored accounts.
+/// Table "siparis": one record a received order (the screen's order fields and its lines under
+/// "satirlar"); its list rows (Id, Tur, Kod, BelgeNo, Tarih, CariKodu, CariAdi, ToplamTutar) total
+/// the lines (TutTop).
 /// </summary>
 public class Satis
 {
     public const string Teklifler = "teklif";
+    public const string Siparisler = "siparis";
 
     private readonly Store store;
     private readonly Kayitlar kayitlar;
@@ -39,6 +43,26 @@ public class Satis
                         .Where(k => k != null).Select(Basligi);
                     return Cevap.Tamam(r, new JObject { ["teklifList"] = new JArray(liste) });
                 }
+            case ("siparis", "siparisekle"):
+            case ("siparis", "siparisguncelle"):
+                {
+                    var govde = r.Govde as JObject ?? new JObject();
+                    if (govde["siparis"] is not JObject siparis)
+                        return null;
+                    siparis["satirlar"] = govde["satirlar"]?.DeepClone() ?? new JArray();
+                    return Cevap.Tamam(r, a == "siparisekle" ? Kaydet(Siparisler, siparis) : Kaydet(Siparisler, siparis) > 0);
+                }
+            case ("siparis", "siparislistpager"):
+                return kayitlar.Sayfali(r, new JArray(store.Kayitlar(Siparisler).OfType<JObject>().Select(SiparisSatiri)), null);
+            case ("siparis", "siparisbilgi"):
+                {
+                    var istenen = (r.Govde as JArray ?? new JArray()).OfType<JObject>();
+                    var liste = istenen.Select(i => Bul(Siparisler, Json.Metin(Json.Al(i, "siparis_id")), Json.Metin(Json.Al(i, "siparis_tur"))))
+                        .Where(k => k != null).Select(k => { var b = (JObject)k.DeepClone(); b.Remove("satirlar"); return b; });
+                    return Cevap.Tamam(r, new JObject { ["siparisList"] = new JArray(liste) });
+                }
+            case ("siparis", "alinansiparisdetay"):
+                return Cevap.Tamam(r, Bul(Siparisler, r.Param("id"), r.Param("sip_tur"))?["satirlar"]?.DeepClone() ?? new JArray());
             case ("teklif", "verilenteklifdetay"):
                 return Cevap.Tamam(r, Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"))?["detaylar"]?.DeepClone() ?? new JArray());
         }
@@ -90,6 +114,26 @@ public class Satis
         var b = (JObject)belge.DeepClone();
         b.Remove("detaylar");
         return b;
+    }
+
+    private JObject SiparisSatiri(JObject belge)
+    {
+        var cari = store.Kayitlar("cari").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(belge, "a_cari_id"))));
+        var satirlar = (belge["satirlar"] as JArray ?? new JArray()).OfType<JObject>();
+        return new JObject
+        {
+            ["Id"] = Json.Al(belge, "a_id"),
+            ["Tur"] = Json.Al(belge, "a_tur"),
+            ["a_tur"] = Json.Al(belge, "a_tur"),
+            ["Kod"] = Json.Al(belge, "a_kod"),
+            ["BelgeNo"] = Json.Al(belge, "a_bno"),
+            ["Tarih"] = Json.Al(belge, "a_tarih"),
+            ["CariKodu"] = Json.Al(cari, "kod"),
+            ["CariAdi"] = Json.Al(cari, "adi"),
+            ["ToplamTutar"] = satirlar.Sum(x => (double?)Json.Al(x, "TutTop") ?? 0),
+            ["KdvHaricTutar"] = satirlar.Sum(x => (double?)Json.Al(x, "Tutar") ?? 0),
+            ["Kesin"] = Json.Esit(Json.Al(belge, "a_kesin"), "1")
+        };
     }
 
     private JObject ListeSatiri(JObject belge)

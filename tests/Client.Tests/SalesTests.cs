@@ -3,6 +3,7 @@ using Bunit;
 using Client.Components.General;
 using Client.Components.Utilities;
 using Client.Pages.Comps;
+using Client.Pages.SatisDagitim.Siparis;
 using Client.Pages.SatisDagitim.Teklifler;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -155,5 +156,29 @@ public class SalesTests
 
         Bekle(tabs, () => Assert.Contains("eksikbilgiler", string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent))));
         Assert.Empty(h.Stored("teklif"));
+    }
+
+    [Fact]
+    public async Task J28_order_with_two_lines_is_stored_and_listed_with_its_total()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        var tabs = Ac<AlinanSiparisler>(h);
+        Buton(tabs, "fa-plus");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("a.dxbl-grid-command-new")));
+        Listeden(tabs, "cari", "Kaya İnşaat");
+        Satir(tabs, "Vida", 2);
+        Satir(tabs, "Somun", 4);
+        Bekle(tabs, () => Assert.Equal("48.00", Toplam(tabs, "geneltoplam")));
+
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
+
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("siparis")));
+        var siparis = (JObject)h.Stored("siparis")[0];
+        Assert.Equal(1, (int)siparis["a_cari_id"]);
+        Assert.Equal(2, ((JArray)siparis["satirlar"]!).Count);
+        Buton(tabs, "fa-repeat");
+        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
+        Assert.Contains("48.00", Hucreler(tabs));
     }
 }

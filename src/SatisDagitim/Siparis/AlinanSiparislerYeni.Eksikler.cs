@@ -27,6 +27,24 @@ namespace Client.Pages.SatisDagitim.Siparis
         protected Client.Pages.SatisDagitim.Teklifler.RevizyonDialog RevizyonDialog;
         protected SiparisStokYeterlilik SiparisStokYeterlilik;
 
+        public async Task ClearPopupSelectedFunctions()
+        {
+            PageSelectBox_PopupSelectFunctions.Clear();
+        }
+
+        /// <summary>
+        /// The row picked in a popup list goes to the pickers that opened it (the account and line
+        /// pickers), as on the order list.
+        /// </summary>
+        public async Task OnPopupItemSelected<TData>(TData data)
+        {
+            foreach (var func in PageSelectBox_PopupSelectFunctions.ToList())
+            {
+                await func(data);
+            }
+            PageSelectBox_PopupSelectFunctions.Clear();
+        }
+
         private bool _belgeOnay = false;
         protected bool _belgeKullanimda = false;
         protected bool BelgeKapat { get; set; } = false;

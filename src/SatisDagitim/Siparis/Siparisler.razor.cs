@@ -425,7 +425,7 @@ namespace Client.Pages.SatisDagitim.Siparis
         {
             row.StokId = stok.id;
             row.StokAdi = stok.adi;
-            row.StokAdi = stok.kod;
+            row.SKod = stok.kod;
             row.BrmFiy = stok.a_sfiyat.GetValueOrDefault();
             row.SatirAciklama = stok.a_aadi;
             row.SatirBirim = stok.a_birim;
