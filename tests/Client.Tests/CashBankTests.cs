@@ -112,6 +112,32 @@ public class CashBankTests
     }
 
     [Fact]
+    public async Task J23_cheque_slip_of_an_account_is_saved_with_its_cheque_and_refused_without_one()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<CekSenetBordrolari>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CekSenetBordroKayit>(("tur", 1), ("cari", 5)));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#bordro-kod")));
+
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("bordroyaenazbirceksenetekleyiniz")));
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup [title='tooltip_finans_cari_ceksenetkart_serinosu'] input")));
+        Alan(tabs, "tooltip_finans_cari_ceksenetkart_portfono").Change("PF-010");
+        Alan(tabs, "tooltip_finans_cari_ceksenetkart_serinosu").Change("B200");
+        Alan(tabs, "tooltip_finans_cari_ceksenetkart_verginumarasi").Change("1234567890");
+        Alan(tabs, "tooltip_finans_cari_ceksenetkart_vadetarihi").Change(DateTime.Today.AddDays(30).ToString("yyyy-MM-dd"));
+        Alan(tabs, "tooltip_finans_cari_ceksenetkart_tltutari").Change(750.0);
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "B200"));
+
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ceksenet/bordro"), b => (int)b["cari_id"] == 5 && (double)b["tutar"] == 750.0
+            && (string)b["kartlar"][0]["seri_numarasi"] == "B200"));
+    }
+
+    [Fact]
     public async Task J18_fiscal_register_card_saves_a_register_and_refuses_one_without_name()
     {
         await using var h = await Harness.Start();
