@@ -20,8 +20,8 @@ using Microsoft.Extensions.Localization;
 namespace Client.Pages.Stok
 {
     /// <summary>
-    /// Stok kartları listesi. FromPopup ile açıldığında çift tıklanan satırı (birden çok satır
-    /// seçiliyse seçili satırları) açan sayfaya gönderir, stok kartını açmaz.
+    /// Stok kartları listesi. Çift tıklanan satırın stok kartını açar; FromPopup ile açıldığında
+    /// ise satırı (birden çok satır seçiliyse seçili satırları) açan sayfaya gönderir.
     /// </summary>
     public partial class StokAra : ComponentBase, ITabLayoutPage, IDisposable
     {
@@ -123,6 +123,20 @@ namespace Client.Pages.Stok
             {
                 LoadGridData();
             }, "fas fa-arrows-rotate", true);
+            if (FromPopup) return;
+            GridHelper.AddCustomItem(e, Localizer["duzenle"], async () =>
+            {
+                if (grid?.GetDataItem(e.VisibleIndex) is StokModel row)
+                    await SelectItem(row);
+            }, "fas fa-edit", true, false, "Stok.Stok.Tanimlari.Duzenle", permissionManager);
+            GridHelper.AddCustomItem(e, Localizer["kopyala"], async () =>
+            {
+                await Kopyala();
+            }, "fas fa-copy", true, false, "Stok.Stok.Tanimlari.Ekle", permissionManager);
+            GridHelper.AddCustomItem(e, Localizer["stokanalizdetay"], async () =>
+            {
+                await Analiz();
+            }, "fas fa-chart-line", true);
             GridHelper.AddCustomItem(e, Localizer["sil"], async () =>
             {
                 await ClickedDeleteButton();
@@ -144,7 +158,49 @@ namespace Client.Pages.Stok
             else
             {
                 if (!permissionManager.HasPermission("Stok.Stok.Tanimlari.Duzenle")) return;
+                await SelectItem(model);
             }
+        }
+
+        protected virtual async Task SelectItem(StokModel? model)
+        {
+            if (model == null) return;
+            var layout = TabPageManager.GetTabLayout();
+            if (layout != null)
+                await layout.OpenPage<StokKart.Stok>(("id", model.id));
+        }
+
+        protected async Task YeniKayit()
+        {
+            var layout = TabPageManager.GetTabLayout();
+            if (layout != null)
+                await layout.OpenPage<StokKart.Stok>();
+        }
+
+        /// <summary>
+        /// Seçili stok kartını kopyalama sayfasında açar; kayıt yeni stok kartı olarak eklenir.
+        /// </summary>
+        protected async Task Kopyala()
+        {
+            var layout = TabPageManager.GetTabLayout();
+            if (layout == null) return;
+            if (grid?.SelectedDataItem is StokModel model)
+                await layout.OpenPage<Stok_Kopyala>(("id", model.id));
+            else
+                Toast?.ShowError(Localizer["kopyalamakicinsatirseciniz"]);
+        }
+
+        /// <summary>
+        /// Seçili stok kartının analiz sayfasını açar.
+        /// </summary>
+        protected async Task Analiz()
+        {
+            var layout = TabPageManager.GetTabLayout();
+            if (layout == null) return;
+            if (grid?.SelectedDataItem is StokModel model)
+                await layout.OpenPage<StokKart.StokAnaliz>(("id", model.id));
+            else
+                Toast?.ShowError(Localizer["satirseciniz"]);
         }
 
         protected async Task SeciliSatirlariGonder()

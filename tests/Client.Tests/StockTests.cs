@@ -39,7 +39,7 @@ public class StockTests
         // Stock cards as the stand-in stores them (the card screen comes with the shared pieces).
         File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray
         {
-            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 2.5, ["a_sfiyat"] = 4.0, ["a_tur"] = "1" },
+            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 2.5, ["a_sfiyat"] = 4.0, ["a_tur"] = "1", ["a_sakdvor"] = 20, ["a_alkdvor"] = 20 },
             new JObject { ["id"] = 2, ["kod"] = "STK002", ["adi"] = "Somun", ["a_birim"] = "ADET", ["a_afiyat"] = 1.0, ["a_sfiyat"] = 2.0, ["a_tur"] = "1" }
         }.ToString());
     }
@@ -48,14 +48,14 @@ public class StockTests
     private static void DepoSec(IRenderedComponent<TabPageLayout> tabs, int sira, string depo)
     {
         tabs.FindAll("button[title='Seç']")[sira].Click();
-        tabs.WaitForAssertion(() => Assert.Contains(depo, Hucreler(tabs)));
+        tabs.WaitForAssertion(() => Assert.Contains(depo, Hucreler(tabs, ".tab-page-popup ")));
         SonHucre(tabs, depo).DoubleClick();
     }
 
     private static void StokSec(IRenderedComponent<TabPageLayout> tabs, string stok)
     {
         tabs.FindAll("#stokislem-satirlar button[title='Seç'], #depotransfer-satirlar button[title='Seç']").Last().Click();
-        tabs.WaitForAssertion(() => Assert.Contains(stok, Hucreler(tabs)));
+        tabs.WaitForAssertion(() => Assert.Contains(stok, Hucreler(tabs, ".tab-page-popup ")));
         SonHucre(tabs, stok).DoubleClick();
     }
 
@@ -63,8 +63,9 @@ public class StockTests
     private static string Uyarilar(IRenderedComponent<TabPageLayout> tabs)
         => string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent));
 
-    private static List<string> Hucreler(IRenderedComponent<TabPageLayout> tabs)
-        => tabs.FindAll("tr.dxbl-grid-data-row td").Select(td => td.TextContent.Trim()).ToList();
+    /// <summary>The grid cells of the screens (with ".tab-page-popup ", of the picker's popup only).</summary>
+    private static List<string> Hucreler(IRenderedComponent<TabPageLayout> tabs, string yer = "")
+        => tabs.FindAll(yer + "tr.dxbl-grid-data-row td").Select(td => td.TextContent.Trim()).ToList();
 
     /// <summary>The cell in the screen opened last (the picker's popup list comes after the tabs).</summary>
     private static IElement SonHucre(IRenderedComponent<TabPageLayout> tabs, string metin)
@@ -87,7 +88,7 @@ public class StockTests
         }.ToString());
 
     [Fact]
-    public async Task Stock_card_with_a_unit_and_a_price_is_stored_and_shown_in_the_list()
+    public async Task J40_Stock_card_with_a_unit_and_a_price_is_stored_and_shown_in_the_list()
     {
         await using var h = await Harness.Start();
         Birimler(h);
@@ -116,7 +117,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Stock_card_without_code_is_not_saved()
+    public async Task J40_Stock_card_without_code_is_not_saved()
     {
         await using var h = await Harness.Start();
         Birimler(h);
@@ -153,16 +154,16 @@ public class StockTests
     }
 
     [Fact]
-    public Task Service_card_is_stored_as_a_service_and_listed() => KartKaydedilirVeListelenir<Hizmet, HizmetAra>("kod", "Montaj", "5");
+    public Task J41_Service_card_is_stored_as_a_service_and_listed() => KartKaydedilirVeListelenir<Hizmet, HizmetAra>("kod", "Montaj", "5");
 
     [Fact]
-    public Task Expense_card_is_stored_as_an_expense_and_listed() => KartKaydedilirVeListelenir<Masraf, MasrafAra>("kodu", "Kargo", "7");
+    public Task J42_Expense_card_is_stored_as_an_expense_and_listed() => KartKaydedilirVeListelenir<Masraf, MasrafAra>("kodu", "Kargo", "7");
 
     [Fact]
-    public Task Subscription_card_is_stored_as_a_subscription_and_listed() => KartKaydedilirVeListelenir<AbonelikTanimi, AbonelikTanimlari>("kod", "Bakım Aboneliği", "12");
+    public Task J43_Subscription_card_is_stored_as_a_subscription_and_listed() => KartKaydedilirVeListelenir<AbonelikTanimi, AbonelikTanimlari>("kod", "Bakım Aboneliği", "12");
 
     [Fact]
-    public async Task Stock_group_is_added_under_its_upper_groups()
+    public async Task J44_Stock_group_is_added_under_its_upper_groups()
     {
         await using var h = await Harness.Start();
         void Yaz(string tablo, JObject kayit) => File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), new JArray { kayit }.ToString());
@@ -199,7 +200,7 @@ public class StockTests
         }.ToString());
 
     [Fact]
-    public async Task Stock_issue_list_shows_only_the_issue_slips()
+    public async Task J49_Stock_issue_list_shows_only_the_issue_slips()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -211,7 +212,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Stock_in_and_out_list_shows_both_kinds_of_slips()
+    public async Task J50_Stock_in_and_out_list_shows_both_kinds_of_slips()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -222,7 +223,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Stock_receipt_list_shows_the_slips_and_opens_a_new_receipt()
+    public async Task J48_Stock_receipt_list_shows_the_slips_and_opens_a_new_receipt()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -239,7 +240,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Warehouse_transfer_list_shows_the_slips_and_opens_a_new_transfer()
+    public async Task J51_Warehouse_transfer_list_shows_the_slips_and_opens_a_new_transfer()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -257,7 +258,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Unit_is_added_and_an_empty_name_is_refused()
+    public async Task J45_Unit_is_added_and_an_empty_name_is_refused()
     {
         await using var h = await Harness.Start();
         Birimler(h);
@@ -277,7 +278,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Quick_price_change_writes_the_new_price_to_the_card()
+    public async Task J47_Quick_price_change_writes_the_new_price_to_the_card()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -326,7 +327,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Stock_list_shows_the_cards_and_keeps_one_when_delete_is_answered_no()
+    public async Task J40_Stock_list_shows_the_cards_and_keeps_one_when_delete_is_answered_no()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -342,7 +343,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Stock_receipt_is_stored_with_its_warehouse_and_lines()
+    public async Task J48_Stock_receipt_is_stored_with_its_warehouse_and_lines()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -368,7 +369,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Stock_slip_without_warehouse_or_lines_is_refused()
+    public async Task J49_Stock_slip_without_warehouse_or_lines_is_refused()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -386,7 +387,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Warehouse_transfer_is_stored_and_refuses_the_same_warehouse_on_both_sides()
+    public async Task J51_Warehouse_transfer_is_stored_and_refuses_the_same_warehouse_on_both_sides()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -416,5 +417,47 @@ public class StockTests
         Assert.Equal(1, (int)fis["cikis_depo_id"]);
         Assert.Equal(2, (int)fis["giris_depo_id"]);
         Assert.Equal(3, (double)fis["detaylar"]![0]!["miktar"]!);
+    }
+
+    [Fact]
+    public async Task J40_Stock_card_copy_from_the_list_is_stored_as_a_new_card()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        StokKartlari(h);
+        var tabs = Ac<StokAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("STK001", Hucreler(tabs)));
+
+        Hucre(tabs, "STK001").Click();
+        Buton(tabs, "fa-copy").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Vida", Girdi(tabs, "adi").GetAttribute("value")));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.True(3 == h.Stored("stok").Count, Uyarilar(tabs)));
+        var kopya = (JObject)h.Stored("stok").Last();
+        Assert.Equal(3, (int)kopya["id"]);
+        Assert.Equal("Vida", (string)kopya["adi"]);
+        Assert.Equal("ADET", (string)kopya["a_birim"]);
+        Assert.Equal(4.0, (double)kopya["a_sfiyat"]);
+        Assert.Equal("STK001", (string)h.Stored("stok").First(s => (int)s["id"] == 1)["kod"]);
+        tabs.WaitForAssertion(() => Assert.Equal(2, Hucreler(tabs).Count(c => c == "Vida")));
+    }
+
+    [Fact]
+    public async Task J40_Stock_list_opens_the_card_and_the_analysis_of_a_row()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        StokKartlari(h);
+        var tabs = Ac<StokAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("STK002", Hucreler(tabs)));
+
+        Hucre(tabs, "STK002").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("Somun", Girdi(tabs, "adi").GetAttribute("value")));
+
+        Sekme(tabs, "stoklistesi");
+        Hucre(tabs, "STK002").Click();
+        Buton(tabs, "fa-chart-line").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(" Depo (+)", tabs.Markup));
     }
 }

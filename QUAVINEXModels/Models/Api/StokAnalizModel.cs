@@ -214,9 +214,9 @@ public class StokAnalizModel
         public double? tutar { get; set; }
     }
     public List<StokAnalizModel.BarkodModel> barkod_listesi { get; set; }
-    public string depo_arti_miktar { get; set; }
+    public int depo_arti_miktar { get; set; }
     public List<StokAnalizModel.DepoDurumu> depo_bazli_envanter { get; set; }
-    public string depo_eksi_miktar { get; set; }
+    public int depo_eksi_miktar { get; set; }
     public List<StokDevirliHareketModel> devirli_hareket { get; set; }
     public List<StokAnalizModel.FaturaHareket> fatura_hareket { get; set; }
     public string fiyat_analizi { get; set; }

@@ -470,9 +470,11 @@ namespace Client.Pages.Stok.StokKart
         protected virtual async Task ClickedSaveButton(bool Kopyala = false)
         {
 
-            // The presence of an id decides between update and insert. The request is rebuilt from
-            // the current state on every click.
-            var id = PageParameters.FirstOrDefault(p => p.Key == "id").Value?.ToString();
+            // The presence of an id decides between update and insert; a copy is always inserted,
+            // without the id of the card it was loaded from. The request is rebuilt from the
+            // current state on every click.
+            if (Kopyala) StokData.id = 0;
+            var id = Kopyala ? null : PageParameters.FirstOrDefault(p => p.Key == "id").Value?.ToString();
             StokInsertModel.stok = StokData;
             StokInsertModel.resim = Stok_Resim;
             StokInsertModel.birim_listesi = Stok_Birim;
