@@ -10,6 +10,7 @@ using Client.Pages.Stok.HizmetKart;
 using Client.Pages.Stok.MasrafKart;
 using Client.Pages.Stok.StokKart;
 using Client.Pages.Stok.StokGirisIslemleriKayit;
+using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -459,5 +460,54 @@ public class StockTests
         Hucre(tabs, "STK002").Click();
         Buton(tabs, "fa-chart-line").Click();
         tabs.WaitForAssertion(() => Assert.Contains(" Depo (+)", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J52_Inventory_between_two_dates_shows_the_quantities_of_the_slips_in_the_range()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var bugun = DateTime.Today.ToString("yyyy-MM-dd");
+        File.WriteAllText(Path.Combine(h.DataFolder, "stokislem.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["belge_no"] = "GF-1", ["tarih"] = bugun,
+                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 10 }, new JObject { ["stok_id"] = 2, ["miktar"] = 4 } } },
+            new JObject { ["id"] = 2, ["tur"] = 1, ["depo_id"] = 1, ["belge_no"] = "CF-1", ["tarih"] = bugun,
+                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 3 } } },
+            new JObject { ["id"] = 3, ["tur"] = 6, ["depo_id"] = 1, ["belge_no"] = "GF-0", ["tarih"] = "2020-01-15",
+                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 2, ["miktar"] = 100 } } }
+        }.ToString());
+        var tabs = Ac<Client.Pages.Stok.Raporlar.StokEnvanterIkiTarihArasi>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
+
+        Girdi(tabs, "baslangictarihi").Change(DateTime.Today.AddDays(-7).ToString("yyyy-MM-dd"));
+        Girdi(tabs, "bitistarihi").Change(bugun);
+        Girdi(tabs, "ciktitipi").Change("2");
+        Buton(tabs, "fa-print").Click();
+
+        // The Excel output goes to the browser as a download; its rows are the report's rows.
+        tabs.WaitForAssertion(() => Assert.Contains(h.Ctx.JSInterop.Invocations, i => i.Identifier == "downloadFileFromBytes"));
+        var dosya = h.Ctx.JSInterop.Invocations.Last(i => i.Identifier == "downloadFileFromBytes").Arguments[1] as string;
+        using var kitap = new ClosedXML.Excel.XLWorkbook(new MemoryStream(Convert.FromBase64String(dosya!)));
+        var satirlar = kitap.Worksheet(1).RowsUsed().Select(r => string.Join("|", r.Cells().Select(c => c.GetString()))).ToList();
+        Assert.Contains(satirlar, r => r.Contains("Vida") && r.Contains("|7|"));
+        Assert.Contains(satirlar, r => r.Contains("Somun") && r.Contains("|4|"));
+        Assert.DoesNotContain(satirlar, r => r.Contains("104"));
+    }
+
+    [Fact]
+    public async Task J52_Inventory_refuses_an_end_date_before_the_start()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Client.Pages.Stok.Raporlar.StokEnvanterIkiTarihArasi>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
+
+        Girdi(tabs, "baslangictarihi").Change(DateTime.Today.ToString("yyyy-MM-dd"));
+        Girdi(tabs, "bitistarihi").Change(DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
+        Girdi(tabs, "ciktitipi").Change("2");
+        Buton(tabs, "fa-print").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("bitistarihibaslangictarihindenonceolamaz", Uyarilar(tabs)));
+        Assert.DoesNotContain(h.Ctx.JSInterop.Invocations, i => i.Identifier == "downloadFileFromBytes");
     }
 }
