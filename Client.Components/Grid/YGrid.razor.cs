@@ -275,7 +275,15 @@ namespace Client.Components.Grid
         // Sayfa seçim sütunu: hücrede liste sayfasını açan seçim kutusu; seçilen kaydın kimliği ValueField'a, metni sütun alanına yazılır.
         private void SeciciCiz(RenderTreeBuilder builder, GridColumnConfig kolon, object model)
         {
-            var tur = typeof(QuavinexPageSelectBox<,>).MakeGenericType(kolon.ModelType, kolon.PageType);
+            // Açılır listesi olan sütun (ModernPageSelectBoxDevExtremeDataSource) modern kutuyla çizilir: liste veri kaynağından, Seç düğmesi sayfayı açar.
+            var kaynakTuru = kolon.SelectBoxDataSource?.GetType();
+            while (kaynakTuru != null && !(kaynakTuru.IsGenericType && kaynakTuru.GetGenericTypeDefinition() == typeof(BymSelectBoxGridDataSource<,,>)))
+                kaynakTuru = kaynakTuru.BaseType;
+            var tur = kaynakTuru != null
+                ? typeof(Client.Components.InputGroups.QUAVINEXModernPageSelectBoxInput_1<,,>).MakeGenericType(kolon.ModelType, kaynakTuru.GetGenericArguments()[1], kolon.PageType)
+                : kolon.SelectBoxDataSource != null
+                    ? typeof(Client.Components.InputGroups.QUAVINEXModernPageSelectBoxInput<,>).MakeGenericType(kolon.ModelType, kolon.PageType)
+                    : typeof(QuavinexPageSelectBox<,>).MakeGenericType(kolon.ModelType, kolon.PageType);
             var degerAlani = kolon.ValueFieldName ?? kolon.FieldName;
             var mevcut = GridColumnConfig.ReadField(model, degerAlani);
             int? id = mevcut == null ? null : int.TryParse(mevcut.ToString(), out var sayi) ? sayi : null;
@@ -304,6 +312,11 @@ namespace Client.Components.Grid
             }));
             if (kolon.MultipleSelectedAction != null)
                 builder.AddComponentParameter(8, "MultipleSelected", Delegate.CreateDelegate(typeof(Action<>).MakeGenericType(typeof(List<>).MakeGenericType(kolon.ModelType)), new CokluSecim(model, kolon), typeof(CokluSecim).GetMethod(nameof(CokluSecim.Secildi)).MakeGenericMethod(kolon.ModelType)));
+            if (kolon.SelectBoxDataSource != null)
+            {
+                builder.AddComponentParameter(9, "DevExtremeDataSource", kolon.SelectBoxDataSource);
+                builder.AddComponentParameter(10, "GridColumns", kolon.SelectBoxGridColumns);
+            }
             builder.CloseComponent();
         }
 

@@ -25,6 +25,18 @@ public class AccountsTests
         return h.Open<T>();
     }
 
+    // The program's frame (MainLayout) joins the select boxes to their endpoints; a screen whose lists
+    // read accounts through them opens in the frame's tab layout, as the menu does.
+    private static async Task<IRenderedComponent<TabPageLayout>> CerceveIleAc<T>(Harness h)
+    {
+        h.Login();
+        var cerceve = h.Ctx.Render<Client.Shared.MainLayout>();
+        cerceve.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = cerceve.FindComponent<TabPageLayout>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123)));
+        return tabs;
+    }
+
     private static void Cariler(Harness h, params (int id, string kod, string adi)[] cariler)
     {
         var a = new JArray();
@@ -172,19 +184,46 @@ public class AccountsTests
         tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "cariseciniz")));
     }
 
+    private static void SatirCari(IRenderedComponent<TabPageLayout> tabs, string adi)
+    {
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-row button[title='Liste']")));
+        tabs.Find(".dxbl-grid-edit-row button[title='Liste']").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-grid-edit-row .dropdown-menu td"), c => c.TextContent.Trim() == adi));
+        tabs.FindAll(".dxbl-grid-edit-row .dropdown-menu td").First(c => c.TextContent.Trim() == adi).Click();
+    }
+
     [Fact]
-    public async Task J10_to_J13_screens_open_from_the_menu()
+    public async Task J10_transfer_voucher_moves_an_amount_between_two_accounts()
     {
         await using var h = await Harness.Start();
-        Cariler(h, (1, "C1", "Alfa Ltd"));
-        var tabs = Ac<CariVirmanIslemleri>(h);
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<TopluIslemFisi>(("LEFTMENUCLICK", 123)));
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CariHesapHizliBilgiDegisikligi>(("LEFTMENUCLICK", 123)));
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CariHesapBirlestirme>(("LEFTMENUCLICK", 123)));
+        Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
+        var tabs = await CerceveIleAc<CariVirmanIslemleri>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-menu-item"), m => m.TextContent.Trim() == "carivirmanfisi"));
+        tabs.FindAll(".dxbl-menu-item").First(m => m.TextContent.Trim() == "carivirmanfisi").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-command-new")));
 
-        tabs.WaitForAssertion(() => Assert.Equal(
-            new[] { "carivirmanislemleri", "topluislemfisi", "carihesaphizlibilgidegisikligi", "carihesapbirlestirme" },
-            tabs.FindAll(".tab-page-title").Select(t => t.TextContent.Trim()).ToArray()));
+        foreach (var (adi, alan) in new[] { ("Alfa Ltd", "borc"), ("Beta AŞ", "alacak") })
+        {
+            tabs.Find(".dxbl-grid-command-new").Click();
+            SatirCari(tabs, adi);
+            tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-grid-edit-row input"), i => i.GetAttribute("value")?.Contains(adi) == true));
+            var tutarlar = tabs.FindAll(".dxbl-grid-edit-row input[type=number]");
+            tutarlar[alan == "borc" ? 0 : 1].Change("250");
+            tabs.FindAll(".dxbl-grid-edit-row a").First(a => a.TextContent.Trim() == "Kaydet").Click();
+            tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".dxbl-grid-edit-row")));
+        }
+        tabs.WaitForAssertion(() => Assert.Equal("250", Girdi(tabs, "borc").GetAttribute("value")));
+        Assert.Equal("250", Girdi(tabs, "alacak").GetAttribute("value"));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("carihesap_virman")));
+        var detay = h.Stored("carihesap_virman")[0]["detay"]!;
+        Assert.Contains(detay, d => (int?)d["kod"] == 1 && (double?)d["borc"] == 250);
+        Assert.Contains(detay, d => (int?)d["kod"] == 2 && (double?)d["alacak"] == 250);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-title"), t => t.TextContent.Trim() == "carivirmanislemleri"));
+        Buton(tabs, "fa-repeat").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("000001")));
     }
 
     [Fact]
