@@ -11,6 +11,7 @@ public class Sunucu
     public const string MenuFavori = "menu_favori";
     public const string Ceviriler = "ceviriler";
     public const string IstekLoglari = "istek_loglari";
+    public const string TopluIslemFisleri = "cari/topluislemfisi";
 
     private readonly Store store;
     private readonly RouteTable rotalar;
@@ -137,6 +138,9 @@ public class Sunucu
                 return ozel.CariListesi(r);
             case "carihesap" when a == "pagerlist":
                 return ozel.CariIslemListesi(r);
+            case "cari" when a == "caritopluıslemfisilist":
+                // The bulk transaction slips are their own table, not the accounts.
+                return Cevap.Tamam(r, kayitlar.Listele(r, TopluIslemFisleri, null));
             case "cari" when a == "hareketler":
                 return ozel.CariHareketListesi(r);
             case "ebanka" when a == "entegrasyon":

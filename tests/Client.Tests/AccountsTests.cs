@@ -227,6 +227,30 @@ public class AccountsTests
     }
 
     [Fact]
+    public async Task J11_bulk_slips_of_the_chosen_dates_are_listed_and_none_is_said()
+    {
+        await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "cari_topluislemfisi.json"), new JArray(
+            new JObject { ["a_id"] = 1, ["KOD"] = "TF1", ["ACK"] = "Ay sonu", ["TAR"] = DateTime.Today.ToString("yyyy-MM-dd"), ["BTUT"] = 500, ["ATUT"] = 500 },
+            new JObject { ["a_id"] = 2, ["KOD"] = "TF0", ["ACK"] = "Eski", ["TAR"] = DateTime.Today.AddDays(-40).ToString("yyyy-MM-dd") }).ToString());
+        var tabs = Ac<TopluIslemFisi>(h);
+
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "TF1"));
+        Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "TF0");
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ay sonu");
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "TF1").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".tab-page-title").Count));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<TopluIslemFisi>(("LEFTMENUCLICK", 123)));
+        foreach (var tarih in tabs.FindAll("input[type=date]").Take(2).ToList())
+            tarih.Change(DateTime.Today.AddDays(-400).ToString("yyyy-MM-dd"));
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click();
+        tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "gosterileceksatiryok")));
+    }
+
+    [Fact]
     public async Task J6_copy_of_an_account_is_saved_as_a_new_account()
     {
         await using var h = await Harness.Start();
