@@ -251,6 +251,25 @@ public class AccountsTests
     }
 
     [Fact]
+    public async Task J12_quick_change_lists_the_accounts_and_marks_the_changed_row()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
+        var tabs = Ac<CariHesapHizliBilgiDegisikligi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Beta AŞ"));
+
+        tabs.FindAll("td span span").First(c => c.TextContent.Trim() == "Alfa Ltd").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-row input")));
+        tabs.FindAll(".dxbl-grid-edit-row td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Alfa Ltd", tabs.Find(".dxbl-grid-edit-row input").GetAttribute("value")));
+        tabs.Find(".dxbl-grid-edit-row input").Change("Alfa Holding");
+        tabs.FindAll("td span span").First(c => c.TextContent.Trim() == "Beta AŞ").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Holding") && r.GetAttribute("style")?.Contains("background-color: red") == true));
+        Assert.DoesNotContain(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Ltd"));
+    }
+
+    [Fact]
     public async Task J6_copy_of_an_account_is_saved_as_a_new_account()
     {
         await using var h = await Harness.Start();

@@ -493,6 +493,9 @@ namespace Client.Pages.FinansYonetimi.Cari
 
                 builder.CloseElement();
             };
+
+            // The row menu's refresh needs rows to open on, so the accounts are listed when the page opens.
+            await LoadGridData();
         }
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
