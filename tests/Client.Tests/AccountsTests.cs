@@ -270,6 +270,22 @@ public class AccountsTests
     }
 
     [Fact]
+    public async Task J13_merge_screen_shows_source_and_target_account_and_closes()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<CariHesapBirlestirme>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains("kaynakcari", tabs.Markup));
+        Assert.Contains("hedefcari", tabs.Markup);
+        Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cariadi");
+        Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "carikodu");
+        Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "aktar");
+
+        Buton(tabs, "fa-times").Click();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-title")));
+    }
+
+    [Fact]
     public async Task J6_copy_of_an_account_is_saved_as_a_new_account()
     {
         await using var h = await Harness.Start();
