@@ -33,7 +33,7 @@ public class CrmTests
         => File.WriteAllText(Path.Combine(h.DataFolder, tablo.Replace('/', '_') + ".json"), kayitlar.ToString());
 
     [Fact]
-    public async Task Customer_list_shows_the_accounts_and_opens_the_card()
+    public async Task J71_customer_list_shows_the_accounts_and_opens_the_card()
     {
         await using var h = await Harness.Start();
         Yaz(h, "cari", new JArray { new JObject { ["id"] = 5, ["kod"] = "M001", ["adi"] = "Deniz Lojistik", ["a_caritur"] = 1 } });
@@ -42,7 +42,7 @@ public class CrmTests
     }
 
     [Fact]
-    public async Task Activity_without_a_subject_is_refused_and_with_one_is_stored()
+    public async Task J73_activity_without_a_subject_is_refused_and_with_one_is_stored()
     {
         await using var h = await Harness.Start();
         var tabs = Ac<AktiviteKart>(h);
@@ -60,14 +60,63 @@ public class CrmTests
     }
 
     [Fact]
-    public async Task Opportunity_moved_to_the_next_stage_is_stored_there()
+    public async Task J73_activity_is_saved_with_its_notes_and_its_customer()
     {
         await using var h = await Harness.Start();
-        Yaz(h, "crm/firsatasama", new JArray
-        {
-            new JObject { ["id"] = 1, ["adi"] = "Yeni", ["sira"] = 1, ["tur"] = 1, ["renk"] = "#1b84ff" },
-            new JObject { ["id"] = 2, ["adi"] = "Görüşme", ["sira"] = 2, ["tur"] = 1, ["renk"] = "#17c653" }
-        });
+        Yaz(h, "cari", new JArray { new JObject { ["id"] = 5, ["kod"] = "M001", ["adi"] = "Deniz Lojistik", ["a_caritur"] = 1 } });
+        var tabs = Ac<AktiviteKart>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Kaydet']")));
+        Girdi(tabs, "baslik").Change("Yıllık bakım görüşmesi");
+
+        tabs.FindAll("a.nav-link").First(a => a.TextContent.Trim() == "Notlar").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "aktivitenotu"));
+        Girdi(tabs, "aktivitenotu").Change("Fiyat listesi istendi");
+
+        tabs.FindAll("a.nav-link").First(a => a.TextContent.Trim() == "İlişkiler").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "musteri"));
+        tabs.FindAll("label").Last(l => l.TextContent.Trim() == "musteri").ParentElement!.QuerySelector("button[title='Seç']")!.Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Deniz Lojistik"));
+        tabs.FindAll("td").Last(c => c.TextContent.Trim() == "Deniz Lojistik").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains("Deniz Lojistik", Girdi(tabs, "musteri").GetAttribute("value") ?? ""));
+
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("crm/aktivite"), a => (string)a["baslik"] == "Yıllık bakım görüşmesi"));
+        var kayit = (JObject)h.Stored("crm/aktivite").First();
+        Assert.Equal("Fiyat listesi istendi", (string?)kayit["notlar"]);
+        Assert.Equal(5, (int?)kayit["cari_id"]);
+    }
+
+    private static void Asamalar(Harness h) => Yaz(h, "crm/firsatasama", new JArray
+    {
+        new JObject { ["id"] = 1, ["adi"] = "Yeni", ["sira"] = 1, ["tur"] = 1, ["renk"] = "#1b84ff" },
+        new JObject { ["id"] = 2, ["adi"] = "Görüşme", ["sira"] = 2, ["tur"] = 1, ["renk"] = "#17c653" }
+    });
+
+    [Fact]
+    public async Task J72_quick_add_stores_an_opportunity_in_the_stage_of_its_column()
+    {
+        await using var h = await Harness.Start();
+        Asamalar(h);
+        var tabs = Ac<FirsatHavuzu>(h);
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("button[title='Bu kolona fırsat ekle']").Count));
+
+        tabs.FindAll("button[title='Bu kolona fırsat ekle']")[1].Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".fh-quickadd input[placeholder='Başlık']")));
+        Assert.True(tabs.Find(".fh-quickadd-save").HasAttribute("disabled"));
+        tabs.Find(".fh-quickadd input[placeholder='Başlık']").Change("Depo otomasyonu");
+        tabs.Find(".fh-quickadd input[placeholder='Tutar']").Change("2500");
+        tabs.Find(".fh-quickadd-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("crm/firsat"), f => (string)f["baslik"] == "Depo otomasyonu" && (int?)f["asama_id"] == 2 && (double?)f["tahmini_deger"] == 2500));
+        tabs.WaitForAssertion(() => Assert.Contains("Depo otomasyonu", tabs.Markup));
+        Assert.Empty(tabs.FindAll(".fh-quickadd"));
+    }
+
+    [Fact]
+    public async Task J72_opportunity_moved_to_the_next_stage_is_stored_there()
+    {
+        await using var h = await Harness.Start();
+        Asamalar(h);
         Yaz(h, "crm/firsat", new JArray
         {
             new JObject { ["id"] = 7, ["baslik"] = "ERP projesi", ["musteri_adi"] = "ACME", ["asama_id"] = 1, ["sira"] = 0, ["tahmini_deger"] = 1000 }
@@ -83,7 +132,7 @@ public class CrmTests
     }
 
     [Fact]
-    public async Task Stage_is_defined_and_an_empty_name_is_refused()
+    public async Task J75_stage_is_defined_and_an_empty_name_is_refused()
     {
         await using var h = await Harness.Start();
         var tabs = Ac<FirsatAsamaTanimlari>(h);
@@ -102,17 +151,24 @@ public class CrmTests
     }
 
     [Fact]
-    public async Task Contacts_and_activity_definitions_open_with_their_records()
+    public async Task J74_contacts_list_shows_the_stored_contacts()
     {
         await using var h = await Harness.Start();
         Yaz(h, "crm/muhatap", new JArray { new JObject { ["id"] = 1, ["adi"] = "Ayşe", ["soyadi"] = "Kaya" } });
+
+        var tabs = Ac<MuhatapTanimlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Ayşe", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J75_activity_definitions_open_with_their_records()
+    {
+        await using var h = await Harness.Start();
         Yaz(h, "crm/aktivitetur", new JArray { new JObject { ["id"] = 1, ["kod"] = "ARA", ["adi"] = "Telefon" } });
         Yaz(h, "crm/aktivitedurum", new JArray { new JObject { ["id"] = 1, ["kod"] = "PLN", ["adi"] = "Planlı" } });
         Yaz(h, "crm/aktivitekay", new JArray { new JObject { ["id"] = 1, ["kod"] = "WEB", ["adi"] = "Web formu" } });
 
-        var tabs = Ac<MuhatapTanimlari>(h);
-        tabs.WaitForAssertion(() => Assert.Contains("Ayşe", tabs.Markup));
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<AktiviteTipiTanimlari>());
+        var tabs = Ac<AktiviteTipiTanimlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Telefon", tabs.Markup));
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<AktiviteDurumTanimlari>());
         tabs.WaitForAssertion(() => Assert.Contains("Planlı", tabs.Markup));
@@ -121,7 +177,7 @@ public class CrmTests
     }
 
     [Fact]
-    public async Task Quick_add_stores_an_activity_with_its_type()
+    public async Task J73_quick_add_stores_an_activity()
     {
         await using var h = await Harness.Start();
         Yaz(h, "crm/aktivitetur", new JArray { new JObject { ["id"] = 4, ["kod"] = "ZYR", ["adi"] = "Ziyaret" } });

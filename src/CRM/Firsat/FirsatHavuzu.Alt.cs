@@ -60,12 +60,12 @@ namespace Client.Pages.CRM.Firsat
             builder.OpenElement(62, "button");
             builder.AddAttribute(63, "class", "btn btn-sm btn-primary fh-quickadd-save");
             builder.AddAttribute(64, "disabled", !CanSubmitQuickAdd);
-            builder.AddAttribute(65, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ConfirmQuickAdd));
+            builder.AddAttribute(65, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ConfirmQuickAddAsync));
             builder.AddContent(66, QuickEditMode ? "Güncelle" : "Ekle");
             builder.CloseElement();
             builder.OpenElement(67, "button");
             builder.AddAttribute(68, "class", "btn btn-sm btn-light fh-quickadd-detail");
-            builder.AddAttribute(69, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OpenDrawerFromQuickAdd));
+            builder.AddAttribute(69, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OpenDrawerFromQuickAddAsync));
             builder.AddContent(70, "Detay");
             builder.CloseElement();
             builder.OpenElement(71, "button");
