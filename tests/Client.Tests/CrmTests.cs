@@ -23,6 +23,18 @@ public class CrmTests
         return tabs;
     }
 
+    // The program's frame (MainLayout) joins the select boxes to their endpoints (a customer picked
+    // from a list is read by its id); screens that pick that way open in the frame's tab layout.
+    private static async Task<IRenderedComponent<TabPageLayout>> CerceveIleAc<T>(Harness h)
+    {
+        h.Login();
+        var cerceve = h.Ctx.Render<Client.Shared.MainLayout>();
+        cerceve.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = cerceve.FindComponent<TabPageLayout>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123)));
+        return tabs;
+    }
+
     private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string baslik)
         => tabs.FindAll("button").Last(b => b.GetAttribute("title") == baslik);
 
@@ -151,13 +163,29 @@ public class CrmTests
     }
 
     [Fact]
-    public async Task J74_contacts_list_shows_the_stored_contacts()
+    public async Task J74_contact_is_added_for_a_customer_and_one_without_name_is_refused()
     {
         await using var h = await Harness.Start();
+        Yaz(h, "cari", new JArray { new JObject { ["id"] = 5, ["kod"] = "M001", ["adi"] = "Deniz Lojistik", ["a_caritur"] = 1 } });
         Yaz(h, "crm/muhatap", new JArray { new JObject { ["id"] = 1, ["adi"] = "Ayşe", ["soyadi"] = "Kaya" } });
-
-        var tabs = Ac<MuhatapTanimlari>(h);
+        var tabs = await CerceveIleAc<MuhatapTanimlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Ayşe", tabs.Markup));
+
+        Buton(tabs, "ekle").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup label"), l => l.TextContent.Trim() == "soyadi"));
+        tabs.FindAll(".dxbl-popup button").Last(b => b.TextContent.Trim() == "ekle").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("adialanizorunludur")));
+        Assert.Single(h.Stored("crm/muhatap"));
+
+        Girdi(tabs, "adi").Change("Mehmet");
+        Girdi(tabs, "soyadi").Change("Demir");
+        tabs.FindAll(".dxbl-popup label").Last(l => l.TextContent.Trim() == "Cari").ParentElement!.QuerySelector("button[title='Liste']")!.Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup .dropdown-menu td"), c => c.TextContent.Trim() == "Deniz Lojistik"));
+        tabs.FindAll(".dxbl-popup .dropdown-menu td").First(c => c.TextContent.Trim() == "Deniz Lojistik").Click();
+        tabs.FindAll(".dxbl-popup button").Last(b => b.TextContent.Trim() == "ekle").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("crm/muhatap"), m => (string)m["adi"] == "Mehmet" && (int?)m["cari_id"] == 5));
+        tabs.WaitForAssertion(() => Assert.Contains("Demir", tabs.Markup));
     }
 
     [Fact]
