@@ -54,7 +54,8 @@ public class ETicaret
                 foreach (var p in ortak.Properties())
                     if (kayit.Property(p.Name, StringComparison.OrdinalIgnoreCase) == null)
                         kayit[p.Name] = p.Value.DeepClone();
-                var kaynakId = Json.Metin(kayit.Properties().FirstOrDefault(p => p.Name.Equals("id", StringComparison.OrdinalIgnoreCase) || p.Name.Equals("a_id", StringComparison.OrdinalIgnoreCase) || p.Name.EndsWith("id", StringComparison.OrdinalIgnoreCase))?.Value);
+                var kaynakId = Json.Metin((kayit.Property("id", StringComparison.OrdinalIgnoreCase) ?? kayit.Property("a_id", StringComparison.OrdinalIgnoreCase)
+                    ?? kayit.Properties().FirstOrDefault(p => p.Name.EndsWith("id", StringComparison.OrdinalIgnoreCase)))?.Value);
                 foreach (var ad in new[] { "id", "a_id" })
                     kayit.Property(ad, StringComparison.OrdinalIgnoreCase)?.Remove();
                 var yeniId = Kayitlar.YeniId(l, "a_id");

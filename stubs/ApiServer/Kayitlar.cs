@@ -48,6 +48,9 @@ public class Kayitlar
 
     public (string tablo, Islem islem, string ust) Coz(string controller, string eylem, string verb)
     {
+        // A GET whose answer is stored under the route itself (an outside shop's page, pobol/orderslist) reads that record.
+        if (verb == "GET" && !string.IsNullOrEmpty(eylem) && store.Var(controller + "/" + eylem))
+            return (controller + "/" + eylem, Islem.Oku, controller);
         var (tablo, islem, ust) = CozIc(controller, eylem, verb);
         // "X/kart" is the card of X's own records when X has a root (sube/kart, firma/kart, kullanici/kart).
         if (tablo.EndsWith("/kart", StringComparison.OrdinalIgnoreCase) && rotalar.KokVar(tablo[..^5]))

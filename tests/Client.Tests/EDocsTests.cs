@@ -225,7 +225,7 @@ public class EDocsTests
         tabs.WaitForAssertion(() => Assert.Contains("eticaretayarlarieklendi", tabs.Markup));
     }
 
-    [Fact(Skip = "The orders are not listed in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J80_ecommerce_orders_show_the_active_integrations_orders()
     {
         await using var h = await Harness.Start();
@@ -267,7 +267,7 @@ public class EDocsTests
         Assert.DoesNotContain(h.Stored("jetstok/urun"), u => (int)u["stok_id"] == 1);
     }
 
-    [Fact(Skip = "The orders are not listed in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J86_pobol_orders_list_and_transfer_to_invoices()
     {
         await using var h = await Harness.Start();
