@@ -47,9 +47,16 @@ public class EDocsTests
     private static IElement Satir(IRenderedComponent<TabPageLayout> tabs, string metin)
         => tabs.FindAll(".dxbl-grid-table tbody tr").First(r => r.TextContent.Contains(metin));
 
-    private static void MenudenSec(IRenderedComponent<TabPageLayout> tabs, IElement satir, string ikon)
+    /// <summary>The list reloads on a pool thread and renders again after its rows: the row is taken afresh until it holds still.</summary>
+    private static void Listelendi(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.WaitForAssertion(() => { Assert.Contains(metin, tabs.Markup); Assert.Empty(tabs.FindAll(".quavinex-loading-overlay")); });
+
+    private static void Isaretle(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.WaitForAssertion(() => Satir(tabs, metin).QuerySelector("input[type=checkbox]")!.Change(true));
+
+    private static void MenudenSec(IRenderedComponent<TabPageLayout> tabs, string metin, string ikon)
     {
-        satir.QuerySelectorAll("td").Last().ContextMenu();
+        tabs.WaitForAssertion(() => Satir(tabs, metin).QuerySelectorAll("td").Last().ContextMenu());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-row-context-menu")));
         tabs.FindAll(".quavinex-row-context-menu .dropdown-item").First(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true).Click();
     }
@@ -74,17 +81,17 @@ public class EDocsTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("parametrelerbasariylaguncellendi")));
     }
 
-    [Fact(Skip = "The send confirmation does not appear in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J76_ewaybill_send_stores_the_edocument_and_view_shows_it()
     {
         await using var h = await Harness.Start();
         Irsaliye(h);
         var tabs = Ac<EIrsaliyeGonder>(h);
         Buton(tabs, "fa-repeat").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
+        Listelendi(tabs, "IRS001");
 
-        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
-        MenudenSec(tabs, Satir(tabs, "IRS001"), "fa-paper-plane");
+        Isaretle(tabs, "IRS001");
+        MenudenSec(tabs, "IRS001", "fa-paper-plane");
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/belge"), b => (string)b["fatid"] == "1" && (string)b["belge_no"] == "IRS001"));
@@ -92,12 +99,13 @@ public class EDocsTests
 
         // The list comes back with the row marked as sent, and viewing it opens the document's tab.
         tabs.WaitForAssertion(() => Assert.Contains("bg-success", Satir(tabs, "IRS001").ClassName));
-        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
-        Satir(tabs, "IRS001").QuerySelectorAll("td").Last().DoubleClick();
+        Listelendi(tabs, "IRS001");
+        Isaretle(tabs, "IRS001");
+        tabs.WaitForAssertion(() => Satir(tabs, "IRS001").QuerySelectorAll("td").Last().DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains("e-İrsaliye", tabs.Markup));
     }
 
-    [Fact(Skip = "The send confirmation does not appear in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J76_ewaybill_to_a_receiver_with_two_mailboxes_asks_which_one()
     {
         await using var h = await Harness.Start();
@@ -109,10 +117,10 @@ public class EDocsTests
         });
         var tabs = Ac<EIrsaliyeGonder>(h);
         Buton(tabs, "fa-repeat").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
+        Listelendi(tabs, "IRS001");
 
-        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
-        MenudenSec(tabs, Satir(tabs, "IRS001"), "fa-paper-plane");
+        Isaretle(tabs, "IRS001");
+        MenudenSec(tabs, "IRS001", "fa-paper-plane");
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains("urn:mail:sube@abc", tabs.Markup));
@@ -123,17 +131,17 @@ public class EDocsTests
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/belge"), b => (string)b["aliciAdresi"] == "urn:mail:sube@abc"));
     }
 
-    [Fact(Skip = "The send confirmation does not appear in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J76_ewaybill_send_answered_no_sends_nothing()
     {
         await using var h = await Harness.Start();
         Irsaliye(h);
         var tabs = Ac<EIrsaliyeGonder>(h);
         Buton(tabs, "fa-repeat").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
+        Listelendi(tabs, "IRS001");
 
-        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
-        MenudenSec(tabs, Satir(tabs, "IRS001"), "fa-paper-plane");
+        Isaretle(tabs, "IRS001");
+        MenudenSec(tabs, "IRS001", "fa-paper-plane");
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
         tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
 

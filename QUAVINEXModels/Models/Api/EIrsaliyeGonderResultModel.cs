@@ -16,7 +16,7 @@ public class EIrsaliyeGonderResultModel
     public string Plaka { get; set; }
     public string Senaryo { get; set; }
     public string SenaryoId { get; set; }
-    public string Sevk_Tarih { get; set; }
+    public DateTime? Sevk_Tarih { get; set; }
     public string Sur_Ad { get; set; }
     public string Sur_Tel { get; set; }
     public string Sur_Vkn { get; set; }

@@ -267,6 +267,10 @@ public partial class EIrsaliyeGonder : ComponentBase, IDisposable, ITabLayoutPag
         builder.OpenComponent<PostaKutusu>(104);
         builder.AddComponentReferenceCapture(105, value => PostaKutusu = (PostaKutusu)value);
         builder.CloseComponent();
+
+        builder.OpenComponent<Client.Components.General.MessageBox>(106);
+        builder.AddComponentReferenceCapture(107, value => MessageBox = (Client.Components.General.MessageBox)value);
+        builder.CloseComponent();
     }
 
     protected List<GridColumnConfig> GridColumns { get; set; } = new List<GridColumnConfig>();
