@@ -148,7 +148,7 @@ public class EDocsTests
         Assert.Empty(h.Stored("edevlet/belge"));
     }
 
-    private static void GelenFatura(Harness h)
+    private static void GelenFatura(Harness h, int? cari = 5)
     {
         // An incoming e-invoice as the integrator hands it over, its lines already matched to stock cards.
         Yaz(h, "edevlet/gelenefatura", new JArray
@@ -156,7 +156,7 @@ public class EDocsTests
             new JObject
             {
                 ["id"] = 1, ["uuid"] = "u-1", ["documentId"] = "D1", ["bno"] = "GIB2026000001", ["aciklama"] = "Gelen fatura",
-                ["cari"] = 5, ["vade_tarih"] = DateTime.Today.AddDays(30).ToString("yyyy-MM-ddT00:00:00"),
+                ["cari"] = cari, ["vade_tarih"] = DateTime.Today.AddDays(30).ToString("yyyy-MM-ddT00:00:00"),
                 ["invoice"] = new JObject { ["satirlar"] = new JArray { new JObject { ["SatirTutari"] = 100.0, ["vergiTutari"] = 20.0 } } },
                 ["detay"] = new JArray
                 {
@@ -177,37 +177,31 @@ public class EDocsTests
         menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
         var tabs = h.Ctx.Render<TabPageLayout>();
         tabs.InvokeAsync(() => tabs.Instance.OpenPage<ErpAktar>(("documentId", "D1"), ("uuid", "u-1"), ("fattur", "1"))).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.FindAll(".dxbl-grid-table tbody").First().TextContent));
         return tabs;
     }
 
-    [Fact(Skip = "The incoming invoice lines never show (stand-in edevlet/erpaktar GET not yet read as the screen expects).")]
+    [Fact]
     public async Task J77_incoming_einvoice_is_taken_in_as_an_erp_invoice()
     {
         await using var h = await Harness.Start();
         GelenFatura(h);
         var tabs = ErpAktarAc(h);
-        tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.Markup));
-
-        // The currency is the one header value the document does not bring.
-        tabs.FindAll("label").First(l => l.TextContent.Trim() == "faturatipi").ParentElement!.QuerySelector("button[title='Liste']")!.Click();
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dropdown-item")));
-        tabs.FindAll(".dropdown-item").First().Click();
 
         Buton(tabs, "fa-save").Click();
         Evet(tabs);
 
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("fatura"), f => (string)f["a_bno"] == "GIB2026000001" && (int)f["a_cari_id"] == 5));
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("fatura"), f => (string)f["a_bno"] == "GIB2026000001" && (int)f["a_cari_id"] == 5 && ((JArray)f["faturaDetay"]!).Count == 1));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("belgebasariylaaktarildi")));
         Assert.Contains(h.Stored("edevlet/gelenefatura"), g => g["erp_fatura_id"] != null);
     }
 
-    [Fact(Skip = "The incoming invoice lines never show (stand-in edevlet/erpaktar GET not yet read as the screen expects).")]
-    public async Task J77_incoming_einvoice_without_currency_is_refused()
+    [Fact]
+    public async Task J77_incoming_einvoice_without_an_account_is_refused()
     {
         await using var h = await Harness.Start();
-        GelenFatura(h);
+        GelenFatura(h, cari: null);
         var tabs = ErpAktarAc(h);
-        tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.Markup));
 
         Buton(tabs, "fa-save").Click();
         Evet(tabs);
