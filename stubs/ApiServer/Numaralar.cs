@@ -93,12 +93,14 @@ public class Numaralar
             case ("ceksenet", "bordromaxid"):
                 return Cevap.Tamam(r, NumaratorNo(r.Param("tur", "id"), "P", true));
         }
+        // The callers take the answer as the new record's number (lastno as the new work order's
+        // number, firma/lastkod as the new company's code), so it is the next one, not the last.
         if (a == "lastno" || a == "lastkod")
         {
             var tablo = c;
             var sonraki = Sonraki(tablo, NumaraAlanlari, r.Param("tur"), null, null, "", 6);
             if (r.Rota.Sekil == "number")
-                return Cevap.Tamam(r, int.TryParse(Regex.Match(sonraki, @"\d+$").Value, out var n) ? n - 1 : 0);
+                return Cevap.Tamam(r, int.TryParse(Regex.Match(sonraki, @"\d+$").Value, out var n) ? n : 1);
             return Cevap.Tamam(r, sonraki);
         }
         return null;

@@ -44,14 +44,20 @@ public class SystemTests
         Kaydet(h, tablo, kayitlar);
     }
 
-    private static void Cevapla(IRenderedComponent<TabPageLayout> tabs, string cevap)
+    private static void Cevapla<T>(IRenderedComponent<T> tabs, string cevap) where T : Microsoft.AspNetCore.Components.IComponent
     {
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
         tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains(cevap)).Click();
     }
 
+    private static void Gir(IRenderedComponent<TabPageLayout> tabs, string etiket, string deger)
+        => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!.Change(deger);
+
+    private static IElement Hucre(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == metin);
+
     [Fact]
-    public async Task Service_record_is_added_from_the_list_and_shown_there()
+    public async Task J89_service_record_is_added_from_the_list_and_shown_there()
     {
         await using var h = await Harness.Start();
         var tabs = Ac<ServisIslemleri>(h);
@@ -108,20 +114,28 @@ public class SystemTests
     }
 
     [Fact]
-    public async Task Service_contract_entry_and_periodic_maintenance_open_from_the_menu()
+    public async Task J90_contract_list_opens_and_its_add_button_opens_the_contract_entry()
     {
         await using var h = await Harness.Start();
         var tabs = Ac<SozlesmeIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Sözleşme No", tabs.Markup));
         Buton(tabs, "fa-plus").Click();
         tabs.WaitForAssertion(() => Assert.Contains("Sözleşme Bilgileri", tabs.Markup));
         Assert.Contains("Sözleşme Dökümanları", tabs.Markup);
-
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<PeriyodikBakim>(("LEFTMENUCLICK", 123)));
-        tabs.WaitForAssertion(() => Assert.Contains("Periyodik", tabs.Markup));
     }
 
     [Fact]
-    public async Task User_with_a_role_is_stored_listed_and_signs_in()
+    public async Task J91_periodic_maintenance_opens_from_the_menu_with_its_device_columns()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<PeriyodikBakim>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("cihazkodu", tabs.Markup));
+        Assert.Contains("bakimsureci", tabs.Markup);
+        Assert.Contains("ilkbakimtarihi", tabs.Markup);
+    }
+
+    [Fact]
+    public async Task J92_user_with_a_role_is_stored_listed_and_signs_in()
     {
         await using var h = await Harness.Start();
         Ekle(h, "roller", new JObject { ["id"] = 4, ["kod"] = "4", ["adi"] = "Muhasebe", ["menuler"] = new JArray("*"), ["yetkiler"] = new JArray() });
@@ -170,7 +184,7 @@ public class SystemTests
     }
 
     [Fact]
-    public async Task Role_copy_takes_the_role_with_the_next_code_and_saves_it_as_a_new_role()
+    public async Task J102_role_copy_takes_the_role_with_the_next_code_and_saves_it_as_a_new_role()
     {
         await using var h = await Harness.Start();
         Ekle(h, "roller", new JObject { ["id"] = 41, ["kod"] = "41", ["adi"] = "Satış", ["menuler"] = new JArray("1074"), ["yetkiler"] = new JArray("SistemAraclari.KullaniciTanimlari.Ekle") });
@@ -211,7 +225,7 @@ public class SystemTests
     }
 
     [Fact]
-    public async Task Numbering_template_is_added_for_a_document_type_and_numbers_the_next_invoice()
+    public async Task J97_numbering_template_is_added_for_a_document_type_and_numbers_the_next_invoice()
     {
         await using var h = await Harness.Start();
         Kaydet(h, "maxid", new JArray { new JObject { ["Id"] = 3, ["Adi"] = "Satış Faturası", ["Tur"] = "Fatura", ["FP"] = "P", ["Kod"] = "SF" } });
@@ -252,23 +266,7 @@ public class SystemTests
     }
 
     [Fact]
-    public async Task System_lists_show_their_stored_records()
-    {
-        await using var h = await Harness.Start();
-        Kaydet(h, "firma", new JArray { new JObject { ["id"] = 7, ["kod"] = "F07", ["adi"] = "Deneme Ltd" } });
-        Kaydet(h, "faturatur", new JArray { new JObject { ["id"] = 3, ["kod"] = "FT3", ["adi"] = "Toptan" } });
-        Kaydet(h, "ozelKod", new JArray { new JObject { ["id"] = 5, ["kod"] = "OK5", ["adi"] = "Bölge" } });
-
-        var tabs = Ac<FirmaListesi>(h);
-        tabs.WaitForAssertion(() => Assert.Contains("Deneme Ltd", tabs.Markup));
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<FaturaTurTanimlari>(("LEFTMENUCLICK", 123)));
-        tabs.WaitForAssertion(() => Assert.Contains("Toptan", tabs.Markup));
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<OzelKodTanimlari>(("LEFTMENUCLICK", 123)));
-        tabs.WaitForAssertion(() => Assert.Contains("Bölge", tabs.Markup));
-    }
-
-    [Fact]
-    public async Task Request_logs_show_the_requests_the_screens_made()
+    public async Task J101_request_logs_show_the_requests_the_screens_made()
     {
         await using var h = await Harness.Start();
         var tabs = Ac<ServisIslemleri>(h);
@@ -279,7 +277,7 @@ public class SystemTests
     }
 
     [Fact]
-    public async Task Document_locks_are_listed_and_removing_them_asks_first()
+    public async Task J100_document_locks_are_listed_and_removing_them_asks_first()
     {
         await using var h = await Harness.Start();
         Kaydet(h, "belgekilit", new JArray
@@ -302,7 +300,7 @@ public class SystemTests
     }
 
     [Fact]
-    public async Task Invoice_type_is_added_through_its_popup_and_listed()
+    public async Task J96_invoice_type_is_added_through_its_popup_and_listed()
     {
         await using var h = await Harness.Start();
         var tabs = Ac<FaturaTurTanimlari>(h);
@@ -318,7 +316,7 @@ public class SystemTests
     }
 
     [Fact]
-    public async Task Company_card_is_added_from_the_company_list()
+    public async Task J93_company_card_is_added_from_the_company_list()
     {
         await using var h = await Harness.Start();
         var tabs = Ac<FirmaListesi>(h);
@@ -326,14 +324,162 @@ public class SystemTests
         Buton(tabs, "fa-plus").Click();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
 
-        tabs.FindAll("label").Last(l => l.TextContent.Trim() == "firmaadi").ParentElement!.QuerySelector("input")!.Change("Yeni Firma A.Ş.");
+        Gir(tabs, "firmaadi", "Yeni Firma A.Ş.");
         Buton(tabs, "fa-save").Click();
-        // The server asks before storing a second company of the database; the user goes on.
-        Cevapla(tabs, "Evet");
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("firma"), f => (string)f["adi"] == "Yeni Firma A.Ş."));
-        Assert.False(string.IsNullOrEmpty((string)h.Stored("firma").First(f => (string)f["adi"] == "Yeni Firma A.Ş.")["kod"]));
+        // The new company takes the number after the last one (the seed's "001").
+        Assert.Equal("2", (string)h.Stored("firma").First(f => (string)f["adi"] == "Yeni Firma A.Ş.")["kod"]);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<FirmaListesi>());
         tabs.WaitForAssertion(() => Assert.Contains("Yeni Firma A.Ş.", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Company_with_the_tax_number_of_another_asks_first()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<FirmaListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
+        Gir(tabs, "firmaadi", "İkiz Firma");
+        Gir(tabs, "verginumarasi", "1234567890");
+
+        Buton(tabs, "fa-save").Click();
+        Cevapla(tabs, "Hayır");
+        Assert.Single(h.Stored("firma"));
+
+        Buton(tabs, "fa-save").Click();
+        Cevapla(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("firma"), f => (string)f["adi"] == "İkiz Firma"));
+    }
+
+    [Fact]
+    public async Task J94_branch_is_added_from_the_branch_list_and_listed()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<SubeListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Merkez", tabs.Markup));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "vergidairesi"));
+
+        Gir(tabs, "adi", "Ankara Şube");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("sube"), s => (string)s["adi"] == "Ankara Şube"));
+        Assert.False(string.IsNullOrEmpty((string)h.Stored("sube").First(s => (string)s["adi"] == "Ankara Şube")["kod"]));
+        tabs.WaitForAssertion(() => Assert.Contains("Ankara Şube", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Branch_delete_answered_No_keeps_it_and_Yes_removes_it()
+    {
+        await using var h = await Harness.Start();
+        Ekle(h, "sube", new JObject { ["id"] = 2, ["kod"] = "ANK", ["adi"] = "Ankara" });
+        var tabs = Ac<SubeListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Ankara", tabs.Markup));
+        Hucre(tabs, "Ankara").Click();
+
+        Buton(tabs, "fa-trash-alt").Click();
+        Cevapla(tabs, "Hayır");
+        Assert.Equal(2, h.Stored("sube").Count);
+
+        Buton(tabs, "fa-trash-alt").Click();
+        Cevapla(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("sube"), s => (string)s["adi"] == "Ankara"));
+        Assert.Single(h.Stored("sube"));
+    }
+
+    [Fact]
+    public async Task J95_currency_is_added_through_its_popup_and_listed()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<DovizTanimlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Amerikan Doları", tabs.Markup));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "dovizkodu"));
+
+        Gir(tabs, "dovizkodu", "GBP");
+        Gir(tabs, "adi", "İngiliz Sterlini");
+        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Ekle").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("doviz"), d => (string)d["adi"] == "İngiliz Sterlini"));
+        Assert.Equal("GBP", (string)h.Stored("doviz").First(d => (string)d["adi"] == "İngiliz Sterlini")["kod"]);
+        tabs.WaitForAssertion(() => Assert.Contains("İngiliz Sterlini", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Currency_opened_by_double_click_is_updated_not_added()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<DovizTanimlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Euro", tabs.Markup));
+        var sayi = h.Stored("doviz").Count;
+        Hucre(tabs, "Euro").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "Güncelle"));
+
+        Gir(tabs, "adi", "Avro");
+        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Güncelle").Click();
+
+        tabs.WaitForAssertion(() => Assert.Equal("Avro", (string)h.Stored("doviz").First(d => (int)d["id"] == 3)["adi"]));
+        Assert.Equal(sayi, h.Stored("doviz").Count);
+    }
+
+    [Fact]
+    public async Task J98_special_code_is_added_with_the_next_code_and_listed()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "ozelKod", new JArray { new JObject { ["id"] = 5, ["kod"] = "5", ["adi"] = "Bölge", ["grup_tur"] = 1 } });
+        var tabs = Ac<OzelKodTanimlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Bölge", tabs.Markup));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("6", tabs.FindAll("label").Last(l => l.TextContent.Trim() == "kodu").ParentElement!.QuerySelector("input")!.GetAttribute("value")));
+
+        Gir(tabs, "adi", "Temsilci");
+        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ozelkod"), g => (string)g["adi"] == "Temsilci"));
+        var grup = (JObject)h.Stored("ozelkod").First(g => (string)g["adi"] == "Temsilci");
+        Assert.Equal("6", (string)grup["kod"]);
+        Assert.Equal(1, (int)grup["grup_tur"]);
+        tabs.WaitForAssertion(() => Assert.Contains("Temsilci", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Special_code_delete_answered_No_keeps_it_and_Yes_removes_it()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "ozelKod", new JArray { new JObject { ["id"] = 5, ["kod"] = "5", ["adi"] = "Bölge", ["grup_tur"] = 1 } });
+        var kutu = h.Ctx.Render<MessageBoxModal>();
+        var tabs = Ac<OzelKodTanimlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Bölge", tabs.Markup));
+        Hucre(tabs, "Bölge").Click();
+
+        Buton(tabs, "fa-trash-alt").Click();
+        Cevapla(kutu, "Hayır");
+        Assert.Single(h.Stored("ozelkod"));
+
+        Buton(tabs, "fa-trash-alt").Click();
+        Cevapla(kutu, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("ozelkod")));
+    }
+
+    [Fact]
+    public async Task J99_system_parameter_is_changed_in_the_list_and_saved()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Parametre>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Satış faturası belge no tekrar kontrolü", tabs.Markup));
+        var satir = tabs.FindAll("tr.dxbl-grid-data-row").First(r => r.TextContent.Contains("Satış faturası belge no tekrar kontrolü"));
+        satir.QuerySelectorAll("td").Last().Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("td select")));
+        var secim = tabs.Find("td select");
+        secim.Change(secim.QuerySelectorAll("option").First(o => o.TextContent.Trim() == "Evet").GetAttribute("value"));
+        // Another row's value cell ends the edit, which writes it back into the list.
+        tabs.FindAll("tr.dxbl-grid-data-row").First(r => r.TextContent.Contains("KDV yuvarlama farkı")).QuerySelectorAll("td").Last().Click();
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Equal("Evet", (string)h.Stored("parametre").First(p => (string)p["parametre_id"] == "050")["deger"]));
+        Assert.Equal("1", (string)h.Stored("parametre").First(p => (string)p["parametre_id"] == "027")["deger"]);
     }
 }

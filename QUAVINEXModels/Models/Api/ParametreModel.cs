@@ -4,4 +4,5 @@ public class ParametreModel
 {
     public string deger { get; set; }
     public string parametre_id { get; set; }
+    public string parametre_adi { get; set; }
 }
