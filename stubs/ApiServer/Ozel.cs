@@ -157,6 +157,33 @@ public class Ozel
     }
 
     /// <summary>
+    /// The detail of a service record (its faults "servisIslem/ariza", staff work "servisIslem/personel"
+    /// and parts "servisIslem/malzeme"): each row carries the record's device (a_cid) and visit
+    /// number (a_sira). GET answers the rows of the device ("id" or "cid") and visit ("sira");
+    /// DELETE removes the row with that a_id and a_sira (giriscikis: a fault entry).
+    /// </summary>
+    public Cevap ServisDetayi(ApiRequest r, string eylem)
+    {
+        var tablo = "servisIslem/" + (eylem == "giriscikis" ? "ariza" : eylem);
+        var sira = r.Param("sira");
+        if (r.Verb == "DELETE")
+        {
+            var id = r.Param("id");
+            var silinen = store.Degistir(tablo, l =>
+            {
+                var k = l.OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, "a_id"), id) && Json.Esit(Json.Al(o, "a_sira"), sira));
+                return k != null && l.Remove(k);
+            });
+            return Cevap.Tamam(r, silinen);
+        }
+        if (r.Verb != "GET")
+            return null;
+        var cid = r.Param("cid") ?? r.Param("id");
+        return Cevap.Tamam(r, new JArray(store.Kayitlar(tablo).OfType<JObject>()
+            .Where(o => Json.Esit(Json.Al(o, "a_cid"), cid) && (Json.Bos(sira) || Json.Esit(Json.Al(o, "a_sira"), sira)))));
+    }
+
+    /// <summary>
     /// Report designs (table "rapor": adi, rapor_id, default_rapor, dosya as layout text, dosya_ad).
     /// rapor/list?id=R: the designs of report R; rapor?id=N: one design, its layout in base64 (as a
     /// byte column reads); rapor/defaultget: the default design of report R (raporid: its layout in

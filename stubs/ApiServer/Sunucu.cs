@@ -131,6 +131,8 @@ public class Sunucu
                 return ozel.Kullanicilar(r, a) ?? Cevap.Hata("bilinmeyenislem");
             case "servisislem" when a is "get" or "insert":
                 return ozel.ServisKaydi(r, a);
+            case "servisislem" when a is "ariza" or "personel" or "malzeme" or "giriscikis":
+                return ozel.ServisDetayi(r, a);
             case "stok" when a == "fiyatlistesi":
                 return ozel.StokFiyatlari(r);
             case "cari" when a == "pagerlist":

@@ -114,6 +114,32 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Service_detail_shows_the_records_faults_parts_and_the_work_on_the_chosen_fault()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
+        Kaydet(h, "servisIslem/ariza", new JArray
+        {
+            new JObject { ["a_id"] = 7, ["a_cid"] = 3, ["a_sira"] = 2, ["a_adi"] = "Ekran kırık" },
+            new JObject { ["a_id"] = 8, ["a_cid"] = 4, ["a_sira"] = 2, ["a_adi"] = "Başka cihazın arızası" }
+        });
+        Kaydet(h, "servisIslem/personel", new JArray { new JObject { ["a_id"] = 1, ["a_aid"] = 7, ["a_cid"] = 3, ["a_sira"] = 2, ["a_adi"] = "Ayşe", ["a_yapilan"] = "Ekran değişti" } });
+        Kaydet(h, "servisIslem/malzeme", new JArray { new JObject { ["a_id"] = 40, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "EKR", ["a_adi"] = "Ekran paneli", ["a_miktar"] = 1 } });
+        var tabs = Ac<ServisIslemleri>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
+        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
+
+        Buton(tabs, "fa-tools").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Ekran kırık", tabs.Markup));
+        Assert.DoesNotContain("Başka cihazın arızası", tabs.Markup);
+        Assert.Contains("Ekran paneli", tabs.Markup);
+        Assert.DoesNotContain("Ekran değişti", tabs.Markup);
+
+        Hucre(tabs, "Ekran kırık").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Ekran değişti", tabs.Markup));
+    }
+
+    [Fact]
     public async Task J90_contract_list_opens_and_its_add_button_opens_the_contract_entry()
     {
         await using var h = await Harness.Start();

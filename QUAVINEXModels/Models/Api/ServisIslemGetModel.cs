@@ -10,5 +10,7 @@ public class ServisIslemGetModel
     public string a_cnot3 { get; set; }
     public string a_girtar { get; set; }
     public int a_id { get; set; }
+    public int a_cid { get; set; }
+    public string a_adi { get; set; }
     public int? a_sira { get; set; }
 }
