@@ -184,6 +184,54 @@ public class Ozel
     }
 
     /// <summary>
+    /// Fiscal periods (table "peryot": firma, sira, adi, baslangic_tarih, bitis_tarih). list?firma=F:
+    /// the company's periods; a company with none stored has the period its card names
+    /// (mali_donem_baslangic, mali_donem_bitis) as period 1. PUT writes the posted period (by sira)
+    /// of the signed-in company, as the posted model names no company; DELETE?firma=F&amp;kod=S
+    /// removes period S of company F.
+    /// </summary>
+    public Cevap Peryotlar(ApiRequest r, string eylem)
+    {
+        const string tablo = "peryot";
+        bool Ayni(JObject k, string firma, string sira) => Json.Esit(Json.Al(k, "firma"), firma) && Json.Esit(Json.Al(k, "sira"), sira);
+        if (eylem == "list" && r.Verb == "GET")
+        {
+            var firma = r.Param("firma");
+            var liste = store.Kayitlar(tablo).OfType<JObject>().Where(k => Json.Esit(Json.Al(k, "firma"), firma)).ToList();
+            var kart = store.Kayitlar("firma").OfType<JObject>().FirstOrDefault(f => Json.Esit(Json.Al(f, "id"), firma));
+            if (liste.Count == 0 && kart != null && Json.Tarih(Json.Al(kart, "mali_donem_baslangic")) is DateTime bas)
+                liste.Add(new JObject { ["firma"] = Json.Al(kart, "id"), ["sira"] = 1, ["adi"] = bas.Year.ToString(), ["baslangic_tarih"] = Json.Al(kart, "mali_donem_baslangic"), ["bitis_tarih"] = Json.Al(kart, "mali_donem_bitis") });
+            return Cevap.Tamam(r, new JArray(liste));
+        }
+        if (eylem != "")
+            return null;
+        if (r.Verb == "PUT" && r.Govde is JObject gelen)
+        {
+            var firma = r.FirmaId?.ToString();
+            store.Degistir(tablo, l =>
+            {
+                var k = l.OfType<JObject>().FirstOrDefault(o => Ayni(o, firma, Json.Metin(Json.Al(gelen, "sira"))));
+                if (k == null)
+                    l.Add(k = new JObject { ["firma"] = r.FirmaId });
+                foreach (var p in gelen.Properties())
+                    k[p.Name] = p.Value.DeepClone();
+                return 0;
+            });
+            return Cevap.Tamam(r, true);
+        }
+        if (r.Verb == "DELETE")
+        {
+            var silinen = store.Degistir(tablo, l =>
+            {
+                var k = l.OfType<JObject>().FirstOrDefault(o => Ayni(o, r.Param("firma"), r.Param("kod")));
+                return k != null && l.Remove(k);
+            });
+            return Cevap.Tamam(r, silinen);
+        }
+        return null;
+    }
+
+    /// <summary>
     /// Report designs (table "rapor": adi, rapor_id, default_rapor, dosya as layout text, dosya_ad).
     /// rapor/list?id=R: the designs of report R; rapor?id=N: one design, its layout in base64 (as a
     /// byte column reads); rapor/defaultget: the default design of report R (raporid: its layout in

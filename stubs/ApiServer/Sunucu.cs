@@ -133,6 +133,8 @@ public class Sunucu
                 return ozel.ServisKaydi(r, a);
             case "servisislem" when a is "ariza" or "personel" or "malzeme" or "giriscikis":
                 return ozel.ServisDetayi(r, a);
+            case "peryot" when a is "list" or "":
+                return ozel.Peryotlar(r, a);
             case "stok" when a == "fiyatlistesi":
                 return ozel.StokFiyatlari(r);
             case "cari" when a == "pagerlist":

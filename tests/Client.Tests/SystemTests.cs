@@ -381,6 +381,28 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Company_card_opens_its_fiscal_periods_and_a_renamed_period_is_stored()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<FirmaListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
+        Hucre(tabs, "DEMO TİCARET A.Ş.").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
+
+        Buton(tabs, "fa-paste").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), td => td.TextContent.Trim() == "2026"));
+        tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-pen") != null).Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value") == "2026"));
+        tabs.FindAll("input").Last(i => i.GetAttribute("value") == "2026").Change("2026 Dönemi");
+        tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-save") != null).Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("peryot"), p => (string)p["adi"] == "2026 Dönemi"));
+        var donem = (JObject)h.Stored("peryot").Single();
+        Assert.Equal(1, (int)donem["firma"]);
+        Assert.Equal(1, (int)donem["sira"]);
+    }
+
+    [Fact]
     public async Task J94_branch_is_added_from_the_branch_list_and_listed()
     {
         await using var h = await Harness.Start();
