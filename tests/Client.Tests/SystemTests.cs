@@ -342,6 +342,31 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Invoice_type_edit_updates_it_and_delete_asks_first()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "faturatur", new JArray { new JObject { ["id"] = 3, ["kod"] = "FT3", ["adi"] = "Toptan" } });
+        var kutu = h.Ctx.Render<MessageBoxModal>();
+        var tabs = Ac<FaturaTurTanimlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Toptan", tabs.Markup));
+        Hucre(tabs, "Toptan").Click();
+
+        Buton(tabs, "fa-edit").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "Güncelle"));
+        Gir(tabs, "adi", "Toptan Satış");
+        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Güncelle").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Toptan Satış", (string)h.Stored("faturatur").Single()["adi"]));
+
+        Hucre(tabs, "Toptan Satış").Click();
+        Buton(tabs, "fa-trash-alt").Click();
+        Cevapla(kutu, "Hayır");
+        Assert.Single(h.Stored("faturatur"));
+        Buton(tabs, "fa-trash-alt").Click();
+        Cevapla(kutu, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("faturatur")));
+    }
+
+    [Fact]
     public async Task J93_company_card_is_added_from_the_company_list()
     {
         await using var h = await Harness.Start();
