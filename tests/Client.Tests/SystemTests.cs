@@ -193,6 +193,26 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task User_opened_from_the_list_is_updated_and_set_passive()
+    {
+        await using var h = await Harness.Start();
+        Ekle(h, "kullanicilar", new JObject { ["a_userid"] = 2, ["kullanici_adi"] = "veli", ["kullanici_kodu"] = "VEL", ["sifre"] = "Gizli123!", ["aktif"] = true, ["rol_id"] = 1 });
+        var tabs = Ac<KullaniciListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("VEL", tabs.Markup));
+        var sayi = h.Stored("kullanicilar").Count;
+        Hucre(tabs, "VEL").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("veli", tabs.Find("#kullanici-adi").GetAttribute("value")));
+
+        tabs.Find("#kullanici-adi").Change("veli.can");
+        tabs.Find("#kullanici-aktif").Change(false);
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Equal("veli.can", (string)h.Stored("kullanicilar").First(k => (int)k["a_userid"] == 2)["kullanici_adi"]));
+        Assert.False((bool)h.Stored("kullanicilar").First(k => (int)k["a_userid"] == 2)["aktif"]);
+        Assert.Equal(sayi, h.Stored("kullanicilar").Count);
+    }
+
+    [Fact]
     public async Task New_user_without_password_is_not_saved()
     {
         await using var h = await Harness.Start();
