@@ -298,6 +298,27 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Numbering_template_opened_from_its_type_is_updated_in_place()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "maxid", new JArray { new JObject { ["Id"] = 3, ["Adi"] = "Satış Faturası", ["Tur"] = "Fatura", ["FP"] = "P", ["Kod"] = "SF" } });
+        Kaydet(h, "numarator", new JArray { new JObject { ["id"] = 1, ["tur"] = 3, ["firma_peryot"] = "P", ["kod"] = "SFA", ["aciklama"] = "Satış" } });
+        var tabs = Ac<KayitNumaralandirmaSablonuList>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-treeview-expand-btn")));
+        tabs.Find(".dxbl-treeview-expand-btn").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Satış Faturası"));
+        tabs.FindAll(".dxbl-treeview-item-text").First(e => e.TextContent.Trim() == "Satış Faturası").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), td => td.TextContent.Trim() == "SFA"));
+
+        Hucre(tabs, "SFA").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("SFA", tabs.Find("#numarator-kod").GetAttribute("value")));
+        tabs.Find("#numarator-aciklama").Change("Perakende satış");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Equal("Perakende satış", (string)h.Stored("numarator").Single()["aciklama"]));
+    }
+
+    [Fact]
     public async Task Numbering_template_without_code_is_not_saved()
     {
         await using var h = await Harness.Start();
