@@ -22,6 +22,7 @@ public class Sunucu
     private readonly StokEnvanter stokEnvanter;
     private readonly KasaHareketleri kasaHareketleri;
     private readonly EBelge eBelge;
+    private readonly Belgeler belgeler;
     private readonly ETicaret eTicaret;
     private readonly bool istekLogu;
 
@@ -38,6 +39,7 @@ public class Sunucu
         stokEnvanter = new StokEnvanter(store);
         kasaHareketleri = new KasaHareketleri(store, kayitlar);
         eBelge = new EBelge(store, kayitlar);
+        belgeler = new Belgeler(store, kayitlar);
         eTicaret = new ETicaret(store, kayitlar);
     }
 
@@ -153,6 +155,8 @@ public class Sunucu
                 return eBelgeCevabi;
             case "stok" when a == "devirlihareketstok":
                 return stokEnvanter.Hareketler(r);
+            case "talep" when a == "listpager":
+                return belgeler.Sayfali(r, "talep");
             case "stokislem" when a is "girisislemlistpager" or "cikisislemlistpager":
                 return kayitlar.Sayfali(r, stokEnvanter.Fisler(a == "girisislemlistpager"), null);
             case "bymgenel" when a == "kayitsayisi":

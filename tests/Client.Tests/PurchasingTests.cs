@@ -1,30 +1,126 @@
+using AngleSharp.Dom;
 using Bunit;
+using Client.Components.General;
+using Client.Components.Utilities;
+using Client.Pages.Comps;
 using Client.Pages.SatinAlma.Siparis;
+using Client.Pages.SatinAlma.Talep;
 using Client.Pages.SatinAlma.Teklifler;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Client.Tests;
 
 public class PurchasingTests
 {
-    [Fact]
-    public async Task Supplier_quote_entry_opens_with_its_tabs()
+    /// <summary>Opens the screen as the menu does, after the left menu has loaded the permissions.</summary>
+    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
     {
-        await using var h = await Harness.Start();
-        // The entry screen closes itself and opens the status definitions while no quote status is defined.
-        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
-        var tabs = h.Open<AlinanTekliflerYeni>();
-        tabs.WaitForAssertion(() => Assert.Contains("islemno", tabs.Markup));
-        Assert.Contains("belgeno", tabs.Markup);
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = h.Ctx.Render<TabPageLayout>();
+        tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123))).GetAwaiter().GetResult();
+        return tabs;
+    }
+
+    private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
+        => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+
+    private static string Uyarilar(IRenderedComponent<TabPageLayout> tabs)
+        => string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent));
+
+    private static List<string> Hucreler(IRenderedComponent<TabPageLayout> tabs)
+        => tabs.FindAll("tr.dxbl-grid-data-row td").Select(td => td.TextContent.Trim()).ToList();
+
+    private static IElement SonHucre(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == metin);
+
+    private static void StokKartlari(Harness h)
+        => File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 2.5, ["a_sfiyat"] = 4.0, ["a_sakdvor"] = 20, ["a_tur"] = "1", ["a_akpas"] = "1" },
+        }.ToString());
+
+    /// <summary>Adds a line with the grid's plus, picks the stock in the picker's popup list and ends the line's editing.</summary>
+    private static void SatirEkle(IRenderedComponent<TabPageLayout> tabs, string stokKod, string stokAdi)
+    {
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("th a i.fa-plus")));
+        tabs.FindAll("th a:has(i.fa-plus)").Last().Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']")));
+        tabs.Find("tr.dxbl-grid-edit-row button[title='Seç']").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(stokKod, Hucreler(tabs)));
+        SonHucre(tabs, stokKod).DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(stokAdi, tabs.Find("tr.dxbl-grid-edit-row").TextContent));
+        tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet").Click();
+    }
+
+    /// <summary>Selects the list row that shows the text (a click selects it).</summary>
+    private static void Sec(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.WaitForAssertion(() =>
+        {
+            if (tabs.FindAll("tr.dxbl-grid-selected-row").Count == 0)
+                SonHucre(tabs, metin).Click();
+            Assert.Contains(metin, tabs.Find("tr.dxbl-grid-selected-row").TextContent);
+        });
+
+    private static void Soru(IRenderedComponent<TabPageLayout> tabs, string cevap)
+    {
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains(cevap)).Click();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".quavinex-messagebox button")));
     }
 
     [Fact]
-    public async Task Supplier_quote_and_order_lists_open()
+    public async Task J34_purchase_request_is_saved_with_its_line_listed_reopened_and_deleted()
     {
         await using var h = await Harness.Start();
-        var teklifler = h.Open<AlinanTeklifler>();
-        teklifler.WaitForAssertion(() => Assert.NotEmpty(teklifler.Markup));
-        var siparisler = h.Open<VerilenSiparisler>();
-        siparisler.WaitForAssertion(() => Assert.NotEmpty(siparisler.Markup));
+        StokKartlari(h);
+        var tabs = Ac<TalepList>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        Buton(tabs, "fa-plus").Click();
+        SatirEkle(tabs, "STK001", "Vida");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("talep")));
+        var talep = (JObject)h.Stored("talep")[0];
+        Assert.Equal(130, (int)talep["a_tur"]);
+        Assert.Equal(4.8, (double)talep["a_tuttop"]);
+        var satir = (JObject)talep["talepSatir"]![0]!;
+        Assert.Equal(1, (int)satir["sid"]);
+        Assert.Equal(1, (double)satir["sbrmmik"]);
+        Assert.Equal(4, (double)satir["sbrmfiy"]);
+
+        // Saving closes the entry and brings the list back, reloaded.
+        tabs.WaitForAssertion(() => Assert.Contains((string)talep["a_bno"], Hucreler(tabs)));
+        Assert.Contains("4.80", Hucreler(tabs));
+
+        SonHucre(tabs, (string)talep["a_bno"]).DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+        Buton(tabs, "fa-times").Click();
+        Soru(tabs, "Evet");
+
+        Sec(tabs, (string)talep["a_bno"]);
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Hayır");
+        Assert.Single(h.Stored("talep"));
+        Sec(tabs, (string)talep["a_bno"]);
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("talep")));
+    }
+
+    [Fact]
+    public async Task J34_request_without_lines_is_refused()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<TalepList>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-save")));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", Uyarilar(tabs)));
+        Assert.Empty(h.Stored("talep"));
     }
 }

@@ -139,7 +139,14 @@ namespace Client.Pages.SatinAlma.Talep
                 ozel_kod_2 = x.ozel_kod_2,
                 ozel_kod_3 = x.ozel_kod_3,
                 ozel_kod_4 = x.ozel_kod_4,
-                ozel_kod_5 = x.ozel_kod_5
+                ozel_kod_5 = x.ozel_kod_5,
+                // The grid edits and KalemEkle fills the line under these names.
+                a_tur = x.a_tur, sid = x.sid, skod = x.skod, sadi = x.sadi, sira = x.sira, sirano = x.sirano,
+                smik = x.smik, sbrm = x.sbrm, sfiyat = x.sfiyat, sbrmmik = x.sbrmmik, sabirim = x.sabirim, sbrmfiy = x.sbrmfiy, sbrmcarp = x.sbrmcarp,
+                skdvo = x.skdvo, sisko = x.sisko, sisko1 = x.sisko1, sisko2 = x.sisko2, sisko3 = x.sisko3, sisko4 = x.sisko4, sisko5 = x.sisko5,
+                a_indirim = x.a_indirim, a_kdvtevora = x.a_kdvtevora, a_acik = x.a_acik, stutar = x.stutar,
+                sdovtur = x.sdovtur, sdovadi = x.sdovadi, sdovkur = x.sdovkur, sdovtutharic = x.sdovtutharic,
+                proje = x.proje, proje_kod = x.proje_kod, proje_aciklama = x.proje_aciklama
             }));
 
             // An a_id of 0 marks a request that has not been saved yet.
