@@ -36,6 +36,9 @@ public class PurchasingTests
     private static IElement SonHucre(IRenderedComponent<TabPageLayout> tabs, string metin)
         => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == metin);
 
+    private static IElement Girdi(IRenderedComponent<TabPageLayout> tabs, string etiket)
+        => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input, textarea, select")!;
+
     private static void StokKartlari(Harness h)
         => File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray
         {
@@ -122,5 +125,34 @@ public class PurchasingTests
 
         tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", Uyarilar(tabs)));
         Assert.Empty(h.Stored("talep"));
+    }
+
+    [Fact]
+    public async Task J36_quote_status_is_added_listed_changed_and_deleted()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<TeklifDurum>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
+        Girdi(tabs, "adi").Change("Bekliyor");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("teklifdurum")));
+        var durum = (JObject)h.Stored("teklifdurum")[0];
+        Assert.Equal("Bekliyor", (string)durum["adi"]);
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<TeklifDurumList>());
+        tabs.WaitForAssertion(() => Assert.Contains("Bekliyor", Hucreler(tabs)));
+        SonHucre(tabs, "Bekliyor").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("Bekliyor", Girdi(tabs, "adi").GetAttribute("value")));
+        Girdi(tabs, "adi").Change("Onaylandı");
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Onaylandı", (string)h.Stored("teklifdurum")[0]["adi"]));
+
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Hayır");
+        Assert.Single(h.Stored("teklifdurum"));
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("teklifdurum")));
     }
 }
