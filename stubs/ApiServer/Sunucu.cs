@@ -155,8 +155,8 @@ public class Sunucu
                 return eBelgeCevabi;
             case "stok" when a == "devirlihareketstok":
                 return stokEnvanter.Hareketler(r);
-            case "talep" when a == "listpager":
-                return belgeler.Sayfali(r, "talep");
+            case "talep" or "teklif" when a.EndsWith("listpager"):
+                return belgeler.Sayfali(r, c);
             case "stokislem" when a is "girisislemlistpager" or "cikisislemlistpager":
                 return kayitlar.Sayfali(r, stokEnvanter.Fisler(a == "girisislemlistpager"), null);
             case "bymgenel" when a == "kayitsayisi":

@@ -703,7 +703,7 @@ namespace Client.Pages.SatinAlma.Siparis
             // While a row is being edited, the grid's edited copy (currentRow) stands in for the
             // stored row with the same Sira, or is appended if it is new. This way the totals
             // follow values that are not yet committed.
-            if (SiparisGrid.IsEditingNewRow() || SiparisGrid.IsEditing())
+            if (SiparisGrid != null && (SiparisGrid.IsEditingNewRow() || SiparisGrid.IsEditing()))
             {
                 if (currentRow != null && useList.Where(l => l.Sira == currentRow.Sira).Any())
                 {
