@@ -6,6 +6,10 @@ using Client.Pages.Comps;
 using Client.Pages.Uretim;
 using Client.Pages.Uretim.Form;
 using Client.Pages.Uretim.Recete;
+using Client.Pages.Uretim.Rota;
+using Client.Pages.Uretim.Ayarlar;
+using Client.Pages.Uretim.IsEmri;
+using Client.Pages.Uretim.Rapor;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -27,6 +31,18 @@ public class ProductionTests
 
     private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
         => tabs.FindAll("button").First(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+
+    /// <summary>The input drawn under a label (QUAVINEXInput: label and input in one box).</summary>
+    private static IElement Girdi(IRenderedComponent<TabPageLayout> tabs, string etiket)
+        => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!;
+
+    /// <summary>Picks a row through the picker's list page ('Seç' opens it, a double click hands the row back).</summary>
+    private static void Sec(IRenderedComponent<TabPageLayout> tabs, string etiket, string satir)
+    {
+        tabs.FindAll("label").First(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Seç']")!.Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == satir));
+        tabs.FindAll("td").Last(c => c.TextContent.Trim() == satir).DoubleClick();
+    }
 
     private static void Kayitlar(Harness h, string tablo, JArray kayitlar)
         => File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), kayitlar.ToString());
@@ -105,5 +121,177 @@ public class ProductionTests
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
         tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
         tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("uretimcikisform"), f => (int)f["id"] == 1));
+    }
+
+    [Fact]
+    public async Task J107_rule_groups_list_and_a_new_group_is_stored_with_its_rules_checked()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "operasyonkural", new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "GRP-1", ["aciklama"] = "Kesim sonrasi", ["kural_master_list"] = new JArray() }
+        });
+        var tabs = Ac<GrupTanimlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("GRP-1")));
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("a.btn-light-primary")));
+        Girdi(tabs, "kod").Change("GRP-2");
+        Girdi(tabs, "aciklama").Change("Boya oncesi");
+
+        // A rule without an operation is refused with its reason and not added to the group.
+        tabs.FindAll("a.btn-light-primary").First(a => a.TextContent.Contains("Yeni kural ekle")).Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Contains("kaydet")));
+        tabs.FindAll("button").Last(b => b.TextContent.Contains("kaydet")).Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("gecerlibiroperasyonseciniz")));
+
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("operasyonkural"), g => (string)g["kod"] == "GRP-2"));
+        var yeni = h.Stored("operasyonkural").First(g => (string)g["kod"] == "GRP-2");
+        Assert.Equal("Boya oncesi", (string)yeni["aciklama"]);
+        Assert.Empty((JArray)yeni["kural_master_list"]!);
+    }
+
+    [Fact]
+    public async Task J109_form_definitions_list_and_a_new_form_is_stored()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimformtanimlari", new JArray
+        {
+            new JObject { ["id"] = 1, ["adi"] = "Kalite", ["aciklama"] = "Kalite kontrol formu" }
+        });
+        var tabs = Ac<FormTanimlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("#uretim_statu td"), c => c.TextContent.Contains("Kalite kontrol formu")));
+
+        tabs.FindAll("#uretim_statu i.fa-plus").First().ParentElement!.Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#uretim_statu i.fa-save")));
+        var girdiler = tabs.FindAll("#uretim_statu tr.dxbl-grid-edit-row input");
+        girdiler[0].Change("Paket");
+        tabs.FindAll("#uretim_statu tr.dxbl-grid-edit-row input")[1].Change("Paketleme formu");
+        tabs.FindAll("#uretim_statu i.fa-save").First().ParentElement!.Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("uretimformtanimlari"), f => (string)f["adi"] == "Paket"));
+        Assert.Equal("Paketleme formu", (string)h.Stored("uretimformtanimlari").First(f => (string)f["adi"] == "Paket")["aciklama"]);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("#uretim_statu td"), c => c.TextContent.Contains("Paketleme formu")));
+    }
+
+    [Fact]
+    public async Task J114_production_parameters_open_from_the_menu_with_their_title()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<UretimParametreler>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("h3"), b => b.TextContent.Contains("uretimparametreleri")));
+    }
+
+    [Fact]
+    public async Task J105_planning_calendar_shows_the_operations_and_stores_a_moved_one()
+    {
+        await using var h = await Harness.Start();
+        var gun = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 10, 9, 0, 0);
+        // The list and the update share the stand-in's table of the timeline (operasyon/timeline).
+        Kayitlar(h, "operasyon_timeline", new JArray
+        {
+            new JObject
+            {
+                ["id"] = "7", ["uretim_emri_id"] = "3", ["operasyon_id"] = "2", ["operasyon_aciklama"] = "Kesim",
+                ["istasyon_id"] = 1, ["istasyon_aciklama"] = "Testere", ["baslama_tarihi"] = gun, ["bitis_tarihi"] = gun.AddHours(2),
+                ["sure"] = TimeSpan.FromHours(2).Ticks.ToString(), ["durum"] = "1", ["rota"] = "4"
+            }
+        });
+        var tabs = Ac<Client.Pages.Takvim>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-sc-apt"), a => a.TextContent.Contains("Kesim")));
+
+        tabs.FindAll(".dxbl-sc-apt").First(a => a.TextContent.Contains("Kesim")).Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-sc-apt-form input[type=time]")));
+        tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[0].Change("13:00");
+        tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[1].Change("15:00");
+        tabs.FindAll(".dxbl-sc-apt-form button").First(b => b.TextContent.Contains("Save")).Click();
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Operasyonlar güncellendi.")));
+        var kayit = h.Stored("operasyon/timeline").Single();
+        Assert.Equal(gun.AddHours(4), (DateTime)kayit["a_bastarih"]!);
+        Assert.Equal(gun.AddHours(6), (DateTime)kayit["a_bittarih"]!);
+        Assert.Equal("3", (string)kayit["uretim_emri_id"]);
+    }
+
+    [Fact]
+    public async Task J110_quality_form_opens_from_its_template_and_is_not_saved_without_a_work_order()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimprosesformtanimlari", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 1, ["adi"] = "Boya Kontrol", ["tur"] = 1,
+                ["alanlar"] = new JArray { new JObject { ["id"] = 1, ["master"] = 1, ["tur"] = 1, ["aciklama"] = "Renk tonu", ["varsaylan"] = "RAL 9010" } }
+            }
+        });
+        Kayitlar(h, "uretimprosesform", new JArray { new JObject { ["id"] = 1, ["form_id"] = 1, ["form_adi"] = "Boya Kontrol", ["uretim_adi"] = "URT-7" } });
+        var tabs = Ac<ProsesFormListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("URT-7")));
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), n => n.TextContent.Contains("Boya Kontrol")));
+        tabs.FindAll(".dxbl-treeview-item-text").First(n => n.TextContent.Contains("Boya Kontrol")).Click();
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("ekle")).Click();
+
+        // The form carries the template's fields with their defaults.
+        tabs.WaitForAssertion(() => Assert.Equal("RAL 9010", Girdi(tabs, "Renk tonu").GetAttribute("value")));
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("gecerlibiruretimemrigiriniz")));
+        Assert.Single(h.Stored("uretimprosesform"));
+    }
+
+    [Fact]
+    public async Task J103_a_work_order_for_a_recipe_is_saved_with_its_materials_and_shown_on_the_board()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "recete", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 1, ["kod"] = "RCT-1", ["aciklama1"] = "Masa",
+                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 20, ["stok_kod"] = "MASA", ["stok_adi"] = "Masa", ["stok_birim_miktari"] = 1, ["stok_birim_carpani"] = 1, ["miktar"] = 1 } },
+                ["recete_detay"] = new JArray
+                {
+                    new JObject { ["sira_no"] = 1, ["stok_id"] = 11, ["stok_kod"] = "TAHTA", ["stok_adi"] = "Tahta", ["stok_birim_miktari"] = 4, ["miktar"] = 4, ["birim_maliyet"] = 10 },
+                    new JObject { ["sira_no"] = 2, ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["stok_birim_miktari"] = 16, ["miktar"] = 16, ["birim_maliyet"] = 0.5 }
+                }
+            }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "recete"));
+
+        Sec(tabs, "recete", "RCT-1");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("VIDA")));
+        tabs.FindAll("label").First(l => l.TextContent.Trim() == "aciklama").ParentElement!.QuerySelector("input")!.Change("Masa siparisi");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("uretimemri")));
+        var emir = h.Stored("uretimemri").Single();
+        Assert.Equal(1, (int)emir["recete_id"]!);
+        Assert.Equal(new[] { "TAHTA", "VIDA" }, ((JArray)emir["uretimemri_detay"]!).Select(d => (string)d["stok_kod"]!));
+
+        var pano = Ac<IsEmriYonetim>(h);
+        pano.WaitForAssertion(() => Assert.Contains(pano.FindAll("td"), c => c.TextContent.Contains("Masa siparisi")));
+    }
+
+    [Theory]
+    [InlineData(typeof(MamulDurumRaporu), "rapor_uretim_mamuldurumraporu")]
+    [InlineData(typeof(ReceteMaliyetRaporu), "rapor_uretim_recetemaliyetraporu")]
+    public async Task J113_production_report_opens_in_the_report_viewer(Type rapor, string tablo)
+    {
+        await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), new JObject { ["rapor"] = new JArray() }.ToString());
+        var tabs = (IRenderedComponent<TabPageLayout>)typeof(ProductionTests).GetMethod(nameof(Ac), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!
+            .MakeGenericMethod(rapor).Invoke(null, new object[] { h })!;
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-print")));
+
+        Buton(tabs, "fa-print").Click();
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
     }
 }

@@ -17,4 +17,7 @@ public class OperasyonTimelineListModel
     public string istasyon_aciklama { get; set; }
     public string makine_aciklama { get; set; }
     public int? renk_id { get; set; }
+    public string operasyon_aciklama { get; set; }
+    public string uretim_emri_aciklama { get; set; }
+    public string surec { get; set; }
 }
