@@ -206,7 +206,7 @@ public class ProductionTests
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-sc-apt-form input[type=time]")));
         tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[0].Change("13:00");
         tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[1].Change("15:00");
-        tabs.FindAll(".dxbl-sc-apt-form button").First(b => b.TextContent.Contains("Save")).Click();
+        tabs.Find(".dxbl-sc-apt-form button.btn-primary").Click();
         Buton(tabs, "fa-save").Click();
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Operasyonlar güncellendi.")));
@@ -293,5 +293,17 @@ public class ProductionTests
         Buton(tabs, "fa-print").Click();
 
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
+    }
+
+    [Fact]
+    public async Task J106_order_management_opens_from_the_menu_with_its_order_grid_and_work_order_link()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Client.Pages.Siparis.SiparisYonetim>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("th"), c => c.TextContent.Contains("Sipariş No")));
+        var baglanti = tabs.FindAll("a").First(a => a.TextContent.Contains("Üretim Emirleri Oluştur"));
+        Assert.Equal("/uretimemri/kayit?id=0", baglanti.GetAttribute("href"));
+        Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Contains("İhtiyaç Listesi"));
     }
 }

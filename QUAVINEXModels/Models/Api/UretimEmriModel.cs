@@ -58,9 +58,9 @@ public class UretimEmriModel
     public string uretim_no { get; set; }
     public string uretim_ozellikleri { get; set; }
     public double? uretim_toplam { get; set; }
-    public List<UretimEmriDetayModel> uretimemri_detay { get; set; }
-    public List<UretimEmriMamulModel> uretimemri_mamul { get; set; }
-    public List<UretimEmriRotaYonetimiModel> uretimemri_operasyon { get; set; }
-    public List<FaturaBilgiMasterModel> uretimemri_baglifis { get; set; }
+    public List<UretimEmriDetayModel> uretimemri_detay { get; set; } = new();
+    public List<UretimEmriMamulModel> uretimemri_mamul { get; set; } = new();
+    public List<UretimEmriRotaYonetimiModel> uretimemri_operasyon { get; set; } = new();
+    public List<FaturaBilgiMasterModel> uretimemri_baglifis { get; set; } = new();
     public UretimEmriPlanlamaModel uretimemri_planlama { get; set; }
 }
