@@ -585,4 +585,31 @@ public class Ozel
         });
         return Cevap.Tamam(r, new JObject { ["ekstre"] = new JArray(satirlar) });
     }
+
+    /// <summary>
+    /// operasyon/timeline (POST): the planning calendar sends the operations it moved
+    /// ({id, a_bastarih, a_bittarih, istasyon_id, a_durum}); they are written onto the operations its
+    /// list (operasyon/timelinelist) reads, so the calendar shows them where they were put.
+    /// </summary>
+    public Cevap TimelineGuncelle(ApiRequest r)
+    {
+        var gelen = (r.Govde as JArray ?? new JArray(r.Govde)).OfType<JObject>().ToList();
+        var n = store.Degistir("operasyon/timeline", l =>
+        {
+            var say = 0;
+            foreach (var g in gelen)
+            {
+                var op = l.OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, "id"), Json.Metin(Json.Al(g, "id"))));
+                if (op == null)
+                    continue;
+                op["baslama_tarihi"] = g["a_bastarih"]?.DeepClone();
+                op["bitis_tarihi"] = g["a_bittarih"]?.DeepClone();
+                op["istasyon_id"] = g["istasyon_id"]?.DeepClone();
+                op["durum"] = g["a_durum"]?.DeepClone();
+                say++;
+            }
+            return say;
+        });
+        return Cevap.Tamam(r, n == gelen.Count);
+    }
 }

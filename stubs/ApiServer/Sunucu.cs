@@ -141,6 +141,8 @@ public class Sunucu
                 return ozel.CariHareketListesi(r);
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
+            case "operasyon" when a == "timeline" && r.Verb == "POST":
+                return ozel.TimelineGuncelle(r);
             case "okc" when a == "zreport":
                 return ozel.OkcZRaporu(r);
             case "kasa" or "kasa/kasaislem" or "rapor/kasa" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:

@@ -189,7 +189,7 @@ public class ProductionTests
     {
         await using var h = await Harness.Start();
         var gun = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 10, 9, 0, 0);
-        // The list and the update share the stand-in's table of the timeline (operasyon/timeline).
+        // The operations the calendar lists and moves (the stand-in keeps them under operasyon/timeline).
         Kayitlar(h, "operasyon_timeline", new JArray
         {
             new JObject
@@ -211,8 +211,8 @@ public class ProductionTests
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Operasyonlar güncellendi.")));
         var kayit = h.Stored("operasyon/timeline").Single();
-        Assert.Equal(gun.AddHours(4), (DateTime)kayit["a_bastarih"]!);
-        Assert.Equal(gun.AddHours(6), (DateTime)kayit["a_bittarih"]!);
+        Assert.Equal(gun.AddHours(4), (DateTime)kayit["baslama_tarihi"]!);
+        Assert.Equal(gun.AddHours(6), (DateTime)kayit["bitis_tarihi"]!);
         Assert.Equal("3", (string)kayit["uretim_emri_id"]);
     }
 

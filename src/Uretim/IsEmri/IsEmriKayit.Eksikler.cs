@@ -20,6 +20,64 @@ namespace Client.Pages.Uretim.IsEmri
     {
         public Guid GUID { get; set; }
 
+        /// <summary>
+        /// A list page opened from one of the page's pickers hands its row back here; the pickers
+        /// registered their callbacks in PageSelectBox_PopupSelectFunctions.
+        /// </summary>
+        public async Task OnPopupItemSelected<TData>(TData data)
+        {
+            foreach (var item in PageSelectBox_PopupSelectFunctions)
+            {
+                await item.Invoke(data);
+            }
+            PageSelectBox_PopupSelectFunctions.Clear();
+        }
+
+        public async Task ClearPopupSelectedFunctions()
+        {
+            PageSelectBox_PopupSelectFunctions.Clear();
+        }
+
+        public RenderFragment<TabPageLayoutFooterCreatingContext> FooterFragment
+        {
+            get => _footerFragment;
+            set => _footerFragment = value;
+        }
+
+        /// <summary>
+        /// The footer (FooterType SaveCancel) starts the save and closes the tab.
+        /// </summary>
+        protected override async Task OnInitializedAsync()
+        {
+            _footerFragment = context => builder =>
+            {
+                builder.OpenElement(0, "div");
+                builder.AddAttribute(1, "class", "d-flex align-items-center mt-2 py-2 mb-6");
+
+                builder.OpenComponent<QuavinexTooltipButton>(2);
+                builder.AddComponentParameter(3, "TooltipText", Localizer["kaydet"].Value);
+                builder.AddComponentParameter(4, "CssClass", "w-35px h-35px btn btn-icon btn-light-primary hover-elevate-up form-control me-2 p-2");
+                builder.AddComponentParameter(5, "IconCssClass", "fas fa-save fs-4");
+                builder.AddComponentParameter(6, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, Save));
+                builder.CloseComponent();
+
+                builder.OpenComponent<QuavinexTooltipButton>(7);
+                builder.AddComponentParameter(8, "TooltipText", Localizer["kapat"].Value);
+                builder.AddComponentParameter(9, "CssClass", "w-35px h-35px btn btn-icon btn-light-primary hover-elevate-up form-control me-2 p-2");
+                builder.AddComponentParameter(10, "IconCssClass", "fas fa-times fs-4");
+                builder.AddComponentParameter(11, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, async () =>
+                {
+                    var layout = TabPageManager.GetTabLayout();
+                    if (layout != null)
+                        await layout.ClosePage(this, true);
+                }));
+                builder.CloseComponent();
+
+                builder.CloseElement();
+            };
+            await base.OnInitializedAsync();
+        }
+
         protected virtual string TabText => Title;
 
         GridView UretimMamulGrid { get => grid; set => grid = value; }

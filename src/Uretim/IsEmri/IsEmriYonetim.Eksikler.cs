@@ -20,6 +20,24 @@ namespace Client.Pages.Uretim.IsEmri
     /// </summary>
     public partial class IsEmriYonetim
     {
+        /// <summary>
+        /// A list page opened from one of the board's pickers hands its row back here; the pickers
+        /// registered their callbacks in PageSelectBox_PopupSelectFunctions.
+        /// </summary>
+        public async Task OnPopupItemSelected<TData>(TData data)
+        {
+            foreach (var item in PageSelectBox_PopupSelectFunctions)
+            {
+                await item.Invoke(data);
+            }
+            PageSelectBox_PopupSelectFunctions.Clear();
+        }
+
+        public async Task ClearPopupSelectedFunctions()
+        {
+            PageSelectBox_PopupSelectFunctions.Clear();
+        }
+
         [Inject] Client.Services.MessageBoxManager messageBoxManagerEk { get; set; }
 
         ToastProvider Toast;
