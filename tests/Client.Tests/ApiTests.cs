@@ -94,9 +94,9 @@ public class ApiTests
         var api = Giris(h);
         Yaz(h, "fatura", new JArray
         {
-            new JObject { ["a_id"] = 1, ["a_tur"] = 1, ["a_kod"] = "F000007", ["a_bno"] = "SAT000041", ["a_sube_id"] = 1 },
-            new JObject { ["a_id"] = 2, ["a_tur"] = 1, ["a_kod"] = "F000009", ["a_bno"] = "SAT000039", ["a_sube_id"] = 1 },
-            new JObject { ["a_id"] = 3, ["a_tur"] = 2, ["a_kod"] = "F000120", ["a_bno"] = "ALS000900", ["a_sube_id"] = 2 }
+            new JObject { ["a_id"] = 1, ["a_tur"] = 1, ["a_kod"] = "F000007", ["a_bno"] = "SAT000041", ["a_sube_id"] = 1, ["a_tarih"] = "2026-03-01T00:00:00" },
+            new JObject { ["a_id"] = 2, ["a_tur"] = 1, ["a_kod"] = "F000009", ["a_bno"] = "SAT000039", ["a_sube_id"] = 1, ["a_tarih"] = "2026-04-01T00:00:00" },
+            new JObject { ["a_id"] = 3, ["a_tur"] = 2, ["a_kod"] = "F000120", ["a_bno"] = "ALS000900", ["a_sube_id"] = 2, ["a_tarih"] = "2025-12-30T00:00:00" }
         });
         Yaz(h, "cari", new JArray { new JObject { ["id"] = 4, ["kod"] = "C000012" }, new JObject { ["id"] = 9, ["kod"] = "C000003" } });
 
@@ -106,6 +106,9 @@ public class ApiTests
         Assert.Equal("10", api.GetMaxSayiTablo("cari", "id"));
         // Numbering template 1 (seed numarator.json): the account codes, prefix C, six digits.
         Assert.Equal("C000013", api.Numarator("1", "F"));
+        // The purchase invoice's document number: the next one of its code in the branch, and the highest id of the year.
+        Assert.Equal("SAT000042", api.Send<string>(EndPoints.MaxIdGetirGet, ("tablo", "SysIslemKod"), ("d_kod", "F000007"), ("subeId", "1")).Response.ICERIK);
+        Assert.Equal(2, api.Send<int>(EndPoints.MaxIdGetirGet, ("tablo", "SysIslemKod"), ("kod", "max"), ("year", "2026")).Response.ICERIK);
     }
 
     [Fact]
