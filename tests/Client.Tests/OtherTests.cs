@@ -31,21 +31,38 @@ public class OtherTests
     private static void Yaz(Harness h, string tablo, JArray kayitlar)
         => File.WriteAllText(Path.Combine(h.DataFolder, tablo.Replace('/', '_') + ".json"), kayitlar.ToString());
 
+    private static IElement Ikon(IRenderedComponent<TabPageLayout> tabs, string ikon)
+        => tabs.FindAll("button, a").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+
     [Fact]
-    public async Task Shift_list_shows_the_stored_shifts_and_the_card_refuses_a_shift_without_hours()
+    public async Task J115_a_shift_with_its_hours_is_saved_from_the_list_and_listed()
     {
         await using var h = await Harness.Start();
         Yaz(h, "vardiya", new JArray { new JObject { ["id"] = 3, ["kod"] = "V1", ["aciklama"] = "Sabah vardiyası", ["akpas"] = 1, ["detay"] = new JArray() } });
         var tabs = Ac<Client.Pages.Vardiya.List>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Sabah vardiyası", tabs.Markup));
 
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.Vardiya.Vardiya>());
+        Ikon(tabs, "fa-plus").Click();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "kod"));
         Girdi(tabs, "kod").Change("V2");
         Girdi(tabs, "adi").Change("Akşam vardiyası");
-        tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains("fa-save") == true).Click();
+        Ikon(tabs, "fa-save").Click();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("satirlariolmayanbelgeeklenemez")));
         Assert.Single(h.Stored("vardiya"));
+
+        Ikon(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".dxbl-masked-input")));
+        tabs.Find(".dxbl-masked-input").Change("16:00:00");
+        tabs.FindAll(".dxbl-grid-edit-row td")[2].Click();
+        tabs.Find(".dxbl-grid-edit-row td:nth-child(3) .dxbl-masked-input").Change("23:30:00");
+        Ikon(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("vardiya").Count));
+        var vardiya = (JObject)h.Stored("vardiya").Last();
+        Assert.Equal("Akşam vardiyası", (string)vardiya["aciklama"]);
+        Assert.Equal(16, ((DateTime)Assert.Single((JArray)vardiya["detay"]!)["baslangic"]!).Hour);
+
+        Ikon(tabs, "fa-repeat").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Akşam vardiyası", tabs.Markup));
     }
 
     [Fact]

@@ -752,12 +752,17 @@ namespace DevExpress.Blazor
             return !IsEditing();
         }
 
+        // A save asked for from inside the grid's own EditModelSaving handler is the one under way.
+        private bool saving;
+
         public async Task SaveChangesAsync()
         {
-            if (!IsEditing()) return;
+            if (!IsEditing() || saving) return;
             if (ValidationEnabled && editContext != null && !editContext.Validate()) { StateHasChanged(); return; }
             var e = new GridEditModelSavingEventArgs { Grid = this, EditModel = editModel, DataItem = editingItem, IsNew = editingNew, EditContext = editContext };
-            await EditModelSaving.InvokeAsync(e);
+            saving = true;
+            try { await EditModelSaving.InvokeAsync(e); }
+            finally { saving = false; }
             if (e.Cancel) { StateHasChanged(); return; }
             ClearEdit();
             Reload();
