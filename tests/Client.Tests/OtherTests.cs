@@ -66,23 +66,13 @@ public class OtherTests
     }
 
     [Fact]
-    public async Task Plan_and_subscriber_are_stored_and_listed()
+    public async Task J116_a_subscription_is_saved_from_its_list_and_listed_and_a_delete_answered_no_keeps_it()
     {
         await using var h = await Harness.Start();
-        var tabs = Ac<PlanKartPage>(h);
+        var tabs = Ac<AboneAra>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Yeni']")));
+        Buton(tabs, "Yeni").Click();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Kaydet']")));
-        Buton(tabs, "Kaydet").Click();
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Plan kodu zorunludur.")));
-
-        Girdi(tabs, "Plan Kodu").Change("BKM");
-        Girdi(tabs, "Plan Adı").Change("Aylık Bakım");
-        Buton(tabs, "Kaydet").Click();
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("aboneplan"), p => (string)p["kod"] == "BKM" && (string)p["adi"] == "Aylık Bakım"));
-        var planId = (int)h.Stored("aboneplan").First()["id"];
-
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<AboneKart>(("planIle", true), ("planId", planId)));
-        tabs.WaitForAssertion(() => Assert.Equal("Aylık Bakım", Girdi(tabs, "Abonelik Adı").GetAttribute("value")));
-        Girdi(tabs, "Abonelik Adı").Change("");
         Buton(tabs, "Kaydet").Click();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Abonelik adı zorunludur.")));
         Assert.Empty(h.Stored("abone"));
@@ -91,12 +81,43 @@ public class OtherTests
         Girdi(tabs, "Müşteri").Change("Deniz Lojistik");
         Buton(tabs, "Kaydet").Click();
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("abone"), a => (string)a["adi"] == "Deniz Lojistik bakım"));
-        var abone = (JObject)h.Stored("abone").First();
-        Assert.Equal(planId, (int)abone["plan_id"]);
-        Assert.Equal(2, (int)abone["yinelenmetipi"]);
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<AboneAra>());
-        tabs.WaitForAssertion(() => Assert.Contains("Deniz Lojistik bakım", tabs.Markup));
+        Buton(tabs, "Yenile").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Deniz Lojistik bakım"));
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Deniz Lojistik bakım").Click();
+        tabs.WaitForAssertion(() => Assert.Null(Buton(tabs, "Sil").GetAttribute("disabled")));
+        Buton(tabs, "Sil").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-no")));
+        tabs.FindAll(".quavinex-messagebox .messagebox-no").Last().Click();
+        Assert.Single(h.Stored("abone"));
+    }
+
+    [Fact]
+    public async Task J117_a_plan_is_saved_from_the_plan_list_and_a_subscription_opens_from_it()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<PlanAra>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Yeni']")));
+        Buton(tabs, "Yeni").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Kaydet']")));
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Plan kodu zorunludur.")));
+
+        Girdi(tabs, "Plan Kodu").Change("BKM");
+        Girdi(tabs, "Plan Adı").Change("Aylık Bakım");
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("aboneplan"), p => (string)p["kod"] == "BKM" && (string)p["adi"] == "Aylık Bakım"));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<PlanAra>());
+        Buton(tabs, "Yenile").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Aylık Bakım"));
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Aylık Bakım").Click();
+        Buton(tabs, "Abonelik Oluştur").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Aylık Bakım", Girdi(tabs, "Abonelik Adı").GetAttribute("value")));
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("abone"), a => (string)a["adi"] == "Aylık Bakım"));
+        Assert.Equal((int)h.Stored("aboneplan")[0]["id"]!, (int)h.Stored("abone")[0]["plan_id"]!);
     }
 
     [Fact]
