@@ -121,15 +121,31 @@ public class OtherTests
     }
 
     [Fact]
-    public async Task Project_statement_and_test_pages_open()
+    public async Task J118_a_projects_account_statement_opens_in_the_viewer_and_exports_its_rows_to_excel()
     {
         await using var h = await Harness.Start();
         Yaz(h, "proje", new JArray { new JObject { ["id"] = 1, ["kod"] = "PRJ1", ["aciklama"] = "Liman projesi" } });
+        var yil = DateTime.Today.Year;
+        Yaz(h, "rapor/proje/hesapekstresiraporu", new JArray { new JObject { ["rapor"] = new JArray
+        {
+            new JObject { ["tur"] = "Fatura", ["tarih"] = $"{yil}-02-03T00:00:00", ["belge_no"] = "SAT000041", ["cari_adi"] = "Deniz Lojistik", ["gelir"] = 1500, ["proje"] = "Liman projesi", ["proje_id"] = 1 }
+        } } });
         var tabs = Ac<ProjeHesapEkstresi>(h);
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".tab-pane, div")));
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<TestPage>());
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ExcelImportSablon>());
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RaporTestDynamicModel>());
-        tabs.WaitForAssertion(() => Assert.Contains("RaporTestDynamicModel", tabs.Markup));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".fa-print")));
+
+        Ikon(tabs, "fa-print").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ProjeHesapEkstresi>());
+        Girdi(tabs, "ciktitipi").Change("2");
+        Ikon(tabs, "fa-print").Click();
+        tabs.WaitForAssertion(() => Assert.Single(h.Ctx.JSInterop.Invocations["downloadFileFromBytes"]));
+        var dosya = h.Ctx.JSInterop.Invocations["downloadFileFromBytes"].Single().Arguments;
+        Assert.StartsWith("Proje_Hesap_Ekstresi-", (string)dosya[0]!);
+        using var kitap = new ClosedXML.Excel.XLWorkbook(new MemoryStream(Convert.FromBase64String((string)dosya[1]!)));
+        var sayfa = kitap.Worksheet(1);
+        Assert.Equal("Tür", sayfa.Cell(1, 1).GetString());
+        Assert.Contains(sayfa.Row(2).Cells(), c => c.GetString() == "SAT000041");
+        Assert.Contains(sayfa.Row(2).Cells(), c => c.GetString() == "Deniz Lojistik");
     }
 }
