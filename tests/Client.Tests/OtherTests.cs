@@ -148,4 +148,57 @@ public class OtherTests
         Assert.Contains(sayfa.Row(2).Cells(), c => c.GetString() == "SAT000041");
         Assert.Contains(sayfa.Row(2).Cells(), c => c.GetString() == "Deniz Lojistik");
     }
+
+    [Fact]
+    public async Task J119_test_pages_show_the_agenda_notes_save_an_excel_template_and_build_the_report_row_type()
+    {
+        await using var h = await Harness.Start();
+        var bugun = DateTime.Today;
+        Yaz(h, "nots/ajanda", new JArray { new JObject { ["id"] = 1, ["not"] = "Tedarikçi toplantısı", ["baslangic"] = bugun.AddHours(10), ["bitis"] = bugun.AddHours(11), ["belge_tur"] = "1" } });
+        Yaz(h, "uretimprosesform", new JArray { new JObject { ["id"] = 3, ["alan_list"] = new JArray { new JObject { ["alan_id"] = 11, ["deger"] = "Mat", ["tanim"] = new JObject { ["id"] = 11, ["tur"] = 1, ["aciklama"] = "Renk Tonu" } } } } });
+        var tabs = Ac<TestPage>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Tedarikçi toplantısı", tabs.Markup));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ExcelImportSablon>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='kaydet']")));
+        Buton(tabs, "kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup input")));
+        tabs.FindAll(".dxbl-popup input")[0].Change("Stok şablonu");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("Kaydet")).Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("excelimport"), x => (string)x["adi"] == "Stok şablonu" && (int)x["akpas"]! == 1));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RaporTestDynamicModel>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Contains("KaliteKontrol_", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J119_the_import_controller_makes_the_templates_sheet_and_hands_an_uploaded_sheet_on()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "excelimport", new JArray { new JObject { ["id"] = 4, ["tur"] = "stok", ["adi"] = "Stok", ["akpas"] = 1, ["detay"] = new JArray
+        {
+            new JObject { ["alan"] = "adi", ["adi"] = "Stok Adı", ["akpas"] = 1, ["sira"] = 2 },
+            new JObject { ["alan"] = "kod", ["adi"] = "Stok Kodu", ["akpas"] = 1, ["sira"] = 1 },
+            new JObject { ["alan"] = "barkod", ["adi"] = "Barkod", ["akpas"] = 0, ["sira"] = 3 }
+        } } });
+        h.Login();
+        var kontrol = new Client.Controllers.ExcelImportController();
+
+        var sablon = Assert.IsType<Microsoft.AspNetCore.Mvc.FileStreamResult>(await kontrol.GetSablon("stok", 4));
+        Assert.Equal("Stok_Sablon.xlsx", sablon.FileDownloadName);
+        using (var kitap = new ClosedXML.Excel.XLWorkbook(sablon.FileStream))
+            Assert.Equal(["#Stok Kodu", "#Stok Adı"], kitap.Worksheet("Stok").Row(1).CellsUsed().Select(c => c.GetString()));
+
+        // The page's grant for one upload, then the sheet as the browser posts it.
+        var izin = new Client.Components.Models.StokExcelImportRequestAccessModel { UserToken = h.Get<Client.Services.ApiService>().UserToken, type = "stok", scheme = 4 };
+        var istek = Guid.NewGuid();
+        Client.Controllers.RequestAccessManager.StokExcelRequestAccesses[istek] = izin;
+        var icerik = new MemoryStream(System.Text.Encoding.UTF8.GetBytes("kod;adi"));
+        var dosya = new Microsoft.AspNetCore.Http.FormFile(icerik, 0, icerik.Length, "file", "stoklar.xlsx") { Headers = new Microsoft.AspNetCore.Http.HeaderDictionary(), ContentType = "application/octet-stream" };
+        Assert.IsType<Microsoft.AspNetCore.Mvc.OkObjectResult>(await kontrol.ImportStok(istek.ToString(), dosya));
+        var is_ = (JObject)Assert.Single(h.Stored("excelimport_isler"));
+        Assert.Equal(izin.jobId, (string)is_["jobId"]);
+        Assert.Equal("stoklar.xlsx", (string)is_["dosya_adi"]);
+        Assert.IsType<Microsoft.AspNetCore.Mvc.BadRequestResult>(await kontrol.ImportStok(Guid.NewGuid().ToString(), dosya));
+    }
 }
