@@ -31,41 +31,48 @@ public class OtherTests
     private static void Yaz(Harness h, string tablo, JArray kayitlar)
         => File.WriteAllText(Path.Combine(h.DataFolder, tablo.Replace('/', '_') + ".json"), kayitlar.ToString());
 
+    private static IElement Ikon(IRenderedComponent<TabPageLayout> tabs, string ikon)
+        => tabs.FindAll("button, a").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+
     [Fact]
-    public async Task Shift_list_shows_the_stored_shifts_and_the_card_refuses_a_shift_without_hours()
+    public async Task J115_a_shift_with_its_hours_is_saved_from_the_list_and_listed()
     {
         await using var h = await Harness.Start();
         Yaz(h, "vardiya", new JArray { new JObject { ["id"] = 3, ["kod"] = "V1", ["aciklama"] = "Sabah vardiyası", ["akpas"] = 1, ["detay"] = new JArray() } });
         var tabs = Ac<Client.Pages.Vardiya.List>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Sabah vardiyası", tabs.Markup));
 
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.Vardiya.Vardiya>());
+        Ikon(tabs, "fa-plus").Click();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "kod"));
         Girdi(tabs, "kod").Change("V2");
         Girdi(tabs, "adi").Change("Akşam vardiyası");
-        tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains("fa-save") == true).Click();
+        Ikon(tabs, "fa-save").Click();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("satirlariolmayanbelgeeklenemez")));
         Assert.Single(h.Stored("vardiya"));
+
+        Ikon(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".dxbl-masked-input")));
+        tabs.Find(".dxbl-masked-input").Change("16:00:00");
+        tabs.FindAll(".dxbl-grid-edit-row td")[2].Click();
+        tabs.Find(".dxbl-grid-edit-row td:nth-child(3) .dxbl-masked-input").Change("23:30:00");
+        Ikon(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("vardiya").Count));
+        var vardiya = (JObject)h.Stored("vardiya").Last();
+        Assert.Equal("Akşam vardiyası", (string)vardiya["aciklama"]);
+        Assert.Equal(16, ((DateTime)Assert.Single((JArray)vardiya["detay"]!)["baslangic"]!).Hour);
+
+        Ikon(tabs, "fa-repeat").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Akşam vardiyası", tabs.Markup));
     }
 
     [Fact]
-    public async Task Plan_and_subscriber_are_stored_and_listed()
+    public async Task J116_a_subscription_is_saved_from_its_list_and_listed_and_a_delete_answered_no_keeps_it()
     {
         await using var h = await Harness.Start();
-        var tabs = Ac<PlanKartPage>(h);
+        var tabs = Ac<AboneAra>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Yeni']")));
+        Buton(tabs, "Yeni").Click();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Kaydet']")));
-        Buton(tabs, "Kaydet").Click();
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Plan kodu zorunludur.")));
-
-        Girdi(tabs, "Plan Kodu").Change("BKM");
-        Girdi(tabs, "Plan Adı").Change("Aylık Bakım");
-        Buton(tabs, "Kaydet").Click();
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("aboneplan"), p => (string)p["kod"] == "BKM" && (string)p["adi"] == "Aylık Bakım"));
-        var planId = (int)h.Stored("aboneplan").First()["id"];
-
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<AboneKart>(("planIle", true), ("planId", planId)));
-        tabs.WaitForAssertion(() => Assert.Equal("Aylık Bakım", Girdi(tabs, "Abonelik Adı").GetAttribute("value")));
-        Girdi(tabs, "Abonelik Adı").Change("");
         Buton(tabs, "Kaydet").Click();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Abonelik adı zorunludur.")));
         Assert.Empty(h.Stored("abone"));
@@ -74,24 +81,124 @@ public class OtherTests
         Girdi(tabs, "Müşteri").Change("Deniz Lojistik");
         Buton(tabs, "Kaydet").Click();
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("abone"), a => (string)a["adi"] == "Deniz Lojistik bakım"));
-        var abone = (JObject)h.Stored("abone").First();
-        Assert.Equal(planId, (int)abone["plan_id"]);
-        Assert.Equal(2, (int)abone["yinelenmetipi"]);
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<AboneAra>());
-        tabs.WaitForAssertion(() => Assert.Contains("Deniz Lojistik bakım", tabs.Markup));
+        Buton(tabs, "Yenile").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Deniz Lojistik bakım"));
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Deniz Lojistik bakım").Click();
+        tabs.WaitForAssertion(() => Assert.Null(Buton(tabs, "Sil").GetAttribute("disabled")));
+        Buton(tabs, "Sil").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-no")));
+        tabs.FindAll(".quavinex-messagebox .messagebox-no").Last().Click();
+        Assert.Single(h.Stored("abone"));
     }
 
     [Fact]
-    public async Task Project_statement_and_test_pages_open()
+    public async Task J117_a_plan_is_saved_from_the_plan_list_and_a_subscription_opens_from_it()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<PlanAra>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Yeni']")));
+        Buton(tabs, "Yeni").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Kaydet']")));
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Plan kodu zorunludur.")));
+
+        Girdi(tabs, "Plan Kodu").Change("BKM");
+        Girdi(tabs, "Plan Adı").Change("Aylık Bakım");
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("aboneplan"), p => (string)p["kod"] == "BKM" && (string)p["adi"] == "Aylık Bakım"));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<PlanAra>());
+        Buton(tabs, "Yenile").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Aylık Bakım"));
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Aylık Bakım").Click();
+        Buton(tabs, "Abonelik Oluştur").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Aylık Bakım", Girdi(tabs, "Abonelik Adı").GetAttribute("value")));
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("abone"), a => (string)a["adi"] == "Aylık Bakım"));
+        Assert.Equal((int)h.Stored("aboneplan")[0]["id"]!, (int)h.Stored("abone")[0]["plan_id"]!);
+    }
+
+    [Fact]
+    public async Task J118_a_projects_account_statement_opens_in_the_viewer_and_exports_its_rows_to_excel()
     {
         await using var h = await Harness.Start();
         Yaz(h, "proje", new JArray { new JObject { ["id"] = 1, ["kod"] = "PRJ1", ["aciklama"] = "Liman projesi" } });
+        var yil = DateTime.Today.Year;
+        Yaz(h, "rapor/proje/hesapekstresiraporu", new JArray { new JObject { ["rapor"] = new JArray
+        {
+            new JObject { ["tur"] = "Fatura", ["tarih"] = $"{yil}-02-03T00:00:00", ["belge_no"] = "SAT000041", ["cari_adi"] = "Deniz Lojistik", ["gelir"] = 1500, ["proje"] = "Liman projesi", ["proje_id"] = 1 }
+        } } });
         var tabs = Ac<ProjeHesapEkstresi>(h);
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".tab-pane, div")));
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<TestPage>());
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ExcelImportSablon>());
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RaporTestDynamicModel>());
-        tabs.WaitForAssertion(() => Assert.Contains("RaporTestDynamicModel", tabs.Markup));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".fa-print")));
+
+        Ikon(tabs, "fa-print").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ProjeHesapEkstresi>());
+        Girdi(tabs, "ciktitipi").Change("2");
+        Ikon(tabs, "fa-print").Click();
+        tabs.WaitForAssertion(() => Assert.Single(h.Ctx.JSInterop.Invocations["downloadFileFromBytes"]));
+        var dosya = h.Ctx.JSInterop.Invocations["downloadFileFromBytes"].Single().Arguments;
+        Assert.StartsWith("Proje_Hesap_Ekstresi-", (string)dosya[0]!);
+        using var kitap = new ClosedXML.Excel.XLWorkbook(new MemoryStream(Convert.FromBase64String((string)dosya[1]!)));
+        var sayfa = kitap.Worksheet(1);
+        Assert.Equal("Tür", sayfa.Cell(1, 1).GetString());
+        Assert.Contains(sayfa.Row(2).Cells(), c => c.GetString() == "SAT000041");
+        Assert.Contains(sayfa.Row(2).Cells(), c => c.GetString() == "Deniz Lojistik");
+    }
+
+    [Fact]
+    public async Task J119_test_pages_show_the_agenda_notes_save_an_excel_template_and_build_the_report_row_type()
+    {
+        await using var h = await Harness.Start();
+        var bugun = DateTime.Today;
+        Yaz(h, "nots/ajanda", new JArray { new JObject { ["id"] = 1, ["not"] = "Tedarikçi toplantısı", ["baslangic"] = bugun.AddHours(10), ["bitis"] = bugun.AddHours(11), ["belge_tur"] = "1" } });
+        Yaz(h, "uretimprosesform", new JArray { new JObject { ["id"] = 3, ["alan_list"] = new JArray { new JObject { ["alan_id"] = 11, ["deger"] = "Mat", ["tanim"] = new JObject { ["id"] = 11, ["tur"] = 1, ["aciklama"] = "Renk Tonu" } } } } });
+        var tabs = Ac<TestPage>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Tedarikçi toplantısı", tabs.Markup));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ExcelImportSablon>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='kaydet']")));
+        Buton(tabs, "kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup input")));
+        tabs.FindAll(".dxbl-popup input")[0].Change("Stok şablonu");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("Kaydet")).Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("excelimport"), x => (string)x["adi"] == "Stok şablonu" && (int)x["akpas"]! == 1));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RaporTestDynamicModel>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Contains("KaliteKontrol_", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J119_the_import_controller_makes_the_templates_sheet_and_hands_an_uploaded_sheet_on()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "excelimport", new JArray { new JObject { ["id"] = 4, ["tur"] = "stok", ["adi"] = "Stok", ["akpas"] = 1, ["detay"] = new JArray
+        {
+            new JObject { ["alan"] = "adi", ["adi"] = "Stok Adı", ["akpas"] = 1, ["sira"] = 2 },
+            new JObject { ["alan"] = "kod", ["adi"] = "Stok Kodu", ["akpas"] = 1, ["sira"] = 1 },
+            new JObject { ["alan"] = "barkod", ["adi"] = "Barkod", ["akpas"] = 0, ["sira"] = 3 }
+        } } });
+        h.Login();
+        var kontrol = new Client.Controllers.ExcelImportController();
+
+        var sablon = Assert.IsType<Microsoft.AspNetCore.Mvc.FileStreamResult>(await kontrol.GetSablon("stok", 4));
+        Assert.Equal("Stok_Sablon.xlsx", sablon.FileDownloadName);
+        using (var kitap = new ClosedXML.Excel.XLWorkbook(sablon.FileStream))
+            Assert.Equal(["#Stok Kodu", "#Stok Adı"], kitap.Worksheet("Stok").Row(1).CellsUsed().Select(c => c.GetString()));
+
+        // The page's grant for one upload, then the sheet as the browser posts it.
+        var izin = new Client.Components.Models.StokExcelImportRequestAccessModel { UserToken = h.Get<Client.Services.ApiService>().UserToken, type = "stok", scheme = 4 };
+        var istek = Guid.NewGuid();
+        Client.Controllers.RequestAccessManager.StokExcelRequestAccesses[istek] = izin;
+        var icerik = new MemoryStream(System.Text.Encoding.UTF8.GetBytes("kod;adi"));
+        var dosya = new Microsoft.AspNetCore.Http.FormFile(icerik, 0, icerik.Length, "file", "stoklar.xlsx") { Headers = new Microsoft.AspNetCore.Http.HeaderDictionary(), ContentType = "application/octet-stream" };
+        Assert.IsType<Microsoft.AspNetCore.Mvc.OkObjectResult>(await kontrol.ImportStok(istek.ToString(), dosya));
+        var is_ = (JObject)Assert.Single(h.Stored("excelimport_isler"));
+        Assert.Equal(izin.jobId, (string)is_["jobId"]);
+        Assert.Equal("stoklar.xlsx", (string)is_["dosya_adi"]);
+        Assert.IsType<Microsoft.AspNetCore.Mvc.BadRequestResult>(await kontrol.ImportStok(Guid.NewGuid().ToString(), dosya));
     }
 }
