@@ -306,4 +306,31 @@ public class ProductionTests
         Assert.Equal("/uretimemri/kayit?id=0", baglanti.GetAttribute("href"));
         Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Contains("İhtiyaç Listesi"));
     }
+
+    [Fact]
+    public async Task J103_an_order_without_materials_is_refused_and_a_delete_answered_no_keeps_the_order()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimemri", new JArray { new JObject { ["id"] = 5, ["uretim_no"] = "URT-5", ["aciklama"] = "Dolap" } });
+        var tabs = Ac<IsEmriKayit>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-save")));
+
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("uretimemricerissesatrgirmedenkayitislemiyapamazsiniz")));
+        Assert.Single(h.Stored("uretimemri"));
+
+        var pano = Ac<IsEmriYonetim>(h);
+        pano.WaitForAssertion(() => Assert.Contains(pano.FindAll("td"), c => c.TextContent.Contains("Dolap")));
+        pano.FindAll("td").First(c => c.TextContent.Contains("Dolap")).Click();
+        Buton(pano, "fa-trash-alt").Click();
+        pano.WaitForAssertion(() => Assert.NotEmpty(pano.FindAll(".quavinex-messagebox button")));
+        pano.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Single(h.Stored("uretimemri"));
+
+        Buton(pano, "fa-trash-alt").Click();
+        pano.WaitForAssertion(() => Assert.NotEmpty(pano.FindAll(".quavinex-messagebox button")));
+        pano.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        pano.WaitForAssertion(() => Assert.Empty(h.Stored("uretimemri")));
+        pano.WaitForAssertion(() => Assert.DoesNotContain(pano.FindAll("td"), c => c.TextContent.Contains("Dolap")));
+    }
 }
