@@ -66,6 +66,31 @@ public class OtherTests
     }
 
     [Fact]
+    public async Task J115_a_shift_delete_answered_no_keeps_it_and_yes_deletes_it()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "vardiya", new JArray
+        {
+            new JObject { ["id"] = 3, ["kod"] = "V1", ["aciklama"] = "Sabah vardiyası", ["akpas"] = 1, ["detay"] = new JArray() },
+            new JObject { ["id"] = 4, ["kod"] = "V2", ["aciklama"] = "Gece vardiyası", ["akpas"] = 1, ["detay"] = new JArray() }
+        });
+        var tabs = Ac<Client.Pages.Vardiya.List>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Gece vardiyası"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Gece vardiyası").Click();
+        Ikon(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-no")));
+        tabs.Find(".quavinex-messagebox .messagebox-no").Click();
+        Assert.Equal(2, h.Stored("vardiya").Count);
+
+        Ikon(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-yes")));
+        tabs.Find(".quavinex-messagebox .messagebox-yes").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Sabah vardiyası", (string)Assert.Single(h.Stored("vardiya"))["aciklama"]));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain("Gece vardiyası", tabs.Markup));
+    }
+
+    [Fact]
     public async Task J116_a_subscription_is_saved_from_its_list_and_listed_and_a_delete_answered_no_keeps_it()
     {
         await using var h = await Harness.Start();
@@ -147,6 +172,17 @@ public class OtherTests
         Assert.Equal("Tür", sayfa.Cell(1, 1).GetString());
         Assert.Contains(sayfa.Row(2).Cells(), c => c.GetString() == "SAT000041");
         Assert.Contains(sayfa.Row(2).Cells(), c => c.GetString() == "Deniz Lojistik");
+    }
+
+    [Fact]
+    public async Task J118_printing_without_a_project_is_refused()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<ProjeHesapEkstresi>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".fa-print")));
+        Ikon(tabs, "fa-print").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("projeseciniz")));
+        Assert.Empty(tabs.FindAll(".dxbr-viewer"));
     }
 
     [Fact]
