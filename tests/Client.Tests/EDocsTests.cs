@@ -47,9 +47,16 @@ public class EDocsTests
     private static IElement Satir(IRenderedComponent<TabPageLayout> tabs, string metin)
         => tabs.FindAll(".dxbl-grid-table tbody tr").First(r => r.TextContent.Contains(metin));
 
-    private static void MenudenSec(IRenderedComponent<TabPageLayout> tabs, IElement satir, string ikon)
+    /// <summary>The list reloads on a pool thread and renders again after its rows: the row is taken afresh until it holds still.</summary>
+    private static void Listelendi(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.WaitForAssertion(() => { Assert.Contains(metin, tabs.Markup); Assert.Empty(tabs.FindAll(".quavinex-loading-overlay")); });
+
+    private static void Isaretle(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.WaitForAssertion(() => Satir(tabs, metin).QuerySelector("input[type=checkbox]")!.Change(true));
+
+    private static void MenudenSec(IRenderedComponent<TabPageLayout> tabs, string metin, string ikon)
     {
-        satir.QuerySelectorAll("td").Last().ContextMenu();
+        tabs.WaitForAssertion(() => Satir(tabs, metin).QuerySelectorAll("td").Last().ContextMenu());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-row-context-menu")));
         tabs.FindAll(".quavinex-row-context-menu .dropdown-item").First(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true).Click();
     }
@@ -74,17 +81,17 @@ public class EDocsTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("parametrelerbasariylaguncellendi")));
     }
 
-    [Fact(Skip = "The send confirmation does not appear in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J76_ewaybill_send_stores_the_edocument_and_view_shows_it()
     {
         await using var h = await Harness.Start();
         Irsaliye(h);
         var tabs = Ac<EIrsaliyeGonder>(h);
         Buton(tabs, "fa-repeat").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
+        Listelendi(tabs, "IRS001");
 
-        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
-        MenudenSec(tabs, Satir(tabs, "IRS001"), "fa-paper-plane");
+        Isaretle(tabs, "IRS001");
+        MenudenSec(tabs, "IRS001", "fa-paper-plane");
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/belge"), b => (string)b["fatid"] == "1" && (string)b["belge_no"] == "IRS001"));
@@ -92,12 +99,13 @@ public class EDocsTests
 
         // The list comes back with the row marked as sent, and viewing it opens the document's tab.
         tabs.WaitForAssertion(() => Assert.Contains("bg-success", Satir(tabs, "IRS001").ClassName));
-        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
-        Satir(tabs, "IRS001").QuerySelectorAll("td").Last().DoubleClick();
+        Listelendi(tabs, "IRS001");
+        Isaretle(tabs, "IRS001");
+        tabs.WaitForAssertion(() => Satir(tabs, "IRS001").QuerySelectorAll("td").Last().DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains("e-İrsaliye", tabs.Markup));
     }
 
-    [Fact(Skip = "The send confirmation does not appear in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J76_ewaybill_to_a_receiver_with_two_mailboxes_asks_which_one()
     {
         await using var h = await Harness.Start();
@@ -109,10 +117,10 @@ public class EDocsTests
         });
         var tabs = Ac<EIrsaliyeGonder>(h);
         Buton(tabs, "fa-repeat").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
+        Listelendi(tabs, "IRS001");
 
-        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
-        MenudenSec(tabs, Satir(tabs, "IRS001"), "fa-paper-plane");
+        Isaretle(tabs, "IRS001");
+        MenudenSec(tabs, "IRS001", "fa-paper-plane");
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains("urn:mail:sube@abc", tabs.Markup));
@@ -123,24 +131,24 @@ public class EDocsTests
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/belge"), b => (string)b["aliciAdresi"] == "urn:mail:sube@abc"));
     }
 
-    [Fact(Skip = "The send confirmation does not appear in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J76_ewaybill_send_answered_no_sends_nothing()
     {
         await using var h = await Harness.Start();
         Irsaliye(h);
         var tabs = Ac<EIrsaliyeGonder>(h);
         Buton(tabs, "fa-repeat").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
+        Listelendi(tabs, "IRS001");
 
-        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
-        MenudenSec(tabs, Satir(tabs, "IRS001"), "fa-paper-plane");
+        Isaretle(tabs, "IRS001");
+        MenudenSec(tabs, "IRS001", "fa-paper-plane");
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
         tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
 
         Assert.Empty(h.Stored("edevlet/belge"));
     }
 
-    private static void GelenFatura(Harness h)
+    private static void GelenFatura(Harness h, int? cari = 5)
     {
         // An incoming e-invoice as the integrator hands it over, its lines already matched to stock cards.
         Yaz(h, "edevlet/gelenefatura", new JArray
@@ -148,7 +156,7 @@ public class EDocsTests
             new JObject
             {
                 ["id"] = 1, ["uuid"] = "u-1", ["documentId"] = "D1", ["bno"] = "GIB2026000001", ["aciklama"] = "Gelen fatura",
-                ["cari"] = 5, ["vade_tarih"] = DateTime.Today.AddDays(30).ToString("yyyy-MM-ddT00:00:00"),
+                ["cari"] = cari, ["vade_tarih"] = DateTime.Today.AddDays(30).ToString("yyyy-MM-ddT00:00:00"),
                 ["invoice"] = new JObject { ["satirlar"] = new JArray { new JObject { ["SatirTutari"] = 100.0, ["vergiTutari"] = 20.0 } } },
                 ["detay"] = new JArray
                 {
@@ -169,37 +177,31 @@ public class EDocsTests
         menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
         var tabs = h.Ctx.Render<TabPageLayout>();
         tabs.InvokeAsync(() => tabs.Instance.OpenPage<ErpAktar>(("documentId", "D1"), ("uuid", "u-1"), ("fattur", "1"))).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.FindAll(".dxbl-grid-table tbody").First().TextContent));
         return tabs;
     }
 
-    [Fact(Skip = "The incoming invoice lines never show (stand-in edevlet/erpaktar GET not yet read as the screen expects).")]
+    [Fact]
     public async Task J77_incoming_einvoice_is_taken_in_as_an_erp_invoice()
     {
         await using var h = await Harness.Start();
         GelenFatura(h);
         var tabs = ErpAktarAc(h);
-        tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.Markup));
-
-        // The currency is the one header value the document does not bring.
-        tabs.FindAll("label").First(l => l.TextContent.Trim() == "faturatipi").ParentElement!.QuerySelector("button[title='Liste']")!.Click();
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dropdown-item")));
-        tabs.FindAll(".dropdown-item").First().Click();
 
         Buton(tabs, "fa-save").Click();
         Evet(tabs);
 
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("fatura"), f => (string)f["a_bno"] == "GIB2026000001" && (int)f["a_cari_id"] == 5));
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("fatura"), f => (string)f["a_bno"] == "GIB2026000001" && (int)f["a_cari_id"] == 5 && ((JArray)f["faturaDetay"]!).Count == 1));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("belgebasariylaaktarildi")));
         Assert.Contains(h.Stored("edevlet/gelenefatura"), g => g["erp_fatura_id"] != null);
     }
 
-    [Fact(Skip = "The incoming invoice lines never show (stand-in edevlet/erpaktar GET not yet read as the screen expects).")]
-    public async Task J77_incoming_einvoice_without_currency_is_refused()
+    [Fact]
+    public async Task J77_incoming_einvoice_without_an_account_is_refused()
     {
         await using var h = await Harness.Start();
-        GelenFatura(h);
+        GelenFatura(h, cari: null);
         var tabs = ErpAktarAc(h);
-        tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.Markup));
 
         Buton(tabs, "fa-save").Click();
         Evet(tabs);
@@ -225,7 +227,7 @@ public class EDocsTests
         tabs.WaitForAssertion(() => Assert.Contains("eticaretayarlarieklendi", tabs.Markup));
     }
 
-    [Fact(Skip = "The orders are not listed in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J80_ecommerce_orders_show_the_active_integrations_orders()
     {
         await using var h = await Harness.Start();
@@ -267,7 +269,7 @@ public class EDocsTests
         Assert.DoesNotContain(h.Stored("jetstok/urun"), u => (int)u["stok_id"] == 1);
     }
 
-    [Fact(Skip = "The orders are not listed in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J86_pobol_orders_list_and_transfer_to_invoices()
     {
         await using var h = await Harness.Start();
