@@ -4,7 +4,6 @@ using Client.Components.General;
 using Client.Components.Utilities;
 using Client.Pages.Comps;
 using Client.Pages.Abone;
-using Client.Pages.Abone.PlanKart;
 using Client.Pages.ProjeYonetimi;
 using Client.Pages.TestPages;
 using Newtonsoft.Json.Linq;
