@@ -25,6 +25,7 @@ public class Sunucu
     private readonly EBelge eBelge;
     private readonly Belgeler belgeler;
     private readonly ETicaret eTicaret;
+    private readonly Satis satis;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -42,6 +43,7 @@ public class Sunucu
         eBelge = new EBelge(store, kayitlar);
         belgeler = new Belgeler(store, kayitlar);
         eTicaret = new ETicaret(store, kayitlar);
+        satis = new Satis(store, kayitlar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -119,6 +121,9 @@ public class Sunucu
 
         if (eTicaret.Isle(r) is Cevap aktarim)
             return aktarim;
+
+        if (satis.Isle(r, c, a) is Cevap satisCevabi)
+            return satisCevabi;
 
         switch (c)
         {
