@@ -32,6 +32,16 @@ public class Belgeler
         ("kayit_saati", new[] { "a_ctime" }),
         ("degistirilme_tarihi", new[] { "a_mdate" }),
         ("degistirilme_saati", new[] { "a_mtime" }),
+        // The order list reads the same values under names of its own.
+        ("Id", new[] { "a_id", "id" }),
+        ("Tur", new[] { "a_tur", "tur" }),
+        ("Tarih", new[] { "a_tarih", "tarih" }),
+        ("BelgeNo", new[] { "a_bno", "bno" }),
+        ("Kod", new[] { "a_kod", "kod" }),
+        ("Aciklama", new[] { "a_ack", "ack" }),
+        ("ToplamTutar", new[] { "a_tuttop", "tuttop" }),
+        ("DovizKuru", new[] { "a_dkur", "dkur" }),
+        ("DovizTutari", new[] { "a_dtut", "dtut" }),
     };
 
     private readonly Store store;
@@ -64,10 +74,13 @@ public class Belgeler
             var kesin = Json.Metin(Json.Al(belge, "a_kesin"));
             var onay = Json.Al(belge, "onay") ?? Json.Al(belge, "onaylı") ?? Json.Al(belge, "a_onay");
             satir["onay"] = kesin == "1" || (onay?.Type == JTokenType.Boolean && (bool)onay) || Json.Metin(onay) == "1";
+            satir["Kesin"] = satir["onay"];
             if (Json.Metin(satir["cari_id"]) is string cid && cariler.FirstOrDefault(c => Json.Esit(Json.Al(c, Json.IdAnahtari(c) ?? "id"), cid)) is JObject cari)
             {
                 satir["cari_kod"] = Json.Al(cari, "kod") ?? Json.Al(cari, "a_kod");
                 satir["cari_adi"] = Json.Al(cari, "adi") ?? Json.Al(cari, "a_adi") ?? Json.Al(cari, "unvan");
+                satir["CariKodu"] = satir["cari_kod"];
+                satir["CariAdi"] = satir["cari_adi"];
             }
             if (Json.Metin(satir["doviz_id"]) is string did && dovizler.FirstOrDefault(d => Json.Esit(Json.Al(d, "id"), did)) is JObject doviz)
                 satir["doviz_adi"] = Json.Al(doviz, "adi");

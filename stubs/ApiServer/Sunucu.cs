@@ -155,7 +155,7 @@ public class Sunucu
                 return eBelgeCevabi;
             case "stok" when a == "devirlihareketstok":
                 return stokEnvanter.Hareketler(r);
-            case "talep" or "teklif" when a.EndsWith("listpager"):
+            case "talep" or "teklif" or "siparis" when a.EndsWith("listpager"):
                 return belgeler.Sayfali(r, c);
             case "stokislem" when a is "girisislemlistpager" or "cikisislemlistpager":
                 return kayitlar.Sayfali(r, stokEnvanter.Fisler(a == "girisislemlistpager"), null);

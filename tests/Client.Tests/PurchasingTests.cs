@@ -74,6 +74,18 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".quavinex-messagebox button")));
     }
 
+    /// <summary>A stored document as its entry screen sends it: the header under its name and at the top, the lines in their array.</summary>
+    private static void Belge(Harness h, string tablo, string baslikAdi, string satirAdi, JObject baslik, JObject satir)
+    {
+        var kayit = (JObject)baslik.DeepClone();
+        kayit[baslikAdi] = baslik;
+        kayit[satirAdi] = new JArray { satir };
+        File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), new JArray { kayit }.ToString());
+    }
+
+    private static void Cariler(Harness h)
+        => File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), "[{\"id\":1,\"kod\":\"C001\",\"adi\":\"Tedarikçi A.Ş.\"}]");
+
     [Fact]
     public async Task J34_purchase_request_is_saved_with_its_line_listed_reopened_and_deleted()
     {
@@ -154,6 +166,91 @@ public class PurchasingTests
         Buton(tabs, "fa-trash-alt").Click();
         Soru(tabs, "Evet");
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("teklifdurum")));
+    }
+
+    [Fact]
+    public async Task J35_received_quote_is_listed_opened_and_deleted()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
+        Belge(h, "teklif", "teklifBaslik", "teklifDetay",
+            new JObject { ["a_id"] = 1, ["a_tur"] = 38, ["a_kod"] = "AT0001", ["a_bno"] = "TKL-7", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_tuttop"] = 120.0, ["a_durum"] = 1 },
+            new JObject { ["a_id"] = 1, ["a_stok_id"] = 1, ["sid"] = 1, ["skod"] = "STK001", ["sadi"] = "Vida", ["sbrmmik"] = 10, ["sbrmfiy"] = 10 });
+        var tabs = Ac<AlinanTeklifler>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("TKL-7", Hucreler(tabs)));
+        Assert.Contains("Tedarikçi A.Ş.", Hucreler(tabs));
+
+        SonHucre(tabs, "TKL-7").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("TKL-7", Girdi(tabs, "belgeno").GetAttribute("value")));
+        Buton(tabs, "fa-times").Click();
+
+        Sec(tabs, "TKL-7");
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Hayır");
+        Assert.Single(h.Stored("teklif"));
+        Sec(tabs, "TKL-7");
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("teklif")));
+    }
+
+    [Fact]
+    public async Task J35_new_quote_without_lines_is_refused()
+    {
+        await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
+        var tabs = Ac<AlinanTeklifler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", Uyarilar(tabs)));
+        Assert.Empty(h.Stored("teklif"));
+    }
+
+    [Fact]
+    public async Task J37_order_is_listed_opened_and_deleted()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        Belge(h, "siparis", "siparisBaslik", "siparisDetay",
+            new JObject { ["a_id"] = 1, ["a_tur"] = 34, ["a_kod"] = "VS0001", ["a_bno"] = "SIP-3", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_tuttop"] = 240.0 },
+            new JObject { ["a_id"] = 1, ["StokId"] = 1, ["StokKodu"] = "STK001", ["StokAdi"] = "Vida", ["Miktar"] = 20, ["Fiyat"] = 10 });
+        var tabs = Ac<VerilenSiparisler>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("SIP-3", Hucreler(tabs)));
+        Assert.Contains("Tedarikçi A.Ş.", Hucreler(tabs));
+
+        SonHucre(tabs, "SIP-3").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("SIP-3", Girdi(tabs, "belgeno").GetAttribute("value")));
+        Buton(tabs, "fa-times").Click();
+        Soru(tabs, "Evet");
+
+        Sec(tabs, "SIP-3");
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Hayır");
+        Assert.Single(h.Stored("siparis"));
+        Sec(tabs, "SIP-3");
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("siparis")));
+    }
+
+    [Fact]
+    public async Task J37_order_without_lines_is_refused()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<VerilenSiparisler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgesilinemez", Uyarilar(tabs)));
+        Assert.Empty(h.Stored("siparis"));
     }
 
     [Theory]

@@ -24,6 +24,13 @@ namespace Client.Pages.SatinAlma.Siparis
         private QuavinexPageSelectBox<CariModel, CariAra> cariSecimi;
         protected double tevkifattutari { get; set; }
 
+        /// <summary>The form is drawn before the tab layout hands the page its parameters.</summary>
+        protected override void OnInitialized()
+        {
+            editContext = new EditContext(Siparis);
+            base.OnInitialized();
+        }
+
         /// <summary>
         /// Loads the order named by the "id" and "tur" parameters with its lines and linked
         /// documents; without an id the page is a new order of type "tur" (34 when none is given).
@@ -68,7 +75,20 @@ namespace Client.Pages.SatinAlma.Siparis
                 else
                     Toast?.ShowError(Localizer["siparisbilgilerineerisilmedi"]);
             }
+            else
+            {
+                // A new order takes its transaction and document numbers as the purchase request does.
+                Siparis.a_kod = ApiManager.GetFaturaKod(Api, Siparis.a_tur);
+                BelgeNoGetir();
+            }
             ToplamHesapla();
+            // The save buttons follow the form's validity, as in the purchase request.
+            editContext.OnFieldChanged += (sender, args) =>
+            {
+                isFormValid = editContext.Validate();
+                SetFooterButtons();
+            };
+            isFormValid = editContext.Validate();
             SetFooterButtons();
             ShortcutManager.Pressed += PressedKey;
             await InvokeAsync(StateHasChanged);
