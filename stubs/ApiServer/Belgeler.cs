@@ -91,4 +91,36 @@ public class Belgeler
 
     /// <summary>A list page (listpager) of the document table: its rows filtered, sorted and paged.</summary>
     public Cevap Sayfali(ApiRequest r, string tablo) => kayitlar.Sayfali(r, Satirlar(tablo), null);
+
+    /// <summary>
+    /// fatura/kalemfiyatgetir: the price a document line starts with, from the stock card named by
+    /// sid (or skod): the purchase price for "AL", the sale price otherwise; the card's currency
+    /// (none: the local one at rate 1), its unit and its sale discount as the first discount.
+    /// </summary>
+    public Cevap KalemFiyat(ApiRequest r)
+    {
+        var sid = r.Param("sid");
+        var skod = r.Param("skod");
+        var stok = store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(s =>
+            (!Json.Bos(sid) && Json.Esit(Json.Al(s, "id"), sid)) || (Json.Bos(sid) && !string.IsNullOrEmpty(skod) && Json.Esit(Json.Al(s, "kod"), skod)));
+        if (stok == null)
+            return Cevap.Tamam(r, JValue.CreateNull());
+        var alis = string.Equals(r.Param("alSat"), "AL", StringComparison.OrdinalIgnoreCase);
+        double Sayi(params string[] adlar) => adlar.Select(a => Json.Al(stok, a)).Where(v => v != null && v.Type is JTokenType.Integer or JTokenType.Float)
+            .Select(v => (double)v).FirstOrDefault();
+        var did = (int)Sayi(alis ? "a_adoviz" : "a_sdoviz", "a_doviz");
+        var kur = did == 0 ? 1 : store.Kayitlar("doviz").OfType<JObject>().Where(d => Json.Esit(Json.Al(d, "id"), did.ToString()))
+            .Select(d => Json.Al(d, "kur")).Where(v => v != null && v.Type is JTokenType.Integer or JTokenType.Float).Select(v => (double)v).FirstOrDefault();
+        return Cevap.Tamam(r, new JObject
+        {
+            ["RET_Fiyat"] = Sayi(alis ? "a_afiyat" : "a_sfiyat"),
+            ["RET_DovizID"] = did,
+            ["RET_DovizKur"] = kur == 0 ? 1 : kur,
+            ["RET_Isk1"] = alis ? 0 : Sayi("a_sisk"),
+            ["RET_Isk2"] = 0, ["RET_Isk3"] = 0, ["RET_Isk4"] = 0, ["RET_Isk5"] = 0, ["RET_Isk6"] = 0,
+            ["sabirim"] = Json.Al(stok, "a_birim"),
+            ["sbrmcarp"] = 1,
+            ["stur"] = Json.Al(stok, "a_tur")
+        });
+    }
 }

@@ -155,6 +155,8 @@ public class Sunucu
                 return eBelgeCevabi;
             case "stok" when a == "devirlihareketstok":
                 return stokEnvanter.Hareketler(r);
+            case "fatura" when a == "kalemfiyatgetir":
+                return belgeler.KalemFiyat(r);
             case "talep" or "teklif" or "siparis" when a.EndsWith("listpager"):
                 return belgeler.Sayfali(r, c);
             case "stokislem" when a is "girisislemlistpager" or "cikisislemlistpager":

@@ -48,8 +48,8 @@ public class PurchasingTests
     /// <summary>Adds a line with the grid's plus, picks the stock in the picker's popup list and ends the line's editing.</summary>
     private static void SatirEkle(IRenderedComponent<TabPageLayout> tabs, string stokKod, string stokAdi)
     {
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("th a i.fa-plus")));
-        tabs.FindAll("th a:has(i.fa-plus)").Last().Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("th a i.fa-plus, th a.dxbl-grid-command-new")));
+        (tabs.FindAll("th a.dxbl-grid-command-new").LastOrDefault() ?? tabs.FindAll("th a:has(i.fa-plus)").Last()).Click();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']")));
         tabs.Find("tr.dxbl-grid-edit-row button[title='Seç']").Click();
         tabs.WaitForAssertion(() => Assert.Contains(stokKod, Hucreler(tabs)));
@@ -251,6 +251,38 @@ public class PurchasingTests
 
         tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgesilinemez", Uyarilar(tabs)));
         Assert.Empty(h.Stored("siparis"));
+    }
+
+    [Fact]
+    public async Task J39_purchase_waybill_is_saved_with_its_line_and_listed()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var tabs = Ac<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesiYeni>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        var kod = Girdi(tabs, "islemno").GetAttribute("value");
+        SatirEkle(tabs, "STK001", "Vida");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("irsaliye")));
+        var irsaliye = (JObject)h.Stored("irsaliye")[0];
+        Assert.Equal(kod, (string)irsaliye["a_kod"]);
+        Assert.Equal(1, (int)irsaliye["faturaDetay"]![0]!["sid"]!);
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesi>());
+        tabs.WaitForAssertion(() => Assert.Contains(kod, Hucreler(tabs)));
+    }
+
+    [Fact]
+    public async Task J39_waybill_without_lines_is_refused()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesiYeni>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", Uyarilar(tabs)));
+        Assert.Empty(h.Stored("irsaliye"));
     }
 
     [Theory]

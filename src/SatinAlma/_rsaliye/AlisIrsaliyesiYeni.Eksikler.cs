@@ -104,6 +104,12 @@ namespace Client.Pages.SatinAlma.İrsaliye
                 else
                     Toast?.ShowError(Localizer["irsaliyebilgilerineerisilemedi"]);
             }
+            else
+            {
+                // A new waybill takes its transaction and document numbers as the purchase request does.
+                Irsaliye.a_kod = ApiManager.GetFaturaKod(Api, Irsaliye.a_tur);
+                _ = BelgeNoGetir();
+            }
             if (PageParameters.GetValueOrDefault("lock") is true)
                 BelgeKilit = true;
             ToplamHesapla();
