@@ -123,6 +123,7 @@ namespace Client.Pages.Stok
 
             try
             {
+                LoadGridData();
             }
             finally
             {
@@ -399,7 +400,7 @@ namespace Client.Pages.Stok
                     {
 
                         var grid = this.grid;
-                        if(grid?.GetSelectedDatas<FListemModel>()?.LastOrDefault()?.GetType() == typeof(StokFiyatListeKayitlariMasterModel))
+                        if(grid?.GetSelectedDatas<FListemModel>()?.LastOrDefault()?.GetType() == typeof(FListemModel))
                         {
                             await layout.OpenPage<FiyatListesiKayitlariYeniKayit>(
                                 ("id", grid?.GetSelectedDatas<FListemModel>()?.LastOrDefault()?.id ?? 0));
@@ -420,7 +421,7 @@ namespace Client.Pages.Stok
                         var grid = this.grid;
                         var data = grid?.SelectedDataItems.FirstOrDefault();
                         await layout.OpenPage<FiyatListesiKayitlariKopyala>(
-                            ("id", (data as StokFiyatListeKayitlariMasterModel)?.id ?? 0)
+                            ("id", (data as FListemModel)?.id ?? 0)
                         );
                     }
                 }));

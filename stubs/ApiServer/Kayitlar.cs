@@ -18,7 +18,7 @@ public enum Islem { Oku, Tekil, Liste, Sayfali, Ekle, Guncelle, Sil, DetaySil, B
 public class Kayitlar
 {
     private static readonly HashSet<string> ListeEylemleri = new(StringComparer.OrdinalIgnoreCase)
-    { "list", "getlist", "liste", "listele", "filteredlist", "alllist", "listall", "getall", "all", "listid" };
+    { "list", "getlist", "liste", "listele", "filteredlist", "alllist", "listall", "getall", "all" };
     private static readonly HashSet<string> EkleEylemleri = new(StringComparer.OrdinalIgnoreCase)
     { "insert", "add", "ekle", "save", "kaydet", "create", "kayit" };
     private static readonly HashSet<string> GuncelleEylemleri = new(StringComparer.OrdinalIgnoreCase)
@@ -26,7 +26,7 @@ public class Kayitlar
     private static readonly HashSet<string> SilEylemleri = new(StringComparer.OrdinalIgnoreCase)
     { "delete", "sil", "remove" };
     private static readonly HashSet<string> TekilEylemleri = new(StringComparer.OrdinalIgnoreCase)
-    { "get", "getbyid", "getid", "byid", "getfromkod", "getbykod", "fromkod", "info", "bilgiget", "detail", "getfromselectbox", "getir" };
+    { "get", "getbyid", "getid", "byid", "getfromkod", "getbykod", "fromkod", "info", "bilgiget", "detail", "getfromselectbox", "getir", "listid" };
 
     /// <summary>Names that are paging, protocol or culture, never a record filter.</summary>
     public static readonly HashSet<string> FiltreDisi = new(StringComparer.OrdinalIgnoreCase)

@@ -1,4 +1,4 @@
-// Stand-in for the ERP's backend API (not the real server): routes with their own rules (dashboard cards, record counts, filter lookups, Excel uploads).
+// Stand-in for the ERP's backend API (not the real server): routes with their own rules (dashboard cards, record counts, filter lookups, Excel uploads, price lists).
 using System.Globalization;
 using Microsoft.AspNetCore.Http;
 using Newtonsoft.Json.Linq;
@@ -235,6 +235,65 @@ public class Ozel
                 if (stokId == null || (string)satir["StokId"] == stokId)
                     satirlar.Add(satir.DeepClone());
         return Cevap.Tamam(r, satirlar);
+    }
+
+    /// <summary>
+    /// fiyatlistesi/list: the stored price lists (fiyatlistesi records, their StokFiyatMaster) in
+    /// the list's shape; a list is kept when its validity meets the asked date range, its branch is
+    /// among islem_subesi and its state is the asked one (aktif_pasif 1 active, 2 passive, 0 all).
+    /// </summary>
+    public Cevap FiyatListeleri(ApiRequest r)
+    {
+        DateTime? Tarih(string ad) => Json.Tarih(r.Param(ad)) is DateTime t && t > DateTime.MinValue ? t : null;
+        var bas = Tarih("baslangic_tarih");
+        var bit = Tarih("bitis_tarih");
+        var subeler = r.Params("islem_subesi").Where(x => !Json.Bos(x)).ToHashSet();
+        var durum = r.Param("aktif_pasif");
+        var sonuc = new JArray();
+        foreach (var kayit in store.Kayitlar("fiyatlistesi").OfType<JObject>())
+        {
+            var m = kayit["StokFiyatMaster"] as JObject ?? kayit;
+            var aktif = Json.Metin(m["durum"]) == "1";
+            if ((durum == "1" && !aktif) || (durum == "2" && aktif)) continue;
+            if (subeler.Count > 0 && !subeler.Contains(Json.Metin(m["sube_id"]) ?? "")) continue;
+            var lb = Json.Tarih(m["baslangic_tarih"]);
+            var lbit = Json.Tarih(m["bitis_tarih"]);
+            if (bit != null && lb != null && lb.Value.Date > bit.Value.Date) continue;
+            if (bas != null && lbit != null && lbit.Value.Date < bas.Value.Date) continue;
+            sonuc.Add(new JObject
+            {
+                ["id"] = m["id"] ?? kayit["id"],
+                ["kod"] = m["fiyat_liste_kodu"],
+                ["adi"] = m["fiyat_liste_adi"],
+                ["not"] = m["liste_notu"],
+                ["baslangic_tarih"] = m["baslangic_tarih"],
+                ["bitis_tarih"] = m["bitis_tarih"],
+                ["durum"] = aktif,
+                ["hareket_grup"] = m["cari_hesap_grubu"],
+                ["ak"] = m["acik_kapali"],
+                ["cari_kodu"] = m["cari_kodu"],
+                ["cari_adi"] = m["cari_adi"],
+                ["kdv_dahil"] = m["kdv_DH"]
+            });
+        }
+        return Cevap.Tamam(r, sonuc);
+    }
+
+    /// <summary>
+    /// fiyatlistesi/copy: the posted list stored as a new price list; the ids it carries (its own,
+    /// its master's and its rows') are those of the list it was copied from, so they are dropped.
+    /// </summary>
+    public Cevap FiyatListesiKopyala(ApiRequest r)
+    {
+        if (r.Govde is JObject govde)
+        {
+            govde.Remove("id");
+            if (govde["StokFiyatMaster"] is JObject master)
+                master["id"] = null;
+            foreach (var satir in (govde["StokFiyatDetay"] as JArray ?? new JArray()).OfType<JObject>())
+                satir["id"] = null;
+        }
+        return Cevap.Tamam(r, kayitlar.Ekle(r, "fiyatlistesi").FirstOrDefault());
     }
 
     /// <summary>bymgenel/KayitSayisi: per document type of the module's table, the count and the sums of the posted filters' rows.</summary>

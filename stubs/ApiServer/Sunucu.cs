@@ -133,6 +133,10 @@ public class Sunucu
                 return ozel.ServisKaydi(r, a);
             case "stok" when a == "fiyatlistesi":
                 return ozel.StokFiyatlari(r);
+            case "fiyatlistesi" when a == "list":
+                return ozel.FiyatListeleri(r);
+            case "fiyatlistesi" when a == "copy":
+                return ozel.FiyatListesiKopyala(r);
             case "cari" when a == "pagerlist":
                 return ozel.CariListesi(r);
             case "carihesap" when a == "pagerlist":

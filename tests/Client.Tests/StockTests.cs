@@ -456,9 +456,10 @@ public class StockTests
         Hucre(tabs, "STK002").DoubleClick();
         tabs.WaitForAssertion(() => Assert.Equal("Somun", Girdi(tabs, "adi").GetAttribute("value")));
 
-        Sekme(tabs, "stoklistesi");
-        Hucre(tabs, "STK002").Click();
-        Buton(tabs, "fa-chart-line").Click();
+        // The card goes on drawing as its record arrives; each click finds its element on the renderer's turn.
+        await tabs.InvokeAsync(() => Sekme(tabs, "stoklistesi"));
+        await tabs.InvokeAsync(() => Hucre(tabs, "STK002").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-chart-line").Click());
         tabs.WaitForAssertion(() => Assert.Contains(" Depo (+)", tabs.Markup));
     }
 
@@ -509,5 +510,96 @@ public class StockTests
 
         tabs.WaitForAssertion(() => Assert.Contains("bitistarihibaslangictarihindenonceolamaz", Uyarilar(tabs)));
         Assert.DoesNotContain(h.Ctx.JSInterop.Invocations, i => i.Identifier == "downloadFileFromBytes");
+    }
+
+    [Fact]
+    public async Task J46_Price_list_with_an_item_price_is_stored_and_listed()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var tabs = Ac<FiyatListeKayitlari>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-command-new")));
+
+        Girdi(tabs, "fiyatlistekodu").Change("FL1");
+        Girdi(tabs, "fiyatlisteadi").Change("Bayi Fiyatları");
+        Girdi(tabs, "tumcarihesapkartlarinikullan").Change(true);
+        tabs.FindAll(".dxbl-grid-command-new").Last().Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr button[title='Seç']")));
+        tabs.FindAll("tr button[title='Seç']").First().Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs, ".tab-page-popup ")));
+        SonHucre(tabs, "Vida").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr input"), i => i.GetAttribute("value") == "4"));
+        tabs.FindAll("tr input").First(i => i.GetAttribute("value") == "4").Change("3.6");
+        tabs.FindAll("tr a, tr button").Last(a => a.TextContent.Trim() == "Kaydet").Click();
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.True(h.Stored("fiyatlistesi").Count == 1, Uyarilar(tabs)));
+        var liste = (JObject)h.Stored("fiyatlistesi")[0];
+        Assert.Equal("FL1", (string)liste["StokFiyatMaster"]!["fiyat_liste_kodu"]);
+        Assert.Equal("Bayi Fiyatları", (string)liste["StokFiyatMaster"]!["fiyat_liste_adi"]);
+        var satir = (JObject)liste["StokFiyatDetay"]![0]!;
+        Assert.Equal(1, (int)satir["StokId"]);
+        Assert.Equal(3.6, (double)satir["BrSatFiyat"]);
+        tabs.WaitForAssertion(() => Assert.Contains("FL1", Hucreler(tabs)));
+    }
+
+    private static void FiyatListesi(Harness h)
+        => File.WriteAllText(Path.Combine(h.DataFolder, "fiyatlistesi.json"), new JArray
+        {
+            new JObject
+            {
+                ["id"] = 1,
+                ["StokFiyatMaster"] = new JObject { ["id"] = 1, ["fiyat_liste_kodu"] = "FL1", ["fiyat_liste_adi"] = "Bayi Fiyatları", ["sube_id"] = 1, ["durum"] = 1,
+                    ["acik_kapali"] = "A", ["kdv_DH"] = "D", ["baslangic_tarih"] = DateTime.Today.ToString("yyyy-MM-dd"), ["bitis_tarih"] = DateTime.Today.AddMonths(1).ToString("yyyy-MM-dd") },
+                ["StokFiyatDetay"] = new JArray { new JObject { ["id"] = 1, ["sira"] = 1, ["StokId"] = 1, ["StokKodu"] = "STK001", ["StokAdi"] = "Vida", ["Birim"] = "ADET", ["BrSatFiyat"] = 3.6 } }
+            }
+        }.ToString());
+
+    [Fact]
+    public async Task J46_Price_list_copy_is_stored_as_a_new_list_with_its_prices()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        FiyatListesi(h);
+        var tabs = Ac<FiyatListeKayitlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("FL1", Hucreler(tabs)));
+
+        Hucre(tabs, "FL1").Click();
+        Buton(tabs, "fa-copy").Click();
+        tabs.WaitForAssertion(() => Assert.EndsWith("Bayi Fiyatları", Girdi(tabs, "fiyatlisteadi").GetAttribute("value")));
+        tabs.WaitForAssertion(() => Assert.Contains("STK001", Hucreler(tabs)));
+        Girdi(tabs, "fiyatlistekodu").Change("FL2");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.True(h.Stored("fiyatlistesi").Count == 2, Uyarilar(tabs)));
+        var kopya = (JObject)h.Stored("fiyatlistesi").Last();
+        Assert.Equal(2, (int)kopya["StokFiyatMaster"]!["id"]!);
+        Assert.Equal("FL2", (string)kopya["StokFiyatMaster"]!["fiyat_liste_kodu"]);
+        Assert.Equal(3.6, (double)kopya["StokFiyatDetay"]![0]!["BrSatFiyat"]!);
+        Assert.Equal("FL1", (string)h.Stored("fiyatlistesi")[0]["StokFiyatMaster"]!["fiyat_liste_kodu"]);
+        tabs.WaitForAssertion(() => Assert.Contains("FL2", Hucreler(tabs)));
+    }
+
+    [Fact]
+    public async Task J46_Price_list_without_items_is_refused_and_a_delete_answered_no_keeps_the_list()
+    {
+        await using var h = await Harness.Start();
+        FiyatListesi(h);
+        var tabs = Ac<FiyatListeKayitlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("FL1", Hucreler(tabs)));
+
+        Hucre(tabs, "FL1").Click();
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Single(h.Stored("fiyatlistesi"));
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-command-new")));
+        Girdi(tabs, "fiyatlistekodu").Change("FL9");
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("fiyatlistesibosolamaz", Uyarilar(tabs)));
+        Assert.Single(h.Stored("fiyatlistesi"));
     }
 }
