@@ -154,6 +154,48 @@ public class StockTests
         tabs.WaitForAssertion(() => Assert.Contains(ad, tabs.Markup));
     }
 
+    /// <summary>
+    /// Opens a stored card from its list with a double click and answers No to its delete: the card
+    /// stays stored. A new card from the list with its code emptied is refused with the reason.
+    /// </summary>
+    private static async Task KartSilinmezVeKodsuzKaydedilmez<TListe>(string kodEtiketi, string tur)
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "K-1", ["adi"] = "Kurulum", ["a_birim"] = "SAAT", ["a_tur"] = tur, ["a_sakdvor"] = 20, ["a_alkdvor"] = 20 }
+        }.ToString());
+        var tabs = Ac<TListe>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Kurulum", Hucreler(tabs)));
+
+        Hucre(tabs, "Kurulum").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("K-1", Girdi(tabs, kodEtiketi).GetAttribute("value")));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains("fa-trash-alt") == true).Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").Last(b => b.TextContent.Contains("Hayır")).Click());
+        Assert.Single(h.Stored("stok"));
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("label").Count(l => l.TextContent.Trim() == kodEtiketi)));
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, kodEtiketi).GetAttribute("value"))));
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Kodsuz"));
+        await tabs.InvokeAsync(() => Girdi(tabs, kodEtiketi).Change(""));
+        tabs.WaitForAssertion(() => Assert.Contains("Kod boş olamaz.", tabs.Markup));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains("fa-save") == true).Click());
+        tabs.WaitForAssertion(() => Assert.Contains("koduveyeaadibosolamaz", Uyarilar(tabs)));
+        Assert.Single(h.Stored("stok"));
+    }
+
+    [Fact]
+    public Task J41_Service_card_keeps_its_record_on_a_delete_answered_no_and_a_new_one_needs_a_code() => KartSilinmezVeKodsuzKaydedilmez<HizmetAra>("kod", "5");
+
+    [Fact]
+    public Task J42_Expense_card_keeps_its_record_on_a_delete_answered_no_and_a_new_one_needs_a_code() => KartSilinmezVeKodsuzKaydedilmez<MasrafAra>("kodu", "7");
+
+    [Fact]
+    public Task J43_Subscription_card_keeps_its_record_on_a_delete_answered_no_and_a_new_one_needs_a_code() => KartSilinmezVeKodsuzKaydedilmez<AbonelikTanimlari>("kod", "12");
+
     [Fact]
     public Task J41_Service_card_is_stored_as_a_service_and_listed() => KartKaydedilirVeListelenir<Hizmet, HizmetAra>("kod", "Montaj", "5");
 
