@@ -41,16 +41,42 @@ public class CrmTests
     private static IElement Girdi(IRenderedComponent<TabPageLayout> tabs, string etiket)
         => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input, textarea, select")!;
 
+    private static IElement FormGirdi(IRenderedComponent<TabPageLayout> tabs, string etiket)
+        => tabs.FindAll(".dxbl-grid-edit-form label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!;
+
     private static void Yaz(Harness h, string tablo, JArray kayitlar)
         => File.WriteAllText(Path.Combine(h.DataFolder, tablo.Replace('/', '_') + ".json"), kayitlar.ToString());
 
     [Fact]
-    public async Task J71_customer_list_shows_the_accounts_and_opens_the_card()
+    public async Task J71_customer_card_opened_from_the_list_stores_a_talk_and_a_contact_person()
     {
         await using var h = await Harness.Start();
         Yaz(h, "cari", new JArray { new JObject { ["id"] = 5, ["kod"] = "M001", ["adi"] = "Deniz Lojistik", ["a_caritur"] = 1 } });
         var tabs = Ac<CrmMusteriAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Deniz Lojistik", tabs.Markup));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Deniz Lojistik").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("a.nav-link"), a => a.TextContent.Trim() == "gorusmeler"));
+        tabs.FindAll("a.nav-link").First(a => a.TextContent.Trim() == "gorusmeler").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("hatirlatmatarihi", tabs.Find(".tab-pane.active").TextContent));
+        tabs.WaitForAssertion(() => tabs.Find(".tab-pane.active .dxbl-grid-command-new").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-grid-edit-form label"), l => l.TextContent.Trim() == "not"));
+        FormGirdi(tabs, "not").Change("Yeni fiyatlar konuşuldu");
+        tabs.FindAll(".dxbl-grid-edit-form-buttons button").First(b => b.TextContent.Trim() == "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Yeni fiyatlar konuşuldu"));
+
+        tabs.FindAll("a.nav-link").First(a => a.TextContent.Trim() == "calisanbilgileri").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("gorev", tabs.Find(".tab-pane.active").TextContent));
+        tabs.WaitForAssertion(() => tabs.Find(".tab-pane.active .dxbl-grid-command-new").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-grid-edit-form label"), l => l.TextContent.Trim() == "adi"));
+        FormGirdi(tabs, "adi").Change("Can Yıldız");
+        tabs.FindAll(".dxbl-grid-edit-form-buttons button").First(b => b.TextContent.Trim() == "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Can Yıldız"));
+
+        Buton(tabs, "kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cari").First()["gorusmeler"] ?? new JArray(), g => (string?)g["not"] == "Yeni fiyatlar konuşuldu"));
+        Assert.Contains(h.Stored("cari").First()["calisanlar"]!, c => (string?)c["adi"] == "Can Yıldız");
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".tab-page-title")));
     }
 
     [Fact]
