@@ -23,6 +23,7 @@ public class Sunucu
     private readonly StokEnvanter stokEnvanter;
     private readonly KasaHareketleri kasaHareketleri;
     private readonly EBelge eBelge;
+    private readonly Belgeler belgeler;
     private readonly ETicaret eTicaret;
     private readonly bool istekLogu;
 
@@ -39,6 +40,7 @@ public class Sunucu
         stokEnvanter = new StokEnvanter(store);
         kasaHareketleri = new KasaHareketleri(store, kayitlar);
         eBelge = new EBelge(store, kayitlar);
+        belgeler = new Belgeler(store, kayitlar);
         eTicaret = new ETicaret(store, kayitlar);
     }
 
@@ -132,6 +134,10 @@ public class Sunucu
                 return ozel.Kullanicilar(r, a) ?? Cevap.Hata("bilinmeyenislem");
             case "servisislem" when a is "get" or "insert":
                 return ozel.ServisKaydi(r, a);
+            case "servisislem" when a is "ariza" or "personel" or "malzeme" or "giriscikis":
+                return ozel.ServisDetayi(r, a);
+            case "peryot" when a is "list" or "":
+                return ozel.Peryotlar(r, a);
             case "stok" when a == "fiyatlistesi":
                 return ozel.StokFiyatlari(r);
             case "cari" when a == "pagerlist":
@@ -145,6 +151,8 @@ public class Sunucu
                 return ozel.CariHareketListesi(r);
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
+            case "operasyon" when a == "timeline" && r.Verb == "POST":
+                return ozel.TimelineGuncelle(r);
             case "okc" when a == "zreport":
                 return ozel.OkcZRaporu(r);
             case "kasa" or "kasa/kasaislem" or "rapor/kasa" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:
@@ -157,6 +165,8 @@ public class Sunucu
                 return eBelgeCevabi;
             case "stok" when a == "devirlihareketstok":
                 return stokEnvanter.Hareketler(r);
+            case "talep" or "teklif" when a.EndsWith("listpager"):
+                return belgeler.Sayfali(r, c);
             case "stokislem" when a is "girisislemlistpager" or "cikisislemlistpager":
                 return kayitlar.Sayfali(r, stokEnvanter.Fisler(a == "girisislemlistpager"), null);
             case "bymgenel" when a == "kayitsayisi":
