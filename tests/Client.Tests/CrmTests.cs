@@ -151,6 +151,28 @@ public class CrmTests
     }
 
     [Fact]
+    public async Task J72_responsible_person_picked_from_the_staff_list_is_stored_with_the_opportunity()
+    {
+        await using var h = await Harness.Start();
+        Asamalar(h);
+        Yaz(h, "crm/firsat", new JArray { new JObject { ["id"] = 7, ["baslik"] = "ERP projesi", ["musteri_adi"] = "ACME", ["asama_id"] = 1, ["sira"] = 0 } });
+        Yaz(h, "personel", new JArray { new JObject { ["a_id"] = 3, ["a_kod"] = "P3", ["a_adi"] = "Selin Arslan" } });
+        var tabs = Ac<FirsatHavuzu>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("ERP projesi", tabs.Markup));
+
+        tabs.Find(".fh-card").Click();
+        tabs.Find(".fh-card").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "Sorumlu Personel"));
+        tabs.FindAll("label").First(l => l.TextContent.Trim() == "Sorumlu Personel").ParentElement!.QuerySelector("button[title='Seç']")!.Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Selin Arslan"));
+        tabs.FindAll("td").Last(c => c.TextContent.Trim() == "Selin Arslan").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value")?.Contains("Selin Arslan") == true));
+
+        tabs.FindAll("button.fh-btn-primary").First(b => b.TextContent.Trim() == "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Equal(3, (int?)h.Stored("crm/firsat").First(f => (int)f["id"] == 7)["sorumlu_personel_id"]));
+    }
+
+    [Fact]
     public async Task J72_opportunity_moved_to_the_next_stage_is_stored_there()
     {
         await using var h = await Harness.Start();

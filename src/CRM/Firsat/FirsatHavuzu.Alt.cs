@@ -15,6 +15,21 @@ namespace Client.Pages.CRM.Firsat
         [Inject] private ModernSelectBoxGridDataSources modernSelectBoxGridDataSources { get; set; } = default!;
         [Inject] private TabLayoutManager TabPageManager { get; set; } = default!;
 
+        // The drawer's pickers register here; a page opened from their Seç button hands its row back through this.
+        public async Task OnPopupItemSelected<TData>(TData data)
+        {
+            foreach (var fonksiyon in PageSelectBox_PopupSelectFunctions!.ToList())
+                await fonksiyon(data!);
+            PageSelectBox_PopupSelectFunctions.Clear();
+            await InvokeAsync(StateHasChanged);
+        }
+
+        public Task ClearPopupSelectedFunctions()
+        {
+            PageSelectBox_PopupSelectFunctions?.Clear();
+            return Task.CompletedTask;
+        }
+
         private void SetFooterButtons()
         {
             _footerFragment = context => builder =>

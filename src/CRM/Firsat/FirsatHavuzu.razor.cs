@@ -316,7 +316,7 @@ namespace Client.Pages.CRM.Firsat
         protected double? QuickTutar { get; set; }
         protected int QuickOncelik { get; set; }
 
-        public List<Func<object, Task>>? PageSelectBox_PopupSelectFunctions { get; set; } = null;
+        public List<Func<object, Task>>? PageSelectBox_PopupSelectFunctions { get; set; } = new List<Func<object, Task>>();
 
 
         protected bool IsLoading { get; set; }
