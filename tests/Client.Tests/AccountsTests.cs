@@ -227,6 +227,31 @@ public class AccountsTests
     }
 
     [Fact]
+    public async Task J10_transfer_voucher_is_kept_when_delete_is_answered_no_and_deleted_on_yes()
+    {
+        await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "carihesap_virman.json"), new JArray(new JObject
+        {
+            ["id"] = 1, ["tur"] = 83, ["kod"] = "000007", ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd"),
+            ["detay"] = new JArray(new JObject { ["kod"] = 1, ["borc"] = 40 }, new JObject { ["kod"] = 2, ["alacak"] = 40 })
+        }).ToString());
+        var tabs = Ac<CariVirmanIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "000007"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "000007").Click();
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Single(h.Stored("carihesap_virman"));
+
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("carihesap_virman")));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "000007"));
+    }
+
+    [Fact]
     public async Task J11_bulk_slips_of_the_chosen_dates_are_listed_and_none_is_said()
     {
         await using var h = await Harness.Start();
