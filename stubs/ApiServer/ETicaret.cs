@@ -22,6 +22,9 @@ public class ETicaret
     /// <summary>The marketplace's products made from ERP stock cards (stok_id, urun_id).</summary>
     public const string PazaryeriUrunleri = "jetstok/urun";
 
+    /// <summary>The ERP's accounts as the shop's account list shows them ({cari, a_pobolid, a_akpas}).</summary>
+    public const string PobolCarileri = "pobol/r1cari";
+
     private readonly Store store;
     private readonly Kayitlar kayitlar;
 
@@ -38,6 +41,8 @@ public class ETicaret
             return StokListesi(r);
         if (yol.Equals("jetstok/erpdenjetstokolustur", StringComparison.OrdinalIgnoreCase) && r.Verb == "POST")
             return UrunOlustur(r);
+        if (yol.Equals("pobol/createmember", StringComparison.OrdinalIgnoreCase) && r.Verb == "POST")
+            return UyeOlustur(r);
         if (r.Verb != "POST" || !Aktarimlar.TryGetValue(r.Rota.Yol, out var tablo))
             return null;
 
@@ -95,6 +100,32 @@ public class ETicaret
             return (new JObject(), new List<JObject>());
         var ortak = new JObject(o.Properties().Where(p => p != liste && p.Value is JValue).Select(p => new JProperty(p.Name, p.Value)));
         return (ortak, ((JArray)liste.Value).OfType<JObject>().ToList());
+    }
+
+    /// <summary>Makes a shop member of each posted account id: its row among the shop's accounts gets a member id (a_pobolid).</summary>
+    private Cevap UyeOlustur(ApiRequest r)
+    {
+        var idler = r.Govde is JArray a ? a.Select(Json.Metin).Where(x => !string.IsNullOrEmpty(x)).ToList() : new List<string>();
+        if (idler.Count == 0)
+            return Cevap.Hata("cariseciniz");
+        var sonuclar = new JArray();
+        store.Degistir(PobolCarileri, l =>
+        {
+            foreach (var id in idler)
+            {
+                var satir = l.OfType<JObject>().FirstOrDefault(c => Json.Metin((c["cari"] as JObject)?["id"]) == id);
+                if (satir == null)
+                {
+                    sonuclar.Add(new JObject { ["durum"] = false, ["message"] = id + " caribulunamadi" });
+                    continue;
+                }
+                if (Json.Bos(Json.Metin(satir["a_pobolid"])))
+                    satir["a_pobolid"] = l.OfType<JObject>().Select(c => int.TryParse(Json.Metin(c["a_pobolid"]), out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1;
+                sonuclar.Add(new JObject { ["durum"] = true, ["message"] = Json.Metin((satir["cari"] as JObject)?["kod"]), ["sid"] = satir["a_pobolid"] });
+            }
+            return 0;
+        });
+        return Cevap.Tamam(r, sonuclar);
     }
 
     /// <summary>The ERP's stock cards for the stock sync, each with the marketplace product made from it (urun_id, guncel 1).</summary>

@@ -6,7 +6,9 @@ using Client.Pages.Comps;
 using Client.Pages.EDevlet.Ayarlar;
 using Client.Pages.EDevlet.EFatura;
 using Client.Pages.EDevlet.EIrsaliye;
+using Client.Pages.JetStok;
 using Client.Pages.Pobol;
+using Client.Pages.Trendyol.Market;
 using Client.Pages.Turpak;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -244,6 +246,109 @@ public class EDocsTests
         Buton(tabs, "fa-magnifying-glass").Click();
 
         tabs.WaitForAssertion(() => Assert.Contains("PB-78", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J81_marketplace_products_list_the_shops_products()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "JTSTK", ["a_adi"] = "JTSTK" } });
+        // The marketplace's product page as the stand-in holds it under the route.
+        Yaz(h, "jetstok/product/list", new JArray
+        {
+            new JObject { ["result"] = new JArray { new JObject { ["id"] = 301, ["name"] = "Vida 5mm", ["sku"] = "VD-5", ["brand_name"] = "Demir" } } }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.Urunler.ETicaretUrunler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.inactive)[alt='QUAVINEX Pazaryeri']")));
+
+        tabs.Find("img.integration-img[alt='QUAVINEX Pazaryeri']").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("Vida 5mm", Satir(tabs, "VD-5").TextContent));
+    }
+
+    [Fact]
+    public async Task J83_customer_import_makes_shop_members_of_the_selected_accounts()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "POBOL", ["a_adi"] = "POBOL" } });
+        // The ERP accounts with their shop membership, as the shop's account route lists them.
+        Yaz(h, "pobol/r1cari", new JArray
+        {
+            new JObject { ["id"] = 1, ["cari"] = new JObject { ["id"] = 5, ["kod"] = "C005", ["adi"] = "ABC Ltd", ["femail"] = "abc@ornek.local" }, ["a_akpas"] = 1 },
+            new JObject { ["id"] = 2, ["cari"] = new JObject { ["id"] = 6, ["kod"] = "C006", ["adi"] = "Deniz Ak", ["femail"] = "deniz@ornek.local" }, ["a_akpas"] = 1 }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.CariAktarim.ETicaretCariAktarim>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.inactive)[alt='Pobol']")));
+        tabs.Find("img.integration-img[alt='Pobol']").Click();
+        Listelendi(tabs, "Deniz Ak");
+
+        Isaretle(tabs, "Deniz Ak");
+        Buton(tabs, "fa-code-compare").Click();
+        Evet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains("islembasariiletamamlandi", tabs.Markup));
+        Assert.NotNull(h.Stored("pobol/r1cari").First(c => (int)c["cari"]!["id"]! == 6)["a_pobolid"]);
+        Assert.Null(h.Stored("pobol/r1cari").First(c => (int)c["cari"]!["id"]! == 5)["a_pobolid"]);
+    }
+
+    [Fact]
+    public async Task J84_members_list_the_shops_members()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "POBOL", ["a_adi"] = "POBOL" } });
+        Yaz(h, "syveto/memberslist", new JArray
+        {
+            new JObject { ["data"] = new JArray { new JObject { ["id"] = "41", ["members_name"] = "Elif Kaya", ["members_email"] = "elif@ornek.local" } } }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.Uyeler.ETicaretUyeler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.inactive)[alt='Pobol']")));
+
+        tabs.Find("img.integration-img[alt='Pobol']").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("elif@ornek.local", Satir(tabs, "Elif Kaya").TextContent));
+    }
+
+    [Fact]
+    public async Task J85_own_marketplace_orders_list_and_become_sales_orders()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "jetstok/order", new JArray
+        {
+            new JObject { ["id"] = 88, ["order_number"] = "JS-88", ["customer_first_name"] = "Can", ["customer_last_name"] = "Demir", ["order_date"] = DateTime.Today.ToString("yyyy-MM-ddT10:00:00") }
+        });
+        var tabs = Ac<SiparisAktarimi>(h);
+        Buton(tabs, "fa-magnifying-glass").Click();
+        Listelendi(tabs, "JS-88");
+
+        Isaretle(tabs, "JS-88");
+        Buton(tabs, "fa-file-invoice").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "gonder"));
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "gonder").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("siparis"), s => (string)s["order_number"] == "JS-88" && (string)s["kaynak"] == "jetstok/jetstoksiparis"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariiletamamlandi")));
+    }
+
+    [Fact]
+    public async Task J87_trendyol_orders_list_and_become_sales_orders()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "trendyolmarket/tmarketordersget", new JArray
+        {
+            new JObject { ["id"] = "9001", ["orderNumber"] = "TY-9001", ["packageStatus"] = "Created", ["status"] = "Created", ["totalPrice"] = "250", ["orderDate"] = 1765670400000L, ["lastModifiedDate"] = 1765670400000L },
+            new JObject { ["id"] = "9002", ["orderNumber"] = "TY-9002", ["packageStatus"] = "Delivered", ["status"] = "Delivered", ["totalPrice"] = "90", ["orderDate"] = 1765584000000L, ["lastModifiedDate"] = 1765584000000L }
+        });
+        var tabs = Ac<TrendyolMarketSiparis>(h);
+        Listelendi(tabs, "TY-9001");
+        Assert.DoesNotContain("TY-9002", tabs.Markup);
+
+        Isaretle(tabs, "TY-9001");
+        Buton(tabs, "fa-file-invoice").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "gonder"));
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "gonder").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("siparis"), s => (string)s["orderNumber"] == "TY-9001" && (string)s["kaynak_id"] == "9001"));
+        tabs.WaitForAssertion(() => Assert.Contains("islembasariiletamamlandi", tabs.Markup));
     }
 
     [Fact]

@@ -27,6 +27,9 @@ namespace DevExpress.Blazor
             Converters = { new JsonStringEnumConverter() }
         };
 
+        // A model with two members that differ only in case (id, Id) cannot be read case-insensitively; it is read by exact names.
+        private static readonly JsonSerializerOptions TamAdlar = new(JsonOptions) { PropertyNameCaseInsensitive = false };
+
         private readonly Func<string, CancellationToken, Task<Stream>> loader;
         private readonly Uri url;
 
@@ -96,6 +99,10 @@ namespace DevExpress.Blazor
             try
             {
                 return element.Deserialize<T>(JsonOptions);
+            }
+            catch (InvalidOperationException)
+            {
+                return element.Deserialize<T>(TamAdlar);
             }
             catch (JsonException) when (element.ValueKind == JsonValueKind.Object)
             {

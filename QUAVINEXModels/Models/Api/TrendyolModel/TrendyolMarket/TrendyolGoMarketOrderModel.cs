@@ -9,8 +9,8 @@ public class TrendyolGoMarketOrderModel
     public string estimatedDeliveryStartDate { get; set; }
     public string id { get; set; }
     public string isCourierNearby { get; set; }
-    public string lastModifiedDate { get; set; }
-    public string orderDate { get; set; }
+    public long lastModifiedDate { get; set; }
+    public long orderDate { get; set; }
     public string orderId { get; set; }
     public string orderNumber { get; set; }
     public string packageStatus { get; set; }
