@@ -11,6 +11,7 @@ public class Sunucu
     public const string MenuFavori = "menu_favori";
     public const string Ceviriler = "ceviriler";
     public const string IstekLoglari = "istek_loglari";
+    public const string TopluIslemFisleri = "cari/topluislemfisi";
 
     private readonly Store store;
     private readonly RouteTable rotalar;
@@ -22,6 +23,7 @@ public class Sunucu
     private readonly StokEnvanter stokEnvanter;
     private readonly KasaHareketleri kasaHareketleri;
     private readonly EBelge eBelge;
+    private readonly Belgeler belgeler;
     private readonly ETicaret eTicaret;
     private readonly bool istekLogu;
 
@@ -38,6 +40,7 @@ public class Sunucu
         stokEnvanter = new StokEnvanter(store);
         kasaHareketleri = new KasaHareketleri(store, kayitlar);
         eBelge = new EBelge(store, kayitlar);
+        belgeler = new Belgeler(store, kayitlar);
         eTicaret = new ETicaret(store, kayitlar);
     }
 
@@ -131,16 +134,25 @@ public class Sunucu
                 return ozel.Kullanicilar(r, a) ?? Cevap.Hata("bilinmeyenislem");
             case "servisislem" when a is "get" or "insert":
                 return ozel.ServisKaydi(r, a);
+            case "servisislem" when a is "ariza" or "personel" or "malzeme" or "giriscikis":
+                return ozel.ServisDetayi(r, a);
+            case "peryot" when a is "list" or "":
+                return ozel.Peryotlar(r, a);
             case "stok" when a == "fiyatlistesi":
                 return ozel.StokFiyatlari(r);
             case "cari" when a == "pagerlist":
                 return ozel.CariListesi(r);
             case "carihesap" when a == "pagerlist":
                 return ozel.CariIslemListesi(r);
+            case "cari" when a == "caritopluıslemfisilist":
+                // The bulk transaction slips are their own table, not the accounts.
+                return Cevap.Tamam(r, kayitlar.Listele(r, TopluIslemFisleri, null));
             case "cari" when a == "hareketler":
                 return ozel.CariHareketListesi(r);
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
+            case "operasyon" when a == "timeline" && r.Verb == "POST":
+                return ozel.TimelineGuncelle(r);
             case "okc" when a == "zreport":
                 return ozel.OkcZRaporu(r);
             case "kasa" or "kasa/kasaislem" or "rapor/kasa" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:
@@ -153,6 +165,8 @@ public class Sunucu
                 return eBelgeCevabi;
             case "stok" when a == "devirlihareketstok":
                 return stokEnvanter.Hareketler(r);
+            case "talep" or "teklif" when a.EndsWith("listpager"):
+                return belgeler.Sayfali(r, c);
             case "stokislem" when a is "girisislemlistpager" or "cikisislemlistpager":
                 return kayitlar.Sayfali(r, stokEnvanter.Fisler(a == "girisislemlistpager"), null);
             case "bymgenel" when a == "kayitsayisi":
