@@ -352,6 +352,19 @@ public class EDocsTests
     }
 
     [Fact]
+    public async Task J87_trendyol_products_list_the_shops_products()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "trendyolmarket/tmarketproductsget", new JArray
+        {
+            new JObject { ["content"] = new JArray { new JObject { ["barcode"] = "8690001", ["title"] = "Vida 5mm", ["stockCode"] = "STK001", ["quantity"] = 40, ["salePrice"] = 12.5 } } }
+        });
+        var tabs = Ac<TrendyolMarketUrun>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains("Vida 5mm", Satir(tabs, "8690001").TextContent));
+    }
+
+    [Fact]
     public async Task J82_stock_sync_makes_marketplace_products_of_the_selected_stock_cards()
     {
         await using var h = await Harness.Start();
