@@ -150,7 +150,7 @@ public class EDocsTests
         Assert.Empty(h.Stored("edevlet/belge"));
     }
 
-    private static void GelenFatura(Harness h, int? cari = 5)
+    private static void GelenFatura(Harness h, int? cari = 5, double satirTutari = 100)
     {
         // An incoming e-invoice as the integrator hands it over, its lines already matched to stock cards.
         Yaz(h, "edevlet/gelenefatura", new JArray
@@ -159,7 +159,7 @@ public class EDocsTests
             {
                 ["id"] = 1, ["uuid"] = "u-1", ["documentId"] = "D1", ["bno"] = "GIB2026000001", ["aciklama"] = "Gelen fatura",
                 ["cari"] = cari, ["vade_tarih"] = DateTime.Today.AddDays(30).ToString("yyyy-MM-ddT00:00:00"),
-                ["invoice"] = new JObject { ["satirlar"] = new JArray { new JObject { ["SatirTutari"] = 100.0, ["vergiTutari"] = 20.0 } } },
+                ["invoice"] = new JObject { ["satirlar"] = new JArray { new JObject { ["SatirTutari"] = satirTutari, ["vergiTutari"] = 20.0 } } },
                 ["detay"] = new JArray
                 {
                     new JObject
@@ -209,6 +209,22 @@ public class EDocsTests
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("eksikalanlaridoldurunuz")));
+        Assert.Empty(h.Stored("fatura"));
+    }
+
+    [Fact]
+    public async Task J77_incoming_einvoice_whose_total_differs_from_its_lines_asks_first()
+    {
+        await using var h = await Harness.Start();
+        GelenFatura(h, satirTutari: 200);
+        var tabs = ErpAktarAc(h);
+
+        Buton(tabs, "fa-save").Click();
+
+        // The e-invoice says 220, the lines make 120: the user is asked, and No keeps it out.
+        tabs.WaitForAssertion(() => Assert.Contains("(120) e-Fatura tutarından (220) farklıdır", tabs.Find(".quavinex-messagebox-text").TextContent));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".quavinex-messagebox")));
         Assert.Empty(h.Stored("fatura"));
     }
 
@@ -281,6 +297,11 @@ public class EDocsTests
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.inactive)[alt='Pobol']")));
         tabs.Find("img.integration-img[alt='Pobol']").Click();
         Listelendi(tabs, "Deniz Ak");
+
+        // Nothing selected: the user is told to pick accounts and nothing is asked.
+        Buton(tabs, "fa-code-compare").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("cariaktarmakicinuyeseçiniz", tabs.Find(".quavinex-messagebox").TextContent));
+        tabs.Find(".quavinex-messagebox .messagebox-ok").Click();
 
         Isaretle(tabs, "Deniz Ak");
         Buton(tabs, "fa-code-compare").Click();
