@@ -25,6 +25,9 @@ public class ETicaret
     /// <summary>The ERP's accounts as the shop's account list shows them ({cari, a_pobolid, a_akpas}).</summary>
     public const string PobolCarileri = "pobol/r1cari";
 
+    /// <summary>The ERP's stock cards as the shop's stock list shows them ({stok, a_pobolid, a_akpas}).</summary>
+    public const string PobolStoklari = "pobol/r1stok";
+
     private readonly Store store;
     private readonly Kayitlar kayitlar;
 
@@ -42,7 +45,9 @@ public class ETicaret
         if (yol.Equals("jetstok/erpdenjetstokolustur", StringComparison.OrdinalIgnoreCase) && r.Verb == "POST")
             return UrunOlustur(r);
         if (yol.Equals("pobol/createmember", StringComparison.OrdinalIgnoreCase) && r.Verb == "POST")
-            return UyeOlustur(r);
+            return PobolaAktar(r, PobolCarileri, "cari");
+        if (yol.Equals("pobol/r1producttopobol", StringComparison.OrdinalIgnoreCase) && r.Verb == "POST")
+            return PobolaAktar(r, PobolStoklari, "stok");
         if (r.Verb != "POST" || !Aktarimlar.TryGetValue(r.Rota.Yol, out var tablo))
             return null;
 
@@ -102,26 +107,29 @@ public class ETicaret
         return (ortak, ((JArray)liste.Value).OfType<JObject>().ToList());
     }
 
-    /// <summary>Makes a shop member of each posted account id: its row among the shop's accounts gets a member id (a_pobolid).</summary>
-    private Cevap UyeOlustur(ApiRequest r)
+    /// <summary>
+    /// Makes a shop member (product) of each posted account (stock card) id: its row among the shop's
+    /// accounts (stock cards) gets the shop's id (a_pobolid).
+    /// </summary>
+    private Cevap PobolaAktar(ApiRequest r, string tablo, string kart)
     {
         var idler = r.Govde is JArray a ? a.Select(Json.Metin).Where(x => !string.IsNullOrEmpty(x)).ToList() : new List<string>();
         if (idler.Count == 0)
-            return Cevap.Hata("cariseciniz");
+            return Cevap.Hata(kart + "seciniz");
         var sonuclar = new JArray();
-        store.Degistir(PobolCarileri, l =>
+        store.Degistir(tablo, l =>
         {
             foreach (var id in idler)
             {
-                var satir = l.OfType<JObject>().FirstOrDefault(c => Json.Metin((c["cari"] as JObject)?["id"]) == id);
+                var satir = l.OfType<JObject>().FirstOrDefault(c => Json.Metin((c[kart] as JObject)?["id"]) == id);
                 if (satir == null)
                 {
-                    sonuclar.Add(new JObject { ["durum"] = false, ["message"] = id + " caribulunamadi" });
+                    sonuclar.Add(new JObject { ["durum"] = false, ["message"] = id + " " + kart + "bulunamadi" });
                     continue;
                 }
                 if (Json.Bos(Json.Metin(satir["a_pobolid"])))
                     satir["a_pobolid"] = l.OfType<JObject>().Select(c => int.TryParse(Json.Metin(c["a_pobolid"]), out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1;
-                sonuclar.Add(new JObject { ["durum"] = true, ["message"] = Json.Metin((satir["cari"] as JObject)?["kod"]), ["sid"] = satir["a_pobolid"] });
+                sonuclar.Add(new JObject { ["durum"] = true, ["message"] = Json.Metin((satir[kart] as JObject)?["kod"]), ["sid"] = satir["a_pobolid"] });
             }
             return 0;
         });

@@ -283,6 +283,31 @@ public class EDocsTests
     }
 
     [Fact]
+    public async Task J82_pobol_stock_sync_makes_shop_products_of_the_selected_stock_cards()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "POBOL", ["a_adi"] = "POBOL" } });
+        // The ERP stock cards with their shop product, as the shop's stock route lists them.
+        Yaz(h, "pobol/r1stok", new JArray
+        {
+            new JObject { ["id"] = 1, ["stok"] = new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida" }, ["a_akpas"] = 1 },
+            new JObject { ["id"] = 2, ["stok"] = new JObject { ["id"] = 2, ["kod"] = "STK002", ["adi"] = "Somun" }, ["a_akpas"] = 1 }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.StokAktarim.ETicaretStokAktarim>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img[alt='Pobol']")));
+        tabs.Find("img.integration-img[alt='Pobol']").Click();
+        Listelendi(tabs, "Somun");
+
+        Isaretle(tabs, "Somun");
+        Buton(tabs, "fa-code-compare").Click();
+        Evet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains("islembasariylattammlandi", tabs.Markup));
+        Assert.NotNull(h.Stored("pobol/r1stok").First(c => (int)c["stok"]!["id"]! == 2)["a_pobolid"]);
+        Assert.Null(h.Stored("pobol/r1stok").First(c => (int)c["stok"]!["id"]! == 1)["a_pobolid"]);
+    }
+
+    [Fact]
     public async Task J83_customer_import_makes_shop_members_of_the_selected_accounts()
     {
         await using var h = await Harness.Start();
