@@ -6,7 +6,9 @@ using Client.Pages.Comps;
 using Client.Pages.EDevlet.Ayarlar;
 using Client.Pages.EDevlet.EFatura;
 using Client.Pages.EDevlet.EIrsaliye;
+using Client.Pages.JetStok;
 using Client.Pages.Pobol;
+using Client.Pages.Trendyol.Market;
 using Client.Pages.Turpak;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -148,7 +150,7 @@ public class EDocsTests
         Assert.Empty(h.Stored("edevlet/belge"));
     }
 
-    private static void GelenFatura(Harness h, int? cari = 5)
+    private static void GelenFatura(Harness h, int? cari = 5, double satirTutari = 100)
     {
         // An incoming e-invoice as the integrator hands it over, its lines already matched to stock cards.
         Yaz(h, "edevlet/gelenefatura", new JArray
@@ -157,7 +159,7 @@ public class EDocsTests
             {
                 ["id"] = 1, ["uuid"] = "u-1", ["documentId"] = "D1", ["bno"] = "GIB2026000001", ["aciklama"] = "Gelen fatura",
                 ["cari"] = cari, ["vade_tarih"] = DateTime.Today.AddDays(30).ToString("yyyy-MM-ddT00:00:00"),
-                ["invoice"] = new JObject { ["satirlar"] = new JArray { new JObject { ["SatirTutari"] = 100.0, ["vergiTutari"] = 20.0 } } },
+                ["invoice"] = new JObject { ["satirlar"] = new JArray { new JObject { ["SatirTutari"] = satirTutari, ["vergiTutari"] = 20.0 } } },
                 ["detay"] = new JArray
                 {
                     new JObject
@@ -211,6 +213,22 @@ public class EDocsTests
     }
 
     [Fact]
+    public async Task J77_incoming_einvoice_whose_total_differs_from_its_lines_asks_first()
+    {
+        await using var h = await Harness.Start();
+        GelenFatura(h, satirTutari: 200);
+        var tabs = ErpAktarAc(h);
+
+        Buton(tabs, "fa-save").Click();
+
+        // The e-invoice says 220, the lines make 120: the user is asked, and No keeps it out.
+        tabs.WaitForAssertion(() => Assert.Contains("(120) e-Fatura tutarından (220) farklıdır", tabs.Find(".quavinex-messagebox-text").TextContent));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".quavinex-messagebox")));
+        Assert.Empty(h.Stored("fatura"));
+    }
+
+    [Fact]
     public async Task J79_integration_settings_save_the_marketplace_record()
     {
         await using var h = await Harness.Start();
@@ -244,6 +262,152 @@ public class EDocsTests
         Buton(tabs, "fa-magnifying-glass").Click();
 
         tabs.WaitForAssertion(() => Assert.Contains("PB-78", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J81_marketplace_products_list_the_shops_products()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "JTSTK", ["a_adi"] = "JTSTK" } });
+        // The marketplace's product page as the stand-in holds it under the route.
+        Yaz(h, "jetstok/product/list", new JArray
+        {
+            new JObject { ["result"] = new JArray { new JObject { ["id"] = 301, ["name"] = "Vida 5mm", ["sku"] = "VD-5", ["brand_name"] = "Demir" } } }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.Urunler.ETicaretUrunler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.inactive)[alt='QUAVINEX Pazaryeri']")));
+
+        tabs.Find("img.integration-img[alt='QUAVINEX Pazaryeri']").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("Vida 5mm", Satir(tabs, "VD-5").TextContent));
+    }
+
+    [Fact]
+    public async Task J82_pobol_stock_sync_makes_shop_products_of_the_selected_stock_cards()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "POBOL", ["a_adi"] = "POBOL" } });
+        // The ERP stock cards with their shop product, as the shop's stock route lists them.
+        Yaz(h, "pobol/r1stok", new JArray
+        {
+            new JObject { ["id"] = 1, ["stok"] = new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida" }, ["a_akpas"] = 1 },
+            new JObject { ["id"] = 2, ["stok"] = new JObject { ["id"] = 2, ["kod"] = "STK002", ["adi"] = "Somun" }, ["a_akpas"] = 1 }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.StokAktarim.ETicaretStokAktarim>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img[alt='Pobol']")));
+        tabs.Find("img.integration-img[alt='Pobol']").Click();
+        Listelendi(tabs, "Somun");
+
+        Isaretle(tabs, "Somun");
+        Buton(tabs, "fa-code-compare").Click();
+        Evet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains("islembasariylattammlandi", tabs.Markup));
+        Assert.NotNull(h.Stored("pobol/r1stok").First(c => (int)c["stok"]!["id"]! == 2)["a_pobolid"]);
+        Assert.Null(h.Stored("pobol/r1stok").First(c => (int)c["stok"]!["id"]! == 1)["a_pobolid"]);
+    }
+
+    [Fact]
+    public async Task J83_customer_import_makes_shop_members_of_the_selected_accounts()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "POBOL", ["a_adi"] = "POBOL" } });
+        // The ERP accounts with their shop membership, as the shop's account route lists them.
+        Yaz(h, "pobol/r1cari", new JArray
+        {
+            new JObject { ["id"] = 1, ["cari"] = new JObject { ["id"] = 5, ["kod"] = "C005", ["adi"] = "ABC Ltd", ["femail"] = "abc@ornek.local" }, ["a_akpas"] = 1 },
+            new JObject { ["id"] = 2, ["cari"] = new JObject { ["id"] = 6, ["kod"] = "C006", ["adi"] = "Deniz Ak", ["femail"] = "deniz@ornek.local" }, ["a_akpas"] = 1 }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.CariAktarim.ETicaretCariAktarim>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.inactive)[alt='Pobol']")));
+        tabs.Find("img.integration-img[alt='Pobol']").Click();
+        Listelendi(tabs, "Deniz Ak");
+
+        // Nothing selected: the user is told to pick accounts and nothing is asked.
+        Buton(tabs, "fa-code-compare").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("cariaktarmakicinuyeseçiniz", tabs.Find(".quavinex-messagebox").TextContent));
+        tabs.Find(".quavinex-messagebox .messagebox-ok").Click();
+
+        Isaretle(tabs, "Deniz Ak");
+        Buton(tabs, "fa-code-compare").Click();
+        Evet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains("islembasariiletamamlandi", tabs.Markup));
+        Assert.NotNull(h.Stored("pobol/r1cari").First(c => (int)c["cari"]!["id"]! == 6)["a_pobolid"]);
+        Assert.Null(h.Stored("pobol/r1cari").First(c => (int)c["cari"]!["id"]! == 5)["a_pobolid"]);
+    }
+
+    [Fact]
+    public async Task J84_members_list_the_shops_members()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "POBOL", ["a_adi"] = "POBOL" } });
+        Yaz(h, "syveto/memberslist", new JArray
+        {
+            new JObject { ["data"] = new JArray { new JObject { ["id"] = "41", ["members_name"] = "Elif Kaya", ["members_email"] = "elif@ornek.local" } } }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.Uyeler.ETicaretUyeler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.inactive)[alt='Pobol']")));
+
+        tabs.Find("img.integration-img[alt='Pobol']").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("elif@ornek.local", Satir(tabs, "Elif Kaya").TextContent));
+    }
+
+    [Fact]
+    public async Task J85_own_marketplace_orders_list_and_become_sales_orders()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "jetstok/order", new JArray
+        {
+            new JObject { ["id"] = 88, ["order_number"] = "JS-88", ["customer_first_name"] = "Can", ["customer_last_name"] = "Demir", ["order_date"] = DateTime.Today.ToString("yyyy-MM-ddT10:00:00") }
+        });
+        var tabs = Ac<SiparisAktarimi>(h);
+        Buton(tabs, "fa-magnifying-glass").Click();
+        Listelendi(tabs, "JS-88");
+
+        Isaretle(tabs, "JS-88");
+        Buton(tabs, "fa-file-invoice").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "gonder"));
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "gonder").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("siparis"), s => (string)s["order_number"] == "JS-88" && (string)s["kaynak"] == "jetstok/jetstoksiparis"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariiletamamlandi")));
+    }
+
+    [Fact]
+    public async Task J87_trendyol_orders_list_and_become_sales_orders()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "trendyolmarket/tmarketordersget", new JArray
+        {
+            new JObject { ["id"] = "9001", ["orderNumber"] = "TY-9001", ["packageStatus"] = "Created", ["status"] = "Created", ["totalPrice"] = "250", ["orderDate"] = 1765670400000L, ["lastModifiedDate"] = 1765670400000L },
+            new JObject { ["id"] = "9002", ["orderNumber"] = "TY-9002", ["packageStatus"] = "Delivered", ["status"] = "Delivered", ["totalPrice"] = "90", ["orderDate"] = 1765584000000L, ["lastModifiedDate"] = 1765584000000L }
+        });
+        var tabs = Ac<TrendyolMarketSiparis>(h);
+        Listelendi(tabs, "TY-9001");
+        Assert.DoesNotContain("TY-9002", tabs.Markup);
+
+        Isaretle(tabs, "TY-9001");
+        Buton(tabs, "fa-file-invoice").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "gonder"));
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "gonder").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("siparis"), s => (string)s["orderNumber"] == "TY-9001" && (string)s["kaynak_id"] == "9001"));
+        tabs.WaitForAssertion(() => Assert.Contains("islembasariiletamamlandi", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J87_trendyol_products_list_the_shops_products()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "trendyolmarket/tmarketproductsget", new JArray
+        {
+            new JObject { ["content"] = new JArray { new JObject { ["barcode"] = "8690001", ["title"] = "Vida 5mm", ["stockCode"] = "STK001", ["quantity"] = 40, ["salePrice"] = 12.5 } } }
+        });
+        var tabs = Ac<TrendyolMarketUrun>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains("Vida 5mm", Satir(tabs, "8690001").TextContent));
     }
 
     [Fact]
