@@ -158,6 +158,10 @@ public class SystemTests
         tabs.WaitForAssertion(() => Assert.Contains("cihazkodu", tabs.Markup));
         Assert.Contains("bakimsureci", tabs.Markup);
         Assert.Contains("ilkbakimtarihi", tabs.Markup);
+
+        // The header's plus starts a new row in the grid (the screen keeps its rows on the page).
+        tabs.FindAll("th a").First(a => a.QuerySelector("i.fa-plus") != null).Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr input")));
     }
 
     [Fact]
