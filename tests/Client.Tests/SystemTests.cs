@@ -345,6 +345,10 @@ public class SystemTests
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button")));
         tabs.FindAll("button").First(b => b.TextContent.Contains("loglarigetir")).Click();
         tabs.WaitForAssertion(() => Assert.Contains("servisIslem", tabs.Markup));
+
+        tabs.FindAll("button").First(b => b.TextContent.Contains("loglaratemizle")).Click();
+        tabs.FindAll("button").First(b => b.TextContent.Contains("loglarigetir")).Click();
+        tabs.WaitForAssertion(() => Assert.DoesNotContain("servisIslem", tabs.Markup));
     }
 
     [Fact]
@@ -368,6 +372,27 @@ public class SystemTests
         Cevapla(tabs, "Evet");
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("belgekilit")));
         tabs.WaitForAssertion(() => Assert.DoesNotContain("SatisFaturasi", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Removing_the_chosen_document_lock_keeps_the_others()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "belgekilit", new JArray
+        {
+            new JObject { ["kilit_id"] = 1, ["a_id"] = 12, ["a_tur"] = 1, ["a_form"] = "SatisFaturasi", ["a_tag"] = "t1", ["kullanici_adi"] = "admin" },
+            new JObject { ["kilit_id"] = 2, ["a_id"] = 13, ["a_tur"] = 2, ["a_form"] = "AlisIrsaliyesi", ["a_tag"] = "t2", ["kullanici_adi"] = "admin" }
+        });
+        var tabs = Ac<BelgeKilit>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("SatisFaturasi", tabs.Markup));
+        Hucre(tabs, "SatisFaturasi").Click();
+
+        Buton(tabs, "fa-recycle").Click();
+        Cevapla(tabs, "Evet");
+
+        tabs.WaitForAssertion(() => Assert.Equal("t2", (string)h.Stored("belgekilit").Single()["a_tag"]));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain("SatisFaturasi", tabs.Markup));
+        Assert.Contains("AlisIrsaliyesi", tabs.Markup);
     }
 
     [Fact]
