@@ -217,7 +217,7 @@ public class ProductionTests
     }
 
     [Fact]
-    public async Task J110_quality_form_opens_from_its_template_and_is_not_saved_without_a_work_order()
+    public async Task J110_quality_form_from_its_template_is_refused_without_a_work_order_and_stored_with_one()
     {
         await using var h = await Harness.Start();
         Kayitlar(h, "uretimprosesformtanimlari", new JArray
@@ -229,6 +229,10 @@ public class ProductionTests
             }
         });
         Kayitlar(h, "uretimprosesform", new JArray { new JObject { ["id"] = 1, ["form_id"] = 1, ["form_adi"] = "Boya Kontrol", ["uretim_adi"] = "URT-7" } });
+        Kayitlar(h, "uretimemri", new JArray { new JObject { ["id"] = 7, ["uretim_no"] = "URT-7", ["aciklama"] = "Dolap" } });
+        // The program's layout registers the pickers' lists (the work order picker reads them).
+        h.Login();
+        h.Ctx.Render<Client.Shared.MainLayout>();
         var tabs = Ac<ProsesFormListesi>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("URT-7")));
 
@@ -242,6 +246,16 @@ public class ProductionTests
         Buton(tabs, "fa-save").Click();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("gecerlibiruretimemrigiriniz")));
         Assert.Single(h.Stored("uretimprosesform"));
+
+        tabs.FindAll("label").First(l => l.TextContent.Trim() == "uretimemri").ParentElement!.QuerySelector("button[title='Liste']")!.Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dropdown-item")));
+        tabs.FindAll(".dropdown-item").First().Click();
+        Girdi(tabs, "Renk tonu").Change("RAL 7016");
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("uretimprosesform").Count));
+        var form = h.Stored("uretimprosesform").Last();
+        Assert.Equal(7, (int)form["uretim_id"]!);
+        Assert.Equal("RAL 7016", (string)form["alan_list"]![0]!["deger"]!);
     }
 
     [Fact]
