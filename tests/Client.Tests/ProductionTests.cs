@@ -347,4 +347,40 @@ public class ProductionTests
         pano.WaitForAssertion(() => Assert.Empty(h.Stored("uretimemri")));
         pano.WaitForAssertion(() => Assert.DoesNotContain(pano.FindAll("td"), c => c.TextContent.Contains("Dolap")));
     }
+
+    [Fact]
+    public async Task J103_packing_form_of_a_work_order_makes_its_packages_and_stores_them()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimemri", new JArray { new JObject { ["id"] = 5, ["uretim_no"] = "URT-5", ["aciklama"] = "Dolap" } });
+        Kayitlar(h, "uretimpakettanimlari", new JArray { new JObject { ["id"] = 3, ["adi"] = "Koli", ["barkod"] = "KL1", ["birim"] = "ADET" } });
+        Kayitlar(h, "uretimpaketleme", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 5, ["detay"] = new JArray(),
+                ["master"] = new JArray { new JObject { ["id"] = 0, ["stok_id"] = 20, ["stok_kod"] = "MASA", ["stok_adi"] = "Masa", ["miktar"] = 2, ["duzenlenecek_paket_miktari"] = 2 } }
+            }
+        });
+        h.Login();
+        h.Ctx.Render<Client.Shared.MainLayout>();
+        var tabs = Ac<IsEmriYonetim>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Dolap")));
+
+        tabs.FindAll("tr").Last(r => r.TextContent.Contains("Dolap")).QuerySelectorAll("td").Last().ContextMenu();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Trim() == "paketleme"));
+        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Trim() == "paketleme").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Masa")));
+
+        tabs.FindAll("label").First(l => l.TextContent.Trim() == "varsayilanpaketlemeturu").ParentElement!.QuerySelector("button[title='Liste']")!.Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Contains("Koli")));
+        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains("Koli")).Click();
+        tabs.FindAll("button").First(b => b.TextContent.Contains("paketlemeyiolustur")).Click();
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("td").Count(c => c.TextContent.Trim() == "KL1")));
+
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("uretimpaketleme"), p => ((JArray)p["detay"]!).Count == 2));
+        var paketler = (JArray)h.Stored("uretimpaketleme").First(p => ((JArray)p["detay"]!).Count == 2)["detay"]!;
+        Assert.All(paketler, d => Assert.Equal(3, (int)d["paket"]!));
+    }
 }
