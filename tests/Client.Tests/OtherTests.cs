@@ -90,6 +90,24 @@ public class OtherTests
     }
 
     [Fact]
+    public async Task J115_a_shift_opened_from_the_list_shows_its_hours_and_is_updated()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "vardiya", new JArray { new JObject { ["id"] = 3, ["kod"] = "V1", ["aciklama"] = "Sabah vardiyası", ["akpas"] = 1,
+            ["detay"] = new JArray { new JObject { ["baslangic"] = "1900-01-01T08:00:00", ["bitis"] = "1900-01-01T16:00:00", ["katsayi"] = 1 } } } });
+        var tabs = Ac<Client.Pages.Vardiya.List>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Sabah vardiyası"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Sabah vardiyası").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("Sabah vardiyası", Girdi(tabs, "adi").GetAttribute("value")));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "08:00:00");
+        Girdi(tabs, "adi").Change("Erken vardiya");
+        Ikon(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Erken vardiya", (string)Assert.Single(h.Stored("vardiya"))["aciklama"]));
+        Assert.Single((JArray)h.Stored("vardiya")[0]["detay"]!);
+    }
+
+    [Fact]
     public async Task J116_a_subscription_is_saved_from_its_list_and_listed_and_a_delete_answered_no_keeps_it()
     {
         await using var h = await Harness.Start();
