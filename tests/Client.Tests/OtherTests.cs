@@ -136,6 +136,29 @@ public class OtherTests
     }
 
     [Fact]
+    public async Task J116_a_subscription_opened_from_the_list_is_updated_and_an_approved_one_cannot_be_deleted()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "abone", new JArray
+        {
+            new JObject { ["id"] = 1, ["bno"] = "ABN000001", ["adi"] = "Liman bakım", ["musteri_adi"] = "Deniz Lojistik", ["kesin"] = 0, ["yinelenmetipi"] = 2, ["periyot"] = 1 },
+            new JObject { ["id"] = 2, ["bno"] = "ABN000002", ["adi"] = "Depo bakım", ["musteri_adi"] = "Kuzey Depo", ["kesin"] = 1, ["yinelenmetipi"] = 2, ["periyot"] = 1 }
+        });
+        var tabs = Ac<AboneAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Depo bakım"));
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Depo bakım").Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(Buton(tabs, "Sil").GetAttribute("disabled")));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Liman bakım").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("Liman bakım", Girdi(tabs, "Abonelik Adı").GetAttribute("value")));
+        Assert.Equal("ABN000001", Girdi(tabs, "Abone No").GetAttribute("value"));
+        Girdi(tabs, "Abonelik Adı").Change("Liman yıllık bakım");
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("abone"), a => (int)a["id"]! == 1 && (string)a["adi"] == "Liman yıllık bakım"));
+        Assert.Equal(2, h.Stored("abone").Count);
+    }
+
+    [Fact]
     public async Task J117_a_plan_is_saved_from_the_plan_list_and_a_subscription_opens_from_it()
     {
         await using var h = await Harness.Start();
