@@ -98,7 +98,7 @@ public class OtherTests
         var tabs = Ac<Client.Pages.Vardiya.List>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Sabah vardiyası"));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Sabah vardiyası").DoubleClick();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Sabah vardiyası").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("Sabah vardiyası", Girdi(tabs, "adi").GetAttribute("value")));
         Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "08:00:00");
         Girdi(tabs, "adi").Change("Erken vardiya");
@@ -149,7 +149,7 @@ public class OtherTests
         tabs.FindAll("td").First(c => c.TextContent.Trim() == "Depo bakım").Click();
         tabs.WaitForAssertion(() => Assert.NotNull(Buton(tabs, "Sil").GetAttribute("disabled")));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Liman bakım").DoubleClick();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Liman bakım").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("Liman bakım", Girdi(tabs, "Abonelik Adı").GetAttribute("value")));
         Assert.Equal("ABN000001", Girdi(tabs, "Abone No").GetAttribute("value"));
         Girdi(tabs, "Abonelik Adı").Change("Liman yıllık bakım");
@@ -183,6 +183,31 @@ public class OtherTests
         Buton(tabs, "Kaydet").Click();
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("abone"), a => (string)a["adi"] == "Aylık Bakım"));
         Assert.Equal((int)h.Stored("aboneplan")[0]["id"]!, (int)h.Stored("abone")[0]["plan_id"]!);
+    }
+
+    [Fact]
+    public async Task J117_a_plan_delete_answered_no_keeps_it_and_the_card_updates_and_deletes_it()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "aboneplan", new JArray { new JObject { ["id"] = 5, ["kod"] = "BKM", ["adi"] = "Aylık Bakım", ["akpas"] = 1, ["pertip"] = 2, ["perdeger"] = 1, ["islemgun"] = 5 } });
+        var tabs = Ac<PlanAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Aylık Bakım"));
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Aylık Bakım").Click();
+        Buton(tabs, "Sil").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-no")));
+        tabs.Find(".quavinex-messagebox .messagebox-no").Click();
+        Assert.Single(h.Stored("aboneplan"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Aylık Bakım").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("BKM", Girdi(tabs, "Plan Kodu").GetAttribute("value")));
+        Girdi(tabs, "Plan Adı").Change("Aylık Periyodik Bakım");
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Aylık Periyodik Bakım", (string)Assert.Single(h.Stored("aboneplan"))["adi"]));
+
+        Buton(tabs, "Sil").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-yes")));
+        tabs.Find(".quavinex-messagebox .messagebox-yes").Click();
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("aboneplan")));
     }
 
     [Fact]
