@@ -251,12 +251,13 @@ public class OtherTests
     }
 
     [Fact]
-    public async Task J119_test_pages_show_the_agenda_notes_save_an_excel_template_and_build_the_report_row_type()
+    public async Task J119_test_pages_show_the_agenda_notes_save_an_excel_template_and_print_the_form_fields_report()
     {
         await using var h = await Harness.Start();
         var bugun = DateTime.Today;
         Yaz(h, "nots/ajanda", new JArray { new JObject { ["id"] = 1, ["not"] = "Tedarikçi toplantısı", ["baslangic"] = bugun.AddHours(10), ["bitis"] = bugun.AddHours(11), ["belge_tur"] = "1" } });
         Yaz(h, "uretimprosesform", new JArray { new JObject { ["id"] = 3, ["alan_list"] = new JArray { new JObject { ["alan_id"] = 11, ["deger"] = "Mat", ["tanim"] = new JObject { ["id"] = 11, ["tur"] = 1, ["aciklama"] = "Renk Tonu" } } } } });
+        ProjectPathManager.WWWROOT_PATH = Path.Combine(h.DataFolder, "wwwroot");
         var tabs = Ac<TestPage>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Tedarikçi toplantısı", tabs.Markup));
 
@@ -268,8 +269,20 @@ public class OtherTests
         tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("Kaydet")).Click();
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("excelimport"), x => (string)x["adi"] == "Stok şablonu" && (int)x["akpas"]! == 1));
 
+        h.Get<Client.Services.ApiService>().Send<long>(Client.Utilities.EndPoints.RaporInsert,
+            new QUAVINEXModels.Models.Api.RaporModel { adi = "Kalite Raporu", rapor_id = 7, default_rapor = true, dosya = "<XtraReport Name=\"Kalite\" DisplayName=\"Kalite Raporu\" />" });
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RaporTestDynamicModel>(("LEFTMENUCLICK", 123)));
         tabs.WaitForAssertion(() => Assert.Contains("KaliteKontrol_", tabs.Markup));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup *"), e => e.TextContent.Trim() == "Kalite Raporu" && e.Children.Length == 0));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup *").Last(e => e.TextContent.Trim() == "Kalite Raporu" && e.Children.Length == 0).Click());
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("Seç")).Click());
+        // Opened without OpenInNewTab, the viewer writes the report as a PDF under wwwroot and opens it in a new browser tab.
+        tabs.WaitForAssertion(() => Assert.Single(h.Ctx.JSInterop.Invocations["open"]), TimeSpan.FromSeconds(5));
+        var pdf = (string)h.Ctx.JSInterop.Invocations["open"].Single().Arguments[0]!;
+        Assert.StartsWith("/reportspdf/", pdf);
+        var metin = File.ReadAllText(Path.Combine(ProjectPathManager.WWWROOT_PATH, pdf.TrimStart('/')));
+        Assert.Contains("renk_tonu", metin);
+        Assert.Contains("Mat", metin);
     }
 
     [Fact]
