@@ -90,6 +90,24 @@ public class OtherTests
     }
 
     [Fact]
+    public async Task J115_a_shift_opened_from_the_list_shows_its_hours_and_is_updated()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "vardiya", new JArray { new JObject { ["id"] = 3, ["kod"] = "V1", ["aciklama"] = "Sabah vardiyası", ["akpas"] = 1,
+            ["detay"] = new JArray { new JObject { ["baslangic"] = "1900-01-01T08:00:00", ["bitis"] = "1900-01-01T16:00:00", ["katsayi"] = 1 } } } });
+        var tabs = Ac<Client.Pages.Vardiya.List>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Sabah vardiyası"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Sabah vardiyası").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("Sabah vardiyası", Girdi(tabs, "adi").GetAttribute("value")));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "08:00:00");
+        Girdi(tabs, "adi").Change("Erken vardiya");
+        Ikon(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Erken vardiya", (string)Assert.Single(h.Stored("vardiya"))["aciklama"]));
+        Assert.Single((JArray)h.Stored("vardiya")[0]["detay"]!);
+    }
+
+    [Fact]
     public async Task J116_a_subscription_is_saved_from_its_list_and_listed_and_a_delete_answered_no_keeps_it()
     {
         await using var h = await Harness.Start();
@@ -118,6 +136,29 @@ public class OtherTests
     }
 
     [Fact]
+    public async Task J116_a_subscription_opened_from_the_list_is_updated_and_an_approved_one_cannot_be_deleted()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "abone", new JArray
+        {
+            new JObject { ["id"] = 1, ["bno"] = "ABN000001", ["adi"] = "Liman bakım", ["musteri_adi"] = "Deniz Lojistik", ["kesin"] = 0, ["yinelenmetipi"] = 2, ["periyot"] = 1 },
+            new JObject { ["id"] = 2, ["bno"] = "ABN000002", ["adi"] = "Depo bakım", ["musteri_adi"] = "Kuzey Depo", ["kesin"] = 1, ["yinelenmetipi"] = 2, ["periyot"] = 1 }
+        });
+        var tabs = Ac<AboneAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Depo bakım"));
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Depo bakım").Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(Buton(tabs, "Sil").GetAttribute("disabled")));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Liman bakım").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("Liman bakım", Girdi(tabs, "Abonelik Adı").GetAttribute("value")));
+        Assert.Equal("ABN000001", Girdi(tabs, "Abone No").GetAttribute("value"));
+        Girdi(tabs, "Abonelik Adı").Change("Liman yıllık bakım");
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("abone"), a => (int)a["id"]! == 1 && (string)a["adi"] == "Liman yıllık bakım"));
+        Assert.Equal(2, h.Stored("abone").Count);
+    }
+
+    [Fact]
     public async Task J117_a_plan_is_saved_from_the_plan_list_and_a_subscription_opens_from_it()
     {
         await using var h = await Harness.Start();
@@ -142,6 +183,31 @@ public class OtherTests
         Buton(tabs, "Kaydet").Click();
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("abone"), a => (string)a["adi"] == "Aylık Bakım"));
         Assert.Equal((int)h.Stored("aboneplan")[0]["id"]!, (int)h.Stored("abone")[0]["plan_id"]!);
+    }
+
+    [Fact]
+    public async Task J117_a_plan_delete_answered_no_keeps_it_and_the_card_updates_and_deletes_it()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "aboneplan", new JArray { new JObject { ["id"] = 5, ["kod"] = "BKM", ["adi"] = "Aylık Bakım", ["akpas"] = 1, ["pertip"] = 2, ["perdeger"] = 1, ["islemgun"] = 5 } });
+        var tabs = Ac<PlanAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Aylık Bakım"));
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Aylık Bakım").Click();
+        Buton(tabs, "Sil").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-no")));
+        tabs.Find(".quavinex-messagebox .messagebox-no").Click();
+        Assert.Single(h.Stored("aboneplan"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Aylık Bakım").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("BKM", Girdi(tabs, "Plan Kodu").GetAttribute("value")));
+        Girdi(tabs, "Plan Adı").Change("Aylık Periyodik Bakım");
+        Buton(tabs, "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Aylık Periyodik Bakım", (string)Assert.Single(h.Stored("aboneplan"))["adi"]));
+
+        Buton(tabs, "Sil").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-yes")));
+        tabs.Find(".quavinex-messagebox .messagebox-yes").Click();
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("aboneplan")));
     }
 
     [Fact]
@@ -185,12 +251,13 @@ public class OtherTests
     }
 
     [Fact]
-    public async Task J119_test_pages_show_the_agenda_notes_save_an_excel_template_and_build_the_report_row_type()
+    public async Task J119_test_pages_show_the_agenda_notes_save_an_excel_template_and_print_the_form_fields_report()
     {
         await using var h = await Harness.Start();
         var bugun = DateTime.Today;
         Yaz(h, "nots/ajanda", new JArray { new JObject { ["id"] = 1, ["not"] = "Tedarikçi toplantısı", ["baslangic"] = bugun.AddHours(10), ["bitis"] = bugun.AddHours(11), ["belge_tur"] = "1" } });
         Yaz(h, "uretimprosesform", new JArray { new JObject { ["id"] = 3, ["alan_list"] = new JArray { new JObject { ["alan_id"] = 11, ["deger"] = "Mat", ["tanim"] = new JObject { ["id"] = 11, ["tur"] = 1, ["aciklama"] = "Renk Tonu" } } } } });
+        ProjectPathManager.WWWROOT_PATH = Path.Combine(h.DataFolder, "wwwroot");
         var tabs = Ac<TestPage>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Tedarikçi toplantısı", tabs.Markup));
 
@@ -202,8 +269,20 @@ public class OtherTests
         tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("Kaydet")).Click();
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("excelimport"), x => (string)x["adi"] == "Stok şablonu" && (int)x["akpas"]! == 1));
 
+        h.Get<Client.Services.ApiService>().Send<long>(Client.Utilities.EndPoints.RaporInsert,
+            new QUAVINEXModels.Models.Api.RaporModel { adi = "Kalite Raporu", rapor_id = 7, default_rapor = true, dosya = "<XtraReport Name=\"Kalite\" DisplayName=\"Kalite Raporu\" />" });
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RaporTestDynamicModel>(("LEFTMENUCLICK", 123)));
         tabs.WaitForAssertion(() => Assert.Contains("KaliteKontrol_", tabs.Markup));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup *"), e => e.TextContent.Trim() == "Kalite Raporu" && e.Children.Length == 0));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup *").Last(e => e.TextContent.Trim() == "Kalite Raporu" && e.Children.Length == 0).Click());
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("Seç")).Click());
+        // Opened without OpenInNewTab, the viewer writes the report as a PDF under wwwroot and opens it in a new browser tab.
+        tabs.WaitForAssertion(() => Assert.Single(h.Ctx.JSInterop.Invocations["open"]), TimeSpan.FromSeconds(5));
+        var pdf = (string)h.Ctx.JSInterop.Invocations["open"].Single().Arguments[0]!;
+        Assert.StartsWith("/reportspdf/", pdf);
+        var metin = File.ReadAllText(Path.Combine(ProjectPathManager.WWWROOT_PATH, pdf.TrimStart('/')));
+        Assert.Contains("renk_tonu", metin);
+        Assert.Contains("Mat", metin);
     }
 
     [Fact]
