@@ -284,5 +284,4 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", Uyarilar(tabs)));
         Assert.Empty(h.Stored("irsaliye"));
     }
-
 }

@@ -1,5 +1,6 @@
 using Bunit;
 using Client.Pages.Comps;
+using Client.Pages.SatinAlma.Siparis;
 using Client.Providers;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
@@ -34,5 +35,23 @@ public class ShellTests
         login.WaitForAssertion(() => Assert.NotEmpty(login.FindAll(".alert-danger")));
         Assert.Empty(((CustomAuthStateProvider)h.Get<AuthenticationStateProvider>()).UserToken);
         Assert.Equal("http://localhost/", h.Get<NavigationManager>().Uri);
+    }
+
+    [Fact]
+    public async Task Closing_a_document_tab_asks_first_keeps_it_on_No_and_closes_it_on_Yes()
+    {
+        await using var h = await Harness.Start();
+        var tabs = h.Open<VerilenSiparislerYeni>();
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".tab-page-close")));
+
+        tabs.Find(".tab-page-close").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(Client.Utilities.Constants.PageCloseWarningMessage, tabs.Markup));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".tab-page-close")));
+
+        tabs.Find(".tab-page-close").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-close")));
     }
 }
