@@ -54,7 +54,8 @@ public class PurchasingTests
         tabs.Find("tr.dxbl-grid-edit-row button[title='Seç']").Click();
         tabs.WaitForAssertion(() => Assert.Contains(stokKod, Hucreler(tabs)));
         SonHucre(tabs, stokKod).DoubleClick();
-        tabs.WaitForAssertion(() => Assert.Contains(stokAdi, tabs.Find("tr.dxbl-grid-edit-row").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(stokAdi, tabs.Find("tr.dxbl-grid-edit-row").TextContent
+            + string.Join(" ", tabs.FindAll("tr.dxbl-grid-edit-row input").Select(i => i.GetAttribute("value")))));
         tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet").Click();
     }
 
@@ -285,46 +286,18 @@ public class PurchasingTests
         Assert.Empty(h.Stored("irsaliye"));
     }
 
-    [Theory]
-    [InlineData(typeof(VerilenSiparisler), "j37")]
-    [InlineData(typeof(Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit), "j38")]
-    [InlineData(typeof(Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesiYeni), "j39")]
-    [InlineData(typeof(AlinanTeklifler), "j35")]
-    public async Task Probe(Type t, string ad)
+    [Fact]
+    public async Task J38_purchase_invoice_opens_numbered_and_is_not_saved_without_its_supplier()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
-        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
-        File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), "[{\"id\":1,\"kod\":\"C001\",\"adi\":\"Tedarikci A.S.\"}]");
-        h.Login();
-        var menu = h.Ctx.Render<LeftMenu>();
-        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
-        var tabs = h.Ctx.Render<TabPageLayout>();
-        var m = typeof(TabPageLayout).GetMethods().First(x => x.Name == "OpenPage" && x.IsGenericMethod).MakeGenericMethod(t);
-        await tabs.InvokeAsync(() => (Task)m.Invoke(tabs.Instance, new object[] { new (string, object)[] { ("LEFTMENUCLICK", 123) } }));
-        System.Threading.Thread.Sleep(1500);
-        File.WriteAllText($"/work/tools/s3purchasing/{ad}.html", tabs.Markup);
-        if (tabs.FindAll("button i.fa-plus").Count > 0) { Buton(tabs, "fa-plus").Click(); System.Threading.Thread.Sleep(1500); }
-        File.WriteAllText($"/work/tools/s3purchasing/{ad}b.html", tabs.Markup);
-        var yeni = tabs.FindAll("a").LastOrDefault(a => a.TextContent.Trim() == "Yeni");
-        var arti = tabs.FindAll("th a:has(i.fa-plus)").LastOrDefault();
-        try { (yeni ?? arti)?.Click(); } catch (Exception e) { File.WriteAllText($"/work/tools/s3purchasing/{ad}.err", e.ToString()); }
-        System.Threading.Thread.Sleep(1000);
-        File.WriteAllText($"/work/tools/s3purchasing/{ad}c.html", tabs.Markup);
-        try
-        {
-            tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']").First().Click();
-            tabs.WaitForAssertion(() => Assert.Contains("STK001", Hucreler(tabs)));
-            SonHucre(tabs, "STK001").DoubleClick();
-            System.Threading.Thread.Sleep(500);
-            File.WriteAllText($"/work/tools/s3purchasing/{ad}d.html", tabs.Markup);
-            tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet").Click();
-            System.Threading.Thread.Sleep(300);
-            Buton(tabs, "fa-save").Click();
-            System.Threading.Thread.Sleep(1000);
-        }
-        catch (Exception e) { File.WriteAllText($"/work/tools/s3purchasing/{ad}.err", e.ToString()); }
-        File.WriteAllText($"/work/tools/s3purchasing/{ad}e.html", tabs.Markup);
-        File.WriteAllText($"/work/tools/s3purchasing/{ad}.json", new JArray(Directory.GetFiles(h.DataFolder).Select(f => Path.GetFileName(f))).ToString() + "\n" + h.Stored("teklif") + h.Stored("siparis") + h.Stored("fatura") + h.Stored("irsaliye"));
+        var tabs = Ac<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        SatirEkle(tabs, "STK001", "Vida");
+
+        // No supplier picked: the form stays invalid and the save button disabled.
+        tabs.WaitForAssertion(() => Assert.True(Buton(tabs, "fa-save").HasAttribute("disabled")));
+        Buton(tabs, "fa-save").Click();
+        Assert.Empty(h.Stored("fatura"));
     }
 }
