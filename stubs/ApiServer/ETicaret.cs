@@ -22,6 +22,12 @@ public class ETicaret
     /// <summary>The marketplace's products made from ERP stock cards (stok_id, urun_id).</summary>
     public const string PazaryeriUrunleri = "jetstok/urun";
 
+    /// <summary>The ERP's accounts as the shop's account list shows them ({cari, a_pobolid, a_akpas}).</summary>
+    public const string PobolCarileri = "pobol/r1cari";
+
+    /// <summary>The ERP's stock cards as the shop's stock list shows them ({stok, a_pobolid, a_akpas}).</summary>
+    public const string PobolStoklari = "pobol/r1stok";
+
     private readonly Store store;
     private readonly Kayitlar kayitlar;
 
@@ -38,6 +44,10 @@ public class ETicaret
             return StokListesi(r);
         if (yol.Equals("jetstok/erpdenjetstokolustur", StringComparison.OrdinalIgnoreCase) && r.Verb == "POST")
             return UrunOlustur(r);
+        if (yol.Equals("pobol/createmember", StringComparison.OrdinalIgnoreCase) && r.Verb == "POST")
+            return PobolaAktar(r, PobolCarileri, "cari");
+        if (yol.Equals("pobol/r1producttopobol", StringComparison.OrdinalIgnoreCase) && r.Verb == "POST")
+            return PobolaAktar(r, PobolStoklari, "stok");
         if (r.Verb != "POST" || !Aktarimlar.TryGetValue(r.Rota.Yol, out var tablo))
             return null;
 
@@ -54,7 +64,8 @@ public class ETicaret
                 foreach (var p in ortak.Properties())
                     if (kayit.Property(p.Name, StringComparison.OrdinalIgnoreCase) == null)
                         kayit[p.Name] = p.Value.DeepClone();
-                var kaynakId = Json.Metin(kayit.Properties().FirstOrDefault(p => p.Name.Equals("id", StringComparison.OrdinalIgnoreCase) || p.Name.Equals("a_id", StringComparison.OrdinalIgnoreCase) || p.Name.EndsWith("id", StringComparison.OrdinalIgnoreCase))?.Value);
+                var kaynakId = Json.Metin((kayit.Property("id", StringComparison.OrdinalIgnoreCase) ?? kayit.Property("a_id", StringComparison.OrdinalIgnoreCase)
+                    ?? kayit.Properties().FirstOrDefault(p => p.Name.EndsWith("id", StringComparison.OrdinalIgnoreCase)))?.Value);
                 foreach (var ad in new[] { "id", "a_id" })
                     kayit.Property(ad, StringComparison.OrdinalIgnoreCase)?.Remove();
                 var yeniId = Kayitlar.YeniId(l, "a_id");
@@ -94,6 +105,35 @@ public class ETicaret
             return (new JObject(), new List<JObject>());
         var ortak = new JObject(o.Properties().Where(p => p != liste && p.Value is JValue).Select(p => new JProperty(p.Name, p.Value)));
         return (ortak, ((JArray)liste.Value).OfType<JObject>().ToList());
+    }
+
+    /// <summary>
+    /// Makes a shop member (product) of each posted account (stock card) id: its row among the shop's
+    /// accounts (stock cards) gets the shop's id (a_pobolid).
+    /// </summary>
+    private Cevap PobolaAktar(ApiRequest r, string tablo, string kart)
+    {
+        var idler = r.Govde is JArray a ? a.Select(Json.Metin).Where(x => !string.IsNullOrEmpty(x)).ToList() : new List<string>();
+        if (idler.Count == 0)
+            return Cevap.Hata(kart + "seciniz");
+        var sonuclar = new JArray();
+        store.Degistir(tablo, l =>
+        {
+            foreach (var id in idler)
+            {
+                var satir = l.OfType<JObject>().FirstOrDefault(c => Json.Metin((c[kart] as JObject)?["id"]) == id);
+                if (satir == null)
+                {
+                    sonuclar.Add(new JObject { ["durum"] = false, ["message"] = id + " " + kart + "bulunamadi" });
+                    continue;
+                }
+                if (Json.Bos(Json.Metin(satir["a_pobolid"])))
+                    satir["a_pobolid"] = l.OfType<JObject>().Select(c => int.TryParse(Json.Metin(c["a_pobolid"]), out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1;
+                sonuclar.Add(new JObject { ["durum"] = true, ["message"] = Json.Metin((satir[kart] as JObject)?["kod"]), ["sid"] = satir["a_pobolid"] });
+            }
+            return 0;
+        });
+        return Cevap.Tamam(r, sonuclar);
     }
 
     /// <summary>The ERP's stock cards for the stock sync, each with the marketplace product made from it (urun_id, guncel 1).</summary>

@@ -11,6 +11,7 @@ public class Sunucu
     public const string MenuFavori = "menu_favori";
     public const string Ceviriler = "ceviriler";
     public const string IstekLoglari = "istek_loglari";
+    public const string TopluIslemFisleri = "cari/topluislemfisi";
 
     private readonly Store store;
     private readonly RouteTable rotalar;
@@ -24,6 +25,7 @@ public class Sunucu
     private readonly EBelge eBelge;
     private readonly Belgeler belgeler;
     private readonly ETicaret eTicaret;
+    private readonly Satis satis;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -41,6 +43,7 @@ public class Sunucu
         eBelge = new EBelge(store, kayitlar);
         belgeler = new Belgeler(store, kayitlar);
         eTicaret = new ETicaret(store, kayitlar);
+        satis = new Satis(store, kayitlar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -119,6 +122,9 @@ public class Sunucu
         if (eTicaret.Isle(r) is Cevap aktarim)
             return aktarim;
 
+        if (satis.Isle(r, c, a) is Cevap satisCevabi)
+            return satisCevabi;
+
         switch (c)
         {
             case "dashboard" when a == "":
@@ -133,16 +139,29 @@ public class Sunucu
                 return ozel.Kullanicilar(r, a) ?? Cevap.Hata("bilinmeyenislem");
             case "servisislem" when a is "get" or "insert":
                 return ozel.ServisKaydi(r, a);
+            case "servisislem" when a is "ariza" or "personel" or "malzeme" or "giriscikis":
+                return ozel.ServisDetayi(r, a);
+            case "peryot" when a is "list" or "":
+                return ozel.Peryotlar(r, a);
             case "stok" when a == "fiyatlistesi":
                 return ozel.StokFiyatlari(r);
+            case "fiyatlistesi" when a == "list":
+                return ozel.FiyatListeleri(r);
+            case "fiyatlistesi" when a == "copy":
+                return ozel.FiyatListesiKopyala(r);
             case "cari" when a == "pagerlist":
                 return ozel.CariListesi(r);
             case "carihesap" when a == "pagerlist":
                 return ozel.CariIslemListesi(r);
+            case "cari" when a == "caritopluıslemfisilist":
+                // The bulk transaction slips are their own table, not the accounts.
+                return Cevap.Tamam(r, kayitlar.Listele(r, TopluIslemFisleri, null));
             case "cari" when a == "hareketler":
                 return ozel.CariHareketListesi(r);
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
+            case "operasyon" when a == "timeline" && r.Verb == "POST":
+                return ozel.TimelineGuncelle(r);
             case "okc" when a == "zreport":
                 return ozel.OkcZRaporu(r);
             case "kasa" or "kasa/kasaislem" or "rapor/kasa" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:

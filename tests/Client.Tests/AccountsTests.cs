@@ -25,6 +25,18 @@ public class AccountsTests
         return h.Open<T>();
     }
 
+    // The program's frame (MainLayout) joins the select boxes to their endpoints; a screen whose lists
+    // read accounts through them opens in the frame's tab layout, as the menu does.
+    private static async Task<IRenderedComponent<TabPageLayout>> CerceveIleAc<T>(Harness h)
+    {
+        h.Login();
+        var cerceve = h.Ctx.Render<Client.Shared.MainLayout>();
+        cerceve.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = cerceve.FindComponent<TabPageLayout>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123)));
+        return tabs;
+    }
+
     private static void Cariler(Harness h, params (int id, string kod, string adi)[] cariler)
     {
         var a = new JArray();
@@ -172,19 +184,130 @@ public class AccountsTests
         tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "cariseciniz")));
     }
 
+    private static void SatirCari(IRenderedComponent<TabPageLayout> tabs, string adi)
+    {
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-row button[title='Liste']")));
+        tabs.Find(".dxbl-grid-edit-row button[title='Liste']").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-grid-edit-row .dropdown-menu td"), c => c.TextContent.Trim() == adi));
+        tabs.FindAll(".dxbl-grid-edit-row .dropdown-menu td").First(c => c.TextContent.Trim() == adi).Click();
+    }
+
     [Fact]
-    public async Task J10_to_J13_screens_open_from_the_menu()
+    public async Task J10_transfer_voucher_moves_an_amount_between_two_accounts()
     {
         await using var h = await Harness.Start();
-        Cariler(h, (1, "C1", "Alfa Ltd"));
-        var tabs = Ac<CariVirmanIslemleri>(h);
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<TopluIslemFisi>(("LEFTMENUCLICK", 123)));
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CariHesapHizliBilgiDegisikligi>(("LEFTMENUCLICK", 123)));
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CariHesapBirlestirme>(("LEFTMENUCLICK", 123)));
+        Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
+        var tabs = await CerceveIleAc<CariVirmanIslemleri>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-menu-item"), m => m.TextContent.Trim() == "carivirmanfisi"));
+        tabs.FindAll(".dxbl-menu-item").First(m => m.TextContent.Trim() == "carivirmanfisi").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-command-new")));
 
-        tabs.WaitForAssertion(() => Assert.Equal(
-            new[] { "carivirmanislemleri", "topluislemfisi", "carihesaphizlibilgidegisikligi", "carihesapbirlestirme" },
-            tabs.FindAll(".tab-page-title").Select(t => t.TextContent.Trim()).ToArray()));
+        foreach (var (adi, alan) in new[] { ("Alfa Ltd", "borc"), ("Beta AŞ", "alacak") })
+        {
+            tabs.Find(".dxbl-grid-command-new").Click();
+            SatirCari(tabs, adi);
+            tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-grid-edit-row input"), i => i.GetAttribute("value")?.Contains(adi) == true));
+            var tutarlar = tabs.FindAll(".dxbl-grid-edit-row input[type=number]");
+            tutarlar[alan == "borc" ? 0 : 1].Change("250");
+            tabs.FindAll(".dxbl-grid-edit-row a").First(a => a.TextContent.Trim() == "Kaydet").Click();
+            tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".dxbl-grid-edit-row")));
+        }
+        tabs.WaitForAssertion(() => Assert.Equal("250", Girdi(tabs, "borc").GetAttribute("value")));
+        Assert.Equal("250", Girdi(tabs, "alacak").GetAttribute("value"));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("carihesap_virman")));
+        var detay = h.Stored("carihesap_virman")[0]["detay"]!;
+        Assert.Contains(detay, d => (int?)d["kod"] == 1 && (double?)d["borc"] == 250);
+        Assert.Contains(detay, d => (int?)d["kod"] == 2 && (double?)d["alacak"] == 250);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-title"), t => t.TextContent.Trim() == "carivirmanislemleri"));
+        Buton(tabs, "fa-repeat").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("000001")));
+    }
+
+    [Fact]
+    public async Task J10_transfer_voucher_is_kept_when_delete_is_answered_no_and_deleted_on_yes()
+    {
+        await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "carihesap_virman.json"), new JArray(new JObject
+        {
+            ["id"] = 1, ["tur"] = 83, ["kod"] = "000007", ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd"),
+            ["detay"] = new JArray(new JObject { ["kod"] = 1, ["borc"] = 40 }, new JObject { ["kod"] = 2, ["alacak"] = 40 })
+        }).ToString());
+        var tabs = Ac<CariVirmanIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "000007"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "000007").Click();
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Single(h.Stored("carihesap_virman"));
+
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("carihesap_virman")));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "000007"));
+    }
+
+    [Fact]
+    public async Task J11_bulk_slips_of_the_chosen_dates_are_listed_and_none_is_said()
+    {
+        await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "cari_topluislemfisi.json"), new JArray(
+            new JObject { ["a_id"] = 1, ["KOD"] = "TF1", ["ACK"] = "Ay sonu", ["TAR"] = DateTime.Today.ToString("yyyy-MM-dd"), ["BTUT"] = 500, ["ATUT"] = 500 },
+            new JObject { ["a_id"] = 2, ["KOD"] = "TF0", ["ACK"] = "Eski", ["TAR"] = DateTime.Today.AddDays(-40).ToString("yyyy-MM-dd") }).ToString());
+        var tabs = Ac<TopluIslemFisi>(h);
+
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "TF1"));
+        Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "TF0");
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ay sonu");
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "TF1").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".tab-page-title").Count));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<TopluIslemFisi>(("LEFTMENUCLICK", 123)));
+        foreach (var tarih in tabs.FindAll("input[type=date]").Take(2).ToList())
+            tarih.Change(DateTime.Today.AddDays(-400).ToString("yyyy-MM-dd"));
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click();
+        tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "gosterileceksatiryok")));
+    }
+
+    [Fact]
+    public async Task J12_quick_change_lists_the_accounts_and_marks_the_changed_row()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
+        var tabs = Ac<CariHesapHizliBilgiDegisikligi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Beta AŞ"));
+
+        tabs.FindAll("td span span").First(c => c.TextContent.Trim() == "Alfa Ltd").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-row input")));
+        tabs.FindAll(".dxbl-grid-edit-row td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Alfa Ltd", tabs.Find(".dxbl-grid-edit-row input").GetAttribute("value")));
+        tabs.Find(".dxbl-grid-edit-row input").Change("Alfa Holding");
+        tabs.FindAll("td span span").First(c => c.TextContent.Trim() == "Beta AŞ").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Holding") && r.GetAttribute("style")?.Contains("background-color: red") == true));
+        Assert.DoesNotContain(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Ltd"));
+    }
+
+    [Fact]
+    public async Task J13_merge_screen_shows_source_and_target_account_and_closes()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<CariHesapBirlestirme>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains("kaynakcari", tabs.Markup));
+        Assert.Contains("hedefcari", tabs.Markup);
+        Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cariadi");
+        Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "carikodu");
+        Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "aktar");
+
+        Buton(tabs, "fa-times").Click();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-title")));
     }
 
     [Fact]

@@ -10,6 +10,7 @@ using Client.Pages.Stok.HizmetKart;
 using Client.Pages.Stok.MasrafKart;
 using Client.Pages.Stok.StokKart;
 using Client.Pages.Stok.StokGirisIslemleriKayit;
+using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -39,7 +40,7 @@ public class StockTests
         // Stock cards as the stand-in stores them (the card screen comes with the shared pieces).
         File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray
         {
-            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 2.5, ["a_sfiyat"] = 4.0, ["a_tur"] = "1" },
+            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 2.5, ["a_sfiyat"] = 4.0, ["a_tur"] = "1", ["a_sakdvor"] = 20, ["a_alkdvor"] = 20 },
             new JObject { ["id"] = 2, ["kod"] = "STK002", ["adi"] = "Somun", ["a_birim"] = "ADET", ["a_afiyat"] = 1.0, ["a_sfiyat"] = 2.0, ["a_tur"] = "1" }
         }.ToString());
     }
@@ -48,14 +49,14 @@ public class StockTests
     private static void DepoSec(IRenderedComponent<TabPageLayout> tabs, int sira, string depo)
     {
         tabs.FindAll("button[title='Seç']")[sira].Click();
-        tabs.WaitForAssertion(() => Assert.Contains(depo, Hucreler(tabs)));
+        tabs.WaitForAssertion(() => Assert.Contains(depo, Hucreler(tabs, ".tab-page-popup ")));
         SonHucre(tabs, depo).DoubleClick();
     }
 
     private static void StokSec(IRenderedComponent<TabPageLayout> tabs, string stok)
     {
         tabs.FindAll("#stokislem-satirlar button[title='Seç'], #depotransfer-satirlar button[title='Seç']").Last().Click();
-        tabs.WaitForAssertion(() => Assert.Contains(stok, Hucreler(tabs)));
+        tabs.WaitForAssertion(() => Assert.Contains(stok, Hucreler(tabs, ".tab-page-popup ")));
         SonHucre(tabs, stok).DoubleClick();
     }
 
@@ -63,8 +64,9 @@ public class StockTests
     private static string Uyarilar(IRenderedComponent<TabPageLayout> tabs)
         => string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent));
 
-    private static List<string> Hucreler(IRenderedComponent<TabPageLayout> tabs)
-        => tabs.FindAll("tr.dxbl-grid-data-row td").Select(td => td.TextContent.Trim()).ToList();
+    /// <summary>The grid cells of the screens (with ".tab-page-popup ", of the picker's popup only).</summary>
+    private static List<string> Hucreler(IRenderedComponent<TabPageLayout> tabs, string yer = "")
+        => tabs.FindAll(yer + "tr.dxbl-grid-data-row td").Select(td => td.TextContent.Trim()).ToList();
 
     /// <summary>The cell in the screen opened last (the picker's popup list comes after the tabs).</summary>
     private static IElement SonHucre(IRenderedComponent<TabPageLayout> tabs, string metin)
@@ -87,7 +89,7 @@ public class StockTests
         }.ToString());
 
     [Fact]
-    public async Task Stock_card_with_a_unit_and_a_price_is_stored_and_shown_in_the_list()
+    public async Task J40_Stock_card_with_a_unit_and_a_price_is_stored_and_shown_in_the_list()
     {
         await using var h = await Harness.Start();
         Birimler(h);
@@ -116,7 +118,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Stock_card_without_code_is_not_saved()
+    public async Task J40_Stock_card_without_code_is_not_saved()
     {
         await using var h = await Harness.Start();
         Birimler(h);
@@ -152,17 +154,59 @@ public class StockTests
         tabs.WaitForAssertion(() => Assert.Contains(ad, tabs.Markup));
     }
 
-    [Fact]
-    public Task Service_card_is_stored_as_a_service_and_listed() => KartKaydedilirVeListelenir<Hizmet, HizmetAra>("kod", "Montaj", "5");
+    /// <summary>
+    /// Opens a stored card from its list with a double click and answers No to its delete: the card
+    /// stays stored. A new card from the list with its code emptied is refused with the reason.
+    /// </summary>
+    private static async Task KartSilinmezVeKodsuzKaydedilmez<TListe>(string kodEtiketi, string tur)
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "K-1", ["adi"] = "Kurulum", ["a_birim"] = "SAAT", ["a_tur"] = tur, ["a_sakdvor"] = 20, ["a_alkdvor"] = 20 }
+        }.ToString());
+        var tabs = Ac<TListe>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Kurulum", Hucreler(tabs)));
+
+        Hucre(tabs, "Kurulum").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("K-1", Girdi(tabs, kodEtiketi).GetAttribute("value")));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains("fa-trash-alt") == true).Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").Last(b => b.TextContent.Contains("Hayır")).Click());
+        Assert.Single(h.Stored("stok"));
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("label").Count(l => l.TextContent.Trim() == kodEtiketi)));
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, kodEtiketi).GetAttribute("value"))));
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Kodsuz"));
+        await tabs.InvokeAsync(() => Girdi(tabs, kodEtiketi).Change(""));
+        tabs.WaitForAssertion(() => Assert.Contains("Kod boş olamaz.", tabs.Markup));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains("fa-save") == true).Click());
+        tabs.WaitForAssertion(() => Assert.Contains("koduveyeaadibosolamaz", Uyarilar(tabs)));
+        Assert.Single(h.Stored("stok"));
+    }
 
     [Fact]
-    public Task Expense_card_is_stored_as_an_expense_and_listed() => KartKaydedilirVeListelenir<Masraf, MasrafAra>("kodu", "Kargo", "7");
+    public Task J41_Service_card_keeps_its_record_on_a_delete_answered_no_and_a_new_one_needs_a_code() => KartSilinmezVeKodsuzKaydedilmez<HizmetAra>("kod", "5");
 
     [Fact]
-    public Task Subscription_card_is_stored_as_a_subscription_and_listed() => KartKaydedilirVeListelenir<AbonelikTanimi, AbonelikTanimlari>("kod", "Bakım Aboneliği", "12");
+    public Task J42_Expense_card_keeps_its_record_on_a_delete_answered_no_and_a_new_one_needs_a_code() => KartSilinmezVeKodsuzKaydedilmez<MasrafAra>("kodu", "7");
 
     [Fact]
-    public async Task Stock_group_is_added_under_its_upper_groups()
+    public Task J43_Subscription_card_keeps_its_record_on_a_delete_answered_no_and_a_new_one_needs_a_code() => KartSilinmezVeKodsuzKaydedilmez<AbonelikTanimlari>("kod", "12");
+
+    [Fact]
+    public Task J41_Service_card_is_stored_as_a_service_and_listed() => KartKaydedilirVeListelenir<Hizmet, HizmetAra>("kod", "Montaj", "5");
+
+    [Fact]
+    public Task J42_Expense_card_is_stored_as_an_expense_and_listed() => KartKaydedilirVeListelenir<Masraf, MasrafAra>("kodu", "Kargo", "7");
+
+    [Fact]
+    public Task J43_Subscription_card_is_stored_as_a_subscription_and_listed() => KartKaydedilirVeListelenir<AbonelikTanimi, AbonelikTanimlari>("kod", "Bakım Aboneliği", "12");
+
+    [Fact]
+    public async Task J44_Stock_group_is_added_under_its_upper_groups()
     {
         await using var h = await Harness.Start();
         void Yaz(string tablo, JObject kayit) => File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), new JArray { kayit }.ToString());
@@ -199,7 +243,7 @@ public class StockTests
         }.ToString());
 
     [Fact]
-    public async Task Stock_issue_list_shows_only_the_issue_slips()
+    public async Task J49_Stock_issue_list_shows_only_the_issue_slips()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -211,7 +255,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Stock_in_and_out_list_shows_both_kinds_of_slips()
+    public async Task J50_Stock_in_and_out_list_shows_both_kinds_of_slips()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -222,7 +266,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Stock_receipt_list_shows_the_slips_and_opens_a_new_receipt()
+    public async Task J48_Stock_receipt_list_shows_the_slips_and_opens_a_new_receipt()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -239,7 +283,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Warehouse_transfer_list_shows_the_slips_and_opens_a_new_transfer()
+    public async Task J51_Warehouse_transfer_list_shows_the_slips_and_opens_a_new_transfer()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -257,7 +301,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Unit_is_added_and_an_empty_name_is_refused()
+    public async Task J45_Unit_is_added_and_an_empty_name_is_refused()
     {
         await using var h = await Harness.Start();
         Birimler(h);
@@ -277,7 +321,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Quick_price_change_writes_the_new_price_to_the_card()
+    public async Task J47_Quick_price_change_writes_the_new_price_to_the_card()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -326,7 +370,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Stock_list_shows_the_cards_and_keeps_one_when_delete_is_answered_no()
+    public async Task J40_Stock_list_shows_the_cards_and_keeps_one_when_delete_is_answered_no()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -342,7 +386,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Stock_receipt_is_stored_with_its_warehouse_and_lines()
+    public async Task J48_Stock_receipt_is_stored_with_its_warehouse_and_lines()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -368,7 +412,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Stock_slip_without_warehouse_or_lines_is_refused()
+    public async Task J49_Stock_slip_without_warehouse_or_lines_is_refused()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -386,7 +430,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task Warehouse_transfer_is_stored_and_refuses_the_same_warehouse_on_both_sides()
+    public async Task J51_Warehouse_transfer_is_stored_and_refuses_the_same_warehouse_on_both_sides()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -416,5 +460,188 @@ public class StockTests
         Assert.Equal(1, (int)fis["cikis_depo_id"]);
         Assert.Equal(2, (int)fis["giris_depo_id"]);
         Assert.Equal(3, (double)fis["detaylar"]![0]!["miktar"]!);
+    }
+
+    [Fact]
+    public async Task J40_Stock_card_copy_from_the_list_is_stored_as_a_new_card()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        StokKartlari(h);
+        var tabs = Ac<StokAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("STK001", Hucreler(tabs)));
+
+        Hucre(tabs, "STK001").Click();
+        Buton(tabs, "fa-copy").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Vida", Girdi(tabs, "adi").GetAttribute("value")));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.True(3 == h.Stored("stok").Count, Uyarilar(tabs)));
+        var kopya = (JObject)h.Stored("stok").Last();
+        Assert.Equal(3, (int)kopya["id"]);
+        Assert.Equal("Vida", (string)kopya["adi"]);
+        Assert.Equal("ADET", (string)kopya["a_birim"]);
+        Assert.Equal(4.0, (double)kopya["a_sfiyat"]);
+        Assert.Equal("STK001", (string)h.Stored("stok").First(s => (int)s["id"] == 1)["kod"]);
+        tabs.WaitForAssertion(() => Assert.Equal(2, Hucreler(tabs).Count(c => c == "Vida")));
+    }
+
+    [Fact]
+    public async Task J40_Stock_list_opens_the_card_and_the_analysis_of_a_row()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        StokKartlari(h);
+        var tabs = Ac<StokAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("STK002", Hucreler(tabs)));
+
+        Hucre(tabs, "STK002").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("Somun", Girdi(tabs, "adi").GetAttribute("value")));
+
+        // The card goes on drawing as its record arrives; each click finds its element on the renderer's turn.
+        await tabs.InvokeAsync(() => Sekme(tabs, "stoklistesi"));
+        await tabs.InvokeAsync(() => Hucre(tabs, "STK002").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-chart-line").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(" Depo (+)", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J52_Inventory_between_two_dates_shows_the_quantities_of_the_slips_in_the_range()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var bugun = DateTime.Today.ToString("yyyy-MM-dd");
+        File.WriteAllText(Path.Combine(h.DataFolder, "stokislem.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["belge_no"] = "GF-1", ["tarih"] = bugun,
+                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 10 }, new JObject { ["stok_id"] = 2, ["miktar"] = 4 } } },
+            new JObject { ["id"] = 2, ["tur"] = 1, ["depo_id"] = 1, ["belge_no"] = "CF-1", ["tarih"] = bugun,
+                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 3 } } },
+            new JObject { ["id"] = 3, ["tur"] = 6, ["depo_id"] = 1, ["belge_no"] = "GF-0", ["tarih"] = "2020-01-15",
+                ["detaylar"] = new JArray { new JObject { ["stok_id"] = 2, ["miktar"] = 100 } } }
+        }.ToString());
+        var tabs = Ac<Client.Pages.Stok.Raporlar.StokEnvanterIkiTarihArasi>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
+
+        Girdi(tabs, "baslangictarihi").Change(DateTime.Today.AddDays(-7).ToString("yyyy-MM-dd"));
+        Girdi(tabs, "bitistarihi").Change(bugun);
+        Girdi(tabs, "ciktitipi").Change("2");
+        Buton(tabs, "fa-print").Click();
+
+        // The Excel output goes to the browser as a download; its rows are the report's rows.
+        tabs.WaitForAssertion(() => Assert.Contains(h.Ctx.JSInterop.Invocations, i => i.Identifier == "downloadFileFromBytes"));
+        var dosya = h.Ctx.JSInterop.Invocations.Last(i => i.Identifier == "downloadFileFromBytes").Arguments[1] as string;
+        using var kitap = new ClosedXML.Excel.XLWorkbook(new MemoryStream(Convert.FromBase64String(dosya!)));
+        var satirlar = kitap.Worksheet(1).RowsUsed().Select(r => string.Join("|", r.Cells().Select(c => c.GetString()))).ToList();
+        Assert.Contains(satirlar, r => r.Contains("Vida") && r.Contains("|7|"));
+        Assert.Contains(satirlar, r => r.Contains("Somun") && r.Contains("|4|"));
+        Assert.DoesNotContain(satirlar, r => r.Contains("104"));
+    }
+
+    [Fact]
+    public async Task J52_Inventory_refuses_an_end_date_before_the_start()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Client.Pages.Stok.Raporlar.StokEnvanterIkiTarihArasi>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
+
+        Girdi(tabs, "baslangictarihi").Change(DateTime.Today.ToString("yyyy-MM-dd"));
+        Girdi(tabs, "bitistarihi").Change(DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
+        Girdi(tabs, "ciktitipi").Change("2");
+        Buton(tabs, "fa-print").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("bitistarihibaslangictarihindenonceolamaz", Uyarilar(tabs)));
+        Assert.DoesNotContain(h.Ctx.JSInterop.Invocations, i => i.Identifier == "downloadFileFromBytes");
+    }
+
+    [Fact]
+    public async Task J46_Price_list_with_an_item_price_is_stored_and_listed()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var tabs = Ac<FiyatListeKayitlari>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-command-new")));
+
+        Girdi(tabs, "fiyatlistekodu").Change("FL1");
+        Girdi(tabs, "fiyatlisteadi").Change("Bayi Fiyatları");
+        Girdi(tabs, "tumcarihesapkartlarinikullan").Change(true);
+        tabs.FindAll(".dxbl-grid-command-new").Last().Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr button[title='Seç']")));
+        tabs.FindAll("tr button[title='Seç']").First().Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs, ".tab-page-popup ")));
+        SonHucre(tabs, "Vida").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr input"), i => i.GetAttribute("value") == "4"));
+        tabs.FindAll("tr input").First(i => i.GetAttribute("value") == "4").Change("3.6");
+        tabs.FindAll("tr a, tr button").Last(a => a.TextContent.Trim() == "Kaydet").Click();
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.True(h.Stored("fiyatlistesi").Count == 1, Uyarilar(tabs)));
+        var liste = (JObject)h.Stored("fiyatlistesi")[0];
+        Assert.Equal("FL1", (string)liste["StokFiyatMaster"]!["fiyat_liste_kodu"]);
+        Assert.Equal("Bayi Fiyatları", (string)liste["StokFiyatMaster"]!["fiyat_liste_adi"]);
+        var satir = (JObject)liste["StokFiyatDetay"]![0]!;
+        Assert.Equal(1, (int)satir["StokId"]);
+        Assert.Equal(3.6, (double)satir["BrSatFiyat"]);
+        tabs.WaitForAssertion(() => Assert.Contains("FL1", Hucreler(tabs)));
+    }
+
+    private static void FiyatListesi(Harness h)
+        => File.WriteAllText(Path.Combine(h.DataFolder, "fiyatlistesi.json"), new JArray
+        {
+            new JObject
+            {
+                ["id"] = 1,
+                ["StokFiyatMaster"] = new JObject { ["id"] = 1, ["fiyat_liste_kodu"] = "FL1", ["fiyat_liste_adi"] = "Bayi Fiyatları", ["sube_id"] = 1, ["durum"] = 1,
+                    ["acik_kapali"] = "A", ["kdv_DH"] = "D", ["baslangic_tarih"] = DateTime.Today.ToString("yyyy-MM-dd"), ["bitis_tarih"] = DateTime.Today.AddMonths(1).ToString("yyyy-MM-dd") },
+                ["StokFiyatDetay"] = new JArray { new JObject { ["id"] = 1, ["sira"] = 1, ["StokId"] = 1, ["StokKodu"] = "STK001", ["StokAdi"] = "Vida", ["Birim"] = "ADET", ["BrSatFiyat"] = 3.6 } }
+            }
+        }.ToString());
+
+    [Fact]
+    public async Task J46_Price_list_copy_is_stored_as_a_new_list_with_its_prices()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        FiyatListesi(h);
+        var tabs = Ac<FiyatListeKayitlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("FL1", Hucreler(tabs)));
+
+        Hucre(tabs, "FL1").Click();
+        Buton(tabs, "fa-copy").Click();
+        tabs.WaitForAssertion(() => Assert.EndsWith("Bayi Fiyatları", Girdi(tabs, "fiyatlisteadi").GetAttribute("value")));
+        tabs.WaitForAssertion(() => Assert.Contains("STK001", Hucreler(tabs)));
+        Girdi(tabs, "fiyatlistekodu").Change("FL2");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.True(h.Stored("fiyatlistesi").Count == 2, Uyarilar(tabs)));
+        var kopya = (JObject)h.Stored("fiyatlistesi").Last();
+        Assert.Equal(2, (int)kopya["StokFiyatMaster"]!["id"]!);
+        Assert.Equal("FL2", (string)kopya["StokFiyatMaster"]!["fiyat_liste_kodu"]);
+        Assert.Equal(3.6, (double)kopya["StokFiyatDetay"]![0]!["BrSatFiyat"]!);
+        Assert.Equal("FL1", (string)h.Stored("fiyatlistesi")[0]["StokFiyatMaster"]!["fiyat_liste_kodu"]);
+        tabs.WaitForAssertion(() => Assert.Contains("FL2", Hucreler(tabs)));
+    }
+
+    [Fact]
+    public async Task J46_Price_list_without_items_is_refused_and_a_delete_answered_no_keeps_the_list()
+    {
+        await using var h = await Harness.Start();
+        FiyatListesi(h);
+        var tabs = Ac<FiyatListeKayitlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("FL1", Hucreler(tabs)));
+
+        Hucre(tabs, "FL1").Click();
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Single(h.Stored("fiyatlistesi"));
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-command-new")));
+        Girdi(tabs, "fiyatlistekodu").Change("FL9");
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("fiyatlistesibosolamaz", Uyarilar(tabs)));
+        Assert.Single(h.Stored("fiyatlistesi"));
     }
 }
