@@ -35,6 +35,10 @@ public class StockTests
     private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
         => tabs.FindAll("button").First(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
 
+    /// <summary>The footer button of the screen opened last (a card's mobile view draws its own buttons above it).</summary>
+    private static IElement AltButon(IRenderedComponent<TabPageLayout> tabs, string ikon)
+        => tabs.FindAll(".tab-page-footer button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+
     private static void StokKartlari(Harness h)
     {
         // Stock cards as the stand-in stores them (the card screen comes with the shared pieces).
@@ -474,7 +478,7 @@ public class StockTests
         Hucre(tabs, "STK001").Click();
         Buton(tabs, "fa-copy").Click();
         tabs.WaitForAssertion(() => Assert.Equal("Vida", Girdi(tabs, "adi").GetAttribute("value")));
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => AltButon(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.True(3 == h.Stored("stok").Count, Uyarilar(tabs)));
         var kopya = (JObject)h.Stored("stok").Last();
@@ -643,5 +647,30 @@ public class StockTests
         Buton(tabs, "fa-save").Click();
         tabs.WaitForAssertion(() => Assert.Contains("fiyatlistesibosolamaz", Uyarilar(tabs)));
         Assert.Single(h.Stored("fiyatlistesi"));
+    }
+
+    [Fact]
+    public async Task J42_Expense_card_copy_from_the_list_is_stored_as_a_new_card()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "M-1", ["adi"] = "Kargo", ["a_birim"] = "ADET", ["a_tur"] = "7", ["a_sakdvor"] = 20, ["a_alkdvor"] = 20 }
+        }.ToString());
+        var tabs = Ac<MasrafAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Kargo", Hucreler(tabs)));
+
+        Hucre(tabs, "Kargo").Click();
+        Buton(tabs, "fa-copy").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Kargo", Girdi(tabs, "adi").GetAttribute("value")));
+        await tabs.InvokeAsync(() => AltButon(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.True(h.Stored("stok").Count == 2, Uyarilar(tabs)));
+        var kopya = (JObject)h.Stored("stok").Last();
+        Assert.Equal(2, (int)kopya["id"]);
+        Assert.Equal("Kargo", (string)kopya["adi"]);
+        Assert.Equal("7", (string)kopya["a_tur"]);
+        Assert.Equal("M-1", (string)h.Stored("stok")[0]["kod"]);
     }
 }

@@ -925,9 +925,11 @@ namespace Client.Pages.Stok.MasrafKart
         public virtual async Task ClickedSaveButton(bool Kopyala = false)
         {
             // Both assignments happen before the insert/update branch, so every save sends the
-            // current unit list and forces a_tur to "7", whatever value was loaded.
+            // current unit list and forces a_tur to "7", whatever value was loaded. A copy goes in
+            // without the id of the card it was loaded from.
             ModelObjectStok.birim_listesi = Masraf_Birim;
             ModelObjectStok.stok.a_tur = "7";
+            if (Kopyala) ModelObjectStok.stok.id = 0;
             string? id = PageParameters?.FirstOrDefault(p => p.Key == "id").Value?.ToString();
             if (!string.IsNullOrEmpty(id))
             {

@@ -129,6 +129,10 @@ namespace Client.Pages.Stok.MasrafKart
                 if (grid?.GetDataItem(e.VisibleIndex) is StokModel row)
                     await SelectItem(row);
             }, "fas fa-edit", true, false, "Stok.Masraf.Tanimlari.Duzenle", permissionManager);
+            GridHelper.AddCustomItem(e, Localizer["kopyala"], async () =>
+            {
+                await Kopyala();
+            }, "fas fa-copy", true, false, "Stok.Masraf.Tanimlari.Ekle", permissionManager);
             GridHelper.AddCustomItem(e, Localizer["sil"], async () =>
             {
                 await ClickedDeleteButton();
@@ -191,6 +195,19 @@ namespace Client.Pages.Stok.MasrafKart
             var layout = TabPageManager.GetTabLayout();
             if (layout != null)
                 await layout.OpenPage<Masraf>();
+        }
+
+        /// <summary>
+        /// Seçili masraf kartını kopyalama sayfasında açar; kayıt yeni masraf kartı olarak eklenir.
+        /// </summary>
+        protected async Task Kopyala()
+        {
+            var layout = TabPageManager.GetTabLayout();
+            if (layout == null) return;
+            if (grid?.SelectedDataItem is StokModel model)
+                await layout.OpenPage<Masraf_Kopyala>(("id", model.id));
+            else
+                Toast?.ShowError(Localizer["kopyalamakicinsatirseciniz"]);
         }
 
         protected async Task Kapat()
