@@ -11,6 +11,7 @@ public class Sunucu
     public const string MenuFavori = "menu_favori";
     public const string Ceviriler = "ceviriler";
     public const string IstekLoglari = "istek_loglari";
+    public const string TopluIslemFisleri = "cari/topluislemfisi";
 
     private readonly Store store;
     private readonly RouteTable rotalar;
@@ -22,7 +23,9 @@ public class Sunucu
     private readonly StokEnvanter stokEnvanter;
     private readonly KasaHareketleri kasaHareketleri;
     private readonly EBelge eBelge;
+    private readonly Belgeler belgeler;
     private readonly ETicaret eTicaret;
+    private readonly Satis satis;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -38,7 +41,9 @@ public class Sunucu
         stokEnvanter = new StokEnvanter(store);
         kasaHareketleri = new KasaHareketleri(store, kayitlar);
         eBelge = new EBelge(store, kayitlar);
+        belgeler = new Belgeler(store, kayitlar);
         eTicaret = new ETicaret(store, kayitlar);
+        satis = new Satis(store, kayitlar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -117,6 +122,9 @@ public class Sunucu
         if (eTicaret.Isle(r) is Cevap aktarim)
             return aktarim;
 
+        if (satis.Isle(r, c, a) is Cevap satisCevabi)
+            return satisCevabi;
+
         switch (c)
         {
             case "dashboard" when a == "":
@@ -131,6 +139,10 @@ public class Sunucu
                 return ozel.Kullanicilar(r, a) ?? Cevap.Hata("bilinmeyenislem");
             case "servisislem" when a is "get" or "insert":
                 return ozel.ServisKaydi(r, a);
+            case "servisislem" when a is "ariza" or "personel" or "malzeme" or "giriscikis":
+                return ozel.ServisDetayi(r, a);
+            case "peryot" when a is "list" or "":
+                return ozel.Peryotlar(r, a);
             case "stok" when a == "fiyatlistesi":
                 return ozel.StokFiyatlari(r);
             case "fiyatlistesi" when a == "list":
@@ -141,10 +153,15 @@ public class Sunucu
                 return ozel.CariListesi(r);
             case "carihesap" when a == "pagerlist":
                 return ozel.CariIslemListesi(r);
+            case "cari" when a == "caritopluıslemfisilist":
+                // The bulk transaction slips are their own table, not the accounts.
+                return Cevap.Tamam(r, kayitlar.Listele(r, TopluIslemFisleri, null));
             case "cari" when a == "hareketler":
                 return ozel.CariHareketListesi(r);
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
+            case "operasyon" when a == "timeline" && r.Verb == "POST":
+                return ozel.TimelineGuncelle(r);
             case "okc" when a == "zreport":
                 return ozel.OkcZRaporu(r);
             case "kasa" or "kasa/kasaislem" or "rapor/kasa" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:
@@ -157,6 +174,10 @@ public class Sunucu
                 return eBelgeCevabi;
             case "stok" when a == "devirlihareketstok":
                 return stokEnvanter.Hareketler(r);
+            case "fatura" when a == "kalemfiyatgetir":
+                return belgeler.KalemFiyat(r);
+            case "talep" or "teklif" or "siparis" when a.EndsWith("listpager"):
+                return belgeler.Sayfali(r, c);
             case "stokislem" when a is "girisislemlistpager" or "cikisislemlistpager":
                 return kayitlar.Sayfali(r, stokEnvanter.Fisler(a == "girisislemlistpager"), null);
             case "bymgenel" when a == "kayitsayisi":
