@@ -1,4 +1,4 @@
-// Stand-in for the ERP's backend API (not the real server): the stock inventory between two dates, a card's movements and the receipt and issue slip lists, from the stored stock slips and warehouse transfers.
+// Stand-in for the ERP's backend API (not the real server): the stock inventory between two dates, a card's movements and analysis and the receipt and issue slip lists, from the stored stock slips and warehouse transfers.
 using System.Globalization;
 using Newtonsoft.Json.Linq;
 
@@ -154,6 +154,84 @@ public class StokEnvanter
             });
         }
         return Cevap.Tamam(r, liste);
+    }
+
+    /// <summary>
+    /// stok/analiz: the analysis of one card (id). "giris" gives, from its slip and transfer lines,
+    /// what went into and out of each warehouse and what is left, the total left, how many
+    /// warehouses are above and below zero, and the card's last purchase and sales prices; the
+    /// other parts (yer) are lists this store keeps no records for, so they come back empty.
+    /// </summary>
+    public Cevap Analiz(ApiRequest r)
+    {
+        var stokId = r.Param("id");
+        var yer = r.Param("yer") ?? "";
+        var stok = store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, Json.IdAnahtari(k) ?? "id"), stokId));
+        if (stok == null)
+            return Cevap.Hata("kayitbulunamadi");
+        if (yer != "giris")
+        {
+            var alanlar = new Dictionary<string, string>
+            {
+                ["process_Faturalar"] = "fatura_hareket", ["process_Irsaliyeler"] = "irsaliye_hareket", ["process_Siparisler"] = "siparis_hareket",
+                ["process_Teklifler"] = "teklif_hareket", ["process_IsEmirleri"] = "uretim_hareket", ["inventory_Sube"] = "sube_bazli_envanter",
+                ["inventory_Barkod"] = "barkod_listesi", ["analyze_Maliyet"] = "maliyetler", ["analyze_OzelFiyatlar"] = "ozel_fiyatlar",
+                ["analyze_FiyatListesi"] = "fiyat_listesi"
+            };
+            var bos = new JObject();
+            if (alanlar.TryGetValue(yer, out var alan))
+                bos[alan] = new JArray();
+            return Cevap.Tamam(r, bos);
+        }
+
+        var depolar = store.Kayitlar("ambar").OfType<JObject>().ToList();
+        var giren = new Dictionary<string, double>();
+        var cikan = new Dictionary<string, double>();
+        void Ekle(JObject fis, JToken depoId, bool giris)
+        {
+            var depo = Json.Metin(depoId) ?? "";
+            foreach (var satir in (Json.Al(fis, "detaylar") as JArray ?? new JArray()).OfType<JObject>())
+            {
+                if (Json.Metin(Json.Al(satir, "stok_id")) != stokId) continue;
+                var hedef = giris ? giren : cikan;
+                hedef[depo] = hedef.GetValueOrDefault(depo) + Sayi(Json.Al(satir, "miktar"));
+            }
+        }
+        foreach (var fis in store.Kayitlar("stokislem").OfType<JObject>())
+            Ekle(fis, Json.Al(fis, "depo_id"), GirisTurleri.Contains((int)Sayi(Json.Al(fis, "tur"))));
+        foreach (var fis in store.Kayitlar("ambar/depotransferfisi").OfType<JObject>())
+        {
+            Ekle(fis, Json.Al(fis, "cikis_depo_id"), false);
+            Ekle(fis, Json.Al(fis, "giris_depo_id"), true);
+        }
+
+        var envanter = new JArray();
+        var kalanlar = new List<double>();
+        foreach (var depo in giren.Keys.Union(cikan.Keys))
+        {
+            var kart = depolar.FirstOrDefault(d => Json.Esit(Json.Al(d, Json.IdAnahtari(d) ?? "id"), depo));
+            var kalan = giren.GetValueOrDefault(depo) - cikan.GetValueOrDefault(depo);
+            kalanlar.Add(kalan);
+            envanter.Add(new JObject
+            {
+                ["depo_kod"] = kart == null ? depo : Json.Al(kart, "kod"),
+                ["depo_adi"] = kart == null ? null : Json.Al(kart, "adi"),
+                ["giren_stok"] = giren.GetValueOrDefault(depo).ToString(CultureInfo.InvariantCulture),
+                ["cikan_stok"] = cikan.GetValueOrDefault(depo).ToString(CultureInfo.InvariantCulture),
+                ["kalan_stok"] = kalan.ToString(CultureInfo.InvariantCulture)
+            });
+        }
+        return Cevap.Tamam(r, new JObject
+        {
+            ["toplam_stok_miktari"] = kalanlar.Sum(),
+            ["depo_arti_miktar"] = kalanlar.Count(k => k > 0),
+            ["depo_eksi_miktar"] = kalanlar.Count(k => k < 0),
+            ["depo_bazli_envanter"] = envanter,
+            ["son_alis_fiyati"] = Sayi(Json.Al(stok, "a_afiyat")),
+            ["son_satis_fiyati"] = Sayi(Json.Al(stok, "a_sfiyat")),
+            ["devirli_hareket"] = new JArray(),
+            ["fiyat_degisim"] = new JArray()
+        });
     }
 
     /// <summary>The stored stock slips of the receipt list (receipt types) or of the issue list (the others).</summary>

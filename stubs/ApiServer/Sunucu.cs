@@ -174,6 +174,8 @@ public class Sunucu
                 return eBelgeCevabi;
             case "stok" when a == "devirlihareketstok":
                 return stokEnvanter.Hareketler(r);
+            case "stok" when a == "analiz":
+                return stokEnvanter.Analiz(r);
             case "fatura" when a == "kalemfiyatgetir":
                 return belgeler.KalemFiyat(r);
             case "talep" or "teklif" or "siparis" when a.EndsWith("listpager"):

@@ -496,6 +496,7 @@ public class StockTests
         await using var h = await Harness.Start();
         Birimler(h);
         StokKartlari(h);
+        Fisler(h);
         var tabs = Ac<StokAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("STK002", Hucreler(tabs)));
 
@@ -504,9 +505,15 @@ public class StockTests
 
         // The card goes on drawing as its record arrives; each click finds its element on the renderer's turn.
         await tabs.InvokeAsync(() => Sekme(tabs, "stoklistesi"));
-        await tabs.InvokeAsync(() => Hucre(tabs, "STK002").Click());
+        await tabs.InvokeAsync(() => Hucre(tabs, "STK001").Click());
         await tabs.InvokeAsync(() => Buton(tabs, "fa-chart-line").Click());
         tabs.WaitForAssertion(() => Assert.Contains(" Depo (+)", tabs.Markup));
+
+        // Applying the filter loads the analysis: what the slips left in each warehouse.
+        await tabs.InvokeAsync(() => tabs.FindAll("button.btn-primary").Last(b => b.TextContent.Trim() == "Uygula").Click());
+        tabs.WaitForAssertion(() => Assert.Contains("1 Depo (+)", tabs.Markup));
+        Assert.Contains("2.00", tabs.FindAll("h3").Select(e => e.TextContent.Trim()));
+        Assert.Contains("Merkez Depo", Hucreler(tabs));
     }
 
     [Fact]
