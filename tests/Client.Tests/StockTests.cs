@@ -680,4 +680,21 @@ public class StockTests
         Assert.Equal("7", (string)kopya["a_tur"]);
         Assert.Equal("M-1", (string)h.Stored("stok")[0]["kod"]);
     }
+
+    [Fact]
+    public async Task J40_Item_list_open_as_a_tab_still_hands_the_item_picked_in_a_slip_back_to_the_slip()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var tabs = Ac<StokAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Somun", Hucreler(tabs)));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisIslemleriKayit>(("id", 0), ("tur", 6)));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
+
+        StokSec(tabs, "Somun");
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("#stokislem-satirlar input"), i => i.GetAttribute("value") == "Somun"));
+        Assert.Empty(tabs.FindAll(".tab-page-popup"));
+        Assert.Equal(2, tabs.FindAll(".tab-page-title").Count);
+    }
 }
