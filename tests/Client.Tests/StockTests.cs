@@ -697,4 +697,31 @@ public class StockTests
         Assert.Empty(tabs.FindAll(".tab-page-popup"));
         Assert.Equal(2, tabs.FindAll(".tab-page-title").Count);
     }
+
+    [Fact]
+    public async Task J40_Stock_card_takes_its_brand_from_the_brand_list()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "stok_marka.json"), new JArray { new JObject { ["id"] = 1, ["adi"] = "Bosch" }, new JObject { ["id"] = 2, ["adi"] = "Makita" } }.ToString());
+        var tabs = Ac<Stok>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
+        Girdi(tabs, "adi").Change("Matkap");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "ADET"));
+        Girdi(tabs, "turu").Change("1");
+        Girdi(tabs, "anabirim").Change("ADET");
+
+        Sekme(tabs, "detaylar");
+        tabs.WaitForAssertion(() => Assert.NotNull(Girdi(tabs, "marka")));
+        await tabs.InvokeAsync(() => Girdi(tabs, "marka").ParentElement!.QuerySelector("button[title='Seç']")!.Click());
+        tabs.WaitForAssertion(() => Assert.Contains("Makita", Hucreler(tabs, ".tab-page-popup ")));
+        SonHucre(tabs, "Makita").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("Makita", Girdi(tabs, "marka").GetAttribute("value")));
+        await tabs.InvokeAsync(() => AltButon(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stok"), s => (string)s["adi"] == "Matkap"));
+        var kart = (JObject)h.Stored("stok").First(s => (string)s["adi"] == "Matkap");
+        Assert.Equal(2, (int)kart["marka_id"]);
+        Assert.Equal("Makita", (string)kart["a_marka"]);
+    }
 }
