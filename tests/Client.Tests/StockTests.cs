@@ -724,4 +724,26 @@ public class StockTests
         Assert.Equal(2, (int)kart["marka_id"]);
         Assert.Equal("Makita", (string)kart["a_marka"]);
     }
+
+    [Fact]
+    public async Task J50_In_and_out_list_opens_a_slip_with_its_lines()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Fisler(h);
+        // The program's frame joins the item picker of the slip's lines to the stock list, so a
+        // stored line shows its item.
+        h.Login();
+        var cerceve = h.Ctx.Render<Client.Shared.MainLayout>();
+        cerceve.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = cerceve.FindComponent<TabPageLayout>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisCikisIslemleri>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Contains("CF-3", Hucreler(tabs)));
+
+        Hucre(tabs, "CF-3").DoubleClick();
+
+        tabs.WaitForAssertion(() => Assert.Equal("CF-3", tabs.Find("#stokislem-belgeno").GetAttribute("value")));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("#stokislem-satirlar input"), i => i.GetAttribute("value") == "Vida"));
+        Assert.Contains(tabs.FindAll(".satir-miktar"), i => i.GetAttribute("value") == "1");
+    }
 }
