@@ -35,6 +35,10 @@ public class StockTests
     private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
         => tabs.FindAll("button").First(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
 
+    /// <summary>The footer button of the screen opened last (a card's mobile view draws its own buttons above it).</summary>
+    private static IElement AltButon(IRenderedComponent<TabPageLayout> tabs, string ikon)
+        => tabs.FindAll(".tab-page-footer button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+
     private static void StokKartlari(Harness h)
     {
         // Stock cards as the stand-in stores them (the card screen comes with the shared pieces).
@@ -474,7 +478,7 @@ public class StockTests
         Hucre(tabs, "STK001").Click();
         Buton(tabs, "fa-copy").Click();
         tabs.WaitForAssertion(() => Assert.Equal("Vida", Girdi(tabs, "adi").GetAttribute("value")));
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => AltButon(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.True(3 == h.Stored("stok").Count, Uyarilar(tabs)));
         var kopya = (JObject)h.Stored("stok").Last();
@@ -492,6 +496,7 @@ public class StockTests
         await using var h = await Harness.Start();
         Birimler(h);
         StokKartlari(h);
+        Fisler(h);
         var tabs = Ac<StokAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("STK002", Hucreler(tabs)));
 
@@ -500,9 +505,15 @@ public class StockTests
 
         // The card goes on drawing as its record arrives; each click finds its element on the renderer's turn.
         await tabs.InvokeAsync(() => Sekme(tabs, "stoklistesi"));
-        await tabs.InvokeAsync(() => Hucre(tabs, "STK002").Click());
+        await tabs.InvokeAsync(() => Hucre(tabs, "STK001").Click());
         await tabs.InvokeAsync(() => Buton(tabs, "fa-chart-line").Click());
         tabs.WaitForAssertion(() => Assert.Contains(" Depo (+)", tabs.Markup));
+
+        // Applying the filter loads the analysis: what the slips left in each warehouse.
+        await tabs.InvokeAsync(() => tabs.FindAll("button.btn-primary").Last(b => b.TextContent.Trim() == "Uygula").Click());
+        tabs.WaitForAssertion(() => Assert.Contains("1 Depo (+)", tabs.Markup));
+        Assert.Contains("2.00", tabs.FindAll("h3").Select(e => e.TextContent.Trim()));
+        Assert.Contains("Merkez Depo", Hucreler(tabs));
     }
 
     [Fact]
@@ -643,5 +654,96 @@ public class StockTests
         Buton(tabs, "fa-save").Click();
         tabs.WaitForAssertion(() => Assert.Contains("fiyatlistesibosolamaz", Uyarilar(tabs)));
         Assert.Single(h.Stored("fiyatlistesi"));
+    }
+
+    [Fact]
+    public async Task J42_Expense_card_copy_from_the_list_is_stored_as_a_new_card()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "M-1", ["adi"] = "Kargo", ["a_birim"] = "ADET", ["a_tur"] = "7", ["a_sakdvor"] = 20, ["a_alkdvor"] = 20 }
+        }.ToString());
+        var tabs = Ac<MasrafAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Kargo", Hucreler(tabs)));
+
+        Hucre(tabs, "Kargo").Click();
+        Buton(tabs, "fa-copy").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Kargo", Girdi(tabs, "adi").GetAttribute("value")));
+        await tabs.InvokeAsync(() => AltButon(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.True(h.Stored("stok").Count == 2, Uyarilar(tabs)));
+        var kopya = (JObject)h.Stored("stok").Last();
+        Assert.Equal(2, (int)kopya["id"]);
+        Assert.Equal("Kargo", (string)kopya["adi"]);
+        Assert.Equal("7", (string)kopya["a_tur"]);
+        Assert.Equal("M-1", (string)h.Stored("stok")[0]["kod"]);
+    }
+
+    [Fact]
+    public async Task J40_Item_list_open_as_a_tab_still_hands_the_item_picked_in_a_slip_back_to_the_slip()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var tabs = Ac<StokAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Somun", Hucreler(tabs)));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisIslemleriKayit>(("id", 0), ("tur", 6)));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
+
+        StokSec(tabs, "Somun");
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("#stokislem-satirlar input"), i => i.GetAttribute("value") == "Somun"));
+        Assert.Empty(tabs.FindAll(".tab-page-popup"));
+        Assert.Equal(2, tabs.FindAll(".tab-page-title").Count);
+    }
+
+    [Fact]
+    public async Task J40_Stock_card_takes_its_brand_from_the_brand_list()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "stok_marka.json"), new JArray { new JObject { ["id"] = 1, ["adi"] = "Bosch" }, new JObject { ["id"] = 2, ["adi"] = "Makita" } }.ToString());
+        var tabs = Ac<Stok>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
+        Girdi(tabs, "adi").Change("Matkap");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "ADET"));
+        Girdi(tabs, "turu").Change("1");
+        Girdi(tabs, "anabirim").Change("ADET");
+
+        Sekme(tabs, "detaylar");
+        tabs.WaitForAssertion(() => Assert.NotNull(Girdi(tabs, "marka")));
+        await tabs.InvokeAsync(() => Girdi(tabs, "marka").ParentElement!.QuerySelector("button[title='Seç']")!.Click());
+        tabs.WaitForAssertion(() => Assert.Contains("Makita", Hucreler(tabs, ".tab-page-popup ")));
+        SonHucre(tabs, "Makita").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("Makita", Girdi(tabs, "marka").GetAttribute("value")));
+        await tabs.InvokeAsync(() => AltButon(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stok"), s => (string)s["adi"] == "Matkap"));
+        var kart = (JObject)h.Stored("stok").First(s => (string)s["adi"] == "Matkap");
+        Assert.Equal(2, (int)kart["marka_id"]);
+        Assert.Equal("Makita", (string)kart["a_marka"]);
+    }
+
+    [Fact]
+    public async Task J50_In_and_out_list_opens_a_slip_with_its_lines()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Fisler(h);
+        // The program's frame joins the item picker of the slip's lines to the stock list, so a
+        // stored line shows its item.
+        h.Login();
+        var cerceve = h.Ctx.Render<Client.Shared.MainLayout>();
+        cerceve.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = cerceve.FindComponent<TabPageLayout>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisCikisIslemleri>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Contains("CF-3", Hucreler(tabs)));
+
+        Hucre(tabs, "CF-3").DoubleClick();
+
+        tabs.WaitForAssertion(() => Assert.Equal("CF-3", tabs.Find("#stokislem-belgeno").GetAttribute("value")));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("#stokislem-satirlar input"), i => i.GetAttribute("value") == "Vida"));
+        Assert.Contains(tabs.FindAll(".satir-miktar"), i => i.GetAttribute("value") == "1");
     }
 }
