@@ -252,6 +252,26 @@ public class AccountsTests
     }
 
     [Fact]
+    public async Task J10_line_without_an_account_is_left_out_of_the_saved_voucher()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<CariVirmanIslemleri>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-menu-item"), m => m.TextContent.Trim() == "carivirmanfisi"));
+        tabs.FindAll(".dxbl-menu-item").First(m => m.TextContent.Trim() == "carivirmanfisi").Click();
+        tabs.WaitForAssertion(() => tabs.Find(".dxbl-grid-command-new").Click());
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-row input[type=number]")));
+        tabs.FindAll(".dxbl-grid-edit-row input[type=number]")[0].Change("100");
+        tabs.FindAll(".dxbl-grid-edit-row a").First(a => a.TextContent.Trim() == "Kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("100", Girdi(tabs, "borc").GetAttribute("value")));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("carihesap_virman")));
+        Assert.Empty(h.Stored("carihesap_virman")[0]["detay"]!);
+    }
+
+    [Fact]
     public async Task J11_bulk_slips_of_the_chosen_dates_are_listed_and_none_is_said()
     {
         await using var h = await Harness.Start();
