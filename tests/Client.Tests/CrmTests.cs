@@ -253,6 +253,32 @@ public class CrmTests
     }
 
     [Fact]
+    public async Task J75_activity_status_is_renamed_and_kept_on_no_deleted_on_yes()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "crm/aktivitedurum", new JArray { new JObject { ["id"] = 1, ["kod"] = "PLN", ["adi"] = "Planlı" } });
+        var tabs = Ac<AktiviteDurumTanimlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Planlı"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Planlı").Click();
+        Buton(tabs, "duzenle").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Planlı", Girdi(tabs, "adi").GetAttribute("value")));
+        Girdi(tabs, "adi").Change("Planlandı");
+        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "guncelle").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Planlandı", (string?)h.Stored("crm/aktivitedurum").Single()["adi"]));
+
+        tabs.WaitForAssertion(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Planlandı").Click());
+        Buton(tabs, "sil").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Single(h.Stored("crm/aktivitedurum"));
+        Buton(tabs, "sil").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("crm/aktivitedurum")));
+    }
+
+    [Fact]
     public async Task J73_quick_add_stores_an_activity()
     {
         await using var h = await Harness.Start();
