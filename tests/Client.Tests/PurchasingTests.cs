@@ -48,8 +48,8 @@ public class PurchasingTests
     /// <summary>Adds a line with the grid's plus, picks the stock in the picker's popup list and ends the line's editing.</summary>
     private static void SatirEkle(IRenderedComponent<TabPageLayout> tabs, string stokKod, string stokAdi)
     {
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("th a i.fa-plus")));
-        tabs.FindAll("th a:has(i.fa-plus)").Last().Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("th a i.fa-plus, th a.dxbl-grid-command-new")));
+        (tabs.FindAll("th a.dxbl-grid-command-new").LastOrDefault() ?? tabs.FindAll("th a:has(i.fa-plus)").Last()).Click();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']")));
         tabs.Find("tr.dxbl-grid-edit-row button[title='Seç']").Click();
         tabs.WaitForAssertion(() => Assert.Contains(stokKod, Hucreler(tabs)));
@@ -73,6 +73,18 @@ public class PurchasingTests
         tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains(cevap)).Click();
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".quavinex-messagebox button")));
     }
+
+    /// <summary>A stored document as its entry screen sends it: the header under its name and at the top, the lines in their array.</summary>
+    private static void Belge(Harness h, string tablo, string baslikAdi, string satirAdi, JObject baslik, JObject satir)
+    {
+        var kayit = (JObject)baslik.DeepClone();
+        kayit[baslikAdi] = baslik;
+        kayit[satirAdi] = new JArray { satir };
+        File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), new JArray { kayit }.ToString());
+    }
+
+    private static void Cariler(Harness h)
+        => File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), "[{\"id\":1,\"kod\":\"C001\",\"adi\":\"Tedarikçi A.Ş.\"}]");
 
     [Fact]
     public async Task J34_purchase_request_is_saved_with_its_line_listed_reopened_and_deleted()
@@ -156,46 +168,121 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("teklifdurum")));
     }
 
-    [Theory]
-    [InlineData(typeof(VerilenSiparisler), "j37")]
-    [InlineData(typeof(Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit), "j38")]
-    [InlineData(typeof(Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesiYeni), "j39")]
-    [InlineData(typeof(AlinanTeklifler), "j35")]
-    public async Task Probe(Type t, string ad)
+    [Fact]
+    public async Task J35_received_quote_is_listed_opened_and_deleted()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
+        Cariler(h);
         File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
-        File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), "[{\"id\":1,\"kod\":\"C001\",\"adi\":\"Tedarikci A.S.\"}]");
-        h.Login();
-        var menu = h.Ctx.Render<LeftMenu>();
-        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
-        var tabs = h.Ctx.Render<TabPageLayout>();
-        var m = typeof(TabPageLayout).GetMethods().First(x => x.Name == "OpenPage" && x.IsGenericMethod).MakeGenericMethod(t);
-        await tabs.InvokeAsync(() => (Task)m.Invoke(tabs.Instance, new object[] { new (string, object)[] { ("LEFTMENUCLICK", 123) } }));
-        System.Threading.Thread.Sleep(1500);
-        File.WriteAllText($"/work/tools/s3purchasing/{ad}.html", tabs.Markup);
-        if (tabs.FindAll("button i.fa-plus").Count > 0) { Buton(tabs, "fa-plus").Click(); System.Threading.Thread.Sleep(1500); }
-        File.WriteAllText($"/work/tools/s3purchasing/{ad}b.html", tabs.Markup);
-        var yeni = tabs.FindAll("a").LastOrDefault(a => a.TextContent.Trim() == "Yeni");
-        var arti = tabs.FindAll("th a:has(i.fa-plus)").LastOrDefault();
-        try { (yeni ?? arti)?.Click(); } catch (Exception e) { File.WriteAllText($"/work/tools/s3purchasing/{ad}.err", e.ToString()); }
-        System.Threading.Thread.Sleep(1000);
-        File.WriteAllText($"/work/tools/s3purchasing/{ad}c.html", tabs.Markup);
-        try
-        {
-            tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']").First().Click();
-            tabs.WaitForAssertion(() => Assert.Contains("STK001", Hucreler(tabs)));
-            SonHucre(tabs, "STK001").DoubleClick();
-            System.Threading.Thread.Sleep(500);
-            File.WriteAllText($"/work/tools/s3purchasing/{ad}d.html", tabs.Markup);
-            tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet").Click();
-            System.Threading.Thread.Sleep(300);
-            Buton(tabs, "fa-save").Click();
-            System.Threading.Thread.Sleep(1000);
-        }
-        catch (Exception e) { File.WriteAllText($"/work/tools/s3purchasing/{ad}.err", e.ToString()); }
-        File.WriteAllText($"/work/tools/s3purchasing/{ad}e.html", tabs.Markup);
-        File.WriteAllText($"/work/tools/s3purchasing/{ad}.json", new JArray(Directory.GetFiles(h.DataFolder).Select(f => Path.GetFileName(f))).ToString() + "\n" + h.Stored("teklif") + h.Stored("siparis") + h.Stored("fatura") + h.Stored("irsaliye"));
+        Belge(h, "teklif", "teklifBaslik", "teklifDetay",
+            new JObject { ["a_id"] = 1, ["a_tur"] = 38, ["a_kod"] = "AT0001", ["a_bno"] = "TKL-7", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_tuttop"] = 120.0, ["a_durum"] = 1 },
+            new JObject { ["a_id"] = 1, ["a_stok_id"] = 1, ["sid"] = 1, ["skod"] = "STK001", ["sadi"] = "Vida", ["sbrmmik"] = 10, ["sbrmfiy"] = 10 });
+        var tabs = Ac<AlinanTeklifler>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("TKL-7", Hucreler(tabs)));
+        Assert.Contains("Tedarikçi A.Ş.", Hucreler(tabs));
+
+        SonHucre(tabs, "TKL-7").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("TKL-7", Girdi(tabs, "belgeno").GetAttribute("value")));
+        Buton(tabs, "fa-times").Click();
+
+        Sec(tabs, "TKL-7");
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Hayır");
+        Assert.Single(h.Stored("teklif"));
+        Sec(tabs, "TKL-7");
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("teklif")));
     }
+
+    [Fact]
+    public async Task J35_new_quote_without_lines_is_refused()
+    {
+        await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
+        var tabs = Ac<AlinanTeklifler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", Uyarilar(tabs)));
+        Assert.Empty(h.Stored("teklif"));
+    }
+
+    [Fact]
+    public async Task J37_order_is_listed_opened_and_deleted()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        Belge(h, "siparis", "siparisBaslik", "siparisDetay",
+            new JObject { ["a_id"] = 1, ["a_tur"] = 34, ["a_kod"] = "VS0001", ["a_bno"] = "SIP-3", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_tuttop"] = 240.0 },
+            new JObject { ["a_id"] = 1, ["StokId"] = 1, ["StokKodu"] = "STK001", ["StokAdi"] = "Vida", ["Miktar"] = 20, ["Fiyat"] = 10 });
+        var tabs = Ac<VerilenSiparisler>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("SIP-3", Hucreler(tabs)));
+        Assert.Contains("Tedarikçi A.Ş.", Hucreler(tabs));
+
+        SonHucre(tabs, "SIP-3").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("SIP-3", Girdi(tabs, "belgeno").GetAttribute("value")));
+        Buton(tabs, "fa-times").Click();
+        Soru(tabs, "Evet");
+
+        Sec(tabs, "SIP-3");
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Hayır");
+        Assert.Single(h.Stored("siparis"));
+        Sec(tabs, "SIP-3");
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("siparis")));
+    }
+
+    [Fact]
+    public async Task J37_order_without_lines_is_refused()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<VerilenSiparisler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgesilinemez", Uyarilar(tabs)));
+        Assert.Empty(h.Stored("siparis"));
+    }
+
+    [Fact]
+    public async Task J39_purchase_waybill_is_saved_with_its_line_and_listed()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var tabs = Ac<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesiYeni>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        var kod = Girdi(tabs, "islemno").GetAttribute("value");
+        SatirEkle(tabs, "STK001", "Vida");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("irsaliye")));
+        var irsaliye = (JObject)h.Stored("irsaliye")[0];
+        Assert.Equal(kod, (string)irsaliye["a_kod"]);
+        Assert.Equal(1, (int)irsaliye["faturaDetay"]![0]!["sid"]!);
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesi>());
+        tabs.WaitForAssertion(() => Assert.Contains(kod, Hucreler(tabs)));
+    }
+
+    [Fact]
+    public async Task J39_waybill_without_lines_is_refused()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesiYeni>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", Uyarilar(tabs)));
+        Assert.Empty(h.Stored("irsaliye"));
+    }
+
 }
