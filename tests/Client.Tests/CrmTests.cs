@@ -98,6 +98,26 @@ public class CrmTests
     }
 
     [Fact]
+    public async Task J71_new_customer_needs_a_name_before_it_is_saved()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<CrmMusteriAra>(h);
+        tabs.WaitForAssertion(() => Buton(tabs, "yeni").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "adi"));
+        Assert.True(Buton(tabs, "kaydet").HasAttribute("disabled"));
+
+        Girdi(tabs, "adi").Change("Mavi Gıda");
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "kaydet").HasAttribute("disabled")));
+        Buton(tabs, "kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cari"), c => (string?)c["adi"] == "Mavi Gıda"));
+        // A card made here starts as a potential customer (type 2), with the next account code.
+        var kart = (JObject)h.Stored("cari").Single();
+        Assert.Equal(2, (int?)kart["caritur"]);
+        Assert.False(string.IsNullOrEmpty((string?)kart["kod"]));
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".tab-page-title")));
+    }
+
+    [Fact]
     public async Task J73_activity_is_saved_with_its_notes_and_its_customer()
     {
         await using var h = await Harness.Start();
