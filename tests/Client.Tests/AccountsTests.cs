@@ -252,6 +252,31 @@ public class AccountsTests
     }
 
     [Fact]
+    public async Task J10_stored_transfer_voucher_opens_with_its_lines_and_is_updated()
+    {
+        await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "carihesap_virman.json"), new JArray(new JObject
+        {
+            ["id"] = 1, ["tur"] = 83, ["kod"] = "000007", ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd"),
+            ["master"] = new JObject { ["id"] = 1, ["tur"] = 83, ["kod"] = "000007", ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd") },
+            ["detay"] = new JArray(
+                new JObject { ["id"] = 1, ["tur"] = 83, ["sira"] = 1, ["kod"] = 1, ["cari_kod"] = "C1", ["cari_ad"] = "Alfa Ltd", ["borc"] = 40, ["alacak"] = 0 },
+                new JObject { ["id"] = 1, ["tur"] = 83, ["sira"] = 2, ["kod"] = 2, ["cari_kod"] = "C2", ["cari_ad"] = "Beta AŞ", ["borc"] = 0, ["alacak"] = 40 })
+        }).ToString());
+        var tabs = Ac<CariVirmanIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "000007"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "000007").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Beta AŞ"));
+        tabs.WaitForAssertion(() => Assert.Equal("40", Girdi(tabs, "alacak").GetAttribute("value")));
+        Girdi(tabs, "aciklama").Change("Mahsup");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Equal("Mahsup", (string?)h.Stored("carihesap_virman").Single()["master"]?["aciklama"]));
+        Assert.Equal(2, h.Stored("carihesap_virman").Single()["detay"]!.Count());
+    }
+
+    [Fact]
     public async Task J10_line_without_an_account_is_left_out_of_the_saved_voucher()
     {
         await using var h = await Harness.Start();
