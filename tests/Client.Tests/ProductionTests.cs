@@ -383,4 +383,19 @@ public class ProductionTests
         var paketler = (JArray)h.Stored("uretimpaketleme").First(p => ((JArray)p["detay"]!).Count == 2)["detay"]!;
         Assert.All(paketler, d => Assert.Equal(3, (int)d["paket"]!));
     }
+
+    [Fact]
+    public async Task J113_production_detail_report_is_downloaded_as_excel()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "rapor_uretim_detayraporu", new JArray());
+        var tabs = Ac<UretimDetayRaporu>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-print")));
+
+        Buton(tabs, "fa-print").Click();
+
+        // The workbook is made on the render thread (ClosedXML), which takes a while on a first run.
+        tabs.WaitForAssertion(() => Assert.StartsWith("Uretim_Detay_Raporu-", (string)h.Ctx.JSInterop.VerifyInvoke("downloadFileFromBytes").Arguments[0]!),
+            TimeSpan.FromSeconds(30));
+    }
 }
