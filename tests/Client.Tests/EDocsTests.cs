@@ -6,7 +6,9 @@ using Client.Pages.Comps;
 using Client.Pages.EDevlet.Ayarlar;
 using Client.Pages.EDevlet.EFatura;
 using Client.Pages.EDevlet.EIrsaliye;
+using Client.Pages.JetStok;
 using Client.Pages.Pobol;
+using Client.Pages.Trendyol.Market;
 using Client.Pages.Turpak;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -47,9 +49,16 @@ public class EDocsTests
     private static IElement Satir(IRenderedComponent<TabPageLayout> tabs, string metin)
         => tabs.FindAll(".dxbl-grid-table tbody tr").First(r => r.TextContent.Contains(metin));
 
-    private static void MenudenSec(IRenderedComponent<TabPageLayout> tabs, IElement satir, string ikon)
+    /// <summary>The list reloads on a pool thread and renders again after its rows: the row is taken afresh until it holds still.</summary>
+    private static void Listelendi(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.WaitForAssertion(() => { Assert.Contains(metin, tabs.Markup); Assert.Empty(tabs.FindAll(".quavinex-loading-overlay")); });
+
+    private static void Isaretle(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.WaitForAssertion(() => Satir(tabs, metin).QuerySelector("input[type=checkbox]")!.Change(true));
+
+    private static void MenudenSec(IRenderedComponent<TabPageLayout> tabs, string metin, string ikon)
     {
-        satir.QuerySelectorAll("td").Last().ContextMenu();
+        tabs.WaitForAssertion(() => Satir(tabs, metin).QuerySelectorAll("td").Last().ContextMenu());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-row-context-menu")));
         tabs.FindAll(".quavinex-row-context-menu .dropdown-item").First(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true).Click();
     }
@@ -74,17 +83,17 @@ public class EDocsTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("parametrelerbasariylaguncellendi")));
     }
 
-    [Fact(Skip = "The send confirmation does not appear in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J76_ewaybill_send_stores_the_edocument_and_view_shows_it()
     {
         await using var h = await Harness.Start();
         Irsaliye(h);
         var tabs = Ac<EIrsaliyeGonder>(h);
         Buton(tabs, "fa-repeat").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
+        Listelendi(tabs, "IRS001");
 
-        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
-        MenudenSec(tabs, Satir(tabs, "IRS001"), "fa-paper-plane");
+        Isaretle(tabs, "IRS001");
+        MenudenSec(tabs, "IRS001", "fa-paper-plane");
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/belge"), b => (string)b["fatid"] == "1" && (string)b["belge_no"] == "IRS001"));
@@ -92,12 +101,13 @@ public class EDocsTests
 
         // The list comes back with the row marked as sent, and viewing it opens the document's tab.
         tabs.WaitForAssertion(() => Assert.Contains("bg-success", Satir(tabs, "IRS001").ClassName));
-        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
-        Satir(tabs, "IRS001").QuerySelectorAll("td").Last().DoubleClick();
+        Listelendi(tabs, "IRS001");
+        Isaretle(tabs, "IRS001");
+        tabs.WaitForAssertion(() => Satir(tabs, "IRS001").QuerySelectorAll("td").Last().DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains("e-İrsaliye", tabs.Markup));
     }
 
-    [Fact(Skip = "The send confirmation does not appear in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J76_ewaybill_to_a_receiver_with_two_mailboxes_asks_which_one()
     {
         await using var h = await Harness.Start();
@@ -109,10 +119,10 @@ public class EDocsTests
         });
         var tabs = Ac<EIrsaliyeGonder>(h);
         Buton(tabs, "fa-repeat").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
+        Listelendi(tabs, "IRS001");
 
-        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
-        MenudenSec(tabs, Satir(tabs, "IRS001"), "fa-paper-plane");
+        Isaretle(tabs, "IRS001");
+        MenudenSec(tabs, "IRS001", "fa-paper-plane");
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains("urn:mail:sube@abc", tabs.Markup));
@@ -123,24 +133,24 @@ public class EDocsTests
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/belge"), b => (string)b["aliciAdresi"] == "urn:mail:sube@abc"));
     }
 
-    [Fact(Skip = "The send confirmation does not appear in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J76_ewaybill_send_answered_no_sends_nothing()
     {
         await using var h = await Harness.Start();
         Irsaliye(h);
         var tabs = Ac<EIrsaliyeGonder>(h);
         Buton(tabs, "fa-repeat").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("IRS001", tabs.Markup));
+        Listelendi(tabs, "IRS001");
 
-        Satir(tabs, "IRS001").QuerySelector("input[type=checkbox]")!.Change(true);
-        MenudenSec(tabs, Satir(tabs, "IRS001"), "fa-paper-plane");
+        Isaretle(tabs, "IRS001");
+        MenudenSec(tabs, "IRS001", "fa-paper-plane");
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
         tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
 
         Assert.Empty(h.Stored("edevlet/belge"));
     }
 
-    private static void GelenFatura(Harness h)
+    private static void GelenFatura(Harness h, int? cari = 5, double satirTutari = 100)
     {
         // An incoming e-invoice as the integrator hands it over, its lines already matched to stock cards.
         Yaz(h, "edevlet/gelenefatura", new JArray
@@ -148,8 +158,8 @@ public class EDocsTests
             new JObject
             {
                 ["id"] = 1, ["uuid"] = "u-1", ["documentId"] = "D1", ["bno"] = "GIB2026000001", ["aciklama"] = "Gelen fatura",
-                ["cari"] = 5, ["vade_tarih"] = DateTime.Today.AddDays(30).ToString("yyyy-MM-ddT00:00:00"),
-                ["invoice"] = new JObject { ["satirlar"] = new JArray { new JObject { ["SatirTutari"] = 100.0, ["vergiTutari"] = 20.0 } } },
+                ["cari"] = cari, ["vade_tarih"] = DateTime.Today.AddDays(30).ToString("yyyy-MM-ddT00:00:00"),
+                ["invoice"] = new JObject { ["satirlar"] = new JArray { new JObject { ["SatirTutari"] = satirTutari, ["vergiTutari"] = 20.0 } } },
                 ["detay"] = new JArray
                 {
                     new JObject
@@ -169,42 +179,52 @@ public class EDocsTests
         menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
         var tabs = h.Ctx.Render<TabPageLayout>();
         tabs.InvokeAsync(() => tabs.Instance.OpenPage<ErpAktar>(("documentId", "D1"), ("uuid", "u-1"), ("fattur", "1"))).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.FindAll(".dxbl-grid-table tbody").First().TextContent));
         return tabs;
     }
 
-    [Fact(Skip = "The incoming invoice lines never show (stand-in edevlet/erpaktar GET not yet read as the screen expects).")]
+    [Fact]
     public async Task J77_incoming_einvoice_is_taken_in_as_an_erp_invoice()
     {
         await using var h = await Harness.Start();
         GelenFatura(h);
         var tabs = ErpAktarAc(h);
-        tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.Markup));
-
-        // The currency is the one header value the document does not bring.
-        tabs.FindAll("label").First(l => l.TextContent.Trim() == "faturatipi").ParentElement!.QuerySelector("button[title='Liste']")!.Click();
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dropdown-item")));
-        tabs.FindAll(".dropdown-item").First().Click();
 
         Buton(tabs, "fa-save").Click();
         Evet(tabs);
 
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("fatura"), f => (string)f["a_bno"] == "GIB2026000001" && (int)f["a_cari_id"] == 5));
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("fatura"), f => (string)f["a_bno"] == "GIB2026000001" && (int)f["a_cari_id"] == 5 && ((JArray)f["faturaDetay"]!).Count == 1));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("belgebasariylaaktarildi")));
         Assert.Contains(h.Stored("edevlet/gelenefatura"), g => g["erp_fatura_id"] != null);
     }
 
-    [Fact(Skip = "The incoming invoice lines never show (stand-in edevlet/erpaktar GET not yet read as the screen expects).")]
-    public async Task J77_incoming_einvoice_without_currency_is_refused()
+    [Fact]
+    public async Task J77_incoming_einvoice_without_an_account_is_refused()
     {
         await using var h = await Harness.Start();
-        GelenFatura(h);
+        GelenFatura(h, cari: null);
         var tabs = ErpAktarAc(h);
-        tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.Markup));
 
         Buton(tabs, "fa-save").Click();
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("eksikalanlaridoldurunuz")));
+        Assert.Empty(h.Stored("fatura"));
+    }
+
+    [Fact]
+    public async Task J77_incoming_einvoice_whose_total_differs_from_its_lines_asks_first()
+    {
+        await using var h = await Harness.Start();
+        GelenFatura(h, satirTutari: 200);
+        var tabs = ErpAktarAc(h);
+
+        Buton(tabs, "fa-save").Click();
+
+        // The e-invoice says 220, the lines make 120: the user is asked, and No keeps it out.
+        tabs.WaitForAssertion(() => Assert.Contains("(120) e-Fatura tutarından (220) farklıdır", tabs.Find(".quavinex-messagebox-text").TextContent));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".quavinex-messagebox")));
         Assert.Empty(h.Stored("fatura"));
     }
 
@@ -225,7 +245,7 @@ public class EDocsTests
         tabs.WaitForAssertion(() => Assert.Contains("eticaretayarlarieklendi", tabs.Markup));
     }
 
-    [Fact(Skip = "The orders are not listed in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J80_ecommerce_orders_show_the_active_integrations_orders()
     {
         await using var h = await Harness.Start();
@@ -242,6 +262,152 @@ public class EDocsTests
         Buton(tabs, "fa-magnifying-glass").Click();
 
         tabs.WaitForAssertion(() => Assert.Contains("PB-78", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J81_marketplace_products_list_the_shops_products()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "JTSTK", ["a_adi"] = "JTSTK" } });
+        // The marketplace's product page as the stand-in holds it under the route.
+        Yaz(h, "jetstok/product/list", new JArray
+        {
+            new JObject { ["result"] = new JArray { new JObject { ["id"] = 301, ["name"] = "Vida 5mm", ["sku"] = "VD-5", ["brand_name"] = "Demir" } } }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.Urunler.ETicaretUrunler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.inactive)[alt='QUAVINEX Pazaryeri']")));
+
+        tabs.Find("img.integration-img[alt='QUAVINEX Pazaryeri']").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("Vida 5mm", Satir(tabs, "VD-5").TextContent));
+    }
+
+    [Fact]
+    public async Task J82_pobol_stock_sync_makes_shop_products_of_the_selected_stock_cards()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "POBOL", ["a_adi"] = "POBOL" } });
+        // The ERP stock cards with their shop product, as the shop's stock route lists them.
+        Yaz(h, "pobol/r1stok", new JArray
+        {
+            new JObject { ["id"] = 1, ["stok"] = new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida" }, ["a_akpas"] = 1 },
+            new JObject { ["id"] = 2, ["stok"] = new JObject { ["id"] = 2, ["kod"] = "STK002", ["adi"] = "Somun" }, ["a_akpas"] = 1 }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.StokAktarim.ETicaretStokAktarim>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img[alt='Pobol']")));
+        tabs.Find("img.integration-img[alt='Pobol']").Click();
+        Listelendi(tabs, "Somun");
+
+        Isaretle(tabs, "Somun");
+        Buton(tabs, "fa-code-compare").Click();
+        Evet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains("islembasariylattammlandi", tabs.Markup));
+        Assert.NotNull(h.Stored("pobol/r1stok").First(c => (int)c["stok"]!["id"]! == 2)["a_pobolid"]);
+        Assert.Null(h.Stored("pobol/r1stok").First(c => (int)c["stok"]!["id"]! == 1)["a_pobolid"]);
+    }
+
+    [Fact]
+    public async Task J83_customer_import_makes_shop_members_of_the_selected_accounts()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "POBOL", ["a_adi"] = "POBOL" } });
+        // The ERP accounts with their shop membership, as the shop's account route lists them.
+        Yaz(h, "pobol/r1cari", new JArray
+        {
+            new JObject { ["id"] = 1, ["cari"] = new JObject { ["id"] = 5, ["kod"] = "C005", ["adi"] = "ABC Ltd", ["femail"] = "abc@ornek.local" }, ["a_akpas"] = 1 },
+            new JObject { ["id"] = 2, ["cari"] = new JObject { ["id"] = 6, ["kod"] = "C006", ["adi"] = "Deniz Ak", ["femail"] = "deniz@ornek.local" }, ["a_akpas"] = 1 }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.CariAktarim.ETicaretCariAktarim>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.inactive)[alt='Pobol']")));
+        tabs.Find("img.integration-img[alt='Pobol']").Click();
+        Listelendi(tabs, "Deniz Ak");
+
+        // Nothing selected: the user is told to pick accounts and nothing is asked.
+        Buton(tabs, "fa-code-compare").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("cariaktarmakicinuyeseçiniz", tabs.Find(".quavinex-messagebox").TextContent));
+        tabs.Find(".quavinex-messagebox .messagebox-ok").Click();
+
+        Isaretle(tabs, "Deniz Ak");
+        Buton(tabs, "fa-code-compare").Click();
+        Evet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains("islembasariiletamamlandi", tabs.Markup));
+        Assert.NotNull(h.Stored("pobol/r1cari").First(c => (int)c["cari"]!["id"]! == 6)["a_pobolid"]);
+        Assert.Null(h.Stored("pobol/r1cari").First(c => (int)c["cari"]!["id"]! == 5)["a_pobolid"]);
+    }
+
+    [Fact]
+    public async Task J84_members_list_the_shops_members()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "POBOL", ["a_adi"] = "POBOL" } });
+        Yaz(h, "syveto/memberslist", new JArray
+        {
+            new JObject { ["data"] = new JArray { new JObject { ["id"] = "41", ["members_name"] = "Elif Kaya", ["members_email"] = "elif@ornek.local" } } }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.Uyeler.ETicaretUyeler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.inactive)[alt='Pobol']")));
+
+        tabs.Find("img.integration-img[alt='Pobol']").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("elif@ornek.local", Satir(tabs, "Elif Kaya").TextContent));
+    }
+
+    [Fact]
+    public async Task J85_own_marketplace_orders_list_and_become_sales_orders()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "jetstok/order", new JArray
+        {
+            new JObject { ["id"] = 88, ["order_number"] = "JS-88", ["customer_first_name"] = "Can", ["customer_last_name"] = "Demir", ["order_date"] = DateTime.Today.ToString("yyyy-MM-ddT10:00:00") }
+        });
+        var tabs = Ac<SiparisAktarimi>(h);
+        Buton(tabs, "fa-magnifying-glass").Click();
+        Listelendi(tabs, "JS-88");
+
+        Isaretle(tabs, "JS-88");
+        Buton(tabs, "fa-file-invoice").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "gonder"));
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "gonder").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("siparis"), s => (string)s["order_number"] == "JS-88" && (string)s["kaynak"] == "jetstok/jetstoksiparis"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariiletamamlandi")));
+    }
+
+    [Fact]
+    public async Task J87_trendyol_orders_list_and_become_sales_orders()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "trendyolmarket/tmarketordersget", new JArray
+        {
+            new JObject { ["id"] = "9001", ["orderNumber"] = "TY-9001", ["packageStatus"] = "Created", ["status"] = "Created", ["totalPrice"] = "250", ["orderDate"] = 1765670400000L, ["lastModifiedDate"] = 1765670400000L },
+            new JObject { ["id"] = "9002", ["orderNumber"] = "TY-9002", ["packageStatus"] = "Delivered", ["status"] = "Delivered", ["totalPrice"] = "90", ["orderDate"] = 1765584000000L, ["lastModifiedDate"] = 1765584000000L }
+        });
+        var tabs = Ac<TrendyolMarketSiparis>(h);
+        Listelendi(tabs, "TY-9001");
+        Assert.DoesNotContain("TY-9002", tabs.Markup);
+
+        Isaretle(tabs, "TY-9001");
+        Buton(tabs, "fa-file-invoice").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "gonder"));
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "gonder").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("siparis"), s => (string)s["orderNumber"] == "TY-9001" && (string)s["kaynak_id"] == "9001"));
+        tabs.WaitForAssertion(() => Assert.Contains("islembasariiletamamlandi", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J87_trendyol_products_list_the_shops_products()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "trendyolmarket/tmarketproductsget", new JArray
+        {
+            new JObject { ["content"] = new JArray { new JObject { ["barcode"] = "8690001", ["title"] = "Vida 5mm", ["stockCode"] = "STK001", ["quantity"] = 40, ["salePrice"] = 12.5 } } }
+        });
+        var tabs = Ac<TrendyolMarketUrun>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains("Vida 5mm", Satir(tabs, "8690001").TextContent));
     }
 
     [Fact]
@@ -267,7 +433,7 @@ public class EDocsTests
         Assert.DoesNotContain(h.Stored("jetstok/urun"), u => (int)u["stok_id"] == 1);
     }
 
-    [Fact(Skip = "The orders are not listed in the test run (not yet diagnosed).")]
+    [Fact]
     public async Task J86_pobol_orders_list_and_transfer_to_invoices()
     {
         await using var h = await Harness.Start();

@@ -15,6 +15,21 @@ namespace Client.Pages.CRM.Firsat
         [Inject] private ModernSelectBoxGridDataSources modernSelectBoxGridDataSources { get; set; } = default!;
         [Inject] private TabLayoutManager TabPageManager { get; set; } = default!;
 
+        // The drawer's pickers register here; a page opened from their Seç button hands its row back through this.
+        public async Task OnPopupItemSelected<TData>(TData data)
+        {
+            foreach (var fonksiyon in PageSelectBox_PopupSelectFunctions!.ToList())
+                await fonksiyon(data!);
+            PageSelectBox_PopupSelectFunctions.Clear();
+            await InvokeAsync(StateHasChanged);
+        }
+
+        public Task ClearPopupSelectedFunctions()
+        {
+            PageSelectBox_PopupSelectFunctions?.Clear();
+            return Task.CompletedTask;
+        }
+
         private void SetFooterButtons()
         {
             _footerFragment = context => builder =>
@@ -60,12 +75,12 @@ namespace Client.Pages.CRM.Firsat
             builder.OpenElement(62, "button");
             builder.AddAttribute(63, "class", "btn btn-sm btn-primary fh-quickadd-save");
             builder.AddAttribute(64, "disabled", !CanSubmitQuickAdd);
-            builder.AddAttribute(65, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ConfirmQuickAdd));
+            builder.AddAttribute(65, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ConfirmQuickAddAsync));
             builder.AddContent(66, QuickEditMode ? "Güncelle" : "Ekle");
             builder.CloseElement();
             builder.OpenElement(67, "button");
             builder.AddAttribute(68, "class", "btn btn-sm btn-light fh-quickadd-detail");
-            builder.AddAttribute(69, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OpenDrawerFromQuickAdd));
+            builder.AddAttribute(69, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OpenDrawerFromQuickAddAsync));
             builder.AddContent(70, "Detay");
             builder.CloseElement();
             builder.OpenElement(71, "button");
