@@ -398,4 +398,29 @@ public class ProductionTests
         tabs.WaitForAssertion(() => Assert.StartsWith("Uretim_Detay_Raporu-", (string)h.Ctx.JSInterop.VerifyInvoke("downloadFileFromBytes").Arguments[0]!),
             TimeSpan.FromSeconds(30));
     }
+
+    [Fact]
+    public async Task J107_a_group_delete_answered_no_keeps_the_group_and_yes_removes_only_the_selected_one()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "operasyonkural", new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "GRP-1", ["aciklama"] = "Kesim sonrasi", ["kural_master_list"] = new JArray() },
+            new JObject { ["id"] = 2, ["kod"] = "GRP-2", ["aciklama"] = "Boya oncesi", ["kural_master_list"] = new JArray() }
+        });
+        var tabs = Ac<GrupTanimlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("GRP-1")));
+        tabs.FindAll("td").First(c => c.TextContent.Contains("GRP-1")).Click();
+
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Equal(2, h.Stored("operasyonkural").Count);
+
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        tabs.WaitForAssertion(() => Assert.Equal(new[] { "GRP-2" }, h.Stored("operasyonkural").Select(g => (string)g["kod"]!)));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Contains("GRP-1")));
+    }
 }
