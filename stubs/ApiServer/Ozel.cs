@@ -746,4 +746,33 @@ public class Ozel
         });
         return Cevap.Tamam(r, n == gelen.Count);
     }
+
+    /// <summary>
+    /// uretimemri/ihtiyacliste (POST, the work order ids): the material needs of those orders, one
+    /// row a material line of their stored entries (uretimemri_detay), with the order it is for.
+    /// </summary>
+    public Cevap UretimIhtiyaclari(ApiRequest r)
+    {
+        var idler = (r.Govde as JArray ?? new JArray()).Select(Json.Metin).ToHashSet();
+        var satirlar = new JArray();
+        foreach (var emir in store.Kayitlar("uretimemri").OfType<JObject>().Where(e => idler.Contains(Json.Metin(Json.Al(e, "id")))))
+        {
+            foreach (var d in (emir["uretimemri_detay"] as JArray ?? new JArray()).OfType<JObject>())
+            {
+                satirlar.Add(new JObject
+                {
+                    ["stok_id"] = d["stok_id"]?.DeepClone(),
+                    ["stok_kod"] = d["stok_kod"]?.DeepClone(),
+                    ["stok_adi"] = d["stok_adi"]?.DeepClone(),
+                    ["stok_birim"] = d["stok_birim"]?.DeepClone(),
+                    ["miktar"] = d["miktar"]?.DeepClone() ?? 0,
+                    ["ihtiyac_miktari"] = d["miktar"]?.DeepClone() ?? 0,
+                    ["depo_id"] = d["ambar_id"]?.DeepClone(),
+                    ["uretim_no"] = emir["uretim_no"]?.DeepClone(),
+                    ["uretim_aciklama"] = emir["aciklama"]?.DeepClone()
+                });
+            }
+        }
+        return Cevap.Tamam(r, satirlar);
+    }
 }

@@ -160,6 +160,8 @@ public class Sunucu
                 return ozel.CariHareketListesi(r);
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
+            case "uretimemri" when a == "ihtiyacliste":
+                return ozel.UretimIhtiyaclari(r);
             case "operasyon" when a == "timeline" && r.Verb == "POST":
                 return ozel.TimelineGuncelle(r);
             case "okc" when a == "zreport":

@@ -423,4 +423,38 @@ public class ProductionTests
         tabs.WaitForAssertion(() => Assert.Equal(new[] { "GRP-2" }, h.Stored("operasyonkural").Select(g => (string)g["kod"]!)));
         tabs.WaitForAssertion(() => Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Contains("GRP-1")));
     }
+
+    [Fact]
+    public async Task J103_material_needs_of_the_selected_order_list_its_materials()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimemri", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 5, ["uretim_no"] = "URT-5", ["aciklama"] = "Dolap",
+                ["uretimemri_detay"] = new JArray
+                {
+                    new JObject { ["stok_id"] = 11, ["stok_kod"] = "TAHTA", ["stok_adi"] = "Tahta", ["stok_birim"] = "ADET", ["miktar"] = 4 },
+                    new JObject { ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["stok_birim"] = "ADET", ["miktar"] = 16 }
+                }
+            },
+            new JObject
+            {
+                ["id"] = 6, ["uretim_no"] = "URT-6", ["aciklama"] = "Sehpa",
+                ["uretimemri_detay"] = new JArray { new JObject { ["stok_id"] = 13, ["stok_kod"] = "CAM", ["stok_adi"] = "Cam", ["miktar"] = 1 } }
+            }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Dolap")));
+        tabs.FindAll("td").First(c => c.TextContent.Contains("Dolap")).Click();
+
+        tabs.FindAll("tr").Last(r => r.TextContent.Contains("Dolap")).QuerySelectorAll("td").Last().ContextMenu();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Trim() == "ihtiyaclistesisecilen"));
+        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Trim() == "ihtiyaclistesisecilen").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Vida"));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Tahta");
+        Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Cam");
+    }
 }

@@ -5,7 +5,7 @@ public class UretimEmriListModel
     public string aciklama { get; set; }
     public int? durum { get; set; }
     public string gerceklesenmiktar { get; set; }
-    public int? id { get; set; }
+    public int id { get; set; }
     public string istenentarih { get; set; }
     public string makinedurumu { get; set; }
     public string makinegrubu { get; set; }

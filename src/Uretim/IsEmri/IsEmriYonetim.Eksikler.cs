@@ -154,7 +154,7 @@ namespace Client.Pages.Uretim.IsEmri
                 var tabLayout = TabPageManager.GetTabLayout();
                 if (tabLayout is not null)
                 {
-                    await tabLayout.OpenPage<IsEmriKayit>(("id", item.id ?? 0));
+                    await tabLayout.OpenPage<IsEmriKayit>(("id", item.id));
                 }
             }
             else
