@@ -457,4 +457,38 @@ public class ProductionTests
         Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Tahta");
         Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Cam");
     }
+
+    [Fact]
+    public async Task J105_moving_an_operation_later_pushes_the_operation_its_rule_makes_wait()
+    {
+        await using var h = await Harness.Start();
+        var gun = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 10, 9, 0, 0);
+        // Painting (4) may start once cutting (2) is done: the work order's rule group.
+        var kural = new JObject
+        {
+            ["id"] = 1,
+            ["kural_master_list"] = new JArray { new JObject { ["id"] = 1, ["operasyon_id"] = "4", ["operasyon_durum"] = 1, ["kural_detay_list"] = new JArray { new JObject { ["operasyon_id"] = "2", ["operasyon_durum"] = 1 } } } }
+        };
+        JObject Operasyon(string id, string operasyon, string ad, DateTime bas, int saat) => new JObject
+        {
+            ["id"] = id, ["uretim_emri_id"] = "3", ["operasyon_id"] = operasyon, ["operasyon_aciklama"] = ad, ["istasyon_id"] = 1,
+            ["baslama_tarihi"] = bas, ["bitis_tarihi"] = bas.AddHours(saat), ["sure"] = TimeSpan.FromHours(saat).Ticks.ToString(),
+            ["durum"] = "1", ["kural_grup_id"] = "1", ["kural"] = kural.DeepClone()
+        };
+        Kayitlar(h, "operasyon_timeline", new JArray { Operasyon("7", "2", "Kesim", gun, 2), Operasyon("8", "4", "Boya", gun.AddHours(2), 1) });
+        var tabs = Ac<Client.Pages.Takvim>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-sc-apt"), a => a.TextContent.Contains("Kesim")));
+
+        tabs.FindAll(".dxbl-sc-apt").First(a => a.TextContent.Contains("Kesim")).Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-sc-apt-form input[type=time]")));
+        tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[0].Change("13:00");
+        tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[1].Change("15:00");
+        tabs.Find(".dxbl-sc-apt-form button.btn-primary").Click();
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Operasyonlar güncellendi.")));
+        var boya = h.Stored("operasyon/timeline").Single(o => (string)o["id"] == "8");
+        Assert.Equal(gun.AddHours(6), (DateTime)boya["baslama_tarihi"]!);
+        Assert.Equal(gun.AddHours(7), (DateTime)boya["bitis_tarihi"]!);
+    }
 }
