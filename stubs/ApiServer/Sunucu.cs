@@ -215,6 +215,17 @@ public class Sunucu
             return kayit == null ? Cevap.Hata("kayitbulunamadi") : Cevap.Tamam(r, kayit);
         }
 
+        if (c == "abone" && a == "" && r.Verb == "DELETE")
+        {
+            // A subscription made from a sales order (belge_id, belge_tur) stays while that order is approved.
+            var abone = store.Kayitlar("abone").OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, "id"), r.Param("id")));
+            var siparis = abone == null || Json.Bos(Json.Metin(Json.Al(abone, "belge_id"))) ? null
+                : store.Kayitlar("siparis").OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, Json.IdAnahtari(o) ?? "a_id"), Json.Metin(Json.Al(abone, "belge_id"))));
+            var onay = siparis == null ? null : Json.Al(siparis, "a_onay") ?? Json.Al(siparis, "onay");
+            if (Json.Metin(Json.Al(siparis, "a_kesin")) == "1" || (onay?.Type == JTokenType.Boolean && (bool)onay) || Json.Metin(onay) == "1")
+                return Cevap.Hata("Bağlı alınan sipariş onaylı olduğu için abonelik kartı silinemez.", false);
+        }
+
         var numara = numaralar.Isle(r, c, a);
         if (numara != null)
             return numara;

@@ -159,6 +159,26 @@ public class OtherTests
     }
 
     [Fact]
+    public async Task J116_a_subscription_of_an_approved_order_is_kept_and_the_order_opens()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "siparis", new JArray { new JObject { ["a_id"] = 8, ["a_tur"] = 1, ["a_bno"] = "SIP000008", ["a_onay"] = true } });
+        Yaz(h, "abone", new JArray { new JObject { ["id"] = 1, ["bno"] = "ABN000001", ["adi"] = "Liman bakım", ["kesin"] = 0, ["belge_id"] = 8, ["belge_tur"] = 1 } });
+        var tabs = Ac<AboneAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Liman bakım"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Liman bakım").Click());
+        tabs.WaitForAssertion(() => Assert.Null(Buton(tabs, "Sil").GetAttribute("disabled")));
+
+        Buton(tabs, "Sil").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-yes")));
+        tabs.Find(".quavinex-messagebox .messagebox-yes").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Kaynak sipariş belgesini açmak ister misiniz?", tabs.Find(".quavinex-messagebox").TextContent));
+        tabs.Find(".quavinex-messagebox .messagebox-yes").Click();
+        tabs.WaitForAssertion(() => Assert.IsType<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>(tabs.Instance.GetActivePage()));
+        Assert.Single(h.Stored("abone"));
+    }
+
+    [Fact]
     public async Task J117_a_plan_is_saved_from_the_plan_list_and_a_subscription_opens_from_it()
     {
         await using var h = await Harness.Start();
