@@ -334,5 +334,13 @@ public class OtherTests
         Assert.Equal(izin.jobId, (string)is_["jobId"]);
         Assert.Equal("stoklar.xlsx", (string)is_["dosya_adi"]);
         Assert.IsType<Microsoft.AspNetCore.Mvc.BadRequestResult>(await kontrol.ImportStok(Guid.NewGuid().ToString(), dosya));
+
+        // A production upload is kept in the user's import folder, one sheet at a time.
+        ProjectPathManager.WWWROOT_PATH = Path.Combine(h.DataFolder, "wwwroot");
+        var uretim = new Client.Components.Models.Objects.ExcelImportRequestAccessModel { UserID = 1 };
+        Client.Controllers.RequestAccessManager.ExcelRequestAccesses[istek] = uretim;
+        Assert.IsType<Microsoft.AspNetCore.Mvc.OkResult>(kontrol.ImportUretim(istek.ToString(), dosya));
+        Assert.IsType<Microsoft.AspNetCore.Mvc.OkResult>(kontrol.ImportUretim(istek.ToString(), new Microsoft.AspNetCore.Http.FormFile(new MemoryStream(new byte[] { 1, 2 }), 0, 2, "file", "emirler.xlsx")));
+        Assert.EndsWith("emirler.xlsx.xlsx", Assert.Single(Directory.GetFiles(uretim.GetExcelFolderPath())));
     }
 }
