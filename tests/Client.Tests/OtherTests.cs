@@ -108,6 +108,26 @@ public class OtherTests
     }
 
     [Fact]
+    public async Task J115_a_shift_whose_hours_overlap_is_refused()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "vardiya", new JArray { new JObject { ["id"] = 3, ["kod"] = "V1", ["aciklama"] = "Sabah vardiyası", ["akpas"] = 1, ["detay"] = new JArray
+        {
+            new JObject { ["baslangic"] = "1900-01-01T08:00:00", ["bitis"] = "1900-01-01T16:00:00", ["katsayi"] = 1 },
+            new JObject { ["baslangic"] = "1900-01-01T12:00:00", ["bitis"] = "1900-01-01T20:00:00", ["katsayi"] = 1 }
+        } } });
+        var tabs = Ac<Client.Pages.Vardiya.List>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Sabah vardiyası"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Sabah vardiyası").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("Sabah vardiyası", Girdi(tabs, "adi").GetAttribute("value")));
+
+        Girdi(tabs, "adi").Change("Uzun vardiya");
+        Ikon(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("secilensaataraligindavardiyabulunmakta")));
+        Assert.Equal("Sabah vardiyası", (string)h.Stored("vardiya")[0]["aciklama"]);
+    }
+
+    [Fact]
     public async Task J116_a_subscription_is_saved_from_its_list_and_listed_and_a_delete_answered_no_keeps_it()
     {
         await using var h = await Harness.Start();
