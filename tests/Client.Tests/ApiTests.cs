@@ -168,5 +168,14 @@ public class ApiTests
         Assert.Equal(BYMModels.Utilities.EnumsHelper.GetMessage(BYMModels.Enums.NUMARATOR.Siparis_No), cevap.Response.DURUM);
         Assert.True(cevap.Response.ICERIK);
         Assert.True((bool)h.Stored("siparis")[0]["a_onay"]!);
+
+        // The invoice screens send the invoice as a body: the approved question goes back in its ApprovedQuestions.
+        FaturaModel Fatura() => new() { faturaBaslik = new FaturaMasterModel { a_tur = 1, a_bno = "SAT000041" } };
+        Assert.NotEqual(0, (await kutu.InvokeAsync(() => api.SendWithQuestion<int>(EndPoints.InsertFatura, Fatura()))).Response.ICERIK);
+        var ikinci = kutu.InvokeAsync(async () => await api.SendWithQuestion<int>(EndPoints.InsertFatura, Fatura()));
+        kutu.WaitForAssertion(() => Assert.Contains("SAT000041 belge numarası ile kayıtlı başka bir fatura var", kutu.Markup));
+        kutu.Find(".messagebox-yes").Click();
+        Assert.NotEqual(0, (await ikinci).Response.ICERIK);
+        Assert.Equal(2, h.Stored("fatura").Count);
     }
 }

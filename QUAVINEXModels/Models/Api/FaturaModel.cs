@@ -2,6 +2,7 @@ namespace QUAVINEXModels.Models.Api;
 
 public class FaturaModel
 {
+    public string ApprovedQuestions { get; set; }
     public EBelgeModel ebelgeDetay { get; set; }
     public FaturaMasterModel faturaBaslik { get; set; }
     public List<FaturaDetayModel> faturaDetay { get; set; } = new();
