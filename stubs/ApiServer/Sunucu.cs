@@ -25,6 +25,7 @@ public class Sunucu
     private readonly EBelge eBelge;
     private readonly Belgeler belgeler;
     private readonly ETicaret eTicaret;
+    private readonly Satis satis;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -42,6 +43,7 @@ public class Sunucu
         eBelge = new EBelge(store, kayitlar);
         belgeler = new Belgeler(store, kayitlar);
         eTicaret = new ETicaret(store, kayitlar);
+        satis = new Satis(store, kayitlar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -120,6 +122,9 @@ public class Sunucu
         if (eTicaret.Isle(r) is Cevap aktarim)
             return aktarim;
 
+        if (satis.Isle(r, c, a) is Cevap satisCevabi)
+            return satisCevabi;
+
         switch (c)
         {
             case "dashboard" when a == "":
@@ -140,6 +145,10 @@ public class Sunucu
                 return ozel.Peryotlar(r, a);
             case "stok" when a == "fiyatlistesi":
                 return ozel.StokFiyatlari(r);
+            case "fiyatlistesi" when a == "list":
+                return ozel.FiyatListeleri(r);
+            case "fiyatlistesi" when a == "copy":
+                return ozel.FiyatListesiKopyala(r);
             case "cari" when a == "pagerlist":
                 return ozel.CariListesi(r);
             case "carihesap" when a == "pagerlist":
@@ -165,7 +174,9 @@ public class Sunucu
                 return eBelgeCevabi;
             case "stok" when a == "devirlihareketstok":
                 return stokEnvanter.Hareketler(r);
-            case "talep" or "teklif" when a.EndsWith("listpager"):
+            case "fatura" when a == "kalemfiyatgetir":
+                return belgeler.KalemFiyat(r);
+            case "talep" or "teklif" or "siparis" when a.EndsWith("listpager"):
                 return belgeler.Sayfali(r, c);
             case "stokislem" when a is "girisislemlistpager" or "cikisislemlistpager":
                 return kayitlar.Sayfali(r, stokEnvanter.Fisler(a == "girisislemlistpager"), null);
