@@ -1,4 +1,4 @@
-// Stand-in for the ERP's backend API (not the real server): routes with their own rules (dashboard cards, record counts, filter lookups, Excel uploads).
+// Stand-in for the ERP's backend API (not the real server): routes with their own rules (dashboard cards, record counts, filter lookups, Excel uploads, price lists).
 using System.Globalization;
 using Microsoft.AspNetCore.Http;
 using Newtonsoft.Json.Linq;
@@ -157,6 +157,81 @@ public class Ozel
     }
 
     /// <summary>
+    /// The detail of a service record (its faults "servisIslem/ariza", staff work "servisIslem/personel"
+    /// and parts "servisIslem/malzeme"): each row carries the record's device (a_cid) and visit
+    /// number (a_sira). GET answers the rows of the device ("id" or "cid") and visit ("sira");
+    /// DELETE removes the row with that a_id and a_sira (giriscikis: a fault entry).
+    /// </summary>
+    public Cevap ServisDetayi(ApiRequest r, string eylem)
+    {
+        var tablo = "servisIslem/" + (eylem == "giriscikis" ? "ariza" : eylem);
+        var sira = r.Param("sira");
+        if (r.Verb == "DELETE")
+        {
+            var id = r.Param("id");
+            var silinen = store.Degistir(tablo, l =>
+            {
+                var k = l.OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, "a_id"), id) && Json.Esit(Json.Al(o, "a_sira"), sira));
+                return k != null && l.Remove(k);
+            });
+            return Cevap.Tamam(r, silinen);
+        }
+        if (r.Verb != "GET")
+            return null;
+        var cid = r.Param("cid") ?? r.Param("id");
+        return Cevap.Tamam(r, new JArray(store.Kayitlar(tablo).OfType<JObject>()
+            .Where(o => Json.Esit(Json.Al(o, "a_cid"), cid) && (Json.Bos(sira) || Json.Esit(Json.Al(o, "a_sira"), sira)))));
+    }
+
+    /// <summary>
+    /// Fiscal periods (table "peryot": firma, sira, adi, baslangic_tarih, bitis_tarih). list?firma=F:
+    /// the company's periods; a company with none stored has the period its card names
+    /// (mali_donem_baslangic, mali_donem_bitis) as period 1. PUT writes the posted period (by sira)
+    /// of the signed-in company, as the posted model names no company; DELETE?firma=F&amp;kod=S
+    /// removes period S of company F.
+    /// </summary>
+    public Cevap Peryotlar(ApiRequest r, string eylem)
+    {
+        const string tablo = "peryot";
+        bool Ayni(JObject k, string firma, string sira) => Json.Esit(Json.Al(k, "firma"), firma) && Json.Esit(Json.Al(k, "sira"), sira);
+        if (eylem == "list" && r.Verb == "GET")
+        {
+            var firma = r.Param("firma");
+            var liste = store.Kayitlar(tablo).OfType<JObject>().Where(k => Json.Esit(Json.Al(k, "firma"), firma)).ToList();
+            var kart = store.Kayitlar("firma").OfType<JObject>().FirstOrDefault(f => Json.Esit(Json.Al(f, "id"), firma));
+            if (liste.Count == 0 && kart != null && Json.Tarih(Json.Al(kart, "mali_donem_baslangic")) is DateTime bas)
+                liste.Add(new JObject { ["firma"] = Json.Al(kart, "id"), ["sira"] = 1, ["adi"] = bas.Year.ToString(), ["baslangic_tarih"] = Json.Al(kart, "mali_donem_baslangic"), ["bitis_tarih"] = Json.Al(kart, "mali_donem_bitis") });
+            return Cevap.Tamam(r, new JArray(liste));
+        }
+        if (eylem != "")
+            return null;
+        if (r.Verb == "PUT" && r.Govde is JObject gelen)
+        {
+            var firma = r.FirmaId?.ToString();
+            store.Degistir(tablo, l =>
+            {
+                var k = l.OfType<JObject>().FirstOrDefault(o => Ayni(o, firma, Json.Metin(Json.Al(gelen, "sira"))));
+                if (k == null)
+                    l.Add(k = new JObject { ["firma"] = r.FirmaId });
+                foreach (var p in gelen.Properties())
+                    k[p.Name] = p.Value.DeepClone();
+                return 0;
+            });
+            return Cevap.Tamam(r, true);
+        }
+        if (r.Verb == "DELETE")
+        {
+            var silinen = store.Degistir(tablo, l =>
+            {
+                var k = l.OfType<JObject>().FirstOrDefault(o => Ayni(o, r.Param("firma"), r.Param("kod")));
+                return k != null && l.Remove(k);
+            });
+            return Cevap.Tamam(r, silinen);
+        }
+        return null;
+    }
+
+    /// <summary>
     /// Report designs (table "rapor": adi, rapor_id, default_rapor, dosya as layout text, dosya_ad).
     /// rapor/list?id=R: the designs of report R; rapor?id=N: one design, its layout in base64 (as a
     /// byte column reads); rapor/defaultget: the default design of report R (raporid: its layout in
@@ -235,6 +310,65 @@ public class Ozel
                 if (stokId == null || (string)satir["StokId"] == stokId)
                     satirlar.Add(satir.DeepClone());
         return Cevap.Tamam(r, satirlar);
+    }
+
+    /// <summary>
+    /// fiyatlistesi/list: the stored price lists (fiyatlistesi records, their StokFiyatMaster) in
+    /// the list's shape; a list is kept when its validity meets the asked date range, its branch is
+    /// among islem_subesi and its state is the asked one (aktif_pasif 1 active, 2 passive, 0 all).
+    /// </summary>
+    public Cevap FiyatListeleri(ApiRequest r)
+    {
+        DateTime? Tarih(string ad) => Json.Tarih(r.Param(ad)) is DateTime t && t > DateTime.MinValue ? t : null;
+        var bas = Tarih("baslangic_tarih");
+        var bit = Tarih("bitis_tarih");
+        var subeler = r.Params("islem_subesi").Where(x => !Json.Bos(x)).ToHashSet();
+        var durum = r.Param("aktif_pasif");
+        var sonuc = new JArray();
+        foreach (var kayit in store.Kayitlar("fiyatlistesi").OfType<JObject>())
+        {
+            var m = kayit["StokFiyatMaster"] as JObject ?? kayit;
+            var aktif = Json.Metin(m["durum"]) == "1";
+            if ((durum == "1" && !aktif) || (durum == "2" && aktif)) continue;
+            if (subeler.Count > 0 && !subeler.Contains(Json.Metin(m["sube_id"]) ?? "")) continue;
+            var lb = Json.Tarih(m["baslangic_tarih"]);
+            var lbit = Json.Tarih(m["bitis_tarih"]);
+            if (bit != null && lb != null && lb.Value.Date > bit.Value.Date) continue;
+            if (bas != null && lbit != null && lbit.Value.Date < bas.Value.Date) continue;
+            sonuc.Add(new JObject
+            {
+                ["id"] = m["id"] ?? kayit["id"],
+                ["kod"] = m["fiyat_liste_kodu"],
+                ["adi"] = m["fiyat_liste_adi"],
+                ["not"] = m["liste_notu"],
+                ["baslangic_tarih"] = m["baslangic_tarih"],
+                ["bitis_tarih"] = m["bitis_tarih"],
+                ["durum"] = aktif,
+                ["hareket_grup"] = m["cari_hesap_grubu"],
+                ["ak"] = m["acik_kapali"],
+                ["cari_kodu"] = m["cari_kodu"],
+                ["cari_adi"] = m["cari_adi"],
+                ["kdv_dahil"] = m["kdv_DH"]
+            });
+        }
+        return Cevap.Tamam(r, sonuc);
+    }
+
+    /// <summary>
+    /// fiyatlistesi/copy: the posted list stored as a new price list; the ids it carries (its own,
+    /// its master's and its rows') are those of the list it was copied from, so they are dropped.
+    /// </summary>
+    public Cevap FiyatListesiKopyala(ApiRequest r)
+    {
+        if (r.Govde is JObject govde)
+        {
+            govde.Remove("id");
+            if (govde["StokFiyatMaster"] is JObject master)
+                master["id"] = null;
+            foreach (var satir in (govde["StokFiyatDetay"] as JArray ?? new JArray()).OfType<JObject>())
+                satir["id"] = null;
+        }
+        return Cevap.Tamam(r, kayitlar.Ekle(r, "fiyatlistesi").FirstOrDefault());
     }
 
     /// <summary>bymgenel/KayitSayisi: per document type of the module's table, the count and the sums of the posted filters' rows.</summary>
@@ -584,5 +718,61 @@ public class Ozel
             ["bakiye"] = h["Bakiye"]
         });
         return Cevap.Tamam(r, new JObject { ["ekstre"] = new JArray(satirlar) });
+    }
+
+    /// <summary>
+    /// operasyon/timeline (POST): the planning calendar sends the operations it moved
+    /// ({id, a_bastarih, a_bittarih, istasyon_id, a_durum}); they are written onto the operations its
+    /// list (operasyon/timelinelist) reads, so the calendar shows them where they were put.
+    /// </summary>
+    public Cevap TimelineGuncelle(ApiRequest r)
+    {
+        var gelen = (r.Govde as JArray ?? new JArray(r.Govde)).OfType<JObject>().ToList();
+        var n = store.Degistir("operasyon/timeline", l =>
+        {
+            var say = 0;
+            foreach (var g in gelen)
+            {
+                var op = l.OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, "id"), Json.Metin(Json.Al(g, "id"))));
+                if (op == null)
+                    continue;
+                op["baslama_tarihi"] = g["a_bastarih"]?.DeepClone();
+                op["bitis_tarihi"] = g["a_bittarih"]?.DeepClone();
+                op["istasyon_id"] = g["istasyon_id"]?.DeepClone();
+                op["durum"] = g["a_durum"]?.DeepClone();
+                say++;
+            }
+            return say;
+        });
+        return Cevap.Tamam(r, n == gelen.Count);
+    }
+
+    /// <summary>
+    /// uretimemri/ihtiyacliste (POST, the work order ids): the material needs of those orders, one
+    /// row a material line of their stored entries (uretimemri_detay), with the order it is for.
+    /// </summary>
+    public Cevap UretimIhtiyaclari(ApiRequest r)
+    {
+        var idler = (r.Govde as JArray ?? new JArray()).Select(Json.Metin).ToHashSet();
+        var satirlar = new JArray();
+        foreach (var emir in store.Kayitlar("uretimemri").OfType<JObject>().Where(e => idler.Contains(Json.Metin(Json.Al(e, "id")))))
+        {
+            foreach (var d in (emir["uretimemri_detay"] as JArray ?? new JArray()).OfType<JObject>())
+            {
+                satirlar.Add(new JObject
+                {
+                    ["stok_id"] = d["stok_id"]?.DeepClone(),
+                    ["stok_kod"] = d["stok_kod"]?.DeepClone(),
+                    ["stok_adi"] = d["stok_adi"]?.DeepClone(),
+                    ["stok_birim"] = d["stok_birim"]?.DeepClone(),
+                    ["miktar"] = d["miktar"]?.DeepClone() ?? 0,
+                    ["ihtiyac_miktari"] = d["miktar"]?.DeepClone() ?? 0,
+                    ["depo_id"] = d["ambar_id"]?.DeepClone(),
+                    ["uretim_no"] = emir["uretim_no"]?.DeepClone(),
+                    ["uretim_aciklama"] = emir["aciklama"]?.DeepClone()
+                });
+            }
+        }
+        return Cevap.Tamam(r, satirlar);
     }
 }

@@ -11,6 +11,7 @@ public class Sunucu
     public const string MenuFavori = "menu_favori";
     public const string Ceviriler = "ceviriler";
     public const string IstekLoglari = "istek_loglari";
+    public const string TopluIslemFisleri = "cari/topluislemfisi";
 
     private readonly Store store;
     private readonly RouteTable rotalar;
@@ -22,6 +23,7 @@ public class Sunucu
     private readonly StokEnvanter stokEnvanter;
     private readonly KasaHareketleri kasaHareketleri;
     private readonly EBelge eBelge;
+    private readonly Belgeler belgeler;
     private readonly ETicaret eTicaret;
     private readonly Satis satis;
     private readonly bool istekLogu;
@@ -39,6 +41,7 @@ public class Sunucu
         stokEnvanter = new StokEnvanter(store);
         kasaHareketleri = new KasaHareketleri(store, kayitlar);
         eBelge = new EBelge(store, kayitlar);
+        belgeler = new Belgeler(store, kayitlar);
         eTicaret = new ETicaret(store, kayitlar);
         satis = new Satis(store, kayitlar);
     }
@@ -136,16 +139,31 @@ public class Sunucu
                 return ozel.Kullanicilar(r, a) ?? Cevap.Hata("bilinmeyenislem");
             case "servisislem" when a is "get" or "insert":
                 return ozel.ServisKaydi(r, a);
+            case "servisislem" when a is "ariza" or "personel" or "malzeme" or "giriscikis":
+                return ozel.ServisDetayi(r, a);
+            case "peryot" when a is "list" or "":
+                return ozel.Peryotlar(r, a);
             case "stok" when a == "fiyatlistesi":
                 return ozel.StokFiyatlari(r);
+            case "fiyatlistesi" when a == "list":
+                return ozel.FiyatListeleri(r);
+            case "fiyatlistesi" when a == "copy":
+                return ozel.FiyatListesiKopyala(r);
             case "cari" when a == "pagerlist":
                 return ozel.CariListesi(r);
             case "carihesap" when a == "pagerlist":
                 return ozel.CariIslemListesi(r);
+            case "cari" when a == "caritopluıslemfisilist":
+                // The bulk transaction slips are their own table, not the accounts.
+                return Cevap.Tamam(r, kayitlar.Listele(r, TopluIslemFisleri, null));
             case "cari" when a == "hareketler":
                 return ozel.CariHareketListesi(r);
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
+            case "uretimemri" when a == "ihtiyacliste":
+                return ozel.UretimIhtiyaclari(r);
+            case "operasyon" when a == "timeline" && r.Verb == "POST":
+                return ozel.TimelineGuncelle(r);
             case "okc" when a == "zreport":
                 return ozel.OkcZRaporu(r);
             case "kasa" or "kasa/kasaislem" or "rapor/kasa" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:
@@ -158,6 +176,12 @@ public class Sunucu
                 return eBelgeCevabi;
             case "stok" when a == "devirlihareketstok":
                 return stokEnvanter.Hareketler(r);
+            case "stok" when a == "analiz":
+                return stokEnvanter.Analiz(r);
+            case "fatura" when a == "kalemfiyatgetir":
+                return belgeler.KalemFiyat(r);
+            case "talep" or "teklif" or "siparis" when a.EndsWith("listpager"):
+                return belgeler.Sayfali(r, c);
             case "stokislem" when a is "girisislemlistpager" or "cikisislemlistpager":
                 return kayitlar.Sayfali(r, stokEnvanter.Fisler(a == "girisislemlistpager"), null);
             case "bymgenel" when a == "kayitsayisi":
@@ -204,6 +228,17 @@ public class Sunucu
                 return (JObject)k.DeepClone();
             });
             return kayit == null ? Cevap.Hata("kayitbulunamadi") : Cevap.Tamam(r, kayit);
+        }
+
+        if (c == "abone" && a == "" && r.Verb == "DELETE")
+        {
+            // A subscription made from a sales order (belge_id, belge_tur) stays while that order is approved.
+            var abone = store.Kayitlar("abone").OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, "id"), r.Param("id")));
+            var siparis = abone == null || Json.Bos(Json.Metin(Json.Al(abone, "belge_id"))) ? null
+                : store.Kayitlar("siparis").OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, Json.IdAnahtari(o) ?? "a_id"), Json.Metin(Json.Al(abone, "belge_id"))));
+            var onay = siparis == null ? null : Json.Al(siparis, "a_onay") ?? Json.Al(siparis, "onay");
+            if (Json.Metin(Json.Al(siparis, "a_kesin")) == "1" || (onay?.Type == JTokenType.Boolean && (bool)onay) || Json.Metin(onay) == "1")
+                return Cevap.Hata("Bağlı alınan sipariş onaylı olduğu için abonelik kartı silinemez.", false);
         }
 
         var numara = numaralar.Isle(r, c, a);

@@ -1,30 +1,303 @@
+using AngleSharp.Dom;
 using Bunit;
+using Client.Components.General;
+using Client.Components.Utilities;
+using Client.Pages.Comps;
 using Client.Pages.SatinAlma.Siparis;
+using Client.Pages.SatinAlma.Talep;
 using Client.Pages.SatinAlma.Teklifler;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Client.Tests;
 
 public class PurchasingTests
 {
+    /// <summary>Opens the screen as the menu does, after the left menu has loaded the permissions.</summary>
+    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
+    {
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = h.Ctx.Render<TabPageLayout>();
+        tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123))).GetAwaiter().GetResult();
+        return tabs;
+    }
+
+    private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
+        => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
+
+    private static string Uyarilar(IRenderedComponent<TabPageLayout> tabs)
+        => string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent));
+
+    private static List<string> Hucreler(IRenderedComponent<TabPageLayout> tabs)
+        => tabs.FindAll("tr.dxbl-grid-data-row td").Select(td => td.TextContent.Trim()).ToList();
+
+    private static IElement SonHucre(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == metin);
+
+    private static IElement Girdi(IRenderedComponent<TabPageLayout> tabs, string etiket)
+        => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input, textarea, select")!;
+
+    private static void StokKartlari(Harness h)
+        => File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 2.5, ["a_sfiyat"] = 4.0, ["a_sakdvor"] = 20, ["a_tur"] = "1", ["a_akpas"] = "1" },
+        }.ToString());
+
+    /// <summary>Adds a line with the grid's plus, picks the stock in the picker's popup list and ends the line's editing.</summary>
+    private static void SatirEkle(IRenderedComponent<TabPageLayout> tabs, string stokKod, string stokAdi)
+    {
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("th a i.fa-plus, th a.dxbl-grid-command-new")));
+        (tabs.FindAll("th a.dxbl-grid-command-new").LastOrDefault() ?? tabs.FindAll("th a:has(i.fa-plus)").Last()).Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']")));
+        tabs.Find("tr.dxbl-grid-edit-row button[title='Seç']").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(stokKod, Hucreler(tabs)));
+        SonHucre(tabs, stokKod).DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(stokAdi, tabs.Find("tr.dxbl-grid-edit-row").TextContent
+            + string.Join(" ", tabs.FindAll("tr.dxbl-grid-edit-row input").Select(i => i.GetAttribute("value")))));
+        tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet").Click();
+    }
+
+    /// <summary>Selects the list row that shows the text (a click selects it).</summary>
+    private static void Sec(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.WaitForAssertion(() =>
+        {
+            if (tabs.FindAll("tr.dxbl-grid-selected-row").Count == 0)
+                SonHucre(tabs, metin).Click();
+            Assert.Contains(metin, tabs.Find("tr.dxbl-grid-selected-row").TextContent);
+        });
+
+    private static void Soru(IRenderedComponent<TabPageLayout> tabs, string cevap)
+    {
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains(cevap)).Click();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".quavinex-messagebox button")));
+    }
+
+    /// <summary>A stored document as its entry screen sends it: the header under its name and at the top, the lines in their array.</summary>
+    private static void Belge(Harness h, string tablo, string baslikAdi, string satirAdi, JObject baslik, JObject satir)
+    {
+        var kayit = (JObject)baslik.DeepClone();
+        kayit[baslikAdi] = baslik;
+        kayit[satirAdi] = new JArray { satir };
+        File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), new JArray { kayit }.ToString());
+    }
+
+    private static void Cariler(Harness h)
+        => File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), "[{\"id\":1,\"kod\":\"C001\",\"adi\":\"Tedarikçi A.Ş.\"}]");
+
     [Fact]
-    public async Task Supplier_quote_entry_opens_with_its_tabs()
+    public async Task J34_purchase_request_is_saved_with_its_line_listed_reopened_and_deleted()
     {
         await using var h = await Harness.Start();
-        // The entry screen closes itself and opens the status definitions while no quote status is defined.
-        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
-        var tabs = h.Open<AlinanTekliflerYeni>();
-        tabs.WaitForAssertion(() => Assert.Contains("islemno", tabs.Markup));
-        Assert.Contains("belgeno", tabs.Markup);
+        StokKartlari(h);
+        var tabs = Ac<TalepList>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        Buton(tabs, "fa-plus").Click();
+        SatirEkle(tabs, "STK001", "Vida");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("talep")));
+        var talep = (JObject)h.Stored("talep")[0];
+        Assert.Equal(130, (int)talep["a_tur"]);
+        Assert.Equal(4.8, (double)talep["a_tuttop"]);
+        var satir = (JObject)talep["talepSatir"]![0]!;
+        Assert.Equal(1, (int)satir["sid"]);
+        Assert.Equal(1, (double)satir["sbrmmik"]);
+        Assert.Equal(4, (double)satir["sbrmfiy"]);
+
+        // Saving closes the entry and brings the list back, reloaded.
+        tabs.WaitForAssertion(() => Assert.Contains((string)talep["a_bno"], Hucreler(tabs)));
+        Assert.Contains("4.80", Hucreler(tabs));
+
+        SonHucre(tabs, (string)talep["a_bno"]).DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+        Buton(tabs, "fa-times").Click();
+        Soru(tabs, "Evet");
+
+        Sec(tabs, (string)talep["a_bno"]);
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Hayır");
+        Assert.Single(h.Stored("talep"));
+        Sec(tabs, (string)talep["a_bno"]);
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("talep")));
     }
 
     [Fact]
-    public async Task Supplier_quote_and_order_lists_open()
+    public async Task J34_request_without_lines_is_refused()
     {
         await using var h = await Harness.Start();
-        var teklifler = h.Open<AlinanTeklifler>();
-        teklifler.WaitForAssertion(() => Assert.NotEmpty(teklifler.Markup));
-        var siparisler = h.Open<VerilenSiparisler>();
-        siparisler.WaitForAssertion(() => Assert.NotEmpty(siparisler.Markup));
+        var tabs = Ac<TalepList>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-save")));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", Uyarilar(tabs)));
+        Assert.Empty(h.Stored("talep"));
+    }
+
+    [Fact]
+    public async Task J36_quote_status_is_added_listed_changed_and_deleted()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<TeklifDurum>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
+        Girdi(tabs, "adi").Change("Bekliyor");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("teklifdurum")));
+        var durum = (JObject)h.Stored("teklifdurum")[0];
+        Assert.Equal("Bekliyor", (string)durum["adi"]);
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<TeklifDurumList>());
+        tabs.WaitForAssertion(() => Assert.Contains("Bekliyor", Hucreler(tabs)));
+        SonHucre(tabs, "Bekliyor").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("Bekliyor", Girdi(tabs, "adi").GetAttribute("value")));
+        Girdi(tabs, "adi").Change("Onaylandı");
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Onaylandı", (string)h.Stored("teklifdurum")[0]["adi"]));
+
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Hayır");
+        Assert.Single(h.Stored("teklifdurum"));
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("teklifdurum")));
+    }
+
+    [Fact]
+    public async Task J35_received_quote_is_listed_opened_and_deleted()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
+        Belge(h, "teklif", "teklifBaslik", "teklifDetay",
+            new JObject { ["a_id"] = 1, ["a_tur"] = 38, ["a_kod"] = "AT0001", ["a_bno"] = "TKL-7", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_tuttop"] = 120.0, ["a_durum"] = 1 },
+            new JObject { ["a_id"] = 1, ["a_stok_id"] = 1, ["sid"] = 1, ["skod"] = "STK001", ["sadi"] = "Vida", ["sbrmmik"] = 10, ["sbrmfiy"] = 10 });
+        var tabs = Ac<AlinanTeklifler>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("TKL-7", Hucreler(tabs)));
+        Assert.Contains("Tedarikçi A.Ş.", Hucreler(tabs));
+
+        SonHucre(tabs, "TKL-7").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("TKL-7", Girdi(tabs, "belgeno").GetAttribute("value")));
+        Buton(tabs, "fa-times").Click();
+
+        Sec(tabs, "TKL-7");
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Hayır");
+        Assert.Single(h.Stored("teklif"));
+        Sec(tabs, "TKL-7");
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("teklif")));
+    }
+
+    [Fact]
+    public async Task J35_new_quote_without_lines_is_refused()
+    {
+        await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
+        var tabs = Ac<AlinanTeklifler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", Uyarilar(tabs)));
+        Assert.Empty(h.Stored("teklif"));
+    }
+
+    [Fact]
+    public async Task J37_order_is_listed_opened_and_deleted()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        Belge(h, "siparis", "siparisBaslik", "siparisDetay",
+            new JObject { ["a_id"] = 1, ["a_tur"] = 34, ["a_kod"] = "VS0001", ["a_bno"] = "SIP-3", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_tuttop"] = 240.0 },
+            new JObject { ["a_id"] = 1, ["StokId"] = 1, ["StokKodu"] = "STK001", ["StokAdi"] = "Vida", ["Miktar"] = 20, ["Fiyat"] = 10 });
+        var tabs = Ac<VerilenSiparisler>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("SIP-3", Hucreler(tabs)));
+        Assert.Contains("Tedarikçi A.Ş.", Hucreler(tabs));
+
+        SonHucre(tabs, "SIP-3").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("SIP-3", Girdi(tabs, "belgeno").GetAttribute("value")));
+        Buton(tabs, "fa-times").Click();
+        Soru(tabs, "Evet");
+
+        Sec(tabs, "SIP-3");
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Hayır");
+        Assert.Single(h.Stored("siparis"));
+        Sec(tabs, "SIP-3");
+        Buton(tabs, "fa-trash-alt").Click();
+        Soru(tabs, "Evet");
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("siparis")));
+    }
+
+    [Fact]
+    public async Task J37_order_without_lines_is_refused()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<VerilenSiparisler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgesilinemez", Uyarilar(tabs)));
+        Assert.Empty(h.Stored("siparis"));
+    }
+
+    [Fact]
+    public async Task J39_purchase_waybill_is_saved_with_its_line_and_listed()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var tabs = Ac<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesiYeni>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        var kod = Girdi(tabs, "islemno").GetAttribute("value");
+        SatirEkle(tabs, "STK001", "Vida");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("irsaliye")));
+        var irsaliye = (JObject)h.Stored("irsaliye")[0];
+        Assert.Equal(kod, (string)irsaliye["a_kod"]);
+        Assert.Equal(1, (int)irsaliye["faturaDetay"]![0]!["sid"]!);
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesi>());
+        tabs.WaitForAssertion(() => Assert.Contains(kod, Hucreler(tabs)));
+    }
+
+    [Fact]
+    public async Task J39_waybill_without_lines_is_refused()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesiYeni>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", Uyarilar(tabs)));
+        Assert.Empty(h.Stored("irsaliye"));
+    }
+
+    [Fact]
+    public async Task J38_purchase_invoice_opens_numbered_and_is_not_saved_without_its_supplier()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var tabs = Ac<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        SatirEkle(tabs, "STK001", "Vida");
+
+        // No supplier picked: the form stays invalid and the save button disabled.
+        tabs.WaitForAssertion(() => Assert.True(Buton(tabs, "fa-save").HasAttribute("disabled")));
+        Buton(tabs, "fa-save").Click();
+        Assert.Empty(h.Stored("fatura"));
     }
 }
