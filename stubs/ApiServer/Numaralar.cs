@@ -106,7 +106,7 @@ public class Numaralar
         return null;
     }
 
-    private JObject MaxIdSatiri(string tur, string fp)
+    public JObject MaxIdSatiri(string tur, string fp)
     {
         var satir = store.Kayitlar(MaxId).OfType<JObject>().FirstOrDefault(x => Json.Esit(x["Id"], tur) && (string.IsNullOrEmpty(fp) || x["FP"] == null || string.Equals(Json.Metin(x["FP"]), fp, StringComparison.OrdinalIgnoreCase)))
             ?? new JObject { ["Id"] = int.TryParse(tur, out var n) ? n : 0, ["Adi"] = "", ["Tur"] = "", ["FP"] = fp ?? "P", ["Kod"] = "" };

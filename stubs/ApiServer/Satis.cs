@@ -14,11 +14,13 @@ public class Satis
 
     private readonly Store store;
     private readonly Kayitlar kayitlar;
+    private readonly Numaralar numaralar;
 
-    public Satis(Store store, Kayitlar kayitlar)
+    public Satis(Store store, Kayitlar kayitlar, Numaralar numaralar)
     {
         this.store = store;
         this.kayitlar = kayitlar;
+        this.numaralar = numaralar;
     }
 
     public Cevap Isle(ApiRequest r, string c, string a)
@@ -27,6 +29,10 @@ public class Satis
         {
             case ("fatura", "kalemfiyatgetir"):
                 return Cevap.Tamam(r, KalemFiyati(r));
+            case ("stoklot", "liststokbrm"):
+                return Cevap.Tamam(r, StokBirimleri(r.Param("stokId")));
+            case ("fatura", "faturapreperation"):
+                return Cevap.Tamam(r, FaturaHazirlik(r.Param("tur")));
             case ("teklif", "verilenteklifkaydet"):
                 Kaydet(Teklifler, (r.Govde as JObject)?["teklif_master"] as JObject);
                 return Cevap.Tamam(r, true);
@@ -43,6 +49,48 @@ public class Satis
                 return Cevap.Tamam(r, Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"))?["detaylar"]?.DeepClone() ?? new JArray());
         }
         return null;
+    }
+
+    /// <summary>
+    /// What an invoice screen loads before it starts: the document type's maxid row (with its
+    /// evrak_kesin, the date up to which documents are final), the company, and the e-document and
+    /// tax lists as stored under their own tables (empty when none is stored).
+    /// </summary>
+    private JObject FaturaHazirlik(string tur)
+    {
+        var maxId = numaralar.MaxIdSatiri(tur, "F");
+        maxId["evrak_kesin"] ??= new JObject { ["tarih"] = null };
+        JArray Liste(string tablo) => new JArray(store.Kayitlar(tablo).OfType<JObject>().Select(x => x.DeepClone()));
+        return new JObject
+        {
+            ["max_id"] = maxId,
+            ["firma"] = store.Kayitlar("firma").OfType<JObject>().FirstOrDefault()?.DeepClone(),
+            ["ebelge_list"] = new JObject { ["ebelge_senaryo_list"] = Liste("ebelge_senaryo"), ["ebelge_tip_list"] = Liste("ebelge_tip") },
+            ["muafiyet_list"] = Liste("muafiyet"),
+            ["xslt_list"] = Liste("xslt"),
+            ["tevkifat_list"] = Liste("tevkifat"),
+            ["teslim_sarti_list"] = Liste("teslim_sarti"),
+            ["teslim_sekli_list"] = Liste("teslim_sekli"),
+            ["kap_tur_list"] = Liste("kap_tur"),
+            ["tasima_arac_list"] = Liste("tasima_arac"),
+            ["stopaj_list"] = Liste("stopaj")
+        };
+    }
+
+    /// <summary>
+    /// The units a stock is sold in: its card's main unit (multiplier 1, the card's prices), then the
+    /// stored unit rows (table "stoklot") of that stock.
+    /// </summary>
+    private JArray StokBirimleri(string stokId)
+    {
+        var liste = new JArray();
+        var stok = store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(s => Json.Esit(Json.Al(s, "id"), stokId));
+        if (stok == null)
+            return liste;
+        liste.Add(new JObject { ["a_1birim"] = Json.Al(stok, "a_birim"), ["a_1brmcar"] = "1", ["a_afiyat"] = Json.Al(stok, "a_afiyat") ?? 0, ["a_sfiyat"] = Json.Al(stok, "a_sfiyat") ?? 0 });
+        foreach (var lot in store.Kayitlar("stoklot").OfType<JObject>().Where(l => Json.Esit(Json.Al(l, "a_stok_id") ?? Json.Al(l, "stok_id") ?? Json.Al(l, "a_sid"), stokId)))
+            liste.Add(new JObject { ["a_1birim"] = Json.Al(lot, "a_1birim"), ["a_1brmcar"] = Json.Metin(Json.Al(lot, "a_1brmcar")) ?? "1", ["a_afiyat"] = Json.Al(lot, "a_afiyat") ?? 0, ["a_sfiyat"] = Json.Al(lot, "a_sfiyat") ?? 0 });
+        return liste;
     }
 
     /// <summary>The sale (SAT) or purchase price of the stock card, in its unit, without currency.</summary>

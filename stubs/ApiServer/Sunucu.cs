@@ -43,7 +43,7 @@ public class Sunucu
         eBelge = new EBelge(store, kayitlar);
         belgeler = new Belgeler(store, kayitlar);
         eTicaret = new ETicaret(store, kayitlar);
-        satis = new Satis(store, kayitlar);
+        satis = new Satis(store, kayitlar, numaralar);
     }
 
     public async Task Calistir(HttpContext ctx)

@@ -62,7 +62,7 @@ namespace Client.Pages.SatisDagitim.Fatura
         private async Task YeniKayit()
         {
             if (TabPageManager.GetTabLayout() is { } layout)
-                await layout.OpenPage<SatisFaturasiYeni>(("tur", 10));
+                await layout.OpenPage<SatisFaturasiYeni>(("tur", 11));
         }
 
         public void Dispose()

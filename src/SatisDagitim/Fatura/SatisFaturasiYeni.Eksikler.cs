@@ -42,10 +42,10 @@ namespace Client.Pages.SatisDagitim.Fatura
             long.TryParse(parameters.FirstOrDefault(p => p.Key == "id").Value?.ToString(), out long id);
             long.TryParse(parameters.FirstOrDefault(p => p.Key == "tur").Value?.ToString(), out long tur);
             var userFrm = ((CustomAuthStateProvider)authProvider).UserFrm;
-            // Opened from the menu without a type: a new sales invoice (type 10, the first of the
-            // sales invoice types the account card opens this page with).
+            // Opened from the menu without a type: a new wholesale sales invoice (type 11, as the
+            // account card names it; 10 is the retail invoice, whose prices include VAT).
             if (id == 0 && tur == 0)
-                tur = 10;
+                tur = 11;
 
             if (id != 0 && tur != 0)
             {
@@ -108,6 +108,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                 SFat.a_tur = Convert.ToInt32(tur);
                 SFat.a_fl_id = 0;
                 SFat.a_kod = ApiManager.GetFaturaKod(Api, SFat.a_tur);
+                NumaratorAl();
                 BelgeKilit = false;
                 // Opened from an account card: the invoice starts with that customer.
                 if (int.TryParse(parameters.FirstOrDefault(p => p.Key == "cari").Value?.ToString(), out int cariId) && cariId != 0)
@@ -122,6 +123,20 @@ namespace Client.Pages.SatisDagitim.Fatura
             Tevkifat = TevkifatList?.Find(l => l.id == SFat.a_tevtur) ?? new TevkifatModel();
             await SetFooterButtons();
             await InvokeAsync(StateHasChanged);
+        }
+
+        /// <summary>
+        /// A new invoice's document number from the numbering template of its type, branch and
+        /// warehouse (as the purchase invoice takes it); the template id goes with the save.
+        /// </summary>
+        protected virtual void NumaratorAl()
+        {
+            var sonuc = Api.Send<NumaratorGetModel>(EndPoints.NumaratorGetNo, ("tur", SFat.a_tur.ToString()), ("fp", "p"), ("cari", (SFatCari.id ?? 0).ToString()), ("sube", (SFat.a_sube_id ?? 0).ToString()), ("depo", (SFat.a_ambar_id ?? 0).ToString()));
+            if (sonuc.Status == HttpStatusCode.OK && sonuc.Response?.DURUM == EnumsHelper.GetMessage(ISLEM_SONUC.BASARILI))
+            {
+                SFat.a_bno = sonuc.Response.ICERIK?.numara ?? "";
+                NumSablon = sonuc.Response.ICERIK?.id ?? 0;
+            }
         }
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
