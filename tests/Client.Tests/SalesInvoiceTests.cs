@@ -84,19 +84,31 @@ public class SalesInvoiceTests
         Kartlar(h);
         var tabs = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(h);
         Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
-        Dok(tabs, "fatura0");
         Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
         Satir(tabs, "Vida", 2);
-        Dok(tabs, "fatura1");
         Bekle(tabs, () => Assert.Equal("24.00", Toplam(tabs, "geneltoplam")));
         Assert.Equal("20.00", Toplam(tabs, "aratoplam"));
         Assert.Equal("4.00", Toplam(tabs, "kdvtoplami"));
         Buton(tabs, "fa-save");
         Bekle(tabs, () => Assert.NotEmpty(h.Stored("fatura")));
-        Dok(tabs, "fatura2");
         var fatura = (JObject)h.Stored("fatura")[0];
         Assert.Equal(1, (int)fatura["a_cari_id"]);
         Assert.Equal(11, (int)fatura["a_tur"]);
+    }
+
+    [Fact]
+    public async Task J29_invoice_without_an_account_is_refused_and_says_why()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        var tabs = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(h);
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
+        Satir(tabs, "Vida", 1);
+
+        Buton(tabs, "fa-save");
+
+        Bekle(tabs, () => Assert.Contains("carihesapkoduhatali", Uyarilar(tabs)));
+        Assert.Empty(h.Stored("fatura"));
     }
 
     [Fact]

@@ -38,6 +38,8 @@ namespace Client.Pages.SatisDagitim.Fatura
                 return false;
             }
             FaturaSiraDuzelt();
+            if (!await LocalBelgeDogrulaDongusu())
+                return false;
             // Rows without a stock id are dropped, so blank grid rows never reach the server. If
             // nothing remains, the save is refused.
             FaturaDetDataSource = FaturaDetDataSource.Where(x => x.sid.HasValue).ToList();

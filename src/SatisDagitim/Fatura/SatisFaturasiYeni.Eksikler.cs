@@ -119,6 +119,14 @@ namespace Client.Pages.SatisDagitim.Fatura
                 }
             }
 
+            // The depot the invoice starts on, as the checks before the save read it (SFatAmbar.kod).
+            if ((SFat.a_ambar_id ?? 0) != 0)
+            {
+                var ambar = Api.Send<AmbarModel>(EndPoints.AmbarGet, ("id", SFat.a_ambar_id.ToString()));
+                if (ambar.Status == HttpStatusCode.OK && ambar.Response?.ICERIK != null)
+                    SFatAmbar = ambar.Response.ICERIK;
+            }
+
             await FaturaHazirlikBilgileriniYukle(SFat.a_tur, SFat.a_id);
             Tevkifat = TevkifatList?.Find(l => l.id == SFat.a_tevtur) ?? new TevkifatModel();
             await SetFooterButtons();
