@@ -10,7 +10,6 @@ using Client.Pages.Stok.HizmetKart;
 using Client.Pages.Stok.MasrafKart;
 using Client.Pages.Stok.StokKart;
 using Client.Pages.Stok.StokGirisIslemleriKayit;
-using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
