@@ -745,4 +745,30 @@ public class StockTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("#stokislem-satirlar input"), i => i.GetAttribute("value") == "Vida"));
         Assert.Contains(tabs.FindAll(".satir-miktar"), i => i.GetAttribute("value") == "1");
     }
+
+    [Fact]
+    public async Task J40_Stock_card_takes_its_group_on_the_groups_tab()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "stokgrup.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "G1", ["adi"] = "Hırdavat", ["sira"] = 1 },
+            new JObject { ["id"] = 2, ["kod"] = "G2", ["adi"] = "Elektrik", ["sira"] = 1 }
+        }.ToString());
+        var tabs = Ac<Stok>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
+        Girdi(tabs, "adi").Change("Priz");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "ADET"));
+        Girdi(tabs, "turu").Change("1");
+        Girdi(tabs, "anabirim").Change("ADET");
+
+        Sekme(tabs, "gruplar");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "Elektrik"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "grup 1").Change("2"));
+        await tabs.InvokeAsync(() => AltButon(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stok"), s => (string)s["adi"] == "Priz"));
+        Assert.Equal("Elektrik", (string)h.Stored("stok").First(s => (string)s["adi"] == "Priz")["a_grup1"]);
+    }
 }
