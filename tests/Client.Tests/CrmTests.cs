@@ -98,6 +98,26 @@ public class CrmTests
     }
 
     [Fact]
+    public async Task J71_new_customer_needs_a_name_before_it_is_saved()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<CrmMusteriAra>(h);
+        tabs.WaitForAssertion(() => Buton(tabs, "yeni").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "adi"));
+        Assert.True(Buton(tabs, "kaydet").HasAttribute("disabled"));
+
+        Girdi(tabs, "adi").Change("Mavi Gıda");
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "kaydet").HasAttribute("disabled")));
+        Buton(tabs, "kaydet").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cari"), c => (string?)c["adi"] == "Mavi Gıda"));
+        // A card made here starts as a potential customer (type 2), with the next account code.
+        var kart = (JObject)h.Stored("cari").Single();
+        Assert.Equal(2, (int?)kart["caritur"]);
+        Assert.False(string.IsNullOrEmpty((string?)kart["kod"]));
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".tab-page-title")));
+    }
+
+    [Fact]
     public async Task J73_activity_is_saved_with_its_notes_and_its_customer()
     {
         await using var h = await Harness.Start();
@@ -250,6 +270,32 @@ public class CrmTests
         tabs.WaitForAssertion(() => Assert.Contains("Planlı", tabs.Markup));
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<AktiviteKayTanimlari>());
         tabs.WaitForAssertion(() => Assert.Contains("Web formu", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J75_activity_status_is_renamed_and_kept_on_no_deleted_on_yes()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "crm/aktivitedurum", new JArray { new JObject { ["id"] = 1, ["kod"] = "PLN", ["adi"] = "Planlı" } });
+        var tabs = Ac<AktiviteDurumTanimlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Planlı"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Planlı").Click();
+        Buton(tabs, "duzenle").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Planlı", Girdi(tabs, "adi").GetAttribute("value")));
+        Girdi(tabs, "adi").Change("Planlandı");
+        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "guncelle").Click();
+        tabs.WaitForAssertion(() => Assert.Equal("Planlandı", (string?)h.Stored("crm/aktivitedurum").Single()["adi"]));
+
+        tabs.WaitForAssertion(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Planlandı").Click());
+        Buton(tabs, "sil").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Single(h.Stored("crm/aktivitedurum"));
+        Buton(tabs, "sil").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("crm/aktivitedurum")));
     }
 
     [Fact]
