@@ -600,6 +600,8 @@ namespace Client.Pages.Comps
 
                 await _jsModule.InvokeVoidAsync("InitFlyout");
 
+                // The layout hands TabLayout down in its re-render 300 ms after its own first render.
+                if (TabLayout == null) await Task.Delay(300);
                 if (role != null && TabLayout != null && role == 0)
                 {
                     await TabLayout.OpenPage<global::Client.Pages.Dashboard>();
