@@ -54,7 +54,8 @@ public class PurchasingTests
         tabs.Find("tr.dxbl-grid-edit-row button[title='Seç']").Click();
         tabs.WaitForAssertion(() => Assert.Contains(stokKod, Hucreler(tabs)));
         SonHucre(tabs, stokKod).DoubleClick();
-        tabs.WaitForAssertion(() => Assert.Contains(stokAdi, tabs.Find("tr.dxbl-grid-edit-row").TextContent));
+        tabs.WaitForAssertion(() => Assert.Contains(stokAdi, tabs.Find("tr.dxbl-grid-edit-row").TextContent
+            + string.Join(" ", tabs.FindAll("tr.dxbl-grid-edit-row input").Select(i => i.GetAttribute("value")))));
         tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet").Click();
     }
 
@@ -283,5 +284,20 @@ public class PurchasingTests
 
         tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", Uyarilar(tabs)));
         Assert.Empty(h.Stored("irsaliye"));
+    }
+
+    [Fact]
+    public async Task J38_purchase_invoice_opens_numbered_and_is_not_saved_without_its_supplier()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        var tabs = Ac<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        SatirEkle(tabs, "STK001", "Vida");
+
+        // No supplier picked: the form stays invalid and the save button disabled.
+        tabs.WaitForAssertion(() => Assert.True(Buton(tabs, "fa-save").HasAttribute("disabled")));
+        Buton(tabs, "fa-save").Click();
+        Assert.Empty(h.Stored("fatura"));
     }
 }
