@@ -54,6 +54,7 @@ public class StockTests
         tabs.FindAll("button[title='Seç']")[sira].Click();
         tabs.WaitForAssertion(() => Assert.Contains(depo, Hucreler(tabs, ".tab-page-popup ")));
         SonHucre(tabs, depo).DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
     }
 
     private static void StokSec(IRenderedComponent<TabPageLayout> tabs, string stok)
@@ -61,6 +62,7 @@ public class StockTests
         tabs.FindAll("#stokislem-satirlar button[title='Seç'], #depotransfer-satirlar button[title='Seç']").Last().Click();
         tabs.WaitForAssertion(() => Assert.Contains(stok, Hucreler(tabs, ".tab-page-popup ")));
         SonHucre(tabs, stok).DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
     }
 
     /// <summary>The texts of every open screen's toasts.</summary>
@@ -400,7 +402,7 @@ public class StockTests
         tabs.Find("#stokislem-belgeno").Change("GF-1");
         DepoSec(tabs, 0, "Merkez Depo");
         StokSec(tabs, "Vida");
-        tabs.Find(".satir-miktar").Change("10");
+        await tabs.InvokeAsync(() => tabs.Find(".satir-miktar").Change("10"));
         Buton(tabs, "fa-save").Click();
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("stokislem")));
@@ -449,7 +451,7 @@ public class StockTests
         DepoSec(tabs, 0, "Merkez Depo");
         DepoSec(tabs, 1, "Merkez Depo");
         StokSec(tabs, "Somun");
-        tabs.Find(".satir-miktar").Change("3");
+        await tabs.InvokeAsync(() => tabs.Find(".satir-miktar").Change("3"));
         Buton(tabs, "fa-save").Click();
         tabs.WaitForAssertion(() => Assert.Contains("cikisvegirisdeposuayniolamaz", Uyarilar(tabs)));
         Assert.Empty(h.Stored("ambar/depotransferfisi"));
