@@ -47,6 +47,28 @@ public class ShellJobsTests
     }
 
     [Fact]
+    public async Task J3_role_0_gets_the_dashboard_when_the_layout_hands_the_tabs_down_after_the_menu_rendered()
+    {
+        await using var h = await Harness.Start();
+        var users = h.Stored("kullanicilar");
+        users[0]["rol_id"] = 0;
+        File.WriteAllText(Path.Combine(h.DataFolder, "kullanicilar.json"), users.ToString());
+        var roles = h.Stored("roller");
+        var rol = roles[0].DeepClone();
+        rol["id"] = 0;
+        roles.Add(rol);
+        File.WriteAllText(Path.Combine(h.DataFolder, "roller.json"), roles.ToString());
+        h.Login();
+        var tabs = h.Ctx.Render<TabPageLayout>();
+        // The layout's first render gives the menu no tabs; its re-render 300 ms later hands them down.
+        var menu = h.Ctx.Render<LeftMenu>();
+        await Task.Delay(100);
+        menu.Render(p => p.Add(m => m.TabLayout, tabs.Instance));
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("[data-currency='USD']")), TimeSpan.FromSeconds(5));
+    }
+
+    [Fact]
     public async Task J4_record_info_shows_who_saved_and_when()
     {
         await using var h = await Harness.Start();
