@@ -3,6 +3,7 @@ using Bunit;
 using Client.Components.General;
 using Client.Components.Utilities;
 using Client.Pages.Comps;
+using Client.Pages.SatisDagitim.Fatura;
 using Client.Pages.SatisDagitim.Siparis;
 using Client.Pages.SatisDagitim.Teklifler;
 using Newtonsoft.Json.Linq;
@@ -70,9 +71,6 @@ public class SalesTests
         Bekle(tabs, () => Assert.False(string.IsNullOrEmpty(Kutu().QuerySelector("input")!.GetAttribute("value"))));
     }
 
-    private static IElement Secici(IRenderedComponent<TabPageLayout> tabs, string etiket)
-        => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Seç']")!;
-
     /// <summary>Opens a new document from the list and waits until it has its document number.</summary>
     private static void YeniBelge(IRenderedComponent<TabPageLayout> tabs)
     {
@@ -90,13 +88,6 @@ public class SalesTests
         tabs.FindAll("tr.dxbl-grid-edit-row input[type=number]").First().Change(miktar.ToString(System.Globalization.CultureInfo.InvariantCulture));
         Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet"));
         Bekle(tabs, () => Assert.Empty(tabs.FindAll("tr.dxbl-grid-edit-row")));
-    }
-
-    private static void Dok(IRenderedComponent<TabPageLayout> tabs, string ad)
-    {
-        var s = tabs.Markup;
-        var i = s.LastIndexOf("tab-page-pane h-100\" style=\"\"");
-        File.WriteAllText("/work/tools/s3sales/" + ad + ".html", i > 0 ? s[i..] : s);
     }
 
     /// <summary>The text shown under a caption of the totals panel.</summary>
@@ -180,5 +171,24 @@ public class SalesTests
         Buton(tabs, "fa-repeat");
         Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
         Assert.Contains("48.00", Hucreler(tabs));
+    }
+
+    private static string Uyarilar(IRenderedComponent<TabPageLayout> tabs)
+        => string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent));
+
+    [Fact]
+    public async Task J29_invoice_without_an_account_is_refused_and_says_why()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        var tabs = Ac<SatisFaturasiYeni>(h);
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("a.dxbl-grid-command-new")));
+        Satir(tabs, "Vida", 2);
+        tabs.FindAll("label").Last(l => l.TextContent.Trim() == "belgeno").NextElementSibling!.Change("SF-1");
+
+        Buton(tabs, "fa-save");
+
+        Bekle(tabs, () => Assert.Contains("carihesapkoduhatali", Uyarilar(tabs)));
+        Assert.Empty(h.Stored("fatura"));
     }
 }

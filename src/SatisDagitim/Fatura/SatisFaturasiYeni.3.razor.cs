@@ -47,6 +47,8 @@ namespace Client.Pages.SatisDagitim.Fatura
                 Toast?.ShowError(Localizer["satirlariolmayanbelgeeklenemez"]);
                 return false;
             }
+            if (!await LocalBelgeDogrulaDongusu())
+                return false;
             if(BelgeOnay && geneltoplam == 0)
             {
                 var dialogResult = await MessageBox?.ShowQuestion(Localizer["tutari0olanbelgeyionaylamakistiyormusunuz"], "Soru");
