@@ -4,6 +4,7 @@ using Client.Components.General;
 using Client.Components.Utilities;
 using Client.Pages.Comps;
 using Client.Pages.SatisDagitim.Fatura;
+using Client.Pages.SatisDagitim.İrsaliye;
 using Client.Pages.SatisDagitim.Siparis;
 using Client.Pages.SatisDagitim.Teklifler;
 using Newtonsoft.Json.Linq;
@@ -190,5 +191,26 @@ public class SalesTests
 
         Bekle(tabs, () => Assert.Contains("carihesapkoduhatali", Uyarilar(tabs)));
         Assert.Empty(h.Stored("fatura"));
+    }
+
+    [Fact]
+    public async Task J32_vehicle_is_stored_and_listed_and_one_without_plate_is_refused()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Araclar>(h);
+        Buton(tabs, "fa-plus");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("label").Where(l => l.TextContent.Trim() == "aracplakasi")));
+        IElement Girdi(string etiket) => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!;
+        Girdi("arackodu").Change("A01");
+        Girdi("aracadi").Change("Kamyonet");
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
+        Bekle(tabs, () => Assert.Contains("aracbilgilerinieksiksizdoldurunuz", Uyarilar(tabs)));
+        Assert.Empty(h.Stored("araclar"));
+
+        Girdi("aracplakasi").Change("34 ABC 123");
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
+
+        Bekle(tabs, () => Assert.Contains(h.Stored("araclar"), a => (string)a["plaka"] == "34 ABC 123" && (string)a["kod"] == "A01"));
+        Bekle(tabs, () => Assert.Contains("Kamyonet", Hucreler(tabs)));
     }
 }
