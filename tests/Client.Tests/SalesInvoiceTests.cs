@@ -38,7 +38,6 @@ public class SalesInvoiceTests
     private static string Uyarilar(IRenderedComponent<TabPageLayout> tabs)
         => string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent));
 
-    private static void Dok(IRenderedComponent<TabPageLayout> tabs, string ad) => File.WriteAllText("/work/tools/s3salesinv/" + ad + ".html", tabs.Markup);
 
     private static void Kartlar(Harness h)
     {
@@ -109,6 +108,25 @@ public class SalesInvoiceTests
 
         Bekle(tabs, () => Assert.Contains("carihesapkoduhatali", Uyarilar(tabs)));
         Assert.Empty(h.Stored("fatura"));
+    }
+
+    [Fact]
+    public async Task J30_waybill_with_a_line_for_an_account_shows_its_totals_and_is_stored()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        var tabs = Ac<SatisIrsaliyesiYeni>(h);
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
+        Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
+        Satir(tabs, "Vida", 2);
+        Bekle(tabs, () => Assert.Equal("24.00", Toplam(tabs, "geneltoplam")));
+
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
+
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("irsaliye")));
+        var irsaliye = (JObject)h.Stored("irsaliye")[0];
+        Assert.Equal(1, (int)irsaliye["a_cari_id"]);
+        Assert.Equal(41, (int)irsaliye["a_tur"]);
     }
 
     [Fact]
