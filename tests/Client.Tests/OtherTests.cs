@@ -108,6 +108,26 @@ public class OtherTests
     }
 
     [Fact]
+    public async Task J115_a_shift_whose_hours_overlap_is_refused()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "vardiya", new JArray { new JObject { ["id"] = 3, ["kod"] = "V1", ["aciklama"] = "Sabah vardiyası", ["akpas"] = 1, ["detay"] = new JArray
+        {
+            new JObject { ["baslangic"] = "1900-01-01T08:00:00", ["bitis"] = "1900-01-01T16:00:00", ["katsayi"] = 1 },
+            new JObject { ["baslangic"] = "1900-01-01T12:00:00", ["bitis"] = "1900-01-01T20:00:00", ["katsayi"] = 1 }
+        } } });
+        var tabs = Ac<Client.Pages.Vardiya.List>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Sabah vardiyası"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Sabah vardiyası").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("Sabah vardiyası", Girdi(tabs, "adi").GetAttribute("value")));
+
+        Girdi(tabs, "adi").Change("Uzun vardiya");
+        Ikon(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("secilensaataraligindavardiyabulunmakta")));
+        Assert.Equal("Sabah vardiyası", (string)h.Stored("vardiya")[0]["aciklama"]);
+    }
+
+    [Fact]
     public async Task J116_a_subscription_is_saved_from_its_list_and_listed_and_a_delete_answered_no_keeps_it()
     {
         await using var h = await Harness.Start();
@@ -156,6 +176,26 @@ public class OtherTests
         Buton(tabs, "Kaydet").Click();
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("abone"), a => (int)a["id"]! == 1 && (string)a["adi"] == "Liman yıllık bakım"));
         Assert.Equal(2, h.Stored("abone").Count);
+    }
+
+    [Fact]
+    public async Task J116_a_subscription_of_an_approved_order_is_kept_and_the_order_opens()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "siparis", new JArray { new JObject { ["a_id"] = 8, ["a_tur"] = 1, ["a_bno"] = "SIP000008", ["a_onay"] = true } });
+        Yaz(h, "abone", new JArray { new JObject { ["id"] = 1, ["bno"] = "ABN000001", ["adi"] = "Liman bakım", ["kesin"] = 0, ["belge_id"] = 8, ["belge_tur"] = 1 } });
+        var tabs = Ac<AboneAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Liman bakım"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Liman bakım").Click());
+        tabs.WaitForAssertion(() => Assert.Null(Buton(tabs, "Sil").GetAttribute("disabled")));
+
+        Buton(tabs, "Sil").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-yes")));
+        tabs.Find(".quavinex-messagebox .messagebox-yes").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("Kaynak sipariş belgesini açmak ister misiniz?", tabs.Find(".quavinex-messagebox").TextContent));
+        tabs.Find(".quavinex-messagebox .messagebox-yes").Click();
+        tabs.WaitForAssertion(() => Assert.IsType<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>(tabs.Instance.GetActivePage()));
+        Assert.Single(h.Stored("abone"));
     }
 
     [Fact]
@@ -314,5 +354,13 @@ public class OtherTests
         Assert.Equal(izin.jobId, (string)is_["jobId"]);
         Assert.Equal("stoklar.xlsx", (string)is_["dosya_adi"]);
         Assert.IsType<Microsoft.AspNetCore.Mvc.BadRequestResult>(await kontrol.ImportStok(Guid.NewGuid().ToString(), dosya));
+
+        // A production upload is kept in the user's import folder, one sheet at a time.
+        ProjectPathManager.WWWROOT_PATH = Path.Combine(h.DataFolder, "wwwroot");
+        var uretim = new Client.Components.Models.Objects.ExcelImportRequestAccessModel { UserID = 1 };
+        Client.Controllers.RequestAccessManager.ExcelRequestAccesses[istek] = uretim;
+        Assert.IsType<Microsoft.AspNetCore.Mvc.OkResult>(kontrol.ImportUretim(istek.ToString(), dosya));
+        Assert.IsType<Microsoft.AspNetCore.Mvc.OkResult>(kontrol.ImportUretim(istek.ToString(), new Microsoft.AspNetCore.Http.FormFile(new MemoryStream(new byte[] { 1, 2 }), 0, 2, "file", "emirler.xlsx")));
+        Assert.EndsWith("emirler.xlsx.xlsx", Assert.Single(Directory.GetFiles(uretim.GetExcelFolderPath())));
     }
 }

@@ -383,4 +383,112 @@ public class ProductionTests
         var paketler = (JArray)h.Stored("uretimpaketleme").First(p => ((JArray)p["detay"]!).Count == 2)["detay"]!;
         Assert.All(paketler, d => Assert.Equal(3, (int)d["paket"]!));
     }
+
+    [Fact]
+    public async Task J113_production_detail_report_is_downloaded_as_excel()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "rapor_uretim_detayraporu", new JArray());
+        var tabs = Ac<UretimDetayRaporu>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-print")));
+
+        Buton(tabs, "fa-print").Click();
+
+        // The workbook is made on the render thread (ClosedXML), which takes a while on a first run.
+        tabs.WaitForAssertion(() => Assert.StartsWith("Uretim_Detay_Raporu-", (string)h.Ctx.JSInterop.VerifyInvoke("downloadFileFromBytes").Arguments[0]!),
+            TimeSpan.FromSeconds(30));
+    }
+
+    [Fact]
+    public async Task J107_a_group_delete_answered_no_keeps_the_group_and_yes_removes_only_the_selected_one()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "operasyonkural", new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "GRP-1", ["aciklama"] = "Kesim sonrasi", ["kural_master_list"] = new JArray() },
+            new JObject { ["id"] = 2, ["kod"] = "GRP-2", ["aciklama"] = "Boya oncesi", ["kural_master_list"] = new JArray() }
+        });
+        var tabs = Ac<GrupTanimlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("GRP-1")));
+        tabs.FindAll("td").First(c => c.TextContent.Contains("GRP-1")).Click();
+
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Equal(2, h.Stored("operasyonkural").Count);
+
+        Buton(tabs, "fa-trash-alt").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        tabs.WaitForAssertion(() => Assert.Equal(new[] { "GRP-2" }, h.Stored("operasyonkural").Select(g => (string)g["kod"]!)));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Contains("GRP-1")));
+    }
+
+    [Fact]
+    public async Task J103_material_needs_of_the_selected_order_list_its_materials()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimemri", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 5, ["uretim_no"] = "URT-5", ["aciklama"] = "Dolap",
+                ["uretimemri_detay"] = new JArray
+                {
+                    new JObject { ["stok_id"] = 11, ["stok_kod"] = "TAHTA", ["stok_adi"] = "Tahta", ["stok_birim"] = "ADET", ["miktar"] = 4 },
+                    new JObject { ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["stok_birim"] = "ADET", ["miktar"] = 16 }
+                }
+            },
+            new JObject
+            {
+                ["id"] = 6, ["uretim_no"] = "URT-6", ["aciklama"] = "Sehpa",
+                ["uretimemri_detay"] = new JArray { new JObject { ["stok_id"] = 13, ["stok_kod"] = "CAM", ["stok_adi"] = "Cam", ["miktar"] = 1 } }
+            }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Dolap")));
+        tabs.FindAll("td").First(c => c.TextContent.Contains("Dolap")).Click();
+
+        tabs.FindAll("tr").Last(r => r.TextContent.Contains("Dolap")).QuerySelectorAll("td").Last().ContextMenu();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Trim() == "ihtiyaclistesisecilen"));
+        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Trim() == "ihtiyaclistesisecilen").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Vida"));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Tahta");
+        Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Cam");
+    }
+
+    [Fact]
+    public async Task J105_moving_an_operation_later_pushes_the_operation_its_rule_makes_wait()
+    {
+        await using var h = await Harness.Start();
+        var gun = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 10, 9, 0, 0);
+        // Painting (4) may start once cutting (2) is done: the work order's rule group.
+        var kural = new JObject
+        {
+            ["id"] = 1,
+            ["kural_master_list"] = new JArray { new JObject { ["id"] = 1, ["operasyon_id"] = "4", ["operasyon_durum"] = 1, ["kural_detay_list"] = new JArray { new JObject { ["operasyon_id"] = "2", ["operasyon_durum"] = 1 } } } }
+        };
+        JObject Operasyon(string id, string operasyon, string ad, DateTime bas, int saat) => new JObject
+        {
+            ["id"] = id, ["uretim_emri_id"] = "3", ["operasyon_id"] = operasyon, ["operasyon_aciklama"] = ad, ["istasyon_id"] = 1,
+            ["baslama_tarihi"] = bas, ["bitis_tarihi"] = bas.AddHours(saat), ["sure"] = TimeSpan.FromHours(saat).Ticks.ToString(),
+            ["durum"] = "1", ["kural_grup_id"] = "1", ["kural"] = kural.DeepClone()
+        };
+        Kayitlar(h, "operasyon_timeline", new JArray { Operasyon("7", "2", "Kesim", gun, 2), Operasyon("8", "4", "Boya", gun.AddHours(2), 1) });
+        var tabs = Ac<Client.Pages.Takvim>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-sc-apt"), a => a.TextContent.Contains("Kesim")));
+
+        tabs.FindAll(".dxbl-sc-apt").First(a => a.TextContent.Contains("Kesim")).Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-sc-apt-form input[type=time]")));
+        tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[0].Change("13:00");
+        tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[1].Change("15:00");
+        tabs.Find(".dxbl-sc-apt-form button.btn-primary").Click();
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Operasyonlar güncellendi.")));
+        var boya = h.Stored("operasyon/timeline").Single(o => (string)o["id"] == "8");
+        Assert.Equal(gun.AddHours(6), (DateTime)boya["baslama_tarihi"]!);
+        Assert.Equal(gun.AddHours(7), (DateTime)boya["bitis_tarihi"]!);
+    }
 }
