@@ -46,8 +46,8 @@ namespace Client.Pages.SatisDagitim.Siparis.Raporlar
                 if (reportId == 61) ExcelHeaderColumns61 = value;
             }
         }
-        private List<QUAVINEXModels.Models.Api.SubeModel> SubeList { get; set; }
-        private List<QUAVINEXModels.Models.Api.AmbarModel> DepoList { get; set; }
+        private List<QUAVINEXModels.Models.Api.SubeModel> SubeList { get; set; } = new();
+        private List<QUAVINEXModels.Models.Api.AmbarModel> DepoList { get; set; } = new();
         public object selectedsubelist
         {
             // The selection is recomputed from the ids in model.islem_subesi on every read. Ids
@@ -366,7 +366,7 @@ namespace Client.Pages.SatisDagitim.Siparis.Raporlar
 
         public string Title { get; set; }
 
-        public string Id { get; set; }
+        public string Id { get; set; } = "satisdagitim_raporlar_siparislisteleri";
 
         public bool SinglePage => true;
 
