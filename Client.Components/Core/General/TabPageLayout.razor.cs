@@ -378,17 +378,24 @@ namespace Client.Components.General
         }
 
         /// <summary>
-        /// Draws the page's tab again (title, footer) and the page itself.
+        /// Draws the page's tab again (title, footer) and the page itself. A page that asks for this
+        /// after each of its renders (OnAfterRender) is not drawn again from inside that redraw.
         /// </summary>
         public async Task RefreshPage(ITabLayoutPage page)
         {
             await InvokeAsync(() =>
             {
                 StateHasChanged();
-                if (page is ComponentBase component && Find(page) != null)
+                if (page is ComponentBase component && Find(page) != null && yenilenenler.Add(page))
+                {
                     StateHasChangedMethod?.Invoke(component, null);
+                    // The page's redraw runs first; the next turn takes the mark off.
+                    _ = InvokeAsync(async () => { await Task.Yield(); yenilenenler.Remove(page); });
+                }
             });
         }
+
+        private readonly HashSet<ITabLayoutPage> yenilenenler = new();
 
         private static readonly MethodInfo StateHasChangedMethod =
             typeof(ComponentBase).GetMethod("StateHasChanged", BindingFlags.Instance | BindingFlags.NonPublic);
