@@ -110,6 +110,10 @@ public class Numaralar
     {
         var satir = store.Kayitlar(MaxId).OfType<JObject>().FirstOrDefault(x => Json.Esit(x["Id"], tur) && (string.IsNullOrEmpty(fp) || x["FP"] == null || string.Equals(Json.Metin(x["FP"]), fp, StringComparison.OrdinalIgnoreCase)))
             ?? new JObject { ["Id"] = int.TryParse(tur, out var n) ? n : 0, ["Adi"] = "", ["Tur"] = "", ["FP"] = fp ?? "P", ["Kod"] = "" };
+        // A document type that stores its Deger (an invoice type's sign on the account, as the invoice
+        // closing reads it) keeps it; the others get their next number.
+        if (satir["Deger"] != null && satir["Deger"].Type != JTokenType.Null)
+            return satir;
         var no = NumaratorNo(tur, Json.Metin(satir["FP"]) ?? fp ?? "P", true);
         satir["Deger"] = int.TryParse(Regex.Match(no, @"\d+$").Value, out var n2) ? n2 : 1;
         return satir;

@@ -14,6 +14,7 @@ namespace ApiServer;
 public class Satis
 {
     public const string Teklifler = "teklif";
+    public const string Kapamalar = "faturakapat";
     public const string Siparisler = "siparis";
 
     private readonly Store store;
@@ -33,6 +34,15 @@ public class Satis
         {
             case ("fatura", "kalemfiyatgetir"):
                 return Cevap.Tamam(r, KalemFiyati(r));
+            case ("faturakapat", "") when r.Verb == "GET":
+                return Cevap.Tamam(r, new JArray(store.Kayitlar(Kapamalar).OfType<JObject>()
+                    .Where(k => Json.Esit(Json.Al(k, "fatura_id"), r.Param("fid")) && Json.Esit(Json.Al(k, "fatura_tur"), r.Param("ftur"))).Select(k => k.DeepClone())));
+            case ("faturakapat", "") when r.Verb == "POST":
+                return FaturaKapat(r);
+            case ("bankahesap", "bankahareketler"):
+                return Cevap.Tamam(r, BankaHareketleri(r.Param("id"), Json.Tarih(r.Param("baslangicTarihi")), Json.Tarih(r.Param("bitisTarihi"))));
+            case ("fatura", "satisfaturasidetay"):
+                return Cevap.Tamam(r, FaturaSatirlari(r.Param("a_id"), r.Param("a_tur")));
             case ("stoklot", "liststokbrm"):
                 return Cevap.Tamam(r, StokBirimleri(r.Param("stokId")));
             case ("fatura", "faturapreperation"):
@@ -82,7 +92,7 @@ public class Satis
     /// </summary>
     private JObject FaturaHazirlik(string tur)
     {
-        var maxId = numaralar.MaxIdSatiri(tur, "F");
+        var maxId = numaralar.MaxIdSatiri(tur, null);
         maxId["evrak_kesin"] ??= new JObject { ["tarih"] = null };
         JArray Liste(string tablo) => new JArray(store.Kayitlar(tablo).OfType<JObject>().Select(x => x.DeepClone()));
         return new JObject
@@ -99,6 +109,131 @@ public class Satis
             ["tasima_arac_list"] = Liste("tasima_arac"),
             ["stopaj_list"] = Liste("stopaj")
         };
+    }
+
+    /// <summary>
+    /// An invoice closed by cash (evrak_tur 29 collection, 30 payment) or bank (27, 28, 65, 74): the
+    /// closing row (table "faturakapat", its sira the next of the invoice) and the voucher it makes,
+    /// a cash voucher of the box referans_id in "kasa/kasaislem" (so it is the box's movement) or a
+    /// bank voucher of the account referans_id in "bankaislem" (hesap_id; see BankaHareketleri); the voucher carries the
+    /// invoice as its place (yer FATURA, yer_id, yer_tur), the row its evrak_id.
+    /// </summary>
+    private Cevap FaturaKapat(ApiRequest r)
+    {
+        if (r.Govde is not JObject kapama)
+            return Cevap.Hata("kayitbulunamadi", false);
+        var evrakTur = (int)(double.TryParse(Json.Metin(Json.Al(kapama, "evrak_tur")), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var t) ? t : 0);
+        var tutar = double.TryParse(Json.Metin(Json.Al(kapama, "tutar")), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var u) ? u : 0;
+        var kasa = evrakTur is 29 or 30;
+        var banka = evrakTur is 27 or 28 or 65 or 74;
+        if (!kasa && !banka)
+            return Cevap.Hata("belgeturuseciniz", false);
+        if (Json.Bos(Json.Metin(Json.Al(kapama, "referans_id"))))
+            return Cevap.Hata(kasa ? "kasaseciniz" : "bankaseciniz", false);
+        if (tutar <= 0)
+            return Cevap.Hata("tutarsifirdanbuyukolmali", false);
+        var fatura = Bul("fatura", Json.Metin(Json.Al(kapama, "fatura_id")), Json.Metin(Json.Al(kapama, "fatura_tur")));
+        var fisTablo = kasa ? "kasa/kasaislem" : "bankaislem";
+        var fisId = store.Degistir(fisTablo, l =>
+        {
+            var id = Kayitlar.YeniId(l, "id");
+            l.Add(new JObject
+            {
+                ["id"] = id,
+                [kasa ? "kasa_id" : "hesap_id"] = Json.Al(kapama, "referans_id")?.DeepClone(),
+                ["tur"] = evrakTur,
+                ["mebla"] = tutar,
+                ["tarih"] = Json.Al(kapama, "tarih")?.DeepClone(),
+                ["aciklama"] = Json.Al(kapama, "aciklama")?.DeepClone(),
+                ["belge_no"] = fatura?["a_bno"]?.DeepClone(),
+                ["ref_id"] = fatura?["a_cari_id"]?.DeepClone(),
+                ["doviz_id"] = Json.Al(kapama, "doviz_id")?.DeepClone(),
+                ["doviz_kur"] = Json.Al(kapama, "doviz_kur")?.DeepClone(),
+                ["yer"] = "FATURA",
+                ["yer_id"] = Json.Al(kapama, "fatura_id")?.DeepClone(),
+                ["yer_tur"] = Json.Al(kapama, "fatura_tur")?.DeepClone()
+            });
+            return id;
+        });
+        var sira = store.Degistir(Kapamalar, l =>
+        {
+            var satir = (JObject)kapama.DeepClone();
+            var sonraki = l.OfType<JObject>().Where(k => Json.Esit(Json.Al(k, "fatura_id"), Json.Metin(Json.Al(kapama, "fatura_id"))) && Json.Esit(Json.Al(k, "fatura_tur"), Json.Metin(Json.Al(kapama, "fatura_tur"))))
+                .Select(k => (int)(double.TryParse(Json.Metin(Json.Al(k, "sira")), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0)).DefaultIfEmpty(0).Max() + 1;
+            satir["sira"] = sonraki;
+            satir["evrak_id"] = fisId;
+            l.Add(satir);
+            return sonraki;
+        });
+        return Cevap.Tamam(r, sira);
+    }
+
+    /// <summary>
+    /// The movements of a bank account: its stored bank vouchers ("bankaislem", hesap_id), money in
+    /// for a collection (27, 65 card), out for a payment (28, 74 card), between the two dates, with a
+    /// running balance; each row names its voucher (yer_tur its type, yer_id its id) as the account
+    /// card opens it.
+    /// </summary>
+    private JArray BankaHareketleri(string hesapId, DateTime? bas, DateTime? bit)
+    {
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var satirlar = new JArray();
+        double bakiye = 0;
+        foreach (var fis in store.Kayitlar("bankaislem").OfType<JObject>().Where(f => Json.Esit(Json.Al(f, "hesap_id"), hesapId))
+                     .OrderBy(f => Json.Tarih(Json.Al(f, "tarih")) ?? DateTime.MinValue).ThenBy(f => Sayi(Json.Al(f, "id"))))
+        {
+            var tur = (int)Sayi(Json.Al(fis, "tur"));
+            var tutar = Sayi(Json.Al(fis, "mebla"));
+            var borc = tur is 27 or 65 ? tutar : 0;
+            var alacak = tur is 28 or 74 ? tutar : 0;
+            bakiye += borc - alacak;
+            var tarih = Json.Tarih(Json.Al(fis, "tarih"));
+            if (tarih != null && ((bas != null && tarih.Value.Date < bas.Value.Date) || (bit != null && tarih.Value.Date > bit.Value.Date)))
+                continue;
+            satirlar.Add(new JObject
+            {
+                ["tarih"] = Json.Al(fis, "tarih")?.DeepClone(),
+                ["belge_no"] = Json.Al(fis, "belge_no")?.DeepClone(),
+                ["aciklama"] = Json.Al(fis, "aciklama")?.DeepClone(),
+                ["borc"] = borc,
+                ["alacak"] = alacak,
+                ["bakiye"] = bakiye,
+                ["yer_tur"] = tur,
+                ["yer_id"] = Json.Al(fis, "id")?.DeepClone()
+            });
+        }
+        return satirlar;
+    }
+
+    /// <summary>
+    /// The lines of a stored sales invoice under the names the invoice screen reads (the save sends
+    /// them as a_stok_id, a_mik, a_brmfiy, ...), with the stock's code and name and the amounts.
+    /// </summary>
+    private JArray FaturaSatirlari(string id, string tur)
+    {
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var stoklar = store.Kayitlar("stok").OfType<JObject>().ToList();
+        var satirlar = new JArray();
+        foreach (var d in (Bul("fatura", id, tur)?["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>())
+        {
+            var stok = stoklar.FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(d, "a_stok_id"))));
+            var mik = Sayi(Json.Al(d, "a_mik"));
+            var carp = Sayi(Json.Al(d, "a_sbrmcrp"));
+            var fiyat = Sayi(Json.Al(d, "a_sbrmfiy")) / (carp == 0 ? 1 : carp);
+            var kur = Sayi(Json.Al(d, "a_dkur"));
+            satirlar.Add(new JObject
+            {
+                ["a_id"] = Json.Al(d, "a_id")?.DeepClone(), ["a_tur"] = int.TryParse(tur, out var t) ? t : 0, ["itur"] = int.TryParse(tur, out var t2) ? t2 : 0,
+                ["sira"] = Json.Al(d, "a_sira")?.DeepClone(), ["sirano"] = Json.Al(d, "a_sirano")?.DeepClone(),
+                ["sid"] = Json.Al(d, "a_stok_id")?.DeepClone(), ["skod"] = stok?["kod"], ["sadi"] = stok?["adi"], ["sbrm"] = stok?["a_birim"] ?? "",
+                ["a_ambar_id"] = Json.Al(d, "a_ambar_id")?.DeepClone(), ["smik"] = mik, ["sfiyat"] = fiyat,
+                ["sbrmfiy"] = Json.Al(d, "a_sbrmfiy")?.DeepClone(), ["sbrmmik"] = Json.Al(d, "a_sbrmmik")?.DeepClone(), ["sbrmcarp"] = carp == 0 ? 1 : carp,
+                ["sabirim"] = Json.Al(d, "a_sbrm")?.DeepClone() ?? "", ["skdvo"] = Json.Al(d, "a_kdv")?.DeepClone(), ["sisko"] = Json.Al(d, "a_isk")?.DeepClone(),
+                ["sack"] = Json.Al(d, "a_ack")?.DeepClone(), ["sdovtur"] = Json.Al(d, "a_did")?.DeepClone(), ["sdovkur"] = kur == 0 ? 1 : kur,
+                ["sdovtut"] = mik * fiyat * (1 + Sayi(Json.Al(d, "a_kdv")) / 100) / (kur == 0 ? 1 : kur)
+            });
+        }
+        return satirlar;
     }
 
     /// <summary>

@@ -49,6 +49,15 @@ public class SalesInvoiceTests
         Yaz(h, "doviz", new JArray { new JObject { ["id"] = 0, ["kod"] = "TL", ["adi"] = "Türk Lirası", ["kisaAdi"] = "TRY", ["mbsatis"] = 1, ["kur"] = 1 } });
     }
 
+    /// <summary>Picks from a picker's drop-down list ("Liste"), as a user does with a click on the row.</summary>
+    private static void Listeden(IRenderedComponent<TabPageLayout> tabs, string etiket, string metin)
+    {
+        IElement Kutu() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!;
+        Tikla(tabs, () => Kutu().QuerySelector("button[title='Liste']")!);
+        Bekle(tabs, () => Assert.Contains(Kutu().QuerySelectorAll("td, .dropdown-item"), e => e.TextContent.Trim() == metin || e.TextContent.Trim().EndsWith(" - " + metin)));
+        Tikla(tabs, () => Kutu().QuerySelectorAll("td, .dropdown-item").Last(e => e.TextContent.Trim() == metin || e.TextContent.Trim().EndsWith(" - " + metin)));
+    }
+
     private static IElement SonHucre(IRenderedComponent<TabPageLayout> tabs, string metin)
         => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == metin);
 
@@ -108,6 +117,40 @@ public class SalesInvoiceTests
 
         Bekle(tabs, () => Assert.Contains("carihesapkoduhatali", Uyarilar(tabs)));
         Assert.Empty(h.Stored("fatura"));
+    }
+
+    [Fact]
+    public async Task J29_invoice_closed_by_cash_is_a_movement_of_the_cash_box()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "kasa", new JArray { new JObject { ["id"] = 1, ["kod"] = "K01", ["adi"] = "Merkez Kasa" } });
+        var tabs = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(h);
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
+        Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
+        Satir(tabs, "Vida", 2);
+        Buton(tabs, "fa-save");
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("fatura")));
+
+        tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(("id", 1), ("tur", 11))).GetAwaiter().GetResult();
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("th, td"), e => e.TextContent.Trim() == "evrakturu"));
+        Tikla(tabs, () => tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-plus") != null));
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "tutar"));
+        Girdi(tabs, "belgeturu").Change("29");
+        Listeden(tabs, "kasa", "Merkez Kasa");
+        Girdi(tabs, "tutar").Change("24");
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "onayla"));
+
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("faturakapat")));
+        var kapama = (JObject)h.Stored("faturakapat")[0];
+        Assert.Equal(29, (int)kapama["evrak_tur"]);
+        Assert.Equal(1, (int)kapama["referans_id"]);
+        var fis = (JObject)h.Stored("kasa/kasaislem").Single();
+        Assert.Equal((int)kapama["evrak_id"], (int)fis["id"]);
+        Assert.Equal(1, (int)fis["kasa_id"]);
+        Assert.Equal(24, (double)fis["mebla"]);
+        // The closing panel lists the closing with its voucher.
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("tr.dxbl-grid-data-row"), tr => tr.TextContent.Contains("24") && tr.TextContent.Contains("29")));
     }
 
     [Fact]
