@@ -41,6 +41,8 @@ public class Satis
                 return FaturaKapat(r);
             case ("bankahesap", "bankahareketler"):
                 return Cevap.Tamam(r, BankaHareketleri(r.Param("id"), Json.Tarih(r.Param("baslangicTarihi")), Json.Tarih(r.Param("bitisTarihi"))));
+            case ("fatura", "satisfaturasilist"):
+                return Cevap.Tamam(r, new JArray(store.Kayitlar("fatura").OfType<JObject>().Where(f => SatisFaturaTurleri.Contains(Json.Metin(Json.Al(f, "a_tur")) ?? "")).Select(FaturaListeSatiri)));
             case ("fatura", "satisfaturasidetay"):
                 return Cevap.Tamam(r, FaturaSatirlari(r.Param("a_id"), r.Param("a_tur")));
             case ("stoklot", "liststokbrm"):
@@ -203,6 +205,29 @@ public class Satis
             });
         }
         return satirlar;
+    }
+
+    /// <summary>The sales invoice types (as the account card opens them), the purchase ones left out.</summary>
+    private static readonly HashSet<string> SatisFaturaTurleri = new() { "10", "11", "12", "13", "14", "16", "17", "18", "20" };
+
+    /// <summary>
+    /// A sales invoice as its list shows it: the header, with a_tuttop the grand total of its lines
+    /// (quantity x unit price less the line discount, plus VAT; types 10 and 12 are priced with VAT).
+    /// </summary>
+    private static JObject FaturaListeSatiri(JObject fatura)
+    {
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var kdvDahil = Json.Metin(Json.Al(fatura, "a_tur")) is "10" or "12";
+        double toplam = 0;
+        foreach (var d in (fatura["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>())
+        {
+            var tutar = Sayi(Json.Al(d, "a_sbrmmik")) * Sayi(Json.Al(d, "a_sbrmfiy")) * (1 - Sayi(Json.Al(d, "a_isk")) / 100);
+            toplam += kdvDahil ? tutar : tutar * (1 + Sayi(Json.Al(d, "a_kdv")) / 100);
+        }
+        var satir = (JObject)fatura.DeepClone();
+        satir.Remove("faturaDetay");
+        satir["a_tuttop"] = Math.Round(toplam, 2);
+        return satir;
     }
 
     /// <summary>

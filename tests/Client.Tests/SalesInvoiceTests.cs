@@ -102,6 +102,10 @@ public class SalesInvoiceTests
         var fatura = (JObject)h.Stored("fatura")[0];
         Assert.Equal(1, (int)fatura["a_cari_id"]);
         Assert.Equal(11, (int)fatura["a_tur"]);
+
+        var liste = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasi>(h);
+        Bekle(liste, () => Assert.Contains("Kaya İnşaat", Hucreler(liste)));
+        Assert.Contains("24.00", Hucreler(liste));
     }
 
     [Fact]

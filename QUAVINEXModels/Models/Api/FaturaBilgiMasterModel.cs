@@ -46,6 +46,7 @@ public class FaturaBilgiMasterModel
     public int a_kesin { get; set; }
     public string a_kod { get; set; }
     public string a_komtut { get; set; }
+    public double a_tuttop { get; set; }
     public string a_mdate { get; set; }
     public string a_mkodu { get; set; }
     public string a_mtime { get; set; }
