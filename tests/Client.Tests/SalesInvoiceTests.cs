@@ -174,6 +174,8 @@ public class SalesInvoiceTests
         var irsaliye = (JObject)h.Stored("irsaliye")[0];
         Assert.Equal(1, (int)irsaliye["a_cari_id"]);
         Assert.Equal(41, (int)irsaliye["a_tur"]);
+        Assert.False(string.IsNullOrEmpty((string)irsaliye["a_bno"]));
+        Assert.False(string.IsNullOrEmpty((string)irsaliye["a_kod"]));
     }
 
     [Fact]
