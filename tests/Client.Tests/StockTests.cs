@@ -583,10 +583,11 @@ public class StockTests
         tabs.FindAll("tr button[title='Seç']").First().Click();
         tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs, ".tab-page-popup ")));
         SonHucre(tabs, "Vida").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr input"), i => i.GetAttribute("value") == "4"));
-        tabs.FindAll("tr input").First(i => i.GetAttribute("value") == "4").Change("3.6");
-        tabs.FindAll("tr a, tr button").Last(a => a.TextContent.Trim() == "Kaydet").Click();
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("tr input").First(i => i.GetAttribute("value") == "4").Change("3.6"));
+        await tabs.InvokeAsync(() => tabs.FindAll("tr a, tr button").Last(a => a.TextContent.Trim() == "Kaydet").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.True(h.Stored("fiyatlistesi").Count == 1, Uyarilar(tabs)));
         var liste = (JObject)h.Stored("fiyatlistesi")[0];
