@@ -84,6 +84,35 @@ public class PurchasingTests
         File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), new JArray { kayit }.ToString());
     }
 
+    // The program's frame (MainLayout) joins the select boxes to their endpoints: screens that pick an account open in it.
+    private static async Task<IRenderedComponent<TabPageLayout>> CerceveIleAc<T>(Harness h)
+    {
+        h.Login();
+        var cerceve = h.Ctx.Render<Client.Shared.MainLayout>();
+        cerceve.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = cerceve.FindComponent<TabPageLayout>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123)));
+        return tabs;
+    }
+
+    /// <summary>Picks a row in a labelled select box's drop-down list.</summary>
+    private static void KutudanSec(IRenderedComponent<TabPageLayout> tabs, string etiket, string satir)
+    {
+        var kutu = tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!;
+        kutu.QuerySelector("button[title='Liste']")!.Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-menu td"), c => c.TextContent.Trim() == satir));
+        tabs.FindAll(".dropdown-menu td").Last(c => c.TextContent.Trim() == satir).Click();
+    }
+
+    /// <summary>Picks a row on the list page a labelled select box opens with its "Seç" button.</summary>
+    private static void SayfadanSec(IRenderedComponent<TabPageLayout> tabs, string etiket, string satir)
+    {
+        tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Seç']")!.Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-popup td"), c => c.TextContent.Trim() == satir));
+        tabs.FindAll(".tab-page-popup td").Last(c => c.TextContent.Trim() == satir).DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
+    }
+
     private static void Cariler(Harness h)
         => File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), "[{\"id\":1,\"kod\":\"C001\",\"adi\":\"Tedarikçi A.Ş.\"}]");
 
@@ -287,17 +316,34 @@ public class PurchasingTests
     }
 
     [Fact]
-    public async Task J38_purchase_invoice_opens_numbered_and_is_not_saved_without_its_supplier()
+    public async Task J38_purchase_invoice_is_saved_with_its_supplier_and_line_and_refused_without_the_supplier()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
-        var tabs = Ac<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>(h);
+        Cariler(h);
+        var tabs = await CerceveIleAc<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>(h);
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        var kod = Girdi(tabs, "islemno").GetAttribute("value");
         SatirEkle(tabs, "STK001", "Vida");
 
-        // No supplier picked: the form stays invalid and the save button disabled.
+        // No supplier picked yet: the form stays invalid and the save button disabled.
         tabs.WaitForAssertion(() => Assert.True(Buton(tabs, "fa-save").HasAttribute("disabled")));
         Buton(tabs, "fa-save").Click();
         Assert.Empty(h.Stored("fatura"));
+
+        // The document number is the supplier's invoice number, typed in.
+        KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
+        // The warehouse shown by default is only loaded into its box: it is picked again from its list page.
+        SayfadanSec(tabs, "depo", "Merkez Depo");
+        Girdi(tabs, "belgeno").Change("TF-1001");
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-save").HasAttribute("disabled")));
+        Buton(tabs, "fa-save").Click();
+
+        try { tabs.WaitForAssertion(() => Assert.Single(h.Stored("fatura"))); } catch { File.WriteAllText("/work/tools/s3purinv/dump.html", tabs.Markup); throw; }
+        var fatura = (JObject)h.Stored("fatura")[0];
+        Assert.Equal(kod, (string)fatura["a_kod"]);
+        Assert.Equal("TF-1001", (string)fatura["a_bno"]);
+        Assert.Equal(1, (int)fatura["a_cari_id"]!);
+        Assert.Equal(1, (int)fatura["faturaDetay"]![0]!["sid"]!);
     }
 }

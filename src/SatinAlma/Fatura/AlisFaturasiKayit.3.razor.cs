@@ -510,8 +510,7 @@ namespace Client.Pages.SatinAlma.Fatura
 
             if (sonuc)
             {
-                if (sayfayiKapat)
-                    await TabPageManager.GetTabLayout().ClosePage(this, false);
+                sonuc = await BelgeKaydet(sayfayiKapat);
             }
 
             return sonuc;
