@@ -227,6 +227,28 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J35_new_quote_is_saved_with_its_line()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
+        var tabs = await CerceveIleAc<AlinanTeklifler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        var kod = Girdi(tabs, "islemno").GetAttribute("value");
+        SatirEkle(tabs, "STK001", "Vida");
+        KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("teklif")));
+        var teklif = (JObject)h.Stored("teklif")[0];
+        Assert.Equal(kod, (string)teklif["a_kod"]);
+        Assert.Equal(1, (int)teklif["teklifDetay"]![0]!["sid"]!);
+    }
+
+    [Fact]
     public async Task J35_new_quote_without_lines_is_refused()
     {
         await using var h = await Harness.Start();

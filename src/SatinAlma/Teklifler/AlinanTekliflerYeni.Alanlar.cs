@@ -681,162 +681,37 @@ namespace Client.Pages.SatinAlma.Teklifler
         }
 
         /// <summary>
-        /// Prepares a picked stock row as a new line. Unit, VAT rate and type come from the stock
-        /// record, quantities and amounts start at zero, and the currency defaults to "TRY" when
-        /// the quote has none.
+        /// Fills the line the grid edits from the picked stock, with the fields the purchase grid
+        /// shows (as the purchase request does): code, name, unit, quantity, purchase price and VAT
+        /// rate, the currency of the quote; a stock stopped or passive is refused.
         /// </summary>
-        protected virtual async void KalemEkle(VerilenTeklifDetayResultModel row, StokModel stok, double Miktar)
+        protected virtual void KalemEkle(VerilenTeklifDetayResultModel row, StokModel stok, double Miktar)
         {
-            await InvokeAsync(() =>
+            if (stok is null || stok.id == 0)
+                return;
+            if (stok.a_akpas == "0")
             {
-                StateHasChanged();
-            });
-
-            VerilenTeklifDetayResultModel JsonCopy = new VerilenTeklifDetayResultModel();
-
-            var atr1 = row.atr1_2.StringValuesToList().Select((atr, i) => new StokAtr1Combogenel_2Model(i, atr)).ToList();
-            var atr2 = row.atr2_2.StringValuesToList().Select((atr, i) => new StokAtr2Combogenel_2Model(i, atr)).ToList();
-            var atr3 = row.atr3_2.StringValuesToList().Select((atr, i) => new StokAtr3Combogenel_2Model(i, atr)).ToList();
-            var atr4 = row.atr4_2.StringValuesToList().Select((atr, i) => new StokAtr4Combogenel_2Model(i, atr)).ToList();
-            var atr5 = row.atr5_2.StringValuesToList().Select((atr, i) => new StokAtr5Combogenel_2Model(i, atr)).ToList();
-            var atr6 = row.atr6_2.StringValuesToList().Select((atr, i) => new StokAtr6Combogenel_2Model(i, atr)).ToList();
-            var atr7 = row.atr7_2.StringValuesToList().Select((atr, i) => new StokAtr7Combogenel_2Model(i, atr)).ToList();
-            var atr8 = row.atr8_2.StringValuesToList().Select((atr, i) => new StokAtr8Combogenel_2Model(i, atr)).ToList();
-            var atr9 = row.atr9_2.StringValuesToList().Select((atr, i) => new StokAtr9Combogenel_2Model(i, atr)).ToList();
-            var atr10 = row.atr10_2.StringValuesToList().Select((atr, i) => new StokAtr10Combogenel_2Model(i, atr)).ToList();
-
-            // A selected attribute is matched by the text "[id]" inside the stored attribute
-            // string.
-            var jsonAtr1 = JsonCopy.atr1_2 != null ? atr1.Where(i => JsonCopy.atr1_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr2 = JsonCopy.atr2_2 != null ? atr2.Where(i => JsonCopy.atr2_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr3 = JsonCopy.atr3_2 != null ? atr3.Where(i => JsonCopy.atr3_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr4 = JsonCopy.atr4_2 != null ? atr4.Where(i => JsonCopy.atr4_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr5 = JsonCopy.atr5_2 != null ? atr5.Where(i => JsonCopy.atr5_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr6 = JsonCopy.atr6_2 != null ? atr6.Where(i => JsonCopy.atr6_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr7 = JsonCopy.atr7_2 != null ? atr7.Where(i => JsonCopy.atr7_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr8 = JsonCopy.atr8_2 != null ? atr8.Where(i => JsonCopy.atr8_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr9 = JsonCopy.atr9_2 != null ? atr9.Where(i => JsonCopy.atr9_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr10 = JsonCopy.atr10_2 != null ? atr10.Where(i => JsonCopy.atr10_2.Contains($"[{i.id}]")).ToList() : null;
-
-            row.is_edited = false;
-            row.d_is_tut_den = false;
-            row.d_tur = this.Teklif.a_tur;
-            row.d_kapat = false;
-
-            row.d_sil = false;
-            row.d_stok_kod = row.d_stok_kod;
-            row.d_stok_ad = row.d_stok_ad;
-            row.d_stok_id = row.d_stok_id;
-            row.d_tip = stok.tip;
-            row.d_birim = stok.birim.adi;
-            row.d_birim_id = stok.birim_id;
-            row.d_birim_pntr = stok.birim.pntr;
-            row.d_miktar = Miktar;
-            row.d_iskonto1 = 0;
-            row.d_iskonto2 = 0;
-            row.d_iskonto3 = 0;
-            row.d_iskonto4 = 0;
-            row.d_iskonto5 = 0;
-            row.d_fiyat = row.d_fiyat;
-            row.d_kur = row.d_kur;
-            row.d_kdv_oran = stok.stok_kdv;
-            row.d_uretici_kod = stok.prgkodu;
-            row.d_kar_oran = 0;
-            row.d_dno = row.d_dno;
-            row.d_stok_aciklama = row.d_stok_aciklama;
-            row.d_promosyon = row.d_promosyon;
-            row.d_varyanttipi = row.d_varyanttipi;
-            row.d_varyantkodu = row.d_varyantkodu;
-            row.d_varyantadi = row.d_varyantadi;
-            row.d_ver_miktar = 0;
-            row.d_ver1 = (string)row.d_ver1;
-            row.d_ver2 = (string)row.d_ver2;
-            row.d_ver3 = (string)row.d_ver3;
-            row.d_ver4 = (string)row.d_ver4;
-            row.d_ver5 = (string)row.d_ver5;
-            row.d_aciklama = "";
-            row.d_aciklama2 = "";
-            row.d_eirsaliyeid = 0;
-            row.d_mustahsil = false;
-            row.d_stok_cins = row.d_stok_cins;
-            row.d_harekettipi = 0;
-            row.d_hizmetform = false;
-            row.d_turt1 = 0;
-            row.d_turt2 = 0;
-            row.d_tutar = 0;
-            row.d_kdv = 0;
-            row.d_isktoplam = 0;
-            row.d_karkod = "";
-            row.d_kardurum = 1;
-            row.d_stok_sira1 = 0;
-            row.d_sevkiyatno = 0;
-            row.d_sevkiyat = false;
-            row.d_sevkadet = 0;
-            row.d_sevktermin = DateTime.Now;
-            row.d_tevkicra = false;
-            row.d_garanti = 0;
-            row.d_takassonuc = 0;
-            row.d_takasislem = 0;
-            row.d_takassevk = 0;
-            row.d_eirstarih = DateTime.Now;
-            row.d_stok_r1 = 0;
-            row.d_degisen1 = 0;
-            row.d_iade = false;
-            row.d_bomunsur = 0;
-            row.d_stok_ek1 = "";
-            row.d_stok_ek2 = "";
-            row.d_stok_ek3 = "";
-            row.d_stok_ek4 = "";
-            row.d_efor1 = 0;
-            row.d_efor2 = 0;
-            row.d_efor3 = 0;
-            row.d_efor4 = 0;
-            row.d_efor5 = 0;
-            row.d_doviz = this.Teklif.a_t_doviz ?? "TRY";
-            row.d_tl_fiyat = 0;
-            row.d_do_fiyat = 0;
-            row.d_is_bitis = DateTime.Now;
-            row.d_is_tarih = DateTime.Now;
-            row.d_ak_tarihi = DateTime.Now;
-            row.d_ozelalan1 = "";
-            row.d_ozelalan2 = "";
-            row.d_ozelalan3 = "";
-            row.d_ozelalan4 = "";
-            row.d_ozelalan5 = "";
-            row.d_toplanan = 0;
-            row.d_sinif1 = "";
-            row.d_sinif2 = "";
-            row.d_sinif3 = "";
-            row.d_sinif4 = "";
-            row.d_sinif5 = "";
-            row.barkod = "";
-            row.atr1_2 = stok.atr1_2?.Split(',').Select((atr, i) => new StokAtr1Combogenel_2Model(i, atr)).Where(w => jsonAtr1.Select(i => i.id).Contains(w.id)).Select(x => x.adi).ToList().ListToStringValues();
-            row.atr2_2 = stok.atr2_2?.Split(',').Select((atr, i) => new StokAtr2Combogenel_2Model(i, atr)).Where(w => jsonAtr2.Select(i => i.id).Contains(w.id)).Select(x => x.adi).ToList().ListToStringValues();
-            row.atr3_2 = stok.atr3_2?.Split(',').Select((atr, i) => new StokAtr3Combogenel_2Model(i, atr)).Where(w => jsonAtr3.Select(i => i.id).Contains(w.id)).Select(x => x.adi).ToList().ListToStringValues();
-            row.atr4_2 = stok.atr4_2?.Split(',').Select((atr, i) => new StokAtr4Combogenel_2Model(i, atr)).Where(w => jsonAtr4.Select(i => i.id).Contains(w.id)).Select(x => x.adi).ToList().ListToStringValues();
-            row.atr5_2 = stok.atr5_2?.Split(',').Select((atr, i) => new StokAtr5Combogenel_2Model(i, atr)).Where(w => jsonAtr5.Select(i => i.id).Contains(w.id)).Select(x => x.adi).ToList().ListToStringValues();
-            row.atr6_2 = stok.atr6_2?.Split(',').Select((atr, i) => new StokAtr6Combogenel_2Model(i, atr)).Where(w => jsonAtr6.Select(i => i.id).Contains(w.id)).Select(x => x.adi).ToList().ListToStringValues();
-            row.atr7_2 = stok.atr7_2?.Split(',').Select((atr, i) => new StokAtr7Combogenel_2Model(i, atr)).Where(w => jsonAtr7.Select(i => i.id).Contains(w.id)).Select(x => x.adi).ToList().ListToStringValues();
-            row.atr8_2 = stok.atr8_2?.Split(',').Select((atr, i) => new StokAtr8Combogenel_2Model(i, atr)).Where(w => jsonAtr8.Select(i => i.id).Contains(w.id)).Select(x => x.adi).ToList().ListToStringValues();
-            row.atr9_2 = stok.atr9_2?.Split(',').Select((atr, i) => new StokAtr9Combogenel_2Model(i, atr)).Where(w => jsonAtr9.Select(i => i.id).Contains(w.id)).Select(x => x.adi).ToList().ListToStringValues();
-            row.atr10_2 = stok.atr10_2?.Split(',').Select((atr, i) => new StokAtr10Combogenel_2Model(i, atr)).Where(w => jsonAtr10.Select(i => i.id).Contains(w.id)).Select(x => x.adi).ToList().ListToStringValues();
-
-            BirimKontrol(row);
-
-            TeklifDetayMasterModel obj = new();
-
-            obj = (TeklifDetayMasterModel)row;
-
-            // A line is added only while the count is below NumSablon. At the limit a warning is
-            // shown and nothing is added.
-            if (Teklif.detaylar.Count < NumSablon)
-                Teklif.detaylar.Add(obj);
-            else
-            {
-                Toast.ShowWarning(Localizer["belgesatirlimitiasildi"]);
+                Toast?.ShowError(Localizer["stokpasiftir"]);
+                row.sid = 0;
+                KalemHesapla(row);
                 return;
             }
-
+            row.sid = stok.id;
+            row.skod = stok.kod;
+            row.sadi = stok.adi;
+            row.smik = Miktar;
+            row.sbrm = stok.a_birim;
+            row.sabirim = stok.a_birim;
+            row.sbrmmik = Miktar;
+            row.sbrmcarp = 1;
+            row.sfiyat = stok.a_afiyat;
+            row.sbrmfiy = stok.a_afiyat;
+            row.skdvo = stok.a_alkdvor ?? 0;
+            row.sdovtur = Teklif.a_did ?? 0;
+            row.sdovkur = Teklif.a_dkur ?? 1;
+            row.sdovadi = Doviz.adi;
+            TeklifSiraDuzelt(row);
+            KalemHesapla(row);
             InvokeAsync(StateHasChanged);
         }
 

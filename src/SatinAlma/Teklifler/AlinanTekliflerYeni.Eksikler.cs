@@ -30,6 +30,24 @@ namespace Client.Pages.SatinAlma.Teklifler
     /// </summary>
     public partial class AlinanTekliflerYeni
     {
+        public async Task ClearPopupSelectedFunctions()
+        {
+            PageSelectBox_PopupSelectFunctions.Clear();
+        }
+
+        /// <summary>
+        /// A list page opened from one of the quote's pickers hands its choice here: the pickers
+        /// waiting for it take it, once.
+        /// </summary>
+        public async Task OnPopupItemSelected<TData>(TData data)
+        {
+            foreach (var func in PageSelectBox_PopupSelectFunctions.ToList())
+            {
+                await func(data);
+            }
+            PageSelectBox_PopupSelectFunctions.Clear();
+        }
+
         protected virtual void StokSelected(List<StokModel> list, VerilenTeklifDetayResultModel model)
         {
             if (list.Count == 1)
