@@ -85,14 +85,15 @@ public class PurchasingTests
     }
 
     // The program's frame (MainLayout) joins the select boxes to their endpoints: screens that pick an account open in it.
-    private static async Task<IRenderedComponent<TabPageLayout>> CerceveIleAc<T>(Harness h)
+    // The frame may draw its tab layout anew (after a save), so the tests find it again through the frame.
+    private static async Task<(IRenderedComponent<Client.Shared.MainLayout>, IRenderedComponent<TabPageLayout>)> CerceveIleAc<T>(Harness h)
     {
         h.Login();
         var cerceve = h.Ctx.Render<Client.Shared.MainLayout>();
         cerceve.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
         var tabs = cerceve.FindComponent<TabPageLayout>();
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123)));
-        return tabs;
+        return (cerceve, tabs);
     }
 
     /// <summary>Picks a row in a labelled select box's drop-down list.</summary>
@@ -233,7 +234,7 @@ public class PurchasingTests
         StokKartlari(h);
         Cariler(h);
         File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
-        var tabs = await CerceveIleAc<AlinanTeklifler>(h);
+        var (cerceve, tabs) = await CerceveIleAc<AlinanTeklifler>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
         Buton(tabs, "fa-plus").Click();
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
@@ -242,10 +243,10 @@ public class PurchasingTests
         KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
         Buton(tabs, "fa-save").Click();
 
-        tabs.WaitForAssertion(() => Assert.Single(h.Stored("teklif")));
+        cerceve.WaitForAssertion(() => Assert.Single(h.Stored("teklif")));
         var teklif = (JObject)h.Stored("teklif")[0];
         Assert.Equal(kod, (string)teklif["a_kod"]);
-        Assert.Equal(1, (int)teklif["teklifDetay"]![0]!["sid"]!);
+        Assert.Equal(1, (int)teklif["teklifDetay"]![0]!["a_stok_id"]!);
     }
 
     [Fact]
@@ -343,7 +344,7 @@ public class PurchasingTests
         await using var h = await Harness.Start();
         StokKartlari(h);
         Cariler(h);
-        var tabs = await CerceveIleAc<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>(h);
+        var (cerceve, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>(h);
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
         var kod = Girdi(tabs, "islemno").GetAttribute("value");
         SatirEkle(tabs, "STK001", "Vida");
@@ -361,7 +362,7 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-save").HasAttribute("disabled")));
         Buton(tabs, "fa-save").Click();
 
-        try { tabs.WaitForAssertion(() => Assert.Single(h.Stored("fatura"))); } catch { File.WriteAllText("/work/tools/s3purinv/dump.html", tabs.Markup); throw; }
+        cerceve.WaitForAssertion(() => Assert.Single(h.Stored("fatura")));
         var fatura = (JObject)h.Stored("fatura")[0];
         Assert.Equal(kod, (string)fatura["a_kod"]);
         Assert.Equal("TF-1001", (string)fatura["a_bno"]);

@@ -76,5 +76,5 @@ public class TeklifBilgiMasterModel
     public int? ozelkod3 { get; set; }
     public int? ozelkod4 { get; set; }
     public List<TeklifBilgiDetayModel> teklifSatirlari { get; set; }
-    public List<TeklifDetayModel> teklifDetay { get; set; }
+    public List<TeklifDetayModel> teklifDetay { get; set; } = new();
 }

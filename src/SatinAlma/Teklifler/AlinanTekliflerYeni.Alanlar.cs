@@ -710,6 +710,9 @@ namespace Client.Pages.SatinAlma.Teklifler
             row.sdovtur = Teklif.a_did ?? 0;
             row.sdovkur = Teklif.a_dkur ?? 1;
             row.sdovadi = Doviz.adi;
+            // The save sends the line under its stored names.
+            row.a_stok_id = stok.id;
+            row.a_stok_kod = stok.kod;
             TeklifSiraDuzelt(row);
             KalemHesapla(row);
             InvokeAsync(StateHasChanged);
