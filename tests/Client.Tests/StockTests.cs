@@ -10,7 +10,6 @@ using Client.Pages.Stok.HizmetKart;
 using Client.Pages.Stok.MasrafKart;
 using Client.Pages.Stok.StokKart;
 using Client.Pages.Stok.StokGirisIslemleriKayit;
-using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -55,6 +54,7 @@ public class StockTests
         tabs.FindAll("button[title='Seç']")[sira].Click();
         tabs.WaitForAssertion(() => Assert.Contains(depo, Hucreler(tabs, ".tab-page-popup ")));
         SonHucre(tabs, depo).DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
     }
 
     private static void StokSec(IRenderedComponent<TabPageLayout> tabs, string stok)
@@ -62,6 +62,7 @@ public class StockTests
         tabs.FindAll("#stokislem-satirlar button[title='Seç'], #depotransfer-satirlar button[title='Seç']").Last().Click();
         tabs.WaitForAssertion(() => Assert.Contains(stok, Hucreler(tabs, ".tab-page-popup ")));
         SonHucre(tabs, stok).DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
     }
 
     /// <summary>The texts of every open screen's toasts.</summary>
@@ -401,7 +402,7 @@ public class StockTests
         tabs.Find("#stokislem-belgeno").Change("GF-1");
         DepoSec(tabs, 0, "Merkez Depo");
         StokSec(tabs, "Vida");
-        tabs.Find(".satir-miktar").Change("10");
+        await tabs.InvokeAsync(() => tabs.Find(".satir-miktar").Change("10"));
         Buton(tabs, "fa-save").Click();
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("stokislem")));
@@ -450,7 +451,7 @@ public class StockTests
         DepoSec(tabs, 0, "Merkez Depo");
         DepoSec(tabs, 1, "Merkez Depo");
         StokSec(tabs, "Somun");
-        tabs.Find(".satir-miktar").Change("3");
+        await tabs.InvokeAsync(() => tabs.Find(".satir-miktar").Change("3"));
         Buton(tabs, "fa-save").Click();
         tabs.WaitForAssertion(() => Assert.Contains("cikisvegirisdeposuayniolamaz", Uyarilar(tabs)));
         Assert.Empty(h.Stored("ambar/depotransferfisi"));
@@ -745,5 +746,31 @@ public class StockTests
         tabs.WaitForAssertion(() => Assert.Equal("CF-3", tabs.Find("#stokislem-belgeno").GetAttribute("value")));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("#stokislem-satirlar input"), i => i.GetAttribute("value") == "Vida"));
         Assert.Contains(tabs.FindAll(".satir-miktar"), i => i.GetAttribute("value") == "1");
+    }
+
+    [Fact]
+    public async Task J40_Stock_card_takes_its_group_on_the_groups_tab()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "stokgrup.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "G1", ["adi"] = "Hırdavat", ["sira"] = 1 },
+            new JObject { ["id"] = 2, ["kod"] = "G2", ["adi"] = "Elektrik", ["sira"] = 1 }
+        }.ToString());
+        var tabs = Ac<Stok>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
+        Girdi(tabs, "adi").Change("Priz");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "ADET"));
+        Girdi(tabs, "turu").Change("1");
+        Girdi(tabs, "anabirim").Change("ADET");
+
+        Sekme(tabs, "gruplar");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "Elektrik"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "grup 1").Change("2"));
+        await tabs.InvokeAsync(() => AltButon(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stok"), s => (string)s["adi"] == "Priz"));
+        Assert.Equal("Elektrik", (string)h.Stored("stok").First(s => (string)s["adi"] == "Priz")["a_grup1"]);
     }
 }

@@ -38,6 +38,8 @@ namespace Client.Pages.SatisDagitim.Fatura
                 return false;
             }
             FaturaSiraDuzelt();
+            if (!await LocalBelgeDogrulaDongusu())
+                return false;
             // Rows without a stock id are dropped, so blank grid rows never reach the server. If
             // nothing remains, the save is refused.
             FaturaDetDataSource = FaturaDetDataSource.Where(x => x.sid.HasValue).ToList();
@@ -47,6 +49,8 @@ namespace Client.Pages.SatisDagitim.Fatura
                 Toast?.ShowError(Localizer["satirlariolmayanbelgeeklenemez"]);
                 return false;
             }
+            if (!await LocalBelgeDogrulaDongusu())
+                return false;
             if(BelgeOnay && geneltoplam == 0)
             {
                 var dialogResult = await MessageBox?.ShowQuestion(Localizer["tutari0olanbelgeyionaylamakistiyormusunuz"], "Soru");
