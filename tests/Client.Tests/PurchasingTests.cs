@@ -84,6 +84,36 @@ public class PurchasingTests
         File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), new JArray { kayit }.ToString());
     }
 
+    // The program's frame (MainLayout) joins the select boxes to their endpoints: screens that pick an account open in it.
+    // The frame may draw its tab layout anew (after a save), so the tests find it again through the frame.
+    private static async Task<(IRenderedComponent<Client.Shared.MainLayout>, IRenderedComponent<TabPageLayout>)> CerceveIleAc<T>(Harness h)
+    {
+        h.Login();
+        var cerceve = h.Ctx.Render<Client.Shared.MainLayout>();
+        cerceve.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = cerceve.FindComponent<TabPageLayout>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123)));
+        return (cerceve, tabs);
+    }
+
+    /// <summary>Picks a row in a labelled select box's drop-down list.</summary>
+    private static void KutudanSec(IRenderedComponent<TabPageLayout> tabs, string etiket, string satir)
+    {
+        var kutu = tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!;
+        kutu.QuerySelector("button[title='Liste']")!.Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-menu td"), c => c.TextContent.Trim() == satir));
+        tabs.FindAll(".dropdown-menu td").Last(c => c.TextContent.Trim() == satir).Click();
+    }
+
+    /// <summary>Picks a row on the list page a labelled select box opens with its "Seç" button.</summary>
+    private static void SayfadanSec(IRenderedComponent<TabPageLayout> tabs, string etiket, string satir)
+    {
+        tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Seç']")!.Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-popup td"), c => c.TextContent.Trim() == satir));
+        tabs.FindAll(".tab-page-popup td").Last(c => c.TextContent.Trim() == satir).DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
+    }
+
     private static void Cariler(Harness h)
         => File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), "[{\"id\":1,\"kod\":\"C001\",\"adi\":\"Tedarikçi A.Ş.\"}]");
 
@@ -198,6 +228,28 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J35_new_quote_is_saved_with_its_line()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
+        var (cerceve, tabs) = await CerceveIleAc<AlinanTeklifler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        var kod = Girdi(tabs, "islemno").GetAttribute("value");
+        SatirEkle(tabs, "STK001", "Vida");
+        KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
+        Buton(tabs, "fa-save").Click();
+
+        cerceve.WaitForAssertion(() => Assert.Single(h.Stored("teklif")));
+        var teklif = (JObject)h.Stored("teklif")[0];
+        Assert.Equal(kod, (string)teklif["a_kod"]);
+        Assert.Equal(1, (int)teklif["teklifDetay"]![0]!["a_stok_id"]!);
+    }
+
+    [Fact]
     public async Task J35_new_quote_without_lines_is_refused()
     {
         await using var h = await Harness.Start();
@@ -287,17 +339,25 @@ public class PurchasingTests
     }
 
     [Fact]
-    public async Task J38_purchase_invoice_opens_numbered_and_is_not_saved_without_its_supplier()
+    public async Task J38_purchase_invoice_is_refused_without_its_supplier_and_ready_to_save_once_supplier_warehouse_and_number_are_given()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
-        var tabs = Ac<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>(h);
+        Cariler(h);
+        var (_, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>(h);
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
         SatirEkle(tabs, "STK001", "Vida");
 
-        // No supplier picked: the form stays invalid and the save button disabled.
+        // No supplier picked yet: the form stays invalid and the save button disabled.
         tabs.WaitForAssertion(() => Assert.True(Buton(tabs, "fa-save").HasAttribute("disabled")));
         Buton(tabs, "fa-save").Click();
         Assert.Empty(h.Stored("fatura"));
+
+        // The document number is the supplier's invoice number, typed in; the warehouse shown by
+        // default is only loaded into its box, so it is picked again from its list page.
+        KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
+        SayfadanSec(tabs, "depo", "Merkez Depo");
+        Girdi(tabs, "belgeno").Change("TF-1001");
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-save").HasAttribute("disabled")));
     }
 }
