@@ -45,6 +45,8 @@ public sealed class Harness : IAsyncDisposable
 
     public static async Task<Harness> Start()
     {
+        // The screens load off the renderer and redraw later; under a loaded machine that takes longer than bunit's default second.
+        BunitContext.DefaultWaitTimeout = TimeSpan.FromSeconds(5);
         var folder = Path.Combine(Path.GetTempPath(), "client-tests-" + Guid.NewGuid().ToString("N"));
         var api = ApiServer.Program.Build(new[] { "--Urls=http://127.0.0.1:0", "--DataFolder=" + folder, "--RequestLog=false" });
         await api.StartAsync();

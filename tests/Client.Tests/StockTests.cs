@@ -761,12 +761,12 @@ public class StockTests
         }.ToString());
         var tabs = Ac<Stok>(h);
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
-        Girdi(tabs, "adi").Change("Priz");
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Priz"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "ADET"));
-        Girdi(tabs, "turu").Change("1");
-        Girdi(tabs, "anabirim").Change("ADET");
+        await tabs.InvokeAsync(() => Girdi(tabs, "turu").Change("1"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "anabirim").Change("ADET"));
 
-        Sekme(tabs, "gruplar");
+        await tabs.InvokeAsync(() => Sekme(tabs, "gruplar"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "Elektrik"));
         await tabs.InvokeAsync(() => Girdi(tabs, "grup 1").Change("2"));
         await tabs.InvokeAsync(() => AltButon(tabs, "fa-save").Click());
