@@ -1,22 +1,7 @@
 namespace QUAVINEXModels.Models.Rapor;
 
-public class ProjeHesapEkstresiStokDetayliRaporList
+public class ProjeHesapEkstresiStokDetayliRaporList : ProjeHesapEkstresiStokDetaysizRaporList
 {
-    public string tur { get; set; }
-    public string giris_cikis { get; set; }
-    public DateTime? tarih { get; set; }
-    public string belge_no { get; set; }
-    public string islem_no { get; set; }
-    public string aciklama { get; set; }
-    public string cari_adi { get; set; }
-    public string cari_kod { get; set; }
-    public double gelir { get; set; }
-    public double gider { get; set; }
-    public double tutar_toplam { get; set; }
-    public string doviz { get; set; }
-    public string sube { get; set; }
-    public string depo { get; set; }
-    public string proje { get; set; }
     public string stok_kod { get; set; }
     public string stok_adi { get; set; }
     public double miktar { get; set; }
@@ -24,5 +9,4 @@ public class ProjeHesapEkstresiStokDetayliRaporList
     public double kdv_tutari { get; set; }
     public double tutar { get; set; }
     public string grup { get; set; }
-    public int proje_id { get; set; }
 }
