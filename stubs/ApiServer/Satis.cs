@@ -197,6 +197,7 @@ public class Satis
                 ["tarih"] = Json.Al(fis, "tarih")?.DeepClone(),
                 ["belge_no"] = Json.Al(fis, "belge_no")?.DeepClone(),
                 ["aciklama"] = Json.Al(fis, "aciklama")?.DeepClone(),
+                ["tutar"] = tutar,
                 ["borc"] = borc,
                 ["alacak"] = alacak,
                 ["bakiye"] = bakiye,

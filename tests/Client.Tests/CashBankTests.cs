@@ -477,6 +477,31 @@ public class CashBankTests
     }
 
     [Fact]
+    public async Task J20_bank_account_movements_list_the_vouchers_of_the_account_and_open_one()
+    {
+        await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "bankahesap.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["kod"] = "BH1", ["adi"] = "Ziraat Vadesiz" }
+        }.ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "bankaislem.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["hesap_id"] = 1, ["tur"] = 27, ["mebla"] = 100.0, ["tarih"] = DateTime.Today, ["aciklama"] = "Fatura tahsilatı" },
+            new JObject { ["id"] = 2, ["hesap_id"] = 2, ["tur"] = 27, ["mebla"] = 50.0, ["tarih"] = DateTime.Today, ["aciklama"] = "Başka hesap" }
+        }.ToString());
+        var tabs = Ac<BankaHesapAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat Vadesiz"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Ziraat Vadesiz").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "bul"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Fatura tahsilatı"));
+        Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Başka hesap");
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Fatura tahsilatı").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup input"), i => i.GetAttribute("value") is "100" or "100.00"));
+    }
+
+    [Fact]
     public async Task J20_bank_account_card_refuses_an_account_without_name()
     {
         await using var h = await Harness.Start();
