@@ -572,17 +572,17 @@ public class StockTests
         await using var h = await Harness.Start();
         StokKartlari(h);
         var tabs = Ac<FiyatListeKayitlari>(h);
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-command-new")));
 
-        Girdi(tabs, "fiyatlistekodu").Change("FL1");
-        Girdi(tabs, "fiyatlisteadi").Change("Bayi Fiyatları");
-        Girdi(tabs, "tumcarihesapkartlarinikullan").Change(true);
-        tabs.FindAll(".dxbl-grid-command-new").Last().Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "fiyatlistekodu").Change("FL1"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "fiyatlisteadi").Change("Bayi Fiyatları"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "tumcarihesapkartlarinikullan").Change(true));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-command-new").Last().Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr button[title='Seç']")));
-        tabs.FindAll("tr button[title='Seç']").First().Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("tr button[title='Seç']").First().Click());
         tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs, ".tab-page-popup ")));
-        SonHucre(tabs, "Vida").DoubleClick();
+        await tabs.InvokeAsync(() => SonHucre(tabs, "Vida").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr input"), i => i.GetAttribute("value") == "4"));
         await tabs.InvokeAsync(() => tabs.FindAll("tr input").First(i => i.GetAttribute("value") == "4").Change("3.6"));
