@@ -1,9 +1,4 @@
 using QUAVINEXModels.Models.Api;
-using Client.Utilities;
-using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Authorization;
-using Microsoft.Extensions.Localization;
-using Newtonsoft.Json;
 
 namespace Client.Pages.FinansYonetimi.Kasa.Okc.OkcMobil;
 
@@ -11,84 +6,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.Okc.OkcMobil;
 /// The small-screen list of the okc records: a search box, one card a record with open and delete
 /// actions (handed to the page through OnItemClick) and a pager.
 /// </summary>
-public partial class OkcMobil : ComponentBase
+public partial class OkcMobil : MobilListe<OkcModel>
 {
-    [Parameter] public EventCallback<(string action, OkcModel item)> OnItemClick { get; set; }
-    [Parameter] public bool FromPopup { get; set; }
-
-    [Inject] private IStringLocalizer<Client.Components.Resources.Resource> Localizer { get; set; } = null!;
-    [Inject] private AuthenticationStateProvider authProvider { get; set; } = null!;
-    [Inject] private NavigationManager Navigation { get; set; } = null!;
-    [Inject] private Client.Services.ApiService Api { get; set; } = null!;
-
-    private bool LoadingPanelVisible { get; set; } = true;
-    private List<OkcModel> liste = new();
-    private string aramaMetni = "";
-    private int totalRowCount;
-    private int currentPage = 1;
-    private const int pageSize = 20;
-    private int totalPages => totalRowCount > 0 ? (int)Math.Ceiling((double)totalRowCount / pageSize) : 1;
-
-    private async Task OnSearchInput(ChangeEventArgs e)
-    {
-        aramaMetni = e.Value?.ToString() ?? "";
-        currentPage = 1;
-        await LoadMobileData();
-    }
-
-    private async Task ChangePage(int sayfa)
-    {
-        sayfa = Math.Clamp(sayfa, 1, totalPages);
-        if (sayfa == currentPage) return;
-        currentPage = sayfa;
-        await LoadMobileData();
-    }
-
-    private async Task HandleCardClick(string action, OkcModel item)
-    {
-        if (OnItemClick.HasDelegate)
-            await OnItemClick.InvokeAsync((action, item));
-    }
-
-    private class SayfaSonucu
-    {
-        public List<OkcModel> data { get; set; } = new();
-        public int totalCount { get; set; }
-    }
-
-    public async Task LoadMobileData()
-    {
-        if (FromPopup) return;
-
-        LoadingPanelVisible = true;
-        await InvokeAsync(StateHasChanged);
-        try
-        {
-            string token = ((Client.Providers.CustomAuthStateProvider)authProvider).UserToken;
-            var client = Api.GetHttpClient(token);
-            var uri = Navigation.ToAbsoluteUri(ApiHelper.BaseAddress + $"/okc/pagerlist?skip={(currentPage - 1) * pageSize}&take={pageSize}");
-            var request = new HttpRequestMessage(HttpMethod.Post, uri);
-            if (!string.IsNullOrWhiteSpace(aramaMetni))
-            {
-                var filtreler = new List<Filtre> { new Filtre { FilterName = "search_text", FilterValue1 = aramaMetni } };
-                request.Content = new StringContent(JsonConvert.SerializeObject(filtreler), System.Text.Encoding.UTF8, "application/json");
-            }
-
-            var response = await client.SendAsync(request);
-            var sonuc = response.IsSuccessStatusCode ? JsonConvert.DeserializeObject<SayfaSonucu>(await response.Content.ReadAsStringAsync()) : null;
-            liste = sonuc?.data ?? new();
-            totalRowCount = sonuc?.totalCount ?? 0;
-        }
-        catch (Exception ex)
-        {
-            Console.WriteLine("Mobil veri yükleme hatası: " + ex.Message);
-            liste = new();
-            totalRowCount = 0;
-        }
-        finally
-        {
-            LoadingPanelVisible = false;
-            await InvokeAsync(StateHasChanged);
-        }
-    }
+    protected override string Rota => "okc/pagerlist";
 }
