@@ -1,4 +1,4 @@
-// Stand-in for the ERP's backend API (not the real server): the sales documents (given quotes) kept with their lines, and the line price of a stock.
+// Stand-in for the ERP's backend API (not the real server): the sales documents (given quotes with their approval and revisions, orders made from them) kept with their lines, and the line price of a stock.
 using Newtonsoft.Json.Linq;
 
 namespace ApiServer;
@@ -16,6 +16,7 @@ public class Satis
     public const string Teklifler = "teklif";
     public const string Kapamalar = "faturakapat";
     public const string Siparisler = "siparis";
+    public const string Revizyonlar = "teklif_revizyon";
 
     private readonly Store store;
     private readonly Kayitlar kayitlar;
@@ -81,6 +82,20 @@ public class Satis
                 }
             case ("siparis", "alinansiparisdetay"):
                 return Cevap.Tamam(r, Bul(Siparisler, r.Param("id"), r.Param("sip_tur"))?["satirlar"]?.DeepClone() ?? new JArray());
+            case ("teklif", "teklifonay"):
+            case ("teklif", "teklifonayiptal"):
+                return TeklifOnay(r, a == "teklifonayiptal");
+            case ("teklif", "teklifrevbilgi"):
+                {
+                    var istenen = (r.Govde as JArray ?? new JArray()).OfType<JObject>();
+                    var liste = istenen.Select(i => Revizyon(Json.Metin(Json.Al(i, "teklif_id")), Json.Metin(Json.Al(i, "teklif_tur")), Json.Metin(Json.Al(i, "rev_no"))))
+                        .Where(k => k != null).Select(Basligi);
+                    return Cevap.Tamam(r, new JObject { ["teklifList"] = new JArray(liste) });
+                }
+            case ("teklif", "teklifrevdetay"):
+                return Cevap.Tamam(r, Revizyon(r.Param("Value1"), r.Param("Value2"), r.Param("Value3"))?["detaylar"]?.DeepClone() ?? new JArray());
+            case ("teklif", "belgebag"):
+                return TeklifBelgeBag(r);
             case ("teklif", "verilenteklifdetay"):
                 return Cevap.Tamam(r, Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"))?["detaylar"]?.DeepClone() ?? new JArray());
         }
@@ -293,6 +308,90 @@ public class Satis
             ["sabirim"] = Json.Al(stok, "a_birim"),
             ["sbrmcarp"] = 1
         };
+    }
+
+    /// <summary>
+    /// A quote approved (a_kesin 1, as the quote screen reads it) or its approval withdrawn, after the
+    /// question is answered. Withdrawing keeps the approved version as the quote's next revision
+    /// (table "teklif_revizyon": the quote as it stood, its lines, rev_no, teklif_id, teklif_tur and
+    /// the note revack), so the quote can be changed and approved again.
+    /// </summary>
+    private Cevap TeklifOnay(ApiRequest r, bool iptal)
+    {
+        var id = r.Param("id");
+        var tur = r.Param("tur");
+        var teklif = Bul(Teklifler, id, tur);
+        if (teklif == null)
+            return Cevap.Hata("kayitbulunamadi", false);
+        var no = Json.Metin(Json.Al(teklif, "a_bno")) ?? id;
+        var soru = iptal ? $"{no} numaralı teklifin onayı kaldırılacak ve bir revizyon açılacak. Devam edilsin mi?" : $"{no} numaralı teklif onaylanacak. Devam edilsin mi?";
+        if (!r.OnaylananSorular().Contains(soru))
+            return Cevap.Soru(soru, false);
+        if (iptal)
+        {
+            store.Degistir(Revizyonlar, l =>
+            {
+                var revNo = l.OfType<JObject>().Count(k => Json.Esit(Json.Al(k, "teklif_id"), id) && Json.Esit(Json.Al(k, "teklif_tur"), tur)) + 1;
+                var rev = (JObject)teklif.DeepClone();
+                rev["rev_no"] = revNo;
+                rev["teklif_id"] = teklif["a_id"]?.DeepClone();
+                rev["teklif_tur"] = teklif["a_tur"]?.DeepClone();
+                rev["revack"] = r.Param("revack");
+                l.Add(rev);
+                return revNo;
+            });
+        }
+        store.Degistir(Teklifler, l =>
+        {
+            var k = l.OfType<JObject>().First(o => Json.Esit(Json.Al(o, "a_id"), id) && Json.Esit(Json.Al(o, "a_tur"), tur));
+            k["a_kesin"] = iptal ? 0 : 1;
+            return 0;
+        });
+        return Cevap.Tamam(r, true);
+    }
+
+    private JObject Revizyon(string id, string tur, string revNo) =>
+        store.Kayitlar(Revizyonlar).OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "teklif_id"), id) && Json.Esit(Json.Al(k, "teklif_tur"), tur) && Json.Esit(Json.Al(k, "rev_no"), revNo));
+
+    /// <summary>
+    /// A document made from an approved quote (teklifId, teklifTur): a received order (belgeTur 33,
+    /// table "siparis", in the shape the order screen saves and reads: the header with the quote as its
+    /// place a_yer TEKLIF, a_yerid, a_yertur, and its lines under "satirlar"), numbered after the stored
+    /// orders. The answer is the new order's id; 0 (no document made) for another document type.
+    /// </summary>
+    private Cevap TeklifBelgeBag(ApiRequest r)
+    {
+        var teklif = Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"));
+        if (teklif == null)
+            return Cevap.Hata("kayitbulunamadi", 0);
+        if (!Json.Esit(Json.Al(teklif, "a_kesin"), "1"))
+            return Cevap.Hata("onaylanmamisbelgedenbelgeolusturulamaz", 0);
+        if (r.Param("belgeTur") != "33")
+            return Cevap.Tamam(r, 0);
+        var siparis = new JObject { ["a_id"] = 0, ["a_tur"] = 33, ["a_kesin"] = 0, ["a_bno"] = numaralar.NumaratorNo("33", "P", true), ["a_tarih"] = DateTime.Now };
+        foreach (var alan in new[] { "a_ack", "a_ambar_id", "a_cari_id", "a_did", "a_dkur", "a_fadres1", "a_fadres2", "a_fcari", "a_femail", "a_filce", "a_fsehir", "a_ftel", "a_fvda", "a_fvno",
+                     "a_fpkod", "a_giskonto", "a_ilgili", "a_is_ambsek", "a_is_naksek", "a_is_odesek", "a_is_sevsek", "a_personel", "a_proje", "a_sube_id", "a_tevtur", "ozelkod1", "ozelkod2", "ozelkod3", "ozelkod4" })
+            if (teklif[alan] != null)
+                siparis[alan] = teklif[alan].DeepClone();
+        siparis["a_yer"] = "TEKLIF";
+        siparis["a_yerid"] = Json.Metin(Json.Al(teklif, "a_id"));
+        siparis["a_yertur"] = Json.Metin(Json.Al(teklif, "a_tur"));
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var satirlar = new JArray();
+        foreach (var d in (teklif["detaylar"] as JArray ?? new JArray()).OfType<JObject>())
+        {
+            var carp = Sayi(Json.Al(d, "sbrmcarp"));
+            satirlar.Add(new JObject
+            {
+                ["Sira"] = satirlar.Count + 1, ["Tur"] = 33, ["StokId"] = Json.Al(d, "sid")?.DeepClone(), ["SKod"] = Json.Al(d, "skod")?.DeepClone(), ["StokAdi"] = Json.Al(d, "sadi")?.DeepClone(),
+                ["SatirBirim"] = (Json.Al(d, "sabirim") ?? Json.Al(d, "sbrm") ?? Json.Al(d, "d_birim"))?.DeepClone(), ["SatirBirimCarpan"] = carp == 0 ? 1 : carp,
+                ["SatirBirimMiktar"] = Sayi(Json.Al(d, "sbrmmik")), ["SatirBirimFiyat"] = Sayi(Json.Al(d, "sbrmfiy")), ["Kdv"] = Sayi(Json.Al(d, "skdvo")), ["Isk"] = Sayi(Json.Al(d, "sisko")),
+                ["DovTur"] = (int)Sayi(Json.Al(d, "sdovtur")), ["DovKur"] = Sayi(Json.Al(d, "sdovkur")), ["SatirAciklama"] = Json.Al(d, "sack")?.DeepClone(),
+                ["Tutar"] = Sayi(Json.Al(d, "tut_top")) - Sayi(Json.Al(d, "tut_kdv")), ["TutKdv"] = Sayi(Json.Al(d, "tut_kdv")), ["TutIsk"] = Sayi(Json.Al(d, "tut_isk")), ["TutTop"] = Sayi(Json.Al(d, "tut_top"))
+            });
+        }
+        siparis["satirlar"] = satirlar;
+        return Cevap.Tamam(r, Kaydet(Siparisler, siparis));
     }
 
     private JObject Bul(string tablo, string id, string tur) =>

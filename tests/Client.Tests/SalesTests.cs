@@ -135,6 +135,78 @@ public class SalesTests
         Assert.Contains("48.00", Hucreler(tabs));
     }
 
+    /// <summary>Answers the open question box (Evet / Hayır).</summary>
+    private static void Yanitla(IRenderedComponent<TabPageLayout> tabs, string yanit)
+    {
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        Tikla(tabs, () => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains(yanit)));
+        Bekle(tabs, () => Assert.Empty(tabs.FindAll(".quavinex-messagebox button")));
+    }
+
+    [Fact]
+    public async Task J27_quote_is_approved_revised_with_its_history_and_made_into_a_listed_order()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        var tabs = TeklifGir(h);
+        Buton(tabs, "fa-save");
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("teklif")));
+
+        // Opened again from the list, the saved quote is approved (the server asks first).
+        Buton(tabs, "fa-repeat");
+        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
+        tabs.InvokeAsync(() => SonHucre(tabs, "Kaya İnşaat").DoubleClick()).GetAwaiter().GetResult();
+        Bekle(tabs, () => Assert.Equal("48.00", Toplam(tabs, "geneltoplam")));
+        // An order is made only from an approved quote; the approval answered No leaves it open.
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "siparisolustur"));
+        Bekle(tabs, () => Assert.Contains("onaylanmamisbelgedenfaturaolusturulamaz", Uyarilar(tabs)));
+        Buton(tabs, "fa-check");
+        Yanitla(tabs, "Hayır");
+        Assert.Equal(0, (int)h.Stored("teklif")[0]["a_kesin"]);
+        Buton(tabs, "fa-check");
+        Yanitla(tabs, "Evet");
+        Bekle(tabs, () => Assert.Equal(1, (int)h.Stored("teklif")[0]["a_kesin"]));
+
+        // Withdrawing the approval asks for the revision note and keeps the approved version as revision 1.
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("button i.fa-lock-open")));
+        Buton(tabs, "fa-lock-open");
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "revizyonaciklamasi"));
+        tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "revizyonaciklamasi").ParentElement!.QuerySelector("textarea, input")!.Change("fiyat farkı")).GetAwaiter().GetResult();
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Onay İptal"));
+        Yanitla(tabs, "Evet");
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("teklif_revizyon")));
+        var revizyon = (JObject)h.Stored("teklif_revizyon").Single();
+        Assert.Equal(1, (int)revizyon["rev_no"]);
+        Assert.Equal("fiyat farkı", (string)revizyon["revack"]);
+        Assert.Equal(0, (int)h.Stored("teklif")[0]["a_kesin"]);
+
+        // The revision history shows the revised version with its lines and totals.
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("button i.fa-history")));
+        Buton(tabs, "fa-history");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<TeklifRevizyonDetay>()));
+        var gecmis = tabs.FindComponent<TeklifRevizyonDetay>();
+        Bekle(tabs, () => Assert.Contains("STK002", gecmis.Markup));
+        Assert.Equal("48", gecmis.FindAll("label").Last(l => l.TextContent.Trim() == "geneltoplam").ParentElement!.QuerySelector("input")!.GetAttribute("value"));
+
+        // Approved again, the quote makes an order, which opens with the quote's lines and is listed.
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.QuerySelector("i.fa-check") != null));
+        Yanitla(tabs, "Evet");
+        Bekle(tabs, () => Assert.Equal(1, (int)h.Stored("teklif")[0]["a_kesin"]));
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "siparisolustur"));
+        Yanitla(tabs, "Evet");
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("siparis")));
+        var siparis = (JObject)h.Stored("siparis").Single();
+        Assert.Equal(33, (int)siparis["a_tur"]);
+        Assert.Equal(1, (int)siparis["a_cari_id"]);
+        Assert.Equal("1", (string)siparis["a_yerid"]);
+        Assert.Equal(new[] { "STK001", "STK002" }, siparis["satirlar"]!.Select(d => (string)d["SKod"]));
+        Bekle(tabs, () => Assert.Equal("48.00", Toplam(tabs, "geneltoplam")));
+
+        var liste = Ac<AlinanSiparisler>(h);
+        Bekle(liste, () => Assert.Contains("Kaya İnşaat", Hucreler(liste)));
+        Assert.Contains("48.00", Hucreler(liste));
+    }
+
     [Fact]
     public async Task J27_quote_without_an_account_is_refused_with_missing_information()
     {

@@ -11,7 +11,11 @@ using Client.Utilities;
 using DevExpress.Blazor.Reporting;
 using DevExpress.XtraReports.Parameters;
 using Microsoft.AspNetCore.Components;
+using System.Net;
 using System.Reflection;
+using QUAVINEXModels.Models.Api;
+using Client.Components.Models;
+using Client.Services;
 
 namespace Client.Pages.SatisDagitim.Teklifler
 {
@@ -87,6 +91,132 @@ namespace Client.Pages.SatisDagitim.Teklifler
                 // response or message is null.
                 Toast?.ShowError(belgeOlustur.Response?.MESAJ ?? Localizer["birhatailekarsilastimlutfentekrardeneyiniz"]);
             }
+        }
+
+        /// <summary>
+        /// Teklif onaylanır veya onayı iptal edilir.
+        /// </summary>
+        public async Task TeklifOnayla()
+        {
+            if (TeklifGrid.IsEditingNewRow() || TeklifGrid.IsEditing())
+            {
+                await TeklifGrid.SaveChangesAsync();
+            }
+
+            // Task.Delay(1) yields so the loading panel is rendered before the save and approval work
+            // starts.
+            LoadingPanelVisible = true;
+            StateHasChanged();
+            await Task.Delay(1);
+
+            TeklifSiraDuzelt(null);
+            TeklifDetDataSource = TeklifDetDataSource
+            .Where(x => x.sid != null)
+            .ToList();
+
+            // BelgeOnay set means the quotation is currently approved, so this withdraws approval;
+            // otherwise it saves and then approves.
+            if (BelgeOnay)
+            {
+                // The dialog's result is sent as the revision note through its ToString value.
+                var result = await TeklifRevizyonDialog?.Init()!;
+                ApiRequestOption requestOption = EndPoints.TeklifOnayIptal;
+
+                // The API is given this page's MessageBox so SendWithQuestion can ask the user before
+                // sending.
+                Api.MessageBox = MessageBox;
+                var res = await Api.SendWithQuestion<bool>(requestOption, ("id", Teklif.a_id.ToString()), ("tur", Teklif.a_tur.ToString()), ("revack", result.ToString()));
+
+                if (res.Status == HttpStatusCode.OK && res.Response?.DURUM == EnumsHelper.GetMessage(ResultStatu.OK))
+                {
+                    if (!res.Response.ICERIK)
+                    {
+                        Toast?.ShowError(Localizer["isleminizgerceklestirilmedilutfentekrardeneyiniz"]);
+                    }
+                    else
+                    {
+                        Toast?.ShowSuccess(Localizer["islembasariylagerceklestirildi"]);
+                        var tabLayout = TabPageManager.GetTabLayout();
+                        if (tabLayout != null)
+                        {
+                            // The lock entry is replaced, and added only for a saved quotation, before
+                            // the page is rebuilt with these parameters.
+                            PageParameters.Remove("lock");
+                            if (Teklif.a_id != 0)
+                                PageParameters.Add("lock", true);
+
+                            await OnCreatingPage(new TabLayoutCreatingPageEventArgs(tabLayout)
+                            {
+                                GUID = GUID,
+                                Parameters = PageParameters,
+                                Parent = Parent,
+                            });
+                            // The page is rebuilt through OnCreatingPage, then the active tab is
+                            // refreshed so it shows the new approval state.
+                            StateHasChanged();
+                            var activePage = tabLayout.GetActivePage();
+                            if (activePage != null)
+                            {
+                                await tabLayout.RefreshPage(activePage);
+                            }
+                        }
+                    }
+                }
+                else
+                    Toast?.ShowError(res.Response?.MESAJ ?? Localizer["isleminizgerceklestirilmedilutfentekrardeneyiniz"]);
+            }
+            else
+            {
+                // a_id is checked before saving, so a quotation that is new at this point gets no lock
+                // entry here.
+                PageParameters.Remove("lock");
+                if (Teklif.a_id != 0)
+                    PageParameters.Add("lock", true);
+
+                // Saving with false keeps the tab open. Approval is requested only after the save
+                // succeeds, and a failed save has already shown its own error.
+                bool result = await TeklifKaydet(false);
+                if (result)
+                {
+                    ApiRequestOption requestOption = EndPoints.TeklifOnay;
+
+                    Api.MessageBox = MessageBox;
+                    var res = await Api.SendWithQuestion<bool>(requestOption, ("id", Teklif.a_id.ToString()), ("tur", Teklif.a_tur.ToString()));
+
+                    if (res.Status == HttpStatusCode.OK && res.Response?.DURUM == EnumsHelper.GetMessage(ResultStatu.OK))
+                    {
+                        if (!res.Response.ICERIK)
+                        {
+                            Toast?.ShowError(Localizer["isleminizgerceklestirilmedilutfentekrardeneyiniz"]);
+                        }
+                        else
+                        {
+                            Toast?.ShowSuccess(Localizer["islembasariylagerceklestirildi"]);
+                            var tabLayout = TabPageManager.GetTabLayout();
+                            if (tabLayout != null)
+                            {
+                                await OnCreatingPage(new TabLayoutCreatingPageEventArgs(tabLayout)
+                                {
+                                    GUID = GUID,
+                                    Parameters = PageParameters,
+                                    Parent = Parent,
+                                });
+                                StateHasChanged();
+                                var activePage = tabLayout.GetActivePage();
+                                if (activePage != null)
+                                {
+                                    await tabLayout.RefreshPage(activePage);
+                                }
+                            }
+                        }
+                    }
+                    else
+                        Toast?.ShowError(res.Response?.MESAJ ?? Localizer["isleminizgerceklestirilmedilutfentekrardeneyiniz"]);
+                }
+            }
+            // Every path in this method reaches here, so the loading panel is always hidden.
+            LoadingPanelVisible = false;
+            StateHasChanged();
         }
     }
 }

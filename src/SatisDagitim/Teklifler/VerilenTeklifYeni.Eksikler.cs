@@ -25,6 +25,13 @@ namespace Client.Pages.SatisDagitim.Teklifler
         }
 
         /// <summary>
+        /// Set by the tab layout; approving the quote reopens the page with them (TeklifOnayla).
+        /// </summary>
+        public Guid GUID { get; set; }
+        public Client.Components.Interface.ITabLayoutPage Parent { get; set; }
+        public Dictionary<string, object> PageParameters { get; set; }
+
+        /// <summary>
         /// Tabs of the older required-field check, the quote's tab (which holds the lines) first:
         /// the tab whose field is missing is flagged.
         /// </summary>
@@ -225,6 +232,13 @@ namespace Client.Pages.SatisDagitim.Teklifler
                     __builder.AddComponentParameter(16, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, async () => { await TeklifKaydet(false); }));
                     __builder.CloseComponent();
 
+                    __builder.OpenComponent<QuavinexTooltipButton>(17);
+                    __builder.AddComponentParameter(18, "TooltipText", (string)(BelgeOnay ? Localizer["onayiptal"] : Localizer["onayla"]));
+                    __builder.AddComponentParameter(19, "CssClass", "w-35px h-35px btn btn-icon btn-light-primary hover-elevate-up me-2 p-2");
+                    __builder.AddComponentParameter(20, "IconCssClass", BelgeOnay ? "fas fa-lock-open fs-4" : "fas fa-check fs-4");
+                    __builder.AddComponentParameter(21, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, TeklifOnayla));
+                    __builder.CloseComponent();
+
                     var donusumler = new (int seq, string metin, BELGE_TURLERI tur)[]
                     {
                         (20, "siparisolustur", BELGE_TURLERI.STS_ALINAN_SIPARIS),
@@ -240,6 +254,21 @@ namespace Client.Pages.SatisDagitim.Teklifler
                         __builder.AddComponentParameter(d.seq + 4, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, async () => { await BelgeEvrakiOlustur((int)d.tur); }));
                         __builder.CloseComponent();
                     }
+                }
+
+                // The revisions of a saved quote (a withdrawn approval stores one) open as the order's do.
+                if (Teklif.a_id != 0)
+                {
+                    __builder.OpenComponent<QuavinexTooltipButton>(45);
+                    __builder.AddComponentParameter(46, "TooltipText", (string)Localizer["revizyonlar"]);
+                    __builder.AddComponentParameter(47, "CssClass", "w-35px h-35px btn btn-icon btn-light-primary hover-elevate-up me-2 p-2");
+                    __builder.AddComponentParameter(48, "IconCssClass", "fas fa-history fs-4");
+                    __builder.AddComponentParameter(49, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, async () =>
+                    {
+                        var layout = TabPageManager.GetTabLayout();
+                        if (layout != null) await layout.OpenPage<TeklifRevizyonDetay>(("id", Teklif.a_id), ("tur", Teklif.a_tur));
+                    }));
+                    __builder.CloseComponent();
                 }
 
                 __builder.OpenComponent<QuavinexTooltipButton>(50);
