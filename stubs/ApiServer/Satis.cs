@@ -17,6 +17,8 @@ public class Satis
     public const string Kapamalar = "faturakapat";
     public const string Siparisler = "siparis";
     public const string Revizyonlar = "teklif_revizyon";
+    public const string Irsaliyeler = "irsaliye";
+    public const string FaturaIrsaliye = "fatura_irsaliye";
 
     private readonly Store store;
     private readonly Kayitlar kayitlar;
@@ -96,6 +98,30 @@ public class Satis
                 return Cevap.Tamam(r, Revizyon(r.Param("Value1"), r.Param("Value2"), r.Param("Value3"))?["detaylar"]?.DeepClone() ?? new JArray());
             case ("teklif", "belgebag"):
                 return TeklifBelgeBag(r);
+            case ("siparis", "belgebag"):
+                return SiparisBelgeBag(r);
+            case ("siparis", "belgelistesi"):
+                return Cevap.Tamam(r, new JArray(new[] { Irsaliyeler, "fatura" }.SelectMany(t => SipariseBagli(t, r.Param("siparisId"), r.Param("siparisTur")))
+                    .Select(b => new JObject { ["belge_id"] = Json.Al(b, "a_id")?.DeepClone(), ["belge_tur"] = Json.Al(b, "a_tur")?.DeepClone() })));
+            case ("irsaliye", "irsaliyebilgi"):
+                {
+                    var istenen = (r.Govde as JArray ?? new JArray()).OfType<JObject>();
+                    var liste = istenen.Select(i => Bul(Irsaliyeler, Json.Metin(Json.Al(i, "fatura_id")), Json.Metin(Json.Al(i, "fatura_tur"))))
+                        .Where(k => k != null).Select(k => { var b = (JObject)k.DeepClone(); b.Remove("faturaDetay"); return b; });
+                    return Cevap.Tamam(r, new JObject { ["faturaList"] = new JArray(liste) });
+                }
+            case ("irsaliye", "satisirsaliyesidetay"):
+                return Cevap.Tamam(r, IrsaliyeSatirlari(r.Param("a_id"), r.Param("a_tur")));
+            case ("fatura", "irsaliyebag"):
+                return Cevap.Tamam(r, new JArray(store.Kayitlar(FaturaIrsaliye).OfType<JObject>()
+                    .Where(b => Json.Esit(Json.Al(b, "fatura_id"), r.Param("id")) && Json.Esit(Json.Al(b, "fatura_tur"), r.Param("tur")))
+                    .Select(b => (b, irs: Bul(Irsaliyeler, Json.Metin(Json.Al(b, "evrak_id")), Json.Metin(Json.Al(b, "evrak_tur")))))
+                    .Where(x => x.irs != null)
+                    .Select(x => new JObject
+                    {
+                        ["evrak_id"] = Json.Al(x.irs, "a_id")?.DeepClone(), ["evrak_tur"] = Json.Al(x.irs, "a_tur")?.DeepClone(), ["tarih"] = Json.Al(x.irs, "a_tarih")?.DeepClone(),
+                        ["kod"] = Json.Al(x.irs, "a_kod")?.DeepClone(), ["belge_no"] = Json.Al(x.irs, "a_bno")?.DeepClone(), ["tutar"] = Json.Al(x.irs, "a_tuttop")?.DeepClone()
+                    })));
             case ("teklif", "verilenteklifdetay"):
                 return Cevap.Tamam(r, Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"))?["detaylar"]?.DeepClone() ?? new JArray());
         }
@@ -264,7 +290,7 @@ public class Satis
             var kur = Sayi(Json.Al(d, "a_dkur"));
             satirlar.Add(new JObject
             {
-                ["a_id"] = Json.Al(d, "a_id")?.DeepClone(), ["a_tur"] = int.TryParse(tur, out var t) ? t : 0, ["itur"] = int.TryParse(tur, out var t2) ? t2 : 0,
+                ["a_id"] = Json.Al(d, "a_id")?.DeepClone() ?? (int.TryParse(id, out var belgeId) ? belgeId : 0), ["a_tur"] = int.TryParse(tur, out var t) ? t : 0, ["itur"] = int.TryParse(tur, out var t2) ? t2 : 0,
                 ["sira"] = Json.Al(d, "a_sira")?.DeepClone(), ["sirano"] = Json.Al(d, "a_sirano")?.DeepClone(),
                 ["sid"] = Json.Al(d, "a_stok_id")?.DeepClone(), ["skod"] = stok?["kod"], ["sadi"] = stok?["adi"], ["sbrm"] = stok?["a_birim"] ?? "",
                 ["a_ambar_id"] = Json.Al(d, "a_ambar_id")?.DeepClone(), ["smik"] = mik, ["sfiyat"] = fiyat,
@@ -392,6 +418,113 @@ public class Satis
         }
         siparis["satirlar"] = satirlar;
         return Cevap.Tamam(r, Kaydet(Siparisler, siparis));
+    }
+
+    /// <summary>
+    /// A waybill (belgeTur 41, 96; table "irsaliye") or an invoice (11, 75, 70; table "fatura") made
+    /// from a stored order (siparisId, siparisTur), numbered fatIrsBNO (else the type's next number),
+    /// dated fatIrsTarih, due fatIrsVadeTarih: the order's account, depot, branch and currency, the
+    /// order as its place (a_yer SIPARIS, a_yerid, a_yertur) and its number as a_sipno, and the order's
+    /// lines in the shape each screen saves them (the invoice's a_stok_id, a_sbrmmik, ...; the
+    /// waybill's s_sid, s_miktar, s_fiyat with the line fields its screen reads). An invoice made
+    /// from an order that has waybills is linked to them (table "fatura_irsaliye"). The answer is
+    /// the new document's id.
+    /// </summary>
+    private Cevap SiparisBelgeBag(ApiRequest r)
+    {
+        var siparis = Bul(Siparisler, r.Param("siparisId"), r.Param("siparisTur"));
+        if (siparis == null)
+            return Cevap.Hata("kayitbulunamadi", 0);
+        var tur = r.Param("belgeTur");
+        var irsaliye = tur is "41" or "96";
+        if (!irsaliye && tur is not ("11" or "75" or "70"))
+            return Cevap.Hata("belgeturuseciniz", 0);
+        var tablo = irsaliye ? Irsaliyeler : "fatura";
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var bno = r.Param("fatIrsBNO");
+        var belge = new JObject
+        {
+            ["a_id"] = 0, ["a_tur"] = int.Parse(tur), ["a_kesin"] = 0,
+            ["a_bno"] = Json.Bos(bno) ? numaralar.NumaratorNo(tur, "P", true) : bno,
+            ["a_tarih"] = Json.Tarih(r.Param("fatIrsTarih")) ?? DateTime.Now,
+            ["a_vadetarihi"] = Json.Tarih(r.Param("fatIrsVadeTarih")) ?? Json.Tarih(r.Param("fatIrsTarih")) ?? DateTime.Now,
+            ["a_yer"] = "SIPARIS", ["a_yerid"] = Json.Metin(Json.Al(siparis, "a_id")), ["a_yertur"] = Json.Metin(Json.Al(siparis, "a_tur")),
+            ["a_sipno"] = Json.Al(siparis, "a_bno")?.DeepClone()
+        };
+        foreach (var alan in new[] { "a_cari_id", "a_ambar_id", "a_sube_id", "a_did", "a_dkur", "a_fcari", "a_fadres1", "a_fadres2", "a_fvno", "a_fvda", "a_ack", "a_personel", "a_proje", "a_giskonto", "a_tevtur" })
+            if (siparis[alan] != null)
+                belge[alan] = siparis[alan].DeepClone();
+        var satirlar = new JArray();
+        double toplam = 0;
+        foreach (var d in (siparis["satirlar"] as JArray ?? new JArray()).OfType<JObject>())
+        {
+            var sira = satirlar.Count + 1;
+            var carp = Sayi(Json.Al(d, "SatirBirimCarpan"));
+            carp = carp == 0 ? 1 : carp;
+            var mik = Sayi(Json.Al(d, "SatirBirimMiktar"));
+            var fiyat = Sayi(Json.Al(d, "SatirBirimFiyat"));
+            var kdv = Sayi(Json.Al(d, "Kdv"));
+            var isk = Sayi(Json.Al(d, "Isk"));
+            var kur = Sayi(Json.Al(d, "DovKur"));
+            toplam += mik * fiyat * (1 - isk / 100) * (1 + kdv / 100);
+            satirlar.Add(irsaliye
+                ? new JObject
+                {
+                    ["sira"] = sira, ["sirano"] = sira, ["a_tur"] = int.Parse(tur), ["s_tur"] = tur, ["s_sid"] = Json.Metin(Json.Al(d, "StokId")), ["s_miktar"] = (mik * carp).ToString(System.Globalization.CultureInfo.InvariantCulture),
+                    ["s_fiyat"] = fiyat / carp, ["s_ack"] = Json.Al(d, "SatirAciklama")?.DeepClone(),
+                    ["sid"] = Json.Al(d, "StokId")?.DeepClone(), ["sbrmmik"] = mik, ["smik"] = mik * carp, ["sbrmcarp"] = carp, ["sbrmfiy"] = fiyat, ["sfiyat"] = fiyat / carp,
+                    ["skdvo"] = kdv, ["sisko"] = isk, ["sdovtur"] = (int)Sayi(Json.Al(d, "DovTur")), ["sdovkur"] = kur == 0 ? 1 : kur
+                }
+                : new JObject
+                {
+                    ["a_sira"] = sira, ["a_sirano"] = sira, ["a_stok_id"] = Json.Al(d, "StokId")?.DeepClone(), ["a_ambar_id"] = (int)Sayi(Json.Al(siparis, "a_ambar_id")),
+                    ["a_mik"] = mik * carp, ["a_sbrmmik"] = mik, ["a_sbrmcrp"] = carp, ["a_sbrmfiy"] = fiyat, ["a_sbrm"] = Json.Al(d, "SatirBirim")?.DeepClone(),
+                    ["a_kdv"] = kdv, ["a_isk"] = isk, ["a_ack"] = Json.Al(d, "SatirAciklama")?.DeepClone(), ["a_did"] = (int)Sayi(Json.Al(d, "DovTur")), ["a_dkur"] = kur == 0 ? 1 : kur
+                });
+        }
+        belge["a_tuttop"] = Math.Round(toplam, 2);
+        belge["faturaDetay"] = satirlar;
+        // The waybills already made from the order are those the invoice takes.
+        var irsaliyeler = irsaliye ? new List<JObject>() : SipariseBagli(Irsaliyeler, Json.Metin(Json.Al(siparis, "a_id")), Json.Metin(Json.Al(siparis, "a_tur"))).ToList();
+        var id = Kaydet(tablo, belge);
+        if (irsaliyeler.Count > 0)
+            store.Degistir(FaturaIrsaliye, l =>
+            {
+                foreach (var i in irsaliyeler)
+                    l.Add(new JObject { ["fatura_id"] = id, ["fatura_tur"] = int.Parse(tur), ["evrak_id"] = Json.Al(i, "a_id")?.DeepClone(), ["evrak_tur"] = Json.Al(i, "a_tur")?.DeepClone() });
+                return 0;
+            });
+        return Cevap.Tamam(r, id);
+    }
+
+    /// <summary>The documents of a table made from the order (a_yer SIPARIS, a_yerid, a_yertur).</summary>
+    private IEnumerable<JObject> SipariseBagli(string tablo, string id, string tur) =>
+        store.Kayitlar(tablo).OfType<JObject>().Where(b => Json.Metin(Json.Al(b, "a_yer")) == "SIPARIS" && Json.Esit(Json.Al(b, "a_yerid"), id) && Json.Esit(Json.Al(b, "a_yertur"), tur));
+
+    /// <summary>
+    /// The lines of a stored waybill under the names its screen reads (sid, sbrmmik, sbrmfiy, ...);
+    /// a line saved with only the save's names (s_sid, s_miktar, s_fiyat) is read from those, its VAT
+    /// from the stock card (wholesale for 41).
+    /// </summary>
+    private JArray IrsaliyeSatirlari(string id, string tur)
+    {
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var satirlar = new JArray();
+        foreach (var d in (Bul(Irsaliyeler, id, tur)?["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>())
+        {
+            var satir = (JObject)d.DeepClone();
+            if (Json.Bos(Json.Metin(Json.Al(satir, "sid"))) && !Json.Bos(Json.Metin(Json.Al(satir, "s_sid"))))
+            {
+                var stok = store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(satir, "s_sid"))));
+                satir["sid"] = int.TryParse(Json.Metin(Json.Al(satir, "s_sid")), out var sid) ? sid : null;
+                satir["sbrmmik"] = satir["smik"] = Sayi(Json.Al(satir, "s_miktar"));
+                satir["sbrmfiy"] = satir["sfiyat"] = Sayi(Json.Al(satir, "s_fiyat"));
+                satir["sbrmcarp"] = 1;
+                satir["skdvo"] = Sayi(Json.Al(stok, tur == "41" ? "a_tpsakdvor" : "a_sakdvor"));
+            }
+            satirlar.Add(satir);
+        }
+        return satirlar;
     }
 
     private JObject Bul(string tablo, string id, string tur) =>

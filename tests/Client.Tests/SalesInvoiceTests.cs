@@ -178,6 +178,68 @@ public class SalesInvoiceTests
         Assert.False(string.IsNullOrEmpty((string)irsaliye["a_kod"]));
     }
 
+    /// <summary>Answers the open question box (Evet / Hayır).</summary>
+    private static void Yanitla(IRenderedComponent<TabPageLayout> tabs, string yanit)
+    {
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        Tikla(tabs, () => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains(yanit)));
+        Bekle(tabs, () => Assert.Empty(tabs.FindAll(".quavinex-messagebox button")));
+    }
+
+    /// <summary>The order's "belgeolustur": the document type, then its number, then the document it makes opens.</summary>
+    private static void SiparistenBelge(IRenderedComponent<TabPageLayout> tabs, string tur, string belgeNo)
+    {
+        var siparis = tabs.FindComponent<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>();
+        Tikla(tabs, () => siparis.FindAll("button").Last(b => b.TextContent.Trim() == "belgeolustur"));
+        Bekle(tabs, () => Assert.NotEmpty(siparis.FindAll("select")));
+        tabs.InvokeAsync(() => siparis.Find("select").Change(tur)).GetAwaiter().GetResult();
+        Tikla(tabs, () => siparis.FindAll("button").Last(b => b.TextContent.Trim() == "onayla"));
+        Bekle(tabs, () => Assert.Contains(siparis.FindAll("label"), l => l.TextContent.Trim() == "vadetarihi"));
+        tabs.InvokeAsync(() => siparis.FindAll("label").Last(l => l.TextContent.Trim() == "belgeno").NextElementSibling!.Change(belgeNo)).GetAwaiter().GetResult();
+        Tikla(tabs, () => siparis.FindAll("button").Last(b => b.TextContent.Trim() == "onayla"));
+        Yanitla(tabs, "Evet");
+    }
+
+    [Fact]
+    public async Task J30_order_shipped_with_a_waybill_and_invoiced_links_the_three()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "siparis", new JArray { new JObject
+        {
+            ["a_id"] = 1, ["a_tur"] = 33, ["a_bno"] = "SIP-1", ["a_cari_id"] = 1, ["a_tarih"] = "2026-12-01T00:00:00", ["a_kesin"] = 1,
+            ["satirlar"] = new JArray { new JObject { ["Sira"] = 1, ["Tur"] = 33, ["StokId"] = 1, ["SKod"] = "STK001", ["StokAdi"] = "Vida", ["SatirBirim"] = "ADET",
+                ["SatirBirimCarpan"] = 1, ["SatirBirimMiktar"] = 2, ["SatirBirimFiyat"] = 10, ["Kdv"] = 20, ["TutTop"] = 24 } }
+        } });
+        var tabs = Ac<Client.Pages.SatisDagitim.Siparis.AlinanSiparisler>(h);
+        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
+        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == "Kaya İnşaat").DoubleClick()).GetAwaiter().GetResult();
+        Bekle(tabs, () => Assert.Contains("STK001", tabs.FindComponent<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>().Markup));
+
+        // The order ships with a waybill: it opens with the order's line and carries the order as its place.
+        SiparistenBelge(tabs, "41", "IRS-1");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<SatisIrsaliyesiYeni>()));
+        var irsaliyeEkrani = tabs.FindComponent<SatisIrsaliyesiYeni>();
+        Bekle(tabs, () => Assert.Equal("24.00", irsaliyeEkrani.FindAll("td").Last(td => td.TextContent.Trim() == "geneltoplam").NextElementSibling!.TextContent.Trim()));
+        var irsaliye = (JObject)h.Stored("irsaliye").Single();
+        Assert.Equal(("IRS-1", 41, "1", "SIP-1"), ((string)irsaliye["a_bno"], (int)irsaliye["a_tur"], (string)irsaliye["a_yerid"], (string)irsaliye["a_sipno"]));
+
+        // Invoiced: the invoice opens with the line and lists the order's waybill as its own.
+        SiparistenBelge(tabs, "11", "FAT-1");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>()));
+        var faturaEkrani = tabs.FindComponent<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>();
+        Bekle(tabs, () => Assert.Equal("24.00", faturaEkrani.FindAll("td").Last(td => td.TextContent.Trim() == "geneltoplam").NextElementSibling!.TextContent.Trim()));
+        var fatura = (JObject)h.Stored("fatura").Single();
+        Assert.Equal(("FAT-1", 11, "1"), ((string)fatura["a_bno"], (int)fatura["a_tur"], (string)fatura["a_yerid"]));
+        Buton(tabs, "fa-angle-up");
+        Tikla(tabs, () => tabs.FindAll("li").Last(li => li.TextContent.Trim() == "faturayabagliirsaliyeler"));
+        Bekle(tabs, () => Assert.Contains("IRS-1", Hucreler(tabs)));
+
+        // The invoice keeps the waybill as its own.
+        var bagli = h.Stored("fatura_irsaliye").Single();
+        Assert.Equal((1, 11, 1, 41), ((int)bagli["fatura_id"], (int)bagli["fatura_tur"], (int)bagli["evrak_id"], (int)bagli["evrak_tur"]));
+    }
+
     [Fact]
     public async Task J32_vehicle_is_added_listed_and_kept_when_delete_is_answered_No()
     {
