@@ -102,6 +102,7 @@ public class SalesInvoiceTests
         var fatura = (JObject)h.Stored("fatura")[0];
         Assert.Equal(1, (int)fatura["a_cari_id"]);
         Assert.Equal(11, (int)fatura["a_tur"]);
+        Assert.False(string.IsNullOrEmpty((string)fatura["a_bno"]));
 
         var liste = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasi>(h);
         Bekle(liste, () => Assert.Contains("Kaya İnşaat", Hucreler(liste)));
@@ -158,15 +159,17 @@ public class SalesInvoiceTests
     }
 
     [Fact]
-    public async Task J30_waybill_with_a_line_for_an_account_shows_its_totals_and_is_stored()
+    public async Task J30_waybill_with_two_lines_for_an_account_shows_its_totals_and_stores_its_lines()
     {
         await using var h = await Harness.Start();
         Kartlar(h);
         var tabs = Ac<SatisIrsaliyesiYeni>(h);
         Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
         Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
+        // Two lines: the numbering template's id is no line limit.
         Satir(tabs, "Vida", 2);
-        Bekle(tabs, () => Assert.Equal("24.00", Toplam(tabs, "geneltoplam")));
+        Satir(tabs, "Vida", 1);
+        Bekle(tabs, () => Assert.Equal("36.00", Toplam(tabs, "geneltoplam")));
 
         Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
 
@@ -174,6 +177,7 @@ public class SalesInvoiceTests
         var irsaliye = (JObject)h.Stored("irsaliye")[0];
         Assert.Equal(1, (int)irsaliye["a_cari_id"]);
         Assert.Equal(41, (int)irsaliye["a_tur"]);
+        Assert.Equal(new[] { ("1", 2.0), ("1", 1.0) }, irsaliye["faturaDetay"]!.Select(d => ((string)d["s_sid"], double.Parse((string)d["s_miktar"]!, System.Globalization.CultureInfo.InvariantCulture))));
         Assert.False(string.IsNullOrEmpty((string)irsaliye["a_bno"]));
         Assert.False(string.IsNullOrEmpty((string)irsaliye["a_kod"]));
     }

@@ -136,7 +136,7 @@ namespace Client.Pages.SatisDagitim.İrsaliye
                 faturaModel.faturaDetay?.Add(new FaturaDetayModel()
                 {
                     s_tur = x.s_tur,
-                    s_sid = x.s_sid,
+                    s_sid = x.sid?.ToString(),
                     s_iskonto = x.s_iskonto,
                     s_iskonto2 = x.s_iskonto2,
                     s_iskonto3 = x.s_iskonto3,
@@ -147,9 +147,9 @@ namespace Client.Pages.SatisDagitim.İrsaliye
                     s_isktut2 = x.s_isktut2,
                     s_skonto = x.s_skonto,
                     s_ack = x.s_ack,
-                    s_miktar = x.s_miktar,
+                    s_miktar = x.smik.ToString(System.Globalization.CultureInfo.InvariantCulture),
                     s_malkod = x.s_malkod,
-                    s_fiyat = x.s_fiyat,
+                    s_fiyat = x.sfiyat,
                     s_fyt_id = x.s_fyt_id,
                     s_mustkdvdahil = x.s_mustkdvdahil,
                     s_malbirimad = x.s_malbirimad,
