@@ -122,6 +122,18 @@ public class Satis
                         ["evrak_id"] = Json.Al(x.irs, "a_id")?.DeepClone(), ["evrak_tur"] = Json.Al(x.irs, "a_tur")?.DeepClone(), ["tarih"] = Json.Al(x.irs, "a_tarih")?.DeepClone(),
                         ["kod"] = Json.Al(x.irs, "a_kod")?.DeepClone(), ["belge_no"] = Json.Al(x.irs, "a_bno")?.DeepClone(), ["tutar"] = Json.Al(x.irs, "a_tuttop")?.DeepClone()
                     })));
+            case ("rapor", "fatura/yazdir"):
+                {
+                    var fatura = Bul("fatura", r.Param("id"), r.Param("tur"));
+                    if (fatura == null)
+                        return Cevap.Hata("kayitbulunamadi");
+                    var yazdir = FaturaListeSatiri(fatura);
+                    var cari = store.Kayitlar("cari").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(fatura, "a_cari_id"))));
+                    yazdir["cari_kod"] = cari?["kod"]?.DeepClone();
+                    yazdir["cari_adi"] = cari?["adi"]?.DeepClone();
+                    yazdir["satirlar"] = FaturaSatirlari(r.Param("id"), r.Param("tur"));
+                    return Cevap.Tamam(r, yazdir);
+                }
             case ("teklif", "verilenteklifdetay"):
                 return Cevap.Tamam(r, Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"))?["detaylar"]?.DeepClone() ?? new JArray());
         }

@@ -125,6 +125,39 @@ public class SalesInvoiceTests
     }
 
     [Fact]
+    public async Task J29_invoice_is_printed_from_the_list_only_when_approved()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        JObject Fatura(int id, string bno, int kesin) => new()
+        {
+            ["a_id"] = id, ["a_tur"] = 11, ["a_bno"] = bno, ["a_cari_id"] = 1, ["a_fcari"] = "Kaya İnşaat", ["a_kesin"] = kesin,
+            ["faturaDetay"] = new JArray { new JObject { ["a_sira"] = 1, ["a_stok_id"] = 1, ["a_ambar_id"] = 0, ["a_mik"] = 2, ["a_sbrmmik"] = 2, ["a_sbrmcrp"] = 1, ["a_sbrmfiy"] = 10, ["a_kdv"] = 20, ["a_isk"] = 0, ["a_did"] = 0, ["a_dkur"] = 1 } }
+        };
+        Yaz(h, "fatura", new JArray { Fatura(1, "F-1", 0), Fatura(2, "F-2", 1) });
+        var tabs = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasi>(h);
+        Bekle(tabs, () => Assert.Contains("F-2", Hucreler(tabs)));
+
+        Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-data-row td").First(td => td.TextContent.Trim() == "F-1"));
+        Buton(tabs, "fa-print");
+        Bekle(tabs, () => Assert.Contains("onaylanmamisbelgeyazdirilamaz", Uyarilar(tabs)));
+        Assert.Empty(tabs.FindComponents<Client.Pages.SatisDagitim.Fatura.Raporlar.FaturaRaporu>());
+
+        Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-data-row td").First(td => td.TextContent.Trim() == "F-2"));
+        Buton(tabs, "fa-print");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<Client.Pages.SatisDagitim.Fatura.Raporlar.FaturaRaporu>()));
+        var yazdir = tabs.FindComponent<Client.Pages.SatisDagitim.Fatura.Raporlar.FaturaRaporu>().Instance;
+        Assert.Equal((2, 11, 31), (yazdir.id, yazdir.tur, yazdir.reportId));
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "yazdir"));
+
+        // The preview opens the report page with the printed invoice as its data.
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<Client.Pages.Rapor.RaporAc>()));
+        var rapor = tabs.FindComponent<Client.Pages.Rapor.RaporAc>().Instance.PageParameters;
+        Assert.Equal(typeof(QUAVINEXModels.Models.Rapor.FaturaYazdirModel), rapor["Type"]);
+        Assert.Single((IEnumerable<QUAVINEXModels.Models.Rapor.FaturaYazdirModel>)rapor["DataSource"]);
+    }
+
+    [Fact]
     public async Task J29_invoice_closed_by_cash_is_a_movement_of_the_cash_box()
     {
         await using var h = await Harness.Start();

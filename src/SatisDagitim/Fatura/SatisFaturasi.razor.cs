@@ -66,6 +66,23 @@ namespace Client.Pages.SatisDagitim.Fatura
                 await layout.OpenPage<SatisFaturasiYeni>(("tur", 11));
         }
 
+        /// <summary>
+        /// The focused invoice goes to the print page (FaturaRaporu picks the report of its type), as
+        /// the order and quote lists print theirs; an unapproved invoice is not printed.
+        /// </summary>
+        private async Task Yazdir()
+        {
+            if (grid?.GetFocusedDataItem() is not FaturaBilgiMasterModel fatura)
+                return;
+            if (fatura.a_kesin != 1)
+            {
+                Toast?.ShowError(Localizer["onaylanmamisbelgeyazdirilamaz"]);
+                return;
+            }
+            if (TabPageManager.GetTabLayout() is { } layout)
+                await layout.OpenPage<Raporlar.FaturaRaporu>(this, false, ("id", fatura.a_id), ("tur", fatura.a_tur));
+        }
+
         public void Dispose()
         {
         }
