@@ -208,6 +208,32 @@ public class SalesTests
     }
 
     [Fact]
+    public async Task J27_quote_copied_from_the_list_takes_its_lines_and_is_stored_as_a_new_quote()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        var tabs = TeklifGir(h);
+        Buton(tabs, "fa-save");
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("teklif")));
+        Buton(tabs, "fa-repeat");
+        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
+
+        Tikla(tabs, () => SonHucre(tabs, "Kaya İnşaat"));
+        Buton(tabs, "fa-copy");
+        Tikla(tabs, () => tabs.FindAll(".dxbl-context-menu li").Last(li => li.TextContent.Trim() == "satisteklifi"));
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<VerilenTekliflerKopyala>()));
+        var kopya = tabs.FindComponent<VerilenTekliflerKopyala>();
+        Bekle(tabs, () => Assert.Contains("STK002", kopya.Markup));
+        Buton(tabs, "fa-save");
+
+        Bekle(tabs, () => Assert.Equal(2, h.Stored("teklif").Count));
+        var yeni = (JObject)h.Stored("teklif")[1];
+        Assert.Equal(2, (int)yeni["a_id"]);
+        Assert.Equal(new[] { "STK001", "STK002" }, yeni["detaylar"]!.Select(d => (string)d["skod"]));
+        Assert.Equal(48, (double)yeni["a_tuttop"]);
+    }
+
+    [Fact]
     public async Task J27_quote_without_an_account_is_refused_with_missing_information()
     {
         await using var h = await Harness.Start();

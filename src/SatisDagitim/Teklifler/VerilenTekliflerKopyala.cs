@@ -246,7 +246,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
                         {
                             Toast?.ShowError(Localizer["subebilgisineerisilemedi"]);
                         }
-                        var DetResult = Api.Send<List<VerilenTeklifDetayResultModel>>(Client.Utilities.EndPoints.GetVerilenTeklifDetay, new { teklif_kod = Teklif.a_id,teklif_tur = Teklif.a_tur });
+                        var DetResult = Api.Send<List<VerilenTeklifDetayResultModel>>(Client.Utilities.EndPoints.GetVerilenTeklifDetay, new { teklifId = Teklif.a_id, teklifTur = Teklif.a_tur });
                         if (DetResult.Status == System.Net.HttpStatusCode.OK)
                         {
                             if (DetResult.Response?.DURUM == BYMModels.Utilities.EnumsHelper.GetMessage(BYMModels.Enums.NUMARATOR.Bunlar_hizlandirilan_kayit)
