@@ -56,7 +56,13 @@ public class Numaralar
             case ("bymgenel", "zmxpkod"):
                 return Cevap.Tamam(r, NumaratorNo(r.Param("id"), "P", r.Param("addZero") != "False"));
             case ("numarator", "numara"):
-                return Cevap.Tamam(r, new JObject { ["numara"] = NumaratorNo(r.Param("tur"), r.Param("fp") ?? "P", true), ["tur"] = r.Param("tur"), ["fp"] = r.Param("fp") });
+                {
+                    // The template the number comes from goes back as its id (the documents send it as numarator_id).
+                    var fp = string.IsNullOrEmpty(r.Param("fp")) ? "P" : r.Param("fp");
+                    var sablon = store.Kayitlar(Numarator).OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "tur") ?? Json.Al(x, "Id"), r.Param("tur"))
+                        && string.Equals(Json.Metin(Json.Al(x, "firma_peryot") ?? Json.Al(x, "FP")) ?? "P", fp, StringComparison.OrdinalIgnoreCase));
+                    return Cevap.Tamam(r, new JObject { ["numara"] = NumaratorNo(r.Param("tur"), fp, true), ["id"] = Json.Al(sablon, "id")?.DeepClone(), ["tur"] = r.Param("tur"), ["fp"] = r.Param("fp") });
+                }
             case ("maxid", ""):
                 {
                     if (r.Verb != "GET") return null;
