@@ -187,7 +187,8 @@ public class Ozel
     /// Fiscal periods (table "peryot": firma, sira, adi, baslangic_tarih, bitis_tarih). list?firma=F:
     /// the company's periods; a company with none stored has the period its card names
     /// (mali_donem_baslangic, mali_donem_bitis) as period 1. PUT writes the posted period (by sira)
-    /// of the signed-in company, as the posted model names no company; DELETE?firma=F&amp;kod=S
+    /// of the signed-in company, as the posted model names no company; POST adds one to it (an
+    /// error if its sira is taken; the card's period is stored with it); DELETE?firma=F&amp;kod=S
     /// removes period S of company F.
     /// </summary>
     public Cevap Peryotlar(ApiRequest r, string eylem)
@@ -196,15 +197,27 @@ public class Ozel
         bool Ayni(JObject k, string firma, string sira) => Json.Esit(Json.Al(k, "firma"), firma) && Json.Esit(Json.Al(k, "sira"), sira);
         if (eylem == "list" && r.Verb == "GET")
         {
-            var firma = r.Param("firma");
-            var liste = store.Kayitlar(tablo).OfType<JObject>().Where(k => Json.Esit(Json.Al(k, "firma"), firma)).ToList();
-            var kart = store.Kayitlar("firma").OfType<JObject>().FirstOrDefault(f => Json.Esit(Json.Al(f, "id"), firma));
-            if (liste.Count == 0 && kart != null && Json.Tarih(Json.Al(kart, "mali_donem_baslangic")) is DateTime bas)
-                liste.Add(new JObject { ["firma"] = Json.Al(kart, "id"), ["sira"] = 1, ["adi"] = bas.Year.ToString(), ["baslangic_tarih"] = Json.Al(kart, "mali_donem_baslangic"), ["bitis_tarih"] = Json.Al(kart, "mali_donem_bitis") });
-            return Cevap.Tamam(r, new JArray(liste));
+            return Cevap.Tamam(r, new JArray(Donemler(store.Kayitlar(tablo), r.Param("firma"))));
         }
         if (eylem != "")
             return null;
+        if (r.Verb == "POST" && r.Govde is JObject yeni)
+        {
+            var firma = r.FirmaId?.ToString();
+            var hata = store.Degistir(tablo, l =>
+            {
+                var donemler = Donemler(l, firma);
+                if (donemler.Any(o => Json.Esit(Json.Al(o, "sira"), Json.Metin(Json.Al(yeni, "sira")))))
+                    return "donemzatenvar";
+                foreach (var d in donemler.Where(d => d.Parent == null))
+                    l.Add(d);
+                var k = (JObject)yeni.DeepClone();
+                k["firma"] = r.FirmaId;
+                l.Add(k);
+                return null;
+            });
+            return hata == null ? Cevap.Tamam(r, true) : Cevap.Hata(hata);
+        }
         if (r.Verb == "PUT" && r.Govde is JObject gelen)
         {
             var firma = r.FirmaId?.ToString();
@@ -229,6 +242,19 @@ public class Ozel
             return Cevap.Tamam(r, silinen);
         }
         return null;
+    }
+
+    /// <summary>
+    /// The periods of company F in the table; a company with none stored has the period its card
+    /// names (mali_donem_baslangic, mali_donem_bitis) as period 1 (not yet in the table).
+    /// </summary>
+    private List<JObject> Donemler(JArray tablo, string firma)
+    {
+        var liste = tablo.OfType<JObject>().Where(k => Json.Esit(Json.Al(k, "firma"), firma)).ToList();
+        var kart = store.Kayitlar("firma").OfType<JObject>().FirstOrDefault(f => Json.Esit(Json.Al(f, "id"), firma));
+        if (liste.Count == 0 && kart != null && Json.Tarih(Json.Al(kart, "mali_donem_baslangic")) is DateTime bas)
+            liste.Add(new JObject { ["firma"] = Json.Al(kart, "id"), ["sira"] = 1, ["adi"] = bas.Year.ToString(), ["baslangic_tarih"] = Json.Al(kart, "mali_donem_baslangic"), ["bitis_tarih"] = Json.Al(kart, "mali_donem_bitis") });
+        return liste;
     }
 
     /// <summary>

@@ -498,6 +498,36 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Company_gets_a_new_fiscal_period_from_its_card_and_one_without_dates_is_not_stored()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<FirmaListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
+        Hucre(tabs, "DEMO TİCARET A.Ş.").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
+        Buton(tabs, "fa-paste").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), td => td.TextContent.Trim() == "2026"));
+
+        tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-plus") != null).Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("tr.dxbl-grid-edit-row input[type=text]")));
+        tabs.Find("tr.dxbl-grid-edit-row input[type=text]").Change("2027");
+        tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-save") != null).Click();
+        tabs.WaitForAssertion(() => Assert.Contains("baslangictarihigiriniz", tabs.Markup));
+        Assert.Empty(h.Stored("peryot"));
+
+        tabs.FindAll("tr.dxbl-grid-edit-row input[type=date]")[0].Change("2027-01-01");
+        tabs.FindAll("tr.dxbl-grid-edit-row input[type=date]")[1].Change("2027-12-31");
+        tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-save") != null).Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("peryot"), p => (string)p["adi"] == "2027"));
+        var donem = (JObject)h.Stored("peryot").First(p => (string)p["adi"] == "2027");
+        Assert.Equal(2, (int)donem["sira"]);
+        Assert.Equal(1, (int)donem["firma"]);
+        Assert.Contains(h.Stored("peryot"), p => (int)p["sira"] == 1 && (string)p["adi"] == "2026");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), td => td.TextContent.Trim() == "2027"));
+    }
+
+    [Fact]
     public async Task J94_branch_is_added_from_the_branch_list_and_listed()
     {
         await using var h = await Harness.Start();
