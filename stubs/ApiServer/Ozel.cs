@@ -258,6 +258,44 @@ public class Ozel
     }
 
     /// <summary>
+    /// Chart of accounts (table "muhasebe": a_id, a_kod, a_adi, firma). firma/hesap_plani (POST) makes
+    /// the signed-in company's chart from the standard chart stored in "hesap_plani";
+    /// firma/hesap_plani_kopya?firma=F (POST) copies company F's accounts to it; accounts the company
+    /// already has (by a_kod) are kept. muhasebe/muhasebeKod lists the signed-in company's accounts
+    /// (and those stored for no company).
+    /// </summary>
+    public Cevap HesapPlani(ApiRequest r, string eylem)
+    {
+        const string tablo = "muhasebe";
+        var firma = r.FirmaId?.ToString();
+        if (eylem == "muhasebekod")
+            return Cevap.Tamam(r, new JArray(store.Kayitlar(tablo).OfType<JObject>()
+                .Where(k => Json.Al(k, "firma") == null || Json.Esit(Json.Al(k, "firma"), firma))));
+        var kaynakFirma = eylem == "hesap_plani_kopya" ? r.Param("firma") : null;
+        if (eylem == "hesap_plani_kopya" && Json.Bos(kaynakFirma))
+            return Cevap.Hata("firmaseciniz");
+        var kaynak = kaynakFirma == null
+            ? store.Kayitlar("hesap_plani").OfType<JObject>().ToList()
+            : store.Kayitlar(tablo).OfType<JObject>().Where(k => Json.Esit(Json.Al(k, "firma"), kaynakFirma)).ToList();
+        if (kaynak.Count == 0)
+            return Cevap.Hata("hesapplanibulunamadi");
+        store.Degistir(tablo, l =>
+        {
+            var varolan = l.OfType<JObject>().Where(k => Json.Esit(Json.Al(k, "firma"), firma)).Select(k => Json.Metin(Json.Al(k, "a_kod"))).ToHashSet();
+            var id = l.OfType<JObject>().Select(k => (int?)Json.Al(k, "a_id") ?? 0).DefaultIfEmpty(0).Max();
+            foreach (var hesap in kaynak.Where(k => varolan.Add(Json.Metin(Json.Al(k, "a_kod")))))
+            {
+                var yeni = (JObject)hesap.DeepClone();
+                yeni["a_id"] = ++id;
+                yeni["firma"] = r.FirmaId;
+                l.Add(yeni);
+            }
+            return 0;
+        });
+        return Cevap.Tamam(r, true);
+    }
+
+    /// <summary>
     /// Report designs (table "rapor": adi, rapor_id, default_rapor, dosya as layout text, dosya_ad).
     /// rapor/list?id=R: the designs of report R; rapor?id=N: one design, its layout in base64 (as a
     /// byte column reads); rapor/defaultget: the default design of report R (raporid: its layout in

@@ -143,6 +143,9 @@ public class Sunucu
                 return ozel.ServisDetayi(r, a);
             case "peryot" when a is "list" or "":
                 return ozel.Peryotlar(r, a);
+            case "firma" when a is "hesap_plani" or "hesap_plani_kopya":
+            case "muhasebe" when a == "muhasebekod":
+                return ozel.HesapPlani(r, a);
             case "stok" when a == "fiyatlistesi":
                 return ozel.StokFiyatlari(r);
             case "fiyatlistesi" when a == "list":

@@ -528,6 +528,37 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Company_chart_of_accounts_is_made_from_the_standard_chart_or_copied_from_another_company()
+    {
+        await using var h = await Harness.Start();
+        Ekle(h, "firma", new JObject { ["id"] = 2, ["kod"] = "002", ["adi"] = "KUZEY LTD." });
+        Kaydet(h, "muhasebe", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "100.01", ["a_adi"] = "MERKEZ KASA", ["firma"] = 2 } });
+        // The program's layout registers the pickers' lists (the company picker reads them).
+        h.Login();
+        h.Ctx.Render<Client.Shared.MainLayout>();
+        var tabs = Ac<FirmaListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
+        Hucre(tabs, "DEMO TİCARET A.Ş.").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
+
+        Buton(tabs, "fa-clone").Click();
+        Cevapla(tabs, "Tamam");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup button"), b => b.TextContent.Trim() == "aktar"));
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "aktar").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("hesapplaniolusturuldu", tabs.Markup));
+        Assert.Contains(h.Stored("muhasebe"), m => (int?)m["firma"] == 1 && (string)m["a_kod"] == "100" && (string)m["a_adi"] == "KASA");
+        Assert.DoesNotContain(h.Stored("muhasebe"), m => (int?)m["firma"] == 1 && (string)m["a_kod"] == "100.01");
+
+        tabs.Find(".dxbl-popup select").Change("2");
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find(".dxbl-popup button[title=Liste]")));
+        tabs.Find(".dxbl-popup button[title=Liste]").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup .dropdown-item"), b => b.TextContent.Contains("KUZEY")));
+        tabs.FindAll(".dxbl-popup .dropdown-item").First(b => b.TextContent.Contains("KUZEY")).Click();
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "aktar").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("muhasebe"), m => (int?)m["firma"] == 1 && (string)m["a_kod"] == "100.01" && (string)m["a_adi"] == "MERKEZ KASA"));
+    }
+
+    [Fact]
     public async Task J94_branch_is_added_from_the_branch_list_and_listed()
     {
         await using var h = await Harness.Start();
