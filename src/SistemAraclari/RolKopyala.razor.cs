@@ -155,9 +155,10 @@ namespace Client.Pages.SistemAraclari
                                 // Clearing the id keeps the copy from carrying the source role's
                                 // id, so it is shown as a new role.
                                 rol.id = 0;
-                                // The new code is the largest a_id in quavinex_roles plus one,
-                                // stored as text; a maximum of 41 gives "42".
-                                rol.kod = Convert.ToString(Convert.ToInt32(ApiManager.GetMaxSayiTablo(Api, "quavinex_roles", "a_id")) + 1);
+                                // The new code is the next a_id in quavinex_roles as GetMaxSayi
+                                // answers it (the largest plus one, as its other callers take it);
+                                // a maximum of 41 gives "42".
+                                rol.kod = ApiManager.GetMaxSayiTablo(Api, "quavinex_roles", "a_id");
                                 // The data arrives after the first render has already drawn the
                                 // page, so a re-render is requested to show it.
                                 await InvokeAsync(StateHasChanged);

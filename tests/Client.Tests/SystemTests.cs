@@ -241,8 +241,9 @@ public class SystemTests
         var tabs = Ac<ServisIslemleri>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RolKopyala>(("id", "41")));
         tabs.WaitForAssertion(() => Assert.Equal("Satış", tabs.Find("#rol-adi").GetAttribute("value")));
+        // The next number after the largest role id (41), as the other GetMaxSayi callers take it.
         var kod = tabs.Find("#rol-kod").GetAttribute("value");
-        Assert.True(int.Parse(kod!) > 41);
+        Assert.Equal("42", kod);
 
         tabs.Find("#rol-adi").Change("Satış 2");
         Buton(tabs, "fa-save").Click();
