@@ -279,12 +279,12 @@ public class SystemTests
     public async Task J97_numbering_template_is_added_for_a_document_type_and_numbers_the_next_invoice()
     {
         await using var h = await Harness.Start();
-        Kaydet(h, "maxid", new JArray { new JObject { ["Id"] = 3, ["Adi"] = "Satış Faturası", ["Tur"] = "Fatura", ["FP"] = "P", ["Kod"] = "SF" } });
+        Kaydet(h, "maxid", new JArray { new JObject { ["Id"] = 11, ["Adi"] = "Toptan Satış Faturası", ["Tur"] = "Fatura", ["FP"] = "P", ["Kod"] = "TSF", ["Deger"] = -1 } });
         var tabs = Ac<KayitNumaralandirmaSablonuList>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Fatura"));
         tabs.Find(".dxbl-treeview-expand-btn").Click();
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Satış Faturası"));
-        tabs.FindAll(".dxbl-treeview-item-text").First(e => e.TextContent.Trim() == "Satış Faturası").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Toptan Satış Faturası"));
+        tabs.FindAll(".dxbl-treeview-item-text").First(e => e.TextContent.Trim() == "Toptan Satış Faturası").Click();
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.FindAll("a.cursor-pointer").FirstOrDefault(a => a.QuerySelector("i.fa-plus") != null)));
         tabs.FindAll("a.cursor-pointer").First(a => a.QuerySelector("i.fa-plus") != null).Click();
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#numarator-kod")));
@@ -295,11 +295,12 @@ public class SystemTests
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("numarator"), n => (string)n["kod"] == "SFA"));
         var sablon = (JObject)h.Stored("numarator").First(n => (string)n["kod"] == "SFA");
-        Assert.Equal(3, (int)sablon["tur"]);
+        Assert.Equal(11, (int)sablon["tur"]);
         Assert.Equal("P", (string)sablon["firma_peryot"]);
 
-        var no = h.Get<ApiService>().Send<NumaratorGetModel>(EndPoints.NumaratorGetNo, ("tur", "3"), ("fp", "p"));
-        Assert.StartsWith("SFA", no.Response?.ICERIK?.numara ?? "");
+        // The next wholesale invoice (type 11) opened from the menu takes its number from the template.
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Equal("SFA000001", tabs.FindAll("label").LastOrDefault(l => l.TextContent.Trim() == "belgeno")?.NextElementSibling!.GetAttribute("value")));
     }
 
     [Fact]
