@@ -426,7 +426,8 @@ public class Sunucu
 
     /// <summary>
     /// Document locks, stored as they come ({a_form, a_tur, a_id, a_sira, a_tag} or {tur, id, frm_adi,
-    /// ...}) with their own kilit_id, the user and the time. A document locked by another user is refused.
+    /// ...}) with their own kilit_id (also their tag when they come without one), the user and the time.
+    /// A document locked by another user is refused.
     /// </summary>
     private Cevap BelgeKilit(ApiRequest r, string a)
     {
@@ -456,6 +457,9 @@ public class Sunucu
                         if (var != null)
                             return var;
                         gelen["kilit_id"] = Kayitlar.YeniId(l, "kilit_id");
+                        // The client sends no tag (a_tag ""); the lock screen removes a chosen lock by its tag.
+                        if (string.IsNullOrEmpty(Json.Metin(Json.Al(gelen, "a_tag") ?? Json.Al(gelen, "tag"))))
+                            gelen["a_tag"] = Json.Metin(gelen["kilit_id"]);
                         gelen["user_id"] = r.KullaniciId;
                         gelen["kullanici_adi"] = auth.Kullanici(r.KullaniciId ?? 0)?["kullanici_adi"];
                         gelen["tarih"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss");

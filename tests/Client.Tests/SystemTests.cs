@@ -377,6 +377,33 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Documents_opened_are_locked_and_the_chosen_one_is_unlocked_on_the_locks_screen()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "talep", new JArray
+        {
+            new JObject { ["a_id"] = 1, ["a_tur"] = 130, ["a_bno"] = "TLP-1", ["a_tarih"] = DateTime.Today, ["talepSatir"] = new JArray() },
+            new JObject { ["a_id"] = 2, ["a_tur"] = 130, ["a_bno"] = "TLP-2", ["a_tarih"] = DateTime.Today, ["talepSatir"] = new JArray() }
+        });
+        var tabs = Ac<BelgeKilit>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.Talep.TalepKayit>(("id", "1"), ("tur", "130")));
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("belgekilit")));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.Talep.TalepKayit>(("id", "2"), ("tur", "130")));
+        tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("belgekilit").Count));
+        Assert.All(h.Stored("belgekilit"), k => Assert.Equal("TALEP", (string)k["a_form"]));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<BelgeKilit>(("LEFTMENUCLICK", 123)));
+        Buton(tabs, "fa-repeat").Click();
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("tr.dxbl-grid-data-row").Count(tr => tr.TextContent.Contains("TALEP"))));
+        tabs.FindAll("tr.dxbl-grid-data-row").First(tr => tr.TextContent.Contains("TALEP")).QuerySelector("td")!.Click();
+        Buton(tabs, "fa-recycle").Click();
+        Cevapla(tabs, "Evet");
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("belgekilit")));
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll("tr.dxbl-grid-data-row"), tr => tr.TextContent.Contains("TALEP")));
+    }
+
+    [Fact]
     public async Task Removing_the_chosen_document_lock_keeps_the_others()
     {
         await using var h = await Harness.Start();
