@@ -187,7 +187,8 @@ public class Ozel
     /// Fiscal periods (table "peryot": firma, sira, adi, baslangic_tarih, bitis_tarih). list?firma=F:
     /// the company's periods; a company with none stored has the period its card names
     /// (mali_donem_baslangic, mali_donem_bitis) as period 1. PUT writes the posted period (by sira)
-    /// of the signed-in company, as the posted model names no company; DELETE?firma=F&amp;kod=S
+    /// of the signed-in company, as the posted model names no company; POST adds one to it (an
+    /// error if its sira is taken; the card's period is stored with it); DELETE?firma=F&amp;kod=S
     /// removes period S of company F.
     /// </summary>
     public Cevap Peryotlar(ApiRequest r, string eylem)
@@ -196,15 +197,27 @@ public class Ozel
         bool Ayni(JObject k, string firma, string sira) => Json.Esit(Json.Al(k, "firma"), firma) && Json.Esit(Json.Al(k, "sira"), sira);
         if (eylem == "list" && r.Verb == "GET")
         {
-            var firma = r.Param("firma");
-            var liste = store.Kayitlar(tablo).OfType<JObject>().Where(k => Json.Esit(Json.Al(k, "firma"), firma)).ToList();
-            var kart = store.Kayitlar("firma").OfType<JObject>().FirstOrDefault(f => Json.Esit(Json.Al(f, "id"), firma));
-            if (liste.Count == 0 && kart != null && Json.Tarih(Json.Al(kart, "mali_donem_baslangic")) is DateTime bas)
-                liste.Add(new JObject { ["firma"] = Json.Al(kart, "id"), ["sira"] = 1, ["adi"] = bas.Year.ToString(), ["baslangic_tarih"] = Json.Al(kart, "mali_donem_baslangic"), ["bitis_tarih"] = Json.Al(kart, "mali_donem_bitis") });
-            return Cevap.Tamam(r, new JArray(liste));
+            return Cevap.Tamam(r, new JArray(Donemler(store.Kayitlar(tablo), r.Param("firma"))));
         }
         if (eylem != "")
             return null;
+        if (r.Verb == "POST" && r.Govde is JObject yeni)
+        {
+            var firma = r.FirmaId?.ToString();
+            var hata = store.Degistir(tablo, l =>
+            {
+                var donemler = Donemler(l, firma);
+                if (donemler.Any(o => Json.Esit(Json.Al(o, "sira"), Json.Metin(Json.Al(yeni, "sira")))))
+                    return "donemzatenvar";
+                foreach (var d in donemler.Where(d => d.Parent == null))
+                    l.Add(d);
+                var k = (JObject)yeni.DeepClone();
+                k["firma"] = r.FirmaId;
+                l.Add(k);
+                return null;
+            });
+            return hata == null ? Cevap.Tamam(r, true) : Cevap.Hata(hata);
+        }
         if (r.Verb == "PUT" && r.Govde is JObject gelen)
         {
             var firma = r.FirmaId?.ToString();
@@ -229,6 +242,57 @@ public class Ozel
             return Cevap.Tamam(r, silinen);
         }
         return null;
+    }
+
+    /// <summary>
+    /// The periods of company F in the table; a company with none stored has the period its card
+    /// names (mali_donem_baslangic, mali_donem_bitis) as period 1 (not yet in the table).
+    /// </summary>
+    private List<JObject> Donemler(JArray tablo, string firma)
+    {
+        var liste = tablo.OfType<JObject>().Where(k => Json.Esit(Json.Al(k, "firma"), firma)).ToList();
+        var kart = store.Kayitlar("firma").OfType<JObject>().FirstOrDefault(f => Json.Esit(Json.Al(f, "id"), firma));
+        if (liste.Count == 0 && kart != null && Json.Tarih(Json.Al(kart, "mali_donem_baslangic")) is DateTime bas)
+            liste.Add(new JObject { ["firma"] = Json.Al(kart, "id"), ["sira"] = 1, ["adi"] = bas.Year.ToString(), ["baslangic_tarih"] = Json.Al(kart, "mali_donem_baslangic"), ["bitis_tarih"] = Json.Al(kart, "mali_donem_bitis") });
+        return liste;
+    }
+
+    /// <summary>
+    /// Chart of accounts (table "muhasebe": a_id, a_kod, a_adi, firma). firma/hesap_plani (POST) makes
+    /// the signed-in company's chart from the standard chart stored in "hesap_plani";
+    /// firma/hesap_plani_kopya?firma=F (POST) copies company F's accounts to it; accounts the company
+    /// already has (by a_kod) are kept. muhasebe/muhasebeKod lists the signed-in company's accounts
+    /// (and those stored for no company).
+    /// </summary>
+    public Cevap HesapPlani(ApiRequest r, string eylem)
+    {
+        const string tablo = "muhasebe";
+        var firma = r.FirmaId?.ToString();
+        if (eylem == "muhasebekod")
+            return Cevap.Tamam(r, new JArray(store.Kayitlar(tablo).OfType<JObject>()
+                .Where(k => Json.Al(k, "firma") == null || Json.Esit(Json.Al(k, "firma"), firma))));
+        var kaynakFirma = eylem == "hesap_plani_kopya" ? r.Param("firma") : null;
+        if (eylem == "hesap_plani_kopya" && Json.Bos(kaynakFirma))
+            return Cevap.Hata("firmaseciniz");
+        var kaynak = kaynakFirma == null
+            ? store.Kayitlar("hesap_plani").OfType<JObject>().ToList()
+            : store.Kayitlar(tablo).OfType<JObject>().Where(k => Json.Esit(Json.Al(k, "firma"), kaynakFirma)).ToList();
+        if (kaynak.Count == 0)
+            return Cevap.Hata("hesapplanibulunamadi");
+        store.Degistir(tablo, l =>
+        {
+            var varolan = l.OfType<JObject>().Where(k => Json.Esit(Json.Al(k, "firma"), firma)).Select(k => Json.Metin(Json.Al(k, "a_kod"))).ToHashSet();
+            var id = l.OfType<JObject>().Select(k => (int?)Json.Al(k, "a_id") ?? 0).DefaultIfEmpty(0).Max();
+            foreach (var hesap in kaynak.Where(k => varolan.Add(Json.Metin(Json.Al(k, "a_kod")))))
+            {
+                var yeni = (JObject)hesap.DeepClone();
+                yeni["a_id"] = ++id;
+                yeni["firma"] = r.FirmaId;
+                l.Add(yeni);
+            }
+            return 0;
+        });
+        return Cevap.Tamam(r, true);
     }
 
     /// <summary>
