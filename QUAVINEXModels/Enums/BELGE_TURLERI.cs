@@ -5,8 +5,8 @@ namespace QUAVINEXModels.Enums;
 /// </summary>
 public enum BELGE_TURLERI : short
 {
-    STS_FATURA = 10,
+    STS_FATURA = 11,
     FTR_FATURA = 12,
-    STS_IRSALIYE = 20,
+    STS_IRSALIYE = 41,
     STS_ALINAN_SIPARIS = 33,
 }

@@ -395,7 +395,8 @@ public class Satis
     /// A document made from an approved quote (teklifId, teklifTur): a received order (belgeTur 33,
     /// table "siparis", in the shape the order screen saves and reads: the header with the quote as its
     /// place a_yer TEKLIF, a_yerid, a_yertur, and its lines under "satirlar"), numbered after the stored
-    /// orders. The answer is the new order's id; 0 (no document made) for another document type.
+    /// orders, or a waybill or invoice of belgeTur (see Belge). The answer is the new document's id; 0
+    /// (no document made) for another document type.
     /// </summary>
     private Cevap TeklifBelgeBag(ApiRequest r)
     {
@@ -404,7 +405,14 @@ public class Satis
             return Cevap.Hata("kayitbulunamadi", 0);
         if (!Json.Esit(Json.Al(teklif, "a_kesin"), "1"))
             return Cevap.Hata("onaylanmamisbelgedenbelgeolusturulamaz", 0);
-        if (r.Param("belgeTur") != "33")
+        var belgeTur = r.Param("belgeTur") ?? "";
+        if (IrsaliyeTurleri.Contains(belgeTur) || FaturaTurleri.Contains(belgeTur))
+        {
+            var kalemler = (teklif["detaylar"] as JArray ?? new JArray()).OfType<JObject>().Select(d => new Kalem(Json.Al(d, "sid"), Sayi(Json.Al(d, "sbrmmik")), Sayi(Json.Al(d, "sbrmcarp")),
+                Sayi(Json.Al(d, "sbrmfiy")), Sayi(Json.Al(d, "skdvo")), Sayi(Json.Al(d, "sisko")), (int)Sayi(Json.Al(d, "sdovtur")), Sayi(Json.Al(d, "sdovkur")), Json.Al(d, "sabirim") ?? Json.Al(d, "sbrm") ?? Json.Al(d, "d_birim"), Json.Al(d, "sack")));
+            return Cevap.Tamam(r, Kaydet(IrsaliyeTurleri.Contains(belgeTur) ? Irsaliyeler : "fatura", Belge(teklif, "TEKLIF", belgeTur, null, DateTime.Now, null, kalemler)));
+        }
+        if (belgeTur != "33")
             return Cevap.Tamam(r, 0);
         var siparis = new JObject { ["a_id"] = 0, ["a_tur"] = 33, ["a_kesin"] = 0, ["a_bno"] = numaralar.NumaratorNo("33", "P", true), ["a_tarih"] = DateTime.Now };
         foreach (var alan in new[] { "a_ack", "a_ambar_id", "a_cari_id", "a_did", "a_dkur", "a_fadres1", "a_fadres2", "a_fcari", "a_femail", "a_filce", "a_fsehir", "a_ftel", "a_fvda", "a_fvno",
@@ -414,7 +422,6 @@ public class Satis
         siparis["a_yer"] = "TEKLIF";
         siparis["a_yerid"] = Json.Metin(Json.Al(teklif, "a_id"));
         siparis["a_yertur"] = Json.Metin(Json.Al(teklif, "a_tur"));
-        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
         var satirlar = new JArray();
         foreach (var d in (teklif["detaylar"] as JArray ?? new JArray()).OfType<JObject>())
         {
@@ -432,15 +439,19 @@ public class Satis
         return Cevap.Tamam(r, Kaydet(Siparisler, siparis));
     }
 
+    /// <summary>A document line as the waybill and invoice are made from: stock, quantity in the line's unit, unit multiplier, unit price, VAT and discount rates, currency.</summary>
+    private record Kalem(JToken Stok, double Mik, double Carp, double Fiyat, double Kdv, double Isk, int DovTur, double Kur, JToken Birim, JToken Ack);
+
+    private static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+
+    private static readonly HashSet<string> IrsaliyeTurleri = new() { "41", "96" };
+    private static readonly HashSet<string> FaturaTurleri = new() { "10", "11", "12", "70", "75" };
+
     /// <summary>
     /// A waybill (belgeTur 41, 96; table "irsaliye") or an invoice (11, 75, 70; table "fatura") made
     /// from a stored order (siparisId, siparisTur), numbered fatIrsBNO (else the type's next number),
-    /// dated fatIrsTarih, due fatIrsVadeTarih: the order's account, depot, branch and currency, the
-    /// order as its place (a_yer SIPARIS, a_yerid, a_yertur) and its number as a_sipno, and the order's
-    /// lines in the shape each screen saves them (the invoice's a_stok_id, a_sbrmmik, ...; the
-    /// waybill's s_sid, s_miktar, s_fiyat with the line fields its screen reads). An invoice made
-    /// from an order that has waybills is linked to them (table "fatura_irsaliye"). The answer is
-    /// the new document's id.
+    /// dated fatIrsTarih, due fatIrsVadeTarih (see Belge). An invoice made from an order that has
+    /// waybills is linked to them (table "fatura_irsaliye"). The answer is the new document's id.
     /// </summary>
     private Cevap SiparisBelgeBag(ApiRequest r)
     {
@@ -448,57 +459,16 @@ public class Satis
         if (siparis == null)
             return Cevap.Hata("kayitbulunamadi", 0);
         var tur = r.Param("belgeTur");
-        var irsaliye = tur is "41" or "96";
-        if (!irsaliye && tur is not ("11" or "75" or "70"))
+        if (!IrsaliyeTurleri.Contains(tur ?? "") && !FaturaTurleri.Contains(tur ?? ""))
             return Cevap.Hata("belgeturuseciniz", 0);
-        var tablo = irsaliye ? Irsaliyeler : "fatura";
-        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var kalemler = (siparis["satirlar"] as JArray ?? new JArray()).OfType<JObject>().Select(d => new Kalem(Json.Al(d, "StokId"), Sayi(Json.Al(d, "SatirBirimMiktar")), Sayi(Json.Al(d, "SatirBirimCarpan")),
+            Sayi(Json.Al(d, "SatirBirimFiyat")), Sayi(Json.Al(d, "Kdv")), Sayi(Json.Al(d, "Isk")), (int)Sayi(Json.Al(d, "DovTur")), Sayi(Json.Al(d, "DovKur")), Json.Al(d, "SatirBirim"), Json.Al(d, "SatirAciklama")));
         var bno = r.Param("fatIrsBNO");
-        var belge = new JObject
-        {
-            ["a_id"] = 0, ["a_tur"] = int.Parse(tur), ["a_kesin"] = 0,
-            ["a_bno"] = Json.Bos(bno) ? numaralar.NumaratorNo(tur, "P", true) : bno,
-            ["a_tarih"] = Json.Tarih(r.Param("fatIrsTarih")) ?? DateTime.Now,
-            ["a_vadetarihi"] = Json.Tarih(r.Param("fatIrsVadeTarih")) ?? Json.Tarih(r.Param("fatIrsTarih")) ?? DateTime.Now,
-            ["a_yer"] = "SIPARIS", ["a_yerid"] = Json.Metin(Json.Al(siparis, "a_id")), ["a_yertur"] = Json.Metin(Json.Al(siparis, "a_tur")),
-            ["a_sipno"] = Json.Al(siparis, "a_bno")?.DeepClone()
-        };
-        foreach (var alan in new[] { "a_cari_id", "a_ambar_id", "a_sube_id", "a_did", "a_dkur", "a_fcari", "a_fadres1", "a_fadres2", "a_fvno", "a_fvda", "a_ack", "a_personel", "a_proje", "a_giskonto", "a_tevtur" })
-            if (siparis[alan] != null)
-                belge[alan] = siparis[alan].DeepClone();
-        var satirlar = new JArray();
-        double toplam = 0;
-        foreach (var d in (siparis["satirlar"] as JArray ?? new JArray()).OfType<JObject>())
-        {
-            var sira = satirlar.Count + 1;
-            var carp = Sayi(Json.Al(d, "SatirBirimCarpan"));
-            carp = carp == 0 ? 1 : carp;
-            var mik = Sayi(Json.Al(d, "SatirBirimMiktar"));
-            var fiyat = Sayi(Json.Al(d, "SatirBirimFiyat"));
-            var kdv = Sayi(Json.Al(d, "Kdv"));
-            var isk = Sayi(Json.Al(d, "Isk"));
-            var kur = Sayi(Json.Al(d, "DovKur"));
-            toplam += mik * fiyat * (1 - isk / 100) * (1 + kdv / 100);
-            satirlar.Add(irsaliye
-                ? new JObject
-                {
-                    ["sira"] = sira, ["sirano"] = sira, ["a_tur"] = int.Parse(tur), ["s_tur"] = tur, ["s_sid"] = Json.Metin(Json.Al(d, "StokId")), ["s_miktar"] = (mik * carp).ToString(System.Globalization.CultureInfo.InvariantCulture),
-                    ["s_fiyat"] = fiyat / carp, ["s_ack"] = Json.Al(d, "SatirAciklama")?.DeepClone(),
-                    ["sid"] = Json.Al(d, "StokId")?.DeepClone(), ["sbrmmik"] = mik, ["smik"] = mik * carp, ["sbrmcarp"] = carp, ["sbrmfiy"] = fiyat, ["sfiyat"] = fiyat / carp,
-                    ["skdvo"] = kdv, ["sisko"] = isk, ["sdovtur"] = (int)Sayi(Json.Al(d, "DovTur")), ["sdovkur"] = kur == 0 ? 1 : kur
-                }
-                : new JObject
-                {
-                    ["a_sira"] = sira, ["a_sirano"] = sira, ["a_stok_id"] = Json.Al(d, "StokId")?.DeepClone(), ["a_ambar_id"] = (int)Sayi(Json.Al(siparis, "a_ambar_id")),
-                    ["a_mik"] = mik * carp, ["a_sbrmmik"] = mik, ["a_sbrmcrp"] = carp, ["a_sbrmfiy"] = fiyat, ["a_sbrm"] = Json.Al(d, "SatirBirim")?.DeepClone(),
-                    ["a_kdv"] = kdv, ["a_isk"] = isk, ["a_ack"] = Json.Al(d, "SatirAciklama")?.DeepClone(), ["a_did"] = (int)Sayi(Json.Al(d, "DovTur")), ["a_dkur"] = kur == 0 ? 1 : kur
-                });
-        }
-        belge["a_tuttop"] = Math.Round(toplam, 2);
-        belge["faturaDetay"] = satirlar;
+        var belge = Belge(siparis, "SIPARIS", tur, bno, Json.Tarih(r.Param("fatIrsTarih")), Json.Tarih(r.Param("fatIrsVadeTarih")) ?? Json.Tarih(r.Param("fatIrsTarih")), kalemler);
+        belge["a_sipno"] = Json.Al(siparis, "a_bno")?.DeepClone();
         // The waybills already made from the order are those the invoice takes.
-        var irsaliyeler = irsaliye ? new List<JObject>() : SipariseBagli(Irsaliyeler, Json.Metin(Json.Al(siparis, "a_id")), Json.Metin(Json.Al(siparis, "a_tur"))).ToList();
-        var id = Kaydet(tablo, belge);
+        var irsaliyeler = IrsaliyeTurleri.Contains(tur) ? new List<JObject>() : SipariseBagli(Irsaliyeler, Json.Metin(Json.Al(siparis, "a_id")), Json.Metin(Json.Al(siparis, "a_tur"))).ToList();
+        var id = Kaydet(IrsaliyeTurleri.Contains(tur) ? Irsaliyeler : "fatura", belge);
         if (irsaliyeler.Count > 0)
             store.Degistir(FaturaIrsaliye, l =>
             {
@@ -507,6 +477,53 @@ public class Satis
                 return 0;
             });
         return Cevap.Tamam(r, id);
+    }
+
+    /// <summary>
+    /// A waybill or invoice of type tur made from a stored document (kaynak, an order or a quote): its
+    /// account, depot, branch and currency, the source as its place (a_yer, a_yerid, a_yertur), and the
+    /// lines in the shape each screen saves them (the invoice's a_stok_id, a_sbrmmik, ...; the waybill's
+    /// s_sid, s_miktar, s_fiyat with the line fields its screen reads), its total a_tuttop.
+    /// </summary>
+    private JObject Belge(JObject kaynak, string yer, string tur, string bno, DateTime? tarih, DateTime? vade, IEnumerable<Kalem> kalemler)
+    {
+        var irsaliye = IrsaliyeTurleri.Contains(tur);
+        var belge = new JObject
+        {
+            ["a_id"] = 0, ["a_tur"] = int.Parse(tur), ["a_kesin"] = 0,
+            ["a_bno"] = Json.Bos(bno) ? numaralar.NumaratorNo(tur, "P", true) : bno,
+            ["a_tarih"] = tarih ?? DateTime.Now, ["a_vadetarihi"] = vade ?? tarih ?? DateTime.Now,
+            ["a_yer"] = yer, ["a_yerid"] = Json.Metin(Json.Al(kaynak, "a_id")), ["a_yertur"] = Json.Metin(Json.Al(kaynak, "a_tur"))
+        };
+        foreach (var alan in new[] { "a_cari_id", "a_ambar_id", "a_sube_id", "a_did", "a_dkur", "a_fcari", "a_fadres1", "a_fadres2", "a_fvno", "a_fvda", "a_ack", "a_personel", "a_proje", "a_giskonto", "a_tevtur" })
+            if (kaynak[alan] != null)
+                belge[alan] = kaynak[alan].DeepClone();
+        var satirlar = new JArray();
+        double toplam = 0;
+        foreach (var k in kalemler)
+        {
+            var sira = satirlar.Count + 1;
+            var carp = k.Carp == 0 ? 1 : k.Carp;
+            var kur = k.Kur == 0 ? 1 : k.Kur;
+            toplam += k.Mik * k.Fiyat * (1 - k.Isk / 100) * (1 + k.Kdv / 100);
+            satirlar.Add(irsaliye
+                ? new JObject
+                {
+                    ["sira"] = sira, ["sirano"] = sira, ["a_tur"] = int.Parse(tur), ["s_tur"] = tur, ["s_sid"] = Json.Metin(k.Stok), ["s_miktar"] = (k.Mik * carp).ToString(System.Globalization.CultureInfo.InvariantCulture),
+                    ["s_fiyat"] = k.Fiyat / carp, ["s_ack"] = k.Ack?.DeepClone(),
+                    ["sid"] = k.Stok?.DeepClone(), ["sbrmmik"] = k.Mik, ["smik"] = k.Mik * carp, ["sbrmcarp"] = carp, ["sbrmfiy"] = k.Fiyat, ["sfiyat"] = k.Fiyat / carp,
+                    ["skdvo"] = k.Kdv, ["sisko"] = k.Isk, ["sdovtur"] = k.DovTur, ["sdovkur"] = kur
+                }
+                : new JObject
+                {
+                    ["a_sira"] = sira, ["a_sirano"] = sira, ["a_stok_id"] = k.Stok?.DeepClone(), ["a_ambar_id"] = (int)Sayi(Json.Al(kaynak, "a_ambar_id")),
+                    ["a_mik"] = k.Mik * carp, ["a_sbrmmik"] = k.Mik, ["a_sbrmcrp"] = carp, ["a_sbrmfiy"] = k.Fiyat, ["a_sbrm"] = k.Birim?.DeepClone(),
+                    ["a_kdv"] = k.Kdv, ["a_isk"] = k.Isk, ["a_ack"] = k.Ack?.DeepClone(), ["a_did"] = k.DovTur, ["a_dkur"] = kur
+                });
+        }
+        belge["a_tuttop"] = Math.Round(toplam, 2);
+        belge["faturaDetay"] = satirlar;
+        return belge;
     }
 
     /// <summary>The documents of a table made from the order (a_yer SIPARIS, a_yerid, a_yertur).</summary>
@@ -520,7 +537,6 @@ public class Satis
     /// </summary>
     private JArray IrsaliyeSatirlari(string id, string tur)
     {
-        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
         var satirlar = new JArray();
         foreach (var d in (Bul(Irsaliyeler, id, tur)?["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>())
         {

@@ -292,6 +292,39 @@ public class SalesTests
     }
 
     [Fact]
+    public async Task J31_approved_quote_made_into_an_invoice_and_a_waybill_opens_them_with_its_lines()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "teklif", new JArray { new JObject
+        {
+            ["a_id"] = 1, ["a_tur"] = 39, ["a_bno"] = "T-1", ["a_cari_id"] = 1, ["a_kesin"] = 1, ["a_did"] = 0, ["a_dkur"] = 1, ["a_tarih"] = "2026-12-01T00:00:00", ["a_tuttop"] = 24,
+            ["detaylar"] = new JArray { new JObject { ["sid"] = 1, ["skod"] = "STK001", ["sadi"] = "Vida", ["sira"] = 1, ["sirano"] = 1, ["sbrmmik"] = 2, ["smik"] = 2, ["sbrmcarp"] = 1,
+                ["sbrmfiy"] = 10, ["sfiyat"] = 10, ["skdvo"] = 20, ["sisko"] = 0, ["sdovtur"] = 0, ["sdovkur"] = 1, ["sabirim"] = "ADET", ["tut_kdv"] = 4, ["tut_top"] = 24 } }
+        } });
+        var tabs = Ac<VerilenTeklifler>(h);
+        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
+        tabs.InvokeAsync(() => SonHucre(tabs, "Kaya İnşaat").DoubleClick()).GetAwaiter().GetResult();
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("button i.fa-lock-open")));
+
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "faturaolustur"));
+        Yanitla(tabs, "Evet");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<SatisFaturasiYeni>()));
+        var fatura = tabs.FindComponent<SatisFaturasiYeni>();
+        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", fatura.Markup));
+        Bekle(tabs, () => Assert.Contains(fatura.FindAll("tr.dxbl-grid-data-row"), tr => tr.TextContent.Contains("24.00")));
+        var kayit = (JObject)h.Stored("fatura").Single();
+        Assert.Equal(("TEKLIF", "1", 1, 11), ((string)kayit["a_yer"], (string)kayit["a_yerid"], (int)kayit["a_cari_id"], (int)kayit["a_tur"]));
+
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "irsaliyeolustur"));
+        Yanitla(tabs, "Evet");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<SatisIrsaliyesiYeni>()));
+        var irsaliye = tabs.FindComponent<SatisIrsaliyesiYeni>();
+        Bekle(tabs, () => Assert.Contains(irsaliye.FindAll("tr.dxbl-grid-data-row"), tr => tr.TextContent.Contains("24.00")));
+        Assert.Equal("TEKLIF", (string)h.Stored("irsaliye").Single()["a_yer"]);
+    }
+
+    [Fact]
     public async Task J32_vehicle_is_stored_and_listed_and_one_without_plate_is_refused()
     {
         await using var h = await Harness.Start();
