@@ -1,4 +1,4 @@
-// Stand-in for the ERP's backend API (not the real server): the sales documents (given quotes) kept with their lines, and the line price of a stock.
+// Stand-in for the ERP's backend API (not the real server): the sales documents (given quotes) kept with their lines.
 using Newtonsoft.Json.Linq;
 
 namespace ApiServer;
@@ -32,8 +32,6 @@ public class Satis
     {
         switch (c, a)
         {
-            case ("fatura", "kalemfiyatgetir"):
-                return Cevap.Tamam(r, KalemFiyati(r));
             case ("faturakapat", "") when r.Verb == "GET":
                 return Cevap.Tamam(r, new JArray(store.Kayitlar(Kapamalar).OfType<JObject>()
                     .Where(k => Json.Esit(Json.Al(k, "fatura_id"), r.Param("fid")) && Json.Esit(Json.Al(k, "fatura_tur"), r.Param("ftur"))).Select(k => k.DeepClone())));
@@ -45,6 +43,10 @@ public class Satis
                 return Cevap.Tamam(r, new JArray(store.Kayitlar("fatura").OfType<JObject>().Where(f => SatisFaturaTurleri.Contains(Json.Metin(Json.Al(f, "a_tur")) ?? "")).Select(FaturaListeSatiri)));
             case ("fatura", "satisfaturasidetay"):
                 return Cevap.Tamam(r, FaturaSatirlari(r.Param("a_id"), r.Param("a_tur")));
+            case ("fatura", "alisfaturasilistpager"):
+                return kayitlar.Sayfali(r, new JArray(store.Kayitlar("fatura").OfType<JObject>().Where(f => AlisFaturaTurleri.Contains(Json.Metin(Json.Al(f, "a_tur")) ?? "")).Select(AlisFaturaListeSatiri)), null);
+            case ("fatura", "alisfaturasidetay"):
+                return Cevap.Tamam(r, FaturaSatirlari(r.Param("f_no"), r.Param("f_tip")));
             case ("stoklot", "liststokbrm"):
                 return Cevap.Tamam(r, StokBirimleri(r.Param("stokId")));
             case ("fatura", "faturapreperation"):
@@ -211,6 +213,25 @@ public class Satis
     /// <summary>The sales invoice types (as the account card opens them), the purchase ones left out.</summary>
     private static readonly HashSet<string> SatisFaturaTurleri = new() { "10", "11", "12", "13", "14", "16", "17", "18", "20" };
 
+    /// <summary>The purchase invoice types (as the cash and bank movements and the invoice conversion open the purchase invoice).</summary>
+    private static readonly HashSet<string> AlisFaturaTurleri = new() { "17", "18", "19", "21", "22", "54", "71", "87", "88" };
+
+    /// <summary>
+    /// A purchase invoice as its list and mobile list show it: the sales list row (grand total from
+    /// the lines), with the supplier's name (c_adi, and a_fcari when the invoice has none) and the type's name.
+    /// </summary>
+    private JObject AlisFaturaListeSatiri(JObject fatura)
+    {
+        var satir = FaturaListeSatiri(fatura);
+        var cari = store.Kayitlar("cari").OfType<JObject>().FirstOrDefault(c => Json.Esit(Json.Al(c, "id"), Json.Metin(Json.Al(fatura, "a_cari_id"))));
+        satir["c_adi"] = Json.Al(cari, "adi")?.DeepClone();
+        if (Json.Bos(Json.Metin(Json.Al(satir, "a_fcari"))))
+            satir["a_fcari"] = satir["c_adi"]?.DeepClone();
+        satir["Belge_Tur"] = Json.Al(numaralar.MaxIdSatiri(Json.Metin(Json.Al(fatura, "a_tur")), null), "Adi")?.DeepClone();
+        satir["a_kesin"] = Json.Metin(Json.Al(fatura, "a_kesin")) == "1" || Json.Al(fatura, "onaylı")?.Type == JTokenType.Boolean && (bool)fatura["onaylı"];
+        return satir;
+    }
+
     /// <summary>
     /// A sales invoice as its list shows it: the header, with a_tuttop the grand total of its lines
     /// (quantity x unit price less the line discount, plus VAT; types 10 and 12 are priced with VAT).
@@ -276,23 +297,6 @@ public class Satis
         foreach (var lot in store.Kayitlar("stoklot").OfType<JObject>().Where(l => Json.Esit(Json.Al(l, "a_stok_id") ?? Json.Al(l, "stok_id") ?? Json.Al(l, "a_sid"), stokId)))
             liste.Add(new JObject { ["a_1birim"] = Json.Al(lot, "a_1birim"), ["a_1brmcar"] = Json.Metin(Json.Al(lot, "a_1brmcar")) ?? "1", ["a_afiyat"] = Json.Al(lot, "a_afiyat") ?? 0, ["a_sfiyat"] = Json.Al(lot, "a_sfiyat") ?? 0 });
         return liste;
-    }
-
-    /// <summary>The sale (SAT) or purchase price of the stock card, in its unit, without currency.</summary>
-    private JObject KalemFiyati(ApiRequest r)
-    {
-        var stok = store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(s => Json.Esit(Json.Al(s, "id"), r.Param("sid")));
-        if (stok == null)
-            return null;
-        var satis = !string.Equals(r.Param("alSat"), "ALS", StringComparison.OrdinalIgnoreCase);
-        return new JObject
-        {
-            ["RET_Fiyat"] = Json.Al(stok, satis ? "a_sfiyat" : "a_afiyat") ?? 0,
-            ["RET_DovizID"] = 0,
-            ["RET_DovizKur"] = 1,
-            ["sabirim"] = Json.Al(stok, "a_birim"),
-            ["sbrmcarp"] = 1
-        };
     }
 
     private JObject Bul(string tablo, string id, string tur) =>

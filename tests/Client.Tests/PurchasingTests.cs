@@ -42,22 +42,26 @@ public class PurchasingTests
     private static void StokKartlari(Harness h)
         => File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray
         {
-            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 2.5, ["a_sfiyat"] = 4.0, ["a_sakdvor"] = 20, ["a_tur"] = "1", ["a_akpas"] = "1" },
+            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 2.5, ["a_sfiyat"] = 4.0, ["a_sakdvor"] = 20, ["a_alkdvor"] = 20, ["a_tur"] = "1", ["a_akpas"] = "1" },
         }.ToString());
 
     /// <summary>Adds a line with the grid's plus, picks the stock in the picker's popup list and ends the line's editing.</summary>
     private static void SatirEkle(IRenderedComponent<TabPageLayout> tabs, string stokKod, string stokAdi)
     {
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("th a i.fa-plus, th a.dxbl-grid-command-new")));
-        (tabs.FindAll("th a.dxbl-grid-command-new").LastOrDefault() ?? tabs.FindAll("th a:has(i.fa-plus)").Last()).Click();
+        Tikla(tabs, () => tabs.FindAll("th a.dxbl-grid-command-new").LastOrDefault() ?? tabs.FindAll("th a:has(i.fa-plus)").Last());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']")));
-        tabs.Find("tr.dxbl-grid-edit-row button[title='Seç']").Click();
+        Tikla(tabs, () => tabs.Find("tr.dxbl-grid-edit-row button[title='Seç']"));
         tabs.WaitForAssertion(() => Assert.Contains(stokKod, Hucreler(tabs)));
-        SonHucre(tabs, stokKod).DoubleClick();
+        tabs.InvokeAsync(() => SonHucre(tabs, stokKod).DoubleClick()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.Contains(stokAdi, tabs.Find("tr.dxbl-grid-edit-row").TextContent
             + string.Join(" ", tabs.FindAll("tr.dxbl-grid-edit-row input").Select(i => i.GetAttribute("value")))));
-        tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet").Click();
+        Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet"));
     }
+
+    /// <summary>Finds and clicks in one step on the renderer, so a redraw in between can't take the handler away.</summary>
+    private static void Tikla(IRenderedComponent<TabPageLayout> tabs, Func<IElement> bul)
+        => tabs.InvokeAsync(() => bul().Click()).GetAwaiter().GetResult();
 
     /// <summary>Selects the list row that shows the text (a click selects it).</summary>
     private static void Sec(IRenderedComponent<TabPageLayout> tabs, string metin)
@@ -338,8 +342,46 @@ public class PurchasingTests
         Assert.Empty(h.Stored("irsaliye"));
     }
 
+    /// <summary>Opens a new purchase invoice as the menu does and fills it: a line, the supplier, the warehouse and the supplier's invoice number.</summary>
+    private static async Task<IRenderedComponent<TabPageLayout>> AlisFaturasiDoldur(Harness h, string belgeNo)
+    {
+        var (_, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        SatirEkle(tabs, "STK001", "Vida");
+        KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
+        SayfadanSec(tabs, "depo", "Merkez Depo");
+        Girdi(tabs, "belgeno").Change(belgeNo);
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-save").HasAttribute("disabled")));
+        return tabs;
+    }
+
     [Fact]
-    public async Task J38_purchase_invoice_is_refused_without_its_supplier_and_ready_to_save_once_supplier_warehouse_and_number_are_given()
+    public async Task J38_purchase_invoice_is_saved_with_its_line_and_listed_with_its_total()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        var tabs = await AlisFaturasiDoldur(h, "TF-1001");
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("fatura")));
+        var fatura = (JObject)h.Stored("fatura")[0];
+        Assert.Equal(17, (int)fatura["a_tur"]);
+        Assert.Equal("TF-1001", (string)fatura["a_bno"]);
+        Assert.Equal(1, (int)fatura["a_cari_id"]);
+        var satir = (JObject)fatura["faturaDetay"]![0]!;
+        Assert.Equal(1, (int)satir["a_stok_id"]);
+        Assert.Equal(2.5, (double)satir["a_sbrmfiy"]);
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.Fatura.AlisFaturası>());
+        tabs.WaitForAssertion(() => Assert.Contains("TF-1001", Hucreler(tabs)));
+        Assert.Contains("3.00", Hucreler(tabs));
+        SonHucre(tabs, "TF-1001").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+    }
+
+    [Fact]
+    public async Task J38_purchase_invoice_is_refused_without_its_supplier()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -352,12 +394,5 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.True(Buton(tabs, "fa-save").HasAttribute("disabled")));
         Buton(tabs, "fa-save").Click();
         Assert.Empty(h.Stored("fatura"));
-
-        // The document number is the supplier's invoice number, typed in; the warehouse shown by
-        // default is only loaded into its box, so it is picked again from its list page.
-        KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
-        SayfadanSec(tabs, "depo", "Merkez Depo");
-        Girdi(tabs, "belgeno").Change("TF-1001");
-        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-save").HasAttribute("disabled")));
     }
 }

@@ -86,16 +86,16 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
         }
 
         // Runs in the background and is not awaited, so closing goes on without it. InvokeAsync
-        // moves the work back onto the component's render context; if the AlisFaturasiKayit page is
+        // moves the work back onto the component's render context; if the AlisFaturası page is
         // open, it is brought forward.
         _ = Task.Run(() =>
         {
             InvokeAsync(async () =>
             {
-                var isOpenIrsaliyeBag = await e.TabPageLayout.IsOpen<AlisFaturasiKayit>();
+                var isOpenIrsaliyeBag = await e.TabPageLayout.IsOpen<AlisFaturası>();
                 if (isOpenIrsaliyeBag)
                 {
-                    await e.TabPageLayout.OpenPage<AlisFaturasiKayit>();
+                    await e.TabPageLayout.OpenPage<AlisFaturası>();
                 }
             });
         });

@@ -352,9 +352,9 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
             {
                 // If the invoice list tab is already open, it is brought forward before this tab
                 // is closed.
-                if (await tabLayout.IsOpen<AlisFaturasiKayit>())
+                if (await tabLayout.IsOpen<AlisFaturası>())
                 {
-                    await tabLayout.OpenPage<AlisFaturasiKayit>();
+                    await tabLayout.OpenPage<AlisFaturası>();
                 }
 
                 await tabLayout.ClosePage(this, false);

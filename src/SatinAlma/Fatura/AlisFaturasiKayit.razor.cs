@@ -296,6 +296,12 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
         // handling below.
         long.TryParse(e.Parameters?.FirstOrDefault(p => p.Key == "id").Value?.ToString(), out id);
         long.TryParse(e.Parameters?.FirstOrDefault(p => p.Key == "tur").Value?.ToString(), out tur);
+        // Opened from the menu without a type: a new purchase invoice (17, the first purchase type
+        // the cash and bank movements open this page with).
+        if (id == 0 && tur == 0)
+            tur = 17;
+        this.id = (int)id;
+        this.tur = (int)tur;
         if (id != 0 && tur != 0)
         {
             if (e.Parameters.ContainsKey("lock"))
@@ -389,6 +395,8 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
                     if(response.Response.ICERIK != null && response.Response.ICERIK.faturaList.Count > 0)
                     {
                         AFat = response.Response.ICERIK.faturaList.First();
+                        await OnBaslik();
+                        GetFaturaDetay();
                         AFatCari.id = AFat.a_cari_id;
                         // Nullable ids fall back to 0, which the selectors treat as nothing
                         // selected.
@@ -430,6 +438,7 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
             AFat.a_kod = ApiManager.GetFaturaKod(Api, AFat.a_tur);
             BelgeKilit = false;
             BelgeNoGetir();
+            await OnBaslik();
             InvokeAsync(StateHasChanged);
         }
     }
