@@ -45,6 +45,10 @@ public class Satis
                 return Cevap.Tamam(r, FaturaSatirlari(r.Param("a_id"), r.Param("a_tur")));
             case ("fatura", "alisfaturasilistpager"):
                 return kayitlar.Sayfali(r, new JArray(store.Kayitlar("fatura").OfType<JObject>().Where(f => AlisFaturaTurleri.Contains(Json.Metin(Json.Al(f, "a_tur")) ?? "")).Select(AlisFaturaListeSatiri)), null);
+            case ("fatura", "alisfaturasifiyatguncelle") when r.Verb == "GET":
+                return Cevap.Tamam(r, StokFiyatlari(r.Param("stok_id")));
+            case ("fatura", "alisfaturasifiyatguncelle"):
+                return StokFiyatlariYaz(r);
             case ("fatura", "alisfaturasidetay"):
                 return Cevap.Tamam(r, FaturaSatirlari(r.Param("f_no"), r.Param("f_tip")));
             case ("stoklot", "liststokbrm"):
@@ -212,6 +216,56 @@ public class Satis
 
     /// <summary>The sales invoice types (as the account card opens them), the purchase ones left out.</summary>
     private static readonly HashSet<string> SatisFaturaTurleri = new() { "10", "11", "12", "13", "14", "16", "17", "18", "20" };
+
+    /// <summary>The sale price fields of the stock card, in the order of the price update screen's rows (sale price, special prices 1-6).</summary>
+    private static readonly (string kart, string ekran)[] SatisFiyatAlanlari =
+    {
+        ("a_sfiyat", "satis_fiyat"), ("a_ofiyat1", "ozel_fiyat1"), ("a_ofiyat2", "ozel_fiyat2"), ("a_ofiyat3", "ozel_fiyat3"),
+        ("a_ofiyat4", "ozel_fiyat4"), ("a_ofiyat5", "ozel_fiyat5"), ("a_ofiyat6", "ozel_fiyat6")
+    };
+
+    /// <summary>
+    /// fatura/alisfaturasifiyatguncelle (GET): the stock card's sale prices and purchase price as the
+    /// price update screen shows them; the costs are the card's last cost, its barcodes those the card
+    /// holds (barkod_list).
+    /// </summary>
+    private JObject StokFiyatlari(string stokId)
+    {
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var stok = store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), stokId));
+        if (stok == null)
+            return null;
+        var model = new JObject
+        {
+            ["stok_kod"] = Json.Al(stok, "kod")?.DeepClone(),
+            ["stok_adi"] = Json.Al(stok, "adi")?.DeepClone(),
+            ["kart_alis_fiyat"] = Sayi(Json.Al(stok, "a_afiyat")),
+            ["ortalama_maliyet"] = Sayi(Json.Al(stok, "a_sonmaliyet")),
+            ["barkod_list"] = Json.Al(stok, "barkod_list")?.DeepClone() ?? new JArray()
+        };
+        foreach (var (kart, ekran) in SatisFiyatAlanlari)
+            model[ekran] = Sayi(Json.Al(stok, kart));
+        return model;
+    }
+
+    /// <summary>fatura/alisfaturasifiyatguncelle (POST): writes the screen's sale prices onto the stock card it names by code.</summary>
+    private Cevap StokFiyatlariYaz(ApiRequest r)
+    {
+        if (r.Govde is not JObject model || Json.Bos(Json.Metin(Json.Al(model, "stok_kod"))))
+            return Cevap.Hata("kayitbulunamadi", false);
+        var yazildi = store.Degistir("stok", l =>
+        {
+            var stok = l.OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "kod"), Json.Metin(Json.Al(model, "stok_kod"))));
+            if (stok == null)
+                return false;
+            foreach (var (kart, ekran) in SatisFiyatAlanlari)
+                stok[kart] = Json.Al(model, ekran)?.DeepClone();
+            if (Json.Al(model, "barkod_list") is JArray barkodlar && barkodlar.Count > 0)
+                stok["barkod_list"] = barkodlar.DeepClone();
+            return true;
+        });
+        return yazildi ? Cevap.Tamam(r, true) : Cevap.Hata("kayitbulunamadi", false);
+    }
 
     /// <summary>The purchase invoice types (as the cash and bank movements and the invoice conversion open the purchase invoice).</summary>
     private static readonly HashSet<string> AlisFaturaTurleri = new() { "17", "18", "19", "21", "22", "54", "71", "87", "88" };

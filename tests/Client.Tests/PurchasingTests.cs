@@ -381,6 +381,38 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J38_sale_prices_are_updated_from_a_saved_invoice_line()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        Belge(h, "fatura", "faturaBaslik", "faturaDetay",
+            new JObject { ["a_id"] = 1, ["a_tur"] = 17, ["a_kod"] = "F000001", ["a_bno"] = "TF-7", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_ambar_id"] = 1, ["a_sube_id"] = 1 },
+            new JObject { ["a_id"] = 1, ["a_sira"] = 1, ["a_sirano"] = 1, ["a_stok_id"] = 1, ["a_mik"] = 10, ["a_sbrmmik"] = 10, ["a_sbrmfiy"] = 2.5, ["a_sbrmcrp"] = 1, ["a_kdv"] = 20, ["a_isk"] = 0, ["a_sbrm"] = "ADET", ["a_did"] = 0, ["a_dkur"] = 1, ["a_ambar_id"] = 1 });
+        var (_, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.Fatura.AlisFaturası>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("TF-7", Hucreler(tabs)));
+        tabs.InvokeAsync(() => SonHucre(tabs, "TF-7").DoubleClick()).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+
+        // The line's menu offers the price update once the invoice is held by this user.
+        tabs.WaitForAssertion(() =>
+        {
+            tabs.InvokeAsync(() => SonHucre(tabs, "Vida").ContextMenu()).GetAwaiter().GetResult();
+            Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Trim() == "fiyatguncelle");
+        });
+        Tikla(tabs, () => tabs.FindAll(".dropdown-item").First(b => b.TextContent.Trim() == "fiyatguncelle"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value") == "STK001"));
+
+        var satisFiyati = tabs.FindAll("label").First(l => l.TextContent.Trim() == "satisfiyati").ParentElement!.ParentElement!.QuerySelector("input")!;
+        Assert.Equal("4", satisFiyati.GetAttribute("value"));
+        tabs.InvokeAsync(() => satisFiyati.Change("5")).GetAwaiter().GetResult();
+        Tikla(tabs, () => tabs.FindAll("button").First(b => b.TextContent.Trim() == "onayla"));
+
+        tabs.WaitForAssertion(() => Assert.Equal(5.0, (double)h.Stored("stok")[0]["a_sfiyat"]!));
+        Assert.Equal(2.5, (double)h.Stored("stok")[0]["a_afiyat"]!);
+    }
+
+    [Fact]
     public async Task J38_purchase_invoice_is_refused_without_its_supplier()
     {
         await using var h = await Harness.Start();

@@ -267,6 +267,10 @@ namespace Client.Pages.SatinAlma.Fatura
             AddCustomItem(e, Localizer["tumsatirlaribirak"], async () => await Grid_ContextMenu_TumSatirlariBirak(), "fas fa-xmark");
             AddCustomItem(e, Localizer["secilenlerisil"], () => Grid_ContextMenu_SecilenleriSil(), "fas fa-trash");
             AddCustomItem(e, Localizer["sil"], () => DeleteFatDet(e.VisibleIndex), "fas fa-x");
+            // A saved invoice held by this user (FiyatGunceleButton, set when it opens) updates the
+            // line's stock prices from its purchase price.
+            if (FiyatGunceleButton.Visible && FaturaGrid?.GetDataItem(e.VisibleIndex) is AlisFaturasiDetayModel fiyatSatiri && fiyatSatiri.sid != null)
+                AddCustomItem(e, Localizer["fiyatguncelle"], async () => await FiyatGuncelle.Init(fiyatSatiri.sid.Value, fiyatSatiri.sbrmfiy, fiyatSatiri.a_brmnetfiy), "fas fa-tags", FiyatGunceleButton.Enabled, true);
             await Task.CompletedTask;
         }
 
