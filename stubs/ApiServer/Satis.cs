@@ -55,6 +55,8 @@ public class Satis
                 return Cevap.Tamam(r, StokBirimleri(r.Param("stokId")));
             case ("fatura", "faturapreperation"):
                 return Cevap.Tamam(r, FaturaHazirlik(r.Param("tur")));
+            case ("talep", "teklifolustur"):
+                return TeklifOlustur(r);
             case ("teklif", "verilenteklifkaydet"):
                 Kaydet(Teklifler, (r.Govde as JObject)?["teklif_master"] as JObject);
                 return Cevap.Tamam(r, true);
@@ -88,7 +90,7 @@ public class Satis
             case ("siparis", "alinansiparisdetay"):
                 return Cevap.Tamam(r, Bul(Siparisler, r.Param("id"), r.Param("sip_tur"))?["satirlar"]?.DeepClone() ?? new JArray());
             case ("teklif", "verilenteklifdetay"):
-                return Cevap.Tamam(r, Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"))?["detaylar"]?.DeepClone() ?? new JArray());
+                return Cevap.Tamam(r, TeklifSatirlari(Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"))));
         }
         return null;
     }
@@ -357,6 +359,74 @@ public class Satis
         store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "a_id"), id) && (string.IsNullOrEmpty(tur) || Json.Esit(Json.Al(k, "a_tur"), tur)));
 
     /// <summary>Inserts the document (a_id 0 gets the next id of its table) or replaces the stored one.</summary>
+    /// <summary>
+    /// talep/teklifolustur: a quote of type teklif_tur (38 received, 39 given) made from the request
+    /// id/tur for the account cari_id with the document number belge_no: the request's warehouse,
+    /// branch, currency and total, its lines (as the request screen sends them) as the quote's lines,
+    /// the next number of the quote type as its code; answers the new quote's id.
+    /// </summary>
+    private Cevap TeklifOlustur(ApiRequest r)
+    {
+        var talep = Bul("talep", r.Param("id"), r.Param("tur"));
+        if (talep == null)
+            return Cevap.Hata("kayitbulunamadi", 0);
+        var tur = r.Param("teklif_tur");
+        var teklif = new JObject
+        {
+            ["a_id"] = 0,
+            ["a_tur"] = int.TryParse(tur, out var t) ? t : 38,
+            ["a_kod"] = numaralar.NumaratorNo(tur, "P", true),
+            ["a_bno"] = r.Param("belge_no") ?? "",
+            ["a_tarih"] = DateTime.Today,
+            ["a_cari_id"] = int.TryParse(r.Param("cari_id"), out var c) ? c : 0,
+            ["kaynak_id"] = talep["a_id"]?.DeepClone(),
+            ["kaynak_tur"] = talep["a_tur"]?.DeepClone()
+        };
+        foreach (var alan in new[] { "a_ambar_id", "a_sube_id", "a_did", "a_dkur", "a_tuttop", "a_kdvtop", "a_isktop" })
+            if (Json.Al(talep, alan) is JToken deger)
+                teklif[alan] = deger.DeepClone();
+        teklif["detaylar"] = new JArray((talep["talepSatir"] as JArray ?? new JArray()).OfType<JObject>().Select(satir =>
+        {
+            var kopya = (JObject)satir.DeepClone();
+            kopya["a_tur"] = teklif["a_tur"];
+            kopya["a_stok_id"] = Json.Al(satir, "sid")?.DeepClone();
+            return kopya;
+        }));
+        return Cevap.Tamam(r, Kaydet(Teklifler, teklif));
+    }
+
+    /// <summary>
+    /// A quote's lines as its screen reads them: those kept under "detaylar" as they are; a received
+    /// quote saved by its own screen keeps them under "teklifDetay" as a_* values (a_stok_id,
+    /// a_miktar, a_fiyat, a_kdv), given here under the screen's names with the stock's code, name and unit.
+    /// </summary>
+    private JArray TeklifSatirlari(JObject teklif)
+    {
+        if (teklif?["detaylar"] is JArray detaylar)
+            return (JArray)detaylar.DeepClone();
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var stoklar = store.Kayitlar("stok").OfType<JObject>().ToList();
+        var satirlar = new JArray();
+        var sira = 0;
+        foreach (var d in (teklif?["teklifDetay"] as JArray ?? new JArray()).OfType<JObject>())
+        {
+            var stok = stoklar.FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(d, "a_stok_id"))));
+            var satir = (JObject)d.DeepClone();
+            satir["sira"] = satir["sirano"] = ++sira;
+            satir["sid"] = Json.Al(d, "a_stok_id")?.DeepClone();
+            satir["skod"] = stok?["kod"]?.DeepClone() ?? Json.Al(d, "a_stok_kod")?.DeepClone();
+            satir["sadi"] = stok?["adi"]?.DeepClone();
+            satir["sbrm"] = satir["sabirim"] = stok?["a_birim"]?.DeepClone() ?? "";
+            satir["sbrmcarp"] = 1;
+            satir["smik"] = satir["sbrmmik"] = Sayi(Json.Al(d, "a_miktar"));
+            satir["sfiyat"] = satir["sbrmfiy"] = Sayi(Json.Al(d, "a_fiyat"));
+            satir["skdvo"] = Sayi(Json.Al(d, "a_kdv"));
+            satir["sisko"] = Sayi(Json.Al(d, "a_isk1"));
+            satirlar.Add(satir);
+        }
+        return satirlar;
+    }
+
     private int Kaydet(string tablo, JObject belge)
     {
         if (belge == null)

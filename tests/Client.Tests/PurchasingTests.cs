@@ -46,7 +46,7 @@ public class PurchasingTests
         }.ToString());
 
     /// <summary>Adds a line with the grid's plus, picks the stock in the picker's popup list and ends the line's editing.</summary>
-    private static void SatirEkle(IRenderedComponent<TabPageLayout> tabs, string stokKod, string stokAdi)
+    private static void SatirEkle(IRenderedComponent<TabPageLayout> tabs, string stokKod, string stokAdi, string? miktar = null)
     {
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("th a i.fa-plus, th a.dxbl-grid-command-new")));
         Tikla(tabs, () => tabs.FindAll("th a.dxbl-grid-command-new").LastOrDefault() ?? tabs.FindAll("th a:has(i.fa-plus)").Last());
@@ -56,6 +56,8 @@ public class PurchasingTests
         tabs.InvokeAsync(() => SonHucre(tabs, stokKod).DoubleClick()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.Contains(stokAdi, tabs.Find("tr.dxbl-grid-edit-row").TextContent
             + string.Join(" ", tabs.FindAll("tr.dxbl-grid-edit-row input").Select(i => i.GetAttribute("value")))));
+        if (miktar != null)
+            tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-edit-row input[type=number]").First().Change(miktar)).GetAwaiter().GetResult();
         Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet"));
     }
 
@@ -118,6 +120,9 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
     }
 
+    private static void TeklifDurumlari(Harness h)
+        => File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
+
     private static void Cariler(Harness h)
         => File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), "[{\"id\":1,\"kod\":\"C001\",\"adi\":\"Tedarikçi A.Ş.\"}]");
 
@@ -175,6 +180,40 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J35_quote_is_made_from_an_approved_request_with_its_lines()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        TeklifDurumlari(h);
+        Belge(h, "talep", "talepBaslik", "talepSatir",
+            new JObject { ["a_id"] = 1, ["a_tur"] = 130, ["a_kod"] = "TLP001", ["a_bno"] = "TLP-1", ["a_tarih"] = DateTime.Today, ["a_kesin"] = 1, ["a_ambar_id"] = 1, ["a_sube_id"] = 1, ["a_tuttop"] = 48.0 },
+            new JObject { ["a_id"] = 1, ["a_tur"] = 130, ["sira"] = 1, ["sirano"] = 1, ["sid"] = 1, ["skod"] = "STK001", ["sadi"] = "Vida", ["sbrm"] = "ADET", ["sabirim"] = "ADET", ["sbrmcarp"] = 1,
+                ["smik"] = 10, ["sbrmmik"] = 10, ["sfiyat"] = 4, ["sbrmfiy"] = 4, ["skdvo"] = 20 });
+        var (_, tabs) = await CerceveIleAc<TalepList>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("TLP-1", Hucreler(tabs)));
+        tabs.InvokeAsync(() => SonHucre(tabs, "TLP-1").DoubleClick()).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+
+        // The approved request offers "teklifolustur": the quote's type (received), supplier and number.
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-file").HasAttribute("disabled")));
+        Tikla(tabs, () => Buton(tabs, "fa-file"));
+        KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
+        tabs.InvokeAsync(() => Girdi(tabs, "belgeno").Change("TKL-9")).GetAwaiter().GetResult();
+        Tikla(tabs, () => tabs.FindAll("button").First(b => b.TextContent.Trim() == "belgeolustur"));
+        Soru(tabs, "Evet");
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("teklif")));
+        var teklif = (JObject)h.Stored("teklif")[0];
+        Assert.Equal(38, (int)teklif["a_tur"]);
+        Assert.Equal(1, (int)teklif["a_cari_id"]);
+        Assert.Equal("TKL-9", (string)teklif["a_bno"]);
+        // The quote opens with the request's line.
+        tabs.WaitForAssertion(() => Assert.Equal("TKL-9", Girdi(tabs, "belgeno").GetAttribute("value")));
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+    }
+
+    [Fact]
     public async Task J36_quote_status_is_added_listed_changed_and_deleted()
     {
         await using var h = await Harness.Start();
@@ -209,7 +248,7 @@ public class PurchasingTests
         await using var h = await Harness.Start();
         StokKartlari(h);
         Cariler(h);
-        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
+        TeklifDurumlari(h);
         Belge(h, "teklif", "teklifBaslik", "teklifDetay",
             new JObject { ["a_id"] = 1, ["a_tur"] = 38, ["a_kod"] = "AT0001", ["a_bno"] = "TKL-7", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_tuttop"] = 120.0, ["a_durum"] = 1 },
             new JObject { ["a_id"] = 1, ["a_stok_id"] = 1, ["sid"] = 1, ["skod"] = "STK001", ["sadi"] = "Vida", ["sbrmmik"] = 10, ["sbrmfiy"] = 10 });
@@ -237,27 +276,31 @@ public class PurchasingTests
         await using var h = await Harness.Start();
         StokKartlari(h);
         Cariler(h);
-        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
+        TeklifDurumlari(h);
         var (cerceve, tabs) = await CerceveIleAc<AlinanTeklifler>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
         Buton(tabs, "fa-plus").Click();
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
         var kod = Girdi(tabs, "islemno").GetAttribute("value");
-        SatirEkle(tabs, "STK001", "Vida");
+        SatirEkle(tabs, "STK001", "Vida", "3");
         KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
         Buton(tabs, "fa-save").Click();
 
         cerceve.WaitForAssertion(() => Assert.Single(h.Stored("teklif")));
         var teklif = (JObject)h.Stored("teklif")[0];
         Assert.Equal(kod, (string)teklif["a_kod"]);
-        Assert.Equal(1, (int)teklif["teklifDetay"]![0]!["a_stok_id"]!);
+        var satir = (JObject)teklif["teklifDetay"]![0]!;
+        Assert.Equal(1, (int)satir["a_stok_id"]!);
+        // The quantity and price the line was given go with the save.
+        Assert.Equal(3, (double)satir["a_miktar"]!);
+        Assert.Equal(2.5, (double)satir["a_fiyat"]!);
     }
 
     [Fact]
     public async Task J35_new_quote_without_lines_is_refused()
     {
         await using var h = await Harness.Start();
-        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
+        TeklifDurumlari(h);
         var tabs = Ac<AlinanTeklifler>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
         Buton(tabs, "fa-plus").Click();

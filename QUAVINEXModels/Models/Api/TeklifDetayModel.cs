@@ -22,7 +22,7 @@ public class TeklifDetayModel
     public string a_evrak_sira { get; set; }
     public string a_evrak_tarih { get; set; }
     public string a_fatmik { get; set; }
-    public string a_fiyat { get; set; }
+    public double? a_fiyat { get; set; }
     public string a_fiytop { get; set; }
     public string a_has { get; set; }
     public string a_iade { get; set; }
@@ -40,7 +40,7 @@ public class TeklifDetayModel
     public double a_kdvtevtut { get; set; }
     public string a_kdvyuz { get; set; }
     public string a_mdate { get; set; }
-    public string a_miktar { get; set; }
+    public double? a_miktar { get; set; }
     public string a_mtime { get; set; }
     public string a_muser { get; set; }
     public string a_net { get; set; }
