@@ -111,15 +111,6 @@ public class PurchasingTests
         tabs.FindAll(".dropdown-menu td").Last(c => c.TextContent.Trim() == satir).Click();
     }
 
-    /// <summary>Picks a row on the list page a labelled select box opens with its "Seç" button.</summary>
-    private static void SayfadanSec(IRenderedComponent<TabPageLayout> tabs, string etiket, string satir)
-    {
-        tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Seç']")!.Click();
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-popup td"), c => c.TextContent.Trim() == satir));
-        tabs.FindAll(".tab-page-popup td").Last(c => c.TextContent.Trim() == satir).DoubleClick();
-        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
-    }
-
     private static void TeklifDurumlari(Harness h)
         => File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
 
@@ -385,14 +376,13 @@ public class PurchasingTests
         Assert.Empty(h.Stored("irsaliye"));
     }
 
-    /// <summary>Opens a new purchase invoice as the menu does and fills it: a line, the supplier, the warehouse and the supplier's invoice number.</summary>
+    /// <summary>Opens a new purchase invoice as the menu does and fills it: a line, the supplier and the supplier's invoice number (the user's warehouse is the default).</summary>
     private static async Task<IRenderedComponent<TabPageLayout>> AlisFaturasiDoldur(Harness h, string belgeNo)
     {
         var (_, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>(h);
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
         SatirEkle(tabs, "STK001", "Vida");
         KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
-        SayfadanSec(tabs, "depo", "Merkez Depo");
         Girdi(tabs, "belgeno").Change(belgeNo);
         tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-save").HasAttribute("disabled")));
         return tabs;
@@ -419,8 +409,15 @@ public class PurchasingTests
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.Fatura.AlisFaturası>());
         tabs.WaitForAssertion(() => Assert.Contains("TF-1001", Hucreler(tabs)));
         Assert.Contains("3.00", Hucreler(tabs));
-        SonHucre(tabs, "TF-1001").DoubleClick();
+        tabs.InvokeAsync(() => SonHucre(tabs, "TF-1001").DoubleClick()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+
+        // Reopened, it is saved again as an update of the same record.
+        tabs.InvokeAsync(() => Girdi(tabs, "belgeno").Change("TF-1002")).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-save").HasAttribute("disabled")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+        tabs.WaitForAssertion(() => Assert.Equal("TF-1002", (string)h.Stored("fatura")[0]["a_bno"]));
+        Assert.Single(h.Stored("fatura"));
     }
 
     [Fact]

@@ -24,6 +24,27 @@ namespace Client.Pages.SatinAlma.Fatura
     {
         protected (bool Visible, bool Enabled) FiyatGunceleButton;
 
+        /// <summary>
+        /// The supplier and warehouse the invoice starts with (its own, or the user's warehouse for a
+        /// new one), as the checks before the save read them (AFatCari.kod, AFatAmbar.kod): loaded
+        /// as the copy screen loads them.
+        /// </summary>
+        protected virtual void CariVeAmbarYukle()
+        {
+            if ((AFat.a_cari_id ?? 0) != 0)
+            {
+                var cari = Api.Send<CariModel>(EndPoints.CariGet, new { id = AFat.a_cari_id });
+                if (cari.Status == HttpStatusCode.OK && cari.Response?.ICERIK?.id > 0)
+                    AFatCari = cari.Response.ICERIK;
+            }
+            if ((AFat.a_ambar_id ?? 0) != 0)
+            {
+                var ambar = Api.Send<AmbarModel>(EndPoints.AmbarGet, new { id = AFat.a_ambar_id });
+                if (ambar.Status == HttpStatusCode.OK && ambar.Response?.ICERIK?.id > 0)
+                    AFatAmbar = ambar.Response.ICERIK;
+            }
+        }
+
         protected void CariAraGridDatasourceLoad() => _cariDataSource = modernSelectBoxGridDataSources.Cari();
         protected void AmbarGridDatasourceLoad() => _ambarDataSource = modernSelectBoxGridDataSources.Ambar();
         protected void PersonelGridDatasourceLoad() => _personelDataSource = modernSelectBoxGridDataSources.Personel();

@@ -402,6 +402,7 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
                         // selected.
                         AFatAmbar.id = AFat.a_ambar_id ?? 0;
                         AFatFiyatListesi.id = AFat.a_fl_id ?? 0;
+                        CariVeAmbarYukle();
                         BelgeOnay = AFat.a_kesin == 1;
                         StateHasChanged();
                         // Runs after the invoice is known because the footer depends on its approval
@@ -429,6 +430,7 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
             // A new invoice takes the user's depot and branch, or 0 when no user data is present.
             AFat.a_ambar_id = userFrm?.DepoId ?? 0;
             AFat.a_sube_id = userFrm?.SubeId ?? 0;
+            CariVeAmbarYukle();
             AFat.a_did = 0;
             AFat.a_tarih = DateTime.Now;
             AFat.a_saat = DateTime.Now;
