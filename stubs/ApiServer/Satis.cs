@@ -55,6 +55,10 @@ public class Satis
                 return Cevap.Tamam(r, StokBirimleri(r.Param("stokId")));
             case ("fatura", "faturapreperation"):
                 return Cevap.Tamam(r, FaturaHazirlik(r.Param("tur")));
+            case ("teklif", "teklifbagla") when r.Verb == "GET":
+                return Cevap.Tamam(r, TeklifBaglaSatirlari(r.Param("tur"), r.Param("cid")));
+            case ("teklif", "teklifbagla"):
+                return TeklifBagla(r);
             case ("talep", "teklifolustur"):
                 return TeklifOlustur(r);
             case ("teklif", "verilenteklifkaydet"):
@@ -393,6 +397,98 @@ public class Satis
             return kopya;
         }));
         return Cevap.Tamam(r, Kaydet(Teklifler, teklif));
+    }
+
+    /// <summary>The quote type an order takes its lines from: a given (purchase) order from received quotes, a received (sales) order from given quotes.</summary>
+    private static string TeklifTuru(string siparisTur) => siparisTur is "34" or "127" ? "38" : "39";
+
+    /// <summary>
+    /// teklif/teklifbagla (GET): the lines of the account's (cid) quotes of the type the order (tur)
+    /// takes, with what is left of them (kapanan_miktar, the quantity already moved to orders).
+    /// </summary>
+    private JArray TeklifBaglaSatirlari(string siparisTur, string cid)
+    {
+        var satirlar = new JArray();
+        foreach (var teklif in store.Kayitlar(Teklifler).OfType<JObject>().Where(t => Json.Esit(Json.Al(t, "a_tur"), TeklifTuru(siparisTur)) && Json.Esit(Json.Al(t, "a_cari_id"), cid)))
+        {
+            foreach (var d in TeklifSatirlari(teklif).OfType<JObject>())
+            {
+                static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+                var miktar = Sayi(d["smik"]);
+                var kapanan = Sayi(d["kapanan_miktar"]);
+                if (miktar - kapanan <= 0)
+                    continue;
+                var tutar = miktar * Sayi(d["sfiyat"]);
+                var iskonto = tutar * Sayi(d["sisko"]) / 100;
+                satirlar.Add(new JObject
+                {
+                    ["id"] = teklif["a_id"]?.DeepClone(), ["tur"] = teklif["a_tur"]?.DeepClone(), ["sira"] = d["sira"]?.DeepClone(), ["sira_no"] = d["sirano"]?.DeepClone(),
+                    ["stok_id"] = d["sid"]?.DeepClone(), ["stok_kod"] = d["skod"]?.DeepClone(), ["stok_adi"] = d["sadi"]?.DeepClone(),
+                    ["islem_birim_miktar"] = Sayi(d["sbrmmik"]), ["islem_birim"] = d["sabirim"]?.DeepClone(), ["islem_birim_fiyat"] = Sayi(d["sbrmfiy"]),
+                    ["islem_birim_carpan"] = Sayi(d["sbrmcarp"]) == 0 ? 1 : Sayi(d["sbrmcarp"]), ["miktar"] = miktar, ["stok_birim"] = d["sbrm"]?.DeepClone(), ["birim_fiyat"] = Sayi(d["sfiyat"]),
+                    ["kdv_orani"] = Sayi(d["skdvo"]), ["iskonto"] = Sayi(d["sisko"]), ["satir_tutari"] = tutar, ["iskonto_tutari"] = iskonto,
+                    ["kdv_haric_tutar"] = tutar - iskonto, ["kdv_tutari"] = (tutar - iskonto) * Sayi(d["skdvo"]) / 100,
+                    ["kapanan_miktar"] = kapanan, ["kalan_miktar"] = miktar - kapanan,
+                    ["doviz_id"] = (int)Sayi(d["sdovtur"]), ["doviz_kur"] = Sayi(d["sdovkur"]) == 0 ? 1 : Sayi(d["sdovkur"]), ["satir_aciklama"] = d["sack"]?.DeepClone()
+                });
+            }
+        }
+        return satirlar;
+    }
+
+    /// <summary>
+    /// teklif/teklifbagla (POST): the chosen quote lines become lines of the order
+    /// (baglanacak_belge_id/tur, kept under "satirlar" as the order screen reads them), for what is
+    /// left of each; the quote line keeps the quantity moved (kapanan_miktar).
+    /// </summary>
+    private Cevap TeklifBagla(ApiRequest r)
+    {
+        if (r.Govde is not JObject istek || istek["list"] is not JArray secilenler || secilenler.Count == 0)
+            return Cevap.Hata("satirseciniz", false);
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var siparisId = Json.Metin(Json.Al(istek, "baglanacak_belge_id"));
+        var siparisTur = Json.Metin(Json.Al(istek, "baglanacak_belge_tur"));
+        var eklendi = store.Degistir(Siparisler, l =>
+        {
+            var siparis = l.OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "a_id"), siparisId) && Json.Esit(Json.Al(k, "a_tur"), siparisTur));
+            if (siparis == null)
+                return false;
+            var satirlar = siparis["satirlar"] as JArray ?? new JArray();
+            foreach (var s in secilenler.OfType<JObject>())
+            {
+                var miktar = Sayi(s["kalan_miktar"]);
+                var fiyat = Sayi(s["birim_fiyat"]);
+                var tutar = miktar * fiyat * (1 - Sayi(s["iskonto"]) / 100);
+                var kdv = tutar * Sayi(s["kdv_orani"]) / 100;
+                satirlar.Add(new JObject
+                {
+                    ["Id"] = siparis["a_id"]?.DeepClone(), ["Tur"] = siparis["a_tur"]?.DeepClone(), ["Sira"] = satirlar.Count + 1, ["Sirano"] = satirlar.Count + 1,
+                    ["StokId"] = s["stok_id"]?.DeepClone(), ["SKod"] = s["stok_kod"]?.DeepClone(), ["StokAdi"] = s["stok_adi"]?.DeepClone(),
+                    ["SatirBirim"] = s["islem_birim"]?.DeepClone(), ["SatirBirimCarpan"] = s["islem_birim_carpan"]?.DeepClone(),
+                    ["SatirBirimMiktar"] = miktar / (Sayi(s["islem_birim_carpan"]) == 0 ? 1 : Sayi(s["islem_birim_carpan"])), ["SatirBirimFiyat"] = s["islem_birim_fiyat"]?.DeepClone(),
+                    ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Kdv"] = s["kdv_orani"]?.DeepClone(), ["Isk"] = s["iskonto"]?.DeepClone(),
+                    ["Tutar"] = tutar, ["TutKdv"] = kdv, ["TutTop"] = tutar + kdv, ["Kalan"] = miktar,
+                    ["DovTur"] = s["doviz_id"]?.DeepClone(), ["DovKur"] = s["doviz_kur"]?.DeepClone(), ["SatirAciklama"] = s["satir_aciklama"]?.DeepClone(),
+                    ["TeklifId"] = s["id"]?.DeepClone(), ["TeklifTur"] = s["tur"]?.DeepClone()
+                });
+            }
+            siparis["satirlar"] = satirlar;
+            return true;
+        });
+        if (!eklendi)
+            return Cevap.Hata("kayitbulunamadi", false);
+        store.Degistir(Teklifler, l =>
+        {
+            foreach (var s in secilenler.OfType<JObject>())
+            {
+                var teklif = l.OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "a_id"), Json.Metin(s["id"])) && Json.Esit(Json.Al(k, "a_tur"), Json.Metin(s["tur"])));
+                var satir = (teklif?["detaylar"] ?? teklif?["teklifDetay"]) is JArray dizi && Sayi(s["sira"]) >= 1 && Sayi(s["sira"]) <= dizi.Count ? dizi[(int)Sayi(s["sira"]) - 1] as JObject : null;
+                if (satir != null)
+                    satir["kapanan_miktar"] = Sayi(satir["kapanan_miktar"]) + Sayi(s["kalan_miktar"]);
+            }
+            return true;
+        });
+        return Cevap.Tamam(r, true);
     }
 
     /// <summary>

@@ -331,6 +331,47 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J37_order_takes_the_lines_of_the_suppliers_quote()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        TeklifDurumlari(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "siparis.json"), new JArray
+        {
+            new JObject { ["a_id"] = 1, ["a_tur"] = 34, ["a_kod"] = "VS0001", ["a_bno"] = "SIP-5", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_ambar_id"] = 1, ["a_sube_id"] = 1, ["satirlar"] = new JArray() }
+        }.ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "teklif.json"), new JArray
+        {
+            new JObject { ["a_id"] = 1, ["a_tur"] = 38, ["a_kod"] = "AT0001", ["a_bno"] = "TKL-3", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["detaylar"] = new JArray
+            {
+                new JObject { ["sira"] = 1, ["sirano"] = 1, ["sid"] = 1, ["skod"] = "STK001", ["sadi"] = "Vida", ["sbrm"] = "ADET", ["sabirim"] = "ADET", ["sbrmcarp"] = 1,
+                    ["smik"] = 10, ["sbrmmik"] = 10, ["sfiyat"] = 2.5, ["sbrmfiy"] = 2.5, ["skdvo"] = 20 }
+            } }
+        }.ToString());
+        var tabs = Ac<VerilenSiparisler>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("SIP-5", Hucreler(tabs)));
+        tabs.InvokeAsync(() => SonHucre(tabs, "SIP-5").DoubleClick()).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.Equal("SIP-5", Girdi(tabs, "belgeno").GetAttribute("value")));
+
+        // Details menu -> "teklifaktar": the supplier's open quote lines; the chosen one goes to the order.
+        Tikla(tabs, () => Buton(tabs, "fa-angle-up"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("li.dxbl-menu-item"), m => m.TextContent.Trim() == "teklifaktar"));
+        Tikla(tabs, () => tabs.FindAll("li.dxbl-menu-item").First(m => m.TextContent.Trim() == "teklifaktar"));
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row").Last(r => r.TextContent.Contains("Vida")).QuerySelector("input[type=checkbox]")!.Change(true)).GetAwaiter().GetResult();
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "aktar"));
+
+        tabs.WaitForAssertion(() => Assert.Single((JArray)h.Stored("siparis")[0]["satirlar"]!));
+        var satir = (JObject)h.Stored("siparis")[0]["satirlar"]![0]!;
+        Assert.Equal(1, (int)satir["StokId"]!);
+        Assert.Equal(10, (double)satir["Mik"]!);
+        Assert.Equal(30, (double)satir["TutTop"]!);
+        // What was moved is closed on the quote: it offers the line no more.
+        Assert.Equal(10, (double)h.Stored("teklif")[0]["detaylar"]![0]!["kapanan_miktar"]!);
+    }
+
+    [Fact]
     public async Task J37_order_without_lines_is_refused()
     {
         await using var h = await Harness.Start();
