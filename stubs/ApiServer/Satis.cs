@@ -43,6 +43,8 @@ public class Satis
                 return Cevap.Tamam(r, new JArray(store.Kayitlar("fatura").OfType<JObject>().Where(f => SatisFaturaTurleri.Contains(Json.Metin(Json.Al(f, "a_tur")) ?? "")).Select(FaturaListeSatiri)));
             case ("fatura", "satisfaturasidetay"):
                 return Cevap.Tamam(r, FaturaSatirlari(r.Param("a_id"), r.Param("a_tur")));
+            case ("irsaliye", "alisirsaliyesilist"):
+                return Cevap.Tamam(r, new JArray(store.Kayitlar("irsaliye").OfType<JObject>().Select(FaturaListeSatiri)));
             case ("fatura", "alisfaturasilistpager"):
                 return kayitlar.Sayfali(r, new JArray(store.Kayitlar("fatura").OfType<JObject>().Where(f => AlisFaturaTurleri.Contains(Json.Metin(Json.Al(f, "a_tur")) ?? "")).Select(AlisFaturaListeSatiri)), null);
             case ("fatura", "alisfaturasifiyatguncelle") when r.Verb == "GET":
@@ -293,7 +295,7 @@ public class Satis
     }
 
     /// <summary>
-    /// A sales invoice as its list shows it: the header, with a_tuttop the grand total of its lines
+    /// A sales invoice (or a waybill) as its list shows it: the header, with a_tuttop the grand total of its lines
     /// (quantity x unit price less the line discount, plus VAT; types 10 and 12 are priced with VAT).
     /// </summary>
     private static JObject FaturaListeSatiri(JObject fatura)
@@ -303,7 +305,9 @@ public class Satis
         double toplam = 0;
         foreach (var d in (fatura["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>())
         {
-            var tutar = Sayi(Json.Al(d, "a_sbrmmik")) * Sayi(Json.Al(d, "a_sbrmfiy")) * (1 - Sayi(Json.Al(d, "a_isk")) / 100);
+            // A waybill line carries its quantity and price as s_miktar, s_fiyat (no VAT rate).
+            var tutar = (Sayi(Json.Al(d, "a_sbrmmik")) != 0 ? Sayi(Json.Al(d, "a_sbrmmik")) * Sayi(Json.Al(d, "a_sbrmfiy")) : Sayi(Json.Al(d, "s_miktar")) * Sayi(Json.Al(d, "s_fiyat")))
+                * (1 - Sayi(Json.Al(d, "a_isk")) / 100);
             toplam += kdvDahil ? tutar : tutar * (1 + Sayi(Json.Al(d, "a_kdv")) / 100);
         }
         var satir = (JObject)fatura.DeepClone();

@@ -403,6 +403,9 @@ public class PurchasingTests
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesi>());
         tabs.WaitForAssertion(() => Assert.Contains(kod, Hucreler(tabs)));
+        // The waybill carries its lines' quantity and price (the card's sale price, as its line
+        // fill takes it), not their VAT: its total is the net amount.
+        Assert.Contains("4.00", Hucreler(tabs));
     }
 
     [Fact]
