@@ -1,4 +1,4 @@
-// Stand-in for the ERP's backend API (not the real server): the sales documents (given quotes) kept with their lines.
+// Stand-in for the ERP's backend API (not the real server): the sales documents (given quotes) kept with their lines, the invoice lists, and the purchasing chain (quote from a request, order lines from quotes, price update).
 using Newtonsoft.Json.Linq;
 
 namespace ApiServer;
