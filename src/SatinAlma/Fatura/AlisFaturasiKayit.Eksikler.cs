@@ -24,6 +24,27 @@ namespace Client.Pages.SatinAlma.Fatura
     {
         protected (bool Visible, bool Enabled) FiyatGunceleButton;
 
+        /// <summary>
+        /// The supplier and warehouse the invoice starts with (its own, or the user's warehouse for a
+        /// new one), as the checks before the save read them (AFatCari.kod, AFatAmbar.kod): loaded
+        /// as the copy screen loads them.
+        /// </summary>
+        protected virtual void CariVeAmbarYukle()
+        {
+            if ((AFat.a_cari_id ?? 0) != 0)
+            {
+                var cari = Api.Send<CariModel>(EndPoints.CariGet, new { id = AFat.a_cari_id });
+                if (cari.Status == HttpStatusCode.OK && cari.Response?.ICERIK?.id > 0)
+                    AFatCari = cari.Response.ICERIK;
+            }
+            if ((AFat.a_ambar_id ?? 0) != 0)
+            {
+                var ambar = Api.Send<AmbarModel>(EndPoints.AmbarGet, new { id = AFat.a_ambar_id });
+                if (ambar.Status == HttpStatusCode.OK && ambar.Response?.ICERIK?.id > 0)
+                    AFatAmbar = ambar.Response.ICERIK;
+            }
+        }
+
         protected void CariAraGridDatasourceLoad() => _cariDataSource = modernSelectBoxGridDataSources.Cari();
         protected void AmbarGridDatasourceLoad() => _ambarDataSource = modernSelectBoxGridDataSources.Ambar();
         protected void PersonelGridDatasourceLoad() => _personelDataSource = modernSelectBoxGridDataSources.Personel();
@@ -267,6 +288,10 @@ namespace Client.Pages.SatinAlma.Fatura
             AddCustomItem(e, Localizer["tumsatirlaribirak"], async () => await Grid_ContextMenu_TumSatirlariBirak(), "fas fa-xmark");
             AddCustomItem(e, Localizer["secilenlerisil"], () => Grid_ContextMenu_SecilenleriSil(), "fas fa-trash");
             AddCustomItem(e, Localizer["sil"], () => DeleteFatDet(e.VisibleIndex), "fas fa-x");
+            // A saved invoice held by this user (FiyatGunceleButton, set when it opens) updates the
+            // line's stock prices from its purchase price.
+            if (FiyatGunceleButton.Visible && FaturaGrid?.GetDataItem(e.VisibleIndex) is AlisFaturasiDetayModel fiyatSatiri && fiyatSatiri.sid != null)
+                AddCustomItem(e, Localizer["fiyatguncelle"], async () => await FiyatGuncelle.Init(fiyatSatiri.sid.Value, fiyatSatiri.sbrmfiy, fiyatSatiri.a_brmnetfiy), "fas fa-tags", FiyatGunceleButton.Enabled, true);
             await Task.CompletedTask;
         }
 
