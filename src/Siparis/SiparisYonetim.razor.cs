@@ -1,5 +1,7 @@
 using System.Linq.Expressions;
+using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;
+using QUAVINEXModels.Utilities;
 using Client.Components.Attributes;
 using Client.Components.General;
 using Client.Components.Resources;
@@ -11,6 +13,7 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 
@@ -66,27 +69,51 @@ public class SiparisYonetim : ComponentBase
     private static readonly (string Caption, string FieldName, string Name, string Width)[] GridColumns =
     {
         ("Sipariş Tarihi", "tarih", null, DefaultColumnWidth),
-        ("Teslim Tarihi", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Sipariş No", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Cari Kodu", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Cari Hesap", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Belge No", nameof(SiparisListResultModel), "sayac", DefaultColumnWidth),
-        ("Reçete Kodu", nameof(SiparisListResultModel), null, "150px"),
-        ("Reçete Açıklama", nameof(SiparisListResultModel), null, "190px"),
-        ("Mamul Kodu", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Ambar Toplamı", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Sipariş Miktarı", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Sipariş Birimi", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Çevrim Katsayıları", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Üretilen Miktar", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Üretilecek Miktar", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Stoğa Üretilen Miktar", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Mamul Açıklama", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Birim", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Müşteri Sipariş No", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Sipariş Özel Kodu", nameof(SiparisListResultModel), null, DefaultColumnWidth),
-        ("Mamul Grup Kodu", nameof(SiparisListResultModel), null, DefaultColumnWidth),
+        ("Teslim Tarihi", nameof(SiparisListResultModel.teslim_tarihi), null, DefaultColumnWidth),
+        ("Sipariş No", nameof(SiparisListResultModel.siparis_no), null, DefaultColumnWidth),
+        ("Cari Kodu", nameof(SiparisListResultModel.cari_kod), null, DefaultColumnWidth),
+        ("Cari Hesap", nameof(SiparisListResultModel.cari_adi), null, DefaultColumnWidth),
+        ("Belge No", nameof(SiparisListResultModel.belge_no), "sayac", DefaultColumnWidth),
+        ("Reçete Kodu", nameof(SiparisListResultModel.recete_kod), null, "150px"),
+        ("Reçete Açıklama", nameof(SiparisListResultModel.recete_aciklama), null, "190px"),
+        ("Mamul Kodu", nameof(SiparisListResultModel.mamul_kod), null, DefaultColumnWidth),
+        ("Ambar Toplamı", nameof(SiparisListResultModel.ambar_toplami), null, DefaultColumnWidth),
+        ("Sipariş Miktarı", nameof(SiparisListResultModel.siparis_miktari), null, DefaultColumnWidth),
+        ("Sipariş Birimi", nameof(SiparisListResultModel.siparis_birimi), null, DefaultColumnWidth),
+        ("Çevrim Katsayıları", nameof(SiparisListResultModel.cevrim_katsayilari), null, DefaultColumnWidth),
+        ("Üretilen Miktar", nameof(SiparisListResultModel.uretilen_miktar), null, DefaultColumnWidth),
+        ("Üretilecek Miktar", nameof(SiparisListResultModel.uretilecek_miktar), null, DefaultColumnWidth),
+        ("Stoğa Üretilen Miktar", nameof(SiparisListResultModel.stoga_uretilen_miktar), null, DefaultColumnWidth),
+        ("Mamul Açıklama", nameof(SiparisListResultModel.mamul_aciklama), null, DefaultColumnWidth),
+        ("Birim", nameof(SiparisListResultModel.birim), null, DefaultColumnWidth),
+        ("Müşteri Sipariş No", nameof(SiparisListResultModel.musteri_siparis_no), null, DefaultColumnWidth),
+        ("Sipariş Özel Kodu", nameof(SiparisListResultModel.siparis_ozel_kodu), null, DefaultColumnWidth),
+        ("Mamul Grup Kodu", nameof(SiparisListResultModel.mamul_grup_kodu), null, DefaultColumnWidth),
     };
+
+    protected override void OnAfterRender(bool firstRender)
+    {
+        if (firstRender)
+            Listele();
+    }
+
+    /// <summary>
+    /// The order lines waiting for production (siparis/list), one row a line with its recipe and
+    /// the quantities produced for it.
+    /// </summary>
+    private void Listele()
+    {
+        var response = Api.Send<List<SiparisListResultModel>>(EndPoints.SiparisGetList);
+        if (response.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Basarili))
+        {
+            DataSource = response.Response.ICERIK ?? new();
+            StateHasChanged();
+        }
+        else
+        {
+            messageBoxManager?.ShowError(response.Response?.MESAJ ?? Localizer["verilergetirilemedi lutfensonradantekrardeneyiniz"]);
+        }
+    }
 
     /// <summary>
     /// Sequence numbers here are hard-coded and must stay constant and in order for each call site,
@@ -99,8 +126,8 @@ public class SiparisYonetim : ComponentBase
         builder.AddAttribute(1, "class", "d-flex mx-3 align-items-center flex-wrap");
         builder.AddAttribute(2, "style", "min-height: 100px;");
 
-        AddToolbarButton(builder, 3, "fa-rotate", "Yenile");
-        AddToolbarButton(builder, 4, "fa-magnifying-glass", "Bul");
+        AddToolbarButton(builder, 3, "fa-rotate", "Yenile", Listele);
+        AddToolbarButton(builder, 4, "fa-magnifying-glass", "Bul", Listele);
         AddSeparator(builder, 5);
 
         // This is a plain anchor rather than a DxButton, so it navigates by its href instead of
@@ -160,7 +187,7 @@ public class SiparisYonetim : ComponentBase
         }
     }
 
-    private static void AddToolbarButton(RenderTreeBuilder builder, int sequence, string icon, string text)
+    private void AddToolbarButton(RenderTreeBuilder builder, int sequence, string icon, string text, Action click = null)
     {
         // The region gives this helper its own sequence numbering starting at 0, so it can be
         // called from several places while each outer call site passes its own fixed, unique
@@ -173,6 +200,8 @@ public class SiparisYonetim : ComponentBase
         // label.
         builder.AddAttribute(3, "ChildContent",
             (RenderFragment<RenderFragment>)(context => content => AddButtonContent(content, 0, icon, text)));
+        if (click != null)
+            builder.AddComponentParameter(4, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, click));
         builder.CloseComponent();
         builder.CloseRegion();
     }

@@ -106,6 +106,9 @@ public class Numaralar
         return null;
     }
 
+    /// <summary>The next number of a table's records (as lastno answers it).</summary>
+    public string SonrakiNo(string tablo) => Sonraki(tablo, NumaraAlanlari, null, null, null, "", 6);
+
     public JObject MaxIdSatiri(string tur, string fp)
     {
         var satir = store.Kayitlar(MaxId).OfType<JObject>().FirstOrDefault(x => Json.Esit(x["Id"], tur) && (string.IsNullOrEmpty(fp) || x["FP"] == null || string.Equals(Json.Metin(x["FP"]), fp, StringComparison.OrdinalIgnoreCase)))

@@ -26,6 +26,7 @@ public class Sunucu
     private readonly Belgeler belgeler;
     private readonly ETicaret eTicaret;
     private readonly Satis satis;
+    private readonly Uretim uretim;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -44,6 +45,7 @@ public class Sunucu
         belgeler = new Belgeler(store, kayitlar);
         eTicaret = new ETicaret(store, kayitlar);
         satis = new Satis(store, kayitlar, numaralar);
+        uretim = new Uretim(store, numaralar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -160,6 +162,10 @@ public class Sunucu
                 return ozel.CariHareketListesi(r);
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
+            case "siparis" when a == "list":
+                return uretim.SiparisListesi(r);
+            case "uretimemri" when a == "insertfromsiparis":
+                return uretim.SiparistenUretim(r);
             case "uretimemri" when a == "ihtiyacliste":
                 return ozel.UretimIhtiyaclari(r);
             case "operasyon" when a == "timeline" && r.Verb == "POST":

@@ -309,16 +309,97 @@ public class ProductionTests
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
     }
 
+    /// <summary>A customer, the table card (MASA, id 20), its recipe (RCT-1: four boards, sixteen screws for one table) and an order of three tables.</summary>
+    private static void MasaSiparisi(Harness h)
+    {
+        Kayitlar(h, "cari", new JArray { new JObject { ["id"] = 1, ["kod"] = "C001", ["adi"] = "Kaya İnşaat" } });
+        Kayitlar(h, "stok", new JArray { new JObject { ["id"] = 20, ["kod"] = "MASA", ["adi"] = "Masa", ["a_birim"] = "ADET" } });
+        Kayitlar(h, "recete", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 1, ["kod"] = "RCT-1", ["aciklama1"] = "Masa reçetesi",
+                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 20, ["stok_kod"] = "MASA", ["stok_adi"] = "Masa", ["miktar"] = 1 } },
+                ["recete_detay"] = new JArray
+                {
+                    new JObject { ["sira_no"] = 1, ["stok_id"] = 11, ["stok_kod"] = "TAHTA", ["stok_adi"] = "Tahta", ["miktar"] = 4 },
+                    new JObject { ["sira_no"] = 2, ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["miktar"] = 16 }
+                }
+            }
+        });
+        Kayitlar(h, "siparis", new JArray
+        {
+            new JObject
+            {
+                ["a_id"] = 5, ["a_tur"] = 1, ["a_bno"] = "SIP000005", ["a_kod"] = "000005", ["a_cari_id"] = 1,
+                ["satirlar"] = new JArray { new JObject { ["StokId"] = 20, ["Skod"] = "MASA", ["StokAdi"] = "Masa", ["Mik"] = 3, ["Birim"] = "ADET" } }
+            }
+        });
+    }
+
     [Fact]
-    public async Task J106_order_management_opens_from_the_menu_with_its_order_grid_and_work_order_link()
+    public async Task J106_order_management_lists_the_order_lines_with_their_recipe_and_its_link_opens_a_new_work_order()
     {
         await using var h = await Harness.Start();
+        MasaSiparisi(h);
         var tabs = Ac<Client.Pages.Siparis.SiparisYonetim>(h);
 
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("th"), c => c.TextContent.Contains("Sipariş No")));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "SIP000005"));
+        var satir = tabs.FindAll("tr").First(r => r.TextContent.Contains("SIP000005")).TextContent;
+        Assert.Contains("Kaya İnşaat", satir);
+        Assert.Contains("RCT-1", satir);
+        Assert.Contains("MASA", satir);
+
         var baglanti = tabs.FindAll("a").First(a => a.TextContent.Contains("Üretim Emirleri Oluştur"));
-        Assert.Equal("/uretimemri/kayit?id=0", baglanti.GetAttribute("href"));
-        Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Contains("İhtiyaç Listesi"));
+        var adres = h.Get<Microsoft.AspNetCore.Components.NavigationManager>();
+        var once = adres.Uri;
+        await tabs.InvokeAsync(() => adres.NavigateTo(baglanti.GetAttribute("href")!));
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "recete"));
+        Assert.Equal(once, adres.Uri);
+    }
+
+    [Fact]
+    public async Task J106_a_work_order_is_made_from_the_order_chosen_on_the_board_and_the_order_shows_it_produced()
+    {
+        await using var h = await Harness.Start();
+        MasaSiparisi(h);
+        var tabs = Ac<IsEmriYonetim>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-sliders")));
+
+        void SiparisSec()
+        {
+            Buton(tabs, "fa-sliders").Click();
+            tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("li.dxbl-menu-item"), m => m.TextContent.Trim() == "siparistenuretimolustur"));
+            tabs.FindAll("li.dxbl-menu-item").First(m => m.TextContent.Trim() == "siparistenuretimolustur").Click();
+            tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-popup td"), c => c.TextContent.Trim() == "Kaya İnşaat"));
+            tabs.FindAll(".tab-page-popup td").First(c => c.TextContent.Trim() == "Kaya İnşaat").Click();
+            tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".tab-page-popup button i.fa-check-double")));
+            tabs.FindAll(".tab-page-popup button i.fa-check-double").First().ParentElement!.Click();
+            tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
+            tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        }
+
+        SiparisSec();
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        Assert.Empty(h.Stored("uretimemri"));
+
+        SiparisSec();
+        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("uretimemri")));
+        var emir = h.Stored("uretimemri").Single();
+        Assert.Equal("SIP000005", (string)emir["siparis_no"]!);
+        Assert.Equal(1, (int)emir["recete_id"]!);
+        Assert.Equal(new[] { 12.0, 48.0 }, ((JArray)emir["uretimemri_detay"]!).Select(d => (double)d["miktar"]!));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("SIP000005 Masa")));
+
+        var yonetim = Ac<Client.Pages.Siparis.SiparisYonetim>(h);
+        yonetim.WaitForAssertion(() => Assert.Contains(yonetim.FindAll("td"), c => c.TextContent.Trim() == "SIP000005"));
+        var hucreler = yonetim.FindAll("tr").First(r => r.TextContent.Contains("SIP000005")).QuerySelectorAll("td").Select(c => c.TextContent.Trim()).ToList();
+        var basliklar = yonetim.FindAll("th").Select(c => c.TextContent.Trim()).ToList();
+        Assert.Equal("3", hucreler[basliklar.IndexOf("Üretilen Miktar")]);
+        Assert.Equal("0", hucreler[basliklar.IndexOf("Üretilecek Miktar")]);
     }
 
     [Fact]

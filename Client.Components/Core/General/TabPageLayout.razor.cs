@@ -5,6 +5,7 @@ using Client.Components.Models;
 using Client.Components.Utilities;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Routing;
 using Newtonsoft.Json;
 
 namespace Client.Components.General
@@ -20,6 +21,7 @@ namespace Client.Components.General
 
         [Inject] private TabLayoutManager TabLayoutManager { get; set; }
         [Inject] private IServiceProvider Services { get; set; }
+        [Inject] private NavigationManager Navigation { get; set; }
 
         /// <summary>
         /// When true, the open pages are kept in the browser storage and opened again on the next
@@ -69,10 +71,73 @@ namespace Client.Components.General
         protected override void OnInitialized()
         {
             TabLayoutManager?.SetTabLayout(this);
+            rotaKaydi = Navigation?.RegisterLocationChangingHandler(RotaDegisiyor);
         }
+
+        #region Routes
+
+        private IDisposable rotaKaydi;
+        private static Dictionary<string, Type> rotalar;
+
+        /// <summary>
+        /// A link to the route of a page ([TabPage(title, route)]) opens that page as a tab, with the
+        /// link's query values as its parameters, and the tabs stay.
+        /// </summary>
+        private ValueTask RotaDegisiyor(LocationChangingContext context)
+        {
+            var tip = RotaninSayfasi(context.TargetLocation, out var parametreler);
+            if (tip == null)
+                return ValueTask.CompletedTask;
+            context.PreventNavigation();
+            return new ValueTask(Open(tip, null, false, parametreler));
+        }
+
+        private Type RotaninSayfasi(string adres, out (string, object)[] parametreler)
+        {
+            parametreler = Array.Empty<(string, object)>();
+            var yol = "/" + Navigation.ToBaseRelativePath(Navigation.ToAbsoluteUri(adres).ToString());
+            var sorgu = yol.IndexOf('?');
+            var yolu = (sorgu < 0 ? yol : yol[..sorgu]).Split('#')[0].TrimEnd('/');
+            if (!Rotalar().TryGetValue(yolu, out var tip))
+                return null;
+            if (sorgu >= 0)
+                parametreler = yol[(sorgu + 1)..].Split('#')[0].Split('&', StringSplitOptions.RemoveEmptyEntries)
+                    .Select(p => p.Split('=', 2))
+                    .Select(p => (Uri.UnescapeDataString(p[0]), (object)(p.Length > 1 ? Uri.UnescapeDataString(p[1]) : "")))
+                    .ToArray();
+            return tip;
+        }
+
+        /// <summary>The pages that declare a tab route, from the assemblies that use this library.</summary>
+        private static Dictionary<string, Type> Rotalar()
+        {
+            if (rotalar != null)
+                return rotalar;
+            var kutuphane = typeof(TabPageAttribute).Assembly.GetName().Name;
+            var sonuc = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && a.GetReferencedAssemblies().Any(r => r.Name == kutuphane)))
+            {
+                Type[] tipler;
+                try { tipler = assembly.GetTypes(); }
+                catch (ReflectionTypeLoadException e) { tipler = e.Types.Where(t => t != null).ToArray(); }
+                foreach (var t in tipler)
+                {
+                    var rota = t.GetCustomAttribute<TabPageAttribute>()?.Route;
+                    if (!string.IsNullOrEmpty(rota))
+                        sonuc.TryAdd(rota.TrimEnd('/'), t);
+                }
+            }
+            return rotalar = sonuc;
+        }
+
+        #endregion
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
+            // A page's route as the address the program starts at (a reload of /uretimemri/kayit) opens it.
+            if (firstRender && Navigation != null && RotaninSayfasi(Navigation.Uri, out var acilis) is Type acilacak)
+                await Open(acilacak, null, false, acilis);
+
             if (firstRender && SaveAndLoadPages && !pagesLoaded)
             {
                 pagesLoaded = true;
@@ -495,6 +560,7 @@ namespace Client.Components.General
 
         public void Dispose()
         {
+            rotaKaydi?.Dispose();
             TabLayoutManager?.RemoveTabLayout(this);
         }
     }

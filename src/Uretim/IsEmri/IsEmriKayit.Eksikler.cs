@@ -14,8 +14,11 @@ namespace Client.Pages.Uretim.IsEmri
     /// <summary>
     /// The members of the work order entry that its pieces call but no piece declares: the grid
     /// references and templates the code-built page (IsEmriKayit.2.cs) names, the recipe fill, the
-    /// route operation buttons, the planning footers and the cleanup.
+    /// route operation buttons, the planning footers and the cleanup. Its address is the one the
+    /// page itself and the order management's link go to (/uretimemri/kayit).
     /// </summary>
+    [Client.Components.Attributes.TabPage("Üretim Emri", "/uretimemri/kayit")]
+    [Route("/uretimemri/kayit")]
     public partial class IsEmriKayit
     {
         public Guid GUID { get; set; }

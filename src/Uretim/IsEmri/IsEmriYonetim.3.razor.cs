@@ -155,6 +155,8 @@ namespace Client.Pages.Uretim.IsEmri
         protected virtual async Task SiparistenUretimOlustur(List<AlinanSiparisListResultModel> siparisList)
         {
             var ret = await MessageBox?.ShowQuestion(Localizer["secilenuretimolusturmakistediginizeeminmisinizrecetesiolmayanurunlerolusturumayacaktir"], "Soru");
+            if (ret != DialogResult.Yes)
+                return;
             int sayac = 0;
             foreach (AlinanSiparisListResultModel item in siparisList)
             {

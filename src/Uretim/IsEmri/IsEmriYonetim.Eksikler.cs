@@ -308,17 +308,21 @@ namespace Client.Pages.Uretim.IsEmri
             }
         }
 
+        /// <summary>
+        /// Opens the received orders as a popup in their production mode (SiparistenUretim); the
+        /// orders chosen there come back through SendPopupData and are made into work orders.
+        /// </summary>
         protected virtual async Task ClickedSiparistenUretimOlustur()
         {
-            var response = Api.Send<List<AlinanSiparisListResultModel>>(EndPoints.AlinanSiparisGetList);
-            if (response.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Basarili))
+            var tabLayout = TabPageManager.GetTabLayout();
+            if (tabLayout is null)
+                return;
+            PageSelectBox_PopupSelectFunctions.Add(async veri =>
             {
-                await SiparistenUretimOlustur(response.Response.ICERIK ?? new());
-            }
-            else
-            {
-                Toast?.ShowError(response.Response?.MESAJ ?? Localizer["verilergetirilemedi lutfensonradantekrardeneyiniz"]);
-            }
+                if (veri is List<AlinanSiparisListResultModel> siparisler)
+                    await SiparistenUretimOlustur(siparisler);
+            });
+            await tabLayout.OpenPage<Client.Pages.SatisDagitim.Siparis.AlinanSiparisler>(this, true, ("SiparistenUretim", (object)true));
         }
 
         private async Task OprsChanged(UretimEmriRotaListResultModel model, bool istasyonDegisti = false)
