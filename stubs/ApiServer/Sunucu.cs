@@ -164,6 +164,8 @@ public class Sunucu
                 return ozel.EBankaEntegrasyon(r);
             case "siparis" when a == "list":
                 return uretim.SiparisListesi(r);
+            case "uretimemri" when a == "resim" && r.Verb == "GET":
+                return uretim.Dokumanlar(r);
             case "uretimemri" when a == "insertfromsiparis":
                 return uretim.SiparistenUretim(r);
             case "uretimemri" when a == "ihtiyacliste":

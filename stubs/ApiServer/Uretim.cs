@@ -111,6 +111,39 @@ public class Uretim
         return Cevap.Tamam(r, emirler.Count);
     }
 
+    /// <summary>
+    /// uretimemri/resim (GET, id): the documents of a work order, those uploaded for it (table
+    /// "uretimemri/resim", uretimid; one without a url is shown from its data) and the pictures of
+    /// its products and materials (table "stok/resim", stok_id).
+    /// </summary>
+    public Cevap Dokumanlar(ApiRequest r)
+    {
+        var id = r.Param("id");
+        var emir = Bul("uretimemri", "id", id);
+        JArray Resimler(string satirlar) => new JArray((emir?[satirlar] as JArray ?? new JArray()).OfType<JObject>()
+            .SelectMany(d => store.Kayitlar("stok/resim").OfType<JObject>().Where(x => Json.Esit(Json.Al(x, "stok_id"), Json.Metin(Json.Al(d, "stok_id")))))
+            .Select(x =>
+            {
+                var stok = Bul("stok", "id", Json.Metin(Json.Al(x, "stok_id")));
+                return new JObject
+                {
+                    ["id"] = Json.Al(x, "id")?.DeepClone(), ["sira"] = Json.Al(x, "sira")?.DeepClone(), ["stok_id"] = Json.Al(x, "stok_id")?.DeepClone(),
+                    ["stok_kod"] = Json.Al(stok, "kod")?.DeepClone(), ["stok_adi"] = Json.Al(stok, "adi")?.DeepClone(), ["orjinal_url"] = Json.Al(x, "orjinal_url")?.DeepClone()
+                };
+            }));
+        var dokumanlar = store.Kayitlar("uretimemri/resim").OfType<JObject>()
+            .Where(x => Json.Esit(Json.Al(x, "uretimid"), id))
+            .OrderBy(x => Sayi(Json.Al(x, "sira")))
+            .Select(x =>
+            {
+                var d = (JObject)x.DeepClone();
+                if (Json.Bos(Json.Metin(Json.Al(d, "url"))))
+                    d["url"] = "data:application/octet-stream;base64," + Json.Metin(Json.Al(d, "data"));
+                return d;
+            });
+        return Cevap.Tamam(r, new JObject { ["uretim_resim"] = new JArray(dokumanlar), ["mamul_resim"] = Resimler("uretimemri_mamul"), ["sarf_resim"] = Resimler("uretimemri_detay") });
+    }
+
     /// <summary>The recipe lines at the work order's quantity (miktar and stok_birim_miktari times oran).</summary>
     private static JArray Olcekle(IEnumerable<JObject> satirlar, double oran)
     {

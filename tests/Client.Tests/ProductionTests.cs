@@ -44,6 +44,15 @@ public class ProductionTests
         tabs.FindAll("td").Last(c => c.TextContent.Trim() == satir).DoubleClick();
     }
 
+    /// <summary>The board's row menu (a right click on the row) and one of its items.</summary>
+    private static void SatirMenusu(IRenderedComponent<TabPageLayout> tabs, string satir, string oge)
+    {
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains(satir)));
+        tabs.FindAll("tr").Last(r => r.TextContent.Contains(satir)).QuerySelectorAll("td").Last().ContextMenu();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Trim() == oge));
+        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Trim() == oge).Click();
+    }
+
     private static void Kayitlar(Harness h, string tablo, JArray kayitlar)
         => File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), kayitlar.ToString());
 
@@ -427,6 +436,56 @@ public class ProductionTests
         pano.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
         pano.WaitForAssertion(() => Assert.Empty(h.Stored("uretimemri")));
         pano.WaitForAssertion(() => Assert.DoesNotContain(pano.FindAll("td"), c => c.TextContent.Contains("Dolap")));
+    }
+
+    [Fact]
+    public async Task J103_a_work_order_copied_from_the_board_is_stored_under_a_new_number_with_its_materials()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimemri", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 5, ["uretim_no"] = "URT-5", ["aciklama"] = "Dolap", ["recete_id"] = 1,
+                ["uretimemri_detay"] = new JArray { new JObject { ["stok_id"] = 11, ["stok_kod"] = "TAHTA", ["stok_adi"] = "Tahta", ["miktar"] = 4 } }
+            }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        SatirMenusu(tabs, "Dolap", "kopyala");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value") == "URT-5"));
+
+        Buton(tabs, "fa-copy").Click();
+
+        tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("uretimemri").Count));
+        var kopya = h.Stored("uretimemri").Single(e => (int)e["id"]! != 5);
+        Assert.NotEqual("URT-5", (string)kopya["uretim_no"]!);
+        Assert.Equal("Dolap", (string)kopya["aciklama"]!);
+        Assert.Equal("TAHTA", (string)kopya["uretimemri_detay"]![0]!["stok_kod"]!);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "recete"));
+    }
+
+    [Fact]
+    public async Task J103_documents_of_a_work_order_list_its_uploads_and_a_new_upload_is_stored_for_it()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimemri", new JArray { new JObject { ["id"] = 5, ["uretim_no"] = "URT-5", ["aciklama"] = "Dolap" } });
+        Kayitlar(h, "uretimemri_resim", new JArray
+        {
+            new JObject { ["id"] = 1, ["uretimid"] = 5, ["sira"] = 1, ["aciklama"] = "Teknik çizim", ["extension"] = ".pdf", ["url"] = "/belgeler/cizim.pdf" },
+            new JObject { ["id"] = 2, ["uretimid"] = 6, ["sira"] = 1, ["aciklama"] = "Başka emir", ["extension"] = ".pdf", ["url"] = "/belgeler/baska.pdf" }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        SatirMenusu(tabs, "Dolap", "dokumanlarigoruntule");
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Teknik çizim"));
+        Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Başka emir");
+
+        tabs.FindComponent<Microsoft.AspNetCore.Components.Forms.InputFile>().UploadFiles(InputFileContent.CreateFromText("plan", "plan.png"));
+
+        tabs.WaitForAssertion(() => Assert.Equal(3, h.Stored("uretimemri/resim").Count));
+        var yeni = h.Stored("uretimemri/resim").Single(d => (string)d["extension"] == ".png");
+        Assert.Equal(5, (int)yeni["uretimid"]!);
+        Assert.Equal(2, (int)yeni["sira"]!);
     }
 
     [Fact]
