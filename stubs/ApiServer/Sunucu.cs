@@ -166,6 +166,8 @@ public class Sunucu
                 return uretim.SiparisListesi(r);
             case "uretimemri" when a == "resim" && r.Verb == "GET":
                 return uretim.Dokumanlar(r);
+            case "uretimemri" when a == "urunagaci":
+                return uretim.UrunAgaci(r);
             case "uretimemri" when a == "insertfromsiparis":
                 return uretim.SiparistenUretim(r);
             case "uretimemri" when a == "ihtiyacliste":

@@ -144,6 +144,56 @@ public class Uretim
         return Cevap.Tamam(r, new JObject { ["uretim_resim"] = new JArray(dokumanlar), ["mamul_resim"] = Resimler("uretimemri_mamul"), ["sarf_resim"] = Resimler("uretimemri_detay") });
     }
 
+    /// <summary>
+    /// uretimemri/urunagaci (uretimid): the semi-finished products the work order consumes, those of
+    /// its material lines (uretimemri_detay) that have a recipe of their own, and theirs in turn,
+    /// as a tree (uretim_no a row's key, master_uretim_no its parent's; the first level's parent is
+    /// the work order's number); empty when it consumes none.
+    /// </summary>
+    public Cevap UrunAgaci(ApiRequest r)
+    {
+        var emir = Bul("uretimemri", "id", r.Param("uretimid"));
+        var satirlar = new JArray();
+        void Ekle(IEnumerable<JObject> malzemeler, string ust, double oran, HashSet<string> yol)
+        {
+            var n = 0;
+            foreach (var d in malzemeler)
+            {
+                var stokId = Json.Metin(Json.Al(d, "stok_id"));
+                var recete = Recete(stokId);
+                var receteId = Json.Metin(Json.Al(recete, "id"));
+                if (recete == null || yol.Contains(receteId))
+                    continue;
+                var stok = Bul("stok", "id", stokId);
+                var miktar = Sayi(Json.Al(d, "miktar")) * oran;
+                var anahtar = ust + "." + ++n;
+                var urun = (recete["recete_mamul"] as JArray ?? new JArray()).OfType<JObject>().FirstOrDefault(m => Json.Esit(Json.Al(m, "stok_id"), stokId));
+                var receteMiktari = Sayi(Json.Al(urun, "miktar")) is > 0 and var rm ? rm : 1;
+                var maliyet = (recete["recete_detay"] as JArray ?? new JArray()).OfType<JObject>().Sum(x => Sayi(Json.Al(x, "miktar")) * Sayi(Json.Al(x, "birim_maliyet"))) / receteMiktari;
+                satirlar.Add(new JObject
+                {
+                    ["tur"] = 2,
+                    ["recete_id"] = Json.Al(recete, "id")?.DeepClone(),
+                    ["recete_kodu"] = Json.Al(recete, "kod")?.DeepClone(),
+                    ["recete_aciklamasi"] = Json.Al(recete, "aciklama1")?.DeepClone(),
+                    ["mamul_id"] = Json.Al(d, "stok_id")?.DeepClone(),
+                    ["mamul_kodu"] = (Json.Al(d, "stok_kod") ?? Json.Al(stok, "kod"))?.DeepClone(),
+                    ["mamul_adi"] = (Json.Al(d, "stok_adi") ?? Json.Al(stok, "adi"))?.DeepClone(),
+                    ["birim"] = (Json.Al(d, "stok_birim") ?? Json.Al(stok, "a_birim"))?.DeepClone(),
+                    ["uretim_no"] = anahtar,
+                    ["master_uretim_no"] = ust,
+                    ["maliyet"] = maliyet * miktar,
+                    ["uretim_sarf_miktari"] = miktar,
+                    ["uretilecek_sarf_miktari"] = miktar
+                });
+                Ekle((recete["recete_detay"] as JArray ?? new JArray()).OfType<JObject>(), anahtar, miktar / receteMiktari, new HashSet<string>(yol) { receteId });
+            }
+        }
+        if (emir != null)
+            Ekle((emir["uretimemri_detay"] as JArray ?? new JArray()).OfType<JObject>(), Json.Metin(Json.Al(emir, "uretim_no")), 1, new HashSet<string> { Json.Metin(Json.Al(emir, "recete_id")) ?? "" });
+        return Cevap.Tamam(r, satirlar);
+    }
+
     /// <summary>The recipe lines at the work order's quantity (miktar and stok_birim_miktari times oran).</summary>
     private static JArray Olcekle(IEnumerable<JObject> satirlar, double oran)
     {

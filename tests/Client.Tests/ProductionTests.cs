@@ -489,6 +489,47 @@ public class ProductionTests
     }
 
     [Fact]
+    public async Task J103_a_saved_work_order_shows_its_product_tree_and_a_chosen_semi_finished_product_gets_its_own_work_order()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "recete", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 1, ["kod"] = "RCT-1", ["aciklama1"] = "Masa",
+                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 20, ["stok_kod"] = "MASA", ["stok_adi"] = "Masa", ["stok_birim_miktari"] = 1, ["stok_birim_carpani"] = 1, ["miktar"] = 1 } },
+                ["recete_detay"] = new JArray
+                {
+                    new JObject { ["sira_no"] = 1, ["stok_id"] = 30, ["stok_kod"] = "TABLA", ["stok_adi"] = "Tabla", ["stok_birim_miktari"] = 1, ["miktar"] = 1, ["birim_maliyet"] = 40 },
+                    new JObject { ["sira_no"] = 2, ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["stok_birim_miktari"] = 16, ["miktar"] = 16, ["birim_maliyet"] = 0.5 }
+                }
+            },
+            new JObject
+            {
+                ["id"] = 2, ["kod"] = "RCT-2", ["aciklama1"] = "Tabla",
+                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 30, ["stok_kod"] = "TABLA", ["stok_adi"] = "Tabla", ["miktar"] = 1 } },
+                ["recete_detay"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 11, ["stok_kod"] = "TAHTA", ["stok_adi"] = "Tahta", ["miktar"] = 4, ["birim_maliyet"] = 10 } }
+            }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "recete"));
+        Sec(tabs, "recete", "RCT-1");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("TABLA")));
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treelist td"), c => c.TextContent.Trim() == "RCT-2"));
+        Assert.DoesNotContain(tabs.FindAll(".dxbl-treelist td"), c => c.TextContent.Trim() == "VIDA");
+        tabs.Find(".dxbl-treelist input[type=checkbox]").Change(true);
+        tabs.FindAll("button").First(b => b.TextContent.Trim() == "olustur").Click();
+
+        tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("uretimemri").Count));
+        var yariMamul = h.Stored("uretimemri").Single(e => (int)e["recete_id"]! == 2);
+        Assert.Equal(30, (int)yariMamul["uretimemri_mamul"]![0]!["stok_id"]!);
+        Assert.Equal(1.0, (double)yariMamul["uretimemri_mamul"]![0]!["miktar"]!);
+    }
+
+    [Fact]
     public async Task J103_packing_form_of_a_work_order_makes_its_packages_and_stores_them()
     {
         await using var h = await Harness.Start();

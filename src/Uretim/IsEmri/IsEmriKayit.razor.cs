@@ -29,7 +29,8 @@ namespace Client.Pages.Uretim.IsEmri
         {
             string? id = e.Parameters?.FirstOrDefault(p => p.Key == "id").Value?.ToString() ?? string.Empty;
 
-            if (!string.IsNullOrEmpty(id))
+            // Its openers pass id 0 for a new work order (the board's new, the order management's link).
+            if (!string.IsNullOrEmpty(id) && id != "0")
             {
                 var recordRequest = Api.Send<UretimEmriModel>(EndPoints.UretimEmriGet, ("id", id));
                 if (recordRequest.Status == System.Net.HttpStatusCode.OK && recordRequest.Response?.DURUM == NUMARATOR.ISLEM_YAPILDI.GetMessage())
