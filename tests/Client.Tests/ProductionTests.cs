@@ -133,6 +133,44 @@ public class ProductionTests
     }
 
     [Fact]
+    public async Task J111_a_shipment_control_form_from_its_definition_is_refused_without_a_work_order_and_stored_with_one()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimcikisformtanimlari", new JArray { new JObject { ["id"] = 3, ["aciklama"] = "Sevk Kontrol", ["tur"] = 1 } });
+        Kayitlar(h, "uretimemri", new JArray { new JObject { ["id"] = 7, ["uretim_no"] = "URT-7", ["aciklama"] = "Dolap" } });
+        // The program's layout registers the pickers' lists (the work order picker reads them).
+        h.Login();
+        h.Ctx.Render<Client.Shared.MainLayout>();
+        var tabs = Ac<CikisSevkFormList>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("li.dxbl-menu-item"), m => m.TextContent.Trim() == "cikiskontrolformgirisisevk"));
+        tabs.FindAll("li.dxbl-menu-item").First(m => m.TextContent.Trim() == "cikiskontrolformgirisisevk").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), n => n.TextContent.Contains("Sevk Kontrol")));
+        tabs.FindAll(".dxbl-treeview-item-text").First(n => n.TextContent.Contains("Sevk Kontrol")).Click();
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("sec")).Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value") == "Sevk Kontrol"));
+        Buton(tabs, "fa-save").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("uretimemriseciniz")));
+        Assert.Empty(h.Stored("uretimcikisform"));
+
+        tabs.FindAll("label").First(l => l.TextContent.Trim() == "uretimemri").ParentElement!.QuerySelector("button[title='Liste']")!.Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dropdown-item")));
+        tabs.FindAll(".dropdown-item").First().Click();
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("uretimcikisform")));
+        var form = h.Stored("uretimcikisform").Single();
+        Assert.Equal(3, (int)form["form_id"]!);
+        Assert.Equal(1, (int)form["tur"]!);
+        Assert.Equal(7, (int)form["uretim_id"]!);
+        Assert.Equal("URT-7", (string)form["uretim_adi"]!);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Sevk Kontrol")));
+    }
+
+    [Fact]
     public async Task J107_rule_groups_list_and_a_new_group_is_stored_with_its_rules_checked()
     {
         await using var h = await Harness.Start();
