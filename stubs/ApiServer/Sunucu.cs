@@ -166,6 +166,8 @@ public class Sunucu
                 return uretim.SiparisListesi(r);
             case "uretimemri" when a == "resim" && r.Verb == "GET":
                 return uretim.Dokumanlar(r);
+            case "stok" when a is "mamullist" or "yarimamullist":
+                return uretim.StokListesi(r);
             case "uretimemri" when a == "urunagaci":
                 return uretim.UrunAgaci(r);
             case "uretimemri" when a == "insertfromsiparis":

@@ -194,6 +194,20 @@ public class Uretim
         return Cevap.Tamam(r, satirlar);
     }
 
+    /// <summary>
+    /// stok/mamullist, stok/yarimamullist: the stock cards as the recipe and work order pickers read
+    /// them (birim, alis_fiyat, alis_fiyat_kur_id from the card's a_birim, a_afiyat, a_afkurid).
+    /// </summary>
+    public Cevap StokListesi(ApiRequest r)
+        => Cevap.Tamam(r, new JArray(store.Kayitlar("stok").OfType<JObject>().Select(x =>
+        {
+            var k = (JObject)x.DeepClone();
+            k["birim"] ??= Json.Al(x, "a_birim")?.DeepClone();
+            k["alis_fiyat"] ??= Json.Al(x, "a_afiyat")?.DeepClone();
+            k["alis_fiyat_kur_id"] ??= Json.Al(x, "a_afkurid")?.DeepClone();
+            return k;
+        })));
+
     /// <summary>The recipe lines at the work order's quantity (miktar and stok_birim_miktari times oran).</summary>
     private static JArray Olcekle(IEnumerable<JObject> satirlar, double oran)
     {

@@ -96,16 +96,44 @@ public class ProductionTests
     }
 
     [Fact]
-    public async Task J104_a_recipe_without_a_product_is_not_saved_and_the_screen_says_why()
+    public async Task J104_a_recipe_with_two_materials_shows_its_cost_is_refused_without_a_product_and_stored_with_one()
     {
         await using var h = await Harness.Start();
+        Kayitlar(h, "stok", new JArray
+        {
+            new JObject { ["id"] = 20, ["kod"] = "MASA", ["adi"] = "Masa", ["a_birim"] = "ADET" },
+            new JObject { ["id"] = 11, ["kod"] = "TAHTA", ["adi"] = "Tahta", ["a_birim"] = "ADET", ["a_afiyat"] = 10.0 },
+            new JObject { ["id"] = 12, ["kod"] = "VIDA", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 0.5 }
+        });
+        // The program's layout registers the pickers' lists (the stock pickers of the grids read them).
+        h.Login();
+        h.Ctx.Render<Client.Shared.MainLayout>();
         var tabs = Ac<ReceteKayit>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".recete-genel-toplam")));
+        Girdi(tabs, "kod").Change("RCT-9");
+
+        // A material line counts in the cost once it is entered (the next line's plus or the save enters it).
+        YeniSatir(tabs, "malzemeler", "TAHTA");
+        Duzenlenen(tabs, "malzemeler", "birimmiktar").QuerySelector("input")!.Change("4");
+        YeniSatir(tabs, "malzemeler", "VIDA");
+        tabs.WaitForAssertion(() => Assert.Equal("40.00", tabs.Find(".recete-malzeme-toplam").TextContent));
+        Duzenlenen(tabs, "malzemeler", "birimmiktar").QuerySelector("input")!.Change("16");
 
         Buton(tabs, "fa-save").Click();
-
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("receteicerisinesatirgirmedenkayitisllemiyapamazsiniz")));
+        Assert.Equal("48.00", tabs.Find(".recete-malzeme-toplam").TextContent);
+        Assert.Equal("48.00", tabs.Find(".recete-genel-toplam").TextContent);
         Assert.Empty(h.Stored("recete"));
+
+        YeniSatir(tabs, "mamuller", "MASA");
+        Buton(tabs, "fa-save").Click();
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("recete")));
+        var recete = h.Stored("recete").Single();
+        Assert.Equal("RCT-9", (string)recete["kod"]!);
+        Assert.Equal(new[] { "TAHTA", "VIDA" }, ((JArray)recete["recete_detay"]!).Select(d => (string)d["stok_kod"]!));
+        Assert.Equal(48.0, (double)recete["malzeme_toplam"]!);
+        Assert.Equal(20, (int)((JArray)recete["recete_mamul"]!).Single()["stok_id"]!);
     }
 
     [Fact]

@@ -51,11 +51,26 @@ namespace Client.Pages.Uretim.Recete
         }
 
         /// <summary>
-        /// Opens a new product row in the product grid; the grid's CustomizeEditModel fills it.
+        /// Opens a new product row in the product grid, as KeyUpMamulInputs does in the material
+        /// grid: the row being edited is entered first and rows without a stock are dropped; the
+        /// grid's CustomizeEditModel fills the new row.
         /// </summary>
         protected virtual void AddReceteDet()
         {
-            _ = grid?.StartEditNewRowAsync();
+            _ = YeniMamulSatiri();
+        }
+
+        private async Task YeniMamulSatiri()
+        {
+            if (grid is null)
+                return;
+            grid.BeginUpdate();
+            if (grid.IsEditingNewRow() || grid.IsEditing())
+                await grid.SaveChangesAsync();
+            foreach (var bos in ReceteMamulDataSource.Where(p1 => p1.stok_id.GetValueOrDefault() == 0).ToArray())
+                ReceteMamulDataSource.Remove(bos);
+            await grid.StartEditNewRowAsync();
+            grid.EndUpdate();
         }
 
         protected virtual void HesaplaGerekliMiktar(ReceteMamulModel row, int carpan)
