@@ -95,6 +95,24 @@ public class ProductionTests
         Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Masa"));
     }
 
+    /// <summary>The editor of a column in the edit row of the recipe grid under the heading (malzemeler, mamuller).</summary>
+    private static IElement Duzenlenen(IRenderedComponent<TabPageLayout> tabs, string baslik, string sutun)
+    {
+        var kutu = tabs.FindAll("h5").First(b => b.TextContent.Trim() == baslik).ParentElement!;
+        var sira = kutu.QuerySelectorAll("th").Select(t => t.TextContent.Trim()).ToList().IndexOf(sutun);
+        return kutu.QuerySelector("tr.dxbl-grid-edit-row")!.QuerySelectorAll("td")[sira];
+    }
+
+    /// <summary>Opens a new row in the recipe grid under the heading and picks its stock from the picker's list.</summary>
+    private static void YeniSatir(IRenderedComponent<TabPageLayout> tabs, string baslik, string stok)
+    {
+        tabs.FindAll("h5").First(b => b.TextContent.Trim() == baslik).ParentElement!.QuerySelector("th i.fa-plus")!.ParentElement!.Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(Duzenlenen(tabs, baslik, "kodu").QuerySelector("button[title='Liste']")));
+        Duzenlenen(tabs, baslik, "kodu").QuerySelector("button[title='Liste']")!.Click();
+        tabs.WaitForAssertion(() => Assert.Contains(Duzenlenen(tabs, baslik, "kodu").QuerySelectorAll(".dropdown-item"), b => b.TextContent.Trim() == stok));
+        Duzenlenen(tabs, baslik, "kodu").QuerySelectorAll(".dropdown-item").First(b => b.TextContent.Trim() == stok).Click();
+    }
+
     [Fact]
     public async Task J104_a_recipe_with_two_materials_shows_its_cost_is_refused_without_a_product_and_stored_with_one()
     {
