@@ -185,25 +185,7 @@ public class StokEnvanter
         }
 
         var depolar = store.Kayitlar("ambar").OfType<JObject>().ToList();
-        var giren = new Dictionary<string, double>();
-        var cikan = new Dictionary<string, double>();
-        void Ekle(JObject fis, JToken depoId, bool giris)
-        {
-            var depo = Json.Metin(depoId) ?? "";
-            foreach (var satir in (Json.Al(fis, "detaylar") as JArray ?? new JArray()).OfType<JObject>())
-            {
-                if (Json.Metin(Json.Al(satir, "stok_id")) != stokId) continue;
-                var hedef = giris ? giren : cikan;
-                hedef[depo] = hedef.GetValueOrDefault(depo) + Sayi(Json.Al(satir, "miktar"));
-            }
-        }
-        foreach (var fis in store.Kayitlar("stokislem").OfType<JObject>())
-            Ekle(fis, Json.Al(fis, "depo_id"), GirisTurleri.Contains((int)Sayi(Json.Al(fis, "tur"))));
-        foreach (var fis in store.Kayitlar("ambar/depotransferfisi").OfType<JObject>())
-        {
-            Ekle(fis, Json.Al(fis, "cikis_depo_id"), false);
-            Ekle(fis, Json.Al(fis, "giris_depo_id"), true);
-        }
+        var (giren, cikan) = DepoHareketleri(stokId);
 
         var envanter = new JArray();
         var kalanlar = new List<double>();
@@ -232,6 +214,38 @@ public class StokEnvanter
             ["devirli_hareket"] = new JArray(),
             ["fiyat_degisim"] = new JArray()
         });
+    }
+
+    /// <summary>What the slip and transfer lines of a card brought into and took out of each warehouse.</summary>
+    private (Dictionary<string, double> giren, Dictionary<string, double> cikan) DepoHareketleri(string stokId)
+    {
+        var giren = new Dictionary<string, double>();
+        var cikan = new Dictionary<string, double>();
+        void Ekle(JObject fis, JToken depoId, bool giris)
+        {
+            var depo = Json.Metin(depoId) ?? "";
+            foreach (var satir in (Json.Al(fis, "detaylar") as JArray ?? new JArray()).OfType<JObject>())
+            {
+                if (Json.Metin(Json.Al(satir, "stok_id")) != stokId) continue;
+                var hedef = giris ? giren : cikan;
+                hedef[depo] = hedef.GetValueOrDefault(depo) + Sayi(Json.Al(satir, "miktar"));
+            }
+        }
+        foreach (var fis in store.Kayitlar("stokislem").OfType<JObject>())
+            Ekle(fis, Json.Al(fis, "depo_id"), GirisTurleri.Contains((int)Sayi(Json.Al(fis, "tur"))));
+        foreach (var fis in store.Kayitlar("ambar/depotransferfisi").OfType<JObject>())
+        {
+            Ekle(fis, Json.Al(fis, "cikis_depo_id"), false);
+            Ekle(fis, Json.Al(fis, "giris_depo_id"), true);
+        }
+        return (giren, cikan);
+    }
+
+    /// <summary>What is left of a card in all warehouses together.</summary>
+    public double ToplamKalan(string stokId)
+    {
+        var (giren, cikan) = DepoHareketleri(stokId);
+        return giren.Values.Sum() - cikan.Values.Sum();
     }
 
     /// <summary>The stored stock slips of the receipt list (receipt types) or of the issue list (the others).</summary>

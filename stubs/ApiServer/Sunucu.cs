@@ -45,7 +45,7 @@ public class Sunucu
         belgeler = new Belgeler(store, kayitlar);
         eTicaret = new ETicaret(store, kayitlar);
         satis = new Satis(store, kayitlar, numaralar);
-        uretim = new Uretim(store, numaralar);
+        uretim = new Uretim(store, numaralar, stokEnvanter);
     }
 
     public async Task Calistir(HttpContext ctx)

@@ -13,14 +13,19 @@ public class Uretim
 {
     private readonly Store store;
     private readonly Numaralar numaralar;
+    private readonly StokEnvanter stokEnvanter;
 
-    public Uretim(Store store, Numaralar numaralar)
+    public Uretim(Store store, Numaralar numaralar, StokEnvanter stokEnvanter)
     {
         this.store = store;
         this.numaralar = numaralar;
+        this.stokEnvanter = stokEnvanter;
     }
 
-    /// <summary>siparis/list: one row a line of the received orders, with its recipe and what is produced for it.</summary>
+    /// <summary>
+    /// siparis/list: one row a line of the received orders, with its recipe, what is produced for it
+    /// and what is left of its product in the warehouses.
+    /// </summary>
     public Cevap SiparisListesi(ApiRequest r)
     {
         var satirlar = new JArray();
@@ -48,6 +53,7 @@ public class Uretim
                     ["mamul_aciklama"] = (Json.Al(satir, "StokAdi") ?? Json.Al(stok, "adi"))?.DeepClone(),
                     ["mamul_grup_kodu"] = Json.Al(stok, "a_grup1")?.DeepClone(),
                     ["birim"] = Json.Al(stok, "a_birim")?.DeepClone(),
+                    ["ambar_toplami"] = Json.Bos(stokId) ? null : stokEnvanter.ToplamKalan(stokId),
                     ["siparis_miktari"] = miktar,
                     ["siparis_birimi"] = Json.Al(satir, "Birim")?.DeepClone(),
                     ["cevrim_katsayilari"] = Json.Al(satir, "SatirBirimCarpan")?.DeepClone(),

@@ -435,13 +435,20 @@ public class ProductionTests
     {
         await using var h = await Harness.Start();
         MasaSiparisi(h);
+        // Two tables are in a warehouse already.
+        Kayitlar(h, "stokislem", new JArray { new JObject { ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["detaylar"] = new JArray { new JObject { ["stok_id"] = 20, ["miktar"] = 2 } } } });
         var tabs = Ac<Client.Pages.Siparis.SiparisYonetim>(h);
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "SIP000005"));
-        var satir = tabs.FindAll("tr").First(r => r.TextContent.Contains("SIP000005")).TextContent;
-        Assert.Contains("Kaya İnşaat", satir);
-        Assert.Contains("RCT-1", satir);
-        Assert.Contains("MASA", satir);
+        var hucreler = tabs.FindAll("tr").First(r => r.TextContent.Contains("SIP000005")).QuerySelectorAll("td").Select(c => c.TextContent.Trim()).ToList();
+        var basliklar = tabs.FindAll("th").Select(c => c.TextContent.Trim()).ToList();
+        string Hucre(string baslik) => hucreler[basliklar.IndexOf(baslik)];
+        Assert.Equal("Kaya İnşaat", Hucre("Cari Hesap"));
+        Assert.Equal("RCT-1", Hucre("Reçete Kodu"));
+        Assert.Equal("MASA", Hucre("Mamul Kodu"));
+        Assert.Equal("3", Hucre("Sipariş Miktarı"));
+        Assert.Equal("2", Hucre("Ambar Toplamı"));
+        Assert.Equal("3", Hucre("Üretilecek Miktar"));
 
         var baglanti = tabs.FindAll("a").First(a => a.TextContent.Contains("Üretim Emirleri Oluştur"));
         var adres = h.Get<Microsoft.AspNetCore.Components.NavigationManager>();
