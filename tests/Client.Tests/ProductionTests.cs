@@ -45,13 +45,18 @@ public class ProductionTests
     }
 
     /// <summary>The board's row menu (a right click on the row) and one of its items.</summary>
-    private static void SatirMenusu(IRenderedComponent<TabPageLayout> tabs, string satir, string oge)
+    private static async Task SatirMenusu(IRenderedComponent<TabPageLayout> tabs, string satir, string oge)
     {
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains(satir)));
-        tabs.FindAll("tr").Last(r => r.TextContent.Contains(satir)).QuerySelectorAll("td").Last().ContextMenu();
+        await tabs.InvokeAsync(() => tabs.FindAll("tr").Last(r => r.TextContent.Contains(satir)).QuerySelectorAll("td").Last().ContextMenu());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Trim() == oge));
-        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Trim() == oge).Click();
+        await Tikla(tabs, () => tabs.FindAll(".dropdown-item").First(b => b.TextContent.Trim() == oge));
     }
+
+    /// <summary>Finds and clicks on the renderer's turn, so a redraw between the two does not lose the click.</summary>
+    private static Task Tikla(IRenderedComponent<TabPageLayout> tabs, Func<IElement> bul) => tabs.InvokeAsync(() => bul().Click());
+
+    private static Task Yaz(IRenderedComponent<TabPageLayout> tabs, Func<IElement> bul, string deger) => tabs.InvokeAsync(() => bul().Change(deger));
 
     private static void Kayitlar(Harness h, string tablo, JArray kayitlar)
         => File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), kayitlar.ToString());
@@ -104,13 +109,13 @@ public class ProductionTests
     }
 
     /// <summary>Opens a new row in the recipe grid under the heading and picks its stock from the picker's list.</summary>
-    private static void YeniSatir(IRenderedComponent<TabPageLayout> tabs, string baslik, string stok)
+    private static async Task YeniSatir(IRenderedComponent<TabPageLayout> tabs, string baslik, string stok)
     {
-        tabs.FindAll("h5").First(b => b.TextContent.Trim() == baslik).ParentElement!.QuerySelector("th i.fa-plus")!.ParentElement!.Click();
+        await Tikla(tabs, () => tabs.FindAll("h5").First(b => b.TextContent.Trim() == baslik).ParentElement!.QuerySelector("th i.fa-plus")!.ParentElement!);
         tabs.WaitForAssertion(() => Assert.NotNull(Duzenlenen(tabs, baslik, "kodu").QuerySelector("button[title='Liste']")));
-        Duzenlenen(tabs, baslik, "kodu").QuerySelector("button[title='Liste']")!.Click();
+        await Tikla(tabs, () => Duzenlenen(tabs, baslik, "kodu").QuerySelector("button[title='Liste']")!);
         tabs.WaitForAssertion(() => Assert.Contains(Duzenlenen(tabs, baslik, "kodu").QuerySelectorAll(".dropdown-item"), b => b.TextContent.Trim() == stok));
-        Duzenlenen(tabs, baslik, "kodu").QuerySelectorAll(".dropdown-item").First(b => b.TextContent.Trim() == stok).Click();
+        await Tikla(tabs, () => Duzenlenen(tabs, baslik, "kodu").QuerySelectorAll(".dropdown-item").First(b => b.TextContent.Trim() == stok));
     }
 
     [Fact]
@@ -128,23 +133,23 @@ public class ProductionTests
         h.Ctx.Render<Client.Shared.MainLayout>();
         var tabs = Ac<ReceteKayit>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".recete-genel-toplam")));
-        Girdi(tabs, "kod").Change("RCT-9");
+        await Yaz(tabs, () => Girdi(tabs, "kod"), "RCT-9");
 
         // A material line counts in the cost once it is entered (the next line's plus or the save enters it).
-        YeniSatir(tabs, "malzemeler", "TAHTA");
-        Duzenlenen(tabs, "malzemeler", "birimmiktar").QuerySelector("input")!.Change("4");
-        YeniSatir(tabs, "malzemeler", "VIDA");
+        await YeniSatir(tabs, "malzemeler", "TAHTA");
+        await Yaz(tabs, () => Duzenlenen(tabs, "malzemeler", "birimmiktar").QuerySelector("input")!, "4");
+        await YeniSatir(tabs, "malzemeler", "VIDA");
         tabs.WaitForAssertion(() => Assert.Equal("40.00", tabs.Find(".recete-malzeme-toplam").TextContent));
-        Duzenlenen(tabs, "malzemeler", "birimmiktar").QuerySelector("input")!.Change("16");
+        await Yaz(tabs, () => Duzenlenen(tabs, "malzemeler", "birimmiktar").QuerySelector("input")!, "16");
 
-        Buton(tabs, "fa-save").Click();
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("receteicerisinesatirgirmedenkayitisllemiyapamazsiniz")));
         Assert.Equal("48.00", tabs.Find(".recete-malzeme-toplam").TextContent);
         Assert.Equal("48.00", tabs.Find(".recete-genel-toplam").TextContent);
         Assert.Empty(h.Stored("recete"));
 
-        YeniSatir(tabs, "mamuller", "MASA");
-        Buton(tabs, "fa-save").Click();
+        await YeniSatir(tabs, "mamuller", "MASA");
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("recete")));
         var recete = h.Stored("recete").Single();
@@ -190,22 +195,22 @@ public class ProductionTests
         var tabs = Ac<CikisSevkFormList>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
 
-        Buton(tabs, "fa-plus").Click();
+        await Tikla(tabs, () => Buton(tabs, "fa-plus"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("li.dxbl-menu-item"), m => m.TextContent.Trim() == "cikiskontrolformgirisisevk"));
-        tabs.FindAll("li.dxbl-menu-item").First(m => m.TextContent.Trim() == "cikiskontrolformgirisisevk").Click();
+        await Tikla(tabs, () => tabs.FindAll("li.dxbl-menu-item").First(m => m.TextContent.Trim() == "cikiskontrolformgirisisevk"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), n => n.TextContent.Contains("Sevk Kontrol")));
-        tabs.FindAll(".dxbl-treeview-item-text").First(n => n.TextContent.Contains("Sevk Kontrol")).Click();
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("sec")).Click();
+        await Tikla(tabs, () => tabs.FindAll(".dxbl-treeview-item-text").First(n => n.TextContent.Contains("Sevk Kontrol")));
+        await Tikla(tabs, () => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("sec")));
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value") == "Sevk Kontrol"));
-        Buton(tabs, "fa-save").Click();
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("uretimemriseciniz")));
         Assert.Empty(h.Stored("uretimcikisform"));
 
-        tabs.FindAll("label").First(l => l.TextContent.Trim() == "uretimemri").ParentElement!.QuerySelector("button[title='Liste']")!.Click();
+        await Tikla(tabs, () => tabs.FindAll("label").First(l => l.TextContent.Trim() == "uretimemri").ParentElement!.QuerySelector("button[title='Liste']")!);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dropdown-item")));
-        tabs.FindAll(".dropdown-item").First().Click();
-        Buton(tabs, "fa-save").Click();
+        await Tikla(tabs, () => tabs.FindAll(".dropdown-item").First());
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("uretimcikisform")));
         var form = h.Stored("uretimcikisform").Single();
@@ -467,25 +472,25 @@ public class ProductionTests
         var tabs = Ac<IsEmriYonetim>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-sliders")));
 
-        void SiparisSec()
+        async Task SiparisSec()
         {
-            Buton(tabs, "fa-sliders").Click();
+            await Tikla(tabs, () => Buton(tabs, "fa-sliders"));
             tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("li.dxbl-menu-item"), m => m.TextContent.Trim() == "siparistenuretimolustur"));
-            tabs.FindAll("li.dxbl-menu-item").First(m => m.TextContent.Trim() == "siparistenuretimolustur").Click();
+            await Tikla(tabs, () => tabs.FindAll("li.dxbl-menu-item").First(m => m.TextContent.Trim() == "siparistenuretimolustur"));
             tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-popup td"), c => c.TextContent.Trim() == "Kaya İnşaat"));
-            tabs.FindAll(".tab-page-popup td").First(c => c.TextContent.Trim() == "Kaya İnşaat").Click();
+            await Tikla(tabs, () => tabs.FindAll(".tab-page-popup td").First(c => c.TextContent.Trim() == "Kaya İnşaat"));
             tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".tab-page-popup button i.fa-check-double")));
-            tabs.FindAll(".tab-page-popup button i.fa-check-double").First().ParentElement!.Click();
+            await Tikla(tabs, () => tabs.FindAll(".tab-page-popup button i.fa-check-double").First().ParentElement!);
             tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
             tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
         }
 
-        SiparisSec();
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await SiparisSec();
+        await Tikla(tabs, () => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")));
         Assert.Empty(h.Stored("uretimemri"));
 
-        SiparisSec();
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        await SiparisSec();
+        await Tikla(tabs, () => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")));
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("uretimemri")));
         var emir = h.Stored("uretimemri").Single();
@@ -542,10 +547,10 @@ public class ProductionTests
             }
         });
         var tabs = Ac<IsEmriYonetim>(h);
-        SatirMenusu(tabs, "Dolap", "kopyala");
+        await SatirMenusu(tabs, "Dolap", "kopyala");
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value") == "URT-5"));
 
-        Buton(tabs, "fa-copy").Click();
+        await Tikla(tabs, () => Buton(tabs, "fa-copy"));
 
         tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("uretimemri").Count));
         var kopya = h.Stored("uretimemri").Single(e => (int)e["id"]! != 5);
@@ -566,7 +571,7 @@ public class ProductionTests
             new JObject { ["id"] = 2, ["uretimid"] = 6, ["sira"] = 1, ["aciklama"] = "Başka emir", ["extension"] = ".pdf", ["url"] = "/belgeler/baska.pdf" }
         });
         var tabs = Ac<IsEmriYonetim>(h);
-        SatirMenusu(tabs, "Dolap", "dokumanlarigoruntule");
+        await SatirMenusu(tabs, "Dolap", "dokumanlarigoruntule");
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Teknik çizim"));
         Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Başka emir");
@@ -603,16 +608,16 @@ public class ProductionTests
             }
         });
         var tabs = Ac<IsEmriYonetim>(h);
-        Buton(tabs, "fa-plus").Click();
+        await Tikla(tabs, () => Buton(tabs, "fa-plus"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "recete"));
         Sec(tabs, "recete", "RCT-1");
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("TABLA")));
-        Buton(tabs, "fa-save").Click();
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treelist td"), c => c.TextContent.Trim() == "RCT-2"));
         Assert.DoesNotContain(tabs.FindAll(".dxbl-treelist td"), c => c.TextContent.Trim() == "VIDA");
-        tabs.Find(".dxbl-treelist input[type=checkbox]").Change(true);
-        tabs.FindAll("button").First(b => b.TextContent.Trim() == "olustur").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-treelist input[type=checkbox]").Change(true));
+        await Tikla(tabs, () => tabs.FindAll("button").First(b => b.TextContent.Trim() == "olustur"));
 
         tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("uretimemri").Count));
         var yariMamul = h.Stored("uretimemri").Single(e => (int)e["recete_id"]! == 2);
