@@ -321,7 +321,7 @@ public class AccountsTests
     }
 
     [Fact]
-    public async Task J12_quick_change_lists_the_accounts_and_marks_the_changed_row()
+    public async Task J12_quick_change_marks_the_changed_row_and_saves_it_to_the_account()
     {
         await using var h = await Harness.Start();
         Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
@@ -337,6 +337,12 @@ public class AccountsTests
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Holding") && r.GetAttribute("style")?.Contains("background-color: red") == true));
         Assert.DoesNotContain(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Ltd"));
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cari"), c => (int?)c["id"] == 1 && (string)c["adi"] == "Alfa Holding"));
+        Assert.Contains(h.Stored("cari"), c => (int?)c["id"] == 2 && (string)c["adi"] == "Beta AŞ");
+        tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "islembasariylatamamlandi")));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(tabs.FindAll("tr"), r => r.GetAttribute("style")?.Contains("background-color: red") == true));
     }
 
     [Fact]

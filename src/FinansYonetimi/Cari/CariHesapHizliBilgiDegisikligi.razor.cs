@@ -81,6 +81,7 @@ namespace Client.Pages.FinansYonetimi.Cari
         protected List<QUAVINEXModels.Models.Api.CariModel> CariDataSource = new List<QUAVINEXModels.Models.Api.CariModel>();
         protected List<QUAVINEXModels.Models.Api.CariModel> ChangedElements = new List<QUAVINEXModels.Models.Api.CariModel>();
         private GridView grid { get; set; }
+        private ToastProvider Toast { get; set; }
 
         #endregion
 
@@ -135,6 +136,9 @@ namespace Client.Pages.FinansYonetimi.Cari
             builder.AddAttribute(27, "ChildContent", (RenderFragment)BuildGrid);
             builder.CloseComponent();
             builder.CloseElement();
+            builder.OpenComponent<ToastProvider>(28);
+            builder.AddComponentReferenceCapture(29, value => Toast = (ToastProvider)value);
+            builder.CloseComponent();
 
             builder.CloseElement();
         }
@@ -459,6 +463,7 @@ namespace Client.Pages.FinansYonetimi.Cari
                 builder.AddComponentParameter(3, nameof(QuavinexTooltipButton.TooltipText), Localizer["kaydet"].Value);
                 builder.AddComponentParameter(4, nameof(QuavinexTooltipButton.CssClass), "w-35px h-35px btn btn-icon btn-light-primary hover-elevate-up form-control me-2 p-2");
                 builder.AddComponentParameter(5, nameof(QuavinexTooltipButton.IconCssClass), "fas fa-save fs-4");
+                builder.AddComponentParameter(15, nameof(QuavinexTooltipButton.Click), EventCallback.Factory.Create<MouseEventArgs>(this, ClickedSaveButton));
                 builder.CloseComponent();
 
                 #endregion
@@ -549,6 +554,28 @@ namespace Client.Pages.FinansYonetimi.Cari
                 CariDataSource[index] = editModel;
                 ChangedElements.Add(editModel);
             }
+        }
+
+        /// <summary>
+        /// Değiştirilen (kırmızı) satırlar sırayla cari kartlarına yazılır; yazılan satır listeden
+        /// düşer, biri yazılamazsa kalanlar işaretli kalır.
+        /// </summary>
+        protected virtual async Task ClickedSaveButton()
+        {
+            if (grid != null && grid.IsEditing())
+                await grid.SaveChangesAsync();
+            foreach (var cari in ChangedElements.ToList())
+            {
+                var result = Api.Send<bool>(EndPoints.CariUpdate, new QUAVINEXModels.Models.Api.CariInsertModel { cari = cari });
+                if (result.Status != System.Net.HttpStatusCode.OK || result.Response?.DURUM != EnumsHelper.GetMessage(NUMARATOR.Success) || !result.Response.ICERIK)
+                {
+                    Toast?.ShowError(result.Response?.MESAJ ?? Localizer["islemtamamlanirkenhataolustu"]);
+                    return;
+                }
+                ChangedElements.Remove(cari);
+            }
+            Toast?.ShowSuccess(Localizer["islembasariylatamamlandi"]);
+            await LoadGridData();
         }
 
         /// <summary>
