@@ -627,6 +627,7 @@ public class Ozel
                 ["evrak_no"] = Json.Al(fis, "islem_no"),
                 ["aciklama"] = Json.Al(fis, "aciklama"),
                 ["islem"] = "CHFIS",
+                ["tur"] = Json.Al(fis, "tur"),
                 ["borc"] = borcMu ? tutar : 0,
                 ["alacak"] = borcMu ? 0 : tutar
             });
@@ -644,6 +645,7 @@ public class Ozel
                     ["evrak_no"] = Json.Al(fis, "kod") ?? Json.Al(fis, "belge_no"),
                     ["aciklama"] = Json.Al(satir, "aciklama") ?? Json.Al(fis, "aciklama"),
                     ["islem"] = "CISVIR",
+                    ["tur"] = Json.Al(fis, "tur") ?? 83,
                     ["borc"] = Sayi(Json.Al(satir, "borc")),
                     ["alacak"] = Sayi(Json.Al(satir, "alacak"))
                 });
@@ -657,7 +659,9 @@ public class Ozel
 
     /// <summary>
     /// The movements of an account with a running balance, between the request's date bounds
-    /// (names with bas/ilk and bit/son), in the shape the card's movements grid reads.
+    /// (names with bas/ilk and bit/son), in the shape the card's movements grid reads: a_tur is the
+    /// document type (an int), Islem_Yeri "CARI" marks an account voucher (opened on the voucher
+    /// form by a_tur/a_id), other rows name their source document in a_yertur/a_yerid.
     /// </summary>
     private List<JObject> CariHareketSatirlari(ApiRequest r, string cariId)
     {
@@ -684,10 +688,16 @@ public class Ozel
             sonuc.Add(new JObject
             {
                 ["a_id"] = h["id"],
-                ["a_tur"] = islem,
+                ["a_tur"] = h["tur"],
+                ["Islem_Yeri"] = islem == "CHFIS" ? "CARI" : islem,
+                ["a_yerid"] = h["id"],
+                ["a_yertur"] = h["tur"],
                 ["Tarih"] = h["tarih"],
                 ["Belge_No"] = h["evrak_no"],
                 ["Islem_Adi"] = CariIslemAdlari.TryGetValue(islem ?? "", out var ad) ? ad : islem,
+                ["Islem_Turu"] = CariIslemAdlari.TryGetValue(islem ?? "", out var tur) ? tur : islem,
+                ["Tutar"] = borc + alacak,
+                ["Tur"] = borc > 0 ? "B" : "A",
                 ["Aciklama"] = h["aciklama"],
                 ["Borc"] = borc,
                 ["Alacak"] = alacak,

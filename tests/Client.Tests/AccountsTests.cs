@@ -381,4 +381,40 @@ public class AccountsTests
         Assert.Contains(h.Stored("cari"), c => (string)c["adi"] == "Alfa Ltd Şube" && (string)c["kod"] == "C2");
     }
 
+    // A debit voucher and a transfer as the voucher and transfer screens store them (J9, J10 tests).
+    private static void VoucherVeVirman(Harness h)
+    {
+        var bugun = DateTime.Today.ToString("yyyy-MM-dd");
+        File.WriteAllText(Path.Combine(h.DataFolder, "carihesap.json"), new JArray(new JObject
+        {
+            ["id"] = 1, ["tur"] = 24, ["cari_id"] = 1, ["mebla"] = 150, ["tarih"] = bugun, ["islem_no"] = "CH-1", ["aciklama"] = "Borç dekontu"
+        }).ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "carihesap_virman.json"), new JArray(new JObject
+        {
+            ["id"] = 1, ["tur"] = 83, ["kod"] = "000001", ["tarih"] = bugun,
+            ["detay"] = new JArray(new JObject { ["kod"] = 2, ["borc"] = 40 }, new JObject { ["kod"] = 1, ["alacak"] = 40, ["aciklama"] = "Virman" })
+        }).ToString());
+    }
+
+    [Fact]
+    public async Task J6_card_movements_tab_shows_the_debit_voucher_and_the_transfer()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
+        VoucherVeVirman(h);
+        var tabs = Ac<CariAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".nav-link"), a => a.TextContent.Trim() == "ihareketbilgisid"));
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "ihareketbilgisid").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "bul"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Cari Hesap Dekontu") && r.TextContent.Contains("Borç dekontu") && r.TextContent.Contains("150.00")));
+        Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Cari Virman Fişi") && r.TextContent.Contains("Virman") && r.TextContent.Contains("40.00") && r.TextContent.Contains("110.00"));
+
+        // The voucher's row opens the voucher form with its amount.
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Borç dekontu").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("150", Girdi(tabs, "tutar").GetAttribute("value")));
+    }
 }

@@ -14,4 +14,9 @@ public class CariHareketResultModels
     public string Islem_Adi { get; set; }
     public string Aciklama { get; set; }
     public double Bakiye { get; set; }
+    public string Islem_Turu { get; set; }
+    public double Tutar { get; set; }
+    public string Tur { get; set; }
+    public string Sube_Adi { get; set; }
+    public DateTime? VTarih { get; set; }
 }

@@ -101,7 +101,6 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
 
             builder.CloseElement();
             builder.CloseElement();
-            builder.CloseElement();
         }
 
         /// <summary>
