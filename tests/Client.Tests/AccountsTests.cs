@@ -417,4 +417,26 @@ public class AccountsTests
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Borç dekontu").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("150", Girdi(tabs, "tutar").GetAttribute("value")));
     }
+
+    [Fact]
+    public async Task J14_statement_of_the_account_shows_its_voucher_and_transfer()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
+        VoucherVeVirman(h);
+        var tabs = Ac<Client.Pages.FinansYonetimi.Cari.Raporlar.CariHesapEkstresiStokDetayli>(h);
+
+        Sec(tabs, "cari", "Alfa Ltd");
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
+
+        // The statement goes out as Excel by default: the account's rows with their running balance.
+        tabs.WaitForAssertion(() => Assert.Single(h.Ctx.JSInterop.Invocations["downloadFileFromBytes"]));
+        var dosya = h.Ctx.JSInterop.Invocations["downloadFileFromBytes"].Single().Arguments;
+        using var kitap = new ClosedXML.Excel.XLWorkbook(new MemoryStream(Convert.FromBase64String((string)dosya[1]!)));
+        var satirlar = kitap.Worksheet(1).RowsUsed().Skip(1).Select(r => r.Cells().Select(c => c.GetString()).ToList()).ToList();
+        Assert.Equal(2, satirlar.Count);
+        Assert.Contains(satirlar, r => r.Contains("Borç dekontu") && r.Contains("150"));
+        Assert.Contains(satirlar, r => r.Contains("Virman") && r.Contains("40") && r.Contains("110"));
+    }
 }
