@@ -439,4 +439,28 @@ public class AccountsTests
         Assert.Contains(satirlar, r => r.Contains("Borç dekontu") && r.Contains("150"));
         Assert.Contains(satirlar, r => r.Contains("Virman") && r.Contains("40") && r.Contains("110"));
     }
+
+    [Fact]
+    public async Task J6_stored_card_is_edited_and_refused_while_its_name_is_empty()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"));
+        var tabs = Ac<CariAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("Alfa Ltd", Girdi(tabs, "adi").GetAttribute("value")));
+        Girdi(tabs, "adi").Change("");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".invalid-feedback"), m => m.TextContent.Trim() == "Ad boş olamaz."));
+        Assert.True(Buton(tabs, "la-save").HasAttribute("disabled"));
+
+        Girdi(tabs, "adi").Change("Alfa Holding");
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "la-save").HasAttribute("disabled")));
+        Assert.Empty(tabs.FindAll(".invalid-feedback"));
+        await tabs.InvokeAsync(() => Buton(tabs, "la-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Equal("Alfa Holding", (string?)h.Stored("cari").Single()["adi"]));
+        Assert.Equal("C1", (string?)h.Stored("cari").Single()["kod"]);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Holding"));
+    }
 }
