@@ -705,6 +705,9 @@ public class Kayitlar
         foreach (var p in kaynak.Properties())
         {
             var var = hedef.Properties().FirstOrDefault(x => x.Name.Equals(p.Name, StringComparison.OrdinalIgnoreCase));
+            // A list sent as null (a card updated without its tabs' lists) leaves the stored list.
+            if (var?.Value is JArray && p.Value.Type == JTokenType.Null)
+                continue;
             if (var != null) var.Value = p.Value.DeepClone();
             else hedef[p.Name] = p.Value.DeepClone();
         }

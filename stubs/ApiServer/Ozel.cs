@@ -707,6 +707,23 @@ public class Ozel
         return sonuc;
     }
 
+    /// <summary>The card's lists (cari/X) and the keys the card is saved with (CariInsertModel).</summary>
+    public static readonly Dictionary<string, string> CariKartListeleri = new()
+    {
+        ["bankahesaplari"] = "banka_hesaplari", ["calisanlar"] = "calisanlar", ["ozelgun"] = "ozel_gunler", ["gorusmeler"] = "gorusmeler"
+    };
+
+    /// <summary>
+    /// cari/bankahesaplari, calisanlar, ozelgun, gorusmeler (id = the account): the list the stored card
+    /// was saved with; null when the card holds none (the table's own rows answer then).
+    /// </summary>
+    public Cevap? CariKartListesi(ApiRequest r, string a)
+    {
+        var id = r.Param("id");
+        var kart = store.Kayitlar("cari").OfType<JObject>().FirstOrDefault(k => Json.Esit(k["id"], id));
+        return kart?[CariKartListeleri[a]] is JArray liste ? Cevap.Tamam(r, liste) : null;
+    }
+
     /// <summary>cari/hareketler: the account's movements (id = the account).</summary>
     public Cevap CariHareketListesi(ApiRequest r) =>
         Cevap.Tamam(r, new JArray(CariHareketSatirlari(r, r.Param("id", "cari_id", "cari"))));

@@ -158,6 +158,8 @@ public class Sunucu
                 return Cevap.Tamam(r, kayitlar.Listele(r, TopluIslemFisleri, null));
             case "cari" when a == "hareketler":
                 return ozel.CariHareketListesi(r);
+            case "cari" when Ozel.CariKartListeleri.ContainsKey(a) && ozel.CariKartListesi(r, a) is { } kartListesi:
+                return kartListesi;
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
             case "uretimemri" when a == "ihtiyacliste":

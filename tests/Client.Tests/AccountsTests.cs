@@ -463,4 +463,39 @@ public class AccountsTests
         Assert.Equal("C1", (string?)h.Stored("cari").Single()["kod"]);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Holding"));
     }
+
+    [Fact]
+    public async Task J6_new_card_is_saved_with_its_bank_account_tab()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<CariAra>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "adi"));
+        Girdi(tabs, "adi").Change("Deneme Ticaret");
+
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "bankahesaplari").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-command-new")));
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-grid-command-new").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-form input")));
+        EditAlani(tabs, "bankaadi").Change("Ziraat");
+        EditAlani(tabs, "iban").Change("TR120001000000000000000001");
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-form-buttons button").First(b => b.TextContent.Trim() == "Kaydet").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat"));
+        await tabs.InvokeAsync(() => Buton(tabs, "la-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("cari")));
+        var kart = h.Stored("cari").Single();
+        Assert.Equal("Deneme Ticaret", (string?)kart["adi"]);
+        Assert.Contains(kart["banka_hesaplari"]!, b => (string?)b["banka_adi"] == "Ziraat" && (string?)b["iban"] == "TR120001000000000000000001" && (int?)b["sira"] == 1);
+
+        // Opened again from the list, the card's tab shows the stored bank account.
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Deneme Ticaret"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Deneme Ticaret").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("Deneme Ticaret", Girdi(tabs, "adi").GetAttribute("value")));
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "bankahesaplari").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat"));
+    }
+
+    private static IElement EditAlani(IRenderedComponent<TabPageLayout> tabs, string etiket)
+        => tabs.FindAll(".dxbl-grid-edit-form label").First(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!;
 }
