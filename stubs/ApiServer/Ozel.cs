@@ -505,7 +505,8 @@ public class Ozel
 
     /// <summary>
     /// carihesap/pagerlist: the debit/credit vouchers as list rows, each with the code and name of its
-    /// account (cari_id) and the name of its branch (sube_id).
+    /// account (cari_id), the name of its branch (sube_id) and its place "CARI" (made on the account
+    /// voucher form, which the list opens them in).
     /// </summary>
     public Cevap CariIslemListesi(ApiRequest r)
     {
@@ -515,6 +516,7 @@ public class Ozel
         foreach (var fis in store.Kayitlar("carihesap").OfType<JObject>())
         {
             var satir = (JObject)fis.DeepClone();
+            satir["yer"] ??= "CARI";
             var cari = cariler.FirstOrDefault(c => Json.Esit(c["id"], Json.Metin(fis["cari_id"])));
             if (cari != null)
             {

@@ -498,4 +498,32 @@ public class AccountsTests
 
     private static IElement EditAlani(IRenderedComponent<TabPageLayout> tabs, string etiket)
         => tabs.FindAll(".dxbl-grid-edit-form label").First(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!;
+
+    [Fact]
+    public async Task J9_stored_voucher_opens_from_the_list_is_updated_and_deleted_only_on_yes()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"));
+        VoucherVeVirman(h);
+        var tabs = Ac<CariHesapIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("150", Girdi(tabs, "tutar").GetAttribute("value")));
+        Girdi(tabs, "tutar").Change("175");
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
+        tabs.WaitForAssertion(() => Assert.Equal(175m, (decimal?)h.Stored("carihesap").Single()["mebla"]));
+        Assert.Equal(1, (int?)h.Stored("carihesap").Single()["cari_id"]);
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
+        Assert.Single(h.Stored("carihesap"));
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("carihesap")));
+    }
 }

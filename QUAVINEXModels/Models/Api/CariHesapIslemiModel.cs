@@ -3,6 +3,8 @@ namespace QUAVINEXModels.Models.Api;
 public class CariHesapIslemiModel
 {
     public string belge_no { get; set; }
+    /// <summary>The voucher's record id: read with the voucher and sent back with its update.</summary>
+    public int? id { get; set; }
     public string cka { get; set; }
     public int? ckasa_id { get; set; }
     public string islem_no { get; set; }
