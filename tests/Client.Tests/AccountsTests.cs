@@ -139,6 +139,30 @@ public class AccountsTests
     }
 
     [Fact]
+    public async Task J7_account_group_is_deleted_only_on_yes()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariGrupTanimlari>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup input")));
+        tabs.Find(".dxbl-popup input").Change("Bayiler");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Bayiler"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Bayiler").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
+        Assert.NotNull(Kayit(h, "adi", "Bayiler"));
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
+        tabs.WaitForAssertion(() => Assert.Null(Kayit(h, "adi", "Bayiler")));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Bayiler"));
+    }
+
+    [Fact]
     public async Task J7_account_group_definition_with_its_rate_is_added()
     {
         await using var h = await Harness.Start();
