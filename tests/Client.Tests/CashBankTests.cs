@@ -566,4 +566,60 @@ public class CashBankTests
 
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
     }
+
+    // The program's frame (MainLayout) joins the select boxes to their endpoints; a popup picking a
+    // bank account or an account reads them through it.
+    private static async Task<IRenderedComponent<TabPageLayout>> CerceveIleAc<T>(Harness h)
+    {
+        h.Login();
+        var cerceve = h.Ctx.Render<Client.Shared.MainLayout>();
+        cerceve.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = cerceve.FindComponent<TabPageLayout>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123)));
+        return tabs;
+    }
+
+    private static void BankaHesabi(Harness h)
+        => File.WriteAllText(Path.Combine(h.DataFolder, "bankahesap.json"), new JArray { new JObject { ["id"] = 1, ["kod"] = "BH1", ["adi"] = "Ziraat Vadesiz" } }.ToString());
+
+    /// <summary>Opens the bank account card from its list and asks its movements tab for them ("bul").</summary>
+    private static async Task BankaHareketleriniAc(IRenderedComponent<TabPageLayout> tabs)
+    {
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<BankaHesapAra>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat Vadesiz"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Ziraat Vadesiz").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "bul"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click());
+    }
+
+    private static IElement PopupGirdi(IRenderedComponent<TabPageLayout> tabs, string etiket)
+        => tabs.FindAll(".dxbl-popup label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!;
+
+    [Fact]
+    public async Task J20_transfer_received_on_an_account_card_is_a_movement_of_the_bank_account()
+    {
+        await using var h = await Harness.Start();
+        BankaHesabi(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), new JArray { new JObject { ["id"] = 7, ["kod"] = "C1", ["adi"] = "Alfa Ltd" } }.ToString());
+        var tabs = await CerceveIleAc<Client.Pages.FinansYonetimi.Cari.CariAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("a.app-engage-btn"), a => a.TextContent.Trim() == "banka"));
+        await tabs.InvokeAsync(() => tabs.FindAll("a.app-engage-btn").First(a => a.TextContent.Trim() == "banka").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-menu-item"), m => m.TextContent.Trim() == "alinanhavale"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-menu-item").First(m => m.TextContent.Trim() == "alinanhavale").Click());
+        tabs.WaitForAssertion(() => Assert.Contains("Alfa Ltd", PopupGirdi(tabs, "cari").GetAttribute("value")));
+
+        await tabs.InvokeAsync(() => PopupGirdi(tabs, "bankahesabi").ParentElement!.QuerySelector("button[title='Liste']")!.Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup .dropdown-item"), d => d.TextContent.Contains("Ziraat Vadesiz")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup .dropdown-item").First(d => d.TextContent.Contains("Ziraat Vadesiz")).Click());
+        await tabs.InvokeAsync(() => PopupGirdi(tabs, "tutar").Change(250.0));
+        await tabs.InvokeAsync(() => PopupGirdi(tabs, "aciklama").Change("Alfa havalesi"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.QuerySelector("i.fa-save") != null).Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("bankaislem"), f => (int)f["tur"] == 27 && (int)f["hesap_id"] == 1 && (int)f["ref_id"] == 7 && (double)f["mebla"] == 250.0));
+        await BankaHareketleriniAc(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa havalesi") && r.TextContent.Contains("250")));
+    }
 }

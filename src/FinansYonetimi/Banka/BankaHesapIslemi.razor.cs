@@ -13,12 +13,14 @@ namespace Client.Pages.FinansYonetimi.Banka;
 
 /// <summary>
 /// Popup editor for one bank account movement. The parent opens it with Init(tur, id): with an id
-/// it loads that movement, without one it starts a new movement of that type.
+/// it loads that movement, without one it starts a new movement of that type; the account card
+/// hands its account (cari) for a received or sent transfer (27, 28), kept in ref_id as KasaIslemi does.
 /// </summary>
 public partial class BankaHesapIslemi
 {
     [Inject] private IStringLocalizer<Client.Components.Resources.Resource> Localizer { get; set; } = null!;
     [Inject] private ApiService Api { get; set; } = null!;
+    [Inject] private ModernSelectBoxGridDataSources modernSelectBoxGridDataSources { get; set; } = null!;
 
     [Parameter] public string Yer { get; set; } = "";
     [Parameter] public EventCallback onClose { get; set; }
@@ -33,8 +35,14 @@ public partial class BankaHesapIslemi
     protected int? id;
 
     private DateTime Tarih => item.tarih ?? DateTime.Today;
+    private QuavinexSelectBoxGridDataSource<CariModel, CariListModel, Client.Pages.FinansYonetimi.Cari.CariKart.Cari> cariDataSource = null!;
 
-    public async Task Init(int tur, int? id, int? hesap = null)
+    protected override void OnInitialized()
+    {
+        cariDataSource = modernSelectBoxGridDataSources.Cari();
+    }
+
+    public async Task Init(int tur, int? id, int? cari = null)
     {
         if (tur == 0) return;
 
@@ -56,7 +64,7 @@ public partial class BankaHesapIslemi
                 tur = tur,
                 tarih = DateTime.Now,
                 mebla = 0,
-                hesap_id = hesap,
+                ref_id = cari,
                 islem_no = ApiManager.Numarator(Api, tur.ToString(), "P", null, null, null)!
             };
             item.belge_no = item.islem_no;
