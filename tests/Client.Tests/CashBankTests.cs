@@ -369,10 +369,14 @@ public class CashBankTests
         => tabs.FindAll(".dxbl-popup button").Last(b => b.QuerySelector("i.fa-save, span.fa-save") != null || b.ClassList.Contains("btn-light-success")).Click();
 
     [Fact]
-    public async Task J16_cash_receipt_and_payment_are_recorded_and_listed()
+    public async Task J16_cash_receipt_and_payment_are_recorded_and_the_box_shows_its_balance_and_statement()
     {
         await using var h = await Harness.Start();
         Kasalar(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "rapor.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["adi"] = "Kasa Ekstresi", ["rapor_id"] = 69, ["default_rapor"] = true, ["dosya"] = "<XtraReport Name=\"KasaEkstre\" DisplayName=\"Kasa Ekstresi\" />" }
+        }.ToString());
         var tabs = Ac<KasaIslemleri>(h);
 
         YeniFis(tabs, "kasatahsilatfisi");
@@ -388,6 +392,17 @@ public class CashBankTests
         Buton(tabs, "fa-repeat").Click();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Kasa Tediye Fişi"));
         Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Kasa Tahsilat Fişi");
+
+        // The box list shows what came in less what went out; its statement prints that balance.
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<KasaAra>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Merkez Kasa") && r.TextContent.Contains("380")));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").Last(c => c.TextContent.Trim() == "Merkez Kasa").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "la-file-alt").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-title"), t => t.TextContent.Contains("kasaekstre")));
+        // Shown here rather than opened in the browser, in the statement's default design.
+        await tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "tarayicidaac").ParentElement!.QuerySelector("input")!.Change(false));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbr-viewer tr"), r => r.TextContent.Contains("Merkez Kasa") && r.TextContent.Contains("500") && r.TextContent.Contains("120") && r.TextContent.Contains("380")));
     }
 
     [Fact]
