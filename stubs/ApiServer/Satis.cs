@@ -1,4 +1,4 @@
-// Stand-in for the ERP's backend API (not the real server): the sales documents (given quotes with their approval and revisions, orders made from them) kept with their lines, and the line price of a stock.
+// Stand-in for the ERP's backend API (not the real server): the sales documents (given quotes with their approval and revisions, orders made from them) kept with their lines, the invoice lists, and the purchasing chain (quote from a request, order lines from quotes, price update).
 using Newtonsoft.Json.Linq;
 
 namespace ApiServer;
@@ -35,8 +35,6 @@ public class Satis
     {
         switch (c, a)
         {
-            case ("fatura", "kalemfiyatgetir"):
-                return Cevap.Tamam(r, KalemFiyati(r));
             case ("faturakapat", "") when r.Verb == "GET":
                 return Cevap.Tamam(r, new JArray(store.Kayitlar(Kapamalar).OfType<JObject>()
                     .Where(k => Json.Esit(Json.Al(k, "fatura_id"), r.Param("fid")) && Json.Esit(Json.Al(k, "fatura_tur"), r.Param("ftur"))).Select(k => k.DeepClone())));
@@ -48,10 +46,26 @@ public class Satis
                 return Cevap.Tamam(r, new JArray(store.Kayitlar("fatura").OfType<JObject>().Where(f => SatisFaturaTurleri.Contains(Json.Metin(Json.Al(f, "a_tur")) ?? "")).Select(FaturaListeSatiri)));
             case ("fatura", "satisfaturasidetay"):
                 return Cevap.Tamam(r, FaturaSatirlari(r.Param("a_id"), r.Param("a_tur")));
+            case ("irsaliye", "alisirsaliyesilist"):
+                return Cevap.Tamam(r, new JArray(store.Kayitlar("irsaliye").OfType<JObject>().Select(FaturaListeSatiri)));
+            case ("fatura", "alisfaturasilistpager"):
+                return kayitlar.Sayfali(r, new JArray(store.Kayitlar("fatura").OfType<JObject>().Where(f => AlisFaturaTurleri.Contains(Json.Metin(Json.Al(f, "a_tur")) ?? "")).Select(AlisFaturaListeSatiri)), null);
+            case ("fatura", "alisfaturasifiyatguncelle") when r.Verb == "GET":
+                return Cevap.Tamam(r, StokFiyatlari(r.Param("stok_id")));
+            case ("fatura", "alisfaturasifiyatguncelle"):
+                return StokFiyatlariYaz(r);
+            case ("fatura", "alisfaturasidetay"):
+                return Cevap.Tamam(r, FaturaSatirlari(r.Param("f_no"), r.Param("f_tip")));
             case ("stoklot", "liststokbrm"):
                 return Cevap.Tamam(r, StokBirimleri(r.Param("stokId")));
             case ("fatura", "faturapreperation"):
                 return Cevap.Tamam(r, FaturaHazirlik(r.Param("tur")));
+            case ("teklif", "teklifbagla") when r.Verb == "GET":
+                return Cevap.Tamam(r, TeklifBaglaSatirlari(r.Param("tur"), r.Param("cid")));
+            case ("teklif", "teklifbagla"):
+                return TeklifBagla(r);
+            case ("talep", "teklifolustur"):
+                return TeklifOlustur(r);
             case ("teklif", "verilenteklifkaydet"):
                 Kaydet(Teklifler, (r.Govde as JObject)?["teklif_master"] as JObject);
                 return Cevap.Tamam(r, true);
@@ -135,7 +149,7 @@ public class Satis
                     return Cevap.Tamam(r, yazdir);
                 }
             case ("teklif", "verilenteklifdetay"):
-                return Cevap.Tamam(r, Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"))?["detaylar"]?.DeepClone() ?? new JArray());
+                return Cevap.Tamam(r, TeklifSatirlari(Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"))));
         }
         return null;
     }
@@ -264,8 +278,77 @@ public class Satis
     /// <summary>The sales invoice types (as the account card opens them), the purchase ones left out.</summary>
     private static readonly HashSet<string> SatisFaturaTurleri = new() { "10", "11", "12", "13", "14", "16", "17", "18", "20" };
 
+    /// <summary>The sale price fields of the stock card, in the order of the price update screen's rows (sale price, special prices 1-6).</summary>
+    private static readonly (string kart, string ekran)[] SatisFiyatAlanlari =
+    {
+        ("a_sfiyat", "satis_fiyat"), ("a_ofiyat1", "ozel_fiyat1"), ("a_ofiyat2", "ozel_fiyat2"), ("a_ofiyat3", "ozel_fiyat3"),
+        ("a_ofiyat4", "ozel_fiyat4"), ("a_ofiyat5", "ozel_fiyat5"), ("a_ofiyat6", "ozel_fiyat6")
+    };
+
     /// <summary>
-    /// A sales invoice as its list shows it: the header, with a_tuttop the grand total of its lines
+    /// fatura/alisfaturasifiyatguncelle (GET): the stock card's sale prices and purchase price as the
+    /// price update screen shows them; the costs are the card's last cost, its barcodes those the card
+    /// holds (barkod_list).
+    /// </summary>
+    private JObject StokFiyatlari(string stokId)
+    {
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var stok = store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), stokId));
+        if (stok == null)
+            return null;
+        var model = new JObject
+        {
+            ["stok_kod"] = Json.Al(stok, "kod")?.DeepClone(),
+            ["stok_adi"] = Json.Al(stok, "adi")?.DeepClone(),
+            ["kart_alis_fiyat"] = Sayi(Json.Al(stok, "a_afiyat")),
+            ["ortalama_maliyet"] = Sayi(Json.Al(stok, "a_sonmaliyet")),
+            ["barkod_list"] = Json.Al(stok, "barkod_list")?.DeepClone() ?? new JArray()
+        };
+        foreach (var (kart, ekran) in SatisFiyatAlanlari)
+            model[ekran] = Sayi(Json.Al(stok, kart));
+        return model;
+    }
+
+    /// <summary>fatura/alisfaturasifiyatguncelle (POST): writes the screen's sale prices onto the stock card it names by code.</summary>
+    private Cevap StokFiyatlariYaz(ApiRequest r)
+    {
+        if (r.Govde is not JObject model || Json.Bos(Json.Metin(Json.Al(model, "stok_kod"))))
+            return Cevap.Hata("kayitbulunamadi", false);
+        var yazildi = store.Degistir("stok", l =>
+        {
+            var stok = l.OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "kod"), Json.Metin(Json.Al(model, "stok_kod"))));
+            if (stok == null)
+                return false;
+            foreach (var (kart, ekran) in SatisFiyatAlanlari)
+                stok[kart] = Json.Al(model, ekran)?.DeepClone();
+            if (Json.Al(model, "barkod_list") is JArray barkodlar && barkodlar.Count > 0)
+                stok["barkod_list"] = barkodlar.DeepClone();
+            return true;
+        });
+        return yazildi ? Cevap.Tamam(r, true) : Cevap.Hata("kayitbulunamadi", false);
+    }
+
+    /// <summary>The purchase invoice types (as the cash and bank movements and the invoice conversion open the purchase invoice).</summary>
+    private static readonly HashSet<string> AlisFaturaTurleri = new() { "17", "18", "19", "21", "22", "54", "71", "87", "88" };
+
+    /// <summary>
+    /// A purchase invoice as its list and mobile list show it: the sales list row (grand total from
+    /// the lines), with the supplier's name (c_adi, and a_fcari when the invoice has none) and the type's name.
+    /// </summary>
+    private JObject AlisFaturaListeSatiri(JObject fatura)
+    {
+        var satir = FaturaListeSatiri(fatura);
+        var cari = store.Kayitlar("cari").OfType<JObject>().FirstOrDefault(c => Json.Esit(Json.Al(c, "id"), Json.Metin(Json.Al(fatura, "a_cari_id"))));
+        satir["c_adi"] = Json.Al(cari, "adi")?.DeepClone();
+        if (Json.Bos(Json.Metin(Json.Al(satir, "a_fcari"))))
+            satir["a_fcari"] = satir["c_adi"]?.DeepClone();
+        satir["Belge_Tur"] = Json.Al(numaralar.MaxIdSatiri(Json.Metin(Json.Al(fatura, "a_tur")), null), "Adi")?.DeepClone();
+        satir["a_kesin"] = Json.Metin(Json.Al(fatura, "a_kesin")) == "1" || Json.Al(fatura, "onaylı")?.Type == JTokenType.Boolean && (bool)fatura["onaylı"];
+        return satir;
+    }
+
+    /// <summary>
+    /// A sales invoice (or a waybill) as its list shows it: the header, with a_tuttop the grand total of its lines
     /// (quantity x unit price less the line discount, plus VAT; types 10 and 12 are priced with VAT).
     /// </summary>
     private static JObject FaturaListeSatiri(JObject fatura)
@@ -275,7 +358,9 @@ public class Satis
         double toplam = 0;
         foreach (var d in (fatura["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>())
         {
-            var tutar = Sayi(Json.Al(d, "a_sbrmmik")) * Sayi(Json.Al(d, "a_sbrmfiy")) * (1 - Sayi(Json.Al(d, "a_isk")) / 100);
+            // A waybill line carries its quantity and price as s_miktar, s_fiyat (no VAT rate).
+            var tutar = (Sayi(Json.Al(d, "a_sbrmmik")) != 0 ? Sayi(Json.Al(d, "a_sbrmmik")) * Sayi(Json.Al(d, "a_sbrmfiy")) : Sayi(Json.Al(d, "s_miktar")) * Sayi(Json.Al(d, "s_fiyat")))
+                * (1 - Sayi(Json.Al(d, "a_isk")) / 100);
             toplam += kdvDahil ? tutar : tutar * (1 + Sayi(Json.Al(d, "a_kdv")) / 100);
         }
         var satir = (JObject)fatura.DeepClone();
@@ -329,23 +414,6 @@ public class Satis
         foreach (var lot in store.Kayitlar("stoklot").OfType<JObject>().Where(l => Json.Esit(Json.Al(l, "a_stok_id") ?? Json.Al(l, "stok_id") ?? Json.Al(l, "a_sid"), stokId)))
             liste.Add(new JObject { ["a_1birim"] = Json.Al(lot, "a_1birim"), ["a_1brmcar"] = Json.Metin(Json.Al(lot, "a_1brmcar")) ?? "1", ["a_afiyat"] = Json.Al(lot, "a_afiyat") ?? 0, ["a_sfiyat"] = Json.Al(lot, "a_sfiyat") ?? 0 });
         return liste;
-    }
-
-    /// <summary>The sale (SAT) or purchase price of the stock card, in its unit, without currency.</summary>
-    private JObject KalemFiyati(ApiRequest r)
-    {
-        var stok = store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(s => Json.Esit(Json.Al(s, "id"), r.Param("sid")));
-        if (stok == null)
-            return null;
-        var satis = !string.Equals(r.Param("alSat"), "ALS", StringComparison.OrdinalIgnoreCase);
-        return new JObject
-        {
-            ["RET_Fiyat"] = Json.Al(stok, satis ? "a_sfiyat" : "a_afiyat") ?? 0,
-            ["RET_DovizID"] = 0,
-            ["RET_DovizKur"] = 1,
-            ["sabirim"] = Json.Al(stok, "a_birim"),
-            ["sbrmcarp"] = 1
-        };
     }
 
     /// <summary>
@@ -559,6 +627,166 @@ public class Satis
         store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "a_id"), id) && (string.IsNullOrEmpty(tur) || Json.Esit(Json.Al(k, "a_tur"), tur)));
 
     /// <summary>Inserts the document (a_id 0 gets the next id of its table) or replaces the stored one.</summary>
+    /// <summary>
+    /// talep/teklifolustur: a quote of type teklif_tur (38 received, 39 given) made from the request
+    /// id/tur for the account cari_id with the document number belge_no: the request's warehouse,
+    /// branch, currency and total, its lines (as the request screen sends them) as the quote's lines,
+    /// the next number of the quote type as its code; answers the new quote's id.
+    /// </summary>
+    private Cevap TeklifOlustur(ApiRequest r)
+    {
+        var talep = Bul("talep", r.Param("id"), r.Param("tur"));
+        if (talep == null)
+            return Cevap.Hata("kayitbulunamadi", 0);
+        var tur = r.Param("teklif_tur");
+        var teklif = new JObject
+        {
+            ["a_id"] = 0,
+            ["a_tur"] = int.TryParse(tur, out var t) ? t : 38,
+            ["a_kod"] = numaralar.NumaratorNo(tur, "P", true),
+            ["a_bno"] = r.Param("belge_no") ?? "",
+            ["a_tarih"] = DateTime.Today,
+            ["a_cari_id"] = int.TryParse(r.Param("cari_id"), out var c) ? c : 0,
+            ["kaynak_id"] = talep["a_id"]?.DeepClone(),
+            ["kaynak_tur"] = talep["a_tur"]?.DeepClone()
+        };
+        foreach (var alan in new[] { "a_ambar_id", "a_sube_id", "a_did", "a_dkur", "a_tuttop", "a_kdvtop", "a_isktop" })
+            if (Json.Al(talep, alan) is JToken deger)
+                teklif[alan] = deger.DeepClone();
+        teklif["detaylar"] = new JArray((talep["talepSatir"] as JArray ?? new JArray()).OfType<JObject>().Select(satir =>
+        {
+            var kopya = (JObject)satir.DeepClone();
+            kopya["a_tur"] = teklif["a_tur"];
+            kopya["a_stok_id"] = Json.Al(satir, "sid")?.DeepClone();
+            return kopya;
+        }));
+        return Cevap.Tamam(r, Kaydet(Teklifler, teklif));
+    }
+
+    /// <summary>The quote type an order takes its lines from: a given (purchase) order from received quotes, a received (sales) order from given quotes.</summary>
+    private static string TeklifTuru(string siparisTur) => siparisTur is "34" or "127" ? "38" : "39";
+
+    /// <summary>
+    /// teklif/teklifbagla (GET): the lines of the account's (cid) quotes of the type the order (tur)
+    /// takes, with what is left of them (kapanan_miktar, the quantity already moved to orders).
+    /// </summary>
+    private JArray TeklifBaglaSatirlari(string siparisTur, string cid)
+    {
+        var satirlar = new JArray();
+        foreach (var teklif in store.Kayitlar(Teklifler).OfType<JObject>().Where(t => Json.Esit(Json.Al(t, "a_tur"), TeklifTuru(siparisTur)) && Json.Esit(Json.Al(t, "a_cari_id"), cid)))
+        {
+            foreach (var d in TeklifSatirlari(teklif).OfType<JObject>())
+            {
+                static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+                var miktar = Sayi(d["smik"]);
+                var kapanan = Sayi(d["kapanan_miktar"]);
+                if (miktar - kapanan <= 0)
+                    continue;
+                var tutar = miktar * Sayi(d["sfiyat"]);
+                var iskonto = tutar * Sayi(d["sisko"]) / 100;
+                satirlar.Add(new JObject
+                {
+                    ["id"] = teklif["a_id"]?.DeepClone(), ["tur"] = teklif["a_tur"]?.DeepClone(), ["sira"] = d["sira"]?.DeepClone(), ["sira_no"] = d["sirano"]?.DeepClone(),
+                    ["stok_id"] = d["sid"]?.DeepClone(), ["stok_kod"] = d["skod"]?.DeepClone(), ["stok_adi"] = d["sadi"]?.DeepClone(),
+                    ["islem_birim_miktar"] = Sayi(d["sbrmmik"]), ["islem_birim"] = d["sabirim"]?.DeepClone(), ["islem_birim_fiyat"] = Sayi(d["sbrmfiy"]),
+                    ["islem_birim_carpan"] = Sayi(d["sbrmcarp"]) == 0 ? 1 : Sayi(d["sbrmcarp"]), ["miktar"] = miktar, ["stok_birim"] = d["sbrm"]?.DeepClone(), ["birim_fiyat"] = Sayi(d["sfiyat"]),
+                    ["kdv_orani"] = Sayi(d["skdvo"]), ["iskonto"] = Sayi(d["sisko"]), ["satir_tutari"] = tutar, ["iskonto_tutari"] = iskonto,
+                    ["kdv_haric_tutar"] = tutar - iskonto, ["kdv_tutari"] = (tutar - iskonto) * Sayi(d["skdvo"]) / 100,
+                    ["kapanan_miktar"] = kapanan, ["kalan_miktar"] = miktar - kapanan,
+                    ["doviz_id"] = (int)Sayi(d["sdovtur"]), ["doviz_kur"] = Sayi(d["sdovkur"]) == 0 ? 1 : Sayi(d["sdovkur"]), ["satir_aciklama"] = d["sack"]?.DeepClone()
+                });
+            }
+        }
+        return satirlar;
+    }
+
+    /// <summary>
+    /// teklif/teklifbagla (POST): the chosen quote lines become lines of the order
+    /// (baglanacak_belge_id/tur, kept under "satirlar" as the order screen reads them), for what is
+    /// left of each; the quote line keeps the quantity moved (kapanan_miktar).
+    /// </summary>
+    private Cevap TeklifBagla(ApiRequest r)
+    {
+        if (r.Govde is not JObject istek || istek["list"] is not JArray secilenler || secilenler.Count == 0)
+            return Cevap.Hata("satirseciniz", false);
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var siparisId = Json.Metin(Json.Al(istek, "baglanacak_belge_id"));
+        var siparisTur = Json.Metin(Json.Al(istek, "baglanacak_belge_tur"));
+        var eklendi = store.Degistir(Siparisler, l =>
+        {
+            var siparis = l.OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "a_id"), siparisId) && Json.Esit(Json.Al(k, "a_tur"), siparisTur));
+            if (siparis == null)
+                return false;
+            var satirlar = siparis["satirlar"] as JArray ?? new JArray();
+            foreach (var s in secilenler.OfType<JObject>())
+            {
+                var miktar = Sayi(s["kalan_miktar"]);
+                var fiyat = Sayi(s["birim_fiyat"]);
+                var tutar = miktar * fiyat * (1 - Sayi(s["iskonto"]) / 100);
+                var kdv = tutar * Sayi(s["kdv_orani"]) / 100;
+                satirlar.Add(new JObject
+                {
+                    ["Id"] = siparis["a_id"]?.DeepClone(), ["Tur"] = siparis["a_tur"]?.DeepClone(), ["Sira"] = satirlar.Count + 1, ["Sirano"] = satirlar.Count + 1,
+                    ["StokId"] = s["stok_id"]?.DeepClone(), ["SKod"] = s["stok_kod"]?.DeepClone(), ["StokAdi"] = s["stok_adi"]?.DeepClone(),
+                    ["SatirBirim"] = s["islem_birim"]?.DeepClone(), ["SatirBirimCarpan"] = s["islem_birim_carpan"]?.DeepClone(),
+                    ["SatirBirimMiktar"] = miktar / (Sayi(s["islem_birim_carpan"]) == 0 ? 1 : Sayi(s["islem_birim_carpan"])), ["SatirBirimFiyat"] = s["islem_birim_fiyat"]?.DeepClone(),
+                    ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Kdv"] = s["kdv_orani"]?.DeepClone(), ["Isk"] = s["iskonto"]?.DeepClone(),
+                    ["Tutar"] = tutar, ["TutKdv"] = kdv, ["TutTop"] = tutar + kdv, ["Kalan"] = miktar,
+                    ["DovTur"] = s["doviz_id"]?.DeepClone(), ["DovKur"] = s["doviz_kur"]?.DeepClone(), ["SatirAciklama"] = s["satir_aciklama"]?.DeepClone(),
+                    ["TeklifId"] = s["id"]?.DeepClone(), ["TeklifTur"] = s["tur"]?.DeepClone()
+                });
+            }
+            siparis["satirlar"] = satirlar;
+            return true;
+        });
+        if (!eklendi)
+            return Cevap.Hata("kayitbulunamadi", false);
+        store.Degistir(Teklifler, l =>
+        {
+            foreach (var s in secilenler.OfType<JObject>())
+            {
+                var teklif = l.OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "a_id"), Json.Metin(s["id"])) && Json.Esit(Json.Al(k, "a_tur"), Json.Metin(s["tur"])));
+                var satir = (teklif?["detaylar"] ?? teklif?["teklifDetay"]) is JArray dizi && Sayi(s["sira"]) >= 1 && Sayi(s["sira"]) <= dizi.Count ? dizi[(int)Sayi(s["sira"]) - 1] as JObject : null;
+                if (satir != null)
+                    satir["kapanan_miktar"] = Sayi(satir["kapanan_miktar"]) + Sayi(s["kalan_miktar"]);
+            }
+            return true;
+        });
+        return Cevap.Tamam(r, true);
+    }
+
+    /// <summary>
+    /// A quote's lines as its screen reads them: those kept under "detaylar" as they are; a received
+    /// quote saved by its own screen keeps them under "teklifDetay" as a_* values (a_stok_id,
+    /// a_miktar, a_fiyat, a_kdv), given here under the screen's names with the stock's code, name and unit.
+    /// </summary>
+    private JArray TeklifSatirlari(JObject teklif)
+    {
+        if (teklif?["detaylar"] is JArray detaylar)
+            return (JArray)detaylar.DeepClone();
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var stoklar = store.Kayitlar("stok").OfType<JObject>().ToList();
+        var satirlar = new JArray();
+        var sira = 0;
+        foreach (var d in (teklif?["teklifDetay"] as JArray ?? new JArray()).OfType<JObject>())
+        {
+            var stok = stoklar.FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(d, "a_stok_id"))));
+            var satir = (JObject)d.DeepClone();
+            satir["sira"] = satir["sirano"] = ++sira;
+            satir["sid"] = Json.Al(d, "a_stok_id")?.DeepClone();
+            satir["skod"] = stok?["kod"]?.DeepClone() ?? Json.Al(d, "a_stok_kod")?.DeepClone();
+            satir["sadi"] = stok?["adi"]?.DeepClone();
+            satir["sbrm"] = satir["sabirim"] = stok?["a_birim"]?.DeepClone() ?? "";
+            satir["sbrmcarp"] = 1;
+            satir["smik"] = satir["sbrmmik"] = Sayi(Json.Al(d, "a_miktar"));
+            satir["sfiyat"] = satir["sbrmfiy"] = Sayi(Json.Al(d, "a_fiyat"));
+            satir["skdvo"] = Sayi(Json.Al(d, "a_kdv"));
+            satir["sisko"] = Sayi(Json.Al(d, "a_isk1"));
+            satirlar.Add(satir);
+        }
+        return satirlar;
+    }
+
     private int Kaydet(string tablo, JObject belge)
     {
         if (belge == null)
