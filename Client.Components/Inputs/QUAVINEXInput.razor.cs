@@ -87,7 +87,7 @@ namespace Client.Components.InputGroups
         [Parameter] public string InputClass { get; set; }
         [Parameter] public string TextAlign { get; set; }
         [Parameter] public string ColWidth { get; set; }
-        [Parameter] public string MaxWidth { get; set; }
+        [Parameter] public int? MaxWidth { get; set; }
         [Parameter] public int? LabelWidth { get; set; }
         [Parameter] public int? InputWidth { get; set; }
         [Parameter] public int? Width { get; set; }

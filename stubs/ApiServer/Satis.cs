@@ -17,6 +17,7 @@ public class Satis
     public const string Kapamalar = "faturakapat";
     public const string Siparisler = "siparis";
     public const string Revizyonlar = "teklif_revizyon";
+    public const string SiparisRevizyonlari = "siparis_revizyon";
     public const string Irsaliyeler = "irsaliye";
     public const string FaturaIrsaliye = "fatura_irsaliye";
 
@@ -112,6 +113,18 @@ public class Satis
                 return Cevap.Tamam(r, Revizyon(r.Param("Value1"), r.Param("Value2"), r.Param("Value3"))?["detaylar"]?.DeepClone() ?? new JArray());
             case ("teklif", "belgebag"):
                 return TeklifBelgeBag(r);
+            case ("siparis", "siparisonay"):
+            case ("siparis", "siparisonayiptal"):
+                return Onay(r, Siparisler, SiparisRevizyonlari, "siparis", a == "siparisonayiptal");
+            case ("siparis", "siparisrevbilgi"):
+                {
+                    var istenen = (r.Govde as JArray ?? new JArray()).OfType<JObject>();
+                    var liste = istenen.Select(i => Revizyon(Json.Metin(Json.Al(i, "siparis_id")), Json.Metin(Json.Al(i, "siparis_tur")), Json.Metin(Json.Al(i, "rev_no")), SiparisRevizyonlari, "siparis"))
+                        .Where(k => k != null).Select(k => { var b = (JObject)k.DeepClone(); b.Remove("satirlar"); return b; });
+                    return Cevap.Tamam(r, new JObject { ["siparisList"] = new JArray(liste) });
+                }
+            case ("siparis", "siparisrevdetay"):
+                return Cevap.Tamam(r, Revizyon(r.Param("Id"), r.Param("Tur"), r.Param("RevizyonNo"), SiparisRevizyonlari, "siparis")?["satirlar"]?.DeepClone() ?? new JArray());
             case ("siparis", "belgebag"):
                 return SiparisBelgeBag(r);
             case ("siparis", "belgelistesi"):
@@ -417,37 +430,41 @@ public class Satis
     }
 
     /// <summary>
-    /// A quote approved (a_kesin 1, as the quote screen reads it) or its approval withdrawn, after the
-    /// question is answered. Withdrawing keeps the approved version as the quote's next revision
-    /// (table "teklif_revizyon": the quote as it stood, its lines, rev_no, teklif_id, teklif_tur and
-    /// the note revack), so the quote can be changed and approved again.
+    /// A quote (or an order) approved (a_kesin 1, as the quote screen and the order list read it) or its
+    /// approval withdrawn, after the question is answered. Withdrawing keeps the approved version as the
+    /// document's next revision (table "teklif_revizyon" / "siparis_revizyon": the document as it stood,
+    /// its lines, rev_no, teklif_id / siparis_id, teklif_tur / siparis_tur and the note revack), so it can
+    /// be changed and approved again.
     /// </summary>
-    private Cevap TeklifOnay(ApiRequest r, bool iptal)
+    private Cevap TeklifOnay(ApiRequest r, bool iptal) => Onay(r, Teklifler, Revizyonlar, "teklif", iptal);
+
+    private Cevap Onay(ApiRequest r, string tablo, string revizyonTablo, string on, bool iptal)
     {
         var id = r.Param("id");
         var tur = r.Param("tur");
-        var teklif = Bul(Teklifler, id, tur);
-        if (teklif == null)
+        var belge = Bul(tablo, id, tur);
+        if (belge == null)
             return Cevap.Hata("kayitbulunamadi", false);
-        var no = Json.Metin(Json.Al(teklif, "a_bno")) ?? id;
-        var soru = iptal ? $"{no} numaralı teklifin onayı kaldırılacak ve bir revizyon açılacak. Devam edilsin mi?" : $"{no} numaralı teklif onaylanacak. Devam edilsin mi?";
+        var no = Json.Metin(Json.Al(belge, "a_bno")) ?? id;
+        var ad = tablo == Teklifler ? "teklifin" : "siparişin";
+        var soru = iptal ? $"{no} numaralı {ad} onayı kaldırılacak ve bir revizyon açılacak. Devam edilsin mi?" : $"{no} numaralı {(tablo == Teklifler ? "teklif" : "sipariş")} onaylanacak. Devam edilsin mi?";
         if (!r.OnaylananSorular().Contains(soru))
             return Cevap.Soru(soru, false);
         if (iptal)
         {
-            store.Degistir(Revizyonlar, l =>
+            store.Degistir(revizyonTablo, l =>
             {
-                var revNo = l.OfType<JObject>().Count(k => Json.Esit(Json.Al(k, "teklif_id"), id) && Json.Esit(Json.Al(k, "teklif_tur"), tur)) + 1;
-                var rev = (JObject)teklif.DeepClone();
+                var revNo = l.OfType<JObject>().Count(k => Json.Esit(Json.Al(k, on + "_id"), id) && Json.Esit(Json.Al(k, on + "_tur"), tur)) + 1;
+                var rev = (JObject)belge.DeepClone();
                 rev["rev_no"] = revNo;
-                rev["teklif_id"] = teklif["a_id"]?.DeepClone();
-                rev["teklif_tur"] = teklif["a_tur"]?.DeepClone();
+                rev[on + "_id"] = belge["a_id"]?.DeepClone();
+                rev[on + "_tur"] = belge["a_tur"]?.DeepClone();
                 rev["revack"] = r.Param("revack");
                 l.Add(rev);
                 return revNo;
             });
         }
-        store.Degistir(Teklifler, l =>
+        store.Degistir(tablo, l =>
         {
             var k = l.OfType<JObject>().First(o => Json.Esit(Json.Al(o, "a_id"), id) && Json.Esit(Json.Al(o, "a_tur"), tur));
             k["a_kesin"] = iptal ? 0 : 1;
@@ -456,8 +473,8 @@ public class Satis
         return Cevap.Tamam(r, true);
     }
 
-    private JObject Revizyon(string id, string tur, string revNo) =>
-        store.Kayitlar(Revizyonlar).OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "teklif_id"), id) && Json.Esit(Json.Al(k, "teklif_tur"), tur) && Json.Esit(Json.Al(k, "rev_no"), revNo));
+    private JObject Revizyon(string id, string tur, string revNo, string tablo = Revizyonlar, string on = "teklif") =>
+        store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, on + "_id"), id) && Json.Esit(Json.Al(k, on + "_tur"), tur) && Json.Esit(Json.Al(k, "rev_no"), revNo));
 
     /// <summary>
     /// A document made from an approved quote (teklifId, teklifTur): a received order (belgeTur 33,

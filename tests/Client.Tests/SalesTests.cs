@@ -272,6 +272,43 @@ public class SalesTests
         Assert.Contains("48.00", Hucreler(tabs));
     }
 
+    [Fact]
+    public async Task J28_order_approved_then_withdrawn_keeps_a_revision_shown_in_its_revisions()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "siparis", new JArray { new JObject
+        {
+            ["a_id"] = 1, ["a_tur"] = 33, ["a_bno"] = "SIP-1", ["a_cari_id"] = 1, ["a_tarih"] = "2026-12-01T00:00:00", ["a_kesin"] = 0,
+            ["satirlar"] = new JArray { new JObject { ["Sira"] = 1, ["Tur"] = 33, ["StokId"] = 1, ["SKod"] = "STK001", ["StokAdi"] = "Vida", ["SatirBirim"] = "ADET",
+                ["SatirBirimCarpan"] = 1, ["SatirBirimMiktar"] = 2, ["SatirBirimFiyat"] = 10, ["Kdv"] = 20, ["TutTop"] = 24 } }
+        } });
+        var tabs = Ac<AlinanSiparisler>(h);
+        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
+        tabs.InvokeAsync(() => SonHucre(tabs, "Kaya İnşaat").DoubleClick()).GetAwaiter().GetResult();
+        Bekle(tabs, () => Assert.Contains("STK001", tabs.FindComponent<AlinanSiparislerYeni>().Markup));
+
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydetveonayla"));
+        Yanitla(tabs, "Evet");
+        Bekle(tabs, () => Assert.Equal(1, (int)h.Stored("siparis")[0]["a_kesin"]));
+
+        // Withdrawn with a note: the approved order is kept as revision 1 and the order is open again.
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "onayiptal"));
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "onayiptal"));
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "revizyonaciklamasi"));
+        tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "revizyonaciklamasi").ParentElement!.QuerySelector("textarea, input")!.Change("miktar değişti")).GetAwaiter().GetResult();
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Onay İptal"));
+        Yanitla(tabs, "Evet");
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("siparis_revizyon")));
+        var revizyon = (JObject)h.Stored("siparis_revizyon").Single();
+        Assert.Equal((1, "miktar değişti", 1), ((int)revizyon["rev_no"], (string)revizyon["revack"], (int)revizyon["siparis_id"]));
+        Assert.Equal(0, (int)h.Stored("siparis")[0]["a_kesin"]);
+
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "revizyonlar"));
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<SiparisRevizyonDetay>()));
+        Bekle(tabs, () => Assert.Contains("STK001", tabs.FindComponent<SiparisRevizyonDetay>().Markup));
+    }
+
     private static string Uyarilar(IRenderedComponent<TabPageLayout> tabs)
         => string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent));
 

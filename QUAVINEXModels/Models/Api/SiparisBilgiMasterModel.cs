@@ -36,6 +36,7 @@ public class SiparisBilgiMasterModel
     public string a_is_odesek { get; set; }
     public string a_is_sevsek { get; set; }
     public int a_kapat { get; set; }
+    public int a_kesin { get; set; }
     public string a_kdvtevora { get; set; }
     public string a_kod { get; set; }
     public string a_mdate { get; set; }
