@@ -446,8 +446,7 @@ public class Satis
         if (belge == null)
             return Cevap.Hata("kayitbulunamadi", false);
         var no = Json.Metin(Json.Al(belge, "a_bno")) ?? id;
-        var ad = tablo == Teklifler ? "teklifin" : "siparişin";
-        var soru = iptal ? $"{no} numaralı {ad} onayı kaldırılacak ve bir revizyon açılacak. Devam edilsin mi?" : $"{no} numaralı {(tablo == Teklifler ? "teklif" : "sipariş")} onaylanacak. Devam edilsin mi?";
+        var soru = iptal ? $"{no} numaralı belgenin onayı kaldırılacak. Devam edilsin mi?" : $"{no} numaralı belge onaylanacak. Devam edilsin mi?";
         if (!r.OnaylananSorular().Contains(soru))
             return Cevap.Soru(soru, false);
         if (iptal)
@@ -468,6 +467,10 @@ public class Satis
         {
             var k = l.OfType<JObject>().First(o => Json.Esit(Json.Al(o, "a_id"), id) && Json.Esit(Json.Al(o, "a_tur"), tur));
             k["a_kesin"] = iptal ? 0 : 1;
+            // A record that keeps its approval under its own flag (a_onay, onay) has it set too.
+            var alan = k.Properties().FirstOrDefault(p => (p.Name.StartsWith("a_onay", StringComparison.OrdinalIgnoreCase) || p.Name.StartsWith("onay", StringComparison.OrdinalIgnoreCase)) && !p.Name.Contains("iptal", StringComparison.OrdinalIgnoreCase))?.Name;
+            if (alan != null)
+                k[alan] = !iptal;
             return 0;
         });
         return Cevap.Tamam(r, true);

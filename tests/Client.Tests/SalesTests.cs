@@ -309,6 +309,36 @@ public class SalesTests
         Bekle(tabs, () => Assert.Contains("STK001", tabs.FindComponent<SiparisRevizyonDetay>().Markup));
     }
 
+    [Fact]
+    public async Task J28_order_takes_the_lines_of_the_accounts_quote()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "teklif", new JArray { new JObject
+        {
+            ["a_id"] = 1, ["a_tur"] = 39, ["a_bno"] = "T-1", ["a_cari_id"] = 1, ["a_kesin"] = 1,
+            ["detaylar"] = new JArray { new JObject { ["sid"] = 2, ["skod"] = "STK002", ["sadi"] = "Somun", ["sira"] = 1, ["sirano"] = 1, ["sbrmmik"] = 4, ["smik"] = 4, ["sbrmcarp"] = 1,
+                ["sbrmfiy"] = 5, ["sfiyat"] = 5, ["skdvo"] = 20, ["sisko"] = 0, ["sdovtur"] = 0, ["sdovkur"] = 1, ["sabirim"] = "ADET" } }
+        } });
+        Yaz(h, "siparis", new JArray { new JObject { ["a_id"] = 1, ["a_tur"] = 33, ["a_bno"] = "SIP-1", ["a_cari_id"] = 1, ["a_tarih"] = "2026-12-01T00:00:00", ["satirlar"] = new JArray() } });
+        var tabs = Ac<AlinanSiparisler>(h);
+        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
+        tabs.InvokeAsync(() => SonHucre(tabs, "Kaya İnşaat").DoubleClick()).GetAwaiter().GetResult();
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "teklifaktar"));
+
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "teklifaktar"));
+        Bekle(tabs, () => Assert.Contains("Somun", Hucreler(tabs)));
+        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row").Last(r => r.TextContent.Contains("Somun")).QuerySelector("input[type=checkbox]")!.Change(true)).GetAwaiter().GetResult();
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "aktar"));
+
+        // The order takes the line and shows it with its total.
+        Bekle(tabs, () => Assert.Single((JArray)h.Stored("siparis")[0]["satirlar"]!));
+        Assert.Equal(2, (int)h.Stored("siparis")[0]["satirlar"]![0]!["StokId"]!);
+        var siparis = tabs.FindComponent<AlinanSiparislerYeni>();
+        Bekle(tabs, () => Assert.Contains("STK002", siparis.Markup));
+        Bekle(tabs, () => Assert.Equal("24.00", siparis.FindAll("td").Last(td => td.TextContent.Trim() == "geneltoplam").NextElementSibling!.TextContent.Trim()));
+    }
+
     private static string Uyarilar(IRenderedComponent<TabPageLayout> tabs)
         => string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent));
 
