@@ -15,12 +15,23 @@ namespace Client.Components.Utilities
         public void AddSearchAction((Type, string) key, Func<string, object> action) => aramaAksiyonlari[key] = action;
         public void AddInputGetAction(Type modelType, Func<object, object> action) => girisAksiyonlari[modelType] = action;
 
-        public List<TModel> GetList<TModel>() => Liste<TModel>(listeAksiyonlari.TryGetValue(typeof(TModel), out var a) ? a() : null);
+        public List<TModel> GetList<TModel>() => Liste<TModel>(Bul(listeAksiyonlari, typeof(TModel), out var a) ? a() : null);
 
         public TModel Get<TModel>(object id)
         {
-            if (id == null || !getirAksiyonlari.TryGetValue(typeof(TModel), out var a)) return default;
+            if (id == null || !Bul(getirAksiyonlari, typeof(TModel), out var a)) return default;
             return Tekil<TModel>(a(id));
+        }
+
+        // Bir model başka kütüphanede genişletilmiş türüyle kayıtlıysa (BYMModels'in QUAVINEXModels'ten türeyen modeli),
+        // temel türü isteyen kutu da o kaydın ucunu kullanır.
+        private static bool Bul<T>(Dictionary<Type, T> aksiyonlar, Type tur, out T aksiyon)
+        {
+            if (aksiyonlar.TryGetValue(tur, out aksiyon)) return true;
+            var turemis = tur == typeof(object) ? null : aksiyonlar.Keys.FirstOrDefault(t => tur.IsAssignableFrom(t));
+            if (turemis == null) return false;
+            aksiyon = aksiyonlar[turemis];
+            return true;
         }
 
         public List<TModel> Search<TModel>(string column, string param)

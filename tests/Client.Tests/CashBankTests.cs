@@ -637,4 +637,32 @@ public class CashBankTests
         await BankaHareketleriniAc(tabs);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa havalesi") && r.TextContent.Contains("250")));
     }
+
+    [Fact]
+    public async Task J20_invoice_closed_by_bank_is_a_movement_of_the_bank_account()
+    {
+        await using var h = await Harness.Start();
+        BankaHesabi(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), new JArray { new JObject { ["id"] = 1, ["kod"] = "C001", ["adi"] = "Kaya İnşaat" } }.ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "fatura.json"), new JArray
+        {
+            new JObject { ["a_id"] = 1, ["a_tur"] = 11, ["a_cari_id"] = 1, ["a_bno"] = "FT000001", ["a_tarih"] = DateTime.Today, ["faturaDetay"] = new JArray() }
+        }.ToString());
+        var tabs = await CerceveIleAc<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(("id", 1), ("tur", 11)));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("th, td"), e => e.TextContent.Trim() == "evrakturu"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-plus") != null).Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup label"), l => l.TextContent.Trim() == "banka"));
+        await tabs.InvokeAsync(() => PopupGirdi(tabs, "banka").ParentElement!.QuerySelector("button[title='Liste']")!.Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup td, .dxbl-popup .dropdown-item"), d => d.TextContent.Contains("Ziraat Vadesiz")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup td, .dxbl-popup .dropdown-item").Last(d => d.TextContent.Contains("Ziraat Vadesiz")).Click());
+        await tabs.InvokeAsync(() => PopupGirdi(tabs, "tutar").Change("24"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup label").Last(l => l.TextContent.Trim() == "aciklama").ParentElement!.QuerySelector("textarea, input")!.Change("FT000001 tahsilatı"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").Last(b => b.TextContent.Trim() == "onayla").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("bankaislem"), f => (int)f["tur"] == 27 && (int)f["hesap_id"] == 1 && (double)f["mebla"] == 24.0));
+        await BankaHareketleriniAc(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("FT000001 tahsilatı") && r.TextContent.Contains("24")));
+    }
 }
