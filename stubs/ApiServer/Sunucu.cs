@@ -26,6 +26,7 @@ public class Sunucu
     private readonly Belgeler belgeler;
     private readonly ETicaret eTicaret;
     private readonly Satis satis;
+    private readonly Uretim uretim;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -44,6 +45,7 @@ public class Sunucu
         belgeler = new Belgeler(store, kayitlar);
         eTicaret = new ETicaret(store, kayitlar);
         satis = new Satis(store, kayitlar, numaralar);
+        uretim = new Uretim(store, numaralar, stokEnvanter);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -143,6 +145,9 @@ public class Sunucu
                 return ozel.ServisDetayi(r, a);
             case "peryot" when a is "list" or "":
                 return ozel.Peryotlar(r, a);
+            case "firma" when a is "hesap_plani" or "hesap_plani_kopya":
+            case "muhasebe" when a == "muhasebekod":
+                return ozel.HesapPlani(r, a);
             case "stok" when a == "fiyatlistesi":
                 return ozel.StokFiyatlari(r);
             case "fiyatlistesi" when a == "list":
@@ -158,8 +163,20 @@ public class Sunucu
                 return Cevap.Tamam(r, kayitlar.Listele(r, TopluIslemFisleri, null));
             case "cari" when a == "hareketler":
                 return ozel.CariHareketListesi(r);
+            case "cari" when Ozel.CariKartListeleri.ContainsKey(a) && ozel.CariKartListesi(r, a) is { } kartListesi:
+                return kartListesi;
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
+            case "siparis" when a == "list":
+                return uretim.SiparisListesi(r);
+            case "uretimemri" when a == "resim" && r.Verb == "GET":
+                return uretim.Dokumanlar(r);
+            case "stok" when a is "mamullist" or "yarimamullist":
+                return uretim.StokListesi(r);
+            case "uretimemri" when a == "urunagaci":
+                return uretim.UrunAgaci(r);
+            case "uretimemri" when a == "insertfromsiparis":
+                return uretim.SiparistenUretim(r);
             case "uretimemri" when a == "ihtiyacliste":
                 return ozel.UretimIhtiyaclari(r);
             case "operasyon" when a == "timeline" && r.Verb == "POST":
@@ -423,7 +440,8 @@ public class Sunucu
 
     /// <summary>
     /// Document locks, stored as they come ({a_form, a_tur, a_id, a_sira, a_tag} or {tur, id, frm_adi,
-    /// ...}) with their own kilit_id, the user and the time. A document locked by another user is refused.
+    /// ...}) with their own kilit_id (also their tag when they come without one), the user and the time.
+    /// A document locked by another user is refused.
     /// </summary>
     private Cevap BelgeKilit(ApiRequest r, string a)
     {
@@ -453,6 +471,9 @@ public class Sunucu
                         if (var != null)
                             return var;
                         gelen["kilit_id"] = Kayitlar.YeniId(l, "kilit_id");
+                        // The client sends no tag (a_tag ""); the lock screen removes a chosen lock by its tag.
+                        if (string.IsNullOrEmpty(Json.Metin(Json.Al(gelen, "a_tag") ?? Json.Al(gelen, "tag"))))
+                            gelen["a_tag"] = Json.Metin(gelen["kilit_id"]);
                         gelen["user_id"] = r.KullaniciId;
                         gelen["kullanici_adi"] = auth.Kullanici(r.KullaniciId ?? 0)?["kullanici_adi"];
                         gelen["tarih"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss");

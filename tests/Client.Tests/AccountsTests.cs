@@ -139,6 +139,30 @@ public class AccountsTests
     }
 
     [Fact]
+    public async Task J7_account_group_is_deleted_only_on_yes()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariGrupTanimlari>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup input")));
+        tabs.Find(".dxbl-popup input").Change("Bayiler");
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Bayiler"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Bayiler").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
+        Assert.NotNull(Kayit(h, "adi", "Bayiler"));
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
+        tabs.WaitForAssertion(() => Assert.Null(Kayit(h, "adi", "Bayiler")));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Bayiler"));
+    }
+
+    [Fact]
     public async Task J7_account_group_definition_with_its_rate_is_added()
     {
         await using var h = await Harness.Start();
@@ -321,7 +345,7 @@ public class AccountsTests
     }
 
     [Fact]
-    public async Task J12_quick_change_lists_the_accounts_and_marks_the_changed_row()
+    public async Task J12_quick_change_marks_the_changed_row_and_saves_it_to_the_account()
     {
         await using var h = await Harness.Start();
         Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
@@ -337,6 +361,12 @@ public class AccountsTests
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Holding") && r.GetAttribute("style")?.Contains("background-color: red") == true));
         Assert.DoesNotContain(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Ltd"));
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cari"), c => (int?)c["id"] == 1 && (string)c["adi"] == "Alfa Holding"));
+        Assert.Contains(h.Stored("cari"), c => (int?)c["id"] == 2 && (string)c["adi"] == "Beta AŞ");
+        tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "islembasariylatamamlandi")));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(tabs.FindAll("tr"), r => r.GetAttribute("style")?.Contains("background-color: red") == true));
     }
 
     [Fact]
@@ -375,4 +405,149 @@ public class AccountsTests
         Assert.Contains(h.Stored("cari"), c => (string)c["adi"] == "Alfa Ltd Şube" && (string)c["kod"] == "C2");
     }
 
+    // A debit voucher and a transfer as the voucher and transfer screens store them (J9, J10 tests).
+    private static void VoucherVeVirman(Harness h)
+    {
+        var bugun = DateTime.Today.ToString("yyyy-MM-dd");
+        File.WriteAllText(Path.Combine(h.DataFolder, "carihesap.json"), new JArray(new JObject
+        {
+            ["id"] = 1, ["tur"] = 24, ["cari_id"] = 1, ["mebla"] = 150, ["tarih"] = bugun, ["islem_no"] = "CH-1", ["aciklama"] = "Borç dekontu"
+        }).ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "carihesap_virman.json"), new JArray(new JObject
+        {
+            ["id"] = 1, ["tur"] = 83, ["kod"] = "000001", ["tarih"] = bugun,
+            ["detay"] = new JArray(new JObject { ["kod"] = 2, ["borc"] = 40 }, new JObject { ["kod"] = 1, ["alacak"] = 40, ["aciklama"] = "Virman" })
+        }).ToString());
+    }
+
+    [Fact]
+    public async Task J6_card_movements_tab_shows_the_debit_voucher_and_the_transfer()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
+        VoucherVeVirman(h);
+        var tabs = Ac<CariAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".nav-link"), a => a.TextContent.Trim() == "ihareketbilgisid"));
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "ihareketbilgisid").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "bul"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Cari Hesap Dekontu") && r.TextContent.Contains("Borç dekontu") && r.TextContent.Contains("150.00")));
+        Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Cari Virman Fişi") && r.TextContent.Contains("Virman") && r.TextContent.Contains("40.00") && r.TextContent.Contains("110.00"));
+
+        // The voucher's row opens the voucher form with its amount.
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Borç dekontu").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("150", Girdi(tabs, "tutar").GetAttribute("value")));
+    }
+
+    [Fact]
+    public async Task J14_statement_of_the_account_shows_its_voucher_and_transfer()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
+        VoucherVeVirman(h);
+        var tabs = Ac<Client.Pages.FinansYonetimi.Cari.Raporlar.CariHesapEkstresiStokDetayli>(h);
+
+        Sec(tabs, "cari", "Alfa Ltd");
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
+
+        // The statement goes out as Excel by default: the account's rows with their running balance.
+        tabs.WaitForAssertion(() => Assert.Single(h.Ctx.JSInterop.Invocations["downloadFileFromBytes"]));
+        var dosya = h.Ctx.JSInterop.Invocations["downloadFileFromBytes"].Single().Arguments;
+        using var kitap = new ClosedXML.Excel.XLWorkbook(new MemoryStream(Convert.FromBase64String((string)dosya[1]!)));
+        var satirlar = kitap.Worksheet(1).RowsUsed().Skip(1).Select(r => r.Cells().Select(c => c.GetString()).ToList()).ToList();
+        Assert.Equal(2, satirlar.Count);
+        Assert.Contains(satirlar, r => r.Contains("Borç dekontu") && r.Contains("150"));
+        Assert.Contains(satirlar, r => r.Contains("Virman") && r.Contains("40") && r.Contains("110"));
+    }
+
+    [Fact]
+    public async Task J6_stored_card_is_edited_and_refused_while_its_name_is_empty()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"));
+        var tabs = Ac<CariAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Equal("Alfa Ltd", Girdi(tabs, "adi").GetAttribute("value")));
+        Girdi(tabs, "adi").Change("");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".invalid-feedback"), m => m.TextContent.Trim() == "Ad boş olamaz."));
+        Assert.True(Buton(tabs, "la-save").HasAttribute("disabled"));
+
+        Girdi(tabs, "adi").Change("Alfa Holding");
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "la-save").HasAttribute("disabled")));
+        Assert.Empty(tabs.FindAll(".invalid-feedback"));
+        await tabs.InvokeAsync(() => Buton(tabs, "la-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Equal("Alfa Holding", (string?)h.Stored("cari").Single()["adi"]));
+        Assert.Equal("C1", (string?)h.Stored("cari").Single()["kod"]);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Holding"));
+    }
+
+    [Fact]
+    public async Task J6_new_card_is_saved_with_its_bank_account_tab()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<CariAra>(h);
+        Buton(tabs, "fa-plus").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "adi"));
+        Girdi(tabs, "adi").Change("Deneme Ticaret");
+
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "bankahesaplari").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-command-new")));
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-grid-command-new").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-form input")));
+        EditAlani(tabs, "bankaadi").Change("Ziraat");
+        EditAlani(tabs, "iban").Change("TR120001000000000000000001");
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-form-buttons button").First(b => b.TextContent.Trim() == "Kaydet").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat"));
+        await tabs.InvokeAsync(() => Buton(tabs, "la-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("cari")));
+        var kart = h.Stored("cari").Single();
+        Assert.Equal("Deneme Ticaret", (string?)kart["adi"]);
+        Assert.Contains(kart["banka_hesaplari"]!, b => (string?)b["banka_adi"] == "Ziraat" && (string?)b["iban"] == "TR120001000000000000000001" && (int?)b["sira"] == 1);
+
+        // Opened again from the list, the card's tab shows the stored bank account.
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Deneme Ticaret"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Deneme Ticaret").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("Deneme Ticaret", Girdi(tabs, "adi").GetAttribute("value")));
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "bankahesaplari").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat"));
+    }
+
+    private static IElement EditAlani(IRenderedComponent<TabPageLayout> tabs, string etiket)
+        => tabs.FindAll(".dxbl-grid-edit-form label").First(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!;
+
+    [Fact]
+    public async Task J9_stored_voucher_opens_from_the_list_is_updated_and_deleted_only_on_yes()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"));
+        VoucherVeVirman(h);
+        var tabs = Ac<CariHesapIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("150", Girdi(tabs, "tutar").GetAttribute("value")));
+        Girdi(tabs, "tutar").Change("175");
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
+        tabs.WaitForAssertion(() => Assert.Equal(175m, (decimal?)h.Stored("carihesap").Single()["mebla"]));
+        Assert.Equal(1, (int?)h.Stored("carihesap").Single()["cari_id"]);
+
+        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
+        Assert.Single(h.Stored("carihesap"));
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("carihesap")));
+    }
 }

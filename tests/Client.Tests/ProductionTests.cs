@@ -44,6 +44,20 @@ public class ProductionTests
         tabs.FindAll("td").Last(c => c.TextContent.Trim() == satir).DoubleClick();
     }
 
+    /// <summary>The board's row menu (a right click on the row) and one of its items.</summary>
+    private static async Task SatirMenusu(IRenderedComponent<TabPageLayout> tabs, string satir, string oge)
+    {
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains(satir)));
+        await tabs.InvokeAsync(() => tabs.FindAll("tr").Last(r => r.TextContent.Contains(satir)).QuerySelectorAll("td").Last().ContextMenu());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Trim() == oge));
+        await Tikla(tabs, () => tabs.FindAll(".dropdown-item").First(b => b.TextContent.Trim() == oge));
+    }
+
+    /// <summary>Finds and clicks on the renderer's turn, so a redraw between the two does not lose the click.</summary>
+    private static Task Tikla(IRenderedComponent<TabPageLayout> tabs, Func<IElement> bul) => tabs.InvokeAsync(() => bul().Click());
+
+    private static Task Yaz(IRenderedComponent<TabPageLayout> tabs, Func<IElement> bul, string deger) => tabs.InvokeAsync(() => bul().Change(deger));
+
     private static void Kayitlar(Harness h, string tablo, JArray kayitlar)
         => File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), kayitlar.ToString());
 
@@ -86,17 +100,63 @@ public class ProductionTests
         Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Masa"));
     }
 
+    /// <summary>The editor of a column in the edit row of the recipe grid under the heading (malzemeler, mamuller).</summary>
+    private static IElement Duzenlenen(IRenderedComponent<TabPageLayout> tabs, string baslik, string sutun)
+    {
+        var kutu = tabs.FindAll("h5").First(b => b.TextContent.Trim() == baslik).ParentElement!;
+        var sira = kutu.QuerySelectorAll("th").Select(t => t.TextContent.Trim()).ToList().IndexOf(sutun);
+        return kutu.QuerySelector("tr.dxbl-grid-edit-row")!.QuerySelectorAll("td")[sira];
+    }
+
+    /// <summary>Opens a new row in the recipe grid under the heading and picks its stock from the picker's list.</summary>
+    private static async Task YeniSatir(IRenderedComponent<TabPageLayout> tabs, string baslik, string stok)
+    {
+        await Tikla(tabs, () => tabs.FindAll("h5").First(b => b.TextContent.Trim() == baslik).ParentElement!.QuerySelector("th i.fa-plus")!.ParentElement!);
+        tabs.WaitForAssertion(() => Assert.NotNull(Duzenlenen(tabs, baslik, "kodu").QuerySelector("button[title='Liste']")));
+        await Tikla(tabs, () => Duzenlenen(tabs, baslik, "kodu").QuerySelector("button[title='Liste']")!);
+        tabs.WaitForAssertion(() => Assert.Contains(Duzenlenen(tabs, baslik, "kodu").QuerySelectorAll(".dropdown-item"), b => b.TextContent.Trim() == stok));
+        await Tikla(tabs, () => Duzenlenen(tabs, baslik, "kodu").QuerySelectorAll(".dropdown-item").First(b => b.TextContent.Trim() == stok));
+    }
+
     [Fact]
-    public async Task J104_a_recipe_without_a_product_is_not_saved_and_the_screen_says_why()
+    public async Task J104_a_recipe_with_two_materials_shows_its_cost_is_refused_without_a_product_and_stored_with_one()
     {
         await using var h = await Harness.Start();
+        Kayitlar(h, "stok", new JArray
+        {
+            new JObject { ["id"] = 20, ["kod"] = "MASA", ["adi"] = "Masa", ["a_birim"] = "ADET" },
+            new JObject { ["id"] = 11, ["kod"] = "TAHTA", ["adi"] = "Tahta", ["a_birim"] = "ADET", ["a_afiyat"] = 10.0 },
+            new JObject { ["id"] = 12, ["kod"] = "VIDA", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 0.5 }
+        });
+        // The program's layout registers the pickers' lists (the stock pickers of the grids read them).
+        h.Login();
+        h.Ctx.Render<Client.Shared.MainLayout>();
         var tabs = Ac<ReceteKayit>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".recete-genel-toplam")));
+        await Yaz(tabs, () => Girdi(tabs, "kod"), "RCT-9");
 
-        Buton(tabs, "fa-save").Click();
+        // A material line counts in the cost once it is entered (the next line's plus or the save enters it).
+        await YeniSatir(tabs, "malzemeler", "TAHTA");
+        await Yaz(tabs, () => Duzenlenen(tabs, "malzemeler", "birimmiktar").QuerySelector("input")!, "4");
+        await YeniSatir(tabs, "malzemeler", "VIDA");
+        tabs.WaitForAssertion(() => Assert.Equal("40.00", tabs.Find(".recete-malzeme-toplam").TextContent));
+        await Yaz(tabs, () => Duzenlenen(tabs, "malzemeler", "birimmiktar").QuerySelector("input")!, "16");
 
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("receteicerisinesatirgirmedenkayitisllemiyapamazsiniz")));
+        Assert.Equal("48.00", tabs.Find(".recete-malzeme-toplam").TextContent);
+        Assert.Equal("48.00", tabs.Find(".recete-genel-toplam").TextContent);
         Assert.Empty(h.Stored("recete"));
+
+        await YeniSatir(tabs, "mamuller", "MASA");
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("recete")));
+        var recete = h.Stored("recete").Single();
+        Assert.Equal("RCT-9", (string)recete["kod"]!);
+        Assert.Equal(new[] { "TAHTA", "VIDA" }, ((JArray)recete["recete_detay"]!).Select(d => (string)d["stok_kod"]!));
+        Assert.Equal(48.0, (double)recete["malzeme_toplam"]!);
+        Assert.Equal(20, (int)((JArray)recete["recete_mamul"]!).Single()["stok_id"]!);
     }
 
     [Fact]
@@ -121,6 +181,44 @@ public class ProductionTests
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
         tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
         tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("uretimcikisform"), f => (int)f["id"] == 1));
+    }
+
+    [Fact]
+    public async Task J111_a_shipment_control_form_from_its_definition_is_refused_without_a_work_order_and_stored_with_one()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimcikisformtanimlari", new JArray { new JObject { ["id"] = 3, ["aciklama"] = "Sevk Kontrol", ["tur"] = 1 } });
+        Kayitlar(h, "uretimemri", new JArray { new JObject { ["id"] = 7, ["uretim_no"] = "URT-7", ["aciklama"] = "Dolap" } });
+        // The program's layout registers the pickers' lists (the work order picker reads them).
+        h.Login();
+        h.Ctx.Render<Client.Shared.MainLayout>();
+        var tabs = Ac<CikisSevkFormList>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+
+        await Tikla(tabs, () => Buton(tabs, "fa-plus"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("li.dxbl-menu-item"), m => m.TextContent.Trim() == "cikiskontrolformgirisisevk"));
+        await Tikla(tabs, () => tabs.FindAll("li.dxbl-menu-item").First(m => m.TextContent.Trim() == "cikiskontrolformgirisisevk"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), n => n.TextContent.Contains("Sevk Kontrol")));
+        await Tikla(tabs, () => tabs.FindAll(".dxbl-treeview-item-text").First(n => n.TextContent.Contains("Sevk Kontrol")));
+        await Tikla(tabs, () => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("sec")));
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value") == "Sevk Kontrol"));
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("uretimemriseciniz")));
+        Assert.Empty(h.Stored("uretimcikisform"));
+
+        await Tikla(tabs, () => tabs.FindAll("label").First(l => l.TextContent.Trim() == "uretimemri").ParentElement!.QuerySelector("button[title='Liste']")!);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dropdown-item")));
+        await Tikla(tabs, () => tabs.FindAll(".dropdown-item").First());
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("uretimcikisform")));
+        var form = h.Stored("uretimcikisform").Single();
+        Assert.Equal(3, (int)form["form_id"]!);
+        Assert.Equal(1, (int)form["tur"]!);
+        Assert.Equal(7, (int)form["uretim_id"]!);
+        Assert.Equal("URT-7", (string)form["uretim_adi"]!);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Sevk Kontrol")));
     }
 
     [Fact]
@@ -309,16 +407,104 @@ public class ProductionTests
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
     }
 
+    /// <summary>A customer, the table card (MASA, id 20), its recipe (RCT-1: four boards, sixteen screws for one table) and an order of three tables.</summary>
+    private static void MasaSiparisi(Harness h)
+    {
+        Kayitlar(h, "cari", new JArray { new JObject { ["id"] = 1, ["kod"] = "C001", ["adi"] = "Kaya İnşaat" } });
+        Kayitlar(h, "stok", new JArray { new JObject { ["id"] = 20, ["kod"] = "MASA", ["adi"] = "Masa", ["a_birim"] = "ADET" } });
+        Kayitlar(h, "recete", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 1, ["kod"] = "RCT-1", ["aciklama1"] = "Masa reçetesi",
+                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 20, ["stok_kod"] = "MASA", ["stok_adi"] = "Masa", ["miktar"] = 1 } },
+                ["recete_detay"] = new JArray
+                {
+                    new JObject { ["sira_no"] = 1, ["stok_id"] = 11, ["stok_kod"] = "TAHTA", ["stok_adi"] = "Tahta", ["miktar"] = 4 },
+                    new JObject { ["sira_no"] = 2, ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["miktar"] = 16 }
+                }
+            }
+        });
+        Kayitlar(h, "siparis", new JArray
+        {
+            new JObject
+            {
+                ["a_id"] = 5, ["a_tur"] = 1, ["a_bno"] = "SIP000005", ["a_kod"] = "000005", ["a_cari_id"] = 1,
+                ["satirlar"] = new JArray { new JObject { ["StokId"] = 20, ["Skod"] = "MASA", ["StokAdi"] = "Masa", ["Mik"] = 3, ["Birim"] = "ADET" } }
+            }
+        });
+    }
+
     [Fact]
-    public async Task J106_order_management_opens_from_the_menu_with_its_order_grid_and_work_order_link()
+    public async Task J106_order_management_lists_the_order_lines_with_their_recipe_and_its_link_opens_a_new_work_order()
     {
         await using var h = await Harness.Start();
+        MasaSiparisi(h);
+        // Two tables are in a warehouse already.
+        Kayitlar(h, "stokislem", new JArray { new JObject { ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["detaylar"] = new JArray { new JObject { ["stok_id"] = 20, ["miktar"] = 2 } } } });
         var tabs = Ac<Client.Pages.Siparis.SiparisYonetim>(h);
 
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("th"), c => c.TextContent.Contains("Sipariş No")));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "SIP000005"));
+        var hucreler = tabs.FindAll("tr").First(r => r.TextContent.Contains("SIP000005")).QuerySelectorAll("td").Select(c => c.TextContent.Trim()).ToList();
+        var basliklar = tabs.FindAll("th").Select(c => c.TextContent.Trim()).ToList();
+        string Hucre(string baslik) => hucreler[basliklar.IndexOf(baslik)];
+        Assert.Equal("Kaya İnşaat", Hucre("Cari Hesap"));
+        Assert.Equal("RCT-1", Hucre("Reçete Kodu"));
+        Assert.Equal("MASA", Hucre("Mamul Kodu"));
+        Assert.Equal("3", Hucre("Sipariş Miktarı"));
+        Assert.Equal("2", Hucre("Ambar Toplamı"));
+        Assert.Equal("3", Hucre("Üretilecek Miktar"));
+
         var baglanti = tabs.FindAll("a").First(a => a.TextContent.Contains("Üretim Emirleri Oluştur"));
-        Assert.Equal("/uretimemri/kayit?id=0", baglanti.GetAttribute("href"));
-        Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Contains("İhtiyaç Listesi"));
+        var adres = h.Get<Microsoft.AspNetCore.Components.NavigationManager>();
+        var once = adres.Uri;
+        await tabs.InvokeAsync(() => adres.NavigateTo(baglanti.GetAttribute("href")!));
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "recete"));
+        Assert.Equal(once, adres.Uri);
+    }
+
+    [Fact]
+    public async Task J106_a_work_order_is_made_from_the_order_chosen_on_the_board_and_the_order_shows_it_produced()
+    {
+        await using var h = await Harness.Start();
+        MasaSiparisi(h);
+        var tabs = Ac<IsEmriYonetim>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-sliders")));
+
+        async Task SiparisSec()
+        {
+            await Tikla(tabs, () => Buton(tabs, "fa-sliders"));
+            tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("li.dxbl-menu-item"), m => m.TextContent.Trim() == "siparistenuretimolustur"));
+            await Tikla(tabs, () => tabs.FindAll("li.dxbl-menu-item").First(m => m.TextContent.Trim() == "siparistenuretimolustur"));
+            tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-popup td"), c => c.TextContent.Trim() == "Kaya İnşaat"));
+            await Tikla(tabs, () => tabs.FindAll(".tab-page-popup td").First(c => c.TextContent.Trim() == "Kaya İnşaat"));
+            tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".tab-page-popup button i.fa-check-double")));
+            await Tikla(tabs, () => tabs.FindAll(".tab-page-popup button i.fa-check-double").First().ParentElement!);
+            tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
+            tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        }
+
+        await SiparisSec();
+        await Tikla(tabs, () => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")));
+        Assert.Empty(h.Stored("uretimemri"));
+
+        await SiparisSec();
+        await Tikla(tabs, () => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")));
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("uretimemri")));
+        var emir = h.Stored("uretimemri").Single();
+        Assert.Equal("SIP000005", (string)emir["siparis_no"]!);
+        Assert.Equal(1, (int)emir["recete_id"]!);
+        Assert.Equal(new[] { 12.0, 48.0 }, ((JArray)emir["uretimemri_detay"]!).Select(d => (double)d["miktar"]!));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("SIP000005 Masa")));
+
+        var yonetim = Ac<Client.Pages.Siparis.SiparisYonetim>(h);
+        yonetim.WaitForAssertion(() => Assert.Contains(yonetim.FindAll("td"), c => c.TextContent.Trim() == "SIP000005"));
+        var hucreler = yonetim.FindAll("tr").First(r => r.TextContent.Contains("SIP000005")).QuerySelectorAll("td").Select(c => c.TextContent.Trim()).ToList();
+        var basliklar = yonetim.FindAll("th").Select(c => c.TextContent.Trim()).ToList();
+        Assert.Equal("3", hucreler[basliklar.IndexOf("Üretilen Miktar")]);
+        Assert.Equal("0", hucreler[basliklar.IndexOf("Üretilecek Miktar")]);
     }
 
     [Fact]
@@ -346,6 +532,97 @@ public class ProductionTests
         pano.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
         pano.WaitForAssertion(() => Assert.Empty(h.Stored("uretimemri")));
         pano.WaitForAssertion(() => Assert.DoesNotContain(pano.FindAll("td"), c => c.TextContent.Contains("Dolap")));
+    }
+
+    [Fact]
+    public async Task J103_a_work_order_copied_from_the_board_is_stored_under_a_new_number_with_its_materials()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimemri", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 5, ["uretim_no"] = "URT-5", ["aciklama"] = "Dolap", ["recete_id"] = 1,
+                ["uretimemri_detay"] = new JArray { new JObject { ["stok_id"] = 11, ["stok_kod"] = "TAHTA", ["stok_adi"] = "Tahta", ["miktar"] = 4 } }
+            }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        await SatirMenusu(tabs, "Dolap", "kopyala");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value") == "URT-5"));
+
+        await Tikla(tabs, () => Buton(tabs, "fa-copy"));
+
+        tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("uretimemri").Count));
+        var kopya = h.Stored("uretimemri").Single(e => (int)e["id"]! != 5);
+        Assert.NotEqual("URT-5", (string)kopya["uretim_no"]!);
+        Assert.Equal("Dolap", (string)kopya["aciklama"]!);
+        Assert.Equal("TAHTA", (string)kopya["uretimemri_detay"]![0]!["stok_kod"]!);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "recete"));
+    }
+
+    [Fact]
+    public async Task J103_documents_of_a_work_order_list_its_uploads_and_a_new_upload_is_stored_for_it()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimemri", new JArray { new JObject { ["id"] = 5, ["uretim_no"] = "URT-5", ["aciklama"] = "Dolap" } });
+        Kayitlar(h, "uretimemri_resim", new JArray
+        {
+            new JObject { ["id"] = 1, ["uretimid"] = 5, ["sira"] = 1, ["aciklama"] = "Teknik çizim", ["extension"] = ".pdf", ["url"] = "/belgeler/cizim.pdf" },
+            new JObject { ["id"] = 2, ["uretimid"] = 6, ["sira"] = 1, ["aciklama"] = "Başka emir", ["extension"] = ".pdf", ["url"] = "/belgeler/baska.pdf" }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        await SatirMenusu(tabs, "Dolap", "dokumanlarigoruntule");
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Teknik çizim"));
+        Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Başka emir");
+
+        tabs.FindComponent<Microsoft.AspNetCore.Components.Forms.InputFile>().UploadFiles(InputFileContent.CreateFromText("plan", "plan.png"));
+
+        tabs.WaitForAssertion(() => Assert.Equal(3, h.Stored("uretimemri/resim").Count));
+        var yeni = h.Stored("uretimemri/resim").Single(d => (string)d["extension"] == ".png");
+        Assert.Equal(5, (int)yeni["uretimid"]!);
+        Assert.Equal(2, (int)yeni["sira"]!);
+    }
+
+    [Fact]
+    public async Task J103_a_saved_work_order_shows_its_product_tree_and_a_chosen_semi_finished_product_gets_its_own_work_order()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "recete", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 1, ["kod"] = "RCT-1", ["aciklama1"] = "Masa",
+                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 20, ["stok_kod"] = "MASA", ["stok_adi"] = "Masa", ["stok_birim_miktari"] = 1, ["stok_birim_carpani"] = 1, ["miktar"] = 1 } },
+                ["recete_detay"] = new JArray
+                {
+                    new JObject { ["sira_no"] = 1, ["stok_id"] = 30, ["stok_kod"] = "TABLA", ["stok_adi"] = "Tabla", ["stok_birim_miktari"] = 1, ["miktar"] = 1, ["birim_maliyet"] = 40 },
+                    new JObject { ["sira_no"] = 2, ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["stok_birim_miktari"] = 16, ["miktar"] = 16, ["birim_maliyet"] = 0.5 }
+                }
+            },
+            new JObject
+            {
+                ["id"] = 2, ["kod"] = "RCT-2", ["aciklama1"] = "Tabla",
+                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 30, ["stok_kod"] = "TABLA", ["stok_adi"] = "Tabla", ["miktar"] = 1 } },
+                ["recete_detay"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 11, ["stok_kod"] = "TAHTA", ["stok_adi"] = "Tahta", ["miktar"] = 4, ["birim_maliyet"] = 10 } }
+            }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        await Tikla(tabs, () => Buton(tabs, "fa-plus"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "recete"));
+        Sec(tabs, "recete", "RCT-1");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("TABLA")));
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treelist td"), c => c.TextContent.Trim() == "RCT-2"));
+        Assert.DoesNotContain(tabs.FindAll(".dxbl-treelist td"), c => c.TextContent.Trim() == "VIDA");
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-treelist input[type=checkbox]").Change(true));
+        await Tikla(tabs, () => tabs.FindAll("button").First(b => b.TextContent.Trim() == "olustur"));
+
+        tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("uretimemri").Count));
+        var yariMamul = h.Stored("uretimemri").Single(e => (int)e["recete_id"]! == 2);
+        Assert.Equal(30, (int)yariMamul["uretimemri_mamul"]![0]!["stok_id"]!);
+        Assert.Equal(1.0, (double)yariMamul["uretimemri_mamul"]![0]!["miktar"]!);
     }
 
     [Fact]

@@ -241,8 +241,9 @@ public class SystemTests
         var tabs = Ac<ServisIslemleri>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RolKopyala>(("id", "41")));
         tabs.WaitForAssertion(() => Assert.Equal("Satış", tabs.Find("#rol-adi").GetAttribute("value")));
+        // The next number after the largest role id (41), as the other GetMaxSayi callers take it.
         var kod = tabs.Find("#rol-kod").GetAttribute("value");
-        Assert.True(int.Parse(kod!) > 41);
+        Assert.Equal("42", kod);
 
         tabs.Find("#rol-adi").Change("Satış 2");
         Buton(tabs, "fa-save").Click();
@@ -278,12 +279,12 @@ public class SystemTests
     public async Task J97_numbering_template_is_added_for_a_document_type_and_numbers_the_next_invoice()
     {
         await using var h = await Harness.Start();
-        Kaydet(h, "maxid", new JArray { new JObject { ["Id"] = 3, ["Adi"] = "Satış Faturası", ["Tur"] = "Fatura", ["FP"] = "P", ["Kod"] = "SF" } });
+        Kaydet(h, "maxid", new JArray { new JObject { ["Id"] = 11, ["Adi"] = "Toptan Satış Faturası", ["Tur"] = "Fatura", ["FP"] = "P", ["Kod"] = "TSF", ["Deger"] = -1 } });
         var tabs = Ac<KayitNumaralandirmaSablonuList>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Fatura"));
         tabs.Find(".dxbl-treeview-expand-btn").Click();
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Satış Faturası"));
-        tabs.FindAll(".dxbl-treeview-item-text").First(e => e.TextContent.Trim() == "Satış Faturası").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Toptan Satış Faturası"));
+        tabs.FindAll(".dxbl-treeview-item-text").First(e => e.TextContent.Trim() == "Toptan Satış Faturası").Click();
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.FindAll("a.cursor-pointer").FirstOrDefault(a => a.QuerySelector("i.fa-plus") != null)));
         tabs.FindAll("a.cursor-pointer").First(a => a.QuerySelector("i.fa-plus") != null).Click();
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#numarator-kod")));
@@ -294,11 +295,12 @@ public class SystemTests
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("numarator"), n => (string)n["kod"] == "SFA"));
         var sablon = (JObject)h.Stored("numarator").First(n => (string)n["kod"] == "SFA");
-        Assert.Equal(3, (int)sablon["tur"]);
+        Assert.Equal(11, (int)sablon["tur"]);
         Assert.Equal("P", (string)sablon["firma_peryot"]);
 
-        var no = h.Get<ApiService>().Send<NumaratorGetModel>(EndPoints.NumaratorGetNo, ("tur", "3"), ("fp", "p"));
-        Assert.StartsWith("SFA", no.Response?.ICERIK?.numara ?? "");
+        // The next wholesale invoice (type 11) opened from the menu takes its number from the template.
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Equal("SFA000001", tabs.FindAll("label").LastOrDefault(l => l.TextContent.Trim() == "belgeno")?.NextElementSibling!.GetAttribute("value")));
     }
 
     [Fact]
@@ -372,6 +374,33 @@ public class SystemTests
         Cevapla(tabs, "Evet");
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("belgekilit")));
         tabs.WaitForAssertion(() => Assert.DoesNotContain("SatisFaturasi", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task Documents_opened_are_locked_and_the_chosen_one_is_unlocked_on_the_locks_screen()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "talep", new JArray
+        {
+            new JObject { ["a_id"] = 1, ["a_tur"] = 130, ["a_bno"] = "TLP-1", ["a_tarih"] = DateTime.Today, ["talepSatir"] = new JArray() },
+            new JObject { ["a_id"] = 2, ["a_tur"] = 130, ["a_bno"] = "TLP-2", ["a_tarih"] = DateTime.Today, ["talepSatir"] = new JArray() }
+        });
+        var tabs = Ac<BelgeKilit>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.Talep.TalepKayit>(("id", "1"), ("tur", "130")));
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("belgekilit")));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.Talep.TalepKayit>(("id", "2"), ("tur", "130")));
+        tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("belgekilit").Count));
+        Assert.All(h.Stored("belgekilit"), k => Assert.Equal("TALEP", (string)k["a_form"]));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<BelgeKilit>(("LEFTMENUCLICK", 123)));
+        Buton(tabs, "fa-repeat").Click();
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("tr.dxbl-grid-data-row").Count(tr => tr.TextContent.Contains("TALEP"))));
+        tabs.FindAll("tr.dxbl-grid-data-row").First(tr => tr.TextContent.Contains("TALEP")).QuerySelector("td")!.Click();
+        Buton(tabs, "fa-recycle").Click();
+        Cevapla(tabs, "Evet");
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("belgekilit")));
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll("tr.dxbl-grid-data-row"), tr => tr.TextContent.Contains("TALEP")));
     }
 
     [Fact]
@@ -495,6 +524,67 @@ public class SystemTests
         var donem = (JObject)h.Stored("peryot").Single();
         Assert.Equal(1, (int)donem["firma"]);
         Assert.Equal(1, (int)donem["sira"]);
+    }
+
+    [Fact]
+    public async Task Company_gets_a_new_fiscal_period_from_its_card_and_one_without_dates_is_not_stored()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<FirmaListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
+        Hucre(tabs, "DEMO TİCARET A.Ş.").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
+        Buton(tabs, "fa-paste").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), td => td.TextContent.Trim() == "2026"));
+
+        tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-plus") != null).Click();
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("tr.dxbl-grid-edit-row input[type=text]")));
+        tabs.Find("tr.dxbl-grid-edit-row input[type=text]").Change("2027");
+        tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-save") != null).Click();
+        tabs.WaitForAssertion(() => Assert.Contains("baslangictarihigiriniz", tabs.Markup));
+        Assert.Empty(h.Stored("peryot"));
+
+        tabs.FindAll("tr.dxbl-grid-edit-row input[type=date]")[0].Change("2027-01-01");
+        tabs.FindAll("tr.dxbl-grid-edit-row input[type=date]")[1].Change("2027-12-31");
+        tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-save") != null).Click();
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("peryot"), p => (string)p["adi"] == "2027"));
+        var donem = (JObject)h.Stored("peryot").First(p => (string)p["adi"] == "2027");
+        Assert.Equal(2, (int)donem["sira"]);
+        Assert.Equal(1, (int)donem["firma"]);
+        Assert.Contains(h.Stored("peryot"), p => (int)p["sira"] == 1 && (string)p["adi"] == "2026");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), td => td.TextContent.Trim() == "2027"));
+    }
+
+    [Fact]
+    public async Task Company_chart_of_accounts_is_made_from_the_standard_chart_or_copied_from_another_company()
+    {
+        await using var h = await Harness.Start();
+        Ekle(h, "firma", new JObject { ["id"] = 2, ["kod"] = "002", ["adi"] = "KUZEY LTD." });
+        Kaydet(h, "muhasebe", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "100.01", ["a_adi"] = "MERKEZ KASA", ["firma"] = 2 } });
+        // The program's layout registers the pickers' lists (the company picker reads them).
+        h.Login();
+        h.Ctx.Render<Client.Shared.MainLayout>();
+        var tabs = Ac<FirmaListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
+        Hucre(tabs, "DEMO TİCARET A.Ş.").DoubleClick();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
+
+        Buton(tabs, "fa-clone").Click();
+        Cevapla(tabs, "Tamam");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup button"), b => b.TextContent.Trim() == "aktar"));
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "aktar").Click();
+        tabs.WaitForAssertion(() => Assert.Contains("hesapplaniolusturuldu", tabs.Markup));
+        Assert.Contains(h.Stored("muhasebe"), m => (int?)m["firma"] == 1 && (string)m["a_kod"] == "100" && (string)m["a_adi"] == "KASA");
+        Assert.DoesNotContain(h.Stored("muhasebe"), m => (int?)m["firma"] == 1 && (string)m["a_kod"] == "100.01");
+
+        tabs.Find(".dxbl-popup select").Change("2");
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find(".dxbl-popup button[title=Liste]")));
+        tabs.Find(".dxbl-popup button[title=Liste]").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup .dropdown-item"), b => b.TextContent.Contains("KUZEY")));
+        tabs.FindAll(".dxbl-popup .dropdown-item").First(b => b.TextContent.Contains("KUZEY")).Click();
+        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "aktar").Click();
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("muhasebe"), m => (int?)m["firma"] == 1 && (string)m["a_kod"] == "100.01" && (string)m["a_adi"] == "MERKEZ KASA"));
     }
 
     [Fact]
