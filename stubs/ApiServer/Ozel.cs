@@ -624,6 +624,25 @@ public class Ozel
     }
 
     /// <summary>
+    /// personel/pagerlist: the employees as list rows, each with the names of its profession
+    /// (a_meslekid in "meslek"), duty (a_gorevid in "gorev") and department (a_bolumid in "bolum").
+    /// </summary>
+    public Cevap PersonelListesi(ApiRequest r)
+    {
+        string Adi(string tablo, JToken id) => Json.Metin(store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(k => Json.Esit(k["id"], Json.Metin(id)))?["adi"]);
+        var satirlar = new JArray();
+        foreach (var kart in store.Kayitlar("personel").OfType<JObject>())
+        {
+            var satir = (JObject)kart.DeepClone();
+            satir["meslek"] = Adi("meslek", kart["a_meslekid"]);
+            satir["gorev"] = Adi("gorev", kart["a_gorevid"]);
+            satir["bolum"] = Adi("bolum", kart["a_bolumid"]);
+            satirlar.Add(satir);
+        }
+        return kayitlar.Sayfali(r, satirlar, null);
+    }
+
+    /// <summary>
     /// ebanka/entegrasyon: the settings of one bank of the e-banking list, kept under its ebankaid.
     /// GET id=N: the stored settings of bank N, or empty ones for it; POST: stores the posted
     /// settings in place of that bank's earlier ones.

@@ -165,6 +165,8 @@ public class Sunucu
                 return ozel.CariHareketListesi(r);
             case "cari" when Ozel.CariKartListeleri.ContainsKey(a) && ozel.CariKartListesi(r, a) is { } kartListesi:
                 return kartListesi;
+            case "personel" when a == "pagerlist":
+                return ozel.PersonelListesi(r);
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
             case "siparis" when a == "list":

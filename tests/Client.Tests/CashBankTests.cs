@@ -45,21 +45,28 @@ public class CashBankTests
     }
 
     [Fact]
-    public async Task J25_employee_card_saves_a_new_employee_and_lists_it()
+    public async Task J25_employee_card_saves_a_new_employee_in_a_department_and_lists_it()
     {
         await using var h = await Harness.Start();
-        var tabs = Ac<PersonelAra>(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "bolum.json"), new JArray { new JObject { ["id"] = 1, ["kod"] = "B01", ["adi"] = "Muhasebe" } }.ToString());
+        var tabs = await CerceveIleAc<PersonelAra>(h);
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#personel-adi")));
         tabs.Find("#personel-kod").Change("P002");
         tabs.Find("#personel-adi").Change("Ayşe Yılmaz");
-        Buton(tabs, "fa-save").Click();
+        IElement Bolum() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "bolumu").ParentElement!;
+        // The department is picked on its definitions page, opened as a popup ("Seç").
+        await tabs.InvokeAsync(() => Bolum().QuerySelector("button[title='Seç']")!.Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Muhasebe"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").Last(c => c.TextContent.Trim() == "Muhasebe").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains("Muhasebe", Bolum().QuerySelector("input")!.GetAttribute("value") ?? ""));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("personel"), p => (string)p["a_adi"] == "Ayşe Yılmaz" && (string)p["a_kod"] == "P002"));
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("personel"), p => (string)p["a_adi"] == "Ayşe Yılmaz" && (string)p["a_kod"] == "P002" && (int)p["a_bolumid"] == 1));
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll("#personel-adi")));
-        Buton(tabs, "fa-repeat").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("Ayşe Yılmaz", tabs.Markup));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Ayşe Yılmaz") && r.TextContent.Contains("Muhasebe")));
     }
 
     [Fact]

@@ -48,4 +48,8 @@ public class PersonelModel
     public string AdSoyad { get; set; }
     public string Id { get; set; }
     public List<PersonelIzinModel> izin_list { get; set; }
+    // The employee list's columns: the names of the profession, duty and department.
+    public string meslek { get; set; }
+    public string gorev { get; set; }
+    public string bolum { get; set; }
 }
