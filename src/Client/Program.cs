@@ -279,9 +279,10 @@ namespace Client
             // ModernSelectBoxGridColumns generic yöntemleri için service provider ayarla
             ModernSelectBoxGridColumns.ServiceProvider = app.Services;
 
-            // Data protected under one purpose string cannot be unprotected under another.
-            // Changing this value makes existing protected session data unreadable.
-            DataProtectionHelper.Initialize(dataProtectionProvider, "QUAVINEX_SESSION_PURPOSE_KEY_2025");
+            // Data protected under one purpose string cannot be unprotected under another: the
+            // bank and shop sign-ins unprotect the session that CustomAuthStateProvider stores
+            // under "BYM_SESSION_PURPOSE_KEY_2025".
+            DataProtectionHelper.Initialize(dataProtectionProvider, "BYM_SESSION_PURPOSE_KEY_2025");
 
             app.Run();
         }

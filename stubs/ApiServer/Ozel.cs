@@ -671,6 +671,28 @@ public class Ozel
     }
 
     /// <summary>
+    /// ebanka/ziraatoauth2callback (POST code=C): the bank's sign-in came back with authorization code
+    /// C; it is kept on the settings of the Ziraat Katılım e-banking entry (ebankaid 6, yetki_kodu),
+    /// where the bank's statements are read with it. No code: refused.
+    /// </summary>
+    public Cevap EBankaZiraatOauth2(ApiRequest r)
+    {
+        const string tablo = "ebanka/entegrasyon";
+        var kod = r.Param("code");
+        if (Json.Bos(kod))
+            return Cevap.Hata("yetkikodubulunamadi", false);
+        store.Degistir(tablo, l =>
+        {
+            var ayar = l.OfType<JObject>().FirstOrDefault(k => Json.Esit(k["ebankaid"], "6"));
+            if (ayar == null)
+                l.Add(ayar = new JObject { ["ebankaid"] = 6 });
+            ayar["yetki_kodu"] = kod;
+            return true;
+        });
+        return Cevap.Tamam(r, true);
+    }
+
+    /// <summary>
     /// The debit and credit totals of an account over its hareket rows (<see cref="CariHareketleri"/>).
     /// </summary>
     public (decimal borc, decimal alacak) CariBorcAlacak(string cariId)

@@ -169,6 +169,8 @@ public class Sunucu
                 return ozel.PersonelListesi(r);
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
+            case "ebanka" when a == "ziraatoauth2callback":
+                return ozel.EBankaZiraatOauth2(r);
             case "siparis" when a == "list":
                 return uretim.SiparisListesi(r);
             case "uretimemri" when a == "resim" && r.Verb == "GET":

@@ -305,6 +305,31 @@ public class CashBankTests
         Assert.NotNull(tabs.Find(".dxbl-popup form input[name='userToken']"));
     }
 
+    [Fact]
+    public async Task J21_bank_sign_in_takes_the_session_to_the_bank_and_its_callback_keeps_the_banks_code()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        // At start the program sets the protector the sign-in reads the stored session with.
+        Client.Providers.DataProtectionHelper.Initialize(h.Get<Microsoft.AspNetCore.DataProtection.IDataProtectionProvider>(), "BYM_SESSION_PURPOSE_KEY_2025");
+        var oturum = (string)h.Ctx.JSInterop.Invocations.Last(i => i.Identifier == "localStorage.setItem" && (string?)i.Arguments[0] == "UserSession").Arguments[1]!;
+        var giris = new Client.Controllers.ZiraatOauth2(new Microsoft.Extensions.Caching.Memory.MemoryCache(new Microsoft.Extensions.Caching.Memory.MemoryCacheOptions()))
+        {
+            ControllerContext = new Microsoft.AspNetCore.Mvc.ControllerContext { HttpContext = new Microsoft.AspNetCore.Http.DefaultHttpContext() }
+        };
+
+        Assert.IsType<Microsoft.AspNetCore.Mvc.BadRequestResult>(giris.Redirect("bozuk"));
+        var banka = Assert.IsType<Microsoft.AspNetCore.Mvc.RedirectResult>(giris.Redirect(oturum));
+        Assert.StartsWith("https://identity.ziraatkatilim.com.tr/connect/authorize?", banka.Url);
+        var state = Microsoft.AspNetCore.WebUtilities.QueryHelpers.ParseQuery(new Uri(banka.Url).Query)["state"].ToString();
+
+        Assert.IsType<Microsoft.AspNetCore.Mvc.BadRequestObjectResult>(giris.Callback("K1", state, "access_denied"));
+        Assert.IsType<Microsoft.AspNetCore.Mvc.BadRequestResult>(giris.Callback("K1", "baska", null!));
+        Assert.Empty(h.Stored("ebanka/entegrasyon"));
+        Assert.IsType<Microsoft.AspNetCore.Mvc.OkObjectResult>(giris.Callback("K1", state, null!));
+        Assert.Contains(h.Stored("ebanka/entegrasyon"), e => (int)e["ebankaid"]! == 6 && (string?)e["yetki_kodu"] == "K1");
+    }
+
     [Theory]
     [InlineData(typeof(GorevTanimlari), "gorevikaydet", "gorevbilgilerinieksiksizdoldurunuz", "gorev")]
     [InlineData(typeof(MeslekTanimlari), "meslegikaydet", "meslekbilgilerinieksiksizdoldurunuz", "meslek")]

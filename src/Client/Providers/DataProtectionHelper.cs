@@ -37,6 +37,7 @@ namespace Client.Providers
                 UserSession item = JsonSerializer.Deserialize<UserSession>(resultjson);
                 return new ResultsModel<UserSession>()
                 {
+                    DURUM = EnumsHelper.GetMessage(NUMARATOR.BASARILI),
                     ICERIK = item,
                 };
             }
