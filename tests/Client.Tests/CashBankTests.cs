@@ -484,6 +484,23 @@ public class CashBankTests
     }
 
     [Fact]
+    public async Task J15_cash_box_card_shows_the_box_movements_and_their_balance()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h, Fis(1, 29, 500), Fis(2, 30, 120), Fis(3, 29, 70, kasa: 2));
+        var tabs = Ac<KasaAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Merkez Kasa"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Merkez Kasa").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "bul"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000002"));
+        Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000003");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value") is "380" or "380.00" or "380,00"));
+    }
+
+    [Fact]
     public async Task J15_cash_box_delete_answered_no_keeps_it_and_yes_deletes_it()
     {
         await using var h = await Harness.Start();
