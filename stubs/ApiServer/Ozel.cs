@@ -624,6 +624,25 @@ public class Ozel
     }
 
     /// <summary>
+    /// personel/pagerlist: the employees as list rows, each with the names of its profession
+    /// (a_meslekid in "meslek"), duty (a_gorevid in "gorev") and department (a_bolumid in "bolum").
+    /// </summary>
+    public Cevap PersonelListesi(ApiRequest r)
+    {
+        string Adi(string tablo, JToken id) => Json.Metin(store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(k => Json.Esit(k["id"], Json.Metin(id)))?["adi"]);
+        var satirlar = new JArray();
+        foreach (var kart in store.Kayitlar("personel").OfType<JObject>())
+        {
+            var satir = (JObject)kart.DeepClone();
+            satir["meslek"] = Adi("meslek", kart["a_meslekid"]);
+            satir["gorev"] = Adi("gorev", kart["a_gorevid"]);
+            satir["bolum"] = Adi("bolum", kart["a_bolumid"]);
+            satirlar.Add(satir);
+        }
+        return kayitlar.Sayfali(r, satirlar, null);
+    }
+
+    /// <summary>
     /// ebanka/entegrasyon: the settings of one bank of the e-banking list, kept under its ebankaid.
     /// GET id=N: the stored settings of bank N, or empty ones for it; POST: stores the posted
     /// settings in place of that bank's earlier ones.
@@ -646,6 +665,28 @@ public class Ozel
             foreach (var eski in l.OfType<JObject>().Where(k => Json.Esit(k["ebankaid"], Json.Metin(ayar["ebankaid"]))).ToList())
                 l.Remove(eski);
             l.Add(ayar);
+            return true;
+        });
+        return Cevap.Tamam(r, true);
+    }
+
+    /// <summary>
+    /// ebanka/ziraatoauth2callback (POST code=C): the bank's sign-in came back with authorization code
+    /// C; it is kept on the settings of the Ziraat Katılım e-banking entry (ebankaid 6, yetki_kodu),
+    /// where the bank's statements are read with it. No code: refused.
+    /// </summary>
+    public Cevap EBankaZiraatOauth2(ApiRequest r)
+    {
+        const string tablo = "ebanka/entegrasyon";
+        var kod = r.Param("code");
+        if (Json.Bos(kod))
+            return Cevap.Hata("yetkikodubulunamadi", false);
+        store.Degistir(tablo, l =>
+        {
+            var ayar = l.OfType<JObject>().FirstOrDefault(k => Json.Esit(k["ebankaid"], "6"));
+            if (ayar == null)
+                l.Add(ayar = new JObject { ["ebankaid"] = 6 });
+            ayar["yetki_kodu"] = kod;
             return true;
         });
         return Cevap.Tamam(r, true);

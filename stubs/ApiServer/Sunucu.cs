@@ -165,8 +165,12 @@ public class Sunucu
                 return ozel.CariHareketListesi(r);
             case "cari" when Ozel.CariKartListeleri.ContainsKey(a) && ozel.CariKartListesi(r, a) is { } kartListesi:
                 return kartListesi;
+            case "personel" when a == "pagerlist":
+                return ozel.PersonelListesi(r);
             case "ebanka" when a == "entegrasyon":
                 return ozel.EBankaEntegrasyon(r);
+            case "ebanka" when a == "ziraatoauth2callback":
+                return ozel.EBankaZiraatOauth2(r);
             case "siparis" when a == "list":
                 return uretim.SiparisListesi(r);
             case "uretimemri" when a == "resim" && r.Verb == "GET":

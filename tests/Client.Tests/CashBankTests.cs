@@ -45,21 +45,28 @@ public class CashBankTests
     }
 
     [Fact]
-    public async Task J25_employee_card_saves_a_new_employee_and_lists_it()
+    public async Task J25_employee_card_saves_a_new_employee_in_a_department_and_lists_it()
     {
         await using var h = await Harness.Start();
-        var tabs = Ac<PersonelAra>(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "bolum.json"), new JArray { new JObject { ["id"] = 1, ["kod"] = "B01", ["adi"] = "Muhasebe" } }.ToString());
+        var tabs = await CerceveIleAc<PersonelAra>(h);
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#personel-adi")));
         tabs.Find("#personel-kod").Change("P002");
         tabs.Find("#personel-adi").Change("Ayşe Yılmaz");
-        Buton(tabs, "fa-save").Click();
+        IElement Bolum() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "bolumu").ParentElement!;
+        // The department is picked on its definitions page, opened as a popup ("Seç").
+        await tabs.InvokeAsync(() => Bolum().QuerySelector("button[title='Seç']")!.Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Muhasebe"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").Last(c => c.TextContent.Trim() == "Muhasebe").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains("Muhasebe", Bolum().QuerySelector("input")!.GetAttribute("value") ?? ""));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("personel"), p => (string)p["a_adi"] == "Ayşe Yılmaz" && (string)p["a_kod"] == "P002"));
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("personel"), p => (string)p["a_adi"] == "Ayşe Yılmaz" && (string)p["a_kod"] == "P002" && (int)p["a_bolumid"] == 1));
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll("#personel-adi")));
-        Buton(tabs, "fa-repeat").Click();
-        tabs.WaitForAssertion(() => Assert.Contains("Ayşe Yılmaz", tabs.Markup));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Ayşe Yılmaz") && r.TextContent.Contains("Muhasebe")));
     }
 
     [Fact]
@@ -298,6 +305,31 @@ public class CashBankTests
         Assert.NotNull(tabs.Find(".dxbl-popup form input[name='userToken']"));
     }
 
+    [Fact]
+    public async Task J21_bank_sign_in_takes_the_session_to_the_bank_and_its_callback_keeps_the_banks_code()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        // At start the program sets the protector the sign-in reads the stored session with.
+        Client.Providers.DataProtectionHelper.Initialize(h.Get<Microsoft.AspNetCore.DataProtection.IDataProtectionProvider>(), "BYM_SESSION_PURPOSE_KEY_2025");
+        var oturum = (string)h.Ctx.JSInterop.Invocations.Last(i => i.Identifier == "localStorage.setItem" && (string?)i.Arguments[0] == "UserSession").Arguments[1]!;
+        var giris = new Client.Controllers.ZiraatOauth2(new Microsoft.Extensions.Caching.Memory.MemoryCache(new Microsoft.Extensions.Caching.Memory.MemoryCacheOptions()))
+        {
+            ControllerContext = new Microsoft.AspNetCore.Mvc.ControllerContext { HttpContext = new Microsoft.AspNetCore.Http.DefaultHttpContext() }
+        };
+
+        Assert.IsType<Microsoft.AspNetCore.Mvc.BadRequestResult>(giris.Redirect("bozuk"));
+        var banka = Assert.IsType<Microsoft.AspNetCore.Mvc.RedirectResult>(giris.Redirect(oturum));
+        Assert.StartsWith("https://identity.ziraatkatilim.com.tr/connect/authorize?", banka.Url);
+        var state = Microsoft.AspNetCore.WebUtilities.QueryHelpers.ParseQuery(new Uri(banka.Url).Query)["state"].ToString();
+
+        Assert.IsType<Microsoft.AspNetCore.Mvc.BadRequestObjectResult>(giris.Callback("K1", state, "access_denied"));
+        Assert.IsType<Microsoft.AspNetCore.Mvc.BadRequestResult>(giris.Callback("K1", "baska", null!));
+        Assert.Empty(h.Stored("ebanka/entegrasyon"));
+        Assert.IsType<Microsoft.AspNetCore.Mvc.OkObjectResult>(giris.Callback("K1", state, null!));
+        Assert.Contains(h.Stored("ebanka/entegrasyon"), e => (int)e["ebankaid"]! == 6 && (string?)e["yetki_kodu"] == "K1");
+    }
+
     [Theory]
     [InlineData(typeof(GorevTanimlari), "gorevikaydet", "gorevbilgilerinieksiksizdoldurunuz", "gorev")]
     [InlineData(typeof(MeslekTanimlari), "meslegikaydet", "meslekbilgilerinieksiksizdoldurunuz", "meslek")]
@@ -449,6 +481,23 @@ public class CashBankTests
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Merkez Kasa") && r.TextContent.Contains("300")));
         Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Şube Kasa") && r.TextContent.Contains("80"));
+    }
+
+    [Fact]
+    public async Task J15_cash_box_card_shows_the_box_movements_and_their_balance()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h, Fis(1, 29, 500), Fis(2, 30, 120), Fis(3, 29, 70, kasa: 2));
+        var tabs = Ac<KasaAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Merkez Kasa"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Merkez Kasa").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "bul"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000002"));
+        Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000003");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value") is "380" or "380.00" or "380,00"));
     }
 
     [Fact]
@@ -636,5 +685,33 @@ public class CashBankTests
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("bankaislem"), f => (int)f["tur"] == 27 && (int)f["hesap_id"] == 1 && (int)f["ref_id"] == 7 && (double)f["mebla"] == 250.0));
         await BankaHareketleriniAc(tabs);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa havalesi") && r.TextContent.Contains("250")));
+    }
+
+    [Fact]
+    public async Task J20_invoice_closed_by_bank_is_a_movement_of_the_bank_account()
+    {
+        await using var h = await Harness.Start();
+        BankaHesabi(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), new JArray { new JObject { ["id"] = 1, ["kod"] = "C001", ["adi"] = "Kaya İnşaat" } }.ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "fatura.json"), new JArray
+        {
+            new JObject { ["a_id"] = 1, ["a_tur"] = 11, ["a_cari_id"] = 1, ["a_bno"] = "FT000001", ["a_tarih"] = DateTime.Today, ["faturaDetay"] = new JArray() }
+        }.ToString());
+        var tabs = await CerceveIleAc<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(("id", 1), ("tur", 11)));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("th, td"), e => e.TextContent.Trim() == "evrakturu"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-plus") != null).Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup label"), l => l.TextContent.Trim() == "banka"));
+        await tabs.InvokeAsync(() => PopupGirdi(tabs, "banka").ParentElement!.QuerySelector("button[title='Liste']")!.Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup td, .dxbl-popup .dropdown-item"), d => d.TextContent.Contains("Ziraat Vadesiz")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup td, .dxbl-popup .dropdown-item").Last(d => d.TextContent.Contains("Ziraat Vadesiz")).Click());
+        await tabs.InvokeAsync(() => PopupGirdi(tabs, "tutar").Change("24"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup label").Last(l => l.TextContent.Trim() == "aciklama").ParentElement!.QuerySelector("textarea, input")!.Change("FT000001 tahsilatı"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").Last(b => b.TextContent.Trim() == "onayla").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("bankaislem"), f => (int)f["tur"] == 27 && (int)f["hesap_id"] == 1 && (double)f["mebla"] == 24.0));
+        await BankaHareketleriniAc(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("FT000001 tahsilatı") && r.TextContent.Contains("24")));
     }
 }
