@@ -773,6 +773,48 @@ public class Ozel
         return sonuc;
     }
 
+    /// <summary>
+    /// cariadres (POST/PUT/DELETE): an account's shipping addresses, rows {a_id: the account, a_sira: the
+    /// address number}. A new address (a_sira -1) takes the next address number of the table and is
+    /// answered with it; an update replaces the row of its a_sira; a delete (id = a_sira) drops that row.
+    /// </summary>
+    public Cevap CariAdres(ApiRequest r)
+    {
+        const string tablo = "cariadres";
+        if (r.Verb == "DELETE")
+        {
+            var silinecek = r.Param("id");
+            var silinen = store.Degistir(tablo, l =>
+            {
+                var satirlar = l.OfType<JObject>().Where(x => Json.Esit(x["a_sira"], silinecek)).ToList();
+                foreach (var x in satirlar)
+                    l.Remove(x);
+                return satirlar.Count;
+            });
+            return Cevap.Tamam(r, silinen > 0);
+        }
+        if (r.Govde is not JObject gelen)
+            return Cevap.Hata("bilinmeyenislem");
+        var adres = (JObject)gelen.DeepClone();
+        adres.Remove("ApprovedQuestions");
+        return store.Degistir(tablo, l =>
+        {
+            var sira = Json.Metin(adres["a_sira"]);
+            if (r.Verb == "POST" || sira == "-1")
+            {
+                var yeni = l.OfType<JObject>().Select(x => int.TryParse(Json.Metin(x["a_sira"]), out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1;
+                adres["a_sira"] = yeni;
+                l.Add(adres);
+                return Cevap.Tamam(r, yeni);
+            }
+            var varolan = l.OfType<JObject>().FirstOrDefault(x => Json.Esit(x["a_sira"], sira));
+            if (varolan == null)
+                return Cevap.Tamam(r, false);
+            l[l.IndexOf(varolan)] = adres;
+            return Cevap.Tamam(r, true);
+        });
+    }
+
     /// <summary>The card's lists (cari/X) and the keys the card is saved with (CariInsertModel).</summary>
     public static readonly Dictionary<string, string> CariKartListeleri = new()
     {

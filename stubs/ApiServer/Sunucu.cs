@@ -159,6 +159,8 @@ public class Sunucu
             case "cari" when a == "caritopluıslemfisilist":
                 // The bulk transaction slips are their own table, not the accounts.
                 return Cevap.Tamam(r, kayitlar.Listele(r, TopluIslemFisleri, null));
+            case "cariadres" when a == "" && r.Verb is "POST" or "PUT" or "DELETE":
+                return ozel.CariAdres(r);
             case "cari" when a == "hareketler":
                 return ozel.CariHareketListesi(r);
             case "cari" when Ozel.CariKartListeleri.ContainsKey(a) && ozel.CariKartListesi(r, a) is { } kartListesi:

@@ -550,4 +550,45 @@ public class AccountsTests
         await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("carihesap")));
     }
+
+    [Fact]
+    public async Task J8_second_address_of_an_account_is_added_edited_and_deleted_only_on_yes()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"));
+        var tabs = Ac<CariSevkAdresi>(h);
+        foreach (var baslik in new[] { "Depo", "Mağaza" })
+        {
+            await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+            tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup label"), l => l.TextContent.Trim() == "adresbasligi"));
+            Sec(tabs, "cari", "Alfa Ltd");
+            tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup input"), i => i.GetAttribute("value")?.Contains("Alfa Ltd") == true));
+            Girdi(tabs, "adresbasligi").Change(baslik);
+            await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
+            tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cariadres"), a => (string?)a["a_adi"] == baslik));
+        }
+        Assert.Equal(2, h.Stored("cariadres").Count);
+        Assert.All(h.Stored("cariadres"), a => Assert.Equal(1, (int?)a["a_id"]));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-arrows-rotate").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Mağaza"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Depo").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("Depo", Girdi(tabs, "adresbasligi").GetAttribute("value")));
+        Girdi(tabs, "adresbasligi").Change("Ana Depo");
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cariadres"), a => (string?)a["a_adi"] == "Ana Depo"));
+        Assert.Equal(2, h.Stored("cariadres").Count);
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Mağaza").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
+        Assert.Equal(2, h.Stored("cariadres").Count);
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
+        tabs.WaitForAssertion(() => Assert.Equal("Ana Depo", (string?)h.Stored("cariadres").Single()["a_adi"]));
+        Assert.Single(h.Stored("cari"));
+    }
 }

@@ -141,7 +141,7 @@ namespace Client.Pages.FinansYonetimi.Cari
                 }
 
                 // The row's a_sira is sent as the "id" parameter.
-                RequestResultModel<bool> dataResult_ = Api.Send<bool>(EndPoints.CariDelete, ("id", dataItem.a_sira.ToString()));
+                RequestResultModel<bool> dataResult_ = Api.Send<bool>(EndPoints.CariAdresDelete, ("id", dataItem.a_sira.ToString()));
                 if (dataResult_.Status == HttpStatusCode.OK)
                 {
                     if (dataResult_.Response?.DURUM == EnumsHelper.GetMessage(QUAVINEXIslemDurum.IslemSonuc))
