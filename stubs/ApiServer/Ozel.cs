@@ -815,6 +815,14 @@ public class Ozel
         });
     }
 
+    /// <summary>cariadres/list?cariID=N: the shipping addresses of account N (their a_id).</summary>
+    public Cevap CariAdresListesi(ApiRequest r)
+    {
+        var cari = r.Param("cariID", "cariid");
+        var satirlar = store.Kayitlar("cariadres").OfType<JObject>().Where(x => Json.Bos(cari) || Json.Esit(x["a_id"], cari));
+        return Cevap.Tamam(r, new JArray(satirlar));
+    }
+
     /// <summary>The card's lists (cari/X) and the keys the card is saved with (CariInsertModel).</summary>
     public static readonly Dictionary<string, string> CariKartListeleri = new()
     {

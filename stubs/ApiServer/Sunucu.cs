@@ -161,6 +161,8 @@ public class Sunucu
                 return Cevap.Tamam(r, kayitlar.Listele(r, TopluIslemFisleri, null));
             case "cariadres" when a == "" && r.Verb is "POST" or "PUT" or "DELETE":
                 return ozel.CariAdres(r);
+            case "cariadres" when a == "list":
+                return ozel.CariAdresListesi(r);
             case "cari" when a == "hareketler":
                 return ozel.CariHareketListesi(r);
             case "cari" when Ozel.CariKartListeleri.ContainsKey(a) && ozel.CariKartListesi(r, a) is { } kartListesi:

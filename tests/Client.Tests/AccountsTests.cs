@@ -591,4 +591,20 @@ public class AccountsTests
         tabs.WaitForAssertion(() => Assert.Equal("Ana Depo", (string?)h.Stored("cariadres").Single()["a_adi"]));
         Assert.Single(h.Stored("cari"));
     }
+
+    [Fact]
+    public async Task J8_addresses_opened_for_an_account_are_only_that_accounts()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
+        File.WriteAllText(Path.Combine(h.DataFolder, "cariadres.json"), new JArray(
+            new JObject { ["a_id"] = 1, ["a_sira"] = 1, ["a_adi"] = "Alfa Depo" },
+            new JObject { ["a_id"] = 2, ["a_sira"] = 2, ["a_adi"] = "Beta Depo" }).ToString());
+        var tabs = Ac<CariAra>(h);
+
+        // A document opens the address list with its account, as the waybills do.
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CariSevkAdresi>(("cariid", 2)));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Beta Depo"));
+        Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Depo");
+    }
 }
