@@ -489,7 +489,7 @@ public class AccountsTests
     }
 
     [Fact]
-    public async Task J6_new_card_is_saved_with_its_bank_account_tab()
+    public async Task J6_new_card_is_saved_with_its_tabs_filled()
     {
         await using var h = await Harness.Start();
         var tabs = Ac<CariAra>(h);
@@ -505,19 +505,36 @@ public class AccountsTests
         EditAlani(tabs, "iban").Change("TR120001000000000000000001");
         await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-form-buttons button").First(b => b.TextContent.Trim() == "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "calisanbilgileri").Click());
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".dxbl-grid-command-new").Count));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-command-new").Last().Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-form input")));
+        EditAlani(tabs, "adi").Change("Ayşe Kaya");
+        EditAlani(tabs, "gorev").Change("Muhasebe");
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-form-buttons button").First(b => b.TextContent.Trim() == "Kaydet").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ayşe Kaya"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "ticaribilgiler").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "vergino"));
+        Girdi(tabs, "vergino").Change("1234567890");
         await tabs.InvokeAsync(() => Buton(tabs, "la-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("cari")));
         var kart = h.Stored("cari").Single();
         Assert.Equal("Deneme Ticaret", (string?)kart["adi"]);
         Assert.Contains(kart["banka_hesaplari"]!, b => (string?)b["banka_adi"] == "Ziraat" && (string?)b["iban"] == "TR120001000000000000000001" && (int?)b["sira"] == 1);
+        Assert.Contains(kart["calisanlar"]!, c => (string?)c["adi"] == "Ayşe Kaya" && (string?)c["gorev"] == "Muhasebe");
+        Assert.Equal("1234567890", (string?)kart["vn"]);
 
-        // Opened again from the list, the card's tab shows the stored bank account.
+        // Opened again from the list, the card's tabs show the stored bank account and staff.
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Deneme Ticaret"));
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Deneme Ticaret").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("Deneme Ticaret", Girdi(tabs, "adi").GetAttribute("value")));
         await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "bankahesaplari").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat"));
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "calisanbilgileri").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ayşe Kaya"));
     }
 
     private static IElement EditAlani(IRenderedComponent<TabPageLayout> tabs, string etiket)
