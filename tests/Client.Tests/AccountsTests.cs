@@ -462,6 +462,13 @@ public class AccountsTests
         Assert.Equal(2, satirlar.Count);
         Assert.Contains(satirlar, r => r.Contains("Borç dekontu") && r.Contains("150"));
         Assert.Contains(satirlar, r => r.Contains("Virman") && r.Contains("40") && r.Contains("110"));
+
+        // As PDF it opens in the report viewer with the same rows.
+        tabs.FindAll("label").Last(l => l.TextContent.Trim() == "ciktitipi").ParentElement!.QuerySelector("select")!.Change("1");
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindComponents<Client.Pages.Rapor.RaporAc>()));
+        var veri = (IEnumerable<QUAVINEXModels.Models.Rapor.CariHesapEkstresiStokDetayli>)tabs.FindComponent<Client.Pages.Rapor.RaporAc>().Instance.PageParameters["DataSource"];
+        Assert.Equal(2, veri.Single().ekstre.Count);
     }
 
     [Fact]
