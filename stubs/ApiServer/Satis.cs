@@ -1,4 +1,4 @@
-// Stand-in for the ERP's backend API (not the real server): the sales documents (given quotes) kept with their lines, and the line price of a stock.
+// Stand-in for the ERP's backend API (not the real server): the sales documents (given quotes with their approval and revisions, orders made from them) kept with their lines, the invoice lists, and the purchasing chain (quote from a request, order lines from quotes, price update).
 using Newtonsoft.Json.Linq;
 
 namespace ApiServer;
@@ -16,6 +16,9 @@ public class Satis
     public const string Teklifler = "teklif";
     public const string Kapamalar = "faturakapat";
     public const string Siparisler = "siparis";
+    public const string Revizyonlar = "teklif_revizyon";
+    public const string Irsaliyeler = "irsaliye";
+    public const string FaturaIrsaliye = "fatura_irsaliye";
 
     private readonly Store store;
     private readonly Kayitlar kayitlar;
@@ -32,8 +35,6 @@ public class Satis
     {
         switch (c, a)
         {
-            case ("fatura", "kalemfiyatgetir"):
-                return Cevap.Tamam(r, KalemFiyati(r));
             case ("faturakapat", "") when r.Verb == "GET":
                 return Cevap.Tamam(r, new JArray(store.Kayitlar(Kapamalar).OfType<JObject>()
                     .Where(k => Json.Esit(Json.Al(k, "fatura_id"), r.Param("fid")) && Json.Esit(Json.Al(k, "fatura_tur"), r.Param("ftur"))).Select(k => k.DeepClone())));
@@ -45,10 +46,26 @@ public class Satis
                 return Cevap.Tamam(r, new JArray(store.Kayitlar("fatura").OfType<JObject>().Where(f => SatisFaturaTurleri.Contains(Json.Metin(Json.Al(f, "a_tur")) ?? "")).Select(FaturaListeSatiri)));
             case ("fatura", "satisfaturasidetay"):
                 return Cevap.Tamam(r, FaturaSatirlari(r.Param("a_id"), r.Param("a_tur")));
+            case ("irsaliye", "alisirsaliyesilist"):
+                return Cevap.Tamam(r, new JArray(store.Kayitlar("irsaliye").OfType<JObject>().Select(FaturaListeSatiri)));
+            case ("fatura", "alisfaturasilistpager"):
+                return kayitlar.Sayfali(r, new JArray(store.Kayitlar("fatura").OfType<JObject>().Where(f => AlisFaturaTurleri.Contains(Json.Metin(Json.Al(f, "a_tur")) ?? "")).Select(AlisFaturaListeSatiri)), null);
+            case ("fatura", "alisfaturasifiyatguncelle") when r.Verb == "GET":
+                return Cevap.Tamam(r, StokFiyatlari(r.Param("stok_id")));
+            case ("fatura", "alisfaturasifiyatguncelle"):
+                return StokFiyatlariYaz(r);
+            case ("fatura", "alisfaturasidetay"):
+                return Cevap.Tamam(r, FaturaSatirlari(r.Param("f_no"), r.Param("f_tip")));
             case ("stoklot", "liststokbrm"):
                 return Cevap.Tamam(r, StokBirimleri(r.Param("stokId")));
             case ("fatura", "faturapreperation"):
                 return Cevap.Tamam(r, FaturaHazirlik(r.Param("tur")));
+            case ("teklif", "teklifbagla") when r.Verb == "GET":
+                return Cevap.Tamam(r, TeklifBaglaSatirlari(r.Param("tur"), r.Param("cid")));
+            case ("teklif", "teklifbagla"):
+                return TeklifBagla(r);
+            case ("talep", "teklifolustur"):
+                return TeklifOlustur(r);
             case ("teklif", "verilenteklifkaydet"):
                 Kaydet(Teklifler, (r.Govde as JObject)?["teklif_master"] as JObject);
                 return Cevap.Tamam(r, true);
@@ -81,8 +98,58 @@ public class Satis
                 }
             case ("siparis", "alinansiparisdetay"):
                 return Cevap.Tamam(r, Bul(Siparisler, r.Param("id"), r.Param("sip_tur"))?["satirlar"]?.DeepClone() ?? new JArray());
+            case ("teklif", "teklifonay"):
+            case ("teklif", "teklifonayiptal"):
+                return TeklifOnay(r, a == "teklifonayiptal");
+            case ("teklif", "teklifrevbilgi"):
+                {
+                    var istenen = (r.Govde as JArray ?? new JArray()).OfType<JObject>();
+                    var liste = istenen.Select(i => Revizyon(Json.Metin(Json.Al(i, "teklif_id")), Json.Metin(Json.Al(i, "teklif_tur")), Json.Metin(Json.Al(i, "rev_no"))))
+                        .Where(k => k != null).Select(Basligi);
+                    return Cevap.Tamam(r, new JObject { ["teklifList"] = new JArray(liste) });
+                }
+            case ("teklif", "teklifrevdetay"):
+                return Cevap.Tamam(r, Revizyon(r.Param("Value1"), r.Param("Value2"), r.Param("Value3"))?["detaylar"]?.DeepClone() ?? new JArray());
+            case ("teklif", "belgebag"):
+                return TeklifBelgeBag(r);
+            case ("siparis", "belgebag"):
+                return SiparisBelgeBag(r);
+            case ("siparis", "belgelistesi"):
+                return Cevap.Tamam(r, new JArray(new[] { Irsaliyeler, "fatura" }.SelectMany(t => SipariseBagli(t, r.Param("siparisId"), r.Param("siparisTur")))
+                    .Select(b => new JObject { ["belge_id"] = Json.Al(b, "a_id")?.DeepClone(), ["belge_tur"] = Json.Al(b, "a_tur")?.DeepClone() })));
+            case ("irsaliye", "irsaliyebilgi"):
+                {
+                    var istenen = (r.Govde as JArray ?? new JArray()).OfType<JObject>();
+                    var liste = istenen.Select(i => Bul(Irsaliyeler, Json.Metin(Json.Al(i, "fatura_id")), Json.Metin(Json.Al(i, "fatura_tur"))))
+                        .Where(k => k != null).Select(k => { var b = (JObject)k.DeepClone(); b.Remove("faturaDetay"); return b; });
+                    return Cevap.Tamam(r, new JObject { ["faturaList"] = new JArray(liste) });
+                }
+            case ("irsaliye", "satisirsaliyesidetay"):
+                return Cevap.Tamam(r, IrsaliyeSatirlari(r.Param("a_id"), r.Param("a_tur")));
+            case ("fatura", "irsaliyebag"):
+                return Cevap.Tamam(r, new JArray(store.Kayitlar(FaturaIrsaliye).OfType<JObject>()
+                    .Where(b => Json.Esit(Json.Al(b, "fatura_id"), r.Param("id")) && Json.Esit(Json.Al(b, "fatura_tur"), r.Param("tur")))
+                    .Select(b => (b, irs: Bul(Irsaliyeler, Json.Metin(Json.Al(b, "evrak_id")), Json.Metin(Json.Al(b, "evrak_tur")))))
+                    .Where(x => x.irs != null)
+                    .Select(x => new JObject
+                    {
+                        ["evrak_id"] = Json.Al(x.irs, "a_id")?.DeepClone(), ["evrak_tur"] = Json.Al(x.irs, "a_tur")?.DeepClone(), ["tarih"] = Json.Al(x.irs, "a_tarih")?.DeepClone(),
+                        ["kod"] = Json.Al(x.irs, "a_kod")?.DeepClone(), ["belge_no"] = Json.Al(x.irs, "a_bno")?.DeepClone(), ["tutar"] = Json.Al(x.irs, "a_tuttop")?.DeepClone()
+                    })));
+            case ("rapor", "fatura/yazdir"):
+                {
+                    var fatura = Bul("fatura", r.Param("id"), r.Param("tur"));
+                    if (fatura == null)
+                        return Cevap.Hata("kayitbulunamadi");
+                    var yazdir = FaturaListeSatiri(fatura);
+                    var cari = store.Kayitlar("cari").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(fatura, "a_cari_id"))));
+                    yazdir["cari_kod"] = cari?["kod"]?.DeepClone();
+                    yazdir["cari_adi"] = cari?["adi"]?.DeepClone();
+                    yazdir["satirlar"] = FaturaSatirlari(r.Param("id"), r.Param("tur"));
+                    return Cevap.Tamam(r, yazdir);
+                }
             case ("teklif", "verilenteklifdetay"):
-                return Cevap.Tamam(r, Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"))?["detaylar"]?.DeepClone() ?? new JArray());
+                return Cevap.Tamam(r, TeklifSatirlari(Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"))));
         }
         return null;
     }
@@ -211,8 +278,77 @@ public class Satis
     /// <summary>The sales invoice types (as the account card opens them), the purchase ones left out.</summary>
     private static readonly HashSet<string> SatisFaturaTurleri = new() { "10", "11", "12", "13", "14", "16", "17", "18", "20" };
 
+    /// <summary>The sale price fields of the stock card, in the order of the price update screen's rows (sale price, special prices 1-6).</summary>
+    private static readonly (string kart, string ekran)[] SatisFiyatAlanlari =
+    {
+        ("a_sfiyat", "satis_fiyat"), ("a_ofiyat1", "ozel_fiyat1"), ("a_ofiyat2", "ozel_fiyat2"), ("a_ofiyat3", "ozel_fiyat3"),
+        ("a_ofiyat4", "ozel_fiyat4"), ("a_ofiyat5", "ozel_fiyat5"), ("a_ofiyat6", "ozel_fiyat6")
+    };
+
     /// <summary>
-    /// A sales invoice as its list shows it: the header, with a_tuttop the grand total of its lines
+    /// fatura/alisfaturasifiyatguncelle (GET): the stock card's sale prices and purchase price as the
+    /// price update screen shows them; the costs are the card's last cost, its barcodes those the card
+    /// holds (barkod_list).
+    /// </summary>
+    private JObject StokFiyatlari(string stokId)
+    {
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var stok = store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), stokId));
+        if (stok == null)
+            return null;
+        var model = new JObject
+        {
+            ["stok_kod"] = Json.Al(stok, "kod")?.DeepClone(),
+            ["stok_adi"] = Json.Al(stok, "adi")?.DeepClone(),
+            ["kart_alis_fiyat"] = Sayi(Json.Al(stok, "a_afiyat")),
+            ["ortalama_maliyet"] = Sayi(Json.Al(stok, "a_sonmaliyet")),
+            ["barkod_list"] = Json.Al(stok, "barkod_list")?.DeepClone() ?? new JArray()
+        };
+        foreach (var (kart, ekran) in SatisFiyatAlanlari)
+            model[ekran] = Sayi(Json.Al(stok, kart));
+        return model;
+    }
+
+    /// <summary>fatura/alisfaturasifiyatguncelle (POST): writes the screen's sale prices onto the stock card it names by code.</summary>
+    private Cevap StokFiyatlariYaz(ApiRequest r)
+    {
+        if (r.Govde is not JObject model || Json.Bos(Json.Metin(Json.Al(model, "stok_kod"))))
+            return Cevap.Hata("kayitbulunamadi", false);
+        var yazildi = store.Degistir("stok", l =>
+        {
+            var stok = l.OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "kod"), Json.Metin(Json.Al(model, "stok_kod"))));
+            if (stok == null)
+                return false;
+            foreach (var (kart, ekran) in SatisFiyatAlanlari)
+                stok[kart] = Json.Al(model, ekran)?.DeepClone();
+            if (Json.Al(model, "barkod_list") is JArray barkodlar && barkodlar.Count > 0)
+                stok["barkod_list"] = barkodlar.DeepClone();
+            return true;
+        });
+        return yazildi ? Cevap.Tamam(r, true) : Cevap.Hata("kayitbulunamadi", false);
+    }
+
+    /// <summary>The purchase invoice types (as the cash and bank movements and the invoice conversion open the purchase invoice).</summary>
+    private static readonly HashSet<string> AlisFaturaTurleri = new() { "17", "18", "19", "21", "22", "54", "71", "87", "88" };
+
+    /// <summary>
+    /// A purchase invoice as its list and mobile list show it: the sales list row (grand total from
+    /// the lines), with the supplier's name (c_adi, and a_fcari when the invoice has none) and the type's name.
+    /// </summary>
+    private JObject AlisFaturaListeSatiri(JObject fatura)
+    {
+        var satir = FaturaListeSatiri(fatura);
+        var cari = store.Kayitlar("cari").OfType<JObject>().FirstOrDefault(c => Json.Esit(Json.Al(c, "id"), Json.Metin(Json.Al(fatura, "a_cari_id"))));
+        satir["c_adi"] = Json.Al(cari, "adi")?.DeepClone();
+        if (Json.Bos(Json.Metin(Json.Al(satir, "a_fcari"))))
+            satir["a_fcari"] = satir["c_adi"]?.DeepClone();
+        satir["Belge_Tur"] = Json.Al(numaralar.MaxIdSatiri(Json.Metin(Json.Al(fatura, "a_tur")), null), "Adi")?.DeepClone();
+        satir["a_kesin"] = Json.Metin(Json.Al(fatura, "a_kesin")) == "1" || Json.Al(fatura, "onaylı")?.Type == JTokenType.Boolean && (bool)fatura["onaylı"];
+        return satir;
+    }
+
+    /// <summary>
+    /// A sales invoice (or a waybill) as its list shows it: the header, with a_tuttop the grand total of its lines
     /// (quantity x unit price less the line discount, plus VAT; types 10 and 12 are priced with VAT).
     /// </summary>
     private static JObject FaturaListeSatiri(JObject fatura)
@@ -222,7 +358,9 @@ public class Satis
         double toplam = 0;
         foreach (var d in (fatura["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>())
         {
-            var tutar = Sayi(Json.Al(d, "a_sbrmmik")) * Sayi(Json.Al(d, "a_sbrmfiy")) * (1 - Sayi(Json.Al(d, "a_isk")) / 100);
+            // A waybill line carries its quantity and price as s_miktar, s_fiyat (no VAT rate).
+            var tutar = (Sayi(Json.Al(d, "a_sbrmmik")) != 0 ? Sayi(Json.Al(d, "a_sbrmmik")) * Sayi(Json.Al(d, "a_sbrmfiy")) : Sayi(Json.Al(d, "s_miktar")) * Sayi(Json.Al(d, "s_fiyat")))
+                * (1 - Sayi(Json.Al(d, "a_isk")) / 100);
             toplam += kdvDahil ? tutar : tutar * (1 + Sayi(Json.Al(d, "a_kdv")) / 100);
         }
         var satir = (JObject)fatura.DeepClone();
@@ -249,7 +387,7 @@ public class Satis
             var kur = Sayi(Json.Al(d, "a_dkur"));
             satirlar.Add(new JObject
             {
-                ["a_id"] = Json.Al(d, "a_id")?.DeepClone(), ["a_tur"] = int.TryParse(tur, out var t) ? t : 0, ["itur"] = int.TryParse(tur, out var t2) ? t2 : 0,
+                ["a_id"] = Json.Al(d, "a_id")?.DeepClone() ?? (int.TryParse(id, out var belgeId) ? belgeId : 0), ["a_tur"] = int.TryParse(tur, out var t) ? t : 0, ["itur"] = int.TryParse(tur, out var t2) ? t2 : 0,
                 ["sira"] = Json.Al(d, "a_sira")?.DeepClone(), ["sirano"] = Json.Al(d, "a_sirano")?.DeepClone(),
                 ["sid"] = Json.Al(d, "a_stok_id")?.DeepClone(), ["skod"] = stok?["kod"], ["sadi"] = stok?["adi"], ["sbrm"] = stok?["a_birim"] ?? "",
                 ["a_ambar_id"] = Json.Al(d, "a_ambar_id")?.DeepClone(), ["smik"] = mik, ["sfiyat"] = fiyat,
@@ -278,27 +416,361 @@ public class Satis
         return liste;
     }
 
-    /// <summary>The sale (SAT) or purchase price of the stock card, in its unit, without currency.</summary>
-    private JObject KalemFiyati(ApiRequest r)
+    /// <summary>
+    /// A quote approved (a_kesin 1, as the quote screen reads it) or its approval withdrawn, after the
+    /// question is answered. Withdrawing keeps the approved version as the quote's next revision
+    /// (table "teklif_revizyon": the quote as it stood, its lines, rev_no, teklif_id, teklif_tur and
+    /// the note revack), so the quote can be changed and approved again.
+    /// </summary>
+    private Cevap TeklifOnay(ApiRequest r, bool iptal)
     {
-        var stok = store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(s => Json.Esit(Json.Al(s, "id"), r.Param("sid")));
-        if (stok == null)
-            return null;
-        var satis = !string.Equals(r.Param("alSat"), "ALS", StringComparison.OrdinalIgnoreCase);
-        return new JObject
+        var id = r.Param("id");
+        var tur = r.Param("tur");
+        var teklif = Bul(Teklifler, id, tur);
+        if (teklif == null)
+            return Cevap.Hata("kayitbulunamadi", false);
+        var no = Json.Metin(Json.Al(teklif, "a_bno")) ?? id;
+        var soru = iptal ? $"{no} numaralı teklifin onayı kaldırılacak ve bir revizyon açılacak. Devam edilsin mi?" : $"{no} numaralı teklif onaylanacak. Devam edilsin mi?";
+        if (!r.OnaylananSorular().Contains(soru))
+            return Cevap.Soru(soru, false);
+        if (iptal)
         {
-            ["RET_Fiyat"] = Json.Al(stok, satis ? "a_sfiyat" : "a_afiyat") ?? 0,
-            ["RET_DovizID"] = 0,
-            ["RET_DovizKur"] = 1,
-            ["sabirim"] = Json.Al(stok, "a_birim"),
-            ["sbrmcarp"] = 1
+            store.Degistir(Revizyonlar, l =>
+            {
+                var revNo = l.OfType<JObject>().Count(k => Json.Esit(Json.Al(k, "teklif_id"), id) && Json.Esit(Json.Al(k, "teklif_tur"), tur)) + 1;
+                var rev = (JObject)teklif.DeepClone();
+                rev["rev_no"] = revNo;
+                rev["teklif_id"] = teklif["a_id"]?.DeepClone();
+                rev["teklif_tur"] = teklif["a_tur"]?.DeepClone();
+                rev["revack"] = r.Param("revack");
+                l.Add(rev);
+                return revNo;
+            });
+        }
+        store.Degistir(Teklifler, l =>
+        {
+            var k = l.OfType<JObject>().First(o => Json.Esit(Json.Al(o, "a_id"), id) && Json.Esit(Json.Al(o, "a_tur"), tur));
+            k["a_kesin"] = iptal ? 0 : 1;
+            return 0;
+        });
+        return Cevap.Tamam(r, true);
+    }
+
+    private JObject Revizyon(string id, string tur, string revNo) =>
+        store.Kayitlar(Revizyonlar).OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "teklif_id"), id) && Json.Esit(Json.Al(k, "teklif_tur"), tur) && Json.Esit(Json.Al(k, "rev_no"), revNo));
+
+    /// <summary>
+    /// A document made from an approved quote (teklifId, teklifTur): a received order (belgeTur 33,
+    /// table "siparis", in the shape the order screen saves and reads: the header with the quote as its
+    /// place a_yer TEKLIF, a_yerid, a_yertur, and its lines under "satirlar"), numbered after the stored
+    /// orders. The answer is the new order's id; 0 (no document made) for another document type.
+    /// </summary>
+    private Cevap TeklifBelgeBag(ApiRequest r)
+    {
+        var teklif = Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"));
+        if (teklif == null)
+            return Cevap.Hata("kayitbulunamadi", 0);
+        if (!Json.Esit(Json.Al(teklif, "a_kesin"), "1"))
+            return Cevap.Hata("onaylanmamisbelgedenbelgeolusturulamaz", 0);
+        if (r.Param("belgeTur") != "33")
+            return Cevap.Tamam(r, 0);
+        var siparis = new JObject { ["a_id"] = 0, ["a_tur"] = 33, ["a_kesin"] = 0, ["a_bno"] = numaralar.NumaratorNo("33", "P", true), ["a_tarih"] = DateTime.Now };
+        foreach (var alan in new[] { "a_ack", "a_ambar_id", "a_cari_id", "a_did", "a_dkur", "a_fadres1", "a_fadres2", "a_fcari", "a_femail", "a_filce", "a_fsehir", "a_ftel", "a_fvda", "a_fvno",
+                     "a_fpkod", "a_giskonto", "a_ilgili", "a_is_ambsek", "a_is_naksek", "a_is_odesek", "a_is_sevsek", "a_personel", "a_proje", "a_sube_id", "a_tevtur", "ozelkod1", "ozelkod2", "ozelkod3", "ozelkod4" })
+            if (teklif[alan] != null)
+                siparis[alan] = teklif[alan].DeepClone();
+        siparis["a_yer"] = "TEKLIF";
+        siparis["a_yerid"] = Json.Metin(Json.Al(teklif, "a_id"));
+        siparis["a_yertur"] = Json.Metin(Json.Al(teklif, "a_tur"));
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var satirlar = new JArray();
+        foreach (var d in (teklif["detaylar"] as JArray ?? new JArray()).OfType<JObject>())
+        {
+            var carp = Sayi(Json.Al(d, "sbrmcarp"));
+            satirlar.Add(new JObject
+            {
+                ["Sira"] = satirlar.Count + 1, ["Tur"] = 33, ["StokId"] = Json.Al(d, "sid")?.DeepClone(), ["SKod"] = Json.Al(d, "skod")?.DeepClone(), ["StokAdi"] = Json.Al(d, "sadi")?.DeepClone(),
+                ["SatirBirim"] = (Json.Al(d, "sabirim") ?? Json.Al(d, "sbrm") ?? Json.Al(d, "d_birim"))?.DeepClone(), ["SatirBirimCarpan"] = carp == 0 ? 1 : carp,
+                ["SatirBirimMiktar"] = Sayi(Json.Al(d, "sbrmmik")), ["SatirBirimFiyat"] = Sayi(Json.Al(d, "sbrmfiy")), ["Kdv"] = Sayi(Json.Al(d, "skdvo")), ["Isk"] = Sayi(Json.Al(d, "sisko")),
+                ["DovTur"] = (int)Sayi(Json.Al(d, "sdovtur")), ["DovKur"] = Sayi(Json.Al(d, "sdovkur")), ["SatirAciklama"] = Json.Al(d, "sack")?.DeepClone(),
+                ["Tutar"] = Sayi(Json.Al(d, "tut_top")) - Sayi(Json.Al(d, "tut_kdv")), ["TutKdv"] = Sayi(Json.Al(d, "tut_kdv")), ["TutIsk"] = Sayi(Json.Al(d, "tut_isk")), ["TutTop"] = Sayi(Json.Al(d, "tut_top"))
+            });
+        }
+        siparis["satirlar"] = satirlar;
+        return Cevap.Tamam(r, Kaydet(Siparisler, siparis));
+    }
+
+    /// <summary>
+    /// A waybill (belgeTur 41, 96; table "irsaliye") or an invoice (11, 75, 70; table "fatura") made
+    /// from a stored order (siparisId, siparisTur), numbered fatIrsBNO (else the type's next number),
+    /// dated fatIrsTarih, due fatIrsVadeTarih: the order's account, depot, branch and currency, the
+    /// order as its place (a_yer SIPARIS, a_yerid, a_yertur) and its number as a_sipno, and the order's
+    /// lines in the shape each screen saves them (the invoice's a_stok_id, a_sbrmmik, ...; the
+    /// waybill's s_sid, s_miktar, s_fiyat with the line fields its screen reads). An invoice made
+    /// from an order that has waybills is linked to them (table "fatura_irsaliye"). The answer is
+    /// the new document's id.
+    /// </summary>
+    private Cevap SiparisBelgeBag(ApiRequest r)
+    {
+        var siparis = Bul(Siparisler, r.Param("siparisId"), r.Param("siparisTur"));
+        if (siparis == null)
+            return Cevap.Hata("kayitbulunamadi", 0);
+        var tur = r.Param("belgeTur");
+        var irsaliye = tur is "41" or "96";
+        if (!irsaliye && tur is not ("11" or "75" or "70"))
+            return Cevap.Hata("belgeturuseciniz", 0);
+        var tablo = irsaliye ? Irsaliyeler : "fatura";
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var bno = r.Param("fatIrsBNO");
+        var belge = new JObject
+        {
+            ["a_id"] = 0, ["a_tur"] = int.Parse(tur), ["a_kesin"] = 0,
+            ["a_bno"] = Json.Bos(bno) ? numaralar.NumaratorNo(tur, "P", true) : bno,
+            ["a_tarih"] = Json.Tarih(r.Param("fatIrsTarih")) ?? DateTime.Now,
+            ["a_vadetarihi"] = Json.Tarih(r.Param("fatIrsVadeTarih")) ?? Json.Tarih(r.Param("fatIrsTarih")) ?? DateTime.Now,
+            ["a_yer"] = "SIPARIS", ["a_yerid"] = Json.Metin(Json.Al(siparis, "a_id")), ["a_yertur"] = Json.Metin(Json.Al(siparis, "a_tur")),
+            ["a_sipno"] = Json.Al(siparis, "a_bno")?.DeepClone()
         };
+        foreach (var alan in new[] { "a_cari_id", "a_ambar_id", "a_sube_id", "a_did", "a_dkur", "a_fcari", "a_fadres1", "a_fadres2", "a_fvno", "a_fvda", "a_ack", "a_personel", "a_proje", "a_giskonto", "a_tevtur" })
+            if (siparis[alan] != null)
+                belge[alan] = siparis[alan].DeepClone();
+        var satirlar = new JArray();
+        double toplam = 0;
+        foreach (var d in (siparis["satirlar"] as JArray ?? new JArray()).OfType<JObject>())
+        {
+            var sira = satirlar.Count + 1;
+            var carp = Sayi(Json.Al(d, "SatirBirimCarpan"));
+            carp = carp == 0 ? 1 : carp;
+            var mik = Sayi(Json.Al(d, "SatirBirimMiktar"));
+            var fiyat = Sayi(Json.Al(d, "SatirBirimFiyat"));
+            var kdv = Sayi(Json.Al(d, "Kdv"));
+            var isk = Sayi(Json.Al(d, "Isk"));
+            var kur = Sayi(Json.Al(d, "DovKur"));
+            toplam += mik * fiyat * (1 - isk / 100) * (1 + kdv / 100);
+            satirlar.Add(irsaliye
+                ? new JObject
+                {
+                    ["sira"] = sira, ["sirano"] = sira, ["a_tur"] = int.Parse(tur), ["s_tur"] = tur, ["s_sid"] = Json.Metin(Json.Al(d, "StokId")), ["s_miktar"] = (mik * carp).ToString(System.Globalization.CultureInfo.InvariantCulture),
+                    ["s_fiyat"] = fiyat / carp, ["s_ack"] = Json.Al(d, "SatirAciklama")?.DeepClone(),
+                    ["sid"] = Json.Al(d, "StokId")?.DeepClone(), ["sbrmmik"] = mik, ["smik"] = mik * carp, ["sbrmcarp"] = carp, ["sbrmfiy"] = fiyat, ["sfiyat"] = fiyat / carp,
+                    ["skdvo"] = kdv, ["sisko"] = isk, ["sdovtur"] = (int)Sayi(Json.Al(d, "DovTur")), ["sdovkur"] = kur == 0 ? 1 : kur
+                }
+                : new JObject
+                {
+                    ["a_sira"] = sira, ["a_sirano"] = sira, ["a_stok_id"] = Json.Al(d, "StokId")?.DeepClone(), ["a_ambar_id"] = (int)Sayi(Json.Al(siparis, "a_ambar_id")),
+                    ["a_mik"] = mik * carp, ["a_sbrmmik"] = mik, ["a_sbrmcrp"] = carp, ["a_sbrmfiy"] = fiyat, ["a_sbrm"] = Json.Al(d, "SatirBirim")?.DeepClone(),
+                    ["a_kdv"] = kdv, ["a_isk"] = isk, ["a_ack"] = Json.Al(d, "SatirAciklama")?.DeepClone(), ["a_did"] = (int)Sayi(Json.Al(d, "DovTur")), ["a_dkur"] = kur == 0 ? 1 : kur
+                });
+        }
+        belge["a_tuttop"] = Math.Round(toplam, 2);
+        belge["faturaDetay"] = satirlar;
+        // The waybills already made from the order are those the invoice takes.
+        var irsaliyeler = irsaliye ? new List<JObject>() : SipariseBagli(Irsaliyeler, Json.Metin(Json.Al(siparis, "a_id")), Json.Metin(Json.Al(siparis, "a_tur"))).ToList();
+        var id = Kaydet(tablo, belge);
+        if (irsaliyeler.Count > 0)
+            store.Degistir(FaturaIrsaliye, l =>
+            {
+                foreach (var i in irsaliyeler)
+                    l.Add(new JObject { ["fatura_id"] = id, ["fatura_tur"] = int.Parse(tur), ["evrak_id"] = Json.Al(i, "a_id")?.DeepClone(), ["evrak_tur"] = Json.Al(i, "a_tur")?.DeepClone() });
+                return 0;
+            });
+        return Cevap.Tamam(r, id);
+    }
+
+    /// <summary>The documents of a table made from the order (a_yer SIPARIS, a_yerid, a_yertur).</summary>
+    private IEnumerable<JObject> SipariseBagli(string tablo, string id, string tur) =>
+        store.Kayitlar(tablo).OfType<JObject>().Where(b => Json.Metin(Json.Al(b, "a_yer")) == "SIPARIS" && Json.Esit(Json.Al(b, "a_yerid"), id) && Json.Esit(Json.Al(b, "a_yertur"), tur));
+
+    /// <summary>
+    /// The lines of a stored waybill under the names its screen reads (sid, sbrmmik, sbrmfiy, ...);
+    /// a line saved with only the save's names (s_sid, s_miktar, s_fiyat) is read from those, its VAT
+    /// from the stock card (wholesale for 41).
+    /// </summary>
+    private JArray IrsaliyeSatirlari(string id, string tur)
+    {
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var satirlar = new JArray();
+        foreach (var d in (Bul(Irsaliyeler, id, tur)?["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>())
+        {
+            var satir = (JObject)d.DeepClone();
+            if (Json.Bos(Json.Metin(Json.Al(satir, "sid"))) && !Json.Bos(Json.Metin(Json.Al(satir, "s_sid"))))
+            {
+                var stok = store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(satir, "s_sid"))));
+                satir["sid"] = int.TryParse(Json.Metin(Json.Al(satir, "s_sid")), out var sid) ? sid : null;
+                satir["sbrmmik"] = satir["smik"] = Sayi(Json.Al(satir, "s_miktar"));
+                satir["sbrmfiy"] = satir["sfiyat"] = Sayi(Json.Al(satir, "s_fiyat"));
+                satir["sbrmcarp"] = 1;
+                satir["skdvo"] = Sayi(Json.Al(stok, tur == "41" ? "a_tpsakdvor" : "a_sakdvor"));
+            }
+            satirlar.Add(satir);
+        }
+        return satirlar;
     }
 
     private JObject Bul(string tablo, string id, string tur) =>
         store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "a_id"), id) && (string.IsNullOrEmpty(tur) || Json.Esit(Json.Al(k, "a_tur"), tur)));
 
     /// <summary>Inserts the document (a_id 0 gets the next id of its table) or replaces the stored one.</summary>
+    /// <summary>
+    /// talep/teklifolustur: a quote of type teklif_tur (38 received, 39 given) made from the request
+    /// id/tur for the account cari_id with the document number belge_no: the request's warehouse,
+    /// branch, currency and total, its lines (as the request screen sends them) as the quote's lines,
+    /// the next number of the quote type as its code; answers the new quote's id.
+    /// </summary>
+    private Cevap TeklifOlustur(ApiRequest r)
+    {
+        var talep = Bul("talep", r.Param("id"), r.Param("tur"));
+        if (talep == null)
+            return Cevap.Hata("kayitbulunamadi", 0);
+        var tur = r.Param("teklif_tur");
+        var teklif = new JObject
+        {
+            ["a_id"] = 0,
+            ["a_tur"] = int.TryParse(tur, out var t) ? t : 38,
+            ["a_kod"] = numaralar.NumaratorNo(tur, "P", true),
+            ["a_bno"] = r.Param("belge_no") ?? "",
+            ["a_tarih"] = DateTime.Today,
+            ["a_cari_id"] = int.TryParse(r.Param("cari_id"), out var c) ? c : 0,
+            ["kaynak_id"] = talep["a_id"]?.DeepClone(),
+            ["kaynak_tur"] = talep["a_tur"]?.DeepClone()
+        };
+        foreach (var alan in new[] { "a_ambar_id", "a_sube_id", "a_did", "a_dkur", "a_tuttop", "a_kdvtop", "a_isktop" })
+            if (Json.Al(talep, alan) is JToken deger)
+                teklif[alan] = deger.DeepClone();
+        teklif["detaylar"] = new JArray((talep["talepSatir"] as JArray ?? new JArray()).OfType<JObject>().Select(satir =>
+        {
+            var kopya = (JObject)satir.DeepClone();
+            kopya["a_tur"] = teklif["a_tur"];
+            kopya["a_stok_id"] = Json.Al(satir, "sid")?.DeepClone();
+            return kopya;
+        }));
+        return Cevap.Tamam(r, Kaydet(Teklifler, teklif));
+    }
+
+    /// <summary>The quote type an order takes its lines from: a given (purchase) order from received quotes, a received (sales) order from given quotes.</summary>
+    private static string TeklifTuru(string siparisTur) => siparisTur is "34" or "127" ? "38" : "39";
+
+    /// <summary>
+    /// teklif/teklifbagla (GET): the lines of the account's (cid) quotes of the type the order (tur)
+    /// takes, with what is left of them (kapanan_miktar, the quantity already moved to orders).
+    /// </summary>
+    private JArray TeklifBaglaSatirlari(string siparisTur, string cid)
+    {
+        var satirlar = new JArray();
+        foreach (var teklif in store.Kayitlar(Teklifler).OfType<JObject>().Where(t => Json.Esit(Json.Al(t, "a_tur"), TeklifTuru(siparisTur)) && Json.Esit(Json.Al(t, "a_cari_id"), cid)))
+        {
+            foreach (var d in TeklifSatirlari(teklif).OfType<JObject>())
+            {
+                static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+                var miktar = Sayi(d["smik"]);
+                var kapanan = Sayi(d["kapanan_miktar"]);
+                if (miktar - kapanan <= 0)
+                    continue;
+                var tutar = miktar * Sayi(d["sfiyat"]);
+                var iskonto = tutar * Sayi(d["sisko"]) / 100;
+                satirlar.Add(new JObject
+                {
+                    ["id"] = teklif["a_id"]?.DeepClone(), ["tur"] = teklif["a_tur"]?.DeepClone(), ["sira"] = d["sira"]?.DeepClone(), ["sira_no"] = d["sirano"]?.DeepClone(),
+                    ["stok_id"] = d["sid"]?.DeepClone(), ["stok_kod"] = d["skod"]?.DeepClone(), ["stok_adi"] = d["sadi"]?.DeepClone(),
+                    ["islem_birim_miktar"] = Sayi(d["sbrmmik"]), ["islem_birim"] = d["sabirim"]?.DeepClone(), ["islem_birim_fiyat"] = Sayi(d["sbrmfiy"]),
+                    ["islem_birim_carpan"] = Sayi(d["sbrmcarp"]) == 0 ? 1 : Sayi(d["sbrmcarp"]), ["miktar"] = miktar, ["stok_birim"] = d["sbrm"]?.DeepClone(), ["birim_fiyat"] = Sayi(d["sfiyat"]),
+                    ["kdv_orani"] = Sayi(d["skdvo"]), ["iskonto"] = Sayi(d["sisko"]), ["satir_tutari"] = tutar, ["iskonto_tutari"] = iskonto,
+                    ["kdv_haric_tutar"] = tutar - iskonto, ["kdv_tutari"] = (tutar - iskonto) * Sayi(d["skdvo"]) / 100,
+                    ["kapanan_miktar"] = kapanan, ["kalan_miktar"] = miktar - kapanan,
+                    ["doviz_id"] = (int)Sayi(d["sdovtur"]), ["doviz_kur"] = Sayi(d["sdovkur"]) == 0 ? 1 : Sayi(d["sdovkur"]), ["satir_aciklama"] = d["sack"]?.DeepClone()
+                });
+            }
+        }
+        return satirlar;
+    }
+
+    /// <summary>
+    /// teklif/teklifbagla (POST): the chosen quote lines become lines of the order
+    /// (baglanacak_belge_id/tur, kept under "satirlar" as the order screen reads them), for what is
+    /// left of each; the quote line keeps the quantity moved (kapanan_miktar).
+    /// </summary>
+    private Cevap TeklifBagla(ApiRequest r)
+    {
+        if (r.Govde is not JObject istek || istek["list"] is not JArray secilenler || secilenler.Count == 0)
+            return Cevap.Hata("satirseciniz", false);
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var siparisId = Json.Metin(Json.Al(istek, "baglanacak_belge_id"));
+        var siparisTur = Json.Metin(Json.Al(istek, "baglanacak_belge_tur"));
+        var eklendi = store.Degistir(Siparisler, l =>
+        {
+            var siparis = l.OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "a_id"), siparisId) && Json.Esit(Json.Al(k, "a_tur"), siparisTur));
+            if (siparis == null)
+                return false;
+            var satirlar = siparis["satirlar"] as JArray ?? new JArray();
+            foreach (var s in secilenler.OfType<JObject>())
+            {
+                var miktar = Sayi(s["kalan_miktar"]);
+                var fiyat = Sayi(s["birim_fiyat"]);
+                var tutar = miktar * fiyat * (1 - Sayi(s["iskonto"]) / 100);
+                var kdv = tutar * Sayi(s["kdv_orani"]) / 100;
+                satirlar.Add(new JObject
+                {
+                    ["Id"] = siparis["a_id"]?.DeepClone(), ["Tur"] = siparis["a_tur"]?.DeepClone(), ["Sira"] = satirlar.Count + 1, ["Sirano"] = satirlar.Count + 1,
+                    ["StokId"] = s["stok_id"]?.DeepClone(), ["SKod"] = s["stok_kod"]?.DeepClone(), ["StokAdi"] = s["stok_adi"]?.DeepClone(),
+                    ["SatirBirim"] = s["islem_birim"]?.DeepClone(), ["SatirBirimCarpan"] = s["islem_birim_carpan"]?.DeepClone(),
+                    ["SatirBirimMiktar"] = miktar / (Sayi(s["islem_birim_carpan"]) == 0 ? 1 : Sayi(s["islem_birim_carpan"])), ["SatirBirimFiyat"] = s["islem_birim_fiyat"]?.DeepClone(),
+                    ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Kdv"] = s["kdv_orani"]?.DeepClone(), ["Isk"] = s["iskonto"]?.DeepClone(),
+                    ["Tutar"] = tutar, ["TutKdv"] = kdv, ["TutTop"] = tutar + kdv, ["Kalan"] = miktar,
+                    ["DovTur"] = s["doviz_id"]?.DeepClone(), ["DovKur"] = s["doviz_kur"]?.DeepClone(), ["SatirAciklama"] = s["satir_aciklama"]?.DeepClone(),
+                    ["TeklifId"] = s["id"]?.DeepClone(), ["TeklifTur"] = s["tur"]?.DeepClone()
+                });
+            }
+            siparis["satirlar"] = satirlar;
+            return true;
+        });
+        if (!eklendi)
+            return Cevap.Hata("kayitbulunamadi", false);
+        store.Degistir(Teklifler, l =>
+        {
+            foreach (var s in secilenler.OfType<JObject>())
+            {
+                var teklif = l.OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "a_id"), Json.Metin(s["id"])) && Json.Esit(Json.Al(k, "a_tur"), Json.Metin(s["tur"])));
+                var satir = (teklif?["detaylar"] ?? teklif?["teklifDetay"]) is JArray dizi && Sayi(s["sira"]) >= 1 && Sayi(s["sira"]) <= dizi.Count ? dizi[(int)Sayi(s["sira"]) - 1] as JObject : null;
+                if (satir != null)
+                    satir["kapanan_miktar"] = Sayi(satir["kapanan_miktar"]) + Sayi(s["kalan_miktar"]);
+            }
+            return true;
+        });
+        return Cevap.Tamam(r, true);
+    }
+
+    /// <summary>
+    /// A quote's lines as its screen reads them: those kept under "detaylar" as they are; a received
+    /// quote saved by its own screen keeps them under "teklifDetay" as a_* values (a_stok_id,
+    /// a_miktar, a_fiyat, a_kdv), given here under the screen's names with the stock's code, name and unit.
+    /// </summary>
+    private JArray TeklifSatirlari(JObject teklif)
+    {
+        if (teklif?["detaylar"] is JArray detaylar)
+            return (JArray)detaylar.DeepClone();
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var stoklar = store.Kayitlar("stok").OfType<JObject>().ToList();
+        var satirlar = new JArray();
+        var sira = 0;
+        foreach (var d in (teklif?["teklifDetay"] as JArray ?? new JArray()).OfType<JObject>())
+        {
+            var stok = stoklar.FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(d, "a_stok_id"))));
+            var satir = (JObject)d.DeepClone();
+            satir["sira"] = satir["sirano"] = ++sira;
+            satir["sid"] = Json.Al(d, "a_stok_id")?.DeepClone();
+            satir["skod"] = stok?["kod"]?.DeepClone() ?? Json.Al(d, "a_stok_kod")?.DeepClone();
+            satir["sadi"] = stok?["adi"]?.DeepClone();
+            satir["sbrm"] = satir["sabirim"] = stok?["a_birim"]?.DeepClone() ?? "";
+            satir["sbrmcarp"] = 1;
+            satir["smik"] = satir["sbrmmik"] = Sayi(Json.Al(d, "a_miktar"));
+            satir["sfiyat"] = satir["sbrmfiy"] = Sayi(Json.Al(d, "a_fiyat"));
+            satir["skdvo"] = Sayi(Json.Al(d, "a_kdv"));
+            satir["sisko"] = Sayi(Json.Al(d, "a_isk1"));
+            satirlar.Add(satir);
+        }
+        return satirlar;
+    }
+
     private int Kaydet(string tablo, JObject belge)
     {
         if (belge == null)

@@ -102,6 +102,7 @@ public class SalesInvoiceTests
         var fatura = (JObject)h.Stored("fatura")[0];
         Assert.Equal(1, (int)fatura["a_cari_id"]);
         Assert.Equal(11, (int)fatura["a_tur"]);
+        Assert.False(string.IsNullOrEmpty((string)fatura["a_bno"]));
 
         var liste = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasi>(h);
         Bekle(liste, () => Assert.Contains("Kaya İnşaat", Hucreler(liste)));
@@ -121,6 +122,39 @@ public class SalesInvoiceTests
 
         Bekle(tabs, () => Assert.Contains("carihesapkoduhatali", Uyarilar(tabs)));
         Assert.Empty(h.Stored("fatura"));
+    }
+
+    [Fact]
+    public async Task J29_invoice_is_printed_from_the_list_only_when_approved()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        JObject Fatura(int id, string bno, int kesin) => new()
+        {
+            ["a_id"] = id, ["a_tur"] = 11, ["a_bno"] = bno, ["a_cari_id"] = 1, ["a_fcari"] = "Kaya İnşaat", ["a_kesin"] = kesin,
+            ["faturaDetay"] = new JArray { new JObject { ["a_sira"] = 1, ["a_stok_id"] = 1, ["a_ambar_id"] = 0, ["a_mik"] = 2, ["a_sbrmmik"] = 2, ["a_sbrmcrp"] = 1, ["a_sbrmfiy"] = 10, ["a_kdv"] = 20, ["a_isk"] = 0, ["a_did"] = 0, ["a_dkur"] = 1 } }
+        };
+        Yaz(h, "fatura", new JArray { Fatura(1, "F-1", 0), Fatura(2, "F-2", 1) });
+        var tabs = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasi>(h);
+        Bekle(tabs, () => Assert.Contains("F-2", Hucreler(tabs)));
+
+        Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-data-row td").First(td => td.TextContent.Trim() == "F-1"));
+        Buton(tabs, "fa-print");
+        Bekle(tabs, () => Assert.Contains("onaylanmamisbelgeyazdirilamaz", Uyarilar(tabs)));
+        Assert.Empty(tabs.FindComponents<Client.Pages.SatisDagitim.Fatura.Raporlar.FaturaRaporu>());
+
+        Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-data-row td").First(td => td.TextContent.Trim() == "F-2"));
+        Buton(tabs, "fa-print");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<Client.Pages.SatisDagitim.Fatura.Raporlar.FaturaRaporu>()));
+        var yazdir = tabs.FindComponent<Client.Pages.SatisDagitim.Fatura.Raporlar.FaturaRaporu>().Instance;
+        Assert.Equal((2, 11, 31), (yazdir.id, yazdir.tur, yazdir.reportId));
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "yazdir"));
+
+        // The preview opens the report page with the printed invoice as its data.
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<Client.Pages.Rapor.RaporAc>()));
+        var rapor = tabs.FindComponent<Client.Pages.Rapor.RaporAc>().Instance.PageParameters;
+        Assert.Equal(typeof(QUAVINEXModels.Models.Rapor.FaturaYazdirModel), rapor["Type"]);
+        Assert.Single((IEnumerable<QUAVINEXModels.Models.Rapor.FaturaYazdirModel>)rapor["DataSource"]);
     }
 
     [Fact]
@@ -158,15 +192,17 @@ public class SalesInvoiceTests
     }
 
     [Fact]
-    public async Task J30_waybill_with_a_line_for_an_account_shows_its_totals_and_is_stored()
+    public async Task J30_waybill_with_two_lines_for_an_account_shows_its_totals_and_stores_its_lines()
     {
         await using var h = await Harness.Start();
         Kartlar(h);
         var tabs = Ac<SatisIrsaliyesiYeni>(h);
         Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
         Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
+        // Two lines: the numbering template's id is no line limit.
         Satir(tabs, "Vida", 2);
-        Bekle(tabs, () => Assert.Equal("24.00", Toplam(tabs, "geneltoplam")));
+        Satir(tabs, "Vida", 1);
+        Bekle(tabs, () => Assert.Equal("36.00", Toplam(tabs, "geneltoplam")));
 
         Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
 
@@ -174,8 +210,71 @@ public class SalesInvoiceTests
         var irsaliye = (JObject)h.Stored("irsaliye")[0];
         Assert.Equal(1, (int)irsaliye["a_cari_id"]);
         Assert.Equal(41, (int)irsaliye["a_tur"]);
+        Assert.Equal(new[] { ("1", 2.0), ("1", 1.0) }, irsaliye["faturaDetay"]!.Select(d => ((string)d["s_sid"], double.Parse((string)d["s_miktar"]!, System.Globalization.CultureInfo.InvariantCulture))));
         Assert.False(string.IsNullOrEmpty((string)irsaliye["a_bno"]));
         Assert.False(string.IsNullOrEmpty((string)irsaliye["a_kod"]));
+    }
+
+    /// <summary>Answers the open question box (Evet / Hayır).</summary>
+    private static void Yanitla(IRenderedComponent<TabPageLayout> tabs, string yanit)
+    {
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        Tikla(tabs, () => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains(yanit)));
+        Bekle(tabs, () => Assert.Empty(tabs.FindAll(".quavinex-messagebox button")));
+    }
+
+    /// <summary>The order's "belgeolustur": the document type, then its number, then the document it makes opens.</summary>
+    private static void SiparistenBelge(IRenderedComponent<TabPageLayout> tabs, string tur, string belgeNo)
+    {
+        var siparis = tabs.FindComponent<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>();
+        Tikla(tabs, () => siparis.FindAll("button").Last(b => b.TextContent.Trim() == "belgeolustur"));
+        Bekle(tabs, () => Assert.NotEmpty(siparis.FindAll("select")));
+        tabs.InvokeAsync(() => siparis.Find("select").Change(tur)).GetAwaiter().GetResult();
+        Tikla(tabs, () => siparis.FindAll("button").Last(b => b.TextContent.Trim() == "onayla"));
+        Bekle(tabs, () => Assert.Contains(siparis.FindAll("label"), l => l.TextContent.Trim() == "vadetarihi"));
+        tabs.InvokeAsync(() => siparis.FindAll("label").Last(l => l.TextContent.Trim() == "belgeno").NextElementSibling!.Change(belgeNo)).GetAwaiter().GetResult();
+        Tikla(tabs, () => siparis.FindAll("button").Last(b => b.TextContent.Trim() == "onayla"));
+        Yanitla(tabs, "Evet");
+    }
+
+    [Fact]
+    public async Task J30_order_shipped_with_a_waybill_and_invoiced_links_the_three()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "siparis", new JArray { new JObject
+        {
+            ["a_id"] = 1, ["a_tur"] = 33, ["a_bno"] = "SIP-1", ["a_cari_id"] = 1, ["a_tarih"] = "2026-12-01T00:00:00", ["a_kesin"] = 1,
+            ["satirlar"] = new JArray { new JObject { ["Sira"] = 1, ["Tur"] = 33, ["StokId"] = 1, ["SKod"] = "STK001", ["StokAdi"] = "Vida", ["SatirBirim"] = "ADET",
+                ["SatirBirimCarpan"] = 1, ["SatirBirimMiktar"] = 2, ["SatirBirimFiyat"] = 10, ["Kdv"] = 20, ["TutTop"] = 24 } }
+        } });
+        var tabs = Ac<Client.Pages.SatisDagitim.Siparis.AlinanSiparisler>(h);
+        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
+        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == "Kaya İnşaat").DoubleClick()).GetAwaiter().GetResult();
+        Bekle(tabs, () => Assert.Contains("STK001", tabs.FindComponent<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>().Markup));
+
+        // The order ships with a waybill: it opens with the order's line and carries the order as its place.
+        SiparistenBelge(tabs, "41", "IRS-1");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<SatisIrsaliyesiYeni>()));
+        var irsaliyeEkrani = tabs.FindComponent<SatisIrsaliyesiYeni>();
+        Bekle(tabs, () => Assert.Equal("24.00", irsaliyeEkrani.FindAll("td").Last(td => td.TextContent.Trim() == "geneltoplam").NextElementSibling!.TextContent.Trim()));
+        var irsaliye = (JObject)h.Stored("irsaliye").Single();
+        Assert.Equal(("IRS-1", 41, "1", "SIP-1"), ((string)irsaliye["a_bno"], (int)irsaliye["a_tur"], (string)irsaliye["a_yerid"], (string)irsaliye["a_sipno"]));
+
+        // Invoiced: the invoice opens with the line and lists the order's waybill as its own.
+        SiparistenBelge(tabs, "11", "FAT-1");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>()));
+        var faturaEkrani = tabs.FindComponent<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>();
+        Bekle(tabs, () => Assert.Equal("24.00", faturaEkrani.FindAll("td").Last(td => td.TextContent.Trim() == "geneltoplam").NextElementSibling!.TextContent.Trim()));
+        var fatura = (JObject)h.Stored("fatura").Single();
+        Assert.Equal(("FAT-1", 11, "1"), ((string)fatura["a_bno"], (int)fatura["a_tur"], (string)fatura["a_yerid"]));
+        Buton(tabs, "fa-angle-up");
+        Tikla(tabs, () => tabs.FindAll("li").Last(li => li.TextContent.Trim() == "faturayabagliirsaliyeler"));
+        Bekle(tabs, () => Assert.Contains("IRS-1", Hucreler(tabs)));
+
+        // The invoice keeps the waybill as its own.
+        var bagli = h.Stored("fatura_irsaliye").Single();
+        Assert.Equal((1, 11, 1, 41), ((int)bagli["fatura_id"], (int)bagli["fatura_tur"], (int)bagli["evrak_id"], (int)bagli["evrak_tur"]));
     }
 
     [Fact]
