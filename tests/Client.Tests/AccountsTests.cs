@@ -524,7 +524,10 @@ public class AccountsTests
 
         await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "ticaribilgiler").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "vergino"));
-        Girdi(tabs, "vergino").Change("1234567890");
+        // The desktop tab's input (the card's small-screen view has a "vergino" of its own).
+        IElement VergiNo() => tabs.FindAll("label.form-label").Last(l => l.TextContent.Trim() == "vergino").ParentElement!.QuerySelector("input")!;
+        await tabs.InvokeAsync(() => VergiNo().Change("1234567890"));
+        tabs.WaitForAssertion(() => Assert.Equal("1234567890", VergiNo().GetAttribute("value")));
         await tabs.InvokeAsync(() => Buton(tabs, "la-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("cari")));
