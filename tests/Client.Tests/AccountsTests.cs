@@ -139,6 +139,23 @@ public class AccountsTests
     }
 
     [Fact]
+    public async Task J7_account_type_is_added_and_one_without_name_is_refused()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariHesapTuru>(h);
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup input")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click());
+        tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "hesapturubilgilerinieksiksizdoldurunuz")));
+
+        tabs.Find(".dxbl-popup input").Change("Bayi");
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click());
+        tabs.WaitForAssertion(() => Assert.NotNull(Kayit(h, "adi", "Bayi")));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Bayi"));
+    }
+
+    [Fact]
     public async Task J7_account_group_is_deleted_only_on_yes()
     {
         await using var h = await Harness.Start();
