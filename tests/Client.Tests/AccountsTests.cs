@@ -191,6 +191,7 @@ public class AccountsTests
         tabs.FindAll(".dxbl-popup input")[1].Change("5");
         tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click();
         tabs.WaitForAssertion(() => Assert.NotNull(Kayit(h, "adi", "Toptancılar")));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Toptancılar") && r.TextContent.Contains("5")));
     }
 
     [Fact]
