@@ -652,4 +652,35 @@ public class AccountsTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Beta Depo"));
         Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Depo");
     }
+
+    [Fact]
+    public async Task J6_card_takes_an_account_type_from_its_groups_tab()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"));
+        File.WriteAllText(Path.Combine(h.DataFolder, "cari_hesapturu.json"), new JArray(
+            new JObject { ["id"] = 1, ["adi"] = "Bayi" }, new JObject { ["id"] = 2, ["adi"] = "Toptancı" }).ToString());
+        var tabs = await CerceveIleAc<CariAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("Alfa Ltd", Girdi(tabs, "adi").GetAttribute("value")));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "grupbilgileri").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "hesapturu"));
+        IElement Kutu() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "hesapturu").ParentElement!;
+        await tabs.InvokeAsync(() => Kutu().QuerySelector("button[title='Liste']")!.Click());
+        tabs.WaitForAssertion(() => Assert.Contains(Kutu().QuerySelectorAll(".dropdown-menu .dropdown-item"), c => c.TextContent.Trim() == "Toptancı"));
+        await tabs.InvokeAsync(() => Kutu().QuerySelectorAll(".dropdown-menu .dropdown-item").First(c => c.TextContent.Trim() == "Toptancı").Click());
+        tabs.WaitForAssertion(() => Assert.Equal("Toptancı", Kutu().QuerySelector("input")!.GetAttribute("value")));
+        await tabs.InvokeAsync(() => Buton(tabs, "la-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Equal("Toptancı", (string?)h.Stored("cari").Single()["htur"]));
+
+        // Reopened, the tab finds the stored type by its name.
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("Alfa Ltd", Girdi(tabs, "adi").GetAttribute("value")));
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "grupbilgileri").Click());
+        tabs.WaitForAssertion(() => Assert.Equal("Toptancı", Kutu().QuerySelector("input")!.GetAttribute("value")));
+    }
 }
