@@ -139,6 +139,23 @@ public class AccountsTests
     }
 
     [Fact]
+    public async Task J7_account_type_is_added_and_one_without_name_is_refused()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariHesapTuru>(h);
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup input")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click());
+        tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "hesapturubilgilerinieksiksizdoldurunuz")));
+
+        tabs.Find(".dxbl-popup input").Change("Bayi");
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click());
+        tabs.WaitForAssertion(() => Assert.NotNull(Kayit(h, "adi", "Bayi")));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Bayi"));
+    }
+
+    [Fact]
     public async Task J7_account_group_is_deleted_only_on_yes()
     {
         await using var h = await Harness.Start();
@@ -174,6 +191,7 @@ public class AccountsTests
         tabs.FindAll(".dxbl-popup input")[1].Change("5");
         tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click();
         tabs.WaitForAssertion(() => Assert.NotNull(Kayit(h, "adi", "Toptancılar")));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Toptancılar") && r.TextContent.Contains("5")));
     }
 
     [Fact]
@@ -462,6 +480,13 @@ public class AccountsTests
         Assert.Equal(2, satirlar.Count);
         Assert.Contains(satirlar, r => r.Contains("Borç dekontu") && r.Contains("150"));
         Assert.Contains(satirlar, r => r.Contains("Virman") && r.Contains("40") && r.Contains("110"));
+
+        // As PDF it opens in the report viewer with the same rows.
+        tabs.FindAll("label").Last(l => l.TextContent.Trim() == "ciktitipi").ParentElement!.QuerySelector("select")!.Change("1");
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindComponents<Client.Pages.Rapor.RaporAc>()));
+        var veri = (IEnumerable<QUAVINEXModels.Models.Rapor.CariHesapEkstresiStokDetayli>)tabs.FindComponent<Client.Pages.Rapor.RaporAc>().Instance.PageParameters["DataSource"];
+        Assert.Equal(2, veri.Single().ekstre.Count);
     }
 
     [Fact]
@@ -489,7 +514,7 @@ public class AccountsTests
     }
 
     [Fact]
-    public async Task J6_new_card_is_saved_with_its_bank_account_tab()
+    public async Task J6_new_card_is_saved_with_its_tabs_filled()
     {
         await using var h = await Harness.Start();
         var tabs = Ac<CariAra>(h);
@@ -505,19 +530,39 @@ public class AccountsTests
         EditAlani(tabs, "iban").Change("TR120001000000000000000001");
         await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-form-buttons button").First(b => b.TextContent.Trim() == "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "calisanbilgileri").Click());
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".dxbl-grid-command-new").Count));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-command-new").Last().Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-form input")));
+        EditAlani(tabs, "adi").Change("Ayşe Kaya");
+        EditAlani(tabs, "gorev").Change("Muhasebe");
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-form-buttons button").First(b => b.TextContent.Trim() == "Kaydet").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ayşe Kaya"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "ticaribilgiler").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "vergino"));
+        // The desktop tab's input (the card's small-screen view has a "vergino" of its own).
+        IElement VergiNo() => tabs.FindAll("label.form-label").Last(l => l.TextContent.Trim() == "vergino").ParentElement!.QuerySelector("input")!;
+        await tabs.InvokeAsync(() => VergiNo().Change("1234567890"));
+        tabs.WaitForAssertion(() => Assert.Equal("1234567890", VergiNo().GetAttribute("value")));
         await tabs.InvokeAsync(() => Buton(tabs, "la-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("cari")));
         var kart = h.Stored("cari").Single();
         Assert.Equal("Deneme Ticaret", (string?)kart["adi"]);
         Assert.Contains(kart["banka_hesaplari"]!, b => (string?)b["banka_adi"] == "Ziraat" && (string?)b["iban"] == "TR120001000000000000000001" && (int?)b["sira"] == 1);
+        Assert.Contains(kart["calisanlar"]!, c => (string?)c["adi"] == "Ayşe Kaya" && (string?)c["gorev"] == "Muhasebe");
+        Assert.Equal("1234567890", (string?)kart["vn"]);
 
-        // Opened again from the list, the card's tab shows the stored bank account.
+        // Opened again from the list, the card's tabs show the stored bank account and staff.
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Deneme Ticaret"));
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Deneme Ticaret").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("Deneme Ticaret", Girdi(tabs, "adi").GetAttribute("value")));
         await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "bankahesaplari").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat"));
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "calisanbilgileri").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ayşe Kaya"));
     }
 
     private static IElement EditAlani(IRenderedComponent<TabPageLayout> tabs, string etiket)
@@ -549,5 +594,93 @@ public class AccountsTests
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
         await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("carihesap")));
+    }
+
+    [Fact]
+    public async Task J8_second_address_of_an_account_is_added_edited_and_deleted_only_on_yes()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"));
+        var tabs = Ac<CariSevkAdresi>(h);
+        foreach (var baslik in new[] { "Depo", "Mağaza" })
+        {
+            await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+            tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup label"), l => l.TextContent.Trim() == "adresbasligi"));
+            Sec(tabs, "cari", "Alfa Ltd");
+            tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup input"), i => i.GetAttribute("value")?.Contains("Alfa Ltd") == true));
+            Girdi(tabs, "adresbasligi").Change(baslik);
+            await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
+            tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cariadres"), a => (string?)a["a_adi"] == baslik));
+        }
+        Assert.Equal(2, h.Stored("cariadres").Count);
+        Assert.All(h.Stored("cariadres"), a => Assert.Equal(1, (int?)a["a_id"]));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-arrows-rotate").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Mağaza"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Depo").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("Depo", Girdi(tabs, "adresbasligi").GetAttribute("value")));
+        Girdi(tabs, "adresbasligi").Change("Ana Depo");
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cariadres"), a => (string?)a["a_adi"] == "Ana Depo"));
+        Assert.Equal(2, h.Stored("cariadres").Count);
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Mağaza").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
+        Assert.Equal(2, h.Stored("cariadres").Count);
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
+        tabs.WaitForAssertion(() => Assert.Equal("Ana Depo", (string?)h.Stored("cariadres").Single()["a_adi"]));
+        Assert.Single(h.Stored("cari"));
+    }
+
+    [Fact]
+    public async Task J8_addresses_opened_for_an_account_are_only_that_accounts()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
+        File.WriteAllText(Path.Combine(h.DataFolder, "cariadres.json"), new JArray(
+            new JObject { ["a_id"] = 1, ["a_sira"] = 1, ["a_adi"] = "Alfa Depo" },
+            new JObject { ["a_id"] = 2, ["a_sira"] = 2, ["a_adi"] = "Beta Depo" }).ToString());
+        var tabs = Ac<CariAra>(h);
+
+        // A document opens the address list with its account, as the waybills do.
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CariSevkAdresi>(("cariid", 2)));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Beta Depo"));
+        Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Depo");
+    }
+
+    [Fact]
+    public async Task J6_card_takes_an_account_type_from_its_groups_tab()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"));
+        File.WriteAllText(Path.Combine(h.DataFolder, "cari_hesapturu.json"), new JArray(
+            new JObject { ["id"] = 1, ["adi"] = "Bayi" }, new JObject { ["id"] = 2, ["adi"] = "Toptancı" }).ToString());
+        var tabs = await CerceveIleAc<CariAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("Alfa Ltd", Girdi(tabs, "adi").GetAttribute("value")));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "grupbilgileri").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "hesapturu"));
+        IElement Kutu() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "hesapturu").ParentElement!;
+        await tabs.InvokeAsync(() => Kutu().QuerySelector("button[title='Liste']")!.Click());
+        tabs.WaitForAssertion(() => Assert.Contains(Kutu().QuerySelectorAll(".dropdown-menu .dropdown-item"), c => c.TextContent.Trim() == "Toptancı"));
+        await tabs.InvokeAsync(() => Kutu().QuerySelectorAll(".dropdown-menu .dropdown-item").First(c => c.TextContent.Trim() == "Toptancı").Click());
+        tabs.WaitForAssertion(() => Assert.Equal("Toptancı", Kutu().QuerySelector("input")!.GetAttribute("value")));
+        await tabs.InvokeAsync(() => Buton(tabs, "la-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Equal("Toptancı", (string?)h.Stored("cari").Single()["htur"]));
+
+        // Reopened, the tab finds the stored type by its name.
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("Alfa Ltd", Girdi(tabs, "adi").GetAttribute("value")));
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "grupbilgileri").Click());
+        tabs.WaitForAssertion(() => Assert.Equal("Toptancı", Kutu().QuerySelector("input")!.GetAttribute("value")));
     }
 }
