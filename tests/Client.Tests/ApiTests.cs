@@ -124,7 +124,7 @@ public class ApiTests
         Assert.Equal(default, sonuc.Status);
         Assert.Null(sonuc.Response);
         kutu.WaitForAssertion(() => Assert.Contains("başka bir platformda giriş yapılmıştır", kutu.Find(".quavinex-messagebox").TextContent));
-        kutu.Find(".messagebox-ok").Click();
+        await kutu.InvokeAsync(() => kutu.Find(".messagebox-ok").Click());
         for (var i = 0; i < 50 && oturum.UserToken != ""; i++)
             await Task.Delay(100);
         Assert.Equal("", oturum.UserToken);
@@ -156,14 +156,14 @@ public class ApiTests
 
         var hayir = kutu.InvokeAsync(async () => await api.SendWithQuestion<bool>(EndPoints.SiparisOnay, ("id", "5"), ("tur", "1")));
         kutu.WaitForAssertion(() => Assert.Contains(soru, kutu.Markup));
-        kutu.Find(".messagebox-no").Click();
+        await kutu.InvokeAsync(() => kutu.Find(".messagebox-no").Click());
         var cevap = await hayir;
         Assert.Equal(EnumsHelper.GetMessage(NUMARATOR.SORU), cevap.Response.DURUM);
         Assert.False((bool)h.Stored("siparis")[0]["a_onay"]!);
 
         var evet = kutu.InvokeAsync(async () => await api.SendWithQuestion<bool>(EndPoints.SiparisOnay, ("id", "5"), ("tur", "1")));
         kutu.WaitForAssertion(() => Assert.Contains(soru, kutu.Markup));
-        kutu.Find(".messagebox-yes").Click();
+        await kutu.InvokeAsync(() => kutu.Find(".messagebox-yes").Click());
         cevap = await evet;
         Assert.Equal(BYMModels.Utilities.EnumsHelper.GetMessage(BYMModels.Enums.NUMARATOR.Siparis_No), cevap.Response.DURUM);
         Assert.True(cevap.Response.ICERIK);
@@ -174,7 +174,7 @@ public class ApiTests
         Assert.NotEqual(0, (await kutu.InvokeAsync(() => api.SendWithQuestion<int>(EndPoints.InsertFatura, Fatura()))).Response.ICERIK);
         var ikinci = kutu.InvokeAsync(async () => await api.SendWithQuestion<int>(EndPoints.InsertFatura, Fatura()));
         kutu.WaitForAssertion(() => Assert.Contains("SAT000041 belge numarası ile kayıtlı başka bir fatura var", kutu.Markup));
-        kutu.Find(".messagebox-yes").Click();
+        await kutu.InvokeAsync(() => kutu.Find(".messagebox-yes").Click());
         Assert.NotEqual(0, (await ikinci).Response.ICERIK);
         Assert.Equal(2, h.Stored("fatura").Count);
     }

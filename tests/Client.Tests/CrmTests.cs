@@ -55,25 +55,25 @@ public class CrmTests
         var tabs = Ac<CrmMusteriAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Deniz Lojistik", tabs.Markup));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Deniz Lojistik").DoubleClick();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Deniz Lojistik").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("a.nav-link"), a => a.TextContent.Trim() == "gorusmeler"));
-        tabs.FindAll("a.nav-link").First(a => a.TextContent.Trim() == "gorusmeler").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("a.nav-link").First(a => a.TextContent.Trim() == "gorusmeler").Click());
         tabs.WaitForAssertion(() => Assert.Contains("hatirlatmatarihi", tabs.Find(".tab-pane.active").TextContent));
         tabs.WaitForAssertion(() => tabs.Find(".tab-pane.active .dxbl-grid-command-new").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-grid-edit-form label"), l => l.TextContent.Trim() == "not"));
-        FormGirdi(tabs, "not").Change("Yeni fiyatlar konuşuldu");
-        tabs.FindAll(".dxbl-grid-edit-form-buttons button").First(b => b.TextContent.Trim() == "Kaydet").Click();
+        await tabs.InvokeAsync(() => FormGirdi(tabs, "not").Change("Yeni fiyatlar konuşuldu"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-form-buttons button").First(b => b.TextContent.Trim() == "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Yeni fiyatlar konuşuldu"));
 
-        tabs.FindAll("a.nav-link").First(a => a.TextContent.Trim() == "calisanbilgileri").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("a.nav-link").First(a => a.TextContent.Trim() == "calisanbilgileri").Click());
         tabs.WaitForAssertion(() => Assert.Contains("gorev", tabs.Find(".tab-pane.active").TextContent));
         tabs.WaitForAssertion(() => tabs.Find(".tab-pane.active .dxbl-grid-command-new").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-grid-edit-form label"), l => l.TextContent.Trim() == "adi"));
-        FormGirdi(tabs, "adi").Change("Can Yıldız");
-        tabs.FindAll(".dxbl-grid-edit-form-buttons button").First(b => b.TextContent.Trim() == "Kaydet").Click();
+        await tabs.InvokeAsync(() => FormGirdi(tabs, "adi").Change("Can Yıldız"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-form-buttons button").First(b => b.TextContent.Trim() == "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Can Yıldız"));
 
-        Buton(tabs, "kaydet").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cari").First()["gorusmeler"] ?? new JArray(), g => (string?)g["not"] == "Yeni fiyatlar konuşuldu"));
         Assert.Contains(h.Stored("cari").First()["calisanlar"]!, c => (string?)c["adi"] == "Can Yıldız");
         tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".tab-page-title")));
@@ -86,12 +86,12 @@ public class CrmTests
         var tabs = Ac<AktiviteKart>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Kaydet']")));
 
-        Buton(tabs, "Kaydet").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Başlık alanı zorunludur.")));
         Assert.Empty(h.Stored("crm/aktivite"));
 
-        Girdi(tabs, "baslik").Change("Teklif görüşmesi");
-        Buton(tabs, "Kaydet").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "baslik").Change("Teklif görüşmesi"));
+        await tabs.InvokeAsync(() => Buton(tabs, "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("crm/aktivite"), a => (string)a["baslik"] == "Teklif görüşmesi"));
         var kayit = (JObject)h.Stored("crm/aktivite").First();
         Assert.Equal("Planlandı", (string)kayit["durum"]);
@@ -106,9 +106,9 @@ public class CrmTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "adi"));
         Assert.True(Buton(tabs, "kaydet").HasAttribute("disabled"));
 
-        Girdi(tabs, "adi").Change("Mavi Gıda");
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Mavi Gıda"));
         tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "kaydet").HasAttribute("disabled")));
-        Buton(tabs, "kaydet").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cari"), c => (string?)c["adi"] == "Mavi Gıda"));
         // A card made here starts as a potential customer (type 2), with the next account code.
         var kart = (JObject)h.Stored("cari").Single();
@@ -124,20 +124,20 @@ public class CrmTests
         Yaz(h, "cari", new JArray { new JObject { ["id"] = 5, ["kod"] = "M001", ["adi"] = "Deniz Lojistik", ["a_caritur"] = 1 } });
         var tabs = Ac<AktiviteKart>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Kaydet']")));
-        Girdi(tabs, "baslik").Change("Yıllık bakım görüşmesi");
+        await tabs.InvokeAsync(() => Girdi(tabs, "baslik").Change("Yıllık bakım görüşmesi"));
 
-        tabs.FindAll("a.nav-link").First(a => a.TextContent.Trim() == "Notlar").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("a.nav-link").First(a => a.TextContent.Trim() == "Notlar").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "aktivitenotu"));
-        Girdi(tabs, "aktivitenotu").Change("Fiyat listesi istendi");
+        await tabs.InvokeAsync(() => Girdi(tabs, "aktivitenotu").Change("Fiyat listesi istendi"));
 
-        tabs.FindAll("a.nav-link").First(a => a.TextContent.Trim() == "İlişkiler").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("a.nav-link").First(a => a.TextContent.Trim() == "İlişkiler").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "musteri"));
-        tabs.FindAll("label").Last(l => l.TextContent.Trim() == "musteri").ParentElement!.QuerySelector("button[title='Seç']")!.Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "musteri").ParentElement!.QuerySelector("button[title='Seç']")!.Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Deniz Lojistik"));
-        tabs.FindAll("td").Last(c => c.TextContent.Trim() == "Deniz Lojistik").DoubleClick();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").Last(c => c.TextContent.Trim() == "Deniz Lojistik").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains("Deniz Lojistik", Girdi(tabs, "musteri").GetAttribute("value") ?? ""));
 
-        Buton(tabs, "Kaydet").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("crm/aktivite"), a => (string)a["baslik"] == "Yıllık bakım görüşmesi"));
         var kayit = (JObject)h.Stored("crm/aktivite").First();
         Assert.Equal("Fiyat listesi istendi", (string?)kayit["notlar"]);
@@ -158,12 +158,12 @@ public class CrmTests
         var tabs = Ac<FirsatHavuzu>(h);
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("button[title='Bu kolona fırsat ekle']").Count));
 
-        tabs.FindAll("button[title='Bu kolona fırsat ekle']")[1].Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button[title='Bu kolona fırsat ekle']")[1].Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".fh-quickadd input[placeholder='Başlık']")));
         Assert.True(tabs.Find(".fh-quickadd-save").HasAttribute("disabled"));
-        tabs.Find(".fh-quickadd input[placeholder='Başlık']").Change("Depo otomasyonu");
-        tabs.Find(".fh-quickadd input[placeholder='Tutar']").Change("2500");
-        tabs.Find(".fh-quickadd-save").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".fh-quickadd input[placeholder='Başlık']").Change("Depo otomasyonu"));
+        await tabs.InvokeAsync(() => tabs.Find(".fh-quickadd input[placeholder='Tutar']").Change("2500"));
+        await tabs.InvokeAsync(() => tabs.Find(".fh-quickadd-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("crm/firsat"), f => (string)f["baslik"] == "Depo otomasyonu" && (int?)f["asama_id"] == 2 && (double?)f["tahmini_deger"] == 2500));
         tabs.WaitForAssertion(() => Assert.Contains("Depo otomasyonu", tabs.Markup));
@@ -180,15 +180,15 @@ public class CrmTests
         var tabs = Ac<FirsatHavuzu>(h);
         tabs.WaitForAssertion(() => Assert.Contains("ERP projesi", tabs.Markup));
 
-        tabs.Find(".fh-card").Click();
-        tabs.Find(".fh-card").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".fh-card").Click());
+        await tabs.InvokeAsync(() => tabs.Find(".fh-card").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "Sorumlu Personel"));
-        tabs.FindAll("label").First(l => l.TextContent.Trim() == "Sorumlu Personel").ParentElement!.QuerySelector("button[title='Seç']")!.Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("label").First(l => l.TextContent.Trim() == "Sorumlu Personel").ParentElement!.QuerySelector("button[title='Seç']")!.Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Selin Arslan"));
-        tabs.FindAll("td").Last(c => c.TextContent.Trim() == "Selin Arslan").DoubleClick();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").Last(c => c.TextContent.Trim() == "Selin Arslan").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value")?.Contains("Selin Arslan") == true));
 
-        tabs.FindAll("button.fh-btn-primary").First(b => b.TextContent.Trim() == "Kaydet").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button.fh-btn-primary").First(b => b.TextContent.Trim() == "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Equal(3, (int?)h.Stored("crm/firsat").First(f => (int)f["id"] == 7)["sorumlu_personel_id"]));
     }
 
@@ -218,14 +218,14 @@ public class CrmTests
         var tabs = Ac<FirsatAsamaTanimlari>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='ekle']")));
 
-        Buton(tabs, "ekle").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "ekle").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "ekle"));
-        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("adialanizorunludur")));
         Assert.Empty(h.Stored("crm/firsatasama"));
 
-        Girdi(tabs, "adi").Change("Teklif Verildi");
-        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Teklif Verildi"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("crm/firsatasama"), a => (string)a["adi"] == "Teklif Verildi"));
         tabs.WaitForAssertion(() => Assert.Contains("Teklif Verildi", tabs.Markup));
     }
@@ -239,18 +239,18 @@ public class CrmTests
         var tabs = await CerceveIleAc<MuhatapTanimlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Ayşe", tabs.Markup));
 
-        Buton(tabs, "ekle").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "ekle").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup label"), l => l.TextContent.Trim() == "soyadi"));
-        tabs.FindAll(".dxbl-popup button").Last(b => b.TextContent.Trim() == "ekle").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").Last(b => b.TextContent.Trim() == "ekle").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("adialanizorunludur")));
         Assert.Single(h.Stored("crm/muhatap"));
 
-        Girdi(tabs, "adi").Change("Mehmet");
-        Girdi(tabs, "soyadi").Change("Demir");
-        tabs.FindAll(".dxbl-popup label").Last(l => l.TextContent.Trim() == "Cari").ParentElement!.QuerySelector("button[title='Liste']")!.Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Mehmet"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "soyadi").Change("Demir"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup label").Last(l => l.TextContent.Trim() == "Cari").ParentElement!.QuerySelector("button[title='Liste']")!.Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup .dropdown-menu td"), c => c.TextContent.Trim() == "Deniz Lojistik"));
-        tabs.FindAll(".dxbl-popup .dropdown-menu td").First(c => c.TextContent.Trim() == "Deniz Lojistik").Click();
-        tabs.FindAll(".dxbl-popup button").Last(b => b.TextContent.Trim() == "ekle").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup .dropdown-menu td").First(c => c.TextContent.Trim() == "Deniz Lojistik").Click());
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").Last(b => b.TextContent.Trim() == "ekle").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("crm/muhatap"), m => (string)m["adi"] == "Mehmet" && (int?)m["cari_id"] == 5));
         tabs.WaitForAssertion(() => Assert.Contains("Demir", tabs.Markup));
@@ -280,21 +280,21 @@ public class CrmTests
         var tabs = Ac<AktiviteDurumTanimlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Planlı"));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Planlı").Click();
-        Buton(tabs, "duzenle").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Planlı").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "duzenle").Click());
         tabs.WaitForAssertion(() => Assert.Equal("Planlı", Girdi(tabs, "adi").GetAttribute("value")));
-        Girdi(tabs, "adi").Change("Planlandı");
-        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "guncelle").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Planlandı"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "guncelle").Click());
         tabs.WaitForAssertion(() => Assert.Equal("Planlandı", (string?)h.Stored("crm/aktivitedurum").Single()["adi"]));
 
         tabs.WaitForAssertion(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Planlandı").Click());
-        Buton(tabs, "sil").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "sil").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
         Assert.Single(h.Stored("crm/aktivitedurum"));
-        Buton(tabs, "sil").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "sil").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("crm/aktivitedurum")));
     }
 
@@ -306,13 +306,13 @@ public class CrmTests
         var tabs = Ac<AktiviteKart>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Hızlı Aktivite']")));
 
-        Buton(tabs, "Hızlı Aktivite").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "Hızlı Aktivite").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "Başlık"));
-        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Kaydet").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains("Başlık alanı zorunludur.", tabs.Markup));
 
-        Girdi(tabs, "Başlık").Change("Fuar ziyareti");
-        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Kaydet").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "Başlık").Change("Fuar ziyareti"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("crm/aktivite"), a => (string)a["baslik"] == "Fuar ziyareti"));
     }
 }

@@ -60,13 +60,13 @@ public class EDocsTests
     {
         tabs.WaitForAssertion(() => Satir(tabs, metin).QuerySelectorAll("td").Last().ContextMenu());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-row-context-menu")));
-        tabs.FindAll(".quavinex-row-context-menu .dropdown-item").First(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true).Click();
+        tabs.InvokeAsync(() => tabs.FindAll(".quavinex-row-context-menu .dropdown-item").First(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true).Click()).GetAwaiter().GetResult();
     }
 
     private static void Evet(IRenderedComponent<TabPageLayout> tabs)
     {
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click()).GetAwaiter().GetResult();
     }
 
     [Fact]
@@ -76,8 +76,8 @@ public class EDocsTests
         var tabs = Ac<Parametreler>(h);
         tabs.WaitForAssertion(() => Assert.Contains("ERP aktar belge toplam kontrolü", tabs.Markup));
 
-        tabs.FindAll(".form-check-input").First().Change(true);
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".form-check-input").First().Change(true));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/parametre"), p => (string)p["parametre_id"] == "15" && (string)p["deger"] == "1"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("parametrelerbasariylaguncellendi")));
@@ -89,7 +89,7 @@ public class EDocsTests
         await using var h = await Harness.Start();
         Irsaliye(h);
         var tabs = Ac<EIrsaliyeGonder>(h);
-        Buton(tabs, "fa-repeat").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
         Listelendi(tabs, "IRS001");
 
         Isaretle(tabs, "IRS001");
@@ -118,7 +118,7 @@ public class EDocsTests
             new JObject { ["identifier"] = "1234567890", ["alias"] = "urn:mail:sube@abc", ["title"] = "ABC Ltd" }
         });
         var tabs = Ac<EIrsaliyeGonder>(h);
-        Buton(tabs, "fa-repeat").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
         Listelendi(tabs, "IRS001");
 
         Isaretle(tabs, "IRS001");
@@ -127,8 +127,8 @@ public class EDocsTests
 
         tabs.WaitForAssertion(() => Assert.Contains("urn:mail:sube@abc", tabs.Markup));
         Assert.Empty(h.Stored("edevlet/belge"));
-        tabs.FindAll("tr").First(r => r.TextContent.Contains("urn:mail:sube@abc")).QuerySelector("td")!.Click();
-        tabs.FindAll("button").First(b => b.TextContent.Contains("secimyap")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("tr").First(r => r.TextContent.Contains("urn:mail:sube@abc")).QuerySelector("td")!.Click());
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Contains("secimyap")).Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/belge"), b => (string)b["aliciAdresi"] == "urn:mail:sube@abc"));
     }
@@ -139,13 +139,13 @@ public class EDocsTests
         await using var h = await Harness.Start();
         Irsaliye(h);
         var tabs = Ac<EIrsaliyeGonder>(h);
-        Buton(tabs, "fa-repeat").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
         Listelendi(tabs, "IRS001");
 
         Isaretle(tabs, "IRS001");
         MenudenSec(tabs, "IRS001", "fa-paper-plane");
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
 
         Assert.Empty(h.Stored("edevlet/belge"));
     }
@@ -190,7 +190,7 @@ public class EDocsTests
         GelenFatura(h);
         var tabs = ErpAktarAc(h);
 
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("fatura"), f => (string)f["a_bno"] == "GIB2026000001" && (int)f["a_cari_id"] == 5 && ((JArray)f["faturaDetay"]!).Count == 1));
@@ -205,7 +205,7 @@ public class EDocsTests
         GelenFatura(h, cari: null);
         var tabs = ErpAktarAc(h);
 
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("eksikalanlaridoldurunuz")));
@@ -219,11 +219,11 @@ public class EDocsTests
         GelenFatura(h, satirTutari: 200);
         var tabs = ErpAktarAc(h);
 
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         // The e-invoice says 220, the lines make 120: the user is asked, and No keeps it out.
         tabs.WaitForAssertion(() => Assert.Contains("(120) e-Fatura tutarından (220) farklıdır", tabs.Find(".quavinex-messagebox-text").TextContent));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".quavinex-messagebox")));
         Assert.Empty(h.Stored("fatura"));
     }
@@ -234,12 +234,12 @@ public class EDocsTests
         await using var h = await Harness.Start();
         var tabs = Ac<Client.Pages.ETicaret.ETicaretGenel>(h);
 
-        tabs.FindAll(".e-ticaret.card").First(c => c.QuerySelector("img")?.GetAttribute("alt") == "POBOL").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".e-ticaret.card").First(c => c.QuerySelector("img")?.GetAttribute("alt") == "POBOL").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#username")));
-        tabs.Find("#username").Change("pobol-api");
-        tabs.Find("#pas").Change("gizli");
-        tabs.Find("#endPoint").Change("http://127.0.0.1/pobol");
-        tabs.FindAll("button").First(b => b.TextContent.Trim() == "kaydet").Click();
+        await tabs.InvokeAsync(() => tabs.Find("#username").Change("pobol-api"));
+        await tabs.InvokeAsync(() => tabs.Find("#pas").Change("gizli"));
+        await tabs.InvokeAsync(() => tabs.Find("#endPoint").Change("http://127.0.0.1/pobol"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "kaydet").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("pazaryeri"), p => (string)p["a_kod"] == "POBOL" && (string)p["a_kadi"] == "pobol-api" && (string)p["a_url"] == "http://127.0.0.1/pobol"));
         tabs.WaitForAssertion(() => Assert.Contains("eticaretayarlarieklendi", tabs.Markup));
@@ -258,8 +258,8 @@ public class EDocsTests
 
         // The stored integration shows among the active ones; its panel fetches the shop's orders.
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.integration-inactive)[alt='Pobol']")));
-        tabs.Find("img.integration-img[alt='Pobol']").Click();
-        Buton(tabs, "fa-magnifying-glass").Click();
+        await tabs.InvokeAsync(() => tabs.Find("img.integration-img[alt='Pobol']").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-magnifying-glass").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains("PB-78", tabs.Markup));
     }
@@ -277,7 +277,7 @@ public class EDocsTests
         var tabs = Ac<Client.Pages.ETicaret.Urunler.ETicaretUrunler>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.inactive)[alt='QUAVINEX Pazaryeri']")));
 
-        tabs.Find("img.integration-img[alt='QUAVINEX Pazaryeri']").Click();
+        await tabs.InvokeAsync(() => tabs.Find("img.integration-img[alt='QUAVINEX Pazaryeri']").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains("Vida 5mm", Satir(tabs, "VD-5").TextContent));
     }
@@ -295,11 +295,11 @@ public class EDocsTests
         });
         var tabs = Ac<Client.Pages.ETicaret.StokAktarim.ETicaretStokAktarim>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img[alt='Pobol']")));
-        tabs.Find("img.integration-img[alt='Pobol']").Click();
+        await tabs.InvokeAsync(() => tabs.Find("img.integration-img[alt='Pobol']").Click());
         Listelendi(tabs, "Somun");
 
         Isaretle(tabs, "Somun");
-        Buton(tabs, "fa-code-compare").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-code-compare").Click());
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains("islembasariylattammlandi", tabs.Markup));
@@ -320,16 +320,16 @@ public class EDocsTests
         });
         var tabs = Ac<Client.Pages.ETicaret.CariAktarim.ETicaretCariAktarim>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.inactive)[alt='Pobol']")));
-        tabs.Find("img.integration-img[alt='Pobol']").Click();
+        await tabs.InvokeAsync(() => tabs.Find("img.integration-img[alt='Pobol']").Click());
         Listelendi(tabs, "Deniz Ak");
 
         // Nothing selected: the user is told to pick accounts and nothing is asked.
-        Buton(tabs, "fa-code-compare").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-code-compare").Click());
         tabs.WaitForAssertion(() => Assert.Contains("cariaktarmakicinuyeseçiniz", tabs.Find(".quavinex-messagebox").TextContent));
-        tabs.Find(".quavinex-messagebox .messagebox-ok").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".quavinex-messagebox .messagebox-ok").Click());
 
         Isaretle(tabs, "Deniz Ak");
-        Buton(tabs, "fa-code-compare").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-code-compare").Click());
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains("islembasariiletamamlandi", tabs.Markup));
@@ -349,7 +349,7 @@ public class EDocsTests
         var tabs = Ac<Client.Pages.ETicaret.Uyeler.ETicaretUyeler>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img:not(.inactive)[alt='Pobol']")));
 
-        tabs.Find("img.integration-img[alt='Pobol']").Click();
+        await tabs.InvokeAsync(() => tabs.Find("img.integration-img[alt='Pobol']").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains("elif@ornek.local", Satir(tabs, "Elif Kaya").TextContent));
     }
@@ -363,13 +363,13 @@ public class EDocsTests
             new JObject { ["id"] = 88, ["order_number"] = "JS-88", ["customer_first_name"] = "Can", ["customer_last_name"] = "Demir", ["order_date"] = DateTime.Today.ToString("yyyy-MM-ddT10:00:00") }
         });
         var tabs = Ac<SiparisAktarimi>(h);
-        Buton(tabs, "fa-magnifying-glass").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-magnifying-glass").Click());
         Listelendi(tabs, "JS-88");
 
         Isaretle(tabs, "JS-88");
-        Buton(tabs, "fa-file-invoice").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-file-invoice").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "gonder"));
-        tabs.FindAll("button").First(b => b.TextContent.Trim() == "gonder").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "gonder").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("siparis"), s => (string)s["order_number"] == "JS-88" && (string)s["kaynak"] == "jetstok/jetstoksiparis"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariiletamamlandi")));
@@ -389,9 +389,9 @@ public class EDocsTests
         Assert.DoesNotContain("TY-9002", tabs.Markup);
 
         Isaretle(tabs, "TY-9001");
-        Buton(tabs, "fa-file-invoice").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-file-invoice").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "gonder"));
-        tabs.FindAll("button").First(b => b.TextContent.Trim() == "gonder").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "gonder").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("siparis"), s => (string)s["orderNumber"] == "TY-9001" && (string)s["kaynak_id"] == "9001"));
         tabs.WaitForAssertion(() => Assert.Contains("islembasariiletamamlandi", tabs.Markup));
@@ -422,11 +422,11 @@ public class EDocsTests
         });
         var tabs = Ac<Client.Pages.ETicaret.StokAktarim.ETicaretStokAktarim>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img[alt='QUAVINEX Pazaryeri']")));
-        tabs.Find("img.integration-img[alt='QUAVINEX Pazaryeri']").Click();
+        await tabs.InvokeAsync(() => tabs.Find("img.integration-img[alt='QUAVINEX Pazaryeri']").Click());
         tabs.WaitForAssertion(() => Assert.Contains("STK002", tabs.Markup));
 
-        Satir(tabs, "STK002").QuerySelector("input[type=checkbox]")!.Change(true);
-        Buton(tabs, "fa-code-compare").Click();
+        await tabs.InvokeAsync(() => Satir(tabs, "STK002").QuerySelector("input[type=checkbox]")!.Change(true));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-code-compare").Click());
         Evet(tabs);
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("jetstok/urun"), u => (int)u["stok_id"] == 2));
@@ -443,13 +443,13 @@ public class EDocsTests
             new JObject { ["data"] = new JArray { new JObject { ["id"] = "77", ["api_orders_ordercode"] = "PB-77", ["api_orders_name"] = "Can Demir", ["items"] = new JArray() } } }
         });
         var tabs = Ac<PobolOrder>(h);
-        Buton(tabs, "fa-magnifying-glass").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-magnifying-glass").Click());
         tabs.WaitForAssertion(() => Assert.Contains("PB-77", tabs.Markup));
 
-        Satir(tabs, "PB-77").QuerySelector("input[type=checkbox]")!.Change(true);
-        Buton(tabs, "fa-file-invoice").Click();
+        await tabs.InvokeAsync(() => Satir(tabs, "PB-77").QuerySelector("input[type=checkbox]")!.Change(true));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-file-invoice").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "Gönder"));
-        tabs.FindAll("button").First(b => b.TextContent.Trim() == "Gönder").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "Gönder").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("fatura"), f => (string)f["api_orders_ordercode"] == "PB-77" && (string)f["kaynak_id"] == "77"));
     }
@@ -460,7 +460,7 @@ public class EDocsTests
         await using var h = await Harness.Start();
         var tabs = Ac<PobolOrder>(h);
 
-        Buton(tabs, "fa-file-invoice").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-file-invoice").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains("siparisaktarmakicinsecimyapiniz", tabs.Markup));
         Assert.Empty(h.Stored("fatura"));

@@ -103,9 +103,10 @@ public sealed class Harness : IAsyncDisposable
     public IRenderedComponent<Client.Pages.Login> Login(string kullanici = Kullanici, string sifre = Sifre)
     {
         var login = Ctx.Render<Client.Pages.Login>();
-        login.Find("#eposta").Change(kullanici);
-        login.Find("#sifre").Change(sifre);
-        login.Find("form").Submit();
+        // Screens rendered before (the left menu) go on loading on the renderer: each field is found and typed on its turn.
+        login.InvokeAsync(() => login.Find("#eposta").Change(kullanici)).GetAwaiter().GetResult();
+        login.InvokeAsync(() => login.Find("#sifre").Change(sifre)).GetAwaiter().GetResult();
+        login.InvokeAsync(() => login.Find("form").Submit()).GetAwaiter().GetResult();
         return login;
     }
 

@@ -41,26 +41,26 @@ public class OtherTests
         var tabs = Ac<Client.Pages.Vardiya.List>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Sabah vardiyası", tabs.Markup));
 
-        Ikon(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Ikon(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "kod"));
-        Girdi(tabs, "kod").Change("V2");
-        Girdi(tabs, "adi").Change("Akşam vardiyası");
-        Ikon(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "kod").Change("V2"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Akşam vardiyası"));
+        await tabs.InvokeAsync(() => Ikon(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("satirlariolmayanbelgeeklenemez")));
         Assert.Single(h.Stored("vardiya"));
 
-        Ikon(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Ikon(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".dxbl-masked-input")));
-        tabs.Find(".dxbl-masked-input").Change("16:00:00");
-        tabs.FindAll(".dxbl-grid-edit-row td")[2].Click();
-        tabs.Find(".dxbl-grid-edit-row td:nth-child(3) .dxbl-masked-input").Change("23:30:00");
-        Ikon(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-masked-input").Change("16:00:00"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-row td")[2].Click());
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-grid-edit-row td:nth-child(3) .dxbl-masked-input").Change("23:30:00"));
+        await tabs.InvokeAsync(() => Ikon(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("vardiya").Count));
         var vardiya = (JObject)h.Stored("vardiya").Last();
         Assert.Equal("Akşam vardiyası", (string)vardiya["aciklama"]);
         Assert.Equal(16, ((DateTime)Assert.Single((JArray)vardiya["detay"]!)["baslangic"]!).Hour);
 
-        Ikon(tabs, "fa-repeat").Click();
+        await tabs.InvokeAsync(() => Ikon(tabs, "fa-repeat").Click());
         tabs.WaitForAssertion(() => Assert.Contains("Akşam vardiyası", tabs.Markup));
     }
 
@@ -76,15 +76,15 @@ public class OtherTests
         var tabs = Ac<Client.Pages.Vardiya.List>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Gece vardiyası"));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Gece vardiyası").Click();
-        Ikon(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Gece vardiyası").Click());
+        await tabs.InvokeAsync(() => Ikon(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-no")));
-        tabs.Find(".quavinex-messagebox .messagebox-no").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".quavinex-messagebox .messagebox-no").Click());
         Assert.Equal(2, h.Stored("vardiya").Count);
 
-        Ikon(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Ikon(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-yes")));
-        tabs.Find(".quavinex-messagebox .messagebox-yes").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".quavinex-messagebox .messagebox-yes").Click());
         tabs.WaitForAssertion(() => Assert.Equal("Sabah vardiyası", (string)Assert.Single(h.Stored("vardiya"))["aciklama"]));
         tabs.WaitForAssertion(() => Assert.DoesNotContain("Gece vardiyası", tabs.Markup));
     }
@@ -101,8 +101,8 @@ public class OtherTests
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Sabah vardiyası").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("Sabah vardiyası", Girdi(tabs, "adi").GetAttribute("value")));
         Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "08:00:00");
-        Girdi(tabs, "adi").Change("Erken vardiya");
-        Ikon(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Erken vardiya"));
+        await tabs.InvokeAsync(() => Ikon(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Equal("Erken vardiya", (string)Assert.Single(h.Stored("vardiya"))["aciklama"]));
         Assert.Single((JArray)h.Stored("vardiya")[0]["detay"]!);
     }
@@ -121,8 +121,8 @@ public class OtherTests
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Sabah vardiyası").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("Sabah vardiyası", Girdi(tabs, "adi").GetAttribute("value")));
 
-        Girdi(tabs, "adi").Change("Uzun vardiya");
-        Ikon(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Uzun vardiya"));
+        await tabs.InvokeAsync(() => Ikon(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("secilensaataraligindavardiyabulunmakta")));
         Assert.Equal("Sabah vardiyası", (string)h.Stored("vardiya")[0]["aciklama"]);
     }
@@ -133,25 +133,25 @@ public class OtherTests
         await using var h = await Harness.Start();
         var tabs = Ac<AboneAra>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Yeni']")));
-        Buton(tabs, "Yeni").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "Yeni").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Kaydet']")));
-        Buton(tabs, "Kaydet").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Abonelik adı zorunludur.")));
         Assert.Empty(h.Stored("abone"));
 
-        Girdi(tabs, "Abonelik Adı").Change("Deniz Lojistik bakım");
-        Girdi(tabs, "Müşteri").Change("Deniz Lojistik");
-        Buton(tabs, "Kaydet").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "Abonelik Adı").Change("Deniz Lojistik bakım"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "Müşteri").Change("Deniz Lojistik"));
+        await tabs.InvokeAsync(() => Buton(tabs, "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("abone"), a => (string)a["adi"] == "Deniz Lojistik bakım"));
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<AboneAra>());
-        Buton(tabs, "Yenile").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "Yenile").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Deniz Lojistik bakım"));
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Deniz Lojistik bakım").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Deniz Lojistik bakım").Click());
         tabs.WaitForAssertion(() => Assert.Null(Buton(tabs, "Sil").GetAttribute("disabled")));
-        Buton(tabs, "Sil").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "Sil").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-no")));
-        tabs.FindAll(".quavinex-messagebox .messagebox-no").Last().Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox .messagebox-no").Last().Click());
         Assert.Single(h.Stored("abone"));
     }
 
@@ -166,14 +166,14 @@ public class OtherTests
         });
         var tabs = Ac<AboneAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Depo bakım"));
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Depo bakım").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Depo bakım").Click());
         tabs.WaitForAssertion(() => Assert.NotNull(Buton(tabs, "Sil").GetAttribute("disabled")));
 
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Liman bakım").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("Liman bakım", Girdi(tabs, "Abonelik Adı").GetAttribute("value")));
         Assert.Equal("ABN000001", Girdi(tabs, "Abone No").GetAttribute("value"));
-        Girdi(tabs, "Abonelik Adı").Change("Liman yıllık bakım");
-        Buton(tabs, "Kaydet").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "Abonelik Adı").Change("Liman yıllık bakım"));
+        await tabs.InvokeAsync(() => Buton(tabs, "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("abone"), a => (int)a["id"]! == 1 && (string)a["adi"] == "Liman yıllık bakım"));
         Assert.Equal(2, h.Stored("abone").Count);
     }
@@ -189,11 +189,11 @@ public class OtherTests
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Liman bakım").Click());
         tabs.WaitForAssertion(() => Assert.Null(Buton(tabs, "Sil").GetAttribute("disabled")));
 
-        Buton(tabs, "Sil").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "Sil").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-yes")));
-        tabs.Find(".quavinex-messagebox .messagebox-yes").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".quavinex-messagebox .messagebox-yes").Click());
         tabs.WaitForAssertion(() => Assert.Contains("Kaynak sipariş belgesini açmak ister misiniz?", tabs.Find(".quavinex-messagebox").TextContent));
-        tabs.Find(".quavinex-messagebox .messagebox-yes").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".quavinex-messagebox .messagebox-yes").Click());
         tabs.WaitForAssertion(() => Assert.IsType<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>(tabs.Instance.GetActivePage()));
         Assert.Single(h.Stored("abone"));
     }
@@ -204,23 +204,23 @@ public class OtherTests
         await using var h = await Harness.Start();
         var tabs = Ac<PlanAra>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Yeni']")));
-        Buton(tabs, "Yeni").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "Yeni").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='Kaydet']")));
-        Buton(tabs, "Kaydet").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Plan kodu zorunludur.")));
 
-        Girdi(tabs, "Plan Kodu").Change("BKM");
-        Girdi(tabs, "Plan Adı").Change("Aylık Bakım");
-        Buton(tabs, "Kaydet").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "Plan Kodu").Change("BKM"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "Plan Adı").Change("Aylık Bakım"));
+        await tabs.InvokeAsync(() => Buton(tabs, "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("aboneplan"), p => (string)p["kod"] == "BKM" && (string)p["adi"] == "Aylık Bakım"));
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<PlanAra>());
-        Buton(tabs, "Yenile").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "Yenile").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Aylık Bakım"));
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Aylık Bakım").Click();
-        Buton(tabs, "Abonelik Oluştur").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Aylık Bakım").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "Abonelik Oluştur").Click());
         tabs.WaitForAssertion(() => Assert.Equal("Aylık Bakım", Girdi(tabs, "Abonelik Adı").GetAttribute("value")));
-        Buton(tabs, "Kaydet").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("abone"), a => (string)a["adi"] == "Aylık Bakım"));
         Assert.Equal((int)h.Stored("aboneplan")[0]["id"]!, (int)h.Stored("abone")[0]["plan_id"]!);
     }
@@ -232,21 +232,21 @@ public class OtherTests
         Yaz(h, "aboneplan", new JArray { new JObject { ["id"] = 5, ["kod"] = "BKM", ["adi"] = "Aylık Bakım", ["akpas"] = 1, ["pertip"] = 2, ["perdeger"] = 1, ["islemgun"] = 5 } });
         var tabs = Ac<PlanAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Aylık Bakım"));
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Aylık Bakım").Click();
-        Buton(tabs, "Sil").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Aylık Bakım").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "Sil").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-no")));
-        tabs.Find(".quavinex-messagebox .messagebox-no").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".quavinex-messagebox .messagebox-no").Click());
         Assert.Single(h.Stored("aboneplan"));
 
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Aylık Bakım").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("BKM", Girdi(tabs, "Plan Kodu").GetAttribute("value")));
-        Girdi(tabs, "Plan Adı").Change("Aylık Periyodik Bakım");
-        Buton(tabs, "Kaydet").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "Plan Adı").Change("Aylık Periyodik Bakım"));
+        await tabs.InvokeAsync(() => Buton(tabs, "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Equal("Aylık Periyodik Bakım", (string)Assert.Single(h.Stored("aboneplan"))["adi"]));
 
-        Buton(tabs, "Sil").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "Sil").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox .messagebox-yes")));
-        tabs.Find(".quavinex-messagebox .messagebox-yes").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".quavinex-messagebox .messagebox-yes").Click());
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("aboneplan")));
     }
 
@@ -263,12 +263,12 @@ public class OtherTests
         var tabs = Ac<ProjeHesapEkstresi>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".fa-print")));
 
-        Ikon(tabs, "fa-print").Click();
+        await tabs.InvokeAsync(() => Ikon(tabs, "fa-print").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ProjeHesapEkstresi>());
-        Girdi(tabs, "ciktitipi").Change("2");
-        Ikon(tabs, "fa-print").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "ciktitipi").Change("2"));
+        await tabs.InvokeAsync(() => Ikon(tabs, "fa-print").Click());
         tabs.WaitForAssertion(() => Assert.Single(h.Ctx.JSInterop.Invocations["downloadFileFromBytes"]));
         var dosya = h.Ctx.JSInterop.Invocations["downloadFileFromBytes"].Single().Arguments;
         Assert.StartsWith("Proje_Hesap_Ekstresi-", (string)dosya[0]!);
@@ -285,7 +285,7 @@ public class OtherTests
         await using var h = await Harness.Start();
         var tabs = Ac<ProjeHesapEkstresi>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".fa-print")));
-        Ikon(tabs, "fa-print").Click();
+        await tabs.InvokeAsync(() => Ikon(tabs, "fa-print").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("projeseciniz")));
         Assert.Empty(tabs.FindAll(".dxbr-viewer"));
     }
@@ -303,10 +303,10 @@ public class OtherTests
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ExcelImportSablon>(("LEFTMENUCLICK", 123)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button[title='kaydet']")));
-        Buton(tabs, "kaydet").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "kaydet").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup input")));
-        tabs.FindAll(".dxbl-popup input")[0].Change("Stok şablonu");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("Kaydet")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup input")[0].Change("Stok şablonu"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("Kaydet")).Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("excelimport"), x => (string)x["adi"] == "Stok şablonu" && (int)x["akpas"]! == 1));
 
         h.Get<Client.Services.ApiService>().Send<long>(Client.Utilities.EndPoints.RaporInsert,

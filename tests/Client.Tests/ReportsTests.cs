@@ -37,16 +37,16 @@ public class ReportsTests
 
     private static void TarihAraligi(IRenderedComponent<TabPageLayout> tabs, string bas, string bit)
     {
-        Masaustu(tabs, ".quavinex-filter-item select")[0].Change("7");
-        Masaustu(tabs, "input[type=date]")[0].Change(bas);
-        Masaustu(tabs, "input[type=date]")[1].Change(bit);
+        tabs.InvokeAsync(() => Masaustu(tabs, ".quavinex-filter-item select")[0].Change("7")).GetAwaiter().GetResult();
+        tabs.InvokeAsync(() => Masaustu(tabs, "input[type=date]")[0].Change(bas)).GetAwaiter().GetResult();
+        tabs.InvokeAsync(() => Masaustu(tabs, "input[type=date]")[1].Change(bit)).GetAwaiter().GetResult();
     }
 
     private static void Sec(IRenderedComponent<TabPageLayout> tabs, string secenek)
-        => Masaustu(tabs, ".form-check").First(c => c.TextContent.Trim() == secenek).QuerySelector("input")!.Change(true);
+        => tabs.InvokeAsync(() => Masaustu(tabs, ".form-check").First(c => c.TextContent.Trim() == secenek).QuerySelector("input")!.Change(true)).GetAwaiter().GetResult();
 
     private static void Uygula(IRenderedComponent<TabPageLayout> tabs)
-        => Masaustu(tabs, "button.btn-primary").First(b => b.TextContent.Trim() == "Uygula").Click();
+        => tabs.InvokeAsync(() => Masaustu(tabs, "button.btn-primary").First(b => b.TextContent.Trim() == "Uygula").Click()).GetAwaiter().GetResult();
 
     private static string Satir(params (string, object)[] alanlar)
     {
@@ -160,7 +160,7 @@ public class ReportsTests
         tabs.WaitForAssertion(() => Assert.Contains("1,300.00", tabs.Markup));
         Assert.Contains("250.50", tabs.Markup);
 
-        tabs.FindAll(".d-md-none .view-toggle-btn").First(b => b.QuerySelector("i.la-chart-pie") != null).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".d-md-none .view-toggle-btn").First(b => b.QuerySelector("i.la-chart-pie") != null).Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".d-md-none .dxbl-pie-chart")));
 
         await using var bos = await Harness.Start();
@@ -184,7 +184,7 @@ public class ReportsTests
         tabs.WaitForAssertion(() => Assert.DoesNotContain("Marmara Yapı", tabs.Markup));
         Assert.Contains("Ege Tekstil", tabs.Markup);
 
-        tabs.FindAll(".d-md-block button.view-btn").First(b => b.QuerySelector("i.fa-chart-line") != null).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".d-md-block button.view-btn").First(b => b.QuerySelector("i.fa-chart-line") != null).Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".d-md-block .ultra-chart-card")));
         Assert.Contains("Ege Tekstil", tabs.Find(".d-md-block .ultra-chart-card").TextContent);
     }
@@ -200,8 +200,8 @@ public class ReportsTests
         var tabs = h.Open<SatisSiparisleriRaporu>();
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".d-md-none .sales-card").Count));
 
-        tabs.FindAll(".d-md-none .form-check").First(c => c.TextContent.Trim() == "Kadıköy").QuerySelector("input")!.Change(true);
-        tabs.FindAll(".d-md-none button.btn-primary").First(b => b.TextContent.Trim() == "Uygula").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".d-md-none .form-check").First(c => c.TextContent.Trim() == "Kadıköy").QuerySelector("input")!.Change(true));
+        await tabs.InvokeAsync(() => tabs.FindAll(".d-md-none button.btn-primary").First(b => b.TextContent.Trim() == "Uygula").Click());
 
         tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".d-md-none .sales-card")));
         Assert.Contains("Marmara Yapı", tabs.Find(".d-md-none .sales-card").TextContent);
@@ -229,10 +229,10 @@ public class ReportsTests
         tabs.WaitForAssertion(() => Assert.Contains("1111", tabs.Markup));
 
         Satirlar(h, "AlisSiparisleriRaporu", new JObject { ["Sube"] = "Merkez", ["SubeId"] = 1, ["GenelTutar"] = 2222, ["Tarih"] = Bugun });
-        tabs.Find("button[title='yenile']").Click();
+        await tabs.InvokeAsync(() => tabs.Find("button[title='yenile']").Click());
         tabs.WaitForAssertion(() => Assert.Contains("2222", tabs.Markup));
 
-        tabs.Find("button[title='kapat']").Click();
+        await tabs.InvokeAsync(() => tabs.Find("button[title='kapat']").Click());
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-title")));
     }
 }

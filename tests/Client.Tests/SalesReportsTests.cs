@@ -64,8 +64,8 @@ public class SalesReportsTests
         var tabs = Ac<FaturaGrafikSatisRaporu>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
 
-        Girdi(tabs, "Başlangıç Tarihi").Change(DateTime.Today.AddDays(-7).ToString("yyyy-MM-dd"));
-        Girdi(tabs, "Bitiş Tarihi").Change(Bugun);
+        await tabs.InvokeAsync(() => Girdi(tabs, "Başlangıç Tarihi").Change(DateTime.Today.AddDays(-7).ToString("yyyy-MM-dd")));
+        await tabs.InvokeAsync(() => Girdi(tabs, "Bitiş Tarihi").Change(Bugun));
         await tabs.InvokeAsync(() => tabs.FindAll(".nav-link").Last(a => a.TextContent.Trim() == "acikhesapsatislar").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains("Yıldız Market", Hucreler(tabs)));
@@ -88,7 +88,7 @@ public class SalesReportsTests
         var tabs = Ac<SiparisListeleri>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-print")));
 
-        Buton(tabs, "fa-print").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
 
         // The PDF output opens the report page with the answer of the year's dates as its data.
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindComponents<Client.Pages.Rapor.RaporAc>()));

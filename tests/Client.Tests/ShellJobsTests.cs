@@ -94,14 +94,14 @@ public class ShellJobsTests
         await notlar.InvokeAsync(() => notlar.Instance.Init(12, 3));
 
         notlar.WaitForAssertion(() => notlar.Find("textarea.yeni-not"));
-        notlar.Find("textarea.yeni-not").Change("");
-        notlar.Find("button.not-ekle").Click();
+        await notlar.InvokeAsync(() => notlar.Find("textarea.yeni-not").Change(""));
+        await notlar.InvokeAsync(() => notlar.Find("button.not-ekle").Click());
         Assert.Empty(h.Stored("nots"));
 
-        notlar.Find("textarea.yeni-not").Change("Sevkiyat cuma");
-        notlar.Find("button.not-ekle").Click();
+        await notlar.InvokeAsync(() => notlar.Find("textarea.yeni-not").Change("Sevkiyat cuma"));
+        await notlar.InvokeAsync(() => notlar.Find("button.not-ekle").Click());
 
-        notlar.WaitForAssertion(() => Assert.Contains("Sevkiyat cuma", notlar.Find(".not-metni").TextContent), TimeSpan.FromSeconds(3));
+        notlar.WaitForAssertion(() => Assert.Contains("Sevkiyat cuma", notlar.Find(".not-metni").TextContent));
         var kayit = Assert.Single(h.Stored("nots"));
         Assert.Equal(12, (int)kayit["belge_id"]!);
         Assert.Equal(3, (int)kayit["a_tur"]!);
@@ -117,9 +117,9 @@ public class ShellJobsTests
         await popup.InvokeAsync(() => popup.Instance.OpenPopup());
 
         popup.WaitForAssertion(() => Assert.Contains("Türk Lirası", popup.Markup));
-        popup.Find("select").Change("2");
-        popup.FindAll("input").Last().Change("100");
-        popup.FindAll("button").Last().Click();
+        await popup.InvokeAsync(() => popup.Find("select").Change("2"));
+        await popup.InvokeAsync(() => popup.FindAll("input").Last().Change("100"));
+        await popup.InvokeAsync(() => popup.FindAll("button").Last().Click());
 
         popup.WaitForAssertion(() => Assert.NotNull(secilen));
         var beklenen = h.Stored("doviz").OfType<JObject>().First(d => (int)d["id"]! == 2);
@@ -149,7 +149,7 @@ public class ShellJobsTests
 
         popup.WaitForAssertion(() => Assert.Contains("Vida", popup.Markup));
         Assert.DoesNotContain("Somun", popup.Markup);
-        popup.FindAll(".fiyat-listesi tbody td").First().DoubleClick();
+        await popup.InvokeAsync(() => popup.FindAll(".fiyat-listesi tbody td").First().DoubleClick());
 
         popup.WaitForAssertion(() => Assert.Equal(12.5, secilen?.BrSatFiyat));
     }
@@ -224,14 +224,14 @@ public class ShellJobsTests
         var menu = h.Ctx.Render<LeftMenu>();
         menu.WaitForAssertion(() => Assert.Contains("Cari Hesap", menu.Markup));
 
-        menu.Find("#menu-search").KeyUp("u");
+        await menu.InvokeAsync(() => menu.Find("#menu-search").KeyUp("u"));
 
         menu.WaitForAssertion(() =>
         {
             var bulunan = menu.FindAll(".search-result-name").Select(e => e.TextContent).ToList();
             Assert.Contains("Kasa Raporu", bulunan);
             Assert.DoesNotContain("Dashboard", bulunan);
-        }, TimeSpan.FromSeconds(3));
+        });
     }
 
     [Fact]
@@ -242,7 +242,7 @@ public class ShellJobsTests
         var menu = h.Ctx.Render<LeftMenu>();
         menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".leaf-star")));
 
-        menu.FindAll(".leaf-star").First().Click();
+        await menu.InvokeAsync(() => menu.FindAll(".leaf-star").First().Click());
 
         menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".leaf-star.active")));
         Assert.Single(h.Stored("menu_favori"));
@@ -257,7 +257,7 @@ public class ShellJobsTests
         var menu = h.Ctx.Render<LeftMenu>();
         menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".user-popup-item.danger")));
 
-        menu.Find(".user-popup-item.danger").Click();
+        await menu.InvokeAsync(() => menu.Find(".user-popup-item.danger").Click());
 
         var oturum = h.Stored("oturumlar").OfType<JObject>().Single(o => (string)o["token"]! == token);
         Assert.False((bool)oturum["aktif"]!);

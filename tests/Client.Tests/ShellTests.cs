@@ -44,14 +44,14 @@ public class ShellTests
         var tabs = h.Open<VerilenSiparislerYeni>();
         tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".tab-page-close")));
 
-        tabs.Find(".tab-page-close").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".tab-page-close").Click());
         tabs.WaitForAssertion(() => Assert.Contains(Client.Utilities.Constants.PageCloseWarningMessage, tabs.Markup));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
         tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".tab-page-close")));
 
-        tabs.Find(".tab-page-close").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".tab-page-close").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-close")));
     }
 }

@@ -51,17 +51,17 @@ public class StockTests
     /// <summary>Picks a warehouse with the picker's list page, as a user does: the page opens as a popup and a double click sends the row back.</summary>
     private static void DepoSec(IRenderedComponent<TabPageLayout> tabs, int sira, string depo)
     {
-        tabs.FindAll("button[title='Seç']")[sira].Click();
+        tabs.InvokeAsync(() => tabs.FindAll("button[title='Seç']")[sira].Click()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.Contains(depo, Hucreler(tabs, ".tab-page-popup ")));
-        SonHucre(tabs, depo).DoubleClick();
+        tabs.InvokeAsync(() => SonHucre(tabs, depo).DoubleClick()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
     }
 
     private static void StokSec(IRenderedComponent<TabPageLayout> tabs, string stok)
     {
-        tabs.FindAll("#stokislem-satirlar button[title='Seç'], #depotransfer-satirlar button[title='Seç']").Last().Click();
+        tabs.InvokeAsync(() => tabs.FindAll("#stokislem-satirlar button[title='Seç'], #depotransfer-satirlar button[title='Seç']").Last().Click()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.Contains(stok, Hucreler(tabs, ".tab-page-popup ")));
-        SonHucre(tabs, stok).DoubleClick();
+        tabs.InvokeAsync(() => SonHucre(tabs, stok).DoubleClick()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
     }
 
@@ -102,14 +102,14 @@ public class StockTests
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
         var kod = Girdi(tabs, "kodu").GetAttribute("value");
 
-        Girdi(tabs, "adi").Change("Civata");
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Civata"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "ADET"));
-        Girdi(tabs, "turu").Change("1");
-        Girdi(tabs, "anabirim").Change("ADET");
-        Sekme(tabs, "fiyatbilgisi");
+        await tabs.InvokeAsync(() => Girdi(tabs, "turu").Change("1"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "anabirim").Change("ADET"));
+        await tabs.InvokeAsync(() => Sekme(tabs, "fiyatbilgisi"));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=number]")));
-        tabs.FindAll("input[type=number]")[0].Change("12.5");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("input[type=number]")[0].Change("12.5"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stok"), s => (string)s["adi"] == "Civata"));
         var kart = (JObject)h.Stored("stok").First(s => (string)s["adi"] == "Civata");
@@ -130,8 +130,8 @@ public class StockTests
         var tabs = Ac<Stok>(h);
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
 
-        Girdi(tabs, "adi").Change("Kodsuz");
-        Girdi(tabs, "kodu").Change("");
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Kodsuz"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "kodu").Change(""));
 
         tabs.WaitForAssertion(() => Assert.True(Buton(tabs, "fa-save").HasAttribute("disabled")));
         Assert.Contains("Kod boş olamaz.", Girdi(tabs, "kodu").ParentElement!.TextContent);
@@ -145,10 +145,10 @@ public class StockTests
         var tabs = Ac<TKart>(h);
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, kodEtiketi).GetAttribute("value"))));
 
-        Girdi(tabs, "adi").Change(ad);
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change(ad));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "SAAT"));
-        Girdi(tabs, "birim").Change("SAAT");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "birim").Change("SAAT"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stok"), s => (string)s["adi"] == ad));
         var kart = (JObject)h.Stored("stok").First(s => (string)s["adi"] == ad);
@@ -174,7 +174,7 @@ public class StockTests
         var tabs = Ac<TListe>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Kurulum", Hucreler(tabs)));
 
-        Hucre(tabs, "Kurulum").DoubleClick();
+        await tabs.InvokeAsync(() => Hucre(tabs, "Kurulum").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("K-1", Girdi(tabs, kodEtiketi).GetAttribute("value")));
         await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains("fa-trash-alt") == true).Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
@@ -220,16 +220,16 @@ public class StockTests
         Yaz("stoktur_stoktur2", new JObject { ["a_id"] = 1, ["a_gid"] = 1, ["a_gid1"] = 1, ["a_kod"] = "G111", ["a_adi"] = "Vidalar", ["a_akpas"] = 1 });
         var tabs = Ac<Client.Pages.StokGrupList>(h);
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "Hırdavat"));
-        Girdi(tabs, "kod").Change("G1111");
-        Girdi(tabs, "adi").Change("Sunta Vidası");
-        Girdi(tabs, "ustgrup").Change("1");
+        await tabs.InvokeAsync(() => Girdi(tabs, "kod").Change("G1111"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Sunta Vidası"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "ustgrup").Change("1"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "Bağlantı"));
-        Girdi(tabs, "ustgrup 2").Change("1");
+        await tabs.InvokeAsync(() => Girdi(tabs, "ustgrup 2").Change("1"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "Vidalar"));
-        Girdi(tabs, "ustgrup 3").Change("1");
-        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "ustgrup 3").Change("1"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stoktur/stoktur3"), g => (string)g["a_kod"] == "G1111"));
         var grup = (JObject)h.Stored("stoktur/stoktur3").First(g => (string)g["a_kod"] == "G1111");
@@ -280,9 +280,9 @@ public class StockTests
         tabs.WaitForAssertion(() => Assert.Contains("GF-9", Hucreler(tabs)));
         Assert.DoesNotContain("CF-3", Hucreler(tabs));
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("a, button, li, span"), e => e.TextContent.Trim() == "malgirisi"));
-        tabs.FindAll("a, button, li, span").Last(e => e.TextContent.Trim() == "malgirisi").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("a, button, li, span").Last(e => e.TextContent.Trim() == "malgirisi").Click());
 
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
     }
@@ -300,7 +300,7 @@ public class StockTests
         var tabs = Ac<DepoTransferFisi>(h);
         tabs.WaitForAssertion(() => Assert.Contains("DT-7", Hucreler(tabs)));
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
 
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#depotransfer-satirlar")));
     }
@@ -313,14 +313,14 @@ public class StockTests
         var tabs = Ac<BirimTanimlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains("ADET", tabs.Markup));
 
-        tabs.FindAll("button").First(b => b.TextContent.Trim() == "birimekle").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "birimekle").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "ekle"));
-        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click());
         tabs.WaitForAssertion(() => Assert.Contains("Geçerli bir birim adı giriniz.", Uyarilar(tabs)));
         Assert.Equal(2, h.Stored("stokbirim").Count);
 
-        Girdi(tabs, "adi").Change("KOLI");
-        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("KOLI"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "ekle").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stokbirim"), b => (string)b["adi"] == "KOLI"));
         tabs.WaitForAssertion(() => Assert.Contains("KOLI", tabs.Markup));
     }
@@ -333,11 +333,11 @@ public class StockTests
         var tabs = Ac<HizliFiyatBilgiDegisikligi>(h);
         tabs.WaitForAssertion(() => Assert.Contains("STK001", tabs.Markup));
 
-        Hucre(tabs, "STK001").DoubleClick();
+        await tabs.InvokeAsync(() => Hucre(tabs, "STK001").DoubleClick());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr input")));
-        tabs.FindAll("tr input").First(i => i.GetAttribute("value") == "4").Change("5.75");
+        await tabs.InvokeAsync(() => tabs.FindAll("tr input").First(i => i.GetAttribute("value") == "4").Change("5.75"));
         // Opening another row for editing ends the edited one, which saves it.
-        Hucre(tabs, "STK002").DoubleClick();
+        await tabs.InvokeAsync(() => Hucre(tabs, "STK002").DoubleClick());
 
         tabs.WaitForAssertion(() => Assert.Equal(5.75, (double)h.Stored("stok").First(s => (string)s["kod"] == "STK001")["a_sfiyat"]!));
     }
@@ -349,10 +349,10 @@ public class StockTests
         var tabs = Ac<Depo>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Merkez Depo", tabs.Markup));
 
-        Buton(tabs, "fa-plus").Click();
-        tabs.Find("#depo-kod").Change("D02");
-        tabs.Find("#depo-adi").Change("Yedek Depo");
-        tabs.FindAll("button").First(b => b.TextContent.Trim().Equals("kaydet", StringComparison.OrdinalIgnoreCase)).Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        await tabs.InvokeAsync(() => tabs.Find("#depo-kod").Change("D02"));
+        await tabs.InvokeAsync(() => tabs.Find("#depo-adi").Change("Yedek Depo"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim().Equals("kaydet", StringComparison.OrdinalIgnoreCase)).Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ambar"), a => (string)a["kod"] == "D02" && (string)a["adi"] == "Yedek Depo"));
         tabs.WaitForAssertion(() => Assert.Contains("Yedek Depo", tabs.Markup));
@@ -365,10 +365,10 @@ public class StockTests
         var tabs = Ac<Depo>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Merkez Depo", tabs.Markup));
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#depo-adi")));
-        tabs.Find("#depo-adi").Change("Kodsuz Depo");
-        tabs.FindAll("button").First(b => b.TextContent.Trim().Equals("kaydet", StringComparison.OrdinalIgnoreCase)).Click();
+        await tabs.InvokeAsync(() => tabs.Find("#depo-adi").Change("Kodsuz Depo"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim().Equals("kaydet", StringComparison.OrdinalIgnoreCase)).Click());
 
         tabs.WaitForAssertion(() => Assert.Contains("kodveadibosolamaz", Uyarilar(tabs)));
         Assert.DoesNotContain(h.Stored("ambar"), a => (string)a["adi"] == "Kodsuz Depo");
@@ -382,10 +382,10 @@ public class StockTests
         var tabs = Ac<StokAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("STK002", tabs.Markup));
 
-        Hucre(tabs, "STK002").Click();
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Hucre(tabs, "STK002").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
 
         Assert.Contains(h.Stored("stok"), s => (string)s["kod"] == "STK002");
     }
@@ -399,11 +399,11 @@ public class StockTests
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisIslemleriKayit>(("id", 0), ("tur", 6)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
 
-        tabs.Find("#stokislem-belgeno").Change("GF-1");
+        await tabs.InvokeAsync(() => tabs.Find("#stokislem-belgeno").Change("GF-1"));
         DepoSec(tabs, 0, "Merkez Depo");
         StokSec(tabs, "Vida");
         await tabs.InvokeAsync(() => tabs.Find(".satir-miktar").Change("10"));
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("stokislem")));
         var fis = (JObject)h.Stored("stokislem")[0];
@@ -425,11 +425,11 @@ public class StockTests
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisIslemleriKayit>(("id", 0), ("tur", 1)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#stokislem-satirlar")));
 
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains("deposeciniz", Uyarilar(tabs)));
 
         DepoSec(tabs, 0, "Merkez Depo");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains("stokvemiktarbosolamaz", Uyarilar(tabs)));
         Assert.Empty(h.Stored("stokislem"));
     }
@@ -452,13 +452,13 @@ public class StockTests
         DepoSec(tabs, 1, "Merkez Depo");
         StokSec(tabs, "Somun");
         await tabs.InvokeAsync(() => tabs.Find(".satir-miktar").Change("3"));
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains("cikisvegirisdeposuayniolamaz", Uyarilar(tabs)));
         Assert.Empty(h.Stored("ambar/depotransferfisi"));
 
-        tabs.FindAll("button[title='Temizle']")[1].Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button[title='Temizle']")[1].Click());
         DepoSec(tabs, 1, "Şube Depo");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("ambar/depotransferfisi")));
         var fis = (JObject)h.Stored("ambar/depotransferfisi")[0];
@@ -476,8 +476,8 @@ public class StockTests
         var tabs = Ac<StokAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("STK001", Hucreler(tabs)));
 
-        Hucre(tabs, "STK001").Click();
-        Buton(tabs, "fa-copy").Click();
+        await tabs.InvokeAsync(() => Hucre(tabs, "STK001").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-copy").Click());
         tabs.WaitForAssertion(() => Assert.Equal("Vida", Girdi(tabs, "adi").GetAttribute("value")));
         await tabs.InvokeAsync(() => AltButon(tabs, "fa-save").Click());
 
@@ -501,7 +501,7 @@ public class StockTests
         var tabs = Ac<StokAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("STK002", Hucreler(tabs)));
 
-        Hucre(tabs, "STK002").DoubleClick();
+        await tabs.InvokeAsync(() => Hucre(tabs, "STK002").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("Somun", Girdi(tabs, "adi").GetAttribute("value")));
 
         // The card goes on drawing as its record arrives; each click finds its element on the renderer's turn.
@@ -535,10 +535,10 @@ public class StockTests
         var tabs = Ac<Client.Pages.Stok.Raporlar.StokEnvanterIkiTarihArasi>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
 
-        Girdi(tabs, "baslangictarihi").Change(DateTime.Today.AddDays(-7).ToString("yyyy-MM-dd"));
-        Girdi(tabs, "bitistarihi").Change(bugun);
-        Girdi(tabs, "ciktitipi").Change("2");
-        Buton(tabs, "fa-print").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "baslangictarihi").Change(DateTime.Today.AddDays(-7).ToString("yyyy-MM-dd")));
+        await tabs.InvokeAsync(() => Girdi(tabs, "bitistarihi").Change(bugun));
+        await tabs.InvokeAsync(() => Girdi(tabs, "ciktitipi").Change("2"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
 
         // The Excel output goes to the browser as a download; its rows are the report's rows.
         tabs.WaitForAssertion(() => Assert.Contains(h.Ctx.JSInterop.Invocations, i => i.Identifier == "downloadFileFromBytes"));
@@ -557,10 +557,10 @@ public class StockTests
         var tabs = Ac<Client.Pages.Stok.Raporlar.StokEnvanterIkiTarihArasi>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
 
-        Girdi(tabs, "baslangictarihi").Change(DateTime.Today.ToString("yyyy-MM-dd"));
-        Girdi(tabs, "bitistarihi").Change(DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
-        Girdi(tabs, "ciktitipi").Change("2");
-        Buton(tabs, "fa-print").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "baslangictarihi").Change(DateTime.Today.ToString("yyyy-MM-dd")));
+        await tabs.InvokeAsync(() => Girdi(tabs, "bitistarihi").Change(DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd")));
+        await tabs.InvokeAsync(() => Girdi(tabs, "ciktitipi").Change("2"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains("bitistarihibaslangictarihindenonceolamaz", Uyarilar(tabs)));
         Assert.DoesNotContain(h.Ctx.JSInterop.Invocations, i => i.Identifier == "downloadFileFromBytes");
@@ -620,12 +620,12 @@ public class StockTests
         var tabs = Ac<FiyatListeKayitlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains("FL1", Hucreler(tabs)));
 
-        Hucre(tabs, "FL1").Click();
-        Buton(tabs, "fa-copy").Click();
+        await tabs.InvokeAsync(() => Hucre(tabs, "FL1").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-copy").Click());
         tabs.WaitForAssertion(() => Assert.EndsWith("Bayi Fiyatları", Girdi(tabs, "fiyatlisteadi").GetAttribute("value")));
         tabs.WaitForAssertion(() => Assert.Contains("STK001", Hucreler(tabs)));
-        Girdi(tabs, "fiyatlistekodu").Change("FL2");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "fiyatlistekodu").Change("FL2"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.True(h.Stored("fiyatlistesi").Count == 2, Uyarilar(tabs)));
         var kopya = (JObject)h.Stored("fiyatlistesi").Last();
@@ -644,16 +644,16 @@ public class StockTests
         var tabs = Ac<FiyatListeKayitlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains("FL1", Hucreler(tabs)));
 
-        Hucre(tabs, "FL1").Click();
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Hucre(tabs, "FL1").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
         Assert.Single(h.Stored("fiyatlistesi"));
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-command-new")));
-        Girdi(tabs, "fiyatlistekodu").Change("FL9");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "fiyatlistekodu").Change("FL9"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains("fiyatlistesibosolamaz", Uyarilar(tabs)));
         Assert.Single(h.Stored("fiyatlistesi"));
     }
@@ -670,8 +670,8 @@ public class StockTests
         var tabs = Ac<MasrafAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Kargo", Hucreler(tabs)));
 
-        Hucre(tabs, "Kargo").Click();
-        Buton(tabs, "fa-copy").Click();
+        await tabs.InvokeAsync(() => Hucre(tabs, "Kargo").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-copy").Click());
         tabs.WaitForAssertion(() => Assert.Equal("Kargo", Girdi(tabs, "adi").GetAttribute("value")));
         await tabs.InvokeAsync(() => AltButon(tabs, "fa-save").Click());
 
@@ -708,16 +708,16 @@ public class StockTests
         File.WriteAllText(Path.Combine(h.DataFolder, "stok_marka.json"), new JArray { new JObject { ["id"] = 1, ["adi"] = "Bosch" }, new JObject { ["id"] = 2, ["adi"] = "Makita" } }.ToString());
         var tabs = Ac<Stok>(h);
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
-        Girdi(tabs, "adi").Change("Matkap");
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Matkap"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "ADET"));
-        Girdi(tabs, "turu").Change("1");
-        Girdi(tabs, "anabirim").Change("ADET");
+        await tabs.InvokeAsync(() => Girdi(tabs, "turu").Change("1"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "anabirim").Change("ADET"));
 
-        Sekme(tabs, "detaylar");
+        await tabs.InvokeAsync(() => Sekme(tabs, "detaylar"));
         tabs.WaitForAssertion(() => Assert.NotNull(Girdi(tabs, "marka")));
         await tabs.InvokeAsync(() => Girdi(tabs, "marka").ParentElement!.QuerySelector("button[title='Seç']")!.Click());
         tabs.WaitForAssertion(() => Assert.Contains("Makita", Hucreler(tabs, ".tab-page-popup ")));
-        SonHucre(tabs, "Makita").DoubleClick();
+        await tabs.InvokeAsync(() => SonHucre(tabs, "Makita").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("Makita", Girdi(tabs, "marka").GetAttribute("value")));
         await tabs.InvokeAsync(() => AltButon(tabs, "fa-save").Click());
 
@@ -742,7 +742,7 @@ public class StockTests
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokGirisCikisIslemleri>(("LEFTMENUCLICK", 123)));
         tabs.WaitForAssertion(() => Assert.Contains("CF-3", Hucreler(tabs)));
 
-        Hucre(tabs, "CF-3").DoubleClick();
+        await tabs.InvokeAsync(() => Hucre(tabs, "CF-3").DoubleClick());
 
         tabs.WaitForAssertion(() => Assert.Equal("CF-3", tabs.Find("#stokislem-belgeno").GetAttribute("value")));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("#stokislem-satirlar input"), i => i.GetAttribute("value") == "Vida"));
