@@ -569,7 +569,8 @@ public class Ozel
 
     /// <summary>
     /// carihesap/pagerlist: the debit/credit vouchers as list rows, each with the code and name of its
-    /// account (cari_id) and the name of its branch (sube_id).
+    /// account (cari_id), the name of its branch (sube_id) and its place "CARI" (made on the account
+    /// voucher form, which the list opens them in).
     /// </summary>
     public Cevap CariIslemListesi(ApiRequest r)
     {
@@ -579,6 +580,7 @@ public class Ozel
         foreach (var fis in store.Kayitlar("carihesap").OfType<JObject>())
         {
             var satir = (JObject)fis.DeepClone();
+            satir["yer"] ??= "CARI";
             var cari = cariler.FirstOrDefault(c => Json.Esit(c["id"], Json.Metin(fis["cari_id"])));
             if (cari != null)
             {
@@ -691,6 +693,7 @@ public class Ozel
                 ["evrak_no"] = Json.Al(fis, "islem_no"),
                 ["aciklama"] = Json.Al(fis, "aciklama"),
                 ["islem"] = "CHFIS",
+                ["tur"] = Json.Al(fis, "tur"),
                 ["borc"] = borcMu ? tutar : 0,
                 ["alacak"] = borcMu ? 0 : tutar
             });
@@ -708,6 +711,7 @@ public class Ozel
                     ["evrak_no"] = Json.Al(fis, "kod") ?? Json.Al(fis, "belge_no"),
                     ["aciklama"] = Json.Al(satir, "aciklama") ?? Json.Al(fis, "aciklama"),
                     ["islem"] = "CISVIR",
+                    ["tur"] = Json.Al(fis, "tur") ?? 83,
                     ["borc"] = Sayi(Json.Al(satir, "borc")),
                     ["alacak"] = Sayi(Json.Al(satir, "alacak"))
                 });
@@ -721,7 +725,9 @@ public class Ozel
 
     /// <summary>
     /// The movements of an account with a running balance, between the request's date bounds
-    /// (names with bas/ilk and bit/son), in the shape the card's movements grid reads.
+    /// (names with bas/ilk and bit/son), in the shape the card's movements grid reads: a_tur is the
+    /// document type (an int), Islem_Yeri "CARI" marks an account voucher (opened on the voucher
+    /// form by a_tur/a_id), other rows name their source document in a_yertur/a_yerid.
     /// </summary>
     private List<JObject> CariHareketSatirlari(ApiRequest r, string cariId)
     {
@@ -748,10 +754,16 @@ public class Ozel
             sonuc.Add(new JObject
             {
                 ["a_id"] = h["id"],
-                ["a_tur"] = islem,
+                ["a_tur"] = h["tur"],
+                ["Islem_Yeri"] = islem == "CHFIS" ? "CARI" : islem,
+                ["a_yerid"] = h["id"],
+                ["a_yertur"] = h["tur"],
                 ["Tarih"] = h["tarih"],
                 ["Belge_No"] = h["evrak_no"],
                 ["Islem_Adi"] = CariIslemAdlari.TryGetValue(islem ?? "", out var ad) ? ad : islem,
+                ["Islem_Turu"] = CariIslemAdlari.TryGetValue(islem ?? "", out var tur) ? tur : islem,
+                ["Tutar"] = borc + alacak,
+                ["Tur"] = borc > 0 ? "B" : "A",
                 ["Aciklama"] = h["aciklama"],
                 ["Borc"] = borc,
                 ["Alacak"] = alacak,
@@ -759,6 +771,23 @@ public class Ozel
             });
         }
         return sonuc;
+    }
+
+    /// <summary>The card's lists (cari/X) and the keys the card is saved with (CariInsertModel).</summary>
+    public static readonly Dictionary<string, string> CariKartListeleri = new()
+    {
+        ["bankahesaplari"] = "banka_hesaplari", ["calisanlar"] = "calisanlar", ["ozelgun"] = "ozel_gunler", ["gorusmeler"] = "gorusmeler"
+    };
+
+    /// <summary>
+    /// cari/bankahesaplari, calisanlar, ozelgun, gorusmeler (id = the account): the list the stored card
+    /// was saved with; null when the card holds none (the table's own rows answer then).
+    /// </summary>
+    public Cevap? CariKartListesi(ApiRequest r, string a)
+    {
+        var id = r.Param("id");
+        var kart = store.Kayitlar("cari").OfType<JObject>().FirstOrDefault(k => Json.Esit(k["id"], id));
+        return kart?[CariKartListeleri[a]] is JArray liste ? Cevap.Tamam(r, liste) : null;
     }
 
     /// <summary>cari/hareketler: the account's movements (id = the account).</summary>

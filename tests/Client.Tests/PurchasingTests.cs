@@ -42,22 +42,28 @@ public class PurchasingTests
     private static void StokKartlari(Harness h)
         => File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray
         {
-            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 2.5, ["a_sfiyat"] = 4.0, ["a_sakdvor"] = 20, ["a_tur"] = "1", ["a_akpas"] = "1" },
+            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 2.5, ["a_sfiyat"] = 4.0, ["a_sakdvor"] = 20, ["a_alkdvor"] = 20, ["a_tur"] = "1", ["a_akpas"] = "1" },
         }.ToString());
 
     /// <summary>Adds a line with the grid's plus, picks the stock in the picker's popup list and ends the line's editing.</summary>
-    private static void SatirEkle(IRenderedComponent<TabPageLayout> tabs, string stokKod, string stokAdi)
+    private static void SatirEkle(IRenderedComponent<TabPageLayout> tabs, string stokKod, string stokAdi, string? miktar = null)
     {
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("th a i.fa-plus, th a.dxbl-grid-command-new")));
-        (tabs.FindAll("th a.dxbl-grid-command-new").LastOrDefault() ?? tabs.FindAll("th a:has(i.fa-plus)").Last()).Click();
+        Tikla(tabs, () => tabs.FindAll("th a.dxbl-grid-command-new").LastOrDefault() ?? tabs.FindAll("th a:has(i.fa-plus)").Last());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']")));
-        tabs.Find("tr.dxbl-grid-edit-row button[title='Seç']").Click();
+        Tikla(tabs, () => tabs.Find("tr.dxbl-grid-edit-row button[title='Seç']"));
         tabs.WaitForAssertion(() => Assert.Contains(stokKod, Hucreler(tabs)));
-        SonHucre(tabs, stokKod).DoubleClick();
+        tabs.InvokeAsync(() => SonHucre(tabs, stokKod).DoubleClick()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.Contains(stokAdi, tabs.Find("tr.dxbl-grid-edit-row").TextContent
             + string.Join(" ", tabs.FindAll("tr.dxbl-grid-edit-row input").Select(i => i.GetAttribute("value")))));
-        tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet").Click();
+        if (miktar != null)
+            tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-edit-row input[type=number]").First().Change(miktar)).GetAwaiter().GetResult();
+        Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet"));
     }
+
+    /// <summary>Finds and clicks in one step on the renderer, so a redraw in between can't take the handler away.</summary>
+    private static void Tikla(IRenderedComponent<TabPageLayout> tabs, Func<IElement> bul)
+        => tabs.InvokeAsync(() => bul().Click()).GetAwaiter().GetResult();
 
     /// <summary>Selects the list row that shows the text (a click selects it).</summary>
     private static void Sec(IRenderedComponent<TabPageLayout> tabs, string metin)
@@ -105,14 +111,8 @@ public class PurchasingTests
         tabs.FindAll(".dropdown-menu td").Last(c => c.TextContent.Trim() == satir).Click();
     }
 
-    /// <summary>Picks a row on the list page a labelled select box opens with its "Seç" button.</summary>
-    private static void SayfadanSec(IRenderedComponent<TabPageLayout> tabs, string etiket, string satir)
-    {
-        tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Seç']")!.Click();
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-popup td"), c => c.TextContent.Trim() == satir));
-        tabs.FindAll(".tab-page-popup td").Last(c => c.TextContent.Trim() == satir).DoubleClick();
-        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
-    }
+    private static void TeklifDurumlari(Harness h)
+        => File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
 
     private static void Cariler(Harness h)
         => File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), "[{\"id\":1,\"kod\":\"C001\",\"adi\":\"Tedarikçi A.Ş.\"}]");
@@ -171,6 +171,40 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J35_quote_is_made_from_an_approved_request_with_its_lines()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        TeklifDurumlari(h);
+        Belge(h, "talep", "talepBaslik", "talepSatir",
+            new JObject { ["a_id"] = 1, ["a_tur"] = 130, ["a_kod"] = "TLP001", ["a_bno"] = "TLP-1", ["a_tarih"] = DateTime.Today, ["a_kesin"] = 1, ["a_ambar_id"] = 1, ["a_sube_id"] = 1, ["a_tuttop"] = 48.0 },
+            new JObject { ["a_id"] = 1, ["a_tur"] = 130, ["sira"] = 1, ["sirano"] = 1, ["sid"] = 1, ["skod"] = "STK001", ["sadi"] = "Vida", ["sbrm"] = "ADET", ["sabirim"] = "ADET", ["sbrmcarp"] = 1,
+                ["smik"] = 10, ["sbrmmik"] = 10, ["sfiyat"] = 4, ["sbrmfiy"] = 4, ["skdvo"] = 20 });
+        var (_, tabs) = await CerceveIleAc<TalepList>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("TLP-1", Hucreler(tabs)));
+        tabs.InvokeAsync(() => SonHucre(tabs, "TLP-1").DoubleClick()).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+
+        // The approved request offers "teklifolustur": the quote's type (received), supplier and number.
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-file").HasAttribute("disabled")));
+        Tikla(tabs, () => Buton(tabs, "fa-file"));
+        KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
+        tabs.InvokeAsync(() => Girdi(tabs, "belgeno").Change("TKL-9")).GetAwaiter().GetResult();
+        Tikla(tabs, () => tabs.FindAll("button").First(b => b.TextContent.Trim() == "belgeolustur"));
+        Soru(tabs, "Evet");
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("teklif")));
+        var teklif = (JObject)h.Stored("teklif")[0];
+        Assert.Equal(38, (int)teklif["a_tur"]);
+        Assert.Equal(1, (int)teklif["a_cari_id"]);
+        Assert.Equal("TKL-9", (string)teklif["a_bno"]);
+        // The quote opens with the request's line.
+        tabs.WaitForAssertion(() => Assert.Equal("TKL-9", Girdi(tabs, "belgeno").GetAttribute("value")));
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+    }
+
+    [Fact]
     public async Task J36_quote_status_is_added_listed_changed_and_deleted()
     {
         await using var h = await Harness.Start();
@@ -205,7 +239,7 @@ public class PurchasingTests
         await using var h = await Harness.Start();
         StokKartlari(h);
         Cariler(h);
-        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
+        TeklifDurumlari(h);
         Belge(h, "teklif", "teklifBaslik", "teklifDetay",
             new JObject { ["a_id"] = 1, ["a_tur"] = 38, ["a_kod"] = "AT0001", ["a_bno"] = "TKL-7", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_tuttop"] = 120.0, ["a_durum"] = 1 },
             new JObject { ["a_id"] = 1, ["a_stok_id"] = 1, ["sid"] = 1, ["skod"] = "STK001", ["sadi"] = "Vida", ["sbrmmik"] = 10, ["sbrmfiy"] = 10 });
@@ -233,27 +267,31 @@ public class PurchasingTests
         await using var h = await Harness.Start();
         StokKartlari(h);
         Cariler(h);
-        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
+        TeklifDurumlari(h);
         var (cerceve, tabs) = await CerceveIleAc<AlinanTeklifler>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
         Buton(tabs, "fa-plus").Click();
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
         var kod = Girdi(tabs, "islemno").GetAttribute("value");
-        SatirEkle(tabs, "STK001", "Vida");
+        SatirEkle(tabs, "STK001", "Vida", "3");
         KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
         Buton(tabs, "fa-save").Click();
 
         cerceve.WaitForAssertion(() => Assert.Single(h.Stored("teklif")));
         var teklif = (JObject)h.Stored("teklif")[0];
         Assert.Equal(kod, (string)teklif["a_kod"]);
-        Assert.Equal(1, (int)teklif["teklifDetay"]![0]!["a_stok_id"]!);
+        var satir = (JObject)teklif["teklifDetay"]![0]!;
+        Assert.Equal(1, (int)satir["a_stok_id"]!);
+        // The quantity and price the line was given go with the save.
+        Assert.Equal(3, (double)satir["a_miktar"]!);
+        Assert.Equal(2.5, (double)satir["a_fiyat"]!);
     }
 
     [Fact]
     public async Task J35_new_quote_without_lines_is_refused()
     {
         await using var h = await Harness.Start();
-        File.WriteAllText(Path.Combine(h.DataFolder, "teklifdurum.json"), "[{\"id\":1,\"kod\":\"01\",\"adi\":\"Bekliyor\"}]");
+        TeklifDurumlari(h);
         var tabs = Ac<AlinanTeklifler>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
         Buton(tabs, "fa-plus").Click();
@@ -293,6 +331,47 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J37_order_takes_the_lines_of_the_suppliers_quote()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        TeklifDurumlari(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "siparis.json"), new JArray
+        {
+            new JObject { ["a_id"] = 1, ["a_tur"] = 34, ["a_kod"] = "VS0001", ["a_bno"] = "SIP-5", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_ambar_id"] = 1, ["a_sube_id"] = 1, ["satirlar"] = new JArray() }
+        }.ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "teklif.json"), new JArray
+        {
+            new JObject { ["a_id"] = 1, ["a_tur"] = 38, ["a_kod"] = "AT0001", ["a_bno"] = "TKL-3", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["detaylar"] = new JArray
+            {
+                new JObject { ["sira"] = 1, ["sirano"] = 1, ["sid"] = 1, ["skod"] = "STK001", ["sadi"] = "Vida", ["sbrm"] = "ADET", ["sabirim"] = "ADET", ["sbrmcarp"] = 1,
+                    ["smik"] = 10, ["sbrmmik"] = 10, ["sfiyat"] = 2.5, ["sbrmfiy"] = 2.5, ["skdvo"] = 20 }
+            } }
+        }.ToString());
+        var tabs = Ac<VerilenSiparisler>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("SIP-5", Hucreler(tabs)));
+        tabs.InvokeAsync(() => SonHucre(tabs, "SIP-5").DoubleClick()).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.Equal("SIP-5", Girdi(tabs, "belgeno").GetAttribute("value")));
+
+        // Details menu -> "teklifaktar": the supplier's open quote lines; the chosen one goes to the order.
+        Tikla(tabs, () => Buton(tabs, "fa-angle-up"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("li.dxbl-menu-item"), m => m.TextContent.Trim() == "teklifaktar"));
+        Tikla(tabs, () => tabs.FindAll("li.dxbl-menu-item").First(m => m.TextContent.Trim() == "teklifaktar"));
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row").Last(r => r.TextContent.Contains("Vida")).QuerySelector("input[type=checkbox]")!.Change(true)).GetAwaiter().GetResult();
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "aktar"));
+
+        tabs.WaitForAssertion(() => Assert.Single((JArray)h.Stored("siparis")[0]["satirlar"]!));
+        var satir = (JObject)h.Stored("siparis")[0]["satirlar"]![0]!;
+        Assert.Equal(1, (int)satir["StokId"]!);
+        Assert.Equal(10, (double)satir["Mik"]!);
+        Assert.Equal(30, (double)satir["TutTop"]!);
+        // What was moved is closed on the quote: it offers the line no more.
+        Assert.Equal(10, (double)h.Stored("teklif")[0]["detaylar"]![0]!["kapanan_miktar"]!);
+    }
+
+    [Fact]
     public async Task J37_order_without_lines_is_refused()
     {
         await using var h = await Harness.Start();
@@ -324,6 +403,9 @@ public class PurchasingTests
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesi>());
         tabs.WaitForAssertion(() => Assert.Contains(kod, Hucreler(tabs)));
+        // The waybill carries its lines' quantity and price (the card's sale price, as its line
+        // fill takes it), not their VAT: its total is the net amount.
+        Assert.Contains("4.00", Hucreler(tabs));
     }
 
     [Fact]
@@ -338,8 +420,84 @@ public class PurchasingTests
         Assert.Empty(h.Stored("irsaliye"));
     }
 
+    /// <summary>Opens a new purchase invoice as the menu does and fills it: a line, the supplier and the supplier's invoice number (the user's warehouse is the default).</summary>
+    private static async Task<IRenderedComponent<TabPageLayout>> AlisFaturasiDoldur(Harness h, string belgeNo)
+    {
+        var (_, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        SatirEkle(tabs, "STK001", "Vida");
+        KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
+        Girdi(tabs, "belgeno").Change(belgeNo);
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-save").HasAttribute("disabled")));
+        return tabs;
+    }
+
     [Fact]
-    public async Task J38_purchase_invoice_is_refused_without_its_supplier_and_ready_to_save_once_supplier_warehouse_and_number_are_given()
+    public async Task J38_purchase_invoice_is_saved_with_its_line_and_listed_with_its_total()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        var tabs = await AlisFaturasiDoldur(h, "TF-1001");
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("fatura")));
+        var fatura = (JObject)h.Stored("fatura")[0];
+        Assert.Equal(17, (int)fatura["a_tur"]);
+        Assert.Equal("TF-1001", (string)fatura["a_bno"]);
+        Assert.Equal(1, (int)fatura["a_cari_id"]);
+        var satir = (JObject)fatura["faturaDetay"]![0]!;
+        Assert.Equal(1, (int)satir["a_stok_id"]);
+        Assert.Equal(2.5, (double)satir["a_sbrmfiy"]);
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.Fatura.AlisFaturası>());
+        tabs.WaitForAssertion(() => Assert.Contains("TF-1001", Hucreler(tabs)));
+        Assert.Contains("3.00", Hucreler(tabs));
+        tabs.InvokeAsync(() => SonHucre(tabs, "TF-1001").DoubleClick()).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+
+        // Reopened, it is saved again as an update of the same record.
+        tabs.InvokeAsync(() => Girdi(tabs, "belgeno").Change("TF-1002")).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-save").HasAttribute("disabled")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+        tabs.WaitForAssertion(() => Assert.Equal("TF-1002", (string)h.Stored("fatura")[0]["a_bno"]));
+        Assert.Single(h.Stored("fatura"));
+    }
+
+    [Fact]
+    public async Task J38_sale_prices_are_updated_from_a_saved_invoice_line()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        Belge(h, "fatura", "faturaBaslik", "faturaDetay",
+            new JObject { ["a_id"] = 1, ["a_tur"] = 17, ["a_kod"] = "F000001", ["a_bno"] = "TF-7", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_ambar_id"] = 1, ["a_sube_id"] = 1 },
+            new JObject { ["a_id"] = 1, ["a_sira"] = 1, ["a_sirano"] = 1, ["a_stok_id"] = 1, ["a_mik"] = 10, ["a_sbrmmik"] = 10, ["a_sbrmfiy"] = 2.5, ["a_sbrmcrp"] = 1, ["a_kdv"] = 20, ["a_isk"] = 0, ["a_sbrm"] = "ADET", ["a_did"] = 0, ["a_dkur"] = 1, ["a_ambar_id"] = 1 });
+        var (_, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.Fatura.AlisFaturası>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("TF-7", Hucreler(tabs)));
+        tabs.InvokeAsync(() => SonHucre(tabs, "TF-7").DoubleClick()).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+
+        // The line's menu offers the price update once the invoice is held by this user.
+        tabs.WaitForAssertion(() =>
+        {
+            tabs.InvokeAsync(() => SonHucre(tabs, "Vida").ContextMenu()).GetAwaiter().GetResult();
+            Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Trim() == "fiyatguncelle");
+        });
+        Tikla(tabs, () => tabs.FindAll(".dropdown-item").First(b => b.TextContent.Trim() == "fiyatguncelle"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value") == "STK001"));
+
+        var satisFiyati = tabs.FindAll("label").First(l => l.TextContent.Trim() == "satisfiyati").ParentElement!.ParentElement!.QuerySelector("input")!;
+        Assert.Equal("4", satisFiyati.GetAttribute("value"));
+        tabs.InvokeAsync(() => satisFiyati.Change("5")).GetAwaiter().GetResult();
+        Tikla(tabs, () => tabs.FindAll("button").First(b => b.TextContent.Trim() == "onayla"));
+
+        tabs.WaitForAssertion(() => Assert.Equal(5.0, (double)h.Stored("stok")[0]["a_sfiyat"]!));
+        Assert.Equal(2.5, (double)h.Stored("stok")[0]["a_afiyat"]!);
+    }
+
+    [Fact]
+    public async Task J38_purchase_invoice_is_refused_without_its_supplier()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -352,12 +510,5 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.True(Buton(tabs, "fa-save").HasAttribute("disabled")));
         Buton(tabs, "fa-save").Click();
         Assert.Empty(h.Stored("fatura"));
-
-        // The document number is the supplier's invoice number, typed in; the warehouse shown by
-        // default is only loaded into its box, so it is picked again from its list page.
-        KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
-        SayfadanSec(tabs, "depo", "Merkez Depo");
-        Girdi(tabs, "belgeno").Change("TF-1001");
-        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-save").HasAttribute("disabled")));
     }
 }

@@ -296,6 +296,12 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
         // handling below.
         long.TryParse(e.Parameters?.FirstOrDefault(p => p.Key == "id").Value?.ToString(), out id);
         long.TryParse(e.Parameters?.FirstOrDefault(p => p.Key == "tur").Value?.ToString(), out tur);
+        // Opened from the menu without a type: a new purchase invoice (17, the first purchase type
+        // the cash and bank movements open this page with).
+        if (id == 0 && tur == 0)
+            tur = 17;
+        this.id = (int)id;
+        this.tur = (int)tur;
         if (id != 0 && tur != 0)
         {
             if (e.Parameters.ContainsKey("lock"))
@@ -389,11 +395,14 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
                     if(response.Response.ICERIK != null && response.Response.ICERIK.faturaList.Count > 0)
                     {
                         AFat = response.Response.ICERIK.faturaList.First();
+                        await OnBaslik();
+                        GetFaturaDetay();
                         AFatCari.id = AFat.a_cari_id;
                         // Nullable ids fall back to 0, which the selectors treat as nothing
                         // selected.
                         AFatAmbar.id = AFat.a_ambar_id ?? 0;
                         AFatFiyatListesi.id = AFat.a_fl_id ?? 0;
+                        CariVeAmbarYukle();
                         BelgeOnay = AFat.a_kesin == 1;
                         StateHasChanged();
                         // Runs after the invoice is known because the footer depends on its approval
@@ -421,6 +430,7 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
             // A new invoice takes the user's depot and branch, or 0 when no user data is present.
             AFat.a_ambar_id = userFrm?.DepoId ?? 0;
             AFat.a_sube_id = userFrm?.SubeId ?? 0;
+            CariVeAmbarYukle();
             AFat.a_did = 0;
             AFat.a_tarih = DateTime.Now;
             AFat.a_saat = DateTime.Now;
@@ -430,6 +440,7 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
             AFat.a_kod = ApiManager.GetFaturaKod(Api, AFat.a_tur);
             BelgeKilit = false;
             BelgeNoGetir();
+            await OnBaslik();
             InvokeAsync(StateHasChanged);
         }
     }
