@@ -372,6 +372,30 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J37_new_order_is_saved_with_its_line_and_listed()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        var (cerceve, tabs) = await CerceveIleAc<VerilenSiparisler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        Tikla(tabs, () => Buton(tabs, "fa-plus"));
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        var kod = Girdi(tabs, "islemno").GetAttribute("value");
+        KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
+        SatirEkle(tabs, "STK001", "Vida", "10");
+        Tikla(tabs, () => Buton(tabs, "fa-save"));
+
+        cerceve.WaitForAssertion(() => Assert.Single(h.Stored("siparis")));
+        var siparis = (JObject)h.Stored("siparis")[0];
+        Assert.Equal(34, (int)siparis["a_tur"]!);
+        Assert.Equal(1, (int)siparis["a_cari_id"]!);
+        Assert.Equal(1, (int)siparis["siparisSatir"]![0]!["a_stok_id"]!);
+        // Saving closes the order and brings its list back.
+        cerceve.WaitForAssertion(() => Assert.Contains(kod, Hucreler(cerceve.FindComponent<TabPageLayout>())));
+    }
+
+    [Fact]
     public async Task J37_order_without_lines_is_refused()
     {
         await using var h = await Harness.Start();

@@ -6,5 +6,5 @@ public class SiparisModel
     public bool onaylı { get; set; }
     public SiparisMasterModel siparisBaslik { get; set; }
     public List<FaturaDetayModel> siparisDetay { get; set; }
-    public List<SiparisDetaySatirModel> siparisSatir { get; set; }
+    public List<SiparisDetaySatirModel> siparisSatir { get; set; } = new();
 }

@@ -28,6 +28,8 @@ namespace Client.Pages.SatinAlma.Siparis
         protected override void OnInitialized()
         {
             editContext = new EditContext(Siparis);
+            // The line grid's columns, as the purchase invoice builds its own on initialising.
+            InitializeColumnConfigs();
             base.OnInitialized();
         }
 
