@@ -82,9 +82,12 @@ public class Satis
             case ("siparis", "siparisguncelle"):
                 {
                     var govde = r.Govde as JObject ?? new JObject();
-                    if (govde["siparis"] is not JObject siparis)
+                    // A purchase order comes as {siparisBaslik, siparisSatir (a_* lines), onaylı}.
+                    if ((govde["siparis"] ?? govde["siparisBaslik"]) is not JObject siparis)
                         return null;
-                    siparis["satirlar"] = govde["satirlar"]?.DeepClone() ?? new JArray();
+                    if (govde["onaylı"] is JValue onayli)
+                        siparis["onaylı"] = onayli.DeepClone();
+                    siparis["satirlar"] = govde["satirlar"]?.DeepClone() ?? SiparisSatirlari(govde["siparisSatir"] as JArray);
                     return Cevap.Tamam(r, a == "siparisekle" ? Kaydet(Siparisler, siparis) : Kaydet(Siparisler, siparis) > 0);
                 }
             case ("siparis", "siparislistpager"):
@@ -645,6 +648,32 @@ public class Satis
             return kopya;
         }));
         return Cevap.Tamam(r, Kaydet(Teklifler, teklif));
+    }
+
+    /// <summary>
+    /// A purchase order's lines as its screen sends them (a_stok_id, a_miktar, a_fiyat in the line's
+    /// unit) under the names the order screen and list read (StokId, SatirBirimMiktar, SatirBirimFiyat,
+    /// Mik, BrmFiy, Tutar, TutTop), with the stock's code, name and unit; no VAT rate comes with them.
+    /// </summary>
+    private JArray SiparisSatirlari(JArray gelen)
+    {
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var stoklar = store.Kayitlar("stok").OfType<JObject>().ToList();
+        var satirlar = new JArray();
+        foreach (var d in (gelen ?? new JArray()).OfType<JObject>())
+        {
+            var stok = stoklar.FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(d, "a_stok_id"))));
+            var miktar = Sayi(Json.Al(d, "a_miktar"));
+            var fiyat = Sayi(Json.Al(d, "a_fiyat"));
+            satirlar.Add(new JObject
+            {
+                ["Id"] = Json.Al(d, "a_id")?.DeepClone(), ["Tur"] = Json.Al(d, "a_tur")?.DeepClone(), ["Sira"] = satirlar.Count + 1, ["Sirano"] = satirlar.Count + 1,
+                ["StokId"] = Json.Al(d, "a_stok_id")?.DeepClone(), ["SKod"] = stok?["kod"]?.DeepClone(), ["StokAdi"] = stok?["adi"]?.DeepClone(),
+                ["SatirBirim"] = stok?["a_birim"]?.DeepClone(), ["SatirBirimCarpan"] = 1, ["SatirBirimMiktar"] = miktar, ["SatirBirimFiyat"] = fiyat,
+                ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Tutar"] = miktar * fiyat, ["TutTop"] = miktar * fiyat, ["Kalan"] = miktar
+            });
+        }
+        return satirlar;
     }
 
     /// <summary>The quote type an order takes its lines from: a given (purchase) order from received quotes, a received (sales) order from given quotes.</summary>

@@ -372,7 +372,7 @@ public class PurchasingTests
     }
 
     [Fact]
-    public async Task J37_new_order_is_saved_with_its_line_and_listed()
+    public async Task J37_new_order_is_saved_with_its_line_and_listed_with_its_total()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -390,9 +390,14 @@ public class PurchasingTests
         var siparis = (JObject)h.Stored("siparis")[0];
         Assert.Equal(34, (int)siparis["a_tur"]!);
         Assert.Equal(1, (int)siparis["a_cari_id"]!);
-        Assert.Equal(1, (int)siparis["siparisSatir"]![0]!["a_stok_id"]!);
-        // Saving closes the order and brings its list back.
+        var satir = (JObject)siparis["satirlar"]![0]!;
+        Assert.Equal(1, (int)satir["StokId"]!);
+        Assert.Equal(10, (double)satir["SatirBirimMiktar"]!);
+        // The line fill asks the sale price (SAT) of the card, as the order's code does.
+        Assert.Equal(4, (double)satir["SatirBirimFiyat"]!);
+        // Saving closes the order and brings its list back, with the order's total (its lines carry no VAT rate).
         cerceve.WaitForAssertion(() => Assert.Contains(kod, Hucreler(cerceve.FindComponent<TabPageLayout>())));
+        Assert.Contains("40.00", Hucreler(cerceve.FindComponent<TabPageLayout>()));
     }
 
     [Fact]

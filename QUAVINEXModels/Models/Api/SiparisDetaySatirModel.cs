@@ -4,10 +4,11 @@ public class SiparisDetaySatirModel
 {
     public string a_edepke { get; set; }
     public string a_esat { get; set; }
-    public string a_fiyat { get; set; }
+    public double a_fiyat { get; set; }
     public string a_fk_yekod { get; set; }
     public string a_ftur { get; set; }
     public int a_id { get; set; }
+    public double a_miktar { get; set; }
     public string a_iskpp { get; set; }
     public string a_iskv1 { get; set; }
     public string a_iskv2 { get; set; }

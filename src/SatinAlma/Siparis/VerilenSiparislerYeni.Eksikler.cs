@@ -118,18 +118,12 @@ namespace Client.Pages.SatinAlma.Siparis
         }
 
         /// <summary>
-        /// Fills a line from the picked stock and adds it to the order while the numbering
-        /// template's line limit allows.
+        /// Adds the line to the order while the numbering template's line limit allows and fills it
+        /// from the picked stock with the page's own line fill (StokKaydet: price, currency,
+        /// discounts, groups).
         /// </summary>
         protected virtual void KalemEkle(AlinanSiparisDetayResultModel row, StokModel stok, double Miktar)
         {
-            row.StokId = stok.id;
-            row.SKod = stok.kod;
-            row.StokAdi = stok.adi;
-            row.SatirBirimMiktar = Miktar;
-            var birim = GetBirimler(stok.id).FirstOrDefault();
-            if (birim != null)
-                row.SatirBirim = birim.a_1birim;
             if (!SiparisDetDataSource.Contains(row))
             {
                 if (NumSablon > 0 && SiparisDetDataSource.Count >= NumSablon)
@@ -139,8 +133,7 @@ namespace Client.Pages.SatinAlma.Siparis
                 }
                 SiparisDetDataSource.Add(row);
             }
-            SiparisSiraDuzelt(row);
-            KalemHesapla(row);
+            StokKaydet(stok, Miktar, row);
             InvokeAsync(StateHasChanged);
         }
 
