@@ -190,7 +190,7 @@ namespace Client.Pages.SatinAlma.Teklifler
                     }
                     // The lines are fetched with the source's a_id and a_tur, so this call must
                     // stay before those fields are reset below.
-                    var resultdet = Api.Send<List<VerilenTeklifDetayResultModel>>(Utilities.EndPoints.GetVerilenTeklifDetay, new { turid = Teklif.a_id, tur = Teklif.a_tur });
+                    var resultdet = Api.Send<List<VerilenTeklifDetayResultModel>>(Utilities.EndPoints.GetVerilenTeklifDetay, new { teklifId = Teklif.a_id, teklifTur = Teklif.a_tur });
                     if (resultdet.Status == System.Net.HttpStatusCode.OK &&
                     resultdet.Response?.DURUM == QUAVINEXModels.Utilities.EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.Basarili) &&
                     resultdet.Response?.ICERIK != null)
