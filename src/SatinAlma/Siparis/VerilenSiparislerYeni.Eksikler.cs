@@ -125,14 +125,7 @@ namespace Client.Pages.SatinAlma.Siparis
         protected virtual void KalemEkle(AlinanSiparisDetayResultModel row, StokModel stok, double Miktar)
         {
             if (!SiparisDetDataSource.Contains(row))
-            {
-                if (NumSablon > 0 && SiparisDetDataSource.Count >= NumSablon)
-                {
-                    Toast?.ShowWarning(Localizer["belgesatirlimitiasildi"]);
-                    return;
-                }
                 SiparisDetDataSource.Add(row);
-            }
             StokKaydet(stok, Miktar, row);
             InvokeAsync(StateHasChanged);
         }
