@@ -579,9 +579,12 @@ public class AccountsTests
 
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("150", Girdi(tabs, "tutar").GetAttribute("value")));
-        Girdi(tabs, "tutar").Change("175");
+        // A recorded voucher keeps its amount and account; its text can be changed.
+        Assert.True(Girdi(tabs, "tutar").HasAttribute("readonly"));
+        tabs.FindAll(".dxbl-popup label").Last(l => l.TextContent.Trim() == "aciklama").ParentElement!.QuerySelector("input, textarea")!.Change("Düzeltme");
         await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
-        tabs.WaitForAssertion(() => Assert.Equal(175m, (decimal?)h.Stored("carihesap").Single()["mebla"]));
+        tabs.WaitForAssertion(() => Assert.Equal("Düzeltme", (string?)h.Stored("carihesap").Single()["aciklama"]));
+        Assert.Equal(150m, (decimal?)h.Stored("carihesap").Single()["mebla"]);
         Assert.Equal(1, (int?)h.Stored("carihesap").Single()["cari_id"]);
 
         tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click();
