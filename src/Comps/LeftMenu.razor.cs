@@ -117,8 +117,8 @@ namespace Client.Pages.Comps
         }
 
         /// <summary>
-        /// Stays null until loaded. Only role 0 opens the dashboard automatically after the first
-        /// render.
+        /// Stays null until loaded. Only role 0 opens the dashboard automatically, once the layout
+        /// hands the tabs down.
         /// </summary>
         private int? role = null;
 
@@ -564,6 +564,20 @@ namespace Client.Pages.Comps
             catch (Exception) { }
         }
 
+        private bool panoAcildi;
+        /// <summary>
+        /// The layout hands TabLayout down in its re-render after its own first render: role 0's
+        /// dashboard opens when the tabs first arrive.
+        /// </summary>
+        protected override async Task OnParametersSetAsync()
+        {
+            if (!panoAcildi && role == 0 && TabLayout != null)
+            {
+                panoAcildi = true;
+                await TabLayout.OpenPage<global::Client.Pages.Dashboard>();
+            }
+        }
+
         /// <summary>
         /// All JS interop runs only on the first render, when the DOM and JS runtime are available.
         /// The error check comes first, so a failed session load signs out before any module is
@@ -599,13 +613,6 @@ namespace Client.Pages.Comps
                 await _jsModule.InvokeVoidAsync("WriteProfilePicture", UserName, "profile-picture-canvas-popup", "'#0a0b0c'");
 
                 await _jsModule.InvokeVoidAsync("InitFlyout");
-
-                // The layout hands TabLayout down in its re-render 300 ms after its own first render.
-                if (TabLayout == null) await Task.Delay(300);
-                if (role != null && TabLayout != null && role == 0)
-                {
-                    await TabLayout.OpenPage<global::Client.Pages.Dashboard>();
-                }
 
                 await InvokeAsync(StateHasChanged);
                 var mode = await JS.InvokeAsync<string>("KTThemeMode.getMode");

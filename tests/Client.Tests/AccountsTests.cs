@@ -51,13 +51,13 @@ public class AccountsTests
         await using var h = await Harness.Start();
         var tabs = Ac<CariAra>(h);
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "adi"));
         Assert.True(Buton(tabs, "la-save").HasAttribute("disabled"));
 
-        Girdi(tabs, "adi").Change("Deneme Ticaret");
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Deneme Ticaret"));
         tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "la-save").HasAttribute("disabled")));
-        Buton(tabs, "la-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "la-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cari"), c => (string)c["adi"] == "Deneme Ticaret"));
         tabs.WaitForAssertion(() => Assert.Contains("Deneme Ticaret", tabs.Markup));
@@ -65,10 +65,9 @@ public class AccountsTests
 
     private static void Sec(IRenderedComponent<TabPageLayout> tabs, string etiket, string satir)
     {
-        var kutu = tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!;
-        kutu.QuerySelector("button[title='Seç']")!.Click();
+        tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Seç']")!.Click()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == satir));
-        tabs.FindAll("td").Last(c => c.TextContent.Trim() == satir).DoubleClick();
+        tabs.InvokeAsync(() => tabs.FindAll("td").Last(c => c.TextContent.Trim() == satir).DoubleClick()).GetAwaiter().GetResult();
     }
 
     [Fact]
@@ -83,11 +82,11 @@ public class AccountsTests
 
         Sec(tabs, "cari", "Alfa Ltd");
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup input"), i => i.GetAttribute("value")?.Contains("Alfa Ltd") == true));
-        Girdi(tabs, "tutar").Change("150");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "tutar").Change("150"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("carihesap"), f => (int?)f["cari_id"] == 1 && (decimal?)f["mebla"] == 150m && (int?)f["tur"] == 24));
-        Buton(tabs, "fa-repeat").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
         tabs.WaitForAssertion(() => Assert.Contains("Alfa Ltd", tabs.Find(".dxbl-grid-table").TextContent));
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CariAra>(("LEFTMENUCLICK", 123)));
@@ -110,15 +109,15 @@ public class AccountsTests
         var tabs = Ac<CariAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Alfa Ltd", tabs.Markup));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click();
-        Buton(tabs, "la-trash-alt").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "la-trash-alt").Click());
         kutu.WaitForAssertion(() => Assert.NotEmpty(kutu.FindAll(".quavinex-messagebox button")));
-        kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await kutu.InvokeAsync(() => kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
         Assert.Contains(h.Stored("cari"), c => (string)c["adi"] == "Alfa Ltd");
 
-        Buton(tabs, "la-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "la-trash-alt").Click());
         kutu.WaitForAssertion(() => Assert.NotEmpty(kutu.FindAll(".quavinex-messagebox button")));
-        kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        await kutu.InvokeAsync(() => kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
         tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("cari"), c => (string)c["adi"] == "Alfa Ltd"));
     }
 
@@ -128,13 +127,13 @@ public class AccountsTests
         await using var h = await Harness.Start();
         var tabs = Ac<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariGrupTanimlari>(h);
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup input")));
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click());
         tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "grupadibosolamaz")));
 
-        tabs.Find(".dxbl-popup input").Change("Bayiler");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click();
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-popup input").Change("Bayiler"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click());
         tabs.WaitForAssertion(() => Assert.NotNull(Kayit(h, "adi", "Bayiler")));
     }
 
@@ -149,7 +148,7 @@ public class AccountsTests
         await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click());
         tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "hesapturubilgilerinieksiksizdoldurunuz")));
 
-        tabs.Find(".dxbl-popup input").Change("Bayi");
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-popup input").Change("Bayi"));
         await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click());
         tabs.WaitForAssertion(() => Assert.NotNull(Kayit(h, "adi", "Bayi")));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Bayi"));
@@ -160,10 +159,10 @@ public class AccountsTests
     {
         await using var h = await Harness.Start();
         var tabs = Ac<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariGrupTanimlari>(h);
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup input")));
-        tabs.Find(".dxbl-popup input").Change("Bayiler");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click();
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-popup input").Change("Bayiler"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Bayiler"));
 
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Bayiler").Click());
@@ -185,11 +184,11 @@ public class AccountsTests
         await using var h = await Harness.Start();
         var tabs = Ac<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariHesapGrubu>(h);
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".dxbl-popup input").Count));
-        tabs.FindAll(".dxbl-popup input")[0].Change("Toptancılar");
-        tabs.FindAll(".dxbl-popup input")[1].Change("5");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup input")[0].Change("Toptancılar"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup input")[1].Change("5"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("grubukaydet")).Click());
         tabs.WaitForAssertion(() => Assert.NotNull(Kayit(h, "adi", "Toptancılar")));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Toptancılar") && r.TextContent.Contains("5")));
     }
@@ -201,17 +200,17 @@ public class AccountsTests
         Cariler(h, (1, "C1", "Alfa Ltd"));
         var tabs = Ac<CariSevkAdresi>(h);
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup label"), l => l.TextContent.Trim() == "adresbasligi"));
-        Girdi(tabs, "adresbasligi").Change("Depo");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "adresbasligi").Change("Depo"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
         tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "Cari seçiniz")));
         Assert.Empty(h.Stored("cariadres"));
 
         Sec(tabs, "cari", "Alfa Ltd");
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup input"), i => i.GetAttribute("value")?.Contains("Alfa Ltd") == true));
-        Girdi(tabs, "adresbasligi").Change("Depo");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "adresbasligi").Change("Depo"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cariadres"), a => (int?)a["a_id"] == 1 && (string)a["a_adi"] == "Depo"));
     }
 
@@ -221,7 +220,7 @@ public class AccountsTests
         await using var h = await Harness.Start();
         var tabs = Ac<Client.Pages.FinansYonetimi.Cari.Raporlar.CariHesapEkstresiStokDetayli>(h);
 
-        Buton(tabs, "fa-print").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
 
         tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "cariseciniz")));
     }
@@ -229,9 +228,9 @@ public class AccountsTests
     private static void SatirCari(IRenderedComponent<TabPageLayout> tabs, string adi)
     {
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-row button[title='Liste']")));
-        tabs.Find(".dxbl-grid-edit-row button[title='Liste']").Click();
+        tabs.InvokeAsync(() => tabs.Find(".dxbl-grid-edit-row button[title='Liste']").Click()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-grid-edit-row .dropdown-menu td"), c => c.TextContent.Trim() == adi));
-        tabs.FindAll(".dxbl-grid-edit-row .dropdown-menu td").First(c => c.TextContent.Trim() == adi).Click();
+        tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-row .dropdown-menu td").First(c => c.TextContent.Trim() == adi).Click()).GetAwaiter().GetResult();
     }
 
     [Fact]
@@ -240,31 +239,30 @@ public class AccountsTests
         await using var h = await Harness.Start();
         Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
         var tabs = await CerceveIleAc<CariVirmanIslemleri>(h);
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-menu-item"), m => m.TextContent.Trim() == "carivirmanfisi"));
-        tabs.FindAll(".dxbl-menu-item").First(m => m.TextContent.Trim() == "carivirmanfisi").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-menu-item").First(m => m.TextContent.Trim() == "carivirmanfisi").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-command-new")));
 
         foreach (var (adi, alan) in new[] { ("Alfa Ltd", "borc"), ("Beta AŞ", "alacak") })
         {
-            tabs.Find(".dxbl-grid-command-new").Click();
+            await tabs.InvokeAsync(() => tabs.Find(".dxbl-grid-command-new").Click());
             SatirCari(tabs, adi);
             tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-grid-edit-row input"), i => i.GetAttribute("value")?.Contains(adi) == true));
-            var tutarlar = tabs.FindAll(".dxbl-grid-edit-row input[type=number]");
-            tutarlar[alan == "borc" ? 0 : 1].Change("250");
-            tabs.FindAll(".dxbl-grid-edit-row a").First(a => a.TextContent.Trim() == "Kaydet").Click();
+            await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-row input[type=number]")[alan == "borc" ? 0 : 1].Change("250"));
+            await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-row a").First(a => a.TextContent.Trim() == "Kaydet").Click());
             tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".dxbl-grid-edit-row")));
         }
         tabs.WaitForAssertion(() => Assert.Equal("250", Girdi(tabs, "borc").GetAttribute("value")));
         Assert.Equal("250", Girdi(tabs, "alacak").GetAttribute("value"));
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("carihesap_virman")));
         var detay = h.Stored("carihesap_virman")[0]["detay"]!;
         Assert.Contains(detay, d => (int?)d["kod"] == 1 && (double?)d["borc"] == 250);
         Assert.Contains(detay, d => (int?)d["kod"] == 2 && (double?)d["alacak"] == 250);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-title"), t => t.TextContent.Trim() == "carivirmanislemleri"));
-        Buton(tabs, "fa-repeat").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("000001")));
     }
 
@@ -280,15 +278,15 @@ public class AccountsTests
         var tabs = Ac<CariVirmanIslemleri>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "000007"));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "000007").Click();
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "000007").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
         Assert.Single(h.Stored("carihesap_virman"));
 
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("carihesap_virman")));
         tabs.WaitForAssertion(() => Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "000007"));
     }
@@ -308,11 +306,11 @@ public class AccountsTests
         var tabs = Ac<CariVirmanIslemleri>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "000007"));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "000007").DoubleClick();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "000007").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Beta AŞ"));
         tabs.WaitForAssertion(() => Assert.Equal("40", Girdi(tabs, "alacak").GetAttribute("value")));
-        Girdi(tabs, "aciklama").Change("Mahsup");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "aciklama").Change("Mahsup"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Equal("Mahsup", (string?)h.Stored("carihesap_virman").Single()["master"]?["aciklama"]));
         Assert.Equal(2, h.Stored("carihesap_virman").Single()["detay"]!.Count());
@@ -323,16 +321,17 @@ public class AccountsTests
     {
         await using var h = await Harness.Start();
         var tabs = Ac<CariVirmanIslemleri>(h);
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-menu-item"), m => m.TextContent.Trim() == "carivirmanfisi"));
-        tabs.FindAll(".dxbl-menu-item").First(m => m.TextContent.Trim() == "carivirmanfisi").Click();
-        tabs.WaitForAssertion(() => tabs.Find(".dxbl-grid-command-new").Click());
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-menu-item").First(m => m.TextContent.Trim() == "carivirmanfisi").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-command-new")));
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-grid-command-new").Click());
 
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-row input[type=number]")));
-        tabs.FindAll(".dxbl-grid-edit-row input[type=number]")[0].Change("100");
-        tabs.FindAll(".dxbl-grid-edit-row a").First(a => a.TextContent.Trim() == "Kaydet").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-row input[type=number]")[0].Change("100"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-row a").First(a => a.TextContent.Trim() == "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Equal("100", Girdi(tabs, "borc").GetAttribute("value")));
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("carihesap_virman")));
         Assert.Empty(h.Stored("carihesap_virman")[0]["detay"]!);
@@ -347,18 +346,18 @@ public class AccountsTests
             new JObject { ["a_id"] = 2, ["KOD"] = "TF0", ["ACK"] = "Eski", ["TAR"] = DateTime.Today.AddDays(-40).ToString("yyyy-MM-dd") }).ToString());
         var tabs = Ac<TopluIslemFisi>(h);
 
-        tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "TF1"));
         Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "TF0");
         Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ay sonu");
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "TF1").DoubleClick();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "TF1").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".tab-page-title").Count));
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<TopluIslemFisi>(("LEFTMENUCLICK", 123)));
-        foreach (var tarih in tabs.FindAll("input[type=date]").Take(2).ToList())
-            tarih.Change(DateTime.Today.AddDays(-400).ToString("yyyy-MM-dd"));
-        tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click();
+        foreach (var sira in new[] { 0, 1 })
+            await tabs.InvokeAsync(() => tabs.FindAll("input[type=date]")[sira].Change(DateTime.Today.AddDays(-400).ToString("yyyy-MM-dd")));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click());
         tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "gosterileceksatiryok")));
     }
 
@@ -370,12 +369,12 @@ public class AccountsTests
         var tabs = Ac<CariHesapHizliBilgiDegisikligi>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Beta AŞ"));
 
-        tabs.FindAll("td span span").First(c => c.TextContent.Trim() == "Alfa Ltd").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td span span").First(c => c.TextContent.Trim() == "Alfa Ltd").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-row input")));
-        tabs.FindAll(".dxbl-grid-edit-row td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-row td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click());
         tabs.WaitForAssertion(() => Assert.Equal("Alfa Ltd", tabs.Find(".dxbl-grid-edit-row input").GetAttribute("value")));
-        tabs.Find(".dxbl-grid-edit-row input").Change("Alfa Holding");
-        tabs.FindAll("td span span").First(c => c.TextContent.Trim() == "Beta AŞ").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-grid-edit-row input").Change("Alfa Holding"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td span span").First(c => c.TextContent.Trim() == "Beta AŞ").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Holding") && r.GetAttribute("style")?.Contains("background-color: red") == true));
         Assert.DoesNotContain(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Ltd"));
@@ -399,7 +398,7 @@ public class AccountsTests
         Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "carikodu");
         Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "aktar");
 
-        Buton(tabs, "fa-times").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-times").Click());
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-title")));
     }
 
@@ -411,12 +410,12 @@ public class AccountsTests
         var tabs = Ac<CariAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Alfa Ltd", tabs.Markup));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click();
-        Buton(tabs, "la-copy").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "la-copy").Click());
         tabs.WaitForAssertion(() => Assert.Equal("Alfa Ltd", Girdi(tabs, "adi").GetAttribute("value")));
-        Girdi(tabs, "kodu").Change("C2");
-        Girdi(tabs, "adi").Change("Alfa Ltd Şube");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "kodu").Change("C2"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Alfa Ltd Şube"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("cari").Count));
         Assert.Contains(h.Stored("cari"), c => (string)c["adi"] == "Alfa Ltd" && (string)c["kod"] == "C1");
@@ -447,7 +446,7 @@ public class AccountsTests
         var tabs = Ac<CariAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".nav-link"), a => a.TextContent.Trim() == "ihareketbilgisid"));
         await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "ihareketbilgisid").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "bul"));
@@ -482,7 +481,7 @@ public class AccountsTests
         Assert.Contains(satirlar, r => r.Contains("Virman") && r.Contains("40") && r.Contains("110"));
 
         // As PDF it opens in the report viewer with the same rows.
-        tabs.FindAll("label").Last(l => l.TextContent.Trim() == "ciktitipi").ParentElement!.QuerySelector("select")!.Change("1");
+        await tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "ciktitipi").ParentElement!.QuerySelector("select")!.Change("1"));
         await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindComponents<Client.Pages.Rapor.RaporAc>()));
         var veri = (IEnumerable<QUAVINEXModels.Models.Rapor.CariHesapEkstresiStokDetayli>)tabs.FindComponent<Client.Pages.Rapor.RaporAc>().Instance.PageParameters["DataSource"];
@@ -497,13 +496,13 @@ public class AccountsTests
         var tabs = Ac<CariAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("Alfa Ltd", Girdi(tabs, "adi").GetAttribute("value")));
-        Girdi(tabs, "adi").Change("");
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change(""));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".invalid-feedback"), m => m.TextContent.Trim() == "Ad boş olamaz."));
         Assert.True(Buton(tabs, "la-save").HasAttribute("disabled"));
 
-        Girdi(tabs, "adi").Change("Alfa Holding");
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Alfa Holding"));
         tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "la-save").HasAttribute("disabled")));
         Assert.Empty(tabs.FindAll(".invalid-feedback"));
         await tabs.InvokeAsync(() => Buton(tabs, "la-save").Click());
@@ -518,16 +517,16 @@ public class AccountsTests
     {
         await using var h = await Harness.Start();
         var tabs = Ac<CariAra>(h);
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "adi"));
-        Girdi(tabs, "adi").Change("Deneme Ticaret");
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Deneme Ticaret"));
 
         await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "bankahesaplari").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-command-new")));
         await tabs.InvokeAsync(() => tabs.Find(".dxbl-grid-command-new").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-form input")));
-        EditAlani(tabs, "bankaadi").Change("Ziraat");
-        EditAlani(tabs, "iban").Change("TR120001000000000000000001");
+        await tabs.InvokeAsync(() => EditAlani(tabs, "bankaadi").Change("Ziraat"));
+        await tabs.InvokeAsync(() => EditAlani(tabs, "iban").Change("TR120001000000000000000001"));
         await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-form-buttons button").First(b => b.TextContent.Trim() == "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat"));
 
@@ -535,8 +534,8 @@ public class AccountsTests
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".dxbl-grid-command-new").Count));
         await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-command-new").Last().Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-form input")));
-        EditAlani(tabs, "adi").Change("Ayşe Kaya");
-        EditAlani(tabs, "gorev").Change("Muhasebe");
+        await tabs.InvokeAsync(() => EditAlani(tabs, "adi").Change("Ayşe Kaya"));
+        await tabs.InvokeAsync(() => EditAlani(tabs, "gorev").Change("Muhasebe"));
         await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-form-buttons button").First(b => b.TextContent.Trim() == "Kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ayşe Kaya"));
 
@@ -581,13 +580,13 @@ public class AccountsTests
         tabs.WaitForAssertion(() => Assert.Equal("150", Girdi(tabs, "tutar").GetAttribute("value")));
         // A recorded voucher keeps its amount and account; its text can be changed.
         Assert.True(Girdi(tabs, "tutar").HasAttribute("readonly"));
-        tabs.FindAll(".dxbl-popup label").Last(l => l.TextContent.Trim() == "aciklama").ParentElement!.QuerySelector("input, textarea")!.Change("Düzeltme");
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup label").Last(l => l.TextContent.Trim() == "aciklama").ParentElement!.QuerySelector("input, textarea")!.Change("Düzeltme"));
         await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Equal("Düzeltme", (string?)h.Stored("carihesap").Single()["aciklama"]));
         Assert.Equal(150m, (decimal?)h.Stored("carihesap").Single()["mebla"]);
         Assert.Equal(1, (int?)h.Stored("carihesap").Single()["cari_id"]);
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").Click());
         await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
         await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
@@ -611,7 +610,7 @@ public class AccountsTests
             tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup label"), l => l.TextContent.Trim() == "adresbasligi"));
             Sec(tabs, "cari", "Alfa Ltd");
             tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup input"), i => i.GetAttribute("value")?.Contains("Alfa Ltd") == true));
-            Girdi(tabs, "adresbasligi").Change(baslik);
+            await tabs.InvokeAsync(() => Girdi(tabs, "adresbasligi").Change(baslik));
             await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
             tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cariadres"), a => (string?)a["a_adi"] == baslik));
         }
@@ -622,7 +621,7 @@ public class AccountsTests
 
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Depo").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("Depo", Girdi(tabs, "adresbasligi").GetAttribute("value")));
-        Girdi(tabs, "adresbasligi").Change("Ana Depo");
+        await tabs.InvokeAsync(() => Girdi(tabs, "adresbasligi").Change("Ana Depo"));
         await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cariadres"), a => (string?)a["a_adi"] == "Ana Depo"));
         Assert.Equal(2, h.Stored("cariadres").Count);

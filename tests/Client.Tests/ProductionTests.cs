@@ -39,9 +39,9 @@ public class ProductionTests
     /// <summary>Picks a row through the picker's list page ('Seç' opens it, a double click hands the row back).</summary>
     private static void Sec(IRenderedComponent<TabPageLayout> tabs, string etiket, string satir)
     {
-        tabs.FindAll("label").First(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Seç']")!.Click();
+        tabs.InvokeAsync(() => tabs.FindAll("label").First(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Seç']")!.Click()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == satir));
-        tabs.FindAll("td").Last(c => c.TextContent.Trim() == satir).DoubleClick();
+        tabs.InvokeAsync(() => tabs.FindAll("td").Last(c => c.TextContent.Trim() == satir).DoubleClick()).GetAwaiter().GetResult();
     }
 
     /// <summary>The board's row menu (a right click on the row) and one of its items.</summary>
@@ -75,10 +75,10 @@ public class ProductionTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("#uretim_statu td"), c => c.TextContent.Contains("Bekliyor")));
         Assert.DoesNotContain(tabs.FindAll("#uretim_statu td"), c => c.TextContent.Contains("Kesimde"));
 
-        tabs.FindAll("#uretim_statu i.fa-plus").First().ParentElement!.Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("#uretim_statu i.fa-plus").First().ParentElement!.Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#uretim_statu i.fa-save")));
-        tabs.FindAll("#uretim_statu tr.dxbl-grid-edit-row input").First(i => i.GetAttribute("type") != "checkbox").Change("Planlandi");
-        tabs.FindAll("#uretim_statu i.fa-save").First().ParentElement!.Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("#uretim_statu tr.dxbl-grid-edit-row input").First(i => i.GetAttribute("type") != "checkbox").Change("Planlandi"));
+        await tabs.InvokeAsync(() => tabs.FindAll("#uretim_statu i.fa-save").First().ParentElement!.Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("uretimstatu"), s => (string)s["aciklama"] == "Planlandi"));
         var yeni = h.Stored("uretimstatu").First(s => (string)s["aciklama"] == "Planlandi");
@@ -170,16 +170,16 @@ public class ProductionTests
         var tabs = Ac<CikisSevkFormList>(h);
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Sevk Kontrol")));
-        tabs.FindAll("td").First(c => c.TextContent.Contains("Sevk Kontrol")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Contains("Sevk Kontrol")).Click());
 
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
         Assert.Contains(h.Stored("uretimcikisform"), f => (int)f["id"] == 1);
 
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
         tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("uretimcikisform"), f => (int)f["id"] == 1));
     }
 
@@ -232,18 +232,18 @@ public class ProductionTests
         var tabs = Ac<GrupTanimlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("GRP-1")));
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("a.btn-light-primary")));
-        Girdi(tabs, "kod").Change("GRP-2");
-        Girdi(tabs, "aciklama").Change("Boya oncesi");
+        await tabs.InvokeAsync(() => Girdi(tabs, "kod").Change("GRP-2"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "aciklama").Change("Boya oncesi"));
 
         // A rule without an operation is refused with its reason and not added to the group.
-        tabs.FindAll("a.btn-light-primary").First(a => a.TextContent.Contains("Yeni kural ekle")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("a.btn-light-primary").First(a => a.TextContent.Contains("Yeni kural ekle")).Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Contains("kaydet")));
-        tabs.FindAll("button").Last(b => b.TextContent.Contains("kaydet")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Contains("kaydet")).Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("gecerlibiroperasyonseciniz")));
 
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("operasyonkural"), g => (string)g["kod"] == "GRP-2"));
         var yeni = h.Stored("operasyonkural").First(g => (string)g["kod"] == "GRP-2");
         Assert.Equal("Boya oncesi", (string)yeni["aciklama"]);
@@ -261,12 +261,11 @@ public class ProductionTests
         var tabs = Ac<FormTanimlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("#uretim_statu td"), c => c.TextContent.Contains("Kalite kontrol formu")));
 
-        tabs.FindAll("#uretim_statu i.fa-plus").First().ParentElement!.Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("#uretim_statu i.fa-plus").First().ParentElement!.Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#uretim_statu i.fa-save")));
-        var girdiler = tabs.FindAll("#uretim_statu tr.dxbl-grid-edit-row input");
-        girdiler[0].Change("Paket");
-        tabs.FindAll("#uretim_statu tr.dxbl-grid-edit-row input")[1].Change("Paketleme formu");
-        tabs.FindAll("#uretim_statu i.fa-save").First().ParentElement!.Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("#uretim_statu tr.dxbl-grid-edit-row input")[0].Change("Paket"));
+        await tabs.InvokeAsync(() => tabs.FindAll("#uretim_statu tr.dxbl-grid-edit-row input")[1].Change("Paketleme formu"));
+        await tabs.InvokeAsync(() => tabs.FindAll("#uretim_statu i.fa-save").First().ParentElement!.Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("uretimformtanimlari"), f => (string)f["adi"] == "Paket"));
         Assert.Equal("Paketleme formu", (string)h.Stored("uretimformtanimlari").First(f => (string)f["adi"] == "Paket")["aciklama"]);
@@ -300,12 +299,12 @@ public class ProductionTests
         var tabs = Ac<Client.Pages.Takvim>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-sc-apt"), a => a.TextContent.Contains("Kesim")));
 
-        tabs.FindAll(".dxbl-sc-apt").First(a => a.TextContent.Contains("Kesim")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-sc-apt").First(a => a.TextContent.Contains("Kesim")).Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-sc-apt-form input[type=time]")));
-        tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[0].Change("13:00");
-        tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[1].Change("15:00");
-        tabs.Find(".dxbl-sc-apt-form button.btn-primary").Click();
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[0].Change("13:00"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[1].Change("15:00"));
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-sc-apt-form button.btn-primary").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Operasyonlar güncellendi.")));
         var kayit = h.Stored("operasyon/timeline").Single();
@@ -334,22 +333,22 @@ public class ProductionTests
         var tabs = Ac<ProsesFormListesi>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("URT-7")));
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), n => n.TextContent.Contains("Boya Kontrol")));
-        tabs.FindAll(".dxbl-treeview-item-text").First(n => n.TextContent.Contains("Boya Kontrol")).Click();
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("ekle")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-treeview-item-text").First(n => n.TextContent.Contains("Boya Kontrol")).Click());
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("ekle")).Click());
 
         // The form carries the template's fields with their defaults.
         tabs.WaitForAssertion(() => Assert.Equal("RAL 9010", Girdi(tabs, "Renk tonu").GetAttribute("value")));
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("gecerlibiruretimemrigiriniz")));
         Assert.Single(h.Stored("uretimprosesform"));
 
-        tabs.FindAll("label").First(l => l.TextContent.Trim() == "uretimemri").ParentElement!.QuerySelector("button[title='Liste']")!.Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("label").First(l => l.TextContent.Trim() == "uretimemri").ParentElement!.QuerySelector("button[title='Liste']")!.Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dropdown-item")));
-        tabs.FindAll(".dropdown-item").First().Click();
-        Girdi(tabs, "Renk tonu").Change("RAL 7016");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dropdown-item").First().Click());
+        await tabs.InvokeAsync(() => Girdi(tabs, "Renk tonu").Change("RAL 7016"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("uretimprosesform").Count));
         var form = h.Stored("uretimprosesform").Last();
         Assert.Equal(7, (int)form["uretim_id"]!);
@@ -374,13 +373,13 @@ public class ProductionTests
             }
         });
         var tabs = Ac<IsEmriYonetim>(h);
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "recete"));
 
         Sec(tabs, "recete", "RCT-1");
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("VIDA")));
-        tabs.FindAll("label").First(l => l.TextContent.Trim() == "aciklama").ParentElement!.QuerySelector("input")!.Change("Masa siparisi");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("label").First(l => l.TextContent.Trim() == "aciklama").ParentElement!.QuerySelector("input")!.Change("Masa siparisi"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("uretimemri")));
         var emir = h.Stored("uretimemri").Single();
@@ -402,7 +401,7 @@ public class ProductionTests
             .MakeGenericMethod(rapor).Invoke(null, new object[] { h })!;
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-print")));
 
-        Buton(tabs, "fa-print").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
 
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
     }
@@ -515,21 +514,21 @@ public class ProductionTests
         var tabs = Ac<IsEmriKayit>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-save")));
 
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("uretimemricerissesatrgirmedenkayitislemiyapamazsiniz")));
         Assert.Single(h.Stored("uretimemri"));
 
         var pano = Ac<IsEmriYonetim>(h);
         pano.WaitForAssertion(() => Assert.Contains(pano.FindAll("td"), c => c.TextContent.Contains("Dolap")));
-        pano.FindAll("td").First(c => c.TextContent.Contains("Dolap")).Click();
-        Buton(pano, "fa-trash-alt").Click();
+        await pano.InvokeAsync(() => pano.FindAll("td").First(c => c.TextContent.Contains("Dolap")).Click());
+        await pano.InvokeAsync(() => Buton(pano, "fa-trash-alt").Click());
         pano.WaitForAssertion(() => Assert.NotEmpty(pano.FindAll(".quavinex-messagebox button")));
-        pano.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await pano.InvokeAsync(() => pano.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
         Assert.Single(h.Stored("uretimemri"));
 
-        Buton(pano, "fa-trash-alt").Click();
+        await pano.InvokeAsync(() => Buton(pano, "fa-trash-alt").Click());
         pano.WaitForAssertion(() => Assert.NotEmpty(pano.FindAll(".quavinex-messagebox button")));
-        pano.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        await pano.InvokeAsync(() => pano.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
         pano.WaitForAssertion(() => Assert.Empty(h.Stored("uretimemri")));
         pano.WaitForAssertion(() => Assert.DoesNotContain(pano.FindAll("td"), c => c.TextContent.Contains("Dolap")));
     }
@@ -644,18 +643,18 @@ public class ProductionTests
         var tabs = Ac<IsEmriYonetim>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Dolap")));
 
-        tabs.FindAll("tr").Last(r => r.TextContent.Contains("Dolap")).QuerySelectorAll("td").Last().ContextMenu();
+        await tabs.InvokeAsync(() => tabs.FindAll("tr").Last(r => r.TextContent.Contains("Dolap")).QuerySelectorAll("td").Last().ContextMenu());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Trim() == "paketleme"));
-        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Trim() == "paketleme").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dropdown-item").First(b => b.TextContent.Trim() == "paketleme").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Masa")));
 
-        tabs.FindAll("label").First(l => l.TextContent.Trim() == "varsayilanpaketlemeturu").ParentElement!.QuerySelector("button[title='Liste']")!.Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("label").First(l => l.TextContent.Trim() == "varsayilanpaketlemeturu").ParentElement!.QuerySelector("button[title='Liste']")!.Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Contains("Koli")));
-        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains("Koli")).Click();
-        tabs.FindAll("button").First(b => b.TextContent.Contains("paketlemeyiolustur")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains("Koli")).Click());
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Contains("paketlemeyiolustur")).Click());
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("td").Count(c => c.TextContent.Trim() == "KL1")));
 
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("uretimpaketleme"), p => ((JArray)p["detay"]!).Count == 2));
         var paketler = (JArray)h.Stored("uretimpaketleme").First(p => ((JArray)p["detay"]!).Count == 2)["detay"]!;
         Assert.All(paketler, d => Assert.Equal(3, (int)d["paket"]!));
@@ -669,7 +668,7 @@ public class ProductionTests
         var tabs = Ac<UretimDetayRaporu>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-print")));
 
-        Buton(tabs, "fa-print").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
 
         // The workbook is made on the render thread (ClosedXML), which takes a while on a first run.
         tabs.WaitForAssertion(() => Assert.StartsWith("Uretim_Detay_Raporu-", (string)h.Ctx.JSInterop.VerifyInvoke("downloadFileFromBytes").Arguments[0]!),
@@ -687,16 +686,16 @@ public class ProductionTests
         });
         var tabs = Ac<GrupTanimlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("GRP-1")));
-        tabs.FindAll("td").First(c => c.TextContent.Contains("GRP-1")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Contains("GRP-1")).Click());
 
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
         Assert.Equal(2, h.Stored("operasyonkural").Count);
 
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
         tabs.WaitForAssertion(() => Assert.Equal(new[] { "GRP-2" }, h.Stored("operasyonkural").Select(g => (string)g["kod"]!)));
         tabs.WaitForAssertion(() => Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Contains("GRP-1")));
     }
@@ -724,11 +723,11 @@ public class ProductionTests
         });
         var tabs = Ac<IsEmriYonetim>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Dolap")));
-        tabs.FindAll("td").First(c => c.TextContent.Contains("Dolap")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Contains("Dolap")).Click());
 
-        tabs.FindAll("tr").Last(r => r.TextContent.Contains("Dolap")).QuerySelectorAll("td").Last().ContextMenu();
+        await tabs.InvokeAsync(() => tabs.FindAll("tr").Last(r => r.TextContent.Contains("Dolap")).QuerySelectorAll("td").Last().ContextMenu());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Trim() == "ihtiyaclistesisecilen"));
-        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Trim() == "ihtiyaclistesisecilen").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dropdown-item").First(b => b.TextContent.Trim() == "ihtiyaclistesisecilen").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Vida"));
         Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Tahta");
@@ -756,12 +755,12 @@ public class ProductionTests
         var tabs = Ac<Client.Pages.Takvim>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-sc-apt"), a => a.TextContent.Contains("Kesim")));
 
-        tabs.FindAll(".dxbl-sc-apt").First(a => a.TextContent.Contains("Kesim")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-sc-apt").First(a => a.TextContent.Contains("Kesim")).Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-sc-apt-form input[type=time]")));
-        tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[0].Change("13:00");
-        tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[1].Change("15:00");
-        tabs.Find(".dxbl-sc-apt-form button.btn-primary").Click();
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[0].Change("13:00"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-sc-apt-form input[type=time]")[1].Change("15:00"));
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-sc-apt-form button.btn-primary").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("Operasyonlar güncellendi.")));
         var boya = h.Stored("operasyon/timeline").Single(o => (string)o["id"] == "8");

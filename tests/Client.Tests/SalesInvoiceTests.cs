@@ -66,7 +66,7 @@ public class SalesInvoiceTests
     {
         Tikla(tabs, sec);
         Bekle(tabs, () => Assert.Contains(metin, Hucreler(tabs)));
-        SonHucre(tabs, metin).DoubleClick();
+        tabs.InvokeAsync(() => SonHucre(tabs, metin).DoubleClick()).GetAwaiter().GetResult();
     }
 
     /// <summary>A new line of the document grid: the stock from the stock list, then the quantity, then the line is kept.</summary>
@@ -76,7 +76,7 @@ public class SalesInvoiceTests
         Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row")));
         Sec(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']").First(), stok);
         Bekle(tabs, () => Assert.Contains(tabs.FindAll("tr.dxbl-grid-edit-row input"), i => i.GetAttribute("value")?.Contains(stok) == true));
-        tabs.FindAll("tr.dxbl-grid-edit-row input[type=number]").First().Change(miktar.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-edit-row input[type=number]").First().Change(miktar.ToString(System.Globalization.CultureInfo.InvariantCulture))).GetAwaiter().GetResult();
         Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet"));
         Bekle(tabs, () => Assert.Empty(tabs.FindAll("tr.dxbl-grid-edit-row")));
     }
@@ -174,9 +174,9 @@ public class SalesInvoiceTests
         Bekle(tabs, () => Assert.Contains(tabs.FindAll("th, td"), e => e.TextContent.Trim() == "evrakturu"));
         Tikla(tabs, () => tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-plus") != null));
         Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "tutar"));
-        Girdi(tabs, "belgeturu").Change("29");
+        await tabs.InvokeAsync(() => Girdi(tabs, "belgeturu").Change("29"));
         Listeden(tabs, "kasa", "Merkez Kasa");
-        Girdi(tabs, "tutar").Change("24");
+        await tabs.InvokeAsync(() => Girdi(tabs, "tutar").Change("24"));
         Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "onayla"));
 
         Bekle(tabs, () => Assert.NotEmpty(h.Stored("faturakapat")));
@@ -285,9 +285,9 @@ public class SalesInvoiceTests
 
         Buton(tabs, "fa-plus");
         Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "aracplakasi"));
-        Girdi(tabs, "arackodu").Change("A01");
-        Girdi(tabs, "aracadi").Change("Kamyonet");
-        Girdi(tabs, "aracplakasi").Change("34ABC1234");
+        await tabs.InvokeAsync(() => Girdi(tabs, "arackodu").Change("A01"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "aracadi").Change("Kamyonet"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "aracplakasi").Change("34ABC1234"));
         Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
 
         Bekle(tabs, () => Assert.Contains("34ABC1234", Hucreler(tabs)));

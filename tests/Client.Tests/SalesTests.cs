@@ -59,7 +59,7 @@ public class SalesTests
     {
         Tikla(tabs, sec);
         Bekle(tabs, () => Assert.Contains(metin, Hucreler(tabs)));
-        SonHucre(tabs, metin).DoubleClick();
+        tabs.InvokeAsync(() => SonHucre(tabs, metin).DoubleClick()).GetAwaiter().GetResult();
     }
 
     /// <summary>Picks from a picker's drop-down list ("Liste"), as a user does with a click on the row (a grid or a plain list).</summary>
@@ -86,7 +86,7 @@ public class SalesTests
         Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row")));
         Sec(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']").First(), stok);
         Bekle(tabs, () => Assert.Contains(tabs.FindAll("tr.dxbl-grid-edit-row input"), i => i.GetAttribute("value")?.Contains(stok) == true));
-        tabs.FindAll("tr.dxbl-grid-edit-row input[type=number]").First().Change(miktar.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-edit-row input[type=number]").First().Change(miktar.ToString(System.Globalization.CultureInfo.InvariantCulture))).GetAwaiter().GetResult();
         Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet"));
         Bekle(tabs, () => Assert.Empty(tabs.FindAll("tr.dxbl-grid-edit-row")));
     }
@@ -350,7 +350,7 @@ public class SalesTests
         var tabs = Ac<SatisFaturasiYeni>(h);
         Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("a.dxbl-grid-command-new")));
         Satir(tabs, "Vida", 2);
-        tabs.FindAll("label").Last(l => l.TextContent.Trim() == "belgeno").NextElementSibling!.Change("SF-1");
+        await tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "belgeno").NextElementSibling!.Change("SF-1"));
 
         Buton(tabs, "fa-save");
 
@@ -399,13 +399,13 @@ public class SalesTests
         Buton(tabs, "fa-plus");
         Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("label").Where(l => l.TextContent.Trim() == "aracplakasi")));
         IElement Girdi(string etiket) => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!;
-        Girdi("arackodu").Change("A01");
-        Girdi("aracadi").Change("Kamyonet");
+        await tabs.InvokeAsync(() => Girdi("arackodu").Change("A01"));
+        await tabs.InvokeAsync(() => Girdi("aracadi").Change("Kamyonet"));
         Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
         Bekle(tabs, () => Assert.Contains("aracbilgilerinieksiksizdoldurunuz", Uyarilar(tabs)));
         Assert.Empty(h.Stored("araclar"));
 
-        Girdi("aracplakasi").Change("34 ABC 123");
+        await tabs.InvokeAsync(() => Girdi("aracplakasi").Change("34 ABC 123"));
         Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
 
         Bekle(tabs, () => Assert.Contains(h.Stored("araclar"), a => (string)a["plaka"] == "34 ABC 123" && (string)a["kod"] == "A01"));

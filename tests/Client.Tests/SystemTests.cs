@@ -47,11 +47,11 @@ public class SystemTests
     private static void Cevapla<T>(IRenderedComponent<T> tabs, string cevap) where T : Microsoft.AspNetCore.Components.IComponent
     {
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains(cevap)).Click();
+        tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains(cevap)).Click()).GetAwaiter().GetResult();
     }
 
     private static void Gir(IRenderedComponent<TabPageLayout> tabs, string etiket, string deger)
-        => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!.Change(deger);
+        => tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!.Change(deger)).GetAwaiter().GetResult();
 
     private static IElement Hucre(IRenderedComponent<TabPageLayout> tabs, string metin)
         => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == metin);
@@ -61,13 +61,13 @@ public class SystemTests
     {
         await using var h = await Harness.Start();
         var tabs = Ac<ServisIslemleri>(h);
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#servis-kod")));
 
-        tabs.Find("#servis-cid").Change("7");
-        tabs.Find("#servis-kod").Change("CHZ-7");
-        tabs.Find("#servis-durum").Change("Tamirde");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.Find("#servis-cid").Change("7"));
+        await tabs.InvokeAsync(() => tabs.Find("#servis-kod").Change("CHZ-7"));
+        await tabs.InvokeAsync(() => tabs.Find("#servis-durum").Change("Tamirde"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("servisislem"), s => (string)s["a_kod"] == "CHZ-7"));
         var kayit = (JObject)h.Stored("servisislem").First(s => (string)s["a_kod"] == "CHZ-7");
@@ -84,11 +84,11 @@ public class SystemTests
     {
         await using var h = await Harness.Start();
         var tabs = Ac<ServisIslemleri>(h);
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#servis-kod")));
 
-        tabs.Find("#servis-kod").Change("CHZ-0");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.Find("#servis-kod").Change("CHZ-0"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains("Cihaz id ve cihaz kodu boş olamaz.", tabs.Markup));
         Assert.Empty(h.Stored("servisislem"));
@@ -104,11 +104,11 @@ public class SystemTests
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
         tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
 
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Cevapla(tabs, "Hayır");
         Assert.Single(h.Stored("servisislem"));
 
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Cevapla(tabs, "Evet");
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("servisislem")));
     }
@@ -129,13 +129,13 @@ public class SystemTests
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
         tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
 
-        Buton(tabs, "fa-tools").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-tools").Click());
         tabs.WaitForAssertion(() => Assert.Contains("Ekran kırık", tabs.Markup));
         Assert.DoesNotContain("Başka cihazın arızası", tabs.Markup);
         Assert.Contains("Ekran paneli", tabs.Markup);
         Assert.DoesNotContain("Ekran değişti", tabs.Markup);
 
-        Hucre(tabs, "Ekran kırık").Click();
+        await tabs.InvokeAsync(() => Hucre(tabs, "Ekran kırık").Click());
         tabs.WaitForAssertion(() => Assert.Contains("Ekran değişti", tabs.Markup));
     }
 
@@ -145,7 +145,7 @@ public class SystemTests
         await using var h = await Harness.Start();
         var tabs = Ac<SozlesmeIslemleri>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Sözleşme No", tabs.Markup));
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains("Sözleşme Bilgileri", tabs.Markup));
         Assert.Contains("Sözleşme Dökümanları", tabs.Markup);
     }
@@ -160,7 +160,7 @@ public class SystemTests
         Assert.Contains("ilkbakimtarihi", tabs.Markup);
 
         // The header's plus starts a new row in the grid (the screen keeps its rows on the page).
-        tabs.FindAll("th a").First(a => a.QuerySelector("i.fa-plus") != null).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("th a").First(a => a.QuerySelector("i.fa-plus") != null).Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr input")));
     }
 
@@ -171,16 +171,16 @@ public class SystemTests
         Ekle(h, "roller", new JObject { ["id"] = 4, ["kod"] = "4", ["adi"] = "Muhasebe", ["menuler"] = new JArray("*"), ["yetkiler"] = new JArray() });
         var tabs = Ac<KullaniciListesi>(h);
         tabs.WaitForAssertion(() => Assert.Contains(Harness.Kullanici, tabs.Markup));
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#kullanici-kod")));
 
-        tabs.Find("#kullanici-kod").Change("AYS");
-        tabs.Find("#kullanici-adi").Change("ayse");
-        tabs.Find("#kullanici-sifre").Change("Gizli123!");
-        tabs.FindAll("button[title='Liste']").Last().Click();
+        await tabs.InvokeAsync(() => tabs.Find("#kullanici-kod").Change("AYS"));
+        await tabs.InvokeAsync(() => tabs.Find("#kullanici-adi").Change("ayse"));
+        await tabs.InvokeAsync(() => tabs.Find("#kullanici-sifre").Change("Gizli123!"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button[title='Liste']").Last().Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Contains("Muhasebe")));
-        tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains("Muhasebe")).Click();
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dropdown-item").First(b => b.TextContent.Contains("Muhasebe")).Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("kullanicilar"), k => (string)k["kullanici_adi"] == "ayse"));
         var kullanici = (JObject)h.Stored("kullanicilar").First(k => (string)k["kullanici_adi"] == "ayse");
@@ -204,12 +204,12 @@ public class SystemTests
         var tabs = Ac<KullaniciListesi>(h);
         tabs.WaitForAssertion(() => Assert.Contains("VEL", tabs.Markup));
         var sayi = h.Stored("kullanicilar").Count;
-        Hucre(tabs, "VEL").DoubleClick();
+        await tabs.InvokeAsync(() => Hucre(tabs, "VEL").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("veli", tabs.Find("#kullanici-adi").GetAttribute("value")));
 
-        tabs.Find("#kullanici-adi").Change("veli.can");
-        tabs.Find("#kullanici-aktif").Change(false);
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.Find("#kullanici-adi").Change("veli.can"));
+        await tabs.InvokeAsync(() => tabs.Find("#kullanici-aktif").Change(false));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Equal("veli.can", (string)h.Stored("kullanicilar").First(k => (int)k["a_userid"] == 2)["kullanici_adi"]));
         Assert.False((bool)h.Stored("kullanicilar").First(k => (int)k["a_userid"] == 2)["aktif"]);
@@ -222,12 +222,12 @@ public class SystemTests
         await using var h = await Harness.Start();
         var tabs = Ac<KullaniciListesi>(h);
         var once = h.Stored("kullanicilar").Count;
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#kullanici-kod")));
 
-        tabs.Find("#kullanici-kod").Change("sifresiz");
-        tabs.Find("#kullanici-adi").Change("Şifresiz");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.Find("#kullanici-kod").Change("sifresiz"));
+        await tabs.InvokeAsync(() => tabs.Find("#kullanici-adi").Change("Şifresiz"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains("sifrebosolamaz", tabs.Markup));
         Assert.Equal(once, h.Stored("kullanicilar").Count);
@@ -245,8 +245,8 @@ public class SystemTests
         var kod = tabs.Find("#rol-kod").GetAttribute("value");
         Assert.Equal("42", kod);
 
-        tabs.Find("#rol-adi").Change("Satış 2");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.Find("#rol-adi").Change("Satış 2"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("roller"), r => (string)r["adi"] == "Satış 2"));
         var kopya = (JObject)h.Stored("roller").First(r => (string)r["adi"] == "Satış 2");
@@ -264,13 +264,13 @@ public class SystemTests
         var tabs = Ac<RolKopyala>(h);
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#rol-kod")));
 
-        tabs.Find("#rol-kod").Change("9");
+        await tabs.InvokeAsync(() => tabs.Find("#rol-kod").Change("9"));
         var roller = h.Stored("roller").Count;
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains("kodveadibosolamaz", tabs.Markup));
         Assert.Equal(roller, h.Stored("roller").Count);
 
-        Buton(tabs, "fa-check").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-check").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".rol-yetkiler input[type=checkbox]")));
         Assert.All(tabs.FindAll(".rol-yetkiler input[type=checkbox]"), c => Assert.True(c.HasAttribute("checked")));
     }
@@ -282,16 +282,16 @@ public class SystemTests
         Kaydet(h, "maxid", new JArray { new JObject { ["Id"] = 11, ["Adi"] = "Toptan Satış Faturası", ["Tur"] = "Fatura", ["FP"] = "P", ["Kod"] = "TSF", ["Deger"] = -1 } });
         var tabs = Ac<KayitNumaralandirmaSablonuList>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Fatura"));
-        tabs.Find(".dxbl-treeview-expand-btn").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-treeview-expand-btn").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Toptan Satış Faturası"));
-        tabs.FindAll(".dxbl-treeview-item-text").First(e => e.TextContent.Trim() == "Toptan Satış Faturası").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-treeview-item-text").First(e => e.TextContent.Trim() == "Toptan Satış Faturası").Click());
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.FindAll("a.cursor-pointer").FirstOrDefault(a => a.QuerySelector("i.fa-plus") != null)));
-        tabs.FindAll("a.cursor-pointer").First(a => a.QuerySelector("i.fa-plus") != null).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("a.cursor-pointer").First(a => a.QuerySelector("i.fa-plus") != null).Click());
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#numarator-kod")));
 
-        tabs.Find("#numarator-kod").Change("SFA");
-        tabs.Find("#numarator-aciklama").Change("Satış faturaları");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.Find("#numarator-kod").Change("SFA"));
+        await tabs.InvokeAsync(() => tabs.Find("#numarator-aciklama").Change("Satış faturaları"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("numarator"), n => (string)n["kod"] == "SFA"));
         var sablon = (JObject)h.Stored("numarator").First(n => (string)n["kod"] == "SFA");
@@ -311,15 +311,15 @@ public class SystemTests
         Kaydet(h, "numarator", new JArray { new JObject { ["id"] = 1, ["tur"] = 3, ["firma_peryot"] = "P", ["kod"] = "SFA", ["aciklama"] = "Satış" } });
         var tabs = Ac<KayitNumaralandirmaSablonuList>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-treeview-expand-btn")));
-        tabs.Find(".dxbl-treeview-expand-btn").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-treeview-expand-btn").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), e => e.TextContent.Trim() == "Satış Faturası"));
-        tabs.FindAll(".dxbl-treeview-item-text").First(e => e.TextContent.Trim() == "Satış Faturası").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-treeview-item-text").First(e => e.TextContent.Trim() == "Satış Faturası").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), td => td.TextContent.Trim() == "SFA"));
 
-        Hucre(tabs, "SFA").DoubleClick();
+        await tabs.InvokeAsync(() => Hucre(tabs, "SFA").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("SFA", tabs.Find("#numarator-kod").GetAttribute("value")));
-        tabs.Find("#numarator-aciklama").Change("Perakende satış");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.Find("#numarator-aciklama").Change("Perakende satış"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Equal("Perakende satış", (string)h.Stored("numarator").Single()["aciklama"]));
     }
@@ -333,7 +333,7 @@ public class SystemTests
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<KayitNumaralandimaSablonuKayit>(("tur", 29), ("fp", "P")));
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#numarator-kod")));
 
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains("kodbosolamaz", tabs.Markup));
         Assert.Equal(sablonlar, h.Stored("numarator").Count);
     }
@@ -345,11 +345,11 @@ public class SystemTests
         var tabs = Ac<ServisIslemleri>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<RequestLogs>(("LEFTMENUCLICK", 123)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button")));
-        tabs.FindAll("button").First(b => b.TextContent.Contains("loglarigetir")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Contains("loglarigetir")).Click());
         tabs.WaitForAssertion(() => Assert.Contains("servisIslem", tabs.Markup));
 
-        tabs.FindAll("button").First(b => b.TextContent.Contains("loglaratemizle")).Click();
-        tabs.FindAll("button").First(b => b.TextContent.Contains("loglarigetir")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Contains("loglaratemizle")).Click());
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Contains("loglarigetir")).Click());
         tabs.WaitForAssertion(() => Assert.DoesNotContain("servisIslem", tabs.Markup));
     }
 
@@ -366,11 +366,11 @@ public class SystemTests
         tabs.WaitForAssertion(() => Assert.Contains("SatisFaturasi", tabs.Markup));
         Assert.Contains("AlisIrsaliyesi", tabs.Markup);
 
-        Buton(tabs, "fa-trash").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash").Click());
         Cevapla(tabs, "Hayır");
         Assert.Equal(2, h.Stored("belgekilit").Count);
 
-        Buton(tabs, "fa-trash").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash").Click());
         Cevapla(tabs, "Evet");
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("belgekilit")));
         tabs.WaitForAssertion(() => Assert.DoesNotContain("SatisFaturasi", tabs.Markup));
@@ -393,10 +393,10 @@ public class SystemTests
         Assert.All(h.Stored("belgekilit"), k => Assert.Equal("TALEP", (string)k["a_form"]));
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<BelgeKilit>(("LEFTMENUCLICK", 123)));
-        Buton(tabs, "fa-repeat").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("tr.dxbl-grid-data-row").Count(tr => tr.TextContent.Contains("TALEP"))));
-        tabs.FindAll("tr.dxbl-grid-data-row").First(tr => tr.TextContent.Contains("TALEP")).QuerySelector("td")!.Click();
-        Buton(tabs, "fa-recycle").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row").First(tr => tr.TextContent.Contains("TALEP")).QuerySelector("td")!.Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-recycle").Click());
         Cevapla(tabs, "Evet");
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("belgekilit")));
@@ -414,9 +414,9 @@ public class SystemTests
         });
         var tabs = Ac<BelgeKilit>(h);
         tabs.WaitForAssertion(() => Assert.Contains("SatisFaturasi", tabs.Markup));
-        Hucre(tabs, "SatisFaturasi").Click();
+        await tabs.InvokeAsync(() => Hucre(tabs, "SatisFaturasi").Click());
 
-        Buton(tabs, "fa-recycle").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-recycle").Click());
         Cevapla(tabs, "Evet");
 
         tabs.WaitForAssertion(() => Assert.Equal("t2", (string)h.Stored("belgekilit").Single()["a_tag"]));
@@ -429,11 +429,11 @@ public class SystemTests
     {
         await using var h = await Harness.Start();
         var tabs = Ac<FaturaTurTanimlari>(h);
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "adi"));
 
-        tabs.FindAll("label").Last(l => l.TextContent.Trim() == "adi").ParentElement!.QuerySelector("input")!.Change("Perakende");
-        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Ekle").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "adi").ParentElement!.QuerySelector("input")!.Change("Perakende"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Ekle").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("faturatur"), t => (string)t["adi"] == "Perakende"));
         Assert.False(string.IsNullOrEmpty((string)h.Stored("faturatur").First(t => (string)t["adi"] == "Perakende")["kod"]));
@@ -448,19 +448,19 @@ public class SystemTests
         var kutu = h.Ctx.Render<MessageBoxModal>();
         var tabs = Ac<FaturaTurTanimlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Toptan", tabs.Markup));
-        Hucre(tabs, "Toptan").Click();
+        await tabs.InvokeAsync(() => Hucre(tabs, "Toptan").Click());
 
-        Buton(tabs, "fa-edit").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-edit").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "Güncelle"));
         Gir(tabs, "adi", "Toptan Satış");
-        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Güncelle").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Güncelle").Click());
         tabs.WaitForAssertion(() => Assert.Equal("Toptan Satış", (string)h.Stored("faturatur").Single()["adi"]));
 
-        Hucre(tabs, "Toptan Satış").Click();
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Hucre(tabs, "Toptan Satış").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Cevapla(kutu, "Hayır");
         Assert.Single(h.Stored("faturatur"));
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Cevapla(kutu, "Evet");
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("faturatur")));
     }
@@ -471,11 +471,11 @@ public class SystemTests
         await using var h = await Harness.Start();
         var tabs = Ac<FirmaListesi>(h);
         tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
 
         Gir(tabs, "firmaadi", "Yeni Firma A.Ş.");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("firma"), f => (string)f["adi"] == "Yeni Firma A.Ş."));
         // The new company takes the number after the last one (the seed's "001").
@@ -490,16 +490,16 @@ public class SystemTests
         await using var h = await Harness.Start();
         var tabs = Ac<FirmaListesi>(h);
         tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
         Gir(tabs, "firmaadi", "İkiz Firma");
         Gir(tabs, "verginumarasi", "1234567890");
 
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         Cevapla(tabs, "Hayır");
         Assert.Single(h.Stored("firma"));
 
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         Cevapla(tabs, "Evet");
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("firma"), f => (string)f["adi"] == "İkiz Firma"));
     }
@@ -510,15 +510,15 @@ public class SystemTests
         await using var h = await Harness.Start();
         var tabs = Ac<FirmaListesi>(h);
         tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
-        Hucre(tabs, "DEMO TİCARET A.Ş.").DoubleClick();
+        await tabs.InvokeAsync(() => Hucre(tabs, "DEMO TİCARET A.Ş.").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
 
-        Buton(tabs, "fa-paste").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-paste").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), td => td.TextContent.Trim() == "2026"));
-        tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-pen") != null).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-pen") != null).Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value") == "2026"));
-        tabs.FindAll("input").Last(i => i.GetAttribute("value") == "2026").Change("2026 Dönemi");
-        tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-save") != null).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("input").Last(i => i.GetAttribute("value") == "2026").Change("2026 Dönemi"));
+        await tabs.InvokeAsync(() => tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-save") != null).Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("peryot"), p => (string)p["adi"] == "2026 Dönemi"));
         var donem = (JObject)h.Stored("peryot").Single();
@@ -532,21 +532,21 @@ public class SystemTests
         await using var h = await Harness.Start();
         var tabs = Ac<FirmaListesi>(h);
         tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
-        Hucre(tabs, "DEMO TİCARET A.Ş.").DoubleClick();
+        await tabs.InvokeAsync(() => Hucre(tabs, "DEMO TİCARET A.Ş.").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
-        Buton(tabs, "fa-paste").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-paste").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), td => td.TextContent.Trim() == "2026"));
 
-        tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-plus") != null).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-plus") != null).Click());
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("tr.dxbl-grid-edit-row input[type=text]")));
-        tabs.Find("tr.dxbl-grid-edit-row input[type=text]").Change("2027");
-        tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-save") != null).Click();
+        await tabs.InvokeAsync(() => tabs.Find("tr.dxbl-grid-edit-row input[type=text]").Change("2027"));
+        await tabs.InvokeAsync(() => tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-save") != null).Click());
         tabs.WaitForAssertion(() => Assert.Contains("baslangictarihigiriniz", tabs.Markup));
         Assert.Empty(h.Stored("peryot"));
 
-        tabs.FindAll("tr.dxbl-grid-edit-row input[type=date]")[0].Change("2027-01-01");
-        tabs.FindAll("tr.dxbl-grid-edit-row input[type=date]")[1].Change("2027-12-31");
-        tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-save") != null).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-edit-row input[type=date]")[0].Change("2027-01-01"));
+        await tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-edit-row input[type=date]")[1].Change("2027-12-31"));
+        await tabs.InvokeAsync(() => tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-save") != null).Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("peryot"), p => (string)p["adi"] == "2027"));
         var donem = (JObject)h.Stored("peryot").First(p => (string)p["adi"] == "2027");
@@ -567,23 +567,23 @@ public class SystemTests
         h.Ctx.Render<Client.Shared.MainLayout>();
         var tabs = Ac<FirmaListesi>(h);
         tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
-        Hucre(tabs, "DEMO TİCARET A.Ş.").DoubleClick();
+        await tabs.InvokeAsync(() => Hucre(tabs, "DEMO TİCARET A.Ş.").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
 
-        Buton(tabs, "fa-clone").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-clone").Click());
         Cevapla(tabs, "Tamam");
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup button"), b => b.TextContent.Trim() == "aktar"));
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "aktar").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "aktar").Click());
         tabs.WaitForAssertion(() => Assert.Contains("hesapplaniolusturuldu", tabs.Markup));
         Assert.Contains(h.Stored("muhasebe"), m => (int?)m["firma"] == 1 && (string)m["a_kod"] == "100" && (string)m["a_adi"] == "KASA");
         Assert.DoesNotContain(h.Stored("muhasebe"), m => (int?)m["firma"] == 1 && (string)m["a_kod"] == "100.01");
 
-        tabs.Find(".dxbl-popup select").Change("2");
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-popup select").Change("2"));
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find(".dxbl-popup button[title=Liste]")));
-        tabs.Find(".dxbl-popup button[title=Liste]").Click();
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-popup button[title=Liste]").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup .dropdown-item"), b => b.TextContent.Contains("KUZEY")));
-        tabs.FindAll(".dxbl-popup .dropdown-item").First(b => b.TextContent.Contains("KUZEY")).Click();
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "aktar").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup .dropdown-item").First(b => b.TextContent.Contains("KUZEY")).Click());
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "aktar").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("muhasebe"), m => (int?)m["firma"] == 1 && (string)m["a_kod"] == "100.01" && (string)m["a_adi"] == "MERKEZ KASA"));
     }
 
@@ -593,11 +593,11 @@ public class SystemTests
         await using var h = await Harness.Start();
         var tabs = Ac<SubeListesi>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Merkez", tabs.Markup));
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "vergidairesi"));
 
         Gir(tabs, "adi", "Ankara Şube");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("sube"), s => (string)s["adi"] == "Ankara Şube"));
         Assert.False(string.IsNullOrEmpty((string)h.Stored("sube").First(s => (string)s["adi"] == "Ankara Şube")["kod"]));
@@ -611,13 +611,13 @@ public class SystemTests
         Ekle(h, "sube", new JObject { ["id"] = 2, ["kod"] = "ANK", ["adi"] = "Ankara" });
         var tabs = Ac<SubeListesi>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Ankara", tabs.Markup));
-        Hucre(tabs, "Ankara").Click();
+        await tabs.InvokeAsync(() => Hucre(tabs, "Ankara").Click());
 
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Cevapla(tabs, "Hayır");
         Assert.Equal(2, h.Stored("sube").Count);
 
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Cevapla(tabs, "Evet");
         tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("sube"), s => (string)s["adi"] == "Ankara"));
         Assert.Single(h.Stored("sube"));
@@ -629,12 +629,12 @@ public class SystemTests
         await using var h = await Harness.Start();
         var tabs = Ac<DovizTanimlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Amerikan Doları", tabs.Markup));
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "dovizkodu"));
 
         Gir(tabs, "dovizkodu", "GBP");
         Gir(tabs, "adi", "İngiliz Sterlini");
-        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Ekle").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Ekle").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("doviz"), d => (string)d["adi"] == "İngiliz Sterlini"));
         Assert.Equal("GBP", (string)h.Stored("doviz").First(d => (string)d["adi"] == "İngiliz Sterlini")["kod"]);
@@ -648,11 +648,11 @@ public class SystemTests
         var tabs = Ac<DovizTanimlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Euro", tabs.Markup));
         var sayi = h.Stored("doviz").Count;
-        Hucre(tabs, "Euro").DoubleClick();
+        await tabs.InvokeAsync(() => Hucre(tabs, "Euro").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "Güncelle"));
 
         Gir(tabs, "adi", "Avro");
-        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Güncelle").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Güncelle").Click());
 
         tabs.WaitForAssertion(() => Assert.Equal("Avro", (string)h.Stored("doviz").First(d => (int)d["id"] == 3)["adi"]));
         Assert.Equal(sayi, h.Stored("doviz").Count);
@@ -665,11 +665,11 @@ public class SystemTests
         Kaydet(h, "ozelKod", new JArray { new JObject { ["id"] = 5, ["kod"] = "5", ["adi"] = "Bölge", ["grup_tur"] = 1 } });
         var tabs = Ac<OzelKodTanimlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Bölge", tabs.Markup));
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Equal("6", tabs.FindAll("label").Last(l => l.TextContent.Trim() == "kodu").ParentElement!.QuerySelector("input")!.GetAttribute("value")));
 
         Gir(tabs, "adi", "Temsilci");
-        tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ozelkod"), g => (string)g["adi"] == "Temsilci"));
         var grup = (JObject)h.Stored("ozelkod").First(g => (string)g["adi"] == "Temsilci");
@@ -686,13 +686,13 @@ public class SystemTests
         var kutu = h.Ctx.Render<MessageBoxModal>();
         var tabs = Ac<OzelKodTanimlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Bölge", tabs.Markup));
-        Hucre(tabs, "Bölge").Click();
+        await tabs.InvokeAsync(() => Hucre(tabs, "Bölge").Click());
 
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Cevapla(kutu, "Hayır");
         Assert.Single(h.Stored("ozelkod"));
 
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Cevapla(kutu, "Evet");
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("ozelkod")));
     }
@@ -703,14 +703,14 @@ public class SystemTests
         await using var h = await Harness.Start();
         var tabs = Ac<Parametre>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Satış faturası belge no tekrar kontrolü", tabs.Markup));
-        var satir = tabs.FindAll("tr.dxbl-grid-data-row").First(r => r.TextContent.Contains("Satış faturası belge no tekrar kontrolü"));
-        satir.QuerySelectorAll("td").Last().Click();
+        IElement Satir() => tabs.FindAll("tr.dxbl-grid-data-row").First(r => r.TextContent.Contains("Satış faturası belge no tekrar kontrolü"));
+        await tabs.InvokeAsync(() => Satir().QuerySelectorAll("td").Last().Click());
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("td select")));
-        var secim = tabs.Find("td select");
-        secim.Change(secim.QuerySelectorAll("option").First(o => o.TextContent.Trim() == "Evet").GetAttribute("value"));
+        await tabs.InvokeAsync(() => tabs.Find("td select").Change(tabs.Find("td select").QuerySelectorAll("option").First(o => o.TextContent.Trim() == "Evet").GetAttribute("value")));
         // Another row's value cell ends the edit, which writes it back into the list.
-        tabs.FindAll("tr.dxbl-grid-data-row").First(r => r.TextContent.Contains("KDV yuvarlama farkı")).QuerySelectorAll("td").Last().Click();
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row").First(r => r.TextContent.Contains("KDV yuvarlama farkı")).QuerySelectorAll("td").Last().Click());
+        tabs.WaitForAssertion(() => Assert.Null(Satir().QuerySelector("select")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Equal("Evet", (string)h.Stored("parametre").First(p => (string)p["parametre_id"] == "050")["deger"]));
         Assert.Equal("1", (string)h.Stored("parametre").First(p => (string)p["parametre_id"] == "027")["deger"]);
