@@ -25,6 +25,16 @@ public class AccountsTests
         return h.Open<T>();
     }
 
+    // A row stored before a list screen opens, and waited for: the screen's first load answers after a short pause,
+    // and a row saved before that answer would be listed over by it.
+    private static IRenderedComponent<TabPageLayout> YuklenmisAc<T>(Harness h, string tablo)
+    {
+        File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), new JArray(new JObject { ["id"] = 9, ["adi"] = "Eski" }).ToString());
+        var tabs = Ac<T>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Eski"));
+        return tabs;
+    }
+
     // The program's frame (MainLayout) joins the select boxes to their endpoints; a screen whose lists
     // read accounts through them opens in the frame's tab layout, as the menu does.
     private static async Task<IRenderedComponent<TabPageLayout>> CerceveIleAc<T>(Harness h)
@@ -141,7 +151,7 @@ public class AccountsTests
     public async Task J7_account_type_is_added_and_one_without_name_is_refused()
     {
         await using var h = await Harness.Start();
-        var tabs = Ac<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariHesapTuru>(h);
+        var tabs = YuklenmisAc<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariHesapTuru>(h, "cari_hesapturu");
 
         await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup input")));
@@ -158,7 +168,7 @@ public class AccountsTests
     public async Task J7_account_group_is_deleted_only_on_yes()
     {
         await using var h = await Harness.Start();
-        var tabs = Ac<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariGrupTanimlari>(h);
+        var tabs = YuklenmisAc<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariGrupTanimlari>(h, "cari_grup_1");
         await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup input")));
         await tabs.InvokeAsync(() => tabs.Find(".dxbl-popup input").Change("Bayiler"));
@@ -182,7 +192,7 @@ public class AccountsTests
     public async Task J7_account_group_definition_with_its_rate_is_added()
     {
         await using var h = await Harness.Start();
-        var tabs = Ac<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariHesapGrubu>(h);
+        var tabs = YuklenmisAc<Client.Pages.FinansYonetimi.Cari.CariKart.Grup.CariHesapGrubu>(h, "cari_hesapgrubu");
 
         await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".dxbl-popup input").Count));
