@@ -53,6 +53,13 @@ public class SystemTests
     private static void Gir(IRenderedComponent<TabPageLayout> tabs, string etiket, string deger)
         => tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!.Change(deger)).GetAwaiter().GetResult();
 
+    /// <summary>
+    /// Waits for a table a page writes in the background: no redraw follows that write, so a wait
+    /// that looks again on each redraw could miss it. A file caught mid-write reads as not there yet.
+    /// </summary>
+    private static void Bekle(Harness h, string tablo, Func<JArray, bool> kosul)
+        => Assert.True(SpinWait.SpinUntil(() => { try { return kosul(h.Stored(tablo)); } catch (Newtonsoft.Json.JsonException) { return false; } }, BunitContext.DefaultWaitTimeout));
+
     private static IElement Hucre(IRenderedComponent<TabPageLayout> tabs, string metin)
         => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == metin);
 
@@ -387,9 +394,9 @@ public class SystemTests
         });
         var tabs = Ac<BelgeKilit>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.Talep.TalepKayit>(("id", "1"), ("tur", "130")));
-        tabs.WaitForAssertion(() => Assert.Single(h.Stored("belgekilit")));
+        Bekle(h, "belgekilit", k => k.Count == 1);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.Talep.TalepKayit>(("id", "2"), ("tur", "130")));
-        tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("belgekilit").Count));
+        Bekle(h, "belgekilit", k => k.Count == 2);
         Assert.All(h.Stored("belgekilit"), k => Assert.Equal("TALEP", (string)k["a_form"]));
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<BelgeKilit>(("LEFTMENUCLICK", 123)));
