@@ -288,6 +288,37 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J35_quote_copied_from_the_list_takes_its_lines_and_is_stored_as_a_new_quote()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        TeklifDurumlari(h);
+        Belge(h, "teklif", "teklifBaslik", "teklifDetay",
+            new JObject { ["a_id"] = 1, ["a_tur"] = 38, ["a_kod"] = "AT0001", ["a_bno"] = "TKL-7", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_tuttop"] = 120.0, ["a_durum"] = 1 },
+            new JObject { ["a_id"] = 1, ["a_tur"] = 38, ["a_stok_id"] = 1, ["a_miktar"] = 10, ["a_fiyat"] = 10, ["a_kdv"] = 20 });
+        var (cerceve, tabs) = await CerceveIleAc<AlinanTeklifler>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("TKL-7", Hucreler(tabs)));
+
+        Sec(tabs, "TKL-7");
+        Tikla(tabs, () => Buton(tabs, "fa-copy"));
+        Tikla(tabs, () => tabs.FindAll(".dxbl-context-menu li").Last(li => li.TextContent.Trim() == "satinalmateklifialinan"));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindComponents<AlinanTekliflerKopyala>()));
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+        Tikla(tabs, () => Buton(tabs, "fa-save"));
+
+        cerceve.WaitForAssertion(() => Assert.Equal(2, h.Stored("teklif").Count));
+        var yeni = (JObject)h.Stored("teklif")[1];
+        Assert.Equal(2, (int)yeni["a_id"]);
+        Assert.Equal(38, (int)yeni["a_tur"]);
+        Assert.Equal("1-TKL-7", (string)yeni["a_bno"]);
+        var satir = (JObject)yeni["teklifDetay"]![0]!;
+        Assert.Equal(1, (int)satir["a_stok_id"]!);
+        Assert.Equal(10, (double)satir["a_miktar"]!);
+        Assert.Equal(10, (double)satir["a_fiyat"]!);
+    }
+
+    [Fact]
     public async Task J35_new_quote_without_lines_is_refused()
     {
         await using var h = await Harness.Start();

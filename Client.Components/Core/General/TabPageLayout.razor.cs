@@ -289,8 +289,7 @@ namespace Client.Components.General
         private static readonly HashSet<TabPageFooterType> NoFooter = new()
         {
             TabPageFooterType.WithoutFooter,
-            TabPageFooterType.NoBottomMenus,
-            TabPageFooterType.Disable
+            TabPageFooterType.NoBottomMenus
         };
 
         private RenderFragment RenderFooter(TabItem item) => builder =>
