@@ -69,7 +69,10 @@ public partial class ServisIslemleriKayit
             if (layout != null) await layout.RefreshPage(this);
         }
         else
+        {
+            await Task.Yield(); // the page's message box stands once the page has drawn
             await MessageBox.ShowError(getir.Response?.MESAJ ?? "Servis kaydı bulunamadı.", "Hata");
+        }
 
         await InvokeAsync(StateHasChanged);
     }

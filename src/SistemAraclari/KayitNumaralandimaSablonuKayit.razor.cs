@@ -66,7 +66,10 @@ public partial class KayitNumaralandimaSablonuKayit
             if (layout != null) await layout.RefreshPage(this);
         }
         else
+        {
+            await Task.Yield(); // the page's message box stands once the page has drawn
             await MessageBox.ShowError(getir.Response?.MESAJ ?? Localizer["islemtamamlanirkenhataolustu"].Value, "Hata");
+        }
 
         await InvokeAsync(StateHasChanged);
     }

@@ -54,6 +54,7 @@ namespace Client.Components.General
             public ITabLayoutPage Parent { get; set; }
             public bool IsPopup { get; init; }
             public object Instance { get; set; }
+            public Task Creating { get; set; } = Task.CompletedTask;
             public ITabLayoutPage Page => Instance as ITabLayoutPage;
 
             public string Title
@@ -152,12 +153,7 @@ namespace Client.Components.General
                 {
                     if (item.Page != null)
                     {
-                        await item.Page.OnCreatingPage(new TabLayoutCreatingPageEventArgs(this)
-                        {
-                            GUID = item.Page.GUID,
-                            Parameters = item.Parameters,
-                            Parent = item.Parent
-                        });
+                        await item.Creating;
                         // What the page loaded while being created shows without waiting for an event.
                         if (item.Page is ComponentBase sayfa && Find(item.Page) != null)
                             StateHasChangedMethod?.Invoke(sayfa, null);
@@ -278,9 +274,14 @@ namespace Client.Components.General
                 page.PageParameters = item.Parameters;
                 if (item.IsPopup)
                     page.FromPopup = true;
+                // The page loads what it opens before its first render, so its tabs start with it.
+                item.Creating = Creating(page, item);
             }
             pendingCreated.Add(item);
         }
+
+        private async Task Creating(ITabLayoutPage page, TabItem item)
+            => await page.OnCreatingPage(new TabLayoutCreatingPageEventArgs(this) { GUID = page.GUID, Parameters = item.Parameters, Parent = item.Parent });
 
         #endregion
 
