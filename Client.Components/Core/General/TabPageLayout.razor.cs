@@ -290,8 +290,7 @@ namespace Client.Components.General
         private static readonly HashSet<TabPageFooterType> NoFooter = new()
         {
             TabPageFooterType.WithoutFooter,
-            TabPageFooterType.NoBottomMenus,
-            TabPageFooterType.Disable
+            TabPageFooterType.NoBottomMenus
         };
 
         private RenderFragment RenderFooter(TabItem item) => builder =>
