@@ -47,6 +47,8 @@ public class Satis
                 return Cevap.Tamam(r, new JArray(store.Kayitlar("fatura").OfType<JObject>().Where(f => SatisFaturaTurleri.Contains(Json.Metin(Json.Al(f, "a_tur")) ?? "")).Select(FaturaListeSatiri)));
             case ("fatura", "satisfaturasidetay"):
                 return Cevap.Tamam(r, FaturaSatirlari(r.Param("a_id"), r.Param("a_tur")));
+            case ("irsaliye", "satisirsaliyesilist"):
+                return Cevap.Tamam(r, new JArray(store.Kayitlar(Irsaliyeler).OfType<JObject>().Select(IrsaliyeListeSatiri)));
             case ("irsaliye", "alisirsaliyesilist"):
                 return Cevap.Tamam(r, new JArray(store.Kayitlar("irsaliye").OfType<JObject>().Select(FaturaListeSatiri)));
             case ("fatura", "alisfaturasilistpager"):
@@ -620,6 +622,15 @@ public class Satis
     /// <summary>The documents of a table made from the order (a_yer SIPARIS, a_yerid, a_yertur).</summary>
     private IEnumerable<JObject> SipariseBagli(string tablo, string id, string tur) =>
         store.Kayitlar(tablo).OfType<JObject>().Where(b => Json.Metin(Json.Al(b, "a_yer")) == "SIPARIS" && Json.Esit(Json.Al(b, "a_yerid"), id) && Json.Esit(Json.Al(b, "a_yertur"), tur));
+
+    /// <summary>A sales waybill as its list shows it: a_tuttop the total of its lines with their VAT, as its screen reads them.</summary>
+    private JObject IrsaliyeListeSatiri(JObject irsaliye)
+    {
+        var satir = FaturaListeSatiri(irsaliye);
+        satir["a_tuttop"] = Math.Round(IrsaliyeSatirlari(Json.Metin(Json.Al(irsaliye, "a_id")), Json.Metin(Json.Al(irsaliye, "a_tur"))).OfType<JObject>()
+            .Sum(d => Sayi(Json.Al(d, "sbrmmik")) * Sayi(Json.Al(d, "sbrmfiy")) * (1 + Sayi(Json.Al(d, "skdvo")) / 100)), 2);
+        return satir;
+    }
 
     /// <summary>
     /// The lines of a stored waybill under the names its screen reads (sid, sbrmmik, sbrmfiy, ...);

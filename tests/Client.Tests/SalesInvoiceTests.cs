@@ -213,6 +213,10 @@ public class SalesInvoiceTests
         Assert.Equal(new[] { ("1", 2.0), ("1", 1.0) }, irsaliye["faturaDetay"]!.Select(d => ((string)d["s_sid"], double.Parse((string)d["s_miktar"]!, System.Globalization.CultureInfo.InvariantCulture))));
         Assert.False(string.IsNullOrEmpty((string)irsaliye["a_bno"]));
         Assert.False(string.IsNullOrEmpty((string)irsaliye["a_kod"]));
+
+        // The waybill list shows it with the total its screen showed.
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatisDagitim.İrsaliye.Satisİrsaliyesi>());
+        Bekle(tabs, () => Assert.Contains(tabs.FindComponent<Client.Pages.SatisDagitim.İrsaliye.Satisİrsaliyesi>().FindAll("td"), c => c.TextContent.Trim() == "36.00"));
     }
 
     /// <summary>Answers the open question box (Evet / Hayır).</summary>

@@ -39,6 +39,7 @@ namespace Client.Pages.SatisDagitim.İrsaliye
             builder.AddTextColumn(Localizer["islemno"], "a_kod", colIndex++).DisplayOnly();
             builder.AddTextColumn(Localizer["belgeno"], "a_bno", colIndex++).DisplayOnly();
             builder.AddTextColumn(Localizer["cari"], "a_fcari", colIndex++).DisplayOnly();
+            builder.AddDoubleColumn(Localizer["geneltoplam"], "a_tuttop", colIndex++).NumberFormat(2).DisplayOnly().AlignRight();
             GridColumns = builder.Build();
             LoadGridData();
         }
