@@ -49,6 +49,8 @@ public class Satis
                 return Cevap.Tamam(r, FaturaSatirlari(r.Param("a_id"), r.Param("a_tur")));
             case ("irsaliye", "satisirsaliyesilist"):
                 return Cevap.Tamam(r, new JArray(store.Kayitlar(Irsaliyeler).OfType<JObject>().Select(IrsaliyeListeSatiri)));
+            case ("irsaliye", "siparisbaglalist"):
+                return Cevap.Tamam(r, SiparisBaglaSatirlari(r));
             case ("irsaliye", "alisirsaliyesilist"):
                 return Cevap.Tamam(r, new JArray(store.Kayitlar("irsaliye").OfType<JObject>().Select(FaturaListeSatiri)));
             case ("fatura", "alisfaturasilistpager"):
@@ -719,6 +721,41 @@ public class Satis
                 ["SatirBirim"] = stok?["a_birim"]?.DeepClone(), ["SatirBirimCarpan"] = 1, ["SatirBirimMiktar"] = miktar, ["SatirBirimFiyat"] = fiyat,
                 ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Tutar"] = miktar * fiyat, ["TutTop"] = miktar * fiyat, ["Kalan"] = miktar
             });
+        }
+        return satirlar;
+    }
+
+    /// <summary>
+    /// irsaliye/siparisbaglalist (GET): the lines of the account's (cari_id) orders dated up to tarih,
+    /// of the stock (stok_id) unless baz_tur is 2 (account based); siparis_tur 1 those with something
+    /// left (Kalan), 2 the closed ones, 3 all.
+    /// </summary>
+    private JArray SiparisBaglaSatirlari(ApiRequest r)
+    {
+        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+        var cari = store.Kayitlar("cari").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), r.Param("cari_id")));
+        var tarih = Json.Tarih(r.Param("tarih"));
+        var satirlar = new JArray();
+        foreach (var siparis in store.Kayitlar(Siparisler).OfType<JObject>().Where(s => Json.Esit(Json.Al(s, "a_cari_id"), r.Param("cari_id"))))
+        {
+            if (tarih != null && Json.Tarih(Json.Al(siparis, "a_tarih")) is DateTime t && t.Date > tarih.Value.Date)
+                continue;
+            foreach (var d in (siparis["satirlar"] as JArray ?? new JArray()).OfType<JObject>())
+            {
+                if (r.Param("baz_tur") != "2" && r.Param("stok_id") is string sid && sid != "0" && !Json.Esit(d["StokId"], sid))
+                    continue;
+                var miktar = Sayi(d["SatirBirimMiktar"]);
+                var kalan = d["Kalan"] == null ? miktar : Sayi(d["Kalan"]);
+                if ((r.Param("siparis_tur") == "1" && kalan <= 0) || (r.Param("siparis_tur") == "2" && kalan > 0))
+                    continue;
+                satirlar.Add(new JObject
+                {
+                    ["id"] = siparis["a_id"]?.DeepClone(), ["tur"] = siparis["a_tur"]?.DeepClone(), ["sira"] = d["Sira"]?.DeepClone(), ["sira_no"] = d["Sirano"]?.DeepClone(),
+                    ["tarih"] = siparis["a_tarih"]?.DeepClone(), ["belge_no"] = siparis["a_bno"]?.DeepClone(), ["stok_kod"] = d["SKod"]?.DeepClone(), ["stok_adi"] = d["StokAdi"]?.DeepClone(),
+                    ["miktar"] = miktar, ["kapanan"] = miktar - kalan, ["kalan"] = kalan, ["birim_fiyat"] = Sayi(d["SatirBirimFiyat"]),
+                    ["cari_kod"] = cari?["kod"]?.DeepClone(), ["cari_adi"] = cari?["adi"]?.DeepClone()
+                });
+            }
         }
         return satirlar;
     }

@@ -571,4 +571,41 @@ public class PurchasingTests
         Buton(tabs, "fa-save").Click();
         Assert.Empty(h.Stored("fatura"));
     }
+
+    [Fact]
+    public async Task J39_waybill_takes_the_lines_of_the_suppliers_order()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "siparis.json"), new JArray
+        {
+            new JObject { ["a_id"] = 7, ["a_tur"] = 34, ["a_bno"] = "SIP-7", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["satirlar"] = new JArray
+            {
+                new JObject { ["Sira"] = 1, ["StokId"] = 1, ["SKod"] = "STK001", ["StokAdi"] = "Vida", ["SatirBirim"] = "ADET", ["SatirBirimCarpan"] = 1,
+                    ["SatirBirimMiktar"] = 10, ["SatirBirimFiyat"] = 2.5, ["Kalan"] = 6 }
+            } }
+        }.ToString());
+        var (cerceve, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesiYeni>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
+
+        // Details menu -> "siparisbagla": the supplier's open order lines; the chosen one comes onto the waybill.
+        Tikla(tabs, () => Buton(tabs, "fa-angle-up"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("li.dxbl-menu-item"), m => m.TextContent.Trim() == "siparisbagla"));
+        Tikla(tabs, () => tabs.FindAll("li.dxbl-menu-item").First(m => m.TextContent.Trim() == "siparisbagla"));
+        tabs.WaitForAssertion(() => Assert.Contains("SIP-7", Hucreler(tabs)));
+        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row").Last(r => r.TextContent.Contains("SIP-7")).QuerySelector("input[type=checkbox]")!.Change(true)).GetAwaiter().GetResult();
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "aktar"));
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+        Tikla(tabs, () => Buton(tabs, "fa-save"));
+
+        cerceve.WaitForAssertion(() => Assert.Single(h.Stored("irsaliye")));
+        var satir = (JObject)h.Stored("irsaliye")[0]["faturaDetay"]![0]!;
+        Assert.Equal(1, (int)satir["sid"]!);
+        // What is left of the order line (6 of 10) is received, at the order's price, tied to the order.
+        Assert.Equal("6", (string)satir["s_miktar"]!);
+        Assert.Equal(2.5, (double)satir["s_fiyat"]!);
+        Assert.Equal(7, (int)satir["s_sip_id"]!);
+    }
 }

@@ -112,6 +112,13 @@ public partial class AlisIrsaliyesiYeni : ITabLayoutPage, IDisposable
             __builder.AddComponentParameter(2, "PositionTarget", "#section-Overview .target-container");
             __builder.AddAttribute(3, "Items", (RenderFragment)(itemsBuilder =>
             {
+                // The supplier's order lines, picked in SiparisBagla, come onto the waybill (SiparisAktar_Submit).
+                itemsBuilder.OpenComponent<DxContextMenuItem>(40);
+                itemsBuilder.AddComponentParameter(41, "Text", (string)Localizer["siparisbagla"]);
+                itemsBuilder.AddComponentParameter(42, "IconCssClass", "menu-icon-sort-by menu-icon");
+                itemsBuilder.AddComponentParameter(43, "Click", EventCallback.Factory.Create<ContextMenuItemClickEventArgs>(this, () => SiparisBagla?.Init(0, Irsaliye.a_cari_id ?? 0, Irsaliye.a_tarih ?? DateTime.Today)));
+                itemsBuilder.CloseComponent();
+
                 itemsBuilder.OpenComponent<DxContextMenuItem>(4);
                 itemsBuilder.AddComponentParameter(5, "Text", (string)Localizer["eknotlar"]);
                 itemsBuilder.AddComponentParameter(6, "IconCssClass", "menu-icon-sort-by menu-icon");
