@@ -53,8 +53,8 @@ public class CashBankTests
 
         await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#personel-adi")));
-        tabs.Find("#personel-kod").Change("P002");
-        tabs.Find("#personel-adi").Change("Ayşe Yılmaz");
+        await tabs.InvokeAsync(() => tabs.Find("#personel-kod").Change("P002"));
+        await tabs.InvokeAsync(() => tabs.Find("#personel-adi").Change("Ayşe Yılmaz"));
         IElement Bolum() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "bolumu").ParentElement!;
         // The department is picked on its definitions page, opened as a popup ("Seç").
         await tabs.InvokeAsync(() => Bolum().QuerySelector("button[title='Seç']")!.Click());
@@ -75,10 +75,10 @@ public class CashBankTests
         await using var h = await Harness.Start();
         var tabs = Ac<PersonelAra>(h);
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#personel-kod")));
-        tabs.Find("#personel-kod").Change("P003");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.Find("#personel-kod").Change("P003"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("personeladibosolamaz")));
         Assert.Empty(h.Stored("personel"));
@@ -92,15 +92,15 @@ public class CashBankTests
         var tabs = Ac<PersonelAra>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Ali Veli", tabs.Markup));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Ali Veli").Click();
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Ali Veli").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
         Assert.Contains(h.Stored("personel"), p => (string)p["a_adi"] == "Ali Veli");
 
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
         tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("personel"), p => (string)p["a_adi"] == "Ali Veli"));
     }
 
@@ -112,7 +112,7 @@ public class CashBankTests
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CekSenetBordroKayit>(("tur", 1)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#bordro-kod")));
 
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("cariseciniz")));
         Assert.Empty(h.Stored("ceksenet/bordro"));
@@ -126,20 +126,20 @@ public class CashBankTests
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CekSenetBordroKayit>(("tur", 1), ("cari", 5)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#bordro-kod")));
 
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("bordroyaenazbirceksenetekleyiniz")));
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup [title='tooltip_finans_cari_ceksenetkart_serinosu'] input")));
-        Alan(tabs, "tooltip_finans_cari_ceksenetkart_portfono").Change("PF-010");
-        Alan(tabs, "tooltip_finans_cari_ceksenetkart_serinosu").Change("B200");
-        Alan(tabs, "tooltip_finans_cari_ceksenetkart_verginumarasi").Change("1234567890");
-        Alan(tabs, "tooltip_finans_cari_ceksenetkart_vadetarihi").Change(DateTime.Today.AddDays(30).ToString("yyyy-MM-dd"));
-        Alan(tabs, "tooltip_finans_cari_ceksenetkart_tltutari").Change(750.0);
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click();
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_portfono").Change("PF-010"));
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_serinosu").Change("B200"));
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_verginumarasi").Change("1234567890"));
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_vadetarihi").Change(DateTime.Today.AddDays(30).ToString("yyyy-MM-dd")));
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_tltutari").Change(750.0));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "B200"));
 
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ceksenet/bordro"), b => (int)b["cari_id"] == 5 && (double)b["tutar"] == 750.0
             && (string)b["kartlar"][0]["seri_numarasi"] == "B200"));
     }
@@ -150,15 +150,15 @@ public class CashBankTests
         await using var h = await Harness.Start();
         var tabs = Ac<OkcAra>(h);
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#okc-kod")));
-        tabs.Find("#okc-kod").Change("OKC1");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.Find("#okc-kod").Change("OKC1"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("okckoduveyaadibosolamaz")));
         Assert.Empty(h.Stored("okc"));
 
-        tabs.Find("#okc-adi").Change("Mağaza Kasası");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => tabs.Find("#okc-adi").Change("Mağaza Kasası"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("okc"), o => (string)o["a_kod"] == "OKC1" && (string)o["a_adi"] == "Mağaza Kasası"));
     }
 
@@ -168,15 +168,15 @@ public class CashBankTests
         await using var h = await Harness.Start();
         var tabs = Ac<BolumTanimlari>(h);
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".dxbl-popup input").Count));
-        tabs.FindAll(".dxbl-popup input")[0].Change("B01");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("bolumukaydet")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup input")[0].Change("B01"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("bolumukaydet")).Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("bolumbilgilerinieksiksizdoldurunuz")));
         Assert.Empty(h.Stored("bolum"));
 
-        tabs.FindAll(".dxbl-popup input")[1].Change("Muhasebe");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("bolumukaydet")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup input")[1].Change("Muhasebe"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("bolumukaydet")).Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("bolum"), b => (string)b["kod"] == "B01" && (string)b["adi"] == "Muhasebe"));
     }
 
@@ -186,15 +186,15 @@ public class CashBankTests
         await using var h = await Harness.Start();
         var tabs = Ac<BankaAra>(h);
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.True(tabs.FindAll(".dxbl-popup input").Count >= 2));
-        tabs.FindAll(".dxbl-popup input")[0].Change("ZB");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "Ekle").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup input")[0].Change("ZB"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "Ekle").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("bankakoduvreadybosolamaz")));
         Assert.Empty(h.Stored("banka"));
 
-        tabs.FindAll(".dxbl-popup input")[1].Change("Ziraat Bankası");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "Ekle").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup input")[1].Change("Ziraat Bankası"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "Ekle").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("banka"), b => (string)b["kod"] == "ZB" && (string)b["adi"] == "Ziraat Bankası"));
     }
 
@@ -220,7 +220,7 @@ public class CashBankTests
         CekSenetKartlari(h);
         var tabs = Ac<CekSenetKartlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "PF-001"));
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "PF-001").DoubleClick();
+        tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "PF-001").DoubleClick()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup [title='tooltip_finans_cari_ceksenetkart_serinosu'] input")));
         return tabs;
     }
@@ -232,8 +232,8 @@ public class CashBankTests
         var tabs = CekSenetKartiAc(h);
         Assert.Equal("A123", Alan(tabs, "tooltip_finans_cari_ceksenetkart_serinosu").GetAttribute("value"));
 
-        Alan(tabs, "tooltip_finans_cari_ceksenetkart_tltutari").Change(2500.0);
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click();
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_tltutari").Change(2500.0));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click());
 
         tabs.WaitForAssertion(() => Assert.Equal(2500.0, (double)h.Stored("ceksenet/kart")[0]["tutar"]));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariylaguncellendi")));
@@ -245,13 +245,13 @@ public class CashBankTests
         await using var h = await Harness.Start();
         var tabs = CekSenetKartiAc(h);
 
-        Alan(tabs, "tooltip_finans_cari_ceksenetkart_serinosu").Change("");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click();
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_serinosu").Change(""));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("serinumarasibosolamaz")));
 
-        Alan(tabs, "tooltip_finans_cari_ceksenetkart_serinosu").Change("A124");
-        Alan(tabs, "tooltip_finans_cari_ceksenetkart_tltutari").Change(0.0);
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click();
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_serinosu").Change("A124"));
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_tltutari").Change(0.0));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("tutari0olamaz")));
 
         Assert.Equal("A123", (string)h.Stored("ceksenet/kart")[0]["seri_numarasi"]);
@@ -268,7 +268,7 @@ public class CashBankTests
         Assert.Contains("portfoyno", tabs.Markup);
         Assert.Contains("carihesap", tabs.Markup);
 
-        Buton(tabs, "fa-times").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-times").Click());
         tabs.WaitForAssertion(() => Assert.DoesNotContain("devirdurumu", tabs.Markup));
     }
 
@@ -279,16 +279,16 @@ public class CashBankTests
         var tabs = Ac<EBankaEntegrasyon>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img[alt='AKBANK']")));
 
-        tabs.Find("img[alt='AKBANK']").ParentElement!.Click();
+        await tabs.InvokeAsync(() => tabs.Find("img[alt='AKBANK']").ParentElement!.Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup input")));
-        tabs.FindAll(".dxbl-popup input")[0].Change("akbank-kullanici");
-        tabs.FindAll(".dxbl-popup input")[1].Change("gizli");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "Güncelle").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup input")[0].Change("akbank-kullanici"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup input")[1].Change("gizli"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "Güncelle").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ebanka/entegrasyon"), e => (int)e["ebankaid"] == 1 && (string)e["kullanici"] == "akbank-kullanici"));
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".dxbl-popup")));
 
-        tabs.Find("img[alt='AKBANK']").ParentElement!.Click();
+        await tabs.InvokeAsync(() => tabs.Find("img[alt='AKBANK']").ParentElement!.Click());
         tabs.WaitForAssertion(() => Assert.Equal("akbank-kullanici", tabs.FindAll(".dxbl-popup input")[0].GetAttribute("value")));
     }
 
@@ -299,7 +299,7 @@ public class CashBankTests
         var tabs = Ac<EBankaEntegrasyon>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img[alt='ZIRAATKATILIM']")));
 
-        tabs.Find("img[alt='ZIRAATKATILIM']").ParentElement!.Click();
+        await tabs.InvokeAsync(() => tabs.Find("img[alt='ZIRAATKATILIM']").ParentElement!.Click());
 
         tabs.WaitForAssertion(() => Assert.Equal("/oauth2/ziraatkatilim", tabs.Find(".dxbl-popup form").GetAttribute("action")));
         Assert.NotNull(tabs.Find(".dxbl-popup form input[name='userToken']"));
@@ -339,15 +339,15 @@ public class CashBankTests
         var tabs = (IRenderedComponent<TabPageLayout>)typeof(CashBankTests).GetMethod(nameof(Ac), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!
             .MakeGenericMethod(ekran).Invoke(null, new object[] { h })!;
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".dxbl-popup input").Count));
-        tabs.FindAll(".dxbl-popup input")[0].Change("K01");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains(kaydet)).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup input")[0].Change("K01"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains(kaydet)).Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains(hata)));
         Assert.Empty(h.Stored(tablo));
 
-        tabs.FindAll(".dxbl-popup input")[1].Change("Muhasebeci");
-        tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains(kaydet)).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup input")[1].Change("Muhasebeci"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains(kaydet)).Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored(tablo), x => (string)x["kod"] == "K01" && (string)x["adi"] == "Muhasebeci"));
         tabs.WaitForAssertion(() => Assert.Contains("Muhasebeci", tabs.Markup));
     }
@@ -367,7 +367,7 @@ public class CashBankTests
         tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".tab-page-title")));
         var baslik = tabs.Find(".tab-page-title").TextContent.Trim();
 
-        Buton(tabs, "fa-print").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
 
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
         Assert.DoesNotContain(tabs.FindAll(".tab-page-title"), t => t.TextContent.Trim() == baslik);
@@ -391,14 +391,14 @@ public class CashBankTests
 
     private static void YeniFis(IRenderedComponent<TabPageLayout> tabs, string fisTuru)
     {
-        Buton(tabs, "fa-plus").Click();
+        tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-menu-item")));
-        tabs.FindAll(".dxbl-menu-item").First(m => m.TextContent.Contains(fisTuru)).Click();
+        tabs.InvokeAsync(() => tabs.FindAll(".dxbl-menu-item").First(m => m.TextContent.Contains(fisTuru)).Click()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input")));
     }
 
     private static void FisKaydet(IRenderedComponent<TabPageLayout> tabs)
-        => tabs.FindAll(".dxbl-popup button").Last(b => b.QuerySelector("i.fa-save, span.fa-save") != null || b.ClassList.Contains("btn-light-success")).Click();
+        => tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").Last(b => b.QuerySelector("i.fa-save, span.fa-save") != null || b.ClassList.Contains("btn-light-success")).Click()).GetAwaiter().GetResult();
 
     [Fact]
     public async Task J16_cash_receipt_and_payment_are_recorded_and_the_box_shows_its_balance_and_statement()
@@ -412,16 +412,16 @@ public class CashBankTests
         var tabs = Ac<KasaIslemleri>(h);
 
         YeniFis(tabs, "kasatahsilatfisi");
-        tabs.Find(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input").Change(500.0);
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input").Change(500.0));
         FisKaydet(tabs);
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("kasa/kasaislem"), f => (int)f["tur"] == 29 && (double)f["mebla"] == 500.0 && (int)f["kasa_id"] == 1));
 
         YeniFis(tabs, "kasatediyefisi");
-        tabs.Find(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input").Change(120.0);
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input").Change(120.0));
         FisKaydet(tabs);
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("kasa/kasaislem"), f => (int)f["tur"] == 30 && (double)f["mebla"] == 120.0));
 
-        Buton(tabs, "fa-repeat").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Kasa Tediye Fişi"));
         Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Kasa Tahsilat Fişi");
 
@@ -460,15 +460,15 @@ public class CashBankTests
         var tabs = Ac<KasaIslemleri>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000001"));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "KF000001").Click();
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "KF000001").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
         Assert.Single(h.Stored("kasa/kasaislem"));
 
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("kasa/kasaislem")));
     }
 
@@ -510,15 +510,15 @@ public class CashBankTests
         var kutu = h.Ctx.Render<MessageBoxModal>();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Şube Kasa"));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "Şube Kasa").Click();
-        Buton(tabs, "la-trash-alt").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Şube Kasa").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "la-trash-alt").Click());
         kutu.WaitForAssertion(() => Assert.NotEmpty(kutu.FindAll(".quavinex-messagebox button")));
-        kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click();
+        await kutu.InvokeAsync(() => kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Hayır")).Click());
         Assert.Equal(2, h.Stored("kasa").Count);
 
-        Buton(tabs, "la-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "la-trash-alt").Click());
         kutu.WaitForAssertion(() => Assert.NotEmpty(kutu.FindAll(".quavinex-messagebox button")));
-        kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click();
+        await kutu.InvokeAsync(() => kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
         tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("kasa"), k => (string)k["adi"] == "Şube Kasa"));
         Assert.Contains(h.Stored("kasa"), k => (string)k["adi"] == "Merkez Kasa");
     }
@@ -529,12 +529,12 @@ public class CashBankTests
         await using var h = await Harness.Start();
         var tabs = Ac<BankaHesapAra>(h);
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("[title='tooltip_finans_banka_bankahesapkarti_adi'] input")));
-        Alan(tabs, "tooltip_finans_banka_bankahesapkarti_adi").Change("Ziraat Vadesiz");
-        Alan(tabs, "tooltip_finans_banka_bankahesapkarti_hesapno").Change("12345");
-        Alan(tabs, "tooltip_finans_banka_bankahesapkarti_genelbilgiler_telefon").Change("2125550000");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_banka_bankahesapkarti_adi").Change("Ziraat Vadesiz"));
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_banka_bankahesapkarti_hesapno").Change("12345"));
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_banka_bankahesapkarti_genelbilgiler_telefon").Change("2125550000"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("bankahesap"), b => (string)b["adi"] == "Ziraat Vadesiz" && (string)b["hesap_nosu"] == "12345" && (string)b["tel"] == "2125550000"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat Vadesiz"));
@@ -572,9 +572,9 @@ public class CashBankTests
         await using var h = await Harness.Start();
         var tabs = Ac<BankaHesapAra>(h);
 
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("[title='tooltip_finans_banka_bankahesapkarti_adi'] input")));
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("bankakoduveadibosoalamaz")));
         Assert.Empty(h.Stored("bankahesap"));
@@ -587,8 +587,8 @@ public class CashBankTests
         var tabs = Ac<E_BankaKurallariKayit>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("[title='tooltip_finans_cari_ebankakurallarikayit_kod'] input")));
 
-        Alan(tabs, "tooltip_finans_cari_ebankakurallarikayit_kod").Change("KRL1");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ebankakurallarikayit_kod").Change("KRL1"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ebanka/kural"), k => (string)k["kod"] == "KRL1"));
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll("[title='tooltip_finans_cari_ebankakurallarikayit_kod'] input")));
@@ -600,18 +600,18 @@ public class CashBankTests
         await using var h = await Harness.Start();
         var tabs = Ac<OkcAra>(h);
 
-        Buton(tabs, "fa-receipt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-receipt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
-        tabs.Find("input[type=date]").Change(new DateTime(2026, 12, 1));
-        tabs.FindAll("button").First(b => b.TextContent.Trim() == "Tamam").Click();
+        await tabs.InvokeAsync(() => tabs.Find("input[type=date]").Change(new DateTime(2026, 12, 1)));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "Tamam").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("okcbulunamadi")));
         Assert.Empty(h.Stored("okc/zreport"));
 
         File.WriteAllText(Path.Combine(h.DataFolder, "okc.json"), new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "OKC1", ["a_adi"] = "Mağaza Kasası" } }.ToString());
-        Buton(tabs, "fa-receipt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-receipt").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
-        tabs.Find("input[type=date]").Change(new DateTime(2026, 12, 1));
-        tabs.FindAll("button").First(b => b.TextContent.Trim() == "Tamam").Click();
+        await tabs.InvokeAsync(() => tabs.Find("input[type=date]").Change(new DateTime(2026, 12, 1)));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "Tamam").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("zraporubasariylaalindi")));
         Assert.Contains(h.Stored("okc/zreport"), z => (int)z["okc_id"] == 1 && (string)z["tarih"] == "2026-12-01");
     }
@@ -624,10 +624,10 @@ public class CashBankTests
         var tabs = Ac<KasaIslemleri>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000001"));
 
-        tabs.FindAll("td").First(c => c.TextContent.Trim() == "KF000001").Click();
-        Buton(tabs, "fa-print").Click();
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "KF000001").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".tab-page-title").Count));
-        Buton(tabs, "fa-print").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
 
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
     }

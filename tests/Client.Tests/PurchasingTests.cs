@@ -70,14 +70,14 @@ public class PurchasingTests
         => tabs.WaitForAssertion(() =>
         {
             if (tabs.FindAll("tr.dxbl-grid-selected-row").Count == 0)
-                SonHucre(tabs, metin).Click();
+                tabs.InvokeAsync(() => SonHucre(tabs, metin).Click()).GetAwaiter().GetResult();
             Assert.Contains(metin, tabs.Find("tr.dxbl-grid-selected-row").TextContent);
         });
 
     private static void Soru(IRenderedComponent<TabPageLayout> tabs, string cevap)
     {
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
-        tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains(cevap)).Click();
+        tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains(cevap)).Click()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".quavinex-messagebox button")));
     }
 
@@ -105,10 +105,10 @@ public class PurchasingTests
     /// <summary>Picks a row in a labelled select box's drop-down list.</summary>
     private static void KutudanSec(IRenderedComponent<TabPageLayout> tabs, string etiket, string satir)
     {
-        var kutu = tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!;
-        kutu.QuerySelector("button[title='Liste']")!.Click();
+        Tikla(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Liste']")!);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-menu td"), c => c.TextContent.Trim() == satir));
-        tabs.FindAll(".dropdown-menu td").Last(c => c.TextContent.Trim() == satir).Click();
+        Tikla(tabs, () => tabs.FindAll(".dropdown-menu td").Last(c => c.TextContent.Trim() == satir));
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".dropdown-menu td")));
     }
 
     private static void TeklifDurumlari(Harness h)
@@ -124,9 +124,9 @@ public class PurchasingTests
         StokKartlari(h);
         var tabs = Ac<TalepList>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         SatirEkle(tabs, "STK001", "Vida");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("talep")));
         var talep = (JObject)h.Stored("talep")[0];
@@ -141,17 +141,17 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.Contains((string)talep["a_bno"], Hucreler(tabs)));
         Assert.Contains("4.80", Hucreler(tabs));
 
-        SonHucre(tabs, (string)talep["a_bno"]).DoubleClick();
+        await tabs.InvokeAsync(() => SonHucre(tabs, (string)talep["a_bno"]).DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
-        Buton(tabs, "fa-times").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-times").Click());
         Soru(tabs, "Evet");
 
         Sec(tabs, (string)talep["a_bno"]);
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Soru(tabs, "Hayır");
         Assert.Single(h.Stored("talep"));
         Sec(tabs, (string)talep["a_bno"]);
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Soru(tabs, "Evet");
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("talep")));
     }
@@ -162,9 +162,9 @@ public class PurchasingTests
         await using var h = await Harness.Start();
         var tabs = Ac<TalepList>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-save")));
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", Uyarilar(tabs)));
         Assert.Empty(h.Stored("talep"));
@@ -210,8 +210,8 @@ public class PurchasingTests
         await using var h = await Harness.Start();
         var tabs = Ac<TeklifDurum>(h);
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
-        Girdi(tabs, "adi").Change("Bekliyor");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Bekliyor"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("teklifdurum")));
         var durum = (JObject)h.Stored("teklifdurum")[0];
@@ -219,16 +219,16 @@ public class PurchasingTests
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<TeklifDurumList>());
         tabs.WaitForAssertion(() => Assert.Contains("Bekliyor", Hucreler(tabs)));
-        SonHucre(tabs, "Bekliyor").DoubleClick();
+        await tabs.InvokeAsync(() => SonHucre(tabs, "Bekliyor").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("Bekliyor", Girdi(tabs, "adi").GetAttribute("value")));
-        Girdi(tabs, "adi").Change("Onaylandı");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Onaylandı"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Equal("Onaylandı", (string)h.Stored("teklifdurum")[0]["adi"]));
 
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Soru(tabs, "Hayır");
         Assert.Single(h.Stored("teklifdurum"));
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Soru(tabs, "Evet");
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("teklifdurum")));
     }
@@ -247,16 +247,16 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.Contains("TKL-7", Hucreler(tabs)));
         Assert.Contains("Tedarikçi A.Ş.", Hucreler(tabs));
 
-        SonHucre(tabs, "TKL-7").DoubleClick();
+        await tabs.InvokeAsync(() => SonHucre(tabs, "TKL-7").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("TKL-7", Girdi(tabs, "belgeno").GetAttribute("value")));
-        Buton(tabs, "fa-times").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-times").Click());
 
         Sec(tabs, "TKL-7");
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Soru(tabs, "Hayır");
         Assert.Single(h.Stored("teklif"));
         Sec(tabs, "TKL-7");
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Soru(tabs, "Evet");
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("teklif")));
     }
@@ -270,12 +270,12 @@ public class PurchasingTests
         TeklifDurumlari(h);
         var (cerceve, tabs) = await CerceveIleAc<AlinanTeklifler>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
         var kod = Girdi(tabs, "islemno").GetAttribute("value");
         SatirEkle(tabs, "STK001", "Vida", "3");
         KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         cerceve.WaitForAssertion(() => Assert.Single(h.Stored("teklif")));
         var teklif = (JObject)h.Stored("teklif")[0];
@@ -325,9 +325,9 @@ public class PurchasingTests
         TeklifDurumlari(h);
         var tabs = Ac<AlinanTeklifler>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", Uyarilar(tabs)));
         Assert.Empty(h.Stored("teklif"));
@@ -346,17 +346,17 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.Contains("SIP-3", Hucreler(tabs)));
         Assert.Contains("Tedarikçi A.Ş.", Hucreler(tabs));
 
-        SonHucre(tabs, "SIP-3").DoubleClick();
+        await tabs.InvokeAsync(() => SonHucre(tabs, "SIP-3").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("SIP-3", Girdi(tabs, "belgeno").GetAttribute("value")));
-        Buton(tabs, "fa-times").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-times").Click());
         Soru(tabs, "Evet");
 
         Sec(tabs, "SIP-3");
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Soru(tabs, "Hayır");
         Assert.Single(h.Stored("siparis"));
         Sec(tabs, "SIP-3");
-        Buton(tabs, "fa-trash-alt").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
         Soru(tabs, "Evet");
         tabs.WaitForAssertion(() => Assert.Empty(h.Stored("siparis")));
     }
@@ -437,9 +437,9 @@ public class PurchasingTests
         await using var h = await Harness.Start();
         var tabs = Ac<VerilenSiparisler>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
-        Buton(tabs, "fa-plus").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgesilinemez", Uyarilar(tabs)));
         Assert.Empty(h.Stored("siparis"));
@@ -454,7 +454,7 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
         var kod = Girdi(tabs, "islemno").GetAttribute("value");
         SatirEkle(tabs, "STK001", "Vida");
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Single(h.Stored("irsaliye")));
         var irsaliye = (JObject)h.Stored("irsaliye")[0];
@@ -474,7 +474,7 @@ public class PurchasingTests
         await using var h = await Harness.Start();
         var tabs = Ac<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesiYeni>(h);
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains("satirlariolmayanbelgeeklenemez", Uyarilar(tabs)));
         Assert.Empty(h.Stored("irsaliye"));
@@ -487,7 +487,7 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
         SatirEkle(tabs, "STK001", "Vida");
         KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
-        Girdi(tabs, "belgeno").Change(belgeNo);
+        await tabs.InvokeAsync(() => Girdi(tabs, "belgeno").Change(belgeNo));
         tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-save").HasAttribute("disabled")));
         return tabs;
     }
@@ -549,7 +549,7 @@ public class PurchasingTests
 
         var satisFiyati = tabs.FindAll("label").First(l => l.TextContent.Trim() == "satisfiyati").ParentElement!.ParentElement!.QuerySelector("input")!;
         Assert.Equal("4", satisFiyati.GetAttribute("value"));
-        tabs.InvokeAsync(() => satisFiyati.Change("5")).GetAwaiter().GetResult();
+        tabs.InvokeAsync(() => tabs.FindAll("label").First(l => l.TextContent.Trim() == "satisfiyati").ParentElement!.ParentElement!.QuerySelector("input")!.Change("5")).GetAwaiter().GetResult();
         Tikla(tabs, () => tabs.FindAll("button").First(b => b.TextContent.Trim() == "onayla"));
 
         tabs.WaitForAssertion(() => Assert.Equal(5.0, (double)h.Stored("stok")[0]["a_sfiyat"]!));
@@ -568,7 +568,7 @@ public class PurchasingTests
 
         // No supplier picked yet: the form stays invalid and the save button disabled.
         tabs.WaitForAssertion(() => Assert.True(Buton(tabs, "fa-save").HasAttribute("disabled")));
-        Buton(tabs, "fa-save").Click();
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         Assert.Empty(h.Stored("fatura"));
     }
 }
