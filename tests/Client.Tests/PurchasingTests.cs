@@ -81,6 +81,21 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".quavinex-messagebox button")));
     }
 
+    /// <summary>The list's delete asked for the row: No keeps the record, Yes deletes it.</summary>
+    private static async Task SilinirSadeceEvetle(Harness h, IRenderedComponent<TabPageLayout> tabs, string tablo, string satir)
+    {
+        foreach (var cevap in new[] { "Hayır", "Evet" })
+        {
+            if (satir != null)
+                Sec(tabs, satir);
+            await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+            Soru(tabs, cevap);
+            if (cevap == "Hayır")
+                Assert.Single(h.Stored(tablo));
+        }
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored(tablo)));
+    }
+
     /// <summary>A stored document as its entry screen sends it: the header under its name and at the top, the lines in their array.</summary>
     private static void Belge(Harness h, string tablo, string baslikAdi, string satirAdi, JObject baslik, JObject satir)
     {
@@ -146,14 +161,7 @@ public class PurchasingTests
         await tabs.InvokeAsync(() => Buton(tabs, "fa-times").Click());
         Soru(tabs, "Evet");
 
-        Sec(tabs, (string)talep["a_bno"]);
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
-        Soru(tabs, "Hayır");
-        Assert.Single(h.Stored("talep"));
-        Sec(tabs, (string)talep["a_bno"]);
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
-        Soru(tabs, "Evet");
-        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("talep")));
+        await SilinirSadeceEvetle(h, tabs, "talep", (string)talep["a_bno"]);
     }
 
     [Fact]
@@ -225,12 +233,7 @@ public class PurchasingTests
         await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Equal("Onaylandı", (string)h.Stored("teklifdurum")[0]["adi"]));
 
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
-        Soru(tabs, "Hayır");
-        Assert.Single(h.Stored("teklifdurum"));
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
-        Soru(tabs, "Evet");
-        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("teklifdurum")));
+        await SilinirSadeceEvetle(h, tabs, "teklifdurum", null);
     }
 
     [Fact]
@@ -251,14 +254,7 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.Equal("TKL-7", Girdi(tabs, "belgeno").GetAttribute("value")));
         await tabs.InvokeAsync(() => Buton(tabs, "fa-times").Click());
 
-        Sec(tabs, "TKL-7");
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
-        Soru(tabs, "Hayır");
-        Assert.Single(h.Stored("teklif"));
-        Sec(tabs, "TKL-7");
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
-        Soru(tabs, "Evet");
-        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("teklif")));
+        await SilinirSadeceEvetle(h, tabs, "teklif", "TKL-7");
     }
 
     [Fact]
@@ -351,14 +347,7 @@ public class PurchasingTests
         await tabs.InvokeAsync(() => Buton(tabs, "fa-times").Click());
         Soru(tabs, "Evet");
 
-        Sec(tabs, "SIP-3");
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
-        Soru(tabs, "Hayır");
-        Assert.Single(h.Stored("siparis"));
-        Sec(tabs, "SIP-3");
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
-        Soru(tabs, "Evet");
-        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("siparis")));
+        await SilinirSadeceEvetle(h, tabs, "siparis", "SIP-3");
     }
 
     [Fact]
