@@ -92,15 +92,15 @@ public class AccountsTests
 
         Sec(tabs, "cari", "Alfa Ltd");
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup input"), i => i.GetAttribute("value")?.Contains("Alfa Ltd") == true));
-        await tabs.InvokeAsync(() => Girdi(tabs, "tutar").Change("150"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "tutar").Change("275.40"));
         await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
 
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("carihesap"), f => (int?)f["cari_id"] == 1 && (decimal?)f["mebla"] == 150m && (int?)f["tur"] == 24));
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("carihesap"), f => (int?)f["cari_id"] == 1 && (decimal?)f["mebla"] == 275.40m && (int?)f["tur"] == 24));
         await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
         tabs.WaitForAssertion(() => Assert.Contains("Alfa Ltd", tabs.Find(".dxbl-grid-table").TextContent));
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CariAra>(("LEFTMENUCLICK", 123)));
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Ltd") && r.TextContent.Contains("150")));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Ltd") && r.TextContent.Contains("275.40")));
     }
 
     private static JObject? Kayit(Harness h, string alan, string deger)

@@ -8,7 +8,7 @@ public class CariHesapIslemiModel
     public string cka { get; set; }
     public int? ckasa_id { get; set; }
     public string islem_no { get; set; }
-    public int mebla { get; set; }
+    public double mebla { get; set; }
     public int? muhasebe_id { get; set; }
     public int? sube_id { get; set; }
     public DateTime tarih { get; set; }
