@@ -7,7 +7,7 @@ namespace ApiServer;
 /// <summary>
 /// Table "numarator" (the record numbering templates): one row a numbering (tur = the type number
 /// the client sends as tur/id, firma_peryot "F" firm-wide or "P" period, adi, kod = prefix,
-/// genislik = digits, tablo = the store table whose records carry the numbers, alan = their key,
+/// genislik = digits, tablo = the store table(s) whose records carry the numbers, alan = their key(s),
 /// tur_alan = the key holding the type when one table holds several).
 /// The next number is the highest number found in those records plus one, kept in the width and
 /// prefix of the highest; with no record yet it is the prefix and 1 in the row's width (default 6).
@@ -140,8 +140,9 @@ public class Numaralar
         var tablo = Json.Metin(tanim?["tablo"]);
         var alan = Json.Metin(tanim?["alan"]);
         var turAlan = Json.Metin(tanim?["tur_alan"]);
+        // A numbering several tables share (tablo "stok,fiyatlistesi", alan "kod,fiyat_liste_kodu") counts the numbers of each.
         if (!string.IsNullOrEmpty(tablo))
-            return Sonraki(tablo, string.IsNullOrEmpty(alan) ? NumaraAlanlari : new[] { alan }, string.IsNullOrEmpty(turAlan) ? null : tur, turAlan, null, onek, genislik, turAlaniVerildi: !string.IsNullOrEmpty(turAlan));
+            return SonrakiKod(tablo.Split(',').SelectMany(t => Degerler(t, string.IsNullOrEmpty(alan) ? NumaraAlanlari : alan.Split(','), string.IsNullOrEmpty(turAlan) ? null : tur, turAlan, null, !string.IsNullOrEmpty(turAlan))), onek, genislik);
         // No definition: the records of every table that carry this type.
         var degerler = new List<string>();
         foreach (var dosya in Directory.GetFiles(store.Klasor, "*.json"))
@@ -182,6 +183,10 @@ public class Numaralar
     }
 
     private string Sonraki(string tablo, string[] alanlar, string tur, string filtreAlan, string filtreDeger, string onek, int genislik, bool turAlaniVerildi = false)
+        => SonrakiKod(Degerler(tablo, alanlar, tur, filtreAlan, filtreDeger, turAlaniVerildi), onek, genislik);
+
+    /// <summary>The numbers a table's records carry under the first of the keys they have (of the type, of the filter's value).</summary>
+    private List<string> Degerler(string tablo, string[] alanlar, string tur, string filtreAlan, string filtreDeger, bool turAlaniVerildi)
     {
         var l = store.Kayitlar(tablo);
         var anahtar = alanlar.Select(x => Kayitlar.Anahtar(l, x)).FirstOrDefault(x => x != null);
@@ -194,8 +199,7 @@ public class Numaralar
         }
         if (!turAlaniVerildi && !string.IsNullOrEmpty(filtreAlan) && !Json.Bos(filtreDeger) && Kayitlar.Anahtar(l, filtreAlan) is string fa)
             kayit = kayit.Where(o => Json.Esit(Json.Al(o, fa), filtreDeger));
-        var degerler = anahtar == null ? new List<string>() : kayit.Select(o => Json.Metin(Json.Al(o, anahtar))).Where(x => !string.IsNullOrEmpty(x)).ToList();
-        return SonrakiKod(degerler, onek, genislik);
+        return anahtar == null ? new List<string>() : kayit.Select(o => Json.Metin(Json.Al(o, anahtar))).Where(x => !string.IsNullOrEmpty(x)).ToList();
     }
 
     /// <summary>"FAT000041" after "FAT000040"; "9" after "8"; prefix + 1 padded when there is none.</summary>

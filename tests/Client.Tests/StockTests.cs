@@ -120,6 +120,9 @@ public class StockTests
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<StokAra>());
         tabs.WaitForAssertion(() => Assert.Contains("Civata", tabs.Markup));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Stok>());
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
+        Assert.NotEqual(kod, Girdi(tabs, "kodu").GetAttribute("value"));
     }
 
     [Fact]
@@ -143,14 +146,18 @@ public class StockTests
         await using var h = await Harness.Start();
         Birimler(h);
         var tabs = Ac<TKart>(h);
-        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, kodEtiketi).GetAttribute("value"))));
-
-        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change(ad));
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "SAAT"));
-        await tabs.InvokeAsync(() => Girdi(tabs, "birim").Change("SAAT"));
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
-
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stok"), s => (string)s["adi"] == ad));
+        // Two cards saved in a row: the second is offered the code after the first's.
+        foreach (var adi in new[] { ad + " 2", ad })
+        {
+            if (adi == ad) await tabs.InvokeAsync(() => tabs.Instance.OpenPage<TKart>());
+            tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, kodEtiketi).GetAttribute("value"))));
+            await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change(adi));
+            tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "SAAT"));
+            await tabs.InvokeAsync(() => Girdi(tabs, "birim").Change("SAAT"));
+            await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+            tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stok"), s => (string)s["adi"] == adi));
+        }
+        Assert.NotEqual((string)h.Stored("stok")[0]["kod"], (string)h.Stored("stok")[1]["kod"]);
         var kart = (JObject)h.Stored("stok").First(s => (string)s["adi"] == ad);
         Assert.Equal(tur, (string)kart["a_tur"]);
         Assert.Equal("SAAT", (string)kart["a_birim"]);
