@@ -436,15 +436,18 @@ public class SystemTests
     {
         await using var h = await Harness.Start();
         var tabs = Ac<FaturaTurTanimlari>(h);
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "adi"));
+        foreach (var adi in new[] { "Perakende", "Toptan" })
+        {
+            await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+            tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "Ekle"));
+            Gir(tabs, "adi", adi);
+            await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Ekle").Click());
+            tabs.WaitForAssertion(() => Assert.Contains(h.Stored("faturatur"), t => (string)t["adi"] == adi));
+        }
 
-        await tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "adi").ParentElement!.QuerySelector("input")!.Change("Perakende"));
-        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Ekle").Click());
-
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("faturatur"), t => (string)t["adi"] == "Perakende"));
-        Assert.False(string.IsNullOrEmpty((string)h.Stored("faturatur").First(t => (string)t["adi"] == "Perakende")["kod"]));
-        tabs.WaitForAssertion(() => Assert.Contains("Perakende", tabs.Markup));
+        // Each new type is offered the code after the last stored one.
+        Assert.Equal(new[] { "1", "2" }, h.Stored("faturatur").Select(t => (string)t["kod"]));
+        tabs.WaitForAssertion(() => Assert.Contains("Toptan", tabs.Markup));
     }
 
     [Fact]
