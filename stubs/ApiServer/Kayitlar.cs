@@ -597,8 +597,10 @@ public class Kayitlar
         if (baslik == null)
             return gelen;
         var duz = (JObject)gelen.DeepClone();
+        // A record with an id of its own (a company with its e-document settings' e_firma.a_id) keeps it as its key.
+        var kendiId = Json.IdAnahtari(gelen) != null;
         foreach (var p in ((JObject)baslik.Value).Properties())
-            if (duz.Property(p.Name, StringComparison.OrdinalIgnoreCase) == null)
+            if (duz.Property(p.Name, StringComparison.OrdinalIgnoreCase) == null && !(kendiId && p.Name.Equals("a_id", StringComparison.OrdinalIgnoreCase)))
                 duz[p.Name] = p.Value.DeepClone();
         duz["_baslik"] = baslik.Name;
         return duz;

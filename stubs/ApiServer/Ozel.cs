@@ -187,7 +187,7 @@ public class Ozel
     /// Fiscal periods (table "peryot": firma, sira, adi, baslangic_tarih, bitis_tarih). list?firma=F:
     /// the company's periods; a company with none stored has the period its card names
     /// (mali_donem_baslangic, mali_donem_bitis) as period 1. PUT writes the posted period (by sira)
-    /// of the signed-in company, as the posted model names no company; POST adds one to it (an
+    /// of the posted company (firma; the signed-in one when it names none); POST adds one to it (an
     /// error if its sira is taken; the card's period is stored with it); DELETE?firma=F&amp;kod=S
     /// removes period S of company F.
     /// </summary>
@@ -201,18 +201,19 @@ public class Ozel
         }
         if (eylem != "")
             return null;
+        JToken Firma(JObject govde) => Json.Bos(Json.Metin(Json.Al(govde, "firma"))) ? r.FirmaId : Json.Al(govde, "firma").DeepClone();
         if (r.Verb == "POST" && r.Govde is JObject yeni)
         {
-            var firma = r.FirmaId?.ToString();
+            var firma = Firma(yeni);
             var hata = store.Degistir(tablo, l =>
             {
-                var donemler = Donemler(l, firma);
+                var donemler = Donemler(l, Json.Metin(firma));
                 if (donemler.Any(o => Json.Esit(Json.Al(o, "sira"), Json.Metin(Json.Al(yeni, "sira")))))
                     return "donemzatenvar";
                 foreach (var d in donemler.Where(d => d.Parent == null))
                     l.Add(d);
                 var k = (JObject)yeni.DeepClone();
-                k["firma"] = r.FirmaId;
+                k["firma"] = firma;
                 l.Add(k);
                 return null;
             });
@@ -220,14 +221,15 @@ public class Ozel
         }
         if (r.Verb == "PUT" && r.Govde is JObject gelen)
         {
-            var firma = r.FirmaId?.ToString();
+            var firma = Firma(gelen);
             store.Degistir(tablo, l =>
             {
-                var k = l.OfType<JObject>().FirstOrDefault(o => Ayni(o, firma, Json.Metin(Json.Al(gelen, "sira"))));
+                var k = l.OfType<JObject>().FirstOrDefault(o => Ayni(o, Json.Metin(firma), Json.Metin(Json.Al(gelen, "sira"))));
                 if (k == null)
-                    l.Add(k = new JObject { ["firma"] = r.FirmaId });
+                    l.Add(k = new JObject());
                 foreach (var p in gelen.Properties())
                     k[p.Name] = p.Value.DeepClone();
+                k["firma"] = firma.DeepClone();
                 return 0;
             });
             return Cevap.Tamam(r, true);

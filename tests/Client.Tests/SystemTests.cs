@@ -489,9 +489,25 @@ public class SystemTests
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("firma"), f => (string)f["adi"] == "Yeni Firma A.Ş."));
         // The new company takes the number after the last one (the seed's "001").
-        Assert.Equal("2", (string)h.Stored("firma").First(f => (string)f["adi"] == "Yeni Firma A.Ş.")["kod"]);
+        var firma = (JObject)h.Stored("firma").First(f => (string)f["adi"] == "Yeni Firma A.Ş.");
+        Assert.Equal("2", (string)firma["kod"]);
+        Assert.Equal(2, (int)firma["id"]);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<FirmaListesi>());
         tabs.WaitForAssertion(() => Assert.Contains("Yeni Firma A.Ş.", tabs.Markup));
+
+        // Reopened from the list, the card shows the company; a period added on it is the company's, not the signed-in one's.
+        await tabs.InvokeAsync(() => Hucre(tabs, "Yeni Firma A.Ş.").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("input"), i => i.GetAttribute("value") == "Yeni Firma A.Ş."));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-paste").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), td => td.TextContent.Trim() == DateTime.Now.Year.ToString()));
+        await tabs.InvokeAsync(() => tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-plus") != null).Click());
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("tr.dxbl-grid-edit-row input[type=text]")));
+        await tabs.InvokeAsync(() => tabs.Find("tr.dxbl-grid-edit-row input[type=text]").Change("Ek Dönem"));
+        await tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-edit-row input[type=date]")[0].Change("2027-01-01"));
+        await tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-edit-row input[type=date]")[1].Change("2027-12-31"));
+        await tabs.InvokeAsync(() => tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-save") != null).Click());
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("peryot"), p => (string)p["adi"] == "Ek Dönem"));
+        Assert.Equal(2, (int)h.Stored("peryot").First(p => (string)p["adi"] == "Ek Dönem")["firma"]);
     }
 
     [Fact]

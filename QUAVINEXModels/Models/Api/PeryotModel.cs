@@ -6,4 +6,5 @@ public class PeryotModel
     public DateTime? baslangic_tarih { get; set; }
     public DateTime? bitis_tarih { get; set; }
     public int sira { get; set; }
+    public int firma { get; set; }
 }
