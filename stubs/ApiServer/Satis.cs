@@ -721,6 +721,11 @@ public class Satis
                 ["SatirBirim"] = stok?["a_birim"]?.DeepClone(), ["SatirBirimCarpan"] = 1, ["SatirBirimMiktar"] = miktar, ["SatirBirimFiyat"] = fiyat,
                 ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Tutar"] = miktar * fiyat, ["TutTop"] = miktar * fiyat, ["Kalan"] = miktar
             });
+            // The line's VAT is the stock card's, as the order screen fills it (its lines are sent without it).
+            var kdv = Sayi(Json.Al(stok, "a_sakdvor"));
+            satirlar.Last()["Kdv"] = kdv;
+            satirlar.Last()["TutKdv"] = miktar * fiyat * kdv / 100;
+            satirlar.Last()["TutTop"] = miktar * fiyat + miktar * fiyat * kdv / 100;
         }
         return satirlar;
     }

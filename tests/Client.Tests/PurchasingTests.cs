@@ -43,6 +43,7 @@ public class PurchasingTests
         => File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray
         {
             new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 2.5, ["a_sfiyat"] = 4.0, ["a_sakdvor"] = 20, ["a_alkdvor"] = 20, ["a_tur"] = "1", ["a_akpas"] = "1" },
+            new JObject { ["id"] = 2, ["kod"] = "STK002", ["adi"] = "Somun", ["a_birim"] = "ADET", ["a_afiyat"] = 4.0, ["a_sfiyat"] = 6.0, ["a_sakdvor"] = 20, ["a_alkdvor"] = 20, ["a_tur"] = "1", ["a_akpas"] = "1" },
         }.ToString());
 
     /// <summary>Adds a line with the grid's plus, picks the stock in the picker's popup list and ends the line's editing.</summary>
@@ -60,6 +61,14 @@ public class PurchasingTests
             tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-edit-row input[type=number]").First().Change(miktar)).GetAwaiter().GetResult();
         Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet"));
     }
+
+    /// <summary>The value beside a caption of the document's totals panel.</summary>
+    private static string Toplam(IRenderedComponent<TabPageLayout> tabs, string baslik)
+        => tabs.FindAll("span").Last(s => s.TextContent.Trim() == baslik).NextElementSibling!.TextContent.Trim();
+
+    /// <summary>The cells of the document grid's line that shows the text.</summary>
+    private static List<string> SatirHucreleri(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => tabs.FindAll("tr.dxbl-grid-data-row").Last(tr => tr.TextContent.Contains(metin)).QuerySelectorAll("td").Select(td => td.TextContent.Trim()).ToList();
 
     /// <summary>Finds and clicks in one step on the renderer, so a redraw in between can't take the handler away.</summary>
     private static void Tikla(IRenderedComponent<TabPageLayout> tabs, Func<IElement> bul)
@@ -258,7 +267,7 @@ public class PurchasingTests
     }
 
     [Fact]
-    public async Task J35_new_quote_is_saved_with_its_line()
+    public async Task J35_new_quote_is_saved_with_its_two_lines_and_total()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -270,12 +279,19 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
         var kod = Girdi(tabs, "islemno").GetAttribute("value");
         SatirEkle(tabs, "STK001", "Vida", "3");
+        SatirEkle(tabs, "STK002", "Somun", "2");
         KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
+        tabs.WaitForAssertion(() => Assert.Equal("18.60", Toplam(tabs, "geneltoplam")));
+        Assert.Contains("Somun", SatirHucreleri(tabs, "STK002"));
         await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
 
         cerceve.WaitForAssertion(() => Assert.Single(h.Stored("teklif")));
         var teklif = (JObject)h.Stored("teklif")[0];
         Assert.Equal(kod, (string)teklif["a_kod"]);
+        Assert.Equal(18.6, (double)teklif["a_tuttop"]!, 2);
+        tabs = cerceve.FindComponent<TabPageLayout>();
+        Tikla(tabs, () => Buton(tabs, "fa-repeat"));
+        tabs.WaitForAssertion(() => Assert.Contains("18.60", Hucreler(tabs)));
         var satir = (JObject)teklif["teklifDetay"]![0]!;
         Assert.Equal(1, (int)satir["a_stok_id"]!);
         // The quantity and price the line was given go with the save.
@@ -392,7 +408,7 @@ public class PurchasingTests
     }
 
     [Fact]
-    public async Task J37_new_order_is_saved_with_its_line_and_listed_with_its_total()
+    public async Task J37_new_order_is_saved_with_two_lines_and_listed_with_its_total()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -404,6 +420,9 @@ public class PurchasingTests
         var kod = Girdi(tabs, "islemno").GetAttribute("value");
         KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
         SatirEkle(tabs, "STK001", "Vida", "10");
+        SatirEkle(tabs, "STK002", "Somun", "5");
+        tabs.WaitForAssertion(() => Assert.Equal("84.00", Toplam(tabs, "geneltoplam")));
+        Assert.Contains("Somun", SatirHucreleri(tabs, "STK002"));
         Tikla(tabs, () => Buton(tabs, "fa-save"));
 
         cerceve.WaitForAssertion(() => Assert.Single(h.Stored("siparis")));
@@ -415,9 +434,9 @@ public class PurchasingTests
         Assert.Equal(10, (double)satir["SatirBirimMiktar"]!);
         // The line fill asks the sale price (SAT) of the card, as the order's code does.
         Assert.Equal(4, (double)satir["SatirBirimFiyat"]!);
-        // Saving closes the order and brings its list back, with the order's total (its lines carry no VAT rate).
+        // Saving closes the order and brings its list back, with the total the order showed.
         cerceve.WaitForAssertion(() => Assert.Contains(kod, Hucreler(cerceve.FindComponent<TabPageLayout>())));
-        Assert.Contains("40.00", Hucreler(cerceve.FindComponent<TabPageLayout>()));
+        Assert.Contains("84.00", Hucreler(cerceve.FindComponent<TabPageLayout>()));
     }
 
     [Fact]

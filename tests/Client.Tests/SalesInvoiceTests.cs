@@ -44,7 +44,8 @@ public class SalesInvoiceTests
         Yaz(h, "cari", new JArray { new JObject { ["id"] = 1, ["kod"] = "C001", ["adi"] = "Kaya İnşaat" } });
         Yaz(h, "stok", new JArray
         {
-            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_sfiyat"] = 10.0, ["a_sakdvor"] = 20, ["a_tpsakdvor"] = 20, ["a_tur"] = "1" }
+            new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_sfiyat"] = 10.0, ["a_sakdvor"] = 20, ["a_tpsakdvor"] = 20, ["a_tur"] = "1" },
+            new JObject { ["id"] = 2, ["kod"] = "STK002", ["adi"] = "Somun", ["a_birim"] = "ADET", ["a_sfiyat"] = 5.0, ["a_sakdvor"] = 20, ["a_tpsakdvor"] = 20, ["a_tur"] = "1" }
         });
         Yaz(h, "doviz", new JArray { new JObject { ["id"] = 0, ["kod"] = "TL", ["adi"] = "Türk Lirası", ["kisaAdi"] = "TRY", ["mbsatis"] = 1, ["kur"] = 1 } });
     }
@@ -86,7 +87,7 @@ public class SalesInvoiceTests
         => tabs.FindAll("td").Last(td => td.TextContent.Trim() == baslik).NextElementSibling!.TextContent.Trim();
 
     [Fact]
-    public async Task J29_invoice_with_a_line_for_an_account_shows_its_totals_is_stored_and_listed()
+    public async Task J29_invoice_with_two_lines_for_an_account_shows_its_totals_is_stored_and_listed()
     {
         await using var h = await Harness.Start();
         Kartlar(h);
@@ -94,9 +95,11 @@ public class SalesInvoiceTests
         Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
         Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
         Satir(tabs, "Vida", 2);
-        Bekle(tabs, () => Assert.Equal("24.00", Toplam(tabs, "geneltoplam")));
-        Assert.Equal("20.00", Toplam(tabs, "aratoplam"));
-        Assert.Equal("4.00", Toplam(tabs, "kdvtoplami"));
+        Satir(tabs, "Somun", 3);
+        Bekle(tabs, () => Assert.Equal("42.00", Toplam(tabs, "geneltoplam")));
+        Assert.Equal("35.00", Toplam(tabs, "aratoplam"));
+        Assert.Equal("7.00", Toplam(tabs, "kdvtoplami"));
+        Assert.Contains(tabs.FindAll("tr.dxbl-grid-data-row"), tr => tr.TextContent.Contains("STK002") && tr.TextContent.Contains("Somun"));
         Buton(tabs, "fa-save");
         Bekle(tabs, () => Assert.NotEmpty(h.Stored("fatura")));
         var fatura = (JObject)h.Stored("fatura")[0];
@@ -106,7 +109,7 @@ public class SalesInvoiceTests
 
         var liste = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasi>(h);
         Bekle(liste, () => Assert.Contains("Kaya İnşaat", Hucreler(liste)));
-        Assert.Contains("24.00", Hucreler(liste));
+        Assert.Contains("42.00", Hucreler(liste));
     }
 
     [Fact]

@@ -51,6 +51,9 @@ public class SalesTests
     private static List<string> Hucreler(IRenderedComponent<TabPageLayout> tabs)
         => tabs.FindAll("tr.dxbl-grid-data-row td").Select(td => td.TextContent.Trim()).ToList();
 
+    private static List<string> SatirHucreleri(IElement satir)
+        => satir.QuerySelectorAll("td").Select(td => td.TextContent.Trim()).ToList();
+
     private static IElement SonHucre(IRenderedComponent<TabPageLayout> tabs, string metin)
         => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == metin);
 
@@ -258,8 +261,10 @@ public class SalesTests
         Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("a.dxbl-grid-command-new")));
         Listeden(tabs, "cari", "Kaya İnşaat");
         Satir(tabs, "Vida", 2);
-        Satir(tabs, "Somun", 4);
-        Bekle(tabs, () => Assert.Equal("48.00", Toplam(tabs, "geneltoplam")));
+        Satir(tabs, "Somun", 3);
+        Bekle(tabs, () => Assert.Equal("42.00", Toplam(tabs, "geneltoplam")));
+        Assert.Equal("35.00", Toplam(tabs, "aratoplam"));
+        Assert.Contains(tabs.FindComponent<AlinanSiparislerYeni>().FindAll("tr.dxbl-grid-data-row"), tr => SatirHucreleri(tr).Contains("STK002") && SatirHucreleri(tr).Contains("Somun"));
 
         Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
 
@@ -269,7 +274,7 @@ public class SalesTests
         Assert.Equal(2, ((JArray)siparis["satirlar"]!).Count);
         Buton(tabs, "fa-repeat");
         Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
-        Assert.Contains("48.00", Hucreler(tabs));
+        Assert.Contains("42.00", Hucreler(tabs));
     }
 
     [Fact]

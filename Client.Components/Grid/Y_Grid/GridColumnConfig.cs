@@ -93,6 +93,9 @@ namespace Client.Components.General.Y_Grid
         public string GetDisplayText(object dataItem)
         {
             var deger = GetValue(dataItem);
+            // A column bound to its own value (a record's id) shows the text its caller gives for it.
+            if (TextGetAction != null && (ValueFieldName ?? FieldName) == FieldName)
+                return TextGetAction(int.TryParse(deger?.ToString(), out var id) ? id : null) ?? "";
             if (deger == null) return "";
             if (!string.IsNullOrEmpty(DisplayFormat) && deger is IFormattable f)
                 return f.ToString(DisplayFormat, System.Globalization.CultureInfo.CurrentCulture);

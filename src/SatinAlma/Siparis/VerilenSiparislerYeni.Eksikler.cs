@@ -173,7 +173,10 @@ namespace Client.Pages.SatinAlma.Siparis
         protected virtual void OnGridCustomizeEditModel(GridCustomizeEditModelEventArgs e)
         {
             if (e.IsNew && e.EditModel is AlinanSiparisDetayResultModel satir)
+            {
+                satir.Sira = SiparisDetDataSource.Count > 0 ? SiparisDetDataSource.Max(p => p.Sira) + 1 : 1;
                 SiparisSiraDuzelt(satir);
+            }
         }
 
         protected virtual void OnGridEditModelSaving(GridEditModelSavingEventArgs e)

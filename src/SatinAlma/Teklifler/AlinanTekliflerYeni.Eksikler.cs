@@ -714,7 +714,10 @@ namespace Client.Pages.SatinAlma.Teklifler
         protected virtual void OnGridCustomizeEditModel(GridCustomizeEditModelEventArgs e)
         {
             if (e.IsNew && e.EditModel is VerilenTeklifDetayResultModel satir)
+            {
+                satir.sira = TeklifDetDataSource.Count > 0 ? TeklifDetDataSource.Max(p => p.sira) + 1 : 1;
                 TeklifSiraDuzelt(satir);
+            }
         }
 
         protected virtual void OnGridEditModelSaving(GridEditModelSavingEventArgs e)

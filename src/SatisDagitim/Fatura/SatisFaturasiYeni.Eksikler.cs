@@ -241,6 +241,15 @@ namespace Client.Pages.SatisDagitim.Fatura
             }
         }
 
+        protected virtual void OnGridCustomizeEditModel(DevExpress.Blazor.GridCustomizeEditModelEventArgs e)
+        {
+            if (e.IsNew && e.EditModel is SatisFaturasiDetayModel satir)
+            {
+                satir.sira = FaturaDetDataSource.Count > 0 ? FaturaDetDataSource.Max(p => p.sira) + 1 : 1;
+                FaturaSiraDuzelt(satir);
+            }
+        }
+
         /// <summary>
         /// Keeps the e-document kind in step with the chosen e-document type: its etur (1 is an
         /// e-invoice), or 0 when the type is not in the list.
