@@ -61,6 +61,10 @@ public class Satis
                 return StokFiyatlariYaz(r);
             case ("fatura", "alisfaturasidetay"):
                 return Cevap.Tamam(r, FaturaSatirlari(r.Param("f_no"), r.Param("f_tip")));
+            case ("fatura", "faturacevir") when r.Verb == "GET":
+                return Cevap.Tamam(r, CevrilecekFaturalar(r));
+            case ("fatura", "faturacevir"):
+                return FaturaCevir(r);
             case ("stoklot", "liststokbrm"):
                 return Cevap.Tamam(r, StokBirimleri(r.Param("stokId")));
             case ("fatura", "faturapreperation"):
@@ -952,5 +956,63 @@ public class Satis
             ["onay"] = Json.Esit(Json.Al(belge, "a_kesin"), "1"),
             ["aciklama"] = Json.Al(belge, "a_ack")
         };
+    }
+
+    /// <summary>
+    /// fatura/faturacevir (GET): the stored invoices of type kaynak_tur of the account cari_id dated
+    /// baslangic_tarih to bitis_tarih in the branches sube_list (0 is an invoice without a branch), as
+    /// the conversion screen lists them, each with its lines (detay: quantity, unit price, discount,
+    /// VAT and the amount less discount).
+    /// </summary>
+    private JArray CevrilecekFaturalar(ApiRequest r)
+    {
+        var bas = Json.Tarih(r.Param("baslangic_tarih"))?.Date ?? DateTime.MinValue;
+        var bit = Json.Tarih(r.Param("bitis_tarih"))?.Date ?? DateTime.MaxValue;
+        var subeler = r.Params("sube_list");
+        var liste = new JArray();
+        foreach (var f in store.Kayitlar("fatura").OfType<JObject>().Where(f => Json.Esit(Json.Al(f, "a_tur"), r.Param("kaynak_tur")) && Json.Esit(Json.Al(f, "a_cari_id"), r.Param("cari_id"))))
+        {
+            var tarih = Json.Tarih(Json.Al(f, "a_tarih"))?.Date;
+            if (tarih < bas || tarih > bit || subeler.Count > 0 && !subeler.Contains(Json.Metin(Json.Al(f, "a_sube_id")) ?? "0"))
+                continue;
+            var id = Json.Metin(Json.Al(f, "a_id"));
+            var detay = new JArray(FaturaSatirlari(id, Json.Metin(Json.Al(f, "a_tur"))).OfType<JObject>().Select(s =>
+            {
+                var tutar = Sayi(s["sbrmmik"]) * Sayi(s["sbrmfiy"]);
+                var iskonto = tutar * Sayi(s["sisko"]) / 100;
+                return new JObject
+                {
+                    ["stok_kod"] = s["skod"]?.DeepClone(), ["stok_adi"] = s["sadi"]?.DeepClone(), ["miktar"] = Sayi(s["sbrmmik"]), ["birim_fiyat"] = Sayi(s["sbrmfiy"]),
+                    ["iskonto_tutar"] = iskonto, ["kdv_tutar"] = (tutar - iskonto) * Sayi(s["skdvo"]) / 100, ["otv_tutar"] = 0, ["tutar"] = tutar - iskonto
+                };
+            }));
+            liste.Add(new JObject
+            {
+                ["id"] = id, ["tarih"] = Json.Al(f, "a_tarih")?.DeepClone(), ["islem_no"] = Json.Al(f, "a_kod")?.DeepClone(), ["belge_no"] = Json.Al(f, "a_bno")?.DeepClone(),
+                ["aciklama"] = Json.Al(f, "a_ack")?.DeepClone(), ["tutar_toplam"] = FaturaListeSatiri(f)["a_tuttop"], ["detay"] = detay
+            });
+        }
+        return liste;
+    }
+
+    /// <summary>
+    /// fatura/faturacevir (POST): an invoice of type hedef_tur for cari_id made from the lines of the
+    /// chosen stored invoices (id, of type kaynak_tur), numbered belge_no, dated belge_tarih, in the
+    /// branch sube, described aciklama (see Belge); answers its id as belge_id.
+    /// </summary>
+    private Cevap FaturaCevir(ApiRequest r)
+    {
+        var kaynaklar = r.Params("id").Select(id => Bul("fatura", id, r.Param("kaynak_tur"))).Where(f => f != null).ToList();
+        if (kaynaklar.Count == 0)
+            return Cevap.Hata("kayitbulunamadi");
+        var kalemler = kaynaklar.SelectMany(f => (f["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>()).Select(d => new Kalem(Json.Al(d, "a_stok_id"), Sayi(Json.Al(d, "a_sbrmmik")), Sayi(Json.Al(d, "a_sbrmcrp")),
+            Sayi(Json.Al(d, "a_sbrmfiy")), Sayi(Json.Al(d, "a_kdv")), Sayi(Json.Al(d, "a_isk")), (int)Sayi(Json.Al(d, "a_did")), Sayi(Json.Al(d, "a_dkur")), Json.Al(d, "a_sbrm"), Json.Al(d, "a_ack")));
+        var tarih = Json.Tarih(r.Param("belge_tarih"));
+        var belge = Belge(kaynaklar[0], "FATURA", r.Param("hedef_tur"), r.Param("belge_no"), tarih, tarih, kalemler);
+        belge["a_cari_id"] = (int)Sayi(r.Param("cari_id"));
+        belge["a_sube_id"] = (int)Sayi(r.Param("sube"));
+        if (!Json.Bos(r.Param("aciklama")))
+            belge["a_ack"] = r.Param("aciklama");
+        return Cevap.Tamam(r, new JObject { ["belge_id"] = Kaydet("fatura", belge).ToString() });
     }
 }

@@ -397,6 +397,40 @@ public class SalesTests
     }
 
     [Fact]
+    public async Task J31_purchase_slip_is_converted_into_a_purchase_invoice_that_opens_with_its_lines()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "fatura", new JArray { new JObject
+        {
+            ["a_id"] = 1, ["a_tur"] = 71, ["a_bno"] = "AF-1", ["a_cari_id"] = 1, ["a_tarih"] = DateTime.Today,
+            ["faturaDetay"] = new JArray { new JObject { ["a_stok_id"] = 1, ["a_mik"] = 3, ["a_sbrmmik"] = 3, ["a_sbrmcrp"] = 1, ["a_sbrmfiy"] = 10, ["a_kdv"] = 20 } }
+        } });
+        var tabs = Ac<FaturaCevir>(h);
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "kaynakbelge"));
+        tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "kaynakbelge").ParentElement!.QuerySelector("select")!.Change("71")).GetAwaiter().GetResult();
+        Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "bul"));
+
+        Bekle(tabs, () => Assert.Contains("AF-1", Hucreler(tabs)));
+        Assert.Contains("36", Hucreler(tabs));
+        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row").Last(r => r.TextContent.Contains("AF-1")).QuerySelector("input[type=checkbox]")!.Change(true)).GetAwaiter().GetResult();
+        Buton(tabs, "fa-copy");
+        // The question to open the new invoice comes in the session's message box, which the app draws.
+        var kutu = h.Ctx.Render<MessageBoxModal>();
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
+        kutu.WaitForAssertion(() => Assert.NotEmpty(kutu.FindAll(".quavinex-messagebox button")));
+        kutu.InvokeAsync(() => kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click()).GetAwaiter().GetResult();
+
+        // The invoice of the target type carries the slip's lines and opens in the purchase invoice screen.
+        var fatura = (JObject)h.Stored("fatura").Last();
+        Assert.Equal((17, 1, 2), ((int)fatura["a_tur"], (int)fatura["a_cari_id"], (int)fatura["a_id"]));
+        Assert.Equal((1, 3.0), ((int)fatura["faturaDetay"]![0]!["a_stok_id"]!, (double)fatura["faturaDetay"]![0]!["a_sbrmmik"]!));
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>()));
+        Bekle(tabs, () => Assert.Contains("Vida", tabs.FindComponent<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>().Markup));
+    }
+
+    [Fact]
     public async Task J32_vehicle_is_stored_and_listed_and_one_without_plate_is_refused()
     {
         await using var h = await Harness.Start();
