@@ -550,9 +550,9 @@ public class AccountsTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ayşe Kaya"));
 
         await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "ticaribilgiler").Click());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "vergino"));
         // The desktop tab's input (the card's small-screen view has a "vergino" of its own).
         IElement VergiNo() => tabs.FindAll("label.form-label").Last(l => l.TextContent.Trim() == "vergino").ParentElement!.QuerySelector("input")!;
+        tabs.WaitForAssertion(() => Assert.NotNull(VergiNo()));
         await tabs.InvokeAsync(() => VergiNo().Change("1234567890"));
         tabs.WaitForAssertion(() => Assert.Equal("1234567890", VergiNo().GetAttribute("value")));
         await tabs.InvokeAsync(() => Buton(tabs, "la-save").Click());
