@@ -107,7 +107,8 @@ namespace Client.Components.General
             if (item.Enabled && item.Click != null) await item.Click();
         }
 
-        public List<T> GetSelectedDatas<T>() => GetSelectedDataItems<T>().ToList();
+        /// <summary>The chosen rows of type T, or null when none is chosen (the callers test null).</summary>
+        public List<T> GetSelectedDatas<T>() => GetSelectedDataItems<T>().ToList() is { Count: > 0 } secililer ? secililer : null;
         public IEnumerable<T> GetSelectedDataItems<T>() => GetSelectedDataItems().OfType<T>();
         public Client.Components.General.Y_Grid.GridEditMode GetEditMode()
             => Enum.TryParse<Client.Components.General.Y_Grid.GridEditMode>(EditMode?.ToString(), out var kip) ? kip : Client.Components.General.Y_Grid.GridEditMode.EditRow;

@@ -40,7 +40,7 @@ namespace Client.Components.Grid
         public object GetDataItem() => GridRef?.GetFocusedDataItem() ?? SelectedDataItem;
         public object GetFocusedDataItem() => GridRef?.GetFocusedDataItem();
         public IReadOnlyList<object> SelectedDataItems => GridRef?.GetSelectedDataItems() ?? Array.Empty<object>();
-        public List<T> GetSelectedDatas<T>() => GridRef?.GetSelectedDatas<T>() ?? new List<T>();
+        public List<T> GetSelectedDatas<T>() => GridRef?.GetSelectedDatas<T>();
         public GridView GetGrid() => GridRef;
         public void Reload() => GridRef?.Reload();
         public Task RefreshGrid()

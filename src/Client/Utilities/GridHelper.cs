@@ -265,14 +265,9 @@ namespace Client.Utilities
         }
 
         /// <summary>
-        /// The grid's selected rows of the given type; rows of another type are left out.
+        /// The grid's selected rows of the given type (rows of another type are left out), or null when none is chosen.
         /// </summary>
-        public static List<T> GetSelectedDatas<T>(GridView grid)
-        {
-            if (grid?.SelectedDataItems == null)
-                return new List<T>();
-            return grid.SelectedDataItems.OfType<T>().ToList();
-        }
+        public static List<T> GetSelectedDatas<T>(GridView grid) => grid?.GetSelectedDatas<T>();
 
         #endregion
     }

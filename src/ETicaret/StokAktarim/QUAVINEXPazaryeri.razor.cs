@@ -265,8 +265,6 @@ namespace Client.Pages.ETicaret.StokAktarim
             {
                 List<JetStokListModel>? selectedList = grid?.GetSelectedDatas<JetStokListModel>();
 
-                // Only a null list reaches the "Satır seçiniz" branch. An empty list goes on to
-                // the send with no ids.
                 if (selectedList != null)
                 {
                     // If any selected row has a_reftip "A" or "T", a second confirmation is shown.

@@ -483,8 +483,6 @@ namespace Client.Pages.FinansYonetimi.Banka
             if (mesaj == DialogResult.Yes)
             {
                 var selectedGridItems = grid?.GetSelectedDatas<BankaHesapModel>();
-                // An empty selection passes this check. With zero rows, 0 equals Count, so the
-                // success toast shows.
                 if (selectedGridItems is null)
                 {
                     Toast?.ShowError(Localizer["satirsecniz"]);

@@ -585,7 +585,7 @@ public partial class SatisIrsaliyesiYeni : ComponentBase, ITabLayoutPage, IDispo
     protected virtual void Grid_ContextMenu_PersonelAtaClick()
     {
         var selectedDatas = IrsaliyeGrid?.GetSelectedDatas<SatisIrsaliyesiDetayModel>()
-                .Select(p1 => new { a_id = p1.a_id, a_tur = p1.a_tur, sira = p1.sira, sirano = p1.sirano })
+                ?.Select(p1 => new { a_id = p1.a_id, a_tur = p1.a_tur, sira = p1.sira, sirano = p1.sirano })
                 .ToList();
         if (selectedDatas == null)
             selectedDatas = new List<SatisIrsaliyesiDetayModel>()

@@ -142,7 +142,7 @@ namespace Client.Pages.Stok.AbonelikTanimi
             if (FromPopup)
             {
                 var secililer = grid.GetSelectedDatas<StokModel>();
-                if (secililer.Count > 1)
+                if (secililer?.Count > 1)
                     await PopupaGonder(secililer);
                 else
                     await PopupaGonder(model);

@@ -146,7 +146,7 @@ namespace Client.Pages.Stok.MasrafKart
             if (FromPopup)
             {
                 var secililer = grid.GetSelectedDatas<StokModel>();
-                if (secililer.Count > 1)
+                if (secililer?.Count > 1)
                     await PopupaGonder(secililer);
                 else
                     await PopupaGonder(model);

@@ -272,8 +272,7 @@ namespace Client.Pages.Uretim.Rota
 
                 List<OperasyonKuralListModel> selectedDatas = grid == null ? null : Client.Utilities.GridHelper.GetSelectedDatas<OperasyonKuralListModel>(grid);
 
-                // Only a null selection (including a null grid) stops here; an empty list goes on
-                // to the loop.
+                // A null selection (nothing chosen, or no grid) stops here.
                 if (selectedDatas == null)
                 {
                     Toast?.ShowError("Satır seçiniz.");

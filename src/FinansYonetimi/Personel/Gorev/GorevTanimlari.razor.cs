@@ -340,8 +340,6 @@ namespace Client.Pages.FinansYonetimi.Personel.Gorev
             if (answer == DialogResult.Yes)
             {
                 var selecteds = grid != null ? GridHelper.GetSelectedDatas<GorevModel>(grid) : null;
-                // Only a null result is handled here. What counts as "nothing selected" depends on
-                // what GridHelper returns.
                 if (selecteds == null)
                 {
                     Toast?.ShowError(Localizer["satirseciniz"]);

@@ -249,9 +249,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart.Grup
             DialogResult messageBoxResult = await MessageBox?.ShowQuestion(Localizer["silmekistediginizdeneminmisiniz"], "Soru");
             if (messageBoxResult == DialogResult.Yes)
             {
-                // Selected rows are read as strings and each is sent as the "adi" key. Only a null
-                // result counts as "no selection"; an empty list falls through to the loop with
-                // zero items.
+                // Selected rows are read as strings and each is sent as the "adi" key.
                 List<string>? RecList = grid?.GetSelectedDatas<string>();
                 if (RecList == null)
                 {

@@ -338,8 +338,6 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart.Grup
                 // Selected rows are read as strings, and each string is sent as the "adi"
                 // parameter. Rows are therefore deleted by name.
                 var selectedRow = grid == null ? null : GridHelper.GetSelectedDatas<string>(grid);
-                // Only null is rejected here. With an empty selection, the loop does nothing and 0
-                // equals Count, so the success toast is shown.
                 if (selectedRow == null)
                 {
                     Toast?.ShowError(Localizer["satirseciniz"]);
