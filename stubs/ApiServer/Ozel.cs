@@ -596,6 +596,26 @@ public class Ozel
     }
 
     /// <summary>
+    /// carihesap/virmanpagerlist: the transfer slips as list rows, each with the totals of its lines'
+    /// debit and credit (borc, alacak) and its type's name (tur_adi) from the type's maxid row.
+    /// </summary>
+    public Cevap VirmanListesi(ApiRequest r)
+    {
+        var turler = store.Kayitlar(Numaralar.MaxId).OfType<JObject>().ToList();
+        var satirlar = new JArray();
+        foreach (var fis in store.Kayitlar("carihesap/virman").OfType<JObject>())
+        {
+            var satir = (JObject)fis.DeepClone();
+            var detay = (fis["detay"] as JArray ?? new JArray()).OfType<JObject>().ToList();
+            satir["borc"] = detay.Sum(d => Sayi(d["borc"]));
+            satir["alacak"] = detay.Sum(d => Sayi(d["alacak"]));
+            satir["tur_adi"] ??= turler.FirstOrDefault(t => Json.Esit(t["Id"], Json.Metin(fis["tur"])))?["Adi"]?.DeepClone();
+            satirlar.Add(satir);
+        }
+        return kayitlar.Sayfali(r, satirlar, null);
+    }
+
+    /// <summary>
     /// okc/zreport?tarih=D: takes the Z report of the date from every stored fiscal register ("okc"):
     /// one row a register and date in "okc/zreport" (taken again, the row is replaced). No register
     /// stored: an error.

@@ -158,6 +158,8 @@ public class Sunucu
                 return ozel.CariListesi(r);
             case "carihesap" when a == "pagerlist":
                 return ozel.CariIslemListesi(r);
+            case "carihesap" when a == "virmanpagerlist":
+                return ozel.VirmanListesi(r);
             case "cari" when a == "caritopluıslemfisilist":
                 // The bulk transaction slips are their own table, not the accounts.
                 return Cevap.Tamam(r, kayitlar.Listele(r, TopluIslemFisleri, null));

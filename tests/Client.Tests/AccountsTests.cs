@@ -273,11 +273,11 @@ public class AccountsTests
         Assert.Contains(detay, d => (int?)d["kod"] == 2 && (double?)d["alacak"] == 250);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-title"), t => t.TextContent.Trim() == "carivirmanislemleri"));
         await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("000001")));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("000001") && r.TextContent.Contains("Cari Virman Fişi") && r.TextContent.Split("250.00").Length == 3));
     }
 
     [Fact]
-    public async Task J10_transfer_voucher_is_kept_when_delete_is_answered_no_and_deleted_on_yes()
+    public async Task J10_transfer_voucher_is_kept_when_delete_is_answered_no_or_no_row_is_chosen_and_deleted_on_yes()
     {
         await using var h = await Harness.Start();
         File.WriteAllText(Path.Combine(h.DataFolder, "carihesap_virman.json"), new JArray(new JObject
@@ -287,6 +287,16 @@ public class AccountsTests
         }).ToString());
         var tabs = Ac<CariVirmanIslemleri>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "000007"));
+        // The phone view's card shows the type's name and the lines' totals.
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".chim-card-title"), t => t.TextContent.Trim() == "Cari Virman Fişi"));
+        Assert.Equal(2, tabs.FindAll(".chim-stat-value").Count(v => v.TextContent.Trim() == "40"));
+
+        // Yes with no row chosen deletes nothing and asks for a row.
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
+        tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "silmekicinsatirseciniz")));
+        Assert.Single(h.Stored("carihesap_virman"));
 
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "000007").Click());
         await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());

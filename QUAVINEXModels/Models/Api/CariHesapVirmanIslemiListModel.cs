@@ -2,9 +2,9 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CariHesapVirmanIslemiListModel
 {
-    public string alacak { get; set; }
+    public double? alacak { get; set; }
     public string belge_no { get; set; }
-    public string borc { get; set; }
+    public double? borc { get; set; }
     public int id { get; set; }
     public int? kesin { get; set; }
     public DateTime? tarih { get; set; }
