@@ -596,6 +596,26 @@ public class Ozel
     }
 
     /// <summary>
+    /// ceksenet/bordropagerlist: the cheque/note slips as list rows, each with its account's code and
+    /// name (cari_kod, adi, cari_adi) from the stored account (cari_id).
+    /// </summary>
+    public Cevap BordroListesi(ApiRequest r)
+    {
+        var cariler = store.Kayitlar("cari").OfType<JObject>().ToList();
+        var satirlar = new JArray();
+        foreach (var bordro in store.Kayitlar("ceksenet/bordro").OfType<JObject>())
+        {
+            var satir = (JObject)bordro.DeepClone();
+            var cari = cariler.FirstOrDefault(c => Json.Esit(c["id"], Json.Metin(bordro["cari_id"])));
+            satir["cari_kod"] ??= cari?["kod"]?.DeepClone();
+            satir["adi"] ??= cari?["adi"]?.DeepClone();
+            satir["cari_adi"] ??= cari?["adi"]?.DeepClone();
+            satirlar.Add(satir);
+        }
+        return kayitlar.Sayfali(r, satirlar, null);
+    }
+
+    /// <summary>
     /// carihesap/virmanpagerlist: the transfer slips as list rows, each with the totals of its lines'
     /// debit and credit (borc, alacak) and its type's name (tur_adi) from the type's maxid row.
     /// </summary>

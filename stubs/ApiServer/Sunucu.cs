@@ -160,6 +160,8 @@ public class Sunucu
                 return ozel.CariIslemListesi(r);
             case "carihesap" when a == "virmanpagerlist":
                 return ozel.VirmanListesi(r);
+            case "ceksenet" when a == "bordropagerlist":
+                return ozel.BordroListesi(r);
             case "cari" when a == "caritopluıslemfisilist":
                 // The bulk transaction slips are their own table, not the accounts.
                 return Cevap.Tamam(r, kayitlar.Listele(r, TopluIslemFisleri, null));

@@ -122,6 +122,7 @@ public class CashBankTests
     public async Task J23_cheque_slip_of_an_account_is_saved_with_its_cheque_and_refused_without_one()
     {
         await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), new JArray { new JObject { ["id"] = 5, ["kod"] = "C5", ["adi"] = "Gama Ltd" } }.ToString());
         var tabs = Ac<CekSenetBordrolari>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CekSenetBordroKayit>(("tur", 1), ("cari", 5)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#bordro-kod")));
@@ -142,6 +143,8 @@ public class CashBankTests
         await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ceksenet/bordro"), b => (int)b["cari_id"] == 5 && (double)b["tutar"] == 750.0
             && (string)b["kartlar"][0]["seri_numarasi"] == "B200"));
+        // The slip list shows the slip with its account's code and name.
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("C5") && r.TextContent.Contains("Gama Ltd")));
     }
 
     [Fact]
