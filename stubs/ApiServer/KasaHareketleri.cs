@@ -10,7 +10,9 @@ namespace ApiServer;
 /// it out, a transfer slip (72) takes it out of kasa_id and brings it into the box ref_id.
 /// - POST/PUT kasa/kasaislem: a voucher needs a cash box and an amount above zero;
 /// - kasa/pagerlist and kasa?id=K: the boxes with their balance (bakiye, bakiye_tur B when more came in than went out,
-///   A otherwise) counted from their opening balance and vouchers;
+///   A otherwise) counted from their opening balance and vouchers; the list holds the signed-in company's boxes (firma,
+///   set when a box is added) and those stored without a company;
+/// - yedekleme/kasa, yedekleme/kasaislem: copies of boxes or vouchers into other companies;
 /// - kasa/kasaislem/pagerlist: the vouchers with their in/out amounts, the box's code and name, the counterparty and
 ///   the module they were entered in (yer, KASA unless stored);
 /// - kasa/KasaHareket?id=K: the movements of box K between baslangicTarihi and bitisTarihi with a running balance
@@ -40,8 +42,13 @@ public class KasaHareketleri
     {
         if (c == "kasa" && a == "kasaislem" && r.Verb is "POST" or "PUT")
             return FisDenetle(r);
+        if (c == "yedekleme" && a is "kasa" or "kasaislem")
+            return Kopyala(r, a == "kasa" ? "kasa" : Fisler);
+        // A new box belongs to the signed-in company; the generic insert stores it.
+        if (c == "kasa" && a == "" && r.Verb == "POST" && r.Govde is JObject yeni)
+            yeni["firma"] ??= r.FirmaId;
         if (c == "kasa" && a == "pagerlist")
-            return kayitlar.Sayfali(r, Kasalar(), null);
+            return kayitlar.Sayfali(r, Kasalar(r), null);
         if (c == "kasa/kasaislem" && a == "pagerlist")
             return kayitlar.Sayfali(r, FisSatirlari(), null);
         if (c == "rapor/kasa")
@@ -54,6 +61,33 @@ public class KasaHareketleri
             return kasa == null ? null : Cevap.Tamam(r, Bakiyeli(kasa, FisleriOku().ToList()));
         }
         return null;
+    }
+
+    /// <summary>
+    /// Each posted entry copies the box (or the voucher of type resource_tur) resource_id under a new
+    /// id into the company target_company, whose box list then shows it.
+    /// </summary>
+    private Cevap Kopyala(ApiRequest r, string tablo)
+    {
+        var istekler = (r.Govde as JArray ?? new JArray()).OfType<JObject>().ToList();
+        var kopyalanan = store.Degistir(tablo, l =>
+        {
+            var n = 0;
+            foreach (var istek in istekler)
+            {
+                var kaynak = l.OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "id"), Json.Metin(istek["resource_id"]))
+                    && (tablo == "kasa" || Json.Esit(Json.Al(k, "tur"), Json.Metin(istek["resource_tur"]))));
+                if (kaynak == null)
+                    continue;
+                var kopya = (JObject)kaynak.DeepClone();
+                kopya["id"] = Kayitlar.YeniId(l, "id");
+                kopya["firma"] = istek["target_company"];
+                l.Add(kopya);
+                n++;
+            }
+            return n;
+        });
+        return kopyalanan > 0 ? Cevap.Tamam(r, true) : Cevap.Hata("kayitbulunamadi", false);
     }
 
     private static Cevap FisDenetle(ApiRequest r)
@@ -83,12 +117,12 @@ public class KasaHareketleri
 
     private IEnumerable<JObject> FisleriOku() => store.Kayitlar(Fisler).OfType<JObject>();
 
-    private JArray Kasalar()
+    private JArray Kasalar(ApiRequest r)
     {
         var fisler = FisleriOku().ToList();
         var subeler = store.Kayitlar("sube").OfType<JObject>().ToList();
         var satirlar = new JArray();
-        foreach (var kasa in store.Kayitlar("kasa").OfType<JObject>())
+        foreach (var kasa in store.Kayitlar("kasa").OfType<JObject>().Where(k => Json.Bos(Json.Metin(k["firma"])) || Json.Esit(k["firma"], r.FirmaId?.ToString())))
         {
             var satir = Bakiyeli(kasa, fisler);
             satir["sube"] = subeler.FirstOrDefault(s => Json.Esit(Json.Al(s, "id"), Json.Metin(Json.Al(kasa, "sube_id"))))?["adi"];

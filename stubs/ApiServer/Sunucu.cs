@@ -195,7 +195,7 @@ public class Sunucu
                 return ozel.TimelineGuncelle(r);
             case "okc" when a == "zreport":
                 return ozel.OkcZRaporu(r);
-            case "kasa" or "kasa/kasaislem" or "rapor/kasa" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:
+            case "kasa" or "kasa/kasaislem" or "rapor/kasa" or "yedekleme" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:
                 return kasaCevabi;
             case "rapor/cari/hesapekstresi" when a == "stokdetayli":
                 return ozel.CariEkstre(r);

@@ -526,6 +526,44 @@ public class CashBankTests
         Assert.Contains(h.Stored("kasa"), k => (string)k["adi"] == "Merkez Kasa");
     }
 
+    // Opens the company tree of a company picker (the copy's or the menu's) and picks the company (the menu's closes on it).
+    private static async Task FirmaSec<T>(IRenderedComponent<T> ekran, string firma) where T : Microsoft.AspNetCore.Components.IComponent
+    {
+        ekran.WaitForAssertion(() => Assert.NotEmpty(ekran.FindAll(".company-tree .dxbl-treeview-expand-btn")));
+        await ekran.InvokeAsync(() => ekran.Find(".company-tree .dxbl-treeview-expand-btn").Click());
+        ekran.WaitForAssertion(() => Assert.Contains(ekran.FindAll(".company-tree .dxbl-treeview-item-text"), n => n.TextContent.Trim() == firma));
+        await ekran.InvokeAsync(() => ekran.FindAll(".company-tree .dxbl-treeview-item-text").First(n => n.TextContent.Trim() == firma).Click());
+    }
+
+    [Fact]
+    public async Task J15_cash_box_copied_to_another_company_is_listed_there()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h);
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = h.Open<KasaAra>();
+        // The install holds a second company the user works in.
+        var vt = JArray.Parse(File.ReadAllText(Path.Combine(h.DataFolder, "veritabanlari.json")));
+        ((JArray)vt[0]["firma"]!).Add(new JObject { ["a_id"] = 2, ["a_adi"] = "KUZEY LTD." });
+        File.WriteAllText(Path.Combine(h.DataFolder, "veritabanlari.json"), vt.ToString());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Merkez Kasa"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Merkez Kasa").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-copy").Click());
+        await FirmaSec(tabs, "KUZEY LTD.");
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "girisyap").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariylatamamlandi")));
+        Assert.Contains(h.Stored("kasa"), k => (string?)k["adi"] == "Merkez Kasa" && (int?)k["firma"] == 2);
+
+        // Signed in to the other company through the menu, the list shows the copy beside the box.
+        await menu.InvokeAsync(() => menu.FindAll("button.user-popup-item").First(b => b.TextContent.Contains("firmadegistir")).Click());
+        await FirmaSec(menu, "KUZEY LTD.");
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<KasaAra>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("td").Count(c => c.TextContent.Trim() == "Merkez Kasa")));
+    }
+
     [Fact]
     public async Task J20_bank_account_card_saves_a_new_account_with_its_contact_and_lists_it()
     {

@@ -235,6 +235,14 @@ namespace Client.Pages.FinansYonetimi.Kasa
                 __builder.AddComponentParameter(64, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, (MouseEventArgs e) => LoadGridData()));
                 __builder.CloseComponent();
 
+                // Yedekle Butonu
+                __builder.OpenComponent<QuavinexTooltipButton>(80);
+                __builder.AddComponentParameter(81, "TooltipText", Localizer["yedekle"].Value);
+                __builder.AddComponentParameter(82, "CssClass", "d-none d-md-inline-flex w-35px h-35px btn btn-icon btn-light-primary hover-elevate-up form-control me-2 p-2");
+                __builder.AddComponentParameter(83, "IconCssClass", "fas fa-copy fs-4");
+                __builder.AddComponentParameter(84, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, Yedekle));
+                __builder.CloseComponent();
+
                 // Ekstre Yazdır Butonu
                 __builder.OpenComponent<QuavinexTooltipButton>(65);
                 __builder.AddComponentParameter(66, "TooltipText", Localizer["ekstre"].Value);
