@@ -10,8 +10,8 @@ namespace ApiServer;
 /// it out, a transfer slip (72) takes it out of kasa_id and brings it into the box ref_id.
 /// - POST/PUT kasa/kasaislem: a voucher needs a cash box and an amount above zero;
 /// - kasa/pagerlist and kasa?id=K: the boxes with their balance (bakiye, bakiye_tur B when more came in than went out,
-///   A otherwise) counted from their opening balance and vouchers; the list holds the signed-in company's boxes (firma,
-///   set when a box is added) and those stored without a company;
+///   A otherwise) counted from their opening balance and vouchers; boxes and vouchers are those of the signed-in company
+///   (firma, set when one is added) and those stored without a company;
 /// - yedekleme/kasa, yedekleme/kasaislem: copies of boxes or vouchers into other companies;
 /// - kasa/kasaislem/pagerlist: the vouchers with their in/out amounts, the box's code and name, the counterparty and
 ///   the module they were entered in (yer, KASA unless stored);
@@ -40,17 +40,17 @@ public class KasaHareketleri
     /// <summary>The answer for a cash route, or null for the routes the generic rules serve.</summary>
     public Cevap Isle(ApiRequest r, string c, string a)
     {
+        // A new box or voucher belongs to the signed-in company; the generic insert stores it.
+        if (c == "kasa" && a is "" or "kasaislem" && r.Verb == "POST" && r.Govde is JObject yeni)
+            yeni["firma"] ??= r.FirmaId;
         if (c == "kasa" && a == "kasaislem" && r.Verb is "POST" or "PUT")
             return FisDenetle(r);
         if (c == "yedekleme" && a is "kasa" or "kasaislem")
             return Kopyala(r, a == "kasa" ? "kasa" : Fisler);
-        // A new box belongs to the signed-in company; the generic insert stores it.
-        if (c == "kasa" && a == "" && r.Verb == "POST" && r.Govde is JObject yeni)
-            yeni["firma"] ??= r.FirmaId;
         if (c == "kasa" && a == "pagerlist")
             return kayitlar.Sayfali(r, Kasalar(r), null);
         if (c == "kasa/kasaislem" && a == "pagerlist")
-            return kayitlar.Sayfali(r, FisSatirlari(), null);
+            return kayitlar.Sayfali(r, FisSatirlari(r), null);
         if (c == "rapor/kasa")
             return Rapor(r, a);
         if (c == "kasa" && a == "kasahareket")
@@ -58,7 +58,7 @@ public class KasaHareketleri
         if (c == "kasa" && a == "" && r.Verb == "GET" && !Json.Bos(r.Param("id")))
         {
             var kasa = store.Kayitlar("kasa").OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "id"), r.Param("id")));
-            return kasa == null ? null : Cevap.Tamam(r, Bakiyeli(kasa, FisleriOku().ToList()));
+            return kasa == null ? null : Cevap.Tamam(r, Bakiyeli(kasa, FisleriOku(r).ToList()));
         }
         return null;
     }
@@ -115,14 +115,18 @@ public class KasaHareketleri
         return tur == 30 ? -tutar : tutar;
     }
 
-    private IEnumerable<JObject> FisleriOku() => store.Kayitlar(Fisler).OfType<JObject>();
+    private IEnumerable<JObject> FisleriOku(ApiRequest r) => Firmanin(store.Kayitlar(Fisler), r);
+
+    /// <summary>The records of the signed-in company and those stored without a company.</summary>
+    private static IEnumerable<JObject> Firmanin(JArray kayitlar, ApiRequest r) =>
+        kayitlar.OfType<JObject>().Where(k => Json.Bos(Json.Metin(k["firma"])) || Json.Esit(k["firma"], r.FirmaId?.ToString()));
 
     private JArray Kasalar(ApiRequest r)
     {
-        var fisler = FisleriOku().ToList();
+        var fisler = FisleriOku(r).ToList();
         var subeler = store.Kayitlar("sube").OfType<JObject>().ToList();
         var satirlar = new JArray();
-        foreach (var kasa in store.Kayitlar("kasa").OfType<JObject>().Where(k => Json.Bos(Json.Metin(k["firma"])) || Json.Esit(k["firma"], r.FirmaId?.ToString())))
+        foreach (var kasa in Firmanin(store.Kayitlar("kasa"), r))
         {
             var satir = Bakiyeli(kasa, fisler);
             satir["sube"] = subeler.FirstOrDefault(s => Json.Esit(Json.Al(s, "id"), Json.Metin(Json.Al(kasa, "sube_id"))))?["adi"];
@@ -149,13 +153,13 @@ public class KasaHareketleri
         return satir;
     }
 
-    private JArray FisSatirlari()
+    private JArray FisSatirlari(ApiRequest r)
     {
         var kasalar = store.Kayitlar("kasa").OfType<JObject>().ToList();
         var cariler = store.Kayitlar("cari").OfType<JObject>().ToList();
         JObject Bul(List<JObject> l, JToken id) => l.FirstOrDefault(k => Json.Esit(Json.Al(k, "id"), Json.Metin(id)));
         var satirlar = new JArray();
-        foreach (var fis in FisleriOku())
+        foreach (var fis in FisleriOku(r))
         {
             var satir = (JObject)fis.DeepClone();
             var tur = (int)Sayi(Json.Al(fis, "tur"));
@@ -177,13 +181,13 @@ public class KasaHareketleri
     }
 
     private JArray Hareketler(ApiRequest r) =>
-        HareketSatirlari(r.Param("id", "kasa_id"), Json.Tarih(r.Param("baslangicTarihi", "baslangic_tarih")), Json.Tarih(r.Param("bitisTarihi", "bitis_tarih")));
+        HareketSatirlari(r, r.Param("id", "kasa_id"), Json.Tarih(r.Param("baslangicTarihi", "baslangic_tarih")), Json.Tarih(r.Param("bitisTarihi", "bitis_tarih")));
 
     /// <summary>The movements of a box between two dates, the running balance counted from its opening balance.</summary>
-    private JArray HareketSatirlari(string id, DateTime? bas, DateTime? bit)
+    private JArray HareketSatirlari(ApiRequest r, string id, DateTime? bas, DateTime? bit)
     {
         var kasa = store.Kayitlar("kasa").OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "id"), id));
-        var fisler = FisleriOku().Where(f => Etki(f, id) != 0)
+        var fisler = FisleriOku(r).Where(f => Etki(f, id) != 0)
             .OrderBy(f => Json.Tarih(Json.Al(f, "tarih")) ?? DateTime.MinValue).ThenBy(f => Sayi(Json.Al(f, "id"))).ToList();
         double bakiye = Sayi(Json.Al(kasa, "devir_borc")) - Sayi(Json.Al(kasa, "devir_alacak"));
         var satirlar = new JArray();
@@ -230,7 +234,7 @@ public class KasaHareketleri
         JObject Ekstre(string kasaId)
         {
             var kasa = store.Kayitlar("kasa").OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "id"), kasaId));
-            var satirlar = HareketSatirlari(kasaId, bas, bit);
+            var satirlar = HareketSatirlari(r, kasaId, bas, bit);
             return new JObject
             {
                 ["KasaId"] = kasa?["id"], ["kasa_kodu"] = kasa?["kod"], ["kasa_adi"] = kasa?["adi"],
@@ -256,7 +260,7 @@ public class KasaHareketleri
                 }
             case "makbuz":
                 {
-                    var fis = FisSatirlari().OfType<JObject>().FirstOrDefault(f => Json.Esit(Json.Al(f, "id"), r.Param("id", "fisId")));
+                    var fis = FisSatirlari(r).OfType<JObject>().FirstOrDefault(f => Json.Esit(Json.Al(f, "id"), r.Param("id", "fisId")));
                     return fis == null ? Cevap.Hata("kayitbulunamadi") : Cevap.Tamam(r, fis);
                 }
         }

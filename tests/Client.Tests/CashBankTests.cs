@@ -526,15 +526,6 @@ public class CashBankTests
         Assert.Contains(h.Stored("kasa"), k => (string)k["adi"] == "Merkez Kasa");
     }
 
-    // Opens the company tree of a company picker (the copy's or the menu's) and picks the company (the menu's closes on it).
-    private static async Task FirmaSec<T>(IRenderedComponent<T> ekran, string firma) where T : Microsoft.AspNetCore.Components.IComponent
-    {
-        ekran.WaitForAssertion(() => Assert.NotEmpty(ekran.FindAll(".company-tree .dxbl-treeview-expand-btn")));
-        await ekran.InvokeAsync(() => ekran.Find(".company-tree .dxbl-treeview-expand-btn").Click());
-        ekran.WaitForAssertion(() => Assert.Contains(ekran.FindAll(".company-tree .dxbl-treeview-item-text"), n => n.TextContent.Trim() == firma));
-        await ekran.InvokeAsync(() => ekran.FindAll(".company-tree .dxbl-treeview-item-text").First(n => n.TextContent.Trim() == firma).Click());
-    }
-
     [Fact]
     public async Task J15_cash_box_copied_to_another_company_is_listed_there()
     {
@@ -552,14 +543,22 @@ public class CashBankTests
 
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Merkez Kasa").Click());
         await tabs.InvokeAsync(() => Buton(tabs, "fa-copy").Click());
-        await FirmaSec(tabs, "KUZEY LTD.");
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".company-tree .dxbl-treeview-expand-btn")));
+        await tabs.InvokeAsync(() => tabs.Find(".company-tree .dxbl-treeview-expand-btn").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".company-tree .dxbl-treeview-item-text"), n => n.TextContent.Trim() == "KUZEY LTD."));
+        await tabs.InvokeAsync(() => tabs.FindAll(".company-tree .dxbl-treeview-item-text").First(n => n.TextContent.Trim() == "KUZEY LTD.").Click());
         await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "girisyap").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariylatamamlandi")));
         Assert.Contains(h.Stored("kasa"), k => (string?)k["adi"] == "Merkez Kasa" && (int?)k["firma"] == 2);
 
         // Signed in to the other company through the menu, the list shows the copy beside the box.
+        var oturumDegisti = new TaskCompletionSource();
+        h.Get<Microsoft.AspNetCore.Components.Authorization.AuthenticationStateProvider>().AuthenticationStateChanged += _ => oturumDegisti.TrySetResult();
         await menu.InvokeAsync(() => menu.FindAll("button.user-popup-item").First(b => b.TextContent.Contains("firmadegistir")).Click());
-        await FirmaSec(menu, "KUZEY LTD.");
+        // The menu's picker opens on the first company; picking another closes it.
+        menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".company-tree .dxbl-active")));
+        await menu.InvokeAsync(() => menu.FindAll(".company-tree .dxbl-treeview-item-text").First(n => n.TextContent.Trim() == "KUZEY LTD.").Click());
+        await oturumDegisti.Task.WaitAsync(TimeSpan.FromSeconds(5));
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<KasaAra>(("LEFTMENUCLICK", 123)));
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("td").Count(c => c.TextContent.Trim() == "Merkez Kasa")));
     }
