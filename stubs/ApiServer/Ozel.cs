@@ -36,29 +36,23 @@ public class Ozel
     }
 
     /// <summary>
-    /// dashboard/DashboardCards and the other dashboard actions: the object stored under the route
-    /// (filtered by the request's dates like a report); the currency cards (DovizList) come from the
-    /// stored currencies when the stored object has none.
+    /// dashboard/DashboardCards: the cards read only the currencies (DovizList), so they are the
+    /// stored currencies with their rate; the other dashboard actions answer like a report.
     /// </summary>
     public Cevap DashboardKartlari(ApiRequest r)
     {
-        var cevap = raporlar.Isle(r, r.Rota.Yol);
         if (!r.Rota.Action.Equals("DashboardCards", StringComparison.OrdinalIgnoreCase))
-            return cevap;
-        var zarf = (JObject)cevap.Govde;
-        var icerik = zarf["ICERIK"] as JObject ?? new JObject();
-        if (icerik["DovizList"] == null)
+            return raporlar.Isle(r, r.Rota.Yol);
+        return Cevap.Tamam(r, new JObject
         {
-            icerik["DovizList"] = new JArray(store.Kayitlar("doviz").OfType<JObject>().Select(d => new JObject
+            ["DovizList"] = new JArray(store.Kayitlar("doviz").OfType<JObject>().Select(d => new JObject
             {
                 ["Code"] = d["kod"],
                 ["Name"] = d["adi"],
                 ["ForexBuying"] = d["kur"],
                 ["ForexSelling"] = d["kur"]
-            }));
-        }
-        zarf["ICERIK"] = icerik;
-        return cevap;
+            }))
+        });
     }
 
     /// <summary>
@@ -762,7 +756,7 @@ public class Ozel
     }
 
     /// <summary>Document names of the movements (the record-count module codes).</summary>
-    private static readonly Dictionary<string, string> CariIslemAdlari = new() { ["CHFIS"] = "Cari Hesap Dekontu", ["CISVIR"] = "Cari Virman Fişi" };
+    internal static readonly Dictionary<string, string> CariIslemAdlari = new() { ["CHFIS"] = "Cari Hesap Dekontu", ["CISVIR"] = "Cari Virman Fişi" };
 
     /// <summary>
     /// The movements of an account with a running balance, between the request's date bounds
@@ -884,25 +878,6 @@ public class Ozel
     /// <summary>cari/hareketler: the account's movements (id = the account).</summary>
     public Cevap CariHareketListesi(ApiRequest r) =>
         Cevap.Tamam(r, new JArray(CariHareketSatirlari(r, r.Param("id", "cari_id", "cari"))));
-
-    /// <summary>
-    /// rapor/cari/hesapekstresi/stokdetayli: the statement of the requested account (cari) between
-    /// baslangic_tarih and bitis_tarih: {ekstre: rows of date, document, text, debit, credit, balance}.
-    /// </summary>
-    public Cevap CariEkstre(ApiRequest r)
-    {
-        var satirlar = CariHareketSatirlari(r, r.Param("cari", "cari_id", "id")).Select(h => new JObject
-        {
-            ["tarih"] = h["Tarih"],
-            ["evrak_no"] = h["Belge_No"],
-            ["islem"] = h["Islem_Adi"],
-            ["aciklama"] = h["Aciklama"],
-            ["borc"] = h["Borc"],
-            ["alacak"] = h["Alacak"],
-            ["bakiye"] = h["Bakiye"]
-        });
-        return Cevap.Tamam(r, new JObject { ["ekstre"] = new JArray(satirlar) });
-    }
 
     /// <summary>
     /// operasyon/timeline (POST): the planning calendar sends the operations it moved

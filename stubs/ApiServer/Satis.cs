@@ -349,7 +349,7 @@ public class Satis
     }
 
     /// <summary>The purchase invoice types (as the cash and bank movements and the invoice conversion open the purchase invoice).</summary>
-    private static readonly HashSet<string> AlisFaturaTurleri = new() { "17", "18", "19", "21", "22", "54", "71", "87", "88" };
+    internal static readonly HashSet<string> AlisFaturaTurleri = new() { "17", "18", "19", "21", "22", "54", "71", "87", "88" };
 
     /// <summary>
     /// A purchase invoice as its list and mobile list show it: the sales list row (grand total from

@@ -216,13 +216,15 @@ public class StokEnvanter
         });
     }
 
-    /// <summary>What the slip and transfer lines of a card brought into and took out of each warehouse.</summary>
-    private (Dictionary<string, double> giren, Dictionary<string, double> cikan) DepoHareketleri(string stokId)
+    /// <summary>What the slip and transfer lines of a card (dated between bas and bit, when given) brought into and took out of each warehouse.</summary>
+    public (Dictionary<string, double> giren, Dictionary<string, double> cikan) DepoHareketleri(string stokId, DateTime? bas = null, DateTime? bit = null)
     {
         var giren = new Dictionary<string, double>();
         var cikan = new Dictionary<string, double>();
         void Ekle(JObject fis, JToken depoId, bool giris)
         {
+            var t = Json.Tarih(Json.Al(fis, "tarih"));
+            if (t != null && ((bas != null && t.Value.Date < bas.Value.Date) || (bit != null && t.Value.Date > bit.Value.Date))) return;
             var depo = Json.Metin(depoId) ?? "";
             foreach (var satir in (Json.Al(fis, "detaylar") as JArray ?? new JArray()).OfType<JObject>())
             {

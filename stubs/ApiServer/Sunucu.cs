@@ -27,6 +27,7 @@ public class Sunucu
     private readonly ETicaret eTicaret;
     private readonly Satis satis;
     private readonly Uretim uretim;
+    private readonly FinansRaporlari finansRaporlari;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -46,6 +47,7 @@ public class Sunucu
         eTicaret = new ETicaret(store, kayitlar);
         satis = new Satis(store, kayitlar, numaralar);
         uretim = new Uretim(store, numaralar, stokEnvanter);
+        finansRaporlari = new FinansRaporlari(store, ozel, stokEnvanter, numaralar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -117,6 +119,9 @@ public class Sunucu
 
         if (c == "auth" || c == "forgot-password")
             return auth.Isle(r) ?? Cevap.Hata("bilinmeyenislem");
+
+        if (finansRaporlari.Isle(r) is Cevap finansRaporu)
+            return finansRaporu;
 
         if (r.Yol.StartsWith("api/bi/", StringComparison.OrdinalIgnoreCase))
             return raporlar.Isle(r, r.Yol);
@@ -193,8 +198,6 @@ public class Sunucu
                 return ozel.OkcZRaporu(r);
             case "kasa" or "kasa/kasaislem" or "rapor/kasa" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:
                 return kasaCevabi;
-            case "rapor/cari/hesapekstresi" when a == "stokdetayli":
-                return ozel.CariEkstre(r);
             case "rapor/stok" when a == "envanterikitariharasi":
                 return stokEnvanter.Isle(r);
             case "edevlet" when eBelge.Isle(r, a) is Cevap eBelgeCevabi:

@@ -251,15 +251,19 @@ public class OtherTests
     }
 
     [Fact]
-    public async Task J118_a_projects_account_statement_opens_in_the_viewer_and_exports_its_rows_to_excel()
+    public async Task J118_a_projects_account_statement_takes_its_invoices_and_vouchers_into_the_viewer_and_excel()
     {
         await using var h = await Harness.Start();
         Yaz(h, "proje", new JArray { new JObject { ["id"] = 1, ["kod"] = "PRJ1", ["aciklama"] = "Liman projesi" } });
+        Yaz(h, "cari", new JArray { new JObject { ["id"] = 1, ["kod"] = "C1", ["adi"] = "Deniz Lojistik" } });
         var yil = DateTime.Today.Year;
-        Yaz(h, "rapor/proje/hesapekstresiraporu", new JArray { new JObject { ["rapor"] = new JArray
+        JObject Fatura(int id, string bno, int? proje) => new()
         {
-            new JObject { ["tur"] = "Fatura", ["tarih"] = $"{yil}-02-03T00:00:00", ["belge_no"] = "SAT000041", ["cari_adi"] = "Deniz Lojistik", ["gelir"] = 1500, ["proje"] = "Liman projesi", ["proje_id"] = 1 }
-        } } });
+            ["a_id"] = id, ["a_tur"] = 11, ["a_bno"] = bno, ["a_cari_id"] = 1, ["a_tarih"] = $"{yil}-02-03T00:00:00", ["a_proje"] = proje,
+            ["faturaDetay"] = new JArray { new JObject { ["a_stok_id"] = 1, ["a_mik"] = 3, ["a_sbrmmik"] = 3, ["a_sbrmfiy"] = 500, ["a_kdv"] = 0 } }
+        };
+        Yaz(h, "fatura", new JArray { Fatura(1, "SAT000041", 1), Fatura(2, "SAT000042", null) });
+        Yaz(h, "carihesap", new JArray { new JObject { ["id"] = 1, ["tur"] = 23, ["cari_id"] = 1, ["mebla"] = 200, ["tarih"] = $"{yil}-02-04T00:00:00", ["islem_no"] = "CH-7", ["proje"] = 1 } });
         var tabs = Ac<ProjeHesapEkstresi>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".fa-print")));
 
@@ -277,6 +281,9 @@ public class OtherTests
         Assert.Equal("Tür", sayfa.Cell(1, 1).GetString());
         Assert.Contains(sayfa.Row(2).Cells(), c => c.GetString() == "SAT000041");
         Assert.Contains(sayfa.Row(2).Cells(), c => c.GetString() == "Deniz Lojistik");
+        Assert.Contains(sayfa.Row(2).Cells(), c => c.GetString() == "1500");
+        Assert.Contains(sayfa.Row(3).Cells(), c => c.GetString() == "CH-7");
+        Assert.Equal(3, sayfa.RowsUsed().Count());
     }
 
     [Fact]

@@ -18,6 +18,36 @@ public class ReportsTests
     private static void Satirlar(Harness h, string rapor, params JObject[] satirlar)
         => File.WriteAllText(Path.Combine(h.DataFolder, "api_bi_" + rapor.ToLowerInvariant() + ".json"), new JArray(satirlar).ToString());
 
+    private static readonly string YilBasi = new DateTime(DateTime.Today.Year, 1, 1).ToString("yyyy-MM-dd");
+
+    /// <summary>Documents as the program's screens store them (kasa/kasaislem -> kasa_kasaislem.json).</summary>
+    private static void Kayitlar(Harness h, string tablo, params JObject[] kayitlar)
+        => File.WriteAllText(Path.Combine(h.DataFolder, tablo.Replace('/', '_') + ".json"), new JArray(kayitlar).ToString());
+
+    private static JObject Fatura(int id, int tur, int cari, double tutar) => new()
+    {
+        ["a_id"] = id, ["a_tur"] = tur, ["a_bno"] = "F-" + id, ["a_cari_id"] = cari, ["a_tarih"] = Bugun,
+        ["faturaDetay"] = new JArray { new JObject { ["a_stok_id"] = 1, ["a_mik"] = 1, ["a_sbrmmik"] = 1, ["a_sbrmcrp"] = 1, ["a_sbrmfiy"] = tutar, ["a_kdv"] = 0 } }
+    };
+
+    private static JObject KasaFisi(int id, int tur, double tutar, string tarih, int? cari = null)
+        => new() { ["id"] = id, ["kasa_id"] = 1, ["tur"] = tur, ["mebla"] = tutar, ["tarih"] = tarih + "T00:00:00", ["ref_id"] = cari };
+
+    /// <summary>A cheque/note slip of the given type (1 customer cheque, 2 customer note, 3 own cheque) with one card.</summary>
+    private static JObject Bordro(int id, int tur, int cari, double tutar, string tanzim, string vade) => new()
+    {
+        ["id"] = id, ["tur_id"] = tur, ["cari_id"] = cari, ["tarih"] = tanzim + "T00:00:00", ["tutar"] = tutar,
+        ["kartlar"] = new JArray { new JObject { ["id"] = 0, ["seri_numarasi"] = "S" + id, ["tutar"] = tutar, ["tanzim_tarihi"] = tanzim + "T00:00:00", ["vade_tarihi"] = vade + "T00:00:00" } }
+    };
+
+    /// <summary>A supplier owed for a purchase invoice less a payment, a customer owing for a sales invoice less a receipt.</summary>
+    private static void CariHareketleri(Harness h)
+    {
+        Kayitlar(h, "cari", new JObject { ["id"] = 1, ["kod"] = "T001", ["adi"] = "Demir Tedarik" }, new JObject { ["id"] = 2, ["kod"] = "M001", ["adi"] = "Yıldız Market" });
+        Kayitlar(h, "fatura", Fatura(1, 17, 1, 300), Fatura(2, 11, 2, 350));
+        Kayitlar(h, "kasa/kasaislem", KasaFisi(1, 30, 100, Bugun, 1), KasaFisi(2, 29, 150, Bugun, 2));
+    }
+
     private static void Subeler(Harness h)
         => File.WriteAllText(Path.Combine(h.DataFolder, "sube.json"), new JArray
         {
@@ -42,6 +72,10 @@ public class ReportsTests
         tabs.InvokeAsync(() => Masaustu(tabs, "input[type=date]")[1].Change(bit)).GetAwaiter().GetResult();
     }
 
+    /// <summary>The text of each row of the desktop grid.</summary>
+    private static List<string> Satirlari(IRenderedComponent<TabPageLayout> tabs)
+        => Masaustu(tabs, "tr.dxbl-grid-data-row").Select(r => r.TextContent).ToList();
+
     private static void Sec(IRenderedComponent<TabPageLayout> tabs, string secenek)
         => tabs.InvokeAsync(() => Masaustu(tabs, ".form-check").First(c => c.TextContent.Trim() == secenek).QuerySelector("input")!.Change(true)).GetAwaiter().GetResult();
 
@@ -58,16 +92,6 @@ public class ReportsTests
 
     public static TheoryData<string, string, string, string, string> Raporlar() => new()
     {
-        { "J53", "FinansYonetimi.AlacaklilarHesapDurumu", "AlacakliHesapDurumRaporu",
-            Satir(("Borclu", "Demir Tedarik"), ("BorcKodu", "T001"), ("Borc", 100), ("Alacak", 300), ("Bakiye", -200), ("Sube", "Merkez"), ("SubeId", 1)), "Demir Tedarik" },
-        { "J54", "FinansYonetimi.BorclularHesapDurumu", "BorcluHesapDurumRaporu",
-            Satir(("Borclu", "Yıldız Market"), ("BorcluKodu", "M001"), ("Borc", 300), ("Alacak", 100), ("Bakiye", 200), ("Sube", "Merkez"), ("SubeId", 1)), "Yıldız Market" },
-        { "J55", "FinansYonetimi.CekSenetDurumRaporu", "CekSenetDurumRaporu",
-            Satir(("Cari", "Kaya İnşaat"), ("Tutar", 1500), ("TanzimTarihi", Bugun), ("VadeTarihi", Bugun), ("durumId", 1)), "Kaya İnşaat" },
-        { "J56", "FinansYonetimi.OdemeRaporu", "OdemeRaporu",
-            Satir(("Nakit", 1234.5), ("Cek", 200), ("Pos", 300), ("Tarih", Bugun)), "1,734.50" },
-        { "J57", "FinansYonetimi.TahsilatDurumu", "TahsilatDurumRaporu",
-            Satir(("Nakit", 4000), ("Cek", 250), ("Pos", 750), ("Tarih", Bugun)), "5,000.00" },
         { "J58", "SatinAlmaYonetimi.AylaraGoreAlimRaporu", "AylaraGoreAlimRaporu",
             Satir(("AyString", "Ocak"), ("yil", DateTime.Today.Year), ("Miktar", 5), ("GenelTutar", 120), ("KDVHaricNetTutar", 100)), "Ocak" },
         { "J59", "SatinAlmaYonetimi.TedarikciBazliAlimRaporu", "TedarikciBazliAlimRaporu",
@@ -90,10 +114,6 @@ public class ReportsTests
             Satir(("AyString", "Mart"), ("GenelTutar", 120), ("KDVHaricNetTutar", 100), ("Miktar", 5)), "Mart" },
         { "J68", "SiparisYonetimi.SatisSiparisleriRaporu", "SatisSiparisleriRaporu",
             Satir(("CariAdi", "Ege Tekstil"), ("SiparisTarihi", Bugun), ("SiparisTutari", 500), ("SiparisMiktari", 5), ("BekleyenMiktar", 2), ("SubeId", 1)), "Ege Tekstil" },
-        { "J69", "SiparisYonetimi.SiparisYeterlilikRaporu", "SiparisYeterlilikRaporu",
-            Satir(("Sube", "Merkez"), ("SubeId", 1), ("Miktar", 9), ("GenelTutar", 321), ("Tarih", Bugun)), "321" },
-        { "J70", "StokYonetimi.StokEnvanterRaporu", "StokEnvanterRaporu",
-            Satir(("Kod", "STK9"), ("StokAdi", "Envanter Stok"), ("Birim", "ADET"), ("Grup", "Hırdavat"), ("AlisFiyat", 2), ("SatisFiyat", 4), ("AmbarKalanlar", new JObject { ["Merkez Depo"] = 12 })), "Envanter Stok" },
     };
 
     [Theory]
@@ -151,22 +171,120 @@ public class ReportsTests
     }
 
     [Fact]
-    public async Task J56_payments_total_the_kinds_and_a_route_without_rows_shows_no_error()
+    public async Task J53_creditors_are_the_accounts_their_invoices_and_payments_leave_in_credit()
     {
         await using var h = await Harness.Start();
-        Satirlar(h, "OdemeRaporu", new JObject { ["Nakit"] = 1000, ["Cek"] = 250.5, ["Pos"] = 49.5, ["Tarih"] = Bugun });
-        var tabs = h.Open<OdemeRaporu>();
+        CariHareketleri(h);
+        var tabs = h.Open<AlacaklilarHesapDurumu>();
 
+        tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Demir Tedarik") && r.Contains("T001") && r.Contains("-200")));
+        Assert.DoesNotContain(Satirlari(tabs), r => r.Contains("Yıldız Market"));
+    }
+
+    [Fact]
+    public async Task J54_debtors_are_the_accounts_their_invoices_and_receipts_leave_in_debit()
+    {
+        await using var h = await Harness.Start();
+        CariHareketleri(h);
+        var tabs = h.Open<BorclularHesapDurumu>();
+
+        tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Yıldız Market") && r.Contains("350") && r.Contains("150") && r.Contains("200")));
+        Assert.DoesNotContain(Satirlari(tabs), r => r.Contains("Demir Tedarik"));
+    }
+
+    [Fact]
+    public async Task J56_payments_sum_the_cash_card_and_cheque_payments_of_the_range_into_one_row()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "kasa/kasaislem", KasaFisi(1, 30, 600, Bugun), KasaFisi(2, 30, 400, Bugun), KasaFisi(3, 29, 9999, Bugun), KasaFisi(4, 30, 5000, YilBasi));
+        Kayitlar(h, "bankaislem", new JObject { ["id"] = 1, ["hesap_id"] = 1, ["tur"] = 74, ["mebla"] = 49.5, ["tarih"] = Bugun });
+        Kayitlar(h, "ceksenet/bordro", Bordro(1, 3, 1, 250.5, Bugun, Bugun), Bordro(2, 1, 1, 777, Bugun, Bugun));
+        var tabs = h.Open<OdemeRaporu>();
+        tabs.WaitForAssertion(() => Assert.Contains("6,300.00", tabs.Markup));
+
+        TarihAraligi(tabs, Bugun, Bugun);
+        Uygula(tabs);
         tabs.WaitForAssertion(() => Assert.Contains("1,300.00", tabs.Markup));
         Assert.Contains("250.50", tabs.Markup);
 
         await tabs.InvokeAsync(() => tabs.FindAll(".d-md-none .view-toggle-btn").First(b => b.QuerySelector("i.la-chart-pie") != null).Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".d-md-none .dxbl-pie-chart")));
 
-        await using var bos = await Harness.Start();
-        var bosTabs = bos.Open<TahsilatDurumu>();
-        bosTabs.WaitForAssertion(() => Assert.NotEmpty(bosTabs.FindAll(".d-md-block .dxbl-grid-empty-data")));
-        Assert.DoesNotContain("Bir Sorunla", bosTabs.Markup);
+    }
+
+    [Fact]
+    public async Task J57_collections_count_the_cash_receipt_and_the_customer_cheque_and_nothing_outside_the_range()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "kasa/kasaislem", KasaFisi(1, 29, 4000, Bugun), KasaFisi(2, 30, 9999, Bugun));
+        Kayitlar(h, "ceksenet/bordro", Bordro(1, 1, 1, 1000, Bugun, Bugun));
+        var tabs = h.Open<TahsilatDurumu>();
+        tabs.WaitForAssertion(() => Assert.Contains("5,000.00", tabs.Markup));
+
+        TarihAraligi(tabs, "2001-01-01", "2001-12-31");
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".d-md-block .dxbl-grid-empty-data")));
+        Assert.DoesNotContain("Bir Sorunla", tabs.Markup);
+    }
+
+    [Fact]
+    public async Task J55_cheques_are_bounded_on_the_due_date_or_on_the_issue_date_the_filter_names()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "cari", new JObject { ["id"] = 1, ["kod"] = "C1", ["adi"] = "Kaya İnşaat" }, new JObject { ["id"] = 2, ["kod"] = "C2", ["adi"] = "Ege Tekstil" });
+        Kayitlar(h, "ceksenet/bordro", Bordro(1, 1, 1, 1500, Bugun, Bugun), Bordro(2, 1, 2, 700, Bugun, DateTime.Today.AddDays(40).ToString("yyyy-MM-dd")));
+        var tabs = h.Open<CekSenetDurumRaporu>();
+        tabs.WaitForAssertion(() => Assert.Contains("Kaya İnşaat", tabs.Find(".d-md-block").TextContent));
+
+        TarihAraligi(tabs, Bugun, Bugun);
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains("Kaya İnşaat", tabs.Find(".d-md-block").TextContent));
+        Assert.DoesNotContain(Satirlari(tabs), r => r.Contains("Ege Tekstil"));
+
+        await tabs.InvokeAsync(() => Masaustu(tabs, ".quavinex-filter-item").First(f => f.QuerySelector("label")!.TextContent.Trim() == "tarihturu").QuerySelector("select")!.Change("1"));
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Ege Tekstil")));
+    }
+
+    [Fact]
+    public async Task J69_order_sufficiency_totals_the_orders_of_each_branch_and_the_branch_filter_keeps_one()
+    {
+        await using var h = await Harness.Start();
+        Subeler(h);
+        JObject Siparis(int id, int sube, double miktar, double fiyat) => new()
+        {
+            ["a_id"] = id, ["a_tur"] = 33, ["a_sube_id"] = sube, ["a_tarih"] = Bugun,
+            ["satirlar"] = new JArray { new JObject { ["StokId"] = 1, ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Tutar"] = miktar * fiyat } }
+        };
+        Kayitlar(h, "siparis", Siparis(1, 1, 3, 100), Siparis(2, 1, 6, 3.5), Siparis(3, 2, 4, 1000));
+        var tabs = h.Open<SiparisYeterlilikRaporu>();
+        tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Merkez") && r.Contains("321")));
+        Assert.Contains("4000", tabs.Markup);
+
+        Sec(tabs, "Merkez");
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.DoesNotContain("4000", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J70_stock_inventory_shows_what_the_slips_of_the_range_left_in_each_warehouse()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "stok", new JObject { ["id"] = 1, ["kod"] = "STK9", ["adi"] = "Envanter Stok", ["a_birim"] = "ADET", ["a_afiyat"] = 2, ["a_sfiyat"] = 4 });
+        Kayitlar(h, "ambar", new JObject { ["id"] = 1, ["kod"] = "D1", ["adi"] = "Merkez Depo" });
+        JObject Fis(int id, int tur, double miktar, string tarih) => new()
+        {
+            ["id"] = id, ["tur"] = tur, ["depo_id"] = 1, ["tarih"] = tarih + "T00:00:00", ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = miktar } }
+        };
+        Kayitlar(h, "stokislem", Fis(1, 6, 20, Bugun), Fis(2, 10, 8, Bugun), Fis(3, 6, 500, YilBasi));
+        var tabs = h.Open<Client.Pages.BI.StokYonetimi.StokEnvanterRaporu>();
+        tabs.WaitForAssertion(() => Assert.Contains("Merkez Depo", tabs.Markup));
+        Assert.Contains(Satirlari(tabs), r => r.Contains("Envanter Stok") && r.Contains("512"));
+
+        // The desktop filter asks only for the end date: the inventory as it stood then.
+        await tabs.InvokeAsync(() => Masaustu(tabs, "input[type=date]")[0].Change(YilBasi));
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Envanter Stok") && r.Contains("500") && !r.Contains("512")));
     }
 
     [Fact]
@@ -211,8 +329,8 @@ public class ReportsTests
     public async Task J55_cheque_report_mobile_view_draws_its_filters_and_the_cheque_cards()
     {
         await using var h = await Harness.Start();
-        Satirlar(h, "CekSenetDurumRaporu",
-            new JObject { ["Cari"] = "Kaya İnşaat", ["Tutar"] = 1500, ["TanzimTarihi"] = Bugun, ["VadeTarihi"] = Bugun, ["durumId"] = 1 });
+        Kayitlar(h, "cari", new JObject { ["id"] = 1, ["kod"] = "C1", ["adi"] = "Kaya İnşaat" });
+        Kayitlar(h, "ceksenet/bordro", Bordro(1, 1, 1, 1500, Bugun, Bugun));
         var tabs = h.Open<CekSenetDurumRaporu>();
 
         tabs.WaitForAssertion(() => Assert.Contains("Kaya İnşaat", tabs.Find(".d-md-none").TextContent));
