@@ -470,11 +470,17 @@ public class AccountsTests
     }
 
     [Fact]
-    public async Task J14_statement_of_the_account_shows_its_voucher_and_transfer()
+    public async Task J14_statement_of_the_account_shows_its_voucher_transfer_and_the_stock_lines_of_its_invoice()
     {
         await using var h = await Harness.Start();
         Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
         VoucherVeVirman(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray(new JObject { ["id"] = 1, ["kod"] = "STK1", ["adi"] = "Vida" }).ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "fatura.json"), new JArray(new JObject
+        {
+            ["a_id"] = 1, ["a_tur"] = 11, ["a_bno"] = "F-1", ["a_cari_id"] = 1, ["a_tarih"] = DateTime.Today,
+            ["faturaDetay"] = new JArray(new JObject { ["a_stok_id"] = 1, ["a_mik"] = 2, ["a_sbrmmik"] = 2, ["a_sbrmfiy"] = 10, ["a_kdv"] = 20 })
+        }).ToString());
         var tabs = Ac<Client.Pages.FinansYonetimi.Cari.Raporlar.CariHesapEkstresiStokDetayli>(h);
 
         Sec(tabs, "cari", "Alfa Ltd");
@@ -486,16 +492,17 @@ public class AccountsTests
         var dosya = h.Ctx.JSInterop.Invocations["downloadFileFromBytes"].Single().Arguments;
         using var kitap = new ClosedXML.Excel.XLWorkbook(new MemoryStream(Convert.FromBase64String((string)dosya[1]!)));
         var satirlar = kitap.Worksheet(1).RowsUsed().Skip(1).Select(r => r.Cells().Select(c => c.GetString()).ToList()).ToList();
-        Assert.Equal(2, satirlar.Count);
+        Assert.Equal(3, satirlar.Count);
         Assert.Contains(satirlar, r => r.Contains("Borç dekontu") && r.Contains("150"));
         Assert.Contains(satirlar, r => r.Contains("Virman") && r.Contains("40") && r.Contains("110"));
+        Assert.Contains(satirlar, r => r.Contains("STK1") && r.Contains("Vida") && r.Contains("2") && r.Contains("24") && r.Contains("134"));
 
         // As PDF it opens in the report viewer with the same rows.
         await tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "ciktitipi").ParentElement!.QuerySelector("select")!.Change("1"));
         await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindComponents<Client.Pages.Rapor.RaporAc>()));
         var veri = (IEnumerable<QUAVINEXModels.Models.Rapor.CariHesapEkstresiStokDetayli>)tabs.FindComponent<Client.Pages.Rapor.RaporAc>().Instance.PageParameters["DataSource"];
-        Assert.Equal(2, veri.Single().ekstre.Count);
+        Assert.Equal(3, veri.Single().ekstre.Count);
     }
 
     [Fact]

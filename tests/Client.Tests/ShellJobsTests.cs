@@ -36,14 +36,21 @@ public class ShellJobsTests
     public async Task J3_dashboard_shows_the_currency_cards_of_the_stored_currencies()
     {
         await using var h = await Harness.Start();
+        var dovizler = h.Stored("doviz");
+        dovizler.Add(new JObject { ["id"] = 4, ["kod"] = "GBP", ["adi"] = "İngiliz Sterlini", ["kur"] = 44.1 });
+        File.WriteAllText(Path.Combine(h.DataFolder, "doviz.json"), dovizler.ToString());
+        // Cards put by hand under the route are no stored currency: they are not answered.
+        File.WriteAllText(Path.Combine(h.DataFolder, "dashboard_dashboardcards.json"), new JObject { ["DovizList"] = new JArray(new JObject { ["Code"] = "XAU", ["ForexBuying"] = 3000 }) }.ToString());
         var tabs = h.Open<Client.Pages.Dashboard>();
 
         tabs.WaitForAssertion(() =>
         {
             Assert.NotEmpty(tabs.FindAll("[data-currency='USD']"));
             Assert.NotEmpty(tabs.FindAll("[data-currency='EUR']"));
+            Assert.NotEmpty(tabs.FindAll("[data-currency='GBP']"));
         });
         Assert.Empty(tabs.FindAll("[data-currency='TL']"));
+        Assert.Empty(tabs.FindAll("[data-currency='XAU']"));
     }
 
     [Fact]
