@@ -145,6 +145,38 @@ public class CashBankTests
     }
 
     [Fact]
+    public async Task J57_J55_a_cash_receipt_and_a_cheque_entered_on_their_screens_are_counted_by_the_collections_and_cheque_reports()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), new JArray { new JObject { ["id"] = 5, ["kod"] = "C005", ["adi"] = "Kaya İnşaat" } }.ToString());
+        var tabs = Ac<KasaIslemleri>(h);
+        YeniFis(tabs, "kasatahsilatfisi");
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input").Change(500.0));
+        FisKaydet(tabs);
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("kasa/kasaislem")));
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CekSenetBordroKayit>(("tur", 1), ("cari", 5)));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#bordro-kod")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup [title='tooltip_finans_cari_ceksenetkart_serinosu'] input")));
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_portfono").Change("PF-011"));
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_serinosu").Change("B300"));
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_verginumarasi").Change("1234567890"));
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_vadetarihi").Change(DateTime.Today.ToString("yyyy-MM-dd")));
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_tltutari").Change(750.0));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "B300"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("ceksenet/bordro")));
+
+        var tahsilat = h.Open<Client.Pages.BI.FinansYonetimi.TahsilatDurumu>();
+        tahsilat.WaitForAssertion(() => Assert.Contains("1,250.00", tahsilat.Markup));
+        var cekler = h.Open<Client.Pages.BI.FinansYonetimi.CekSenetDurumRaporu>();
+        cekler.WaitForAssertion(() => Assert.Contains(cekler.FindAll(".d-md-block tr.dxbl-grid-data-row"), r => r.TextContent.Contains("Kaya İnşaat") && r.TextContent.Contains("750")));
+    }
+
+    [Fact]
     public async Task J18_fiscal_register_card_saves_a_register_and_refuses_one_without_name()
     {
         await using var h = await Harness.Start();
