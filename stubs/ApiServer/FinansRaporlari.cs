@@ -284,7 +284,7 @@ public class FinansRaporlari
     /// it: Nakit the cash payment (30) or collection (29) vouchers, Pos the bank card payments (74) or
     /// collections (65), Cek the own (3, 4) or customer (1, 2) cheques and notes entered on slips dated in
     /// the range; kinds (1 cash, 2 card, 3 cheque) and branches (the cash box's or bank account's
-    /// sube_id) bound it. Nothing in the range: no row.
+    /// sube_id; a slip names none) bound it. Nothing in the range: no row.
     /// </summary>
     private JArray OdemeTahsilat(ApiRequest r, bool odeme, string turAdi)
     {
@@ -296,7 +296,7 @@ public class FinansRaporlari
             .Sum(f => Sayi(Json.Al(f, "mebla")));
         var nakit = Icinde(turler, "1") ? Fisler("kasa/kasaislem", "kasa", odeme ? 30 : 29) : 0;
         var pos = Icinde(turler, "2") ? Fisler("bankaislem", "bankahesap", odeme ? 74 : 65) : 0;
-        var cek = Icinde(turler, "3") && subeler.Count == 0
+        var cek = Icinde(turler, "3")
             ? store.Kayitlar("ceksenet/bordro").OfType<JObject>()
                 .Where(b => (odeme ? new[] { 3, 4 } : new[] { 1, 2 }).Contains((int)Sayi(Json.Al(b, "tur_id"))) && aralik(Json.Al(b, "tarih")))
                 .Sum(b => Sayi(Json.Al(b, "tutar")))
