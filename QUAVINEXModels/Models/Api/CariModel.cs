@@ -2,8 +2,16 @@ namespace QUAVINEXModels.Models.Api;
 
 public class CariModel
 {
-    public int _akpas { get; set; }
-    public int _caritur { get; set; }
+    public int _akpas
+    {
+        get => int.TryParse(akpas, out var d) ? d : 0;
+        set => akpas = value.ToString();
+    }
+    public int _caritur
+    {
+        get => caritur;
+        set => caritur = value;
+    }
     public string aadi { get; set; }
     public double? abakiye { get; set; }
     public string adi { get; set; }
