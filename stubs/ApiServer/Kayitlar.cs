@@ -704,7 +704,9 @@ public class Kayitlar
     {
         foreach (var p in kaynak.Properties())
         {
-            var var = hedef.Properties().FirstOrDefault(x => x.Name.Equals(p.Name, StringComparison.OrdinalIgnoreCase));
+            // The exact name first; another casing only where the sender does not carry that name itself (baslik/Baslik).
+            var var = hedef.Property(p.Name, StringComparison.Ordinal)
+                ?? hedef.Properties().FirstOrDefault(x => x.Name.Equals(p.Name, StringComparison.OrdinalIgnoreCase) && kaynak.Property(x.Name, StringComparison.Ordinal) == null);
             // A list sent as null (a card updated without its tabs' lists) leaves the stored list.
             if (var?.Value is JArray && p.Value.Type == JTokenType.Null)
                 continue;

@@ -221,6 +221,8 @@ public class CrmTests
         await tabs.InvokeAsync(() => pano.Instance.OnCardMovedBackend(7, 2, 0));
 
         tabs.WaitForAssertion(() => Assert.Equal(2, (int)h.Stored("crm/firsat").First(f => (int)f["id"] == 7)["asama_id"]));
+        Assert.Equal("ERP projesi", (string?)h.Stored("crm/firsat").First(f => (int)f["id"] == 7)["baslik"]);
+        tabs.WaitForAssertion(() => Assert.Contains("ERP projesi", tabs.Markup));
     }
 
     [Fact]
