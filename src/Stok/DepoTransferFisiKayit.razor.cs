@@ -138,7 +138,6 @@ namespace Client.Pages.Stok
 
         protected async Task Kaydet()
         {
-            Kayit.detaylar.RemoveAll(s => s.stok_id == null && s.miktar == 0);
             if (Kayit.cikis_depo_id == null || Kayit.giris_depo_id == null)
             {
                 Toast?.ShowError(Localizer["deposeciniz"]);
@@ -149,6 +148,7 @@ namespace Client.Pages.Stok
                 Toast?.ShowError(Localizer["cikisvegirisdeposuayniolamaz"]);
                 return;
             }
+            Kayit.detaylar.RemoveAll(s => s.stok_id == null && s.miktar == 0);
             if (Kayit.detaylar.Count == 0 || Kayit.detaylar.Any(s => s.stok_id == null || s.miktar <= 0))
             {
                 if (Kayit.detaylar.Count == 0) Kayit.detaylar.Add(new DepoTransferFisiDetayModel());

@@ -417,7 +417,7 @@ public class StockTests
     }
 
     [Fact]
-    public async Task J49_Stock_slip_without_warehouse_or_lines_is_refused()
+    public async Task J49_Stock_slip_without_warehouse_or_lines_is_refused_and_then_saved_with_its_line()
     {
         await using var h = await Harness.Start();
         StokKartlari(h);
@@ -427,11 +427,18 @@ public class StockTests
 
         await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains("deposeciniz", Uyarilar(tabs)));
+        Assert.Single(tabs.FindAll("#stokislem-satirlar tbody tr"));
 
         DepoSec(tabs, 0, "Merkez Depo");
         await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains("stokvemiktarbosolamaz", Uyarilar(tabs)));
         Assert.Empty(h.Stored("stokislem"));
+
+        StokSec(tabs, "Vida");
+        await tabs.InvokeAsync(() => tabs.Find(".satir-miktar").Change("4"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("stokislem")));
+        Assert.Equal(4, (double)h.Stored("stokislem")[0]["detaylar"]![0]!["miktar"]!);
     }
 
     [Fact]
@@ -447,6 +454,9 @@ public class StockTests
         var tabs = Ac<DepoTransferFisi>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<DepoTransferFisiKayit>(("id", 0)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#depotransfer-satirlar")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+        tabs.WaitForAssertion(() => Assert.Contains("deposeciniz", Uyarilar(tabs)));
+        Assert.Single(tabs.FindAll("#depotransfer-satirlar tbody tr"));
 
         DepoSec(tabs, 0, "Merkez Depo");
         DepoSec(tabs, 1, "Merkez Depo");

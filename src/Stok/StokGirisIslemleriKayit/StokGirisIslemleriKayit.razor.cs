@@ -152,12 +152,12 @@ namespace Client.Pages.Stok.StokGirisIslemleriKayit
 
         protected async Task Kaydet()
         {
-            Kayit.detaylar.RemoveAll(s => s.stok_id == null && s.miktar == 0);
             if (Kayit.depo_id == null)
             {
                 Toast?.ShowError(Localizer["deposeciniz"]);
                 return;
             }
+            Kayit.detaylar.RemoveAll(s => s.stok_id == null && s.miktar == 0);
             if (Kayit.detaylar.Count == 0 || Kayit.detaylar.Any(s => s.stok_id == null || s.miktar <= 0))
             {
                 if (Kayit.detaylar.Count == 0) Kayit.detaylar.Add(new StokIslemDetayModel());
