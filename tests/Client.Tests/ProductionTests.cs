@@ -10,6 +10,7 @@ using Client.Pages.Uretim.Rota;
 using Client.Pages.Uretim.Ayarlar;
 using Client.Pages.Uretim.IsEmri;
 using Client.Pages.Uretim.Rapor;
+using Client.Pages.Uretim.Maliyetlendirme;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -279,6 +280,24 @@ public class ProductionTests
         var tabs = Ac<UretimParametreler>(h);
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("h3"), b => b.TextContent.Contains("uretimparametreleri")));
+    }
+
+    [Fact]
+    public async Task J112_costing_screens_open_from_their_menu_rows()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "stok", new JArray { new JObject { ["id"] = 4, ["kod"] = "BOYA-01", ["adi"] = "Beyaz boya", ["a_barkod"] = "8690001", ["a_grup1"] = "Kimyasal" } });
+        var tabs = Ac<MaliyetKartları>(h);
+        var satirlar = h.Stored("menu").SelectMany(m => m["SubMenus"] as JArray ?? new JArray()).Where(m => ((string)m["reflection_name"]!).Contains(".Maliyetlendirme."));
+        Assert.Equal(new[] { typeof(MaliyetKartları), typeof(MaliyetGrupları) }, satirlar.Select(m => typeof(LeftMenu).Assembly.GetType((string)m["reflection_name"]!)));
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Beyaz boya"));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "8690001");
+        await Tikla(tabs, () => tabs.FindAll("button").First(b => b.TextContent.Trim() == "maliyetgruplari"));
+        tabs.WaitForAssertion(() => Assert.Contains("durumu", tabs.Find(".dxbl-popup").TextContent));
+
+        var gruplar = h.Open<MaliyetGrupları>();
+        gruplar.WaitForAssertion(() => Assert.Contains(gruplar.FindAll("th"), c => c.TextContent.Contains("toplamtutar")));
     }
 
     [Fact]
