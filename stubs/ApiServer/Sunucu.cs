@@ -185,6 +185,8 @@ public class Sunucu
                 return uretim.UrunAgaci(r);
             case "uretimemri" when a == "insertfromsiparis":
                 return uretim.SiparistenUretim(r);
+            case "uretimprosesform" when a == "list":
+                return uretim.ProsesFormListesi(r);
             case "uretimemri" when a == "ihtiyacliste":
                 return ozel.UretimIhtiyaclari(r);
             case "operasyon" when a == "timeline" && r.Verb == "POST":

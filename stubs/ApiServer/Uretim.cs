@@ -201,6 +201,21 @@ public class Uretim
     }
 
     /// <summary>
+    /// uretimprosesform/list: the stored process forms with the names the list shows, the form's
+    /// (uretimprosesformtanimlari adi, by form_id) and the work order's number and date (uretimemri, by uretim_id).
+    /// </summary>
+    public Cevap ProsesFormListesi(ApiRequest r)
+        => Cevap.Tamam(r, new JArray(store.Kayitlar("uretimprosesform").OfType<JObject>().Select(x =>
+        {
+            var k = (JObject)x.DeepClone();
+            var emir = Bul("uretimemri", "id", Json.Metin(Json.Al(x, "uretim_id")));
+            k["form_adi"] = Json.Al(Bul("uretimprosesformtanimlari", "id", Json.Metin(Json.Al(x, "form_id"))), "adi")?.DeepClone();
+            k["uretim_adi"] = Json.Al(emir, "uretim_no")?.DeepClone();
+            k["tarih"] = Json.Al(emir, "tarih")?.DeepClone();
+            return k;
+        })));
+
+    /// <summary>
     /// stok/mamullist, stok/yarimamullist: the stock cards as the recipe and work order pickers read
     /// them (birim, alis_fiyat, alis_fiyat_kur_id from the card's a_birim, a_afiyat, a_afkurid).
     /// </summary>

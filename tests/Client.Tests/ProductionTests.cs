@@ -344,13 +344,15 @@ public class ProductionTests
                 ["alanlar"] = new JArray { new JObject { ["id"] = 1, ["master"] = 1, ["tur"] = 1, ["aciklama"] = "Renk tonu", ["varsaylan"] = "RAL 9010" } }
             }
         });
-        Kayitlar(h, "uretimprosesform", new JArray { new JObject { ["id"] = 1, ["form_id"] = 1, ["form_adi"] = "Boya Kontrol", ["uretim_adi"] = "URT-7" } });
-        Kayitlar(h, "uretimemri", new JArray { new JObject { ["id"] = 7, ["uretim_no"] = "URT-7", ["aciklama"] = "Dolap" } });
+        Kayitlar(h, "uretimprosesform", new JArray { new JObject { ["id"] = 1, ["form_id"] = 1, ["uretim_id"] = 7 } });
+        Kayitlar(h, "uretimemri", new JArray { new JObject { ["id"] = 7, ["uretim_no"] = "URT-7", ["aciklama"] = "Dolap", ["tarih"] = new DateTime(2026, 3, 9) } });
         // The program's layout registers the pickers' lists (the work order picker reads them).
         h.Login();
         h.Ctx.Render<Client.Shared.MainLayout>();
         var tabs = Ac<ProsesFormListesi>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("URT-7")));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Boya Kontrol"));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("2026"));
 
         await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), n => n.TextContent.Contains("Boya Kontrol")));
