@@ -36,6 +36,8 @@ public class EBelge
                 return Gonder(r, a == "irsaliyegonder" ? Irsaliyeler : null);
             case "faturagoruntule":
                 return Goruntule(r);
+            case "gelenefaturalist":
+                return GelenFaturaListesi(r);
             case "erpaktar" when r.Verb == "GET":
                 return ErpAktarGetir(r);
             case "erpaktar":
@@ -188,6 +190,21 @@ public class EBelge
         if (tur == "PDF")
             return Cevap.Tamam(r, Convert.ToBase64String(Encoding.UTF8.GetBytes(html)));
         return Cevap.Tamam(r, html);
+    }
+
+    /// <summary>The incoming e-invoices as their list shows them: number, uuid, date, the seller's name (its account) and the total of the invoice's lines.</summary>
+    private Cevap GelenFaturaListesi(ApiRequest r)
+    {
+        var satirlar = new JArray(store.Kayitlar(GelenFaturalar).OfType<JObject>().Select(g => new JObject
+        {
+            ["documentId"] = Json.Al(g, "documentId"),
+            ["documentUuid"] = Json.Al(g, "uuid"),
+            ["issueDate"] = Json.Al(g, "tarih"),
+            ["sourceTitle"] = Json.Al(store.Kayitlar("cari").OfType<JObject>().FirstOrDefault(c => Json.Esit(Json.Al(c, "id"), Json.Metin(Json.Al(g, "cari")))), "adi"),
+            ["payableAmount"] = ((Json.Al(g, "invoice") as JObject)?["satirlar"] as JArray ?? new JArray()).OfType<JObject>()
+                .Sum(s => (double?)Json.Al(s, "SatirTutari") + (double?)Json.Al(s, "vergiTutari") ?? 0)
+        }));
+        return Cevap.Tamam(r, new JArray(kayitlar.Filtrele(satirlar, r.Parametreler, null)));
     }
 
     /// <summary>The incoming e-invoice named by uuid (or documentId) as the ERP import screen reads it, with the account's waybills not tied to an invoice.</summary>

@@ -184,11 +184,16 @@ public class EDocsTests
     }
 
     [Fact]
-    public async Task J77_incoming_einvoice_is_taken_in_as_an_erp_invoice()
+    public async Task J77_incoming_einvoice_opened_from_its_list_is_taken_in_as_an_erp_invoice()
     {
         await using var h = await Harness.Start();
         GelenFatura(h);
-        var tabs = ErpAktarAc(h);
+        Yaz(h, "cari", new JArray { new JObject { ["id"] = 5, ["kod"] = "T001", ["adi"] = "Vida Sanayi" } });
+        var tabs = Ac<EFaturaGelen>(h);
+        Listelendi(tabs, "Vida Sanayi");
+        Assert.Contains("D1", Satir(tabs, "Vida Sanayi").TextContent);
+        await tabs.InvokeAsync(() => Satir(tabs, "Vida Sanayi").QuerySelector("td")!.DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("GIB2026000001", tabs.FindAll("label").Last(l => l.TextContent.Trim() == "belgeno").ParentElement!.QuerySelector("input")!.GetAttribute("value")));
 
         await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         Evet(tabs);
