@@ -19,6 +19,16 @@ public class ETicaret
         ["ideasoft/aktar"] = "siparis"
     };
 
+    /// <summary>The list each transfer's orders come from and the marker its screen reads on a transferred row (a_fisid: the document's id, the others true).</summary>
+    private static readonly Dictionary<string, (string liste, string isaret)> Isaretler = new(StringComparer.OrdinalIgnoreCase)
+    {
+        ["pobol/pobolordertor1"] = ("pobol/orderslist", "transfer"),
+        ["turpak/turpakfatura"] = ("turpak/gettransactions", "R1AktarildiMi"),
+        ["jetstok/jetstoksiparis"] = ("jetstok/order", "a_fisid"),
+        ["trendyolmarket/trendyolmarketsiparis"] = ("trendyolmarket/tmarketordersget", "r1Aktarim"),
+        ["ideasoft/aktar"] = ("ideasoft", "erpAktarildi")
+    };
+
     /// <summary>The marketplace's products made from ERP stock cards (stok_id, urun_id).</summary>
     public const string PazaryeriUrunleri = "jetstok/urun";
 
@@ -48,6 +58,10 @@ public class ETicaret
             return PobolaAktar(r, PobolCarileri, "cari");
         if (yol.Equals("pobol/r1producttopobol", StringComparison.OrdinalIgnoreCase) && r.Verb == "POST")
             return PobolaAktar(r, PobolStoklari, "stok");
+        if (yol.Equals("turpak/gettransactions", StringComparison.OrdinalIgnoreCase))
+            return TurpakIslemleri(r);
+        if (yol.Equals("turpak/settransactions", StringComparison.OrdinalIgnoreCase) && r.Verb == "POST")
+            return TurpakTamamla(r);
         if (r.Verb != "POST" || !Aktarimlar.TryGetValue(r.Rota.Yol, out var tablo))
             return null;
 
@@ -56,6 +70,7 @@ public class ETicaret
             return Cevap.Hata("aktarilacakkayitbulunamadi");
 
         var sonuclar = new JArray();
+        var aktarilanlar = new Dictionary<string, int>();
         store.Degistir(tablo, l =>
         {
             foreach (var k in kalemler)
@@ -68,12 +83,20 @@ public class ETicaret
                     ?? kayit.Properties().FirstOrDefault(p => p.Name.EndsWith("id", StringComparison.OrdinalIgnoreCase)))?.Value);
                 foreach (var ad in new[] { "id", "a_id" })
                     kayit.Property(ad, StringComparison.OrdinalIgnoreCase)?.Remove();
+                // An order already taken in makes no second document.
+                if (!Json.Bos(kaynakId) && l.OfType<JObject>().Any(d => Json.Metin(d["kaynak"]) == r.Rota.Yol && Json.Metin(d["kaynak_id"]) == kaynakId))
+                {
+                    sonuclar.Add(new JObject { ["durum"] = false, ["aktarim"] = false, ["message"] = kaynakId + " dahaonceaktarildi", ["mesaj"] = kaynakId + " dahaonceaktarildi" });
+                    continue;
+                }
                 var yeniId = Kayitlar.YeniId(l, "a_id");
                 kayit["a_id"] = yeniId;
                 kayit["kaynak"] = r.Rota.Yol;
                 kayit["kaynak_id"] = kaynakId;
                 kayit["a_tarih"] ??= DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
                 l.Add(kayit);
+                if (!Json.Bos(kaynakId))
+                    aktarilanlar[kaynakId] = yeniId;
                 var mesaj = tablo + " " + yeniId;
                 sonuclar.Add(new JObject
                 {
@@ -87,6 +110,8 @@ public class ETicaret
             }
             return 0;
         });
+        if (Isaretler.TryGetValue(r.Rota.Yol, out var isaret))
+            Isaretle(isaret.liste, aktarilanlar.Keys, (satir, id) => satir[isaret.isaret] = isaret.isaret == "a_fisid" ? aktarilanlar[id] : true);
 
         if (r.Rota.Sekil == "string")
             return Cevap.Tamam(r, sonuclar.Count.ToString());
@@ -105,6 +130,45 @@ public class ETicaret
             return (new JObject(), new List<JObject>());
         var ortak = new JObject(o.Properties().Where(p => p != liste && p.Value is JValue).Select(p => new JProperty(p.Name, p.Value)));
         return (ortak, ((JArray)liste.Value).OfType<JObject>().ToList());
+    }
+
+    /// <summary>Runs a change on the rows of a marketplace list (stored bare or in a page object, {data: [...]}) whose id is among the given ones.</summary>
+    private void Isaretle(string liste, IEnumerable<string> idler, Action<JObject, string> degistir)
+    {
+        var kume = idler.ToHashSet();
+        if (kume.Count == 0)
+            return;
+        store.Degistir(liste, l =>
+        {
+            var satirlar = l.OfType<JObject>().SelectMany(o => o.Properties().Any(p => p.Value is JArray) && Json.Al(o, "id") == null
+                ? o.Properties().Select(p => p.Value).OfType<JArray>().SelectMany(a => a.OfType<JObject>()) : new[] { o });
+            foreach (var satir in satirlar.ToList())
+                if (Json.Metin(Json.Al(satir, "id")) is string id && kume.Contains(id))
+                    degistir(satir, id);
+            return 0;
+        });
+    }
+
+    /// <summary>
+    /// turpak/gettransactions: the stored transactions the station network has not yet seen taken in
+    /// (TransferCompalated); with SetTransferCompalated true the listed ones are marked so at once.
+    /// </summary>
+    private Cevap TurpakIslemleri(ApiRequest r)
+    {
+        var satirlar = new JArray(store.Kayitlar("turpak/gettransactions").OfType<JObject>().Where(t => Json.Al(t, "TransferCompalated")?.Value<bool?>() != true));
+        if (Json.Al(r.Govde as JObject, "SetTransferCompalated")?.Value<bool?>() == true)
+            Isaretle("turpak/gettransactions", satirlar.OfType<JObject>().Select(t => Json.Metin(Json.Al(t, "id"))), (satir, _) => satir["TransferCompalated"] = true);
+        return Cevap.Tamam(r, satirlar);
+    }
+
+    /// <summary>turpak/settransactions: marks the posted transactions (ID) taken in, so the network lists them no more.</summary>
+    private Cevap TurpakTamamla(ApiRequest r)
+    {
+        var idler = (Json.Al(r.Govde as JObject, "ID") as JArray ?? new JArray()).Select(Json.Metin).Where(x => !Json.Bos(x)).ToList();
+        if (idler.Count == 0)
+            return Cevap.Hata("faturaaktarmakicinsecimyapiniz");
+        Isaretle("turpak/gettransactions", idler, (satir, _) => satir["TransferCompalated"] = true);
+        return Cevap.Tamam(r, true);
     }
 
     /// <summary>

@@ -376,8 +376,17 @@ public class EDocsTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "gonder"));
         await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "gonder").Click());
 
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("siparis"), s => (string)s["order_number"] == "JS-88" && (string)s["kaynak"] == "jetstok/jetstoksiparis"));
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("siparis"), s => (string)s["order_number"] == "JS-88" && (string)s["kaynak"] == "jetstok/jetstoksiparis" && (string)s["kaynak_id"] == "88"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariiletamamlandi")));
+
+        // The list marks the order taken in, and a second transfer makes no second order.
+        tabs.WaitForAssertion(() => Assert.Contains("table-success", Satir(tabs, "JS-88").OuterHtml));
+        Isaretle(tabs, "JS-88");
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-file-invoice").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "gonder"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "gonder").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("88 dahaonceaktarildi")));
+        Assert.Single(h.Stored("siparis"));
     }
 
     [Fact]
@@ -400,6 +409,9 @@ public class EDocsTests
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("siparis"), s => (string)s["orderNumber"] == "TY-9001" && (string)s["kaynak_id"] == "9001"));
         tabs.WaitForAssertion(() => Assert.Contains("islembasariiletamamlandi", tabs.Markup));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".messagebox-ok")));
+        await tabs.InvokeAsync(() => tabs.Find(".messagebox-ok").Click());
+        tabs.WaitForAssertion(() => Assert.Contains("table-success", Satir(tabs, "TY-9001").OuterHtml));
     }
 
     [Fact]
@@ -457,6 +469,10 @@ public class EDocsTests
         await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "Gönder").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("fatura"), f => (string)f["api_orders_ordercode"] == "PB-77" && (string)f["kaynak_id"] == "77"));
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".messagebox-ok")));
+        await tabs.InvokeAsync(() => tabs.Find(".messagebox-ok").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-magnifying-glass").Click());
+        tabs.WaitForAssertion(() => Assert.Contains("table-success", Satir(tabs, "PB-77").OuterHtml));
     }
 
     [Fact]
@@ -483,5 +499,30 @@ public class EDocsTests
 
         tabs.WaitForAssertion(() => Assert.Contains("T-901", tabs.Markup));
         Assert.Contains("Elif Kaya", tabs.Markup);
+    }
+
+    [Fact]
+    public async Task J88_turpak_transaction_taken_in_is_marked_and_once_set_done_is_not_offered_again()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "turpak/gettransactions", new JArray
+        {
+            new JObject { ["ID"] = "T-901", ["UserID"] = "U-1", ["Amount"] = "150", ["user"] = new JObject { ["User"] = "Elif Kaya" } },
+            new JObject { ["ID"] = "T-902", ["UserID"] = "U-2", ["Amount"] = "80", ["user"] = new JObject { ["User"] = "Ali Can" } }
+        });
+        var tabs = Ac<TurpakTransactions>(h);
+        Listelendi(tabs, "T-901");
+
+        Isaretle(tabs, "T-901");
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-file-invoice").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("fatura"), f => (string)f["kaynak_id"] == "T-901"));
+        tabs.WaitForAssertion(() => Assert.Contains("table-success", Satir(tabs, "T-901").OuterHtml));
+        Assert.DoesNotContain("table-success", Satir(tabs, "T-902").OuterHtml);
+
+        Isaretle(tabs, "T-901");
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-check").Click());
+        Evet(tabs);
+        tabs.WaitForAssertion(() => Assert.DoesNotContain("T-901", tabs.Markup));
+        Assert.Contains("T-902", tabs.Markup);
     }
 }

@@ -3,6 +3,7 @@ namespace QUAVINEXModels.Models.Api;
 public class JetStokOrderModel
 {
     public int? a_fisid { get; set; }
+    public int? id { get; set; }
     public string cargo_tracking_link { get; set; }
     public string customer_email { get; set; }
     public string customer_first_name { get; set; }
