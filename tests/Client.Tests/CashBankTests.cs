@@ -122,6 +122,7 @@ public class CashBankTests
     public async Task J23_cheque_slip_of_an_account_is_saved_with_its_cheque_and_refused_without_one()
     {
         await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), new JArray { new JObject { ["id"] = 5, ["kod"] = "C5", ["adi"] = "Gama Ltd" } }.ToString());
         var tabs = Ac<CekSenetBordrolari>(h);
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CekSenetBordroKayit>(("tur", 1), ("cari", 5)));
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#bordro-kod")));
@@ -142,6 +143,8 @@ public class CashBankTests
         await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("ceksenet/bordro"), b => (int)b["cari_id"] == 5 && (double)b["tutar"] == 750.0
             && (string)b["kartlar"][0]["seri_numarasi"] == "B200"));
+        // The slip list shows the slip with its account's code and name.
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("C5") && r.TextContent.Contains("Gama Ltd")));
     }
 
     [Fact]
@@ -521,6 +524,43 @@ public class CashBankTests
         await kutu.InvokeAsync(() => kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
         tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("kasa"), k => (string)k["adi"] == "Şube Kasa"));
         Assert.Contains(h.Stored("kasa"), k => (string)k["adi"] == "Merkez Kasa");
+    }
+
+    [Fact]
+    public async Task J15_cash_box_copied_to_another_company_is_listed_there()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h);
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = h.Open<KasaAra>();
+        // The install holds a second company the user works in.
+        var vt = JArray.Parse(File.ReadAllText(Path.Combine(h.DataFolder, "veritabanlari.json")));
+        ((JArray)vt[0]["firma"]!).Add(new JObject { ["a_id"] = 2, ["a_adi"] = "KUZEY LTD." });
+        File.WriteAllText(Path.Combine(h.DataFolder, "veritabanlari.json"), vt.ToString());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Merkez Kasa"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Merkez Kasa").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-copy").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".company-tree .dxbl-treeview-expand-btn")));
+        await tabs.InvokeAsync(() => tabs.Find(".company-tree .dxbl-treeview-expand-btn").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".company-tree .dxbl-treeview-item-text"), n => n.TextContent.Trim() == "KUZEY LTD."));
+        await tabs.InvokeAsync(() => tabs.FindAll(".company-tree .dxbl-treeview-item-text").First(n => n.TextContent.Trim() == "KUZEY LTD.").Click());
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "girisyap").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariylatamamlandi")));
+        Assert.Contains(h.Stored("kasa"), k => (string?)k["adi"] == "Merkez Kasa" && (int?)k["firma"] == 2);
+
+        // Signed in to the other company through the menu, the list shows the copy beside the box.
+        var oturumDegisti = new TaskCompletionSource();
+        h.Get<Microsoft.AspNetCore.Components.Authorization.AuthenticationStateProvider>().AuthenticationStateChanged += _ => oturumDegisti.TrySetResult();
+        await menu.InvokeAsync(() => menu.FindAll("button.user-popup-item").First(b => b.TextContent.Contains("firmadegistir")).Click());
+        // The menu's picker opens on the first company; picking another closes it.
+        menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".company-tree .dxbl-active")));
+        await menu.InvokeAsync(() => menu.FindAll(".company-tree .dxbl-treeview-item-text").First(n => n.TextContent.Trim() == "KUZEY LTD.").Click());
+        await oturumDegisti.Task.WaitAsync(TimeSpan.FromSeconds(5));
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<KasaAra>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("td").Count(c => c.TextContent.Trim() == "Merkez Kasa")));
     }
 
     [Fact]
