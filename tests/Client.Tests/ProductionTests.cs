@@ -10,6 +10,7 @@ using Client.Pages.Uretim.Rota;
 using Client.Pages.Uretim.Ayarlar;
 using Client.Pages.Uretim.IsEmri;
 using Client.Pages.Uretim.Rapor;
+using Client.Pages.Uretim.Maliyetlendirme;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -282,6 +283,24 @@ public class ProductionTests
     }
 
     [Fact]
+    public async Task J112_costing_screens_open_from_their_menu_rows()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "stok", new JArray { new JObject { ["id"] = 4, ["kod"] = "BOYA-01", ["adi"] = "Beyaz boya", ["a_barkod"] = "8690001", ["a_grup1"] = "Kimyasal" } });
+        var tabs = Ac<MaliyetKartları>(h);
+        var satirlar = h.Stored("menu").SelectMany(m => m["SubMenus"] as JArray ?? new JArray()).Where(m => ((string)m["reflection_name"]!).Contains(".Maliyetlendirme."));
+        Assert.Equal(new[] { typeof(MaliyetKartları), typeof(MaliyetGrupları) }, satirlar.Select(m => typeof(LeftMenu).Assembly.GetType((string)m["reflection_name"]!)));
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Beyaz boya"));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "8690001");
+        await Tikla(tabs, () => tabs.FindAll("button").First(b => b.TextContent.Trim() == "maliyetgruplari"));
+        tabs.WaitForAssertion(() => Assert.Contains("durumu", tabs.Find(".dxbl-popup").TextContent));
+
+        var gruplar = h.Open<MaliyetGrupları>();
+        gruplar.WaitForAssertion(() => Assert.Contains(gruplar.FindAll("th"), c => c.TextContent.Contains("toplamtutar")));
+    }
+
+    [Fact]
     public async Task J105_planning_calendar_shows_the_operations_and_stores_a_moved_one()
     {
         await using var h = await Harness.Start();
@@ -325,13 +344,15 @@ public class ProductionTests
                 ["alanlar"] = new JArray { new JObject { ["id"] = 1, ["master"] = 1, ["tur"] = 1, ["aciklama"] = "Renk tonu", ["varsaylan"] = "RAL 9010" } }
             }
         });
-        Kayitlar(h, "uretimprosesform", new JArray { new JObject { ["id"] = 1, ["form_id"] = 1, ["form_adi"] = "Boya Kontrol", ["uretim_adi"] = "URT-7" } });
-        Kayitlar(h, "uretimemri", new JArray { new JObject { ["id"] = 7, ["uretim_no"] = "URT-7", ["aciklama"] = "Dolap" } });
+        Kayitlar(h, "uretimprosesform", new JArray { new JObject { ["id"] = 1, ["form_id"] = 1, ["uretim_id"] = 7 } });
+        Kayitlar(h, "uretimemri", new JArray { new JObject { ["id"] = 7, ["uretim_no"] = "URT-7", ["aciklama"] = "Dolap", ["tarih"] = new DateTime(2026, 3, 9) } });
         // The program's layout registers the pickers' lists (the work order picker reads them).
         h.Login();
         h.Ctx.Render<Client.Shared.MainLayout>();
         var tabs = Ac<ProsesFormListesi>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("URT-7")));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Boya Kontrol"));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("2026"));
 
         await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), n => n.TextContent.Contains("Boya Kontrol")));
