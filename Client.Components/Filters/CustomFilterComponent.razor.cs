@@ -54,7 +54,7 @@ namespace Client.Components.FilterComponent
 
         public Filtre GetFilter()
         {
-            var gecerli = secililer.Where(s => !VarsayilanMi(s)).ToList();
+            var gecerli = secililer.Where(s => !MultipleSelect || !VarsayilanMi(s)).ToList();
             return new Filtre
             {
                 FilterName = Name,

@@ -349,7 +349,7 @@ public class Satis
     }
 
     /// <summary>The purchase invoice types (as the cash and bank movements and the invoice conversion open the purchase invoice).</summary>
-    private static readonly HashSet<string> AlisFaturaTurleri = new() { "17", "18", "19", "21", "22", "54", "71", "87", "88" };
+    internal static readonly HashSet<string> AlisFaturaTurleri = new() { "17", "18", "19", "21", "22", "54", "71", "87", "88" };
 
     /// <summary>
     /// A purchase invoice as its list and mobile list show it: the sales list row (grand total from
@@ -373,20 +373,27 @@ public class Satis
     /// </summary>
     private static JObject FaturaListeSatiri(JObject fatura)
     {
-        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
-        var kdvDahil = Json.Metin(Json.Al(fatura, "a_tur")) is "10" or "12";
         double toplam = 0;
         foreach (var d in (fatura["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>())
         {
-            // A waybill line carries its quantity and price as s_miktar, s_fiyat (no VAT rate).
-            var tutar = (Sayi(Json.Al(d, "a_sbrmmik")) != 0 ? Sayi(Json.Al(d, "a_sbrmmik")) * Sayi(Json.Al(d, "a_sbrmfiy")) : Sayi(Json.Al(d, "s_miktar")) * Sayi(Json.Al(d, "s_fiyat")))
-                * (1 - Sayi(Json.Al(d, "a_isk")) / 100);
-            toplam += kdvDahil ? tutar : tutar * (1 + Sayi(Json.Al(d, "a_kdv")) / 100);
+            var (net, kdv) = SatirTutari(fatura, d);
+            toplam += net + kdv;
         }
         var satir = (JObject)fatura.DeepClone();
         satir.Remove("faturaDetay");
         satir["a_tuttop"] = Math.Round(toplam, 2);
         return satir;
+    }
+
+    /// <summary>An invoice (or waybill) line's amount less its discount, without VAT, and its VAT (types 10 and 12 are priced with VAT).</summary>
+    internal static (double net, double kdv) SatirTutari(JObject fatura, JObject d)
+    {
+        // A waybill line carries its quantity and price as s_miktar, s_fiyat (no VAT rate).
+        var tutar = (Sayi(Json.Al(d, "a_sbrmmik")) != 0 ? Sayi(Json.Al(d, "a_sbrmmik")) * Sayi(Json.Al(d, "a_sbrmfiy")) : Sayi(Json.Al(d, "s_miktar")) * Sayi(Json.Al(d, "s_fiyat")))
+            * (1 - Sayi(Json.Al(d, "a_isk")) / 100);
+        var oran = Sayi(Json.Al(d, "a_kdv")) / 100;
+        var net = Json.Metin(Json.Al(fatura, "a_tur")) is "10" or "12" ? tutar / (1 + oran) : tutar;
+        return (net, net * oran);
     }
 
     /// <summary>
@@ -537,7 +544,7 @@ public class Satis
     /// <summary>A document line as the waybill and invoice are made from: stock, quantity in the line's unit, unit multiplier, unit price, VAT and discount rates, currency.</summary>
     private record Kalem(JToken Stok, double Mik, double Carp, double Fiyat, double Kdv, double Isk, int DovTur, double Kur, JToken Birim, JToken Ack);
 
-    private static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
+    internal static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
 
     private static readonly HashSet<string> IrsaliyeTurleri = new() { "41", "96" };
     private static readonly HashSet<string> FaturaTurleri = new() { "10", "11", "12", "70", "75" };

@@ -27,6 +27,7 @@ public class Sunucu
     private readonly ETicaret eTicaret;
     private readonly Satis satis;
     private readonly Uretim uretim;
+    private readonly AlisSatisRaporlari alisSatisRaporlari;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -46,6 +47,7 @@ public class Sunucu
         eTicaret = new ETicaret(store, kayitlar);
         satis = new Satis(store, kayitlar, numaralar);
         uretim = new Uretim(store, numaralar, stokEnvanter);
+        alisSatisRaporlari = new AlisSatisRaporlari(store, numaralar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -117,6 +119,9 @@ public class Sunucu
 
         if (c == "auth" || c == "forgot-password")
             return auth.Isle(r) ?? Cevap.Hata("bilinmeyenislem");
+
+        if (alisSatisRaporlari.Isle(r) is Cevap alisSatisRaporu)
+            return alisSatisRaporu;
 
         if (r.Yol.StartsWith("api/bi/", StringComparison.OrdinalIgnoreCase))
             return raporlar.Isle(r, r.Yol);

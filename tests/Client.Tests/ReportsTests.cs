@@ -56,6 +56,64 @@ public class ReportsTests
         return o.ToString(Newtonsoft.Json.Formatting.None);
     }
 
+    private static readonly string Ocak = new DateTime(DateTime.Today.Year, 1, 1).ToString("yyyy-MM-dd");
+
+    internal static void Yaz(Harness h, string tablo, params JObject[] kayitlar)
+        => File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), new JArray(kayitlar).ToString());
+
+    /// <summary>The cards the documents name: two branches, two customers and a supplier (the supplier filter lists it by aadi, unvan1), two stocks, a salesperson.</summary>
+    internal static void Kartlar(Harness h)
+    {
+        Subeler(h);
+        Yaz(h, "cari", new JObject { ["id"] = 1, ["kod"] = "M001", ["adi"] = "Aydın Gıda" }, new JObject { ["id"] = 2, ["kod"] = "M002", ["adi"] = "Ege Tekstil" },
+            new JObject { ["id"] = 3, ["kod"] = "T001", ["adi"] = "Çelik Metal", ["aadi"] = "Çelik Metal", ["unvan1"] = "Çelik Metal" });
+        Yaz(h, "stok", new JObject { ["id"] = 1, ["kod"] = "STK1", ["adi"] = "Vida M8", ["a_grup1"] = "5" }, new JObject { ["id"] = 2, ["kod"] = "STK2", ["adi"] = "Somun M8", ["a_grup1"] = "6" });
+        Yaz(h, "personel", new JObject { ["a_id"] = 1, ["a_adi"] = "Ayşe Satış" });
+    }
+
+    /// <summary>A document as its screen stores it: the header (type, date, branch, account) and its lines (stock, quantity, unit price; VAT 20%).</summary>
+    internal static JObject Fatura(int id, int tur, string tarih, int sube, int cari, params (int stok, double miktar, double fiyat)[] satirlar) => new()
+    {
+        ["a_id"] = id, ["a_tur"] = tur, ["a_bno"] = "F-" + id, ["a_tarih"] = tarih, ["a_sube_id"] = sube, ["a_ambar_id"] = 1, ["a_cari_id"] = cari,
+        ["faturaDetay"] = new JArray(satirlar.Select((x, i) => new JObject
+        {
+            ["a_sira"] = i + 1, ["a_stok_id"] = x.stok, ["a_mik"] = x.miktar, ["a_sbrmmik"] = x.miktar, ["a_sbrmcrp"] = 1, ["a_sbrmfiy"] = x.fiyat, ["a_kdv"] = 20, ["a_isk"] = 0
+        }))
+    };
+
+    /// <summary>An order (33 received, 34 given) as its screen stores it, its lines under satirlar.</summary>
+    internal static JObject Siparis(int id, int tur, string tarih, int sube, int cari, params (int stok, double miktar, double fiyat)[] satirlar) => new()
+    {
+        ["a_id"] = id, ["a_tur"] = tur, ["a_bno"] = "S-" + id, ["a_tarih"] = tarih, ["a_sube_id"] = sube, ["a_ambar_id"] = 1, ["a_cari_id"] = cari,
+        ["satirlar"] = new JArray(satirlar.Select((x, i) => new JObject
+        {
+            ["Sira"] = i + 1, ["StokId"] = x.stok, ["SatirBirimMiktar"] = x.miktar, ["SatirBirimCarpan"] = 1, ["SatirBirimFiyat"] = x.fiyat, ["Kdv"] = 20
+        }))
+    };
+
+    private static string Izgara(IRenderedComponent<TabPageLayout> tabs) => tabs.Find(".d-md-block .dxbl-grid").TextContent;
+
+    /// <summary>Chooses a filter entry and applies it: the other's row goes, the row of the chosen one stays as it was.</summary>
+    private static void Secince(IRenderedComponent<TabPageLayout> tabs, string secenek, string giden, string kalan, string kalanSatiri)
+    {
+        Sec(tabs, secenek);
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(giden, Izgara(tabs)));
+        Assert.Equal(kalanSatiri, Satiri(tabs, kalan));
+    }
+
+    /// <summary>The cards and the invoices stored, the report opened as the menu does.</summary>
+    private static IRenderedComponent<TabPageLayout> FaturalarlaAc(Harness h, string ekran, params JObject[] faturalar)
+    {
+        Kartlar(h);
+        Yaz(h, "fatura", faturalar);
+        return Ac(h, "Client.Pages.BI." + ekran);
+    }
+
+    /// <summary>The cells of the desktop grid's row that shows the text.</summary>
+    private static string Satiri(IRenderedComponent<TabPageLayout> tabs, string metin)
+        => string.Join("|", tabs.FindAll(".d-md-block tr.dxbl-grid-data-row").Single(r => r.QuerySelectorAll("td").Any(td => td.TextContent.Trim() == metin)).QuerySelectorAll("td").Select(td => td.TextContent.Trim()));
+
     public static TheoryData<string, string, string, string, string> Raporlar() => new()
     {
         { "J53", "FinansYonetimi.AlacaklilarHesapDurumu", "AlacakliHesapDurumRaporu",
@@ -68,28 +126,6 @@ public class ReportsTests
             Satir(("Nakit", 1234.5), ("Cek", 200), ("Pos", 300), ("Tarih", Bugun)), "1,734.50" },
         { "J57", "FinansYonetimi.TahsilatDurumu", "TahsilatDurumRaporu",
             Satir(("Nakit", 4000), ("Cek", 250), ("Pos", 750), ("Tarih", Bugun)), "5,000.00" },
-        { "J58", "SatinAlmaYonetimi.AylaraGoreAlimRaporu", "AylaraGoreAlimRaporu",
-            Satir(("AyString", "Ocak"), ("yil", DateTime.Today.Year), ("Miktar", 5), ("GenelTutar", 120), ("KDVHaricNetTutar", 100)), "Ocak" },
-        { "J59", "SatinAlmaYonetimi.TedarikciBazliAlimRaporu", "TedarikciBazliAlimRaporu",
-            Satir(("Cari", "Çelik Metal"), ("GenelTutar", 120), ("KDVHaricNetTutar", 100), ("NetMiktar", 5), ("Tarih", Bugun)), "Çelik Metal" },
-        { "J60", "SatinAlmaYonetimi.UrunBazliAlmRaporu", "UrunBazliAlimRaporu",
-            Satir(("Stok", "Vida M8"), ("GenelTutar", 120), ("Miktar", 5), ("NetMiktar", 5), ("Tarih", Bugun)), "Vida M8" },
-        { "J61", "SatisYonetimi.AylaraGoreSatisRaporu", "AylaraGoreSatisRaporu",
-            Satir(("AyString", "Şubat"), ("Yil", DateTime.Today.Year), ("Miktar", 5), ("GenelTutar", 120), ("KdvHaricNetTutar", 100)), "Şubat" },
-        { "J62", "SatisYonetimi.IsyeriBazliSatisRaporu", "IsyeriBazliSatisRaporu",
-            Satir(("Sube", "Merkez"), ("SubeId", 1), ("Miktar", 10), ("KDVHaricNetTutar", 1000), ("GenelTutar", 1200), ("Tarih", Bugun)), "Merkez" },
-        { "J63", "SatisYonetimi.MusteriBazliSatisRaporu", "MusteriBazliSatisRaporu",
-            Satir(("Cari", "Aydın Gıda"), ("GenelTutar", 120), ("KDVHaricNetTutar", 100), ("NetMiktar", 5), ("Tarih", Bugun)), "Aydın Gıda" },
-        { "J64", "SatisYonetimi.PersonelBazliSatisRaporu", "PersonelBazliSatisRaporu",
-            Satir(("Personel", "Ayşe Satış"), ("GenelTutar", 120), ("Miktar", 5), ("NetMiktar", 5), ("Tarih", Bugun)), "Ayşe Satış" },
-        { "J65", "SatisYonetimi.UrunBazliSatisRaporu", "UrunBazliSatisRaporu",
-            Satir(("Stok", "Somun M8"), ("GenelTutar", 120), ("Miktar", 5), ("NetMiktar", 5), ("Tarih", Bugun)), "Somun M8" },
-        { "J66", "SiparisYonetimi.AlisSiparisleriRaporu", "AlisSiparisleriRaporu",
-            Satir(("Sube", "Merkez"), ("SubeId", 1), ("Miktar", 7), ("Tutar", 100), ("GenelTutar", 118), ("Tarih", Bugun)), "118" },
-        { "J67", "SiparisYonetimi.AylaraGoreSiparisRaporu", "AylaraGoreSiparisRaporu",
-            Satir(("AyString", "Mart"), ("GenelTutar", 120), ("KDVHaricNetTutar", 100), ("Miktar", 5)), "Mart" },
-        { "J68", "SiparisYonetimi.SatisSiparisleriRaporu", "SatisSiparisleriRaporu",
-            Satir(("CariAdi", "Ege Tekstil"), ("SiparisTarihi", Bugun), ("SiparisTutari", 500), ("SiparisMiktari", 5), ("BekleyenMiktar", 2), ("SubeId", 1)), "Ege Tekstil" },
         { "J69", "SiparisYonetimi.SiparisYeterlilikRaporu", "SiparisYeterlilikRaporu",
             Satir(("Sube", "Merkez"), ("SubeId", 1), ("Miktar", 9), ("GenelTutar", 321), ("Tarih", Bugun)), "321" },
         { "J70", "StokYonetimi.StokEnvanterRaporu", "StokEnvanterRaporu",
@@ -107,47 +143,6 @@ public class ReportsTests
 
         tabs.WaitForAssertion(() => Assert.Contains(gorunen, tabs.Markup), TimeSpan.FromSeconds(5));
         Assert.Empty(tabs.FindAll(".quavinex-toasts .toast"));
-    }
-
-    [Fact]
-    public async Task J62_date_range_narrows_the_rows_and_an_empty_range_shows_the_empty_state()
-    {
-        await using var h = await Harness.Start();
-        Satirlar(h, "IsyeriBazliSatisRaporu",
-            new JObject { ["Sube"] = "Merkez", ["SubeId"] = 1, ["Tarih"] = Bugun, ["Miktar"] = 10, ["GenelTutar"] = 1111 },
-            new JObject { ["Sube"] = "Merkez", ["SubeId"] = 1, ["Tarih"] = GecenAy, ["Miktar"] = 5, ["GenelTutar"] = 2222 });
-        var tabs = h.Open<IsyeriBazliSatisRaporu>();
-        tabs.WaitForAssertion(() => Assert.Contains("2222", tabs.Markup));
-
-        TarihAraligi(tabs, Bugun, Bugun);
-        Uygula(tabs);
-        tabs.WaitForAssertion(() => Assert.DoesNotContain("2222", tabs.Markup));
-        Assert.Contains("1111", tabs.Markup);
-
-        TarihAraligi(tabs, "2001-01-01", "2001-12-31");
-        Uygula(tabs);
-        tabs.WaitForAssertion(() => Assert.DoesNotContain("1111", tabs.Markup));
-        Assert.NotEmpty(tabs.FindAll(".d-md-block .dxbl-grid-empty-data"));
-        Assert.Contains("veribulunamadi", tabs.Find(".d-md-none").TextContent);
-    }
-
-    [Fact]
-    public async Task J62_branch_filter_keeps_the_chosen_branch_and_all_shows_every_branch()
-    {
-        await using var h = await Harness.Start();
-        Subeler(h);
-        Satirlar(h, "IsyeriBazliSatisRaporu",
-            new JObject { ["Sube"] = "Merkez", ["SubeId"] = 1, ["Tarih"] = Bugun, ["GenelTutar"] = 1111 },
-            new JObject { ["Sube"] = "Kadıköy", ["SubeId"] = 2, ["Tarih"] = Bugun, ["GenelTutar"] = 2222 });
-        var tabs = h.Open<IsyeriBazliSatisRaporu>();
-        tabs.WaitForAssertion(() => Assert.Contains("2222", tabs.Markup));
-        Assert.Contains("1111", tabs.Markup);
-
-        Sec(tabs, "Kadıköy");
-        Uygula(tabs);
-
-        tabs.WaitForAssertion(() => Assert.DoesNotContain("1111", tabs.Markup));
-        Assert.Contains("2222", tabs.Markup);
     }
 
     [Fact]
@@ -170,44 +165,6 @@ public class ReportsTests
     }
 
     [Fact]
-    public async Task J68_sales_orders_status_filter_keeps_completed_orders_and_the_chart_shows_them()
-    {
-        await using var h = await Harness.Start();
-        Satirlar(h, "SatisSiparisleriRaporu",
-            new JObject { ["CariAdi"] = "Ege Tekstil", ["SiparisTarihi"] = Bugun, ["SiparisTutari"] = 500, ["SiparisDurumu"] = 1, ["SubeId"] = 1 },
-            new JObject { ["CariAdi"] = "Marmara Yapı", ["SiparisTarihi"] = Bugun, ["SiparisTutari"] = 900, ["SiparisDurumu"] = 0, ["SubeId"] = 1 });
-        var tabs = h.Open<SatisSiparisleriRaporu>();
-        tabs.WaitForAssertion(() => Assert.Contains("Marmara Yapı", tabs.Markup));
-
-        Sec(tabs, "tamamlanan");
-        Uygula(tabs);
-        tabs.WaitForAssertion(() => Assert.DoesNotContain("Marmara Yapı", tabs.Markup));
-        Assert.Contains("Ege Tekstil", tabs.Markup);
-
-        await tabs.InvokeAsync(() => tabs.FindAll(".d-md-block button.view-btn").First(b => b.QuerySelector("i.fa-chart-line") != null).Click());
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".d-md-block .ultra-chart-card")));
-        Assert.Contains("Ege Tekstil", tabs.Find(".d-md-block .ultra-chart-card").TextContent);
-    }
-
-    [Fact]
-    public async Task J68_mobile_view_applies_its_own_filters_and_lists_the_orders_as_cards()
-    {
-        await using var h = await Harness.Start();
-        Subeler(h);
-        Satirlar(h, "SatisSiparisleriRaporu",
-            new JObject { ["CariAdi"] = "Ege Tekstil", ["SiparisTarihi"] = Bugun, ["SiparisTutari"] = 500, ["SubeId"] = 1 },
-            new JObject { ["CariAdi"] = "Marmara Yapı", ["SiparisTarihi"] = Bugun, ["SiparisTutari"] = 900, ["SubeId"] = 2 });
-        var tabs = h.Open<SatisSiparisleriRaporu>();
-        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".d-md-none .sales-card").Count));
-
-        await tabs.InvokeAsync(() => tabs.FindAll(".d-md-none .form-check").First(c => c.TextContent.Trim() == "Kadıköy").QuerySelector("input")!.Change(true));
-        await tabs.InvokeAsync(() => tabs.FindAll(".d-md-none button.btn-primary").First(b => b.TextContent.Trim() == "Uygula").Click());
-
-        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".d-md-none .sales-card")));
-        Assert.Contains("Marmara Yapı", tabs.Find(".d-md-none .sales-card").TextContent);
-    }
-
-    [Fact]
     public async Task J55_cheque_report_mobile_view_draws_its_filters_and_the_cheque_cards()
     {
         await using var h = await Harness.Start();
@@ -221,18 +178,194 @@ public class ReportsTests
     }
 
     [Fact]
-    public async Task J66_purchase_orders_footer_refreshes_from_the_stand_in_and_closes_the_tab()
+    public async Task J62_sales_by_branch_sum_the_sales_invoices_narrowed_by_dates_and_branch()
     {
         await using var h = await Harness.Start();
-        Satirlar(h, "AlisSiparisleriRaporu", new JObject { ["Sube"] = "Merkez", ["SubeId"] = 1, ["GenelTutar"] = 1111, ["Tarih"] = Bugun });
-        var tabs = h.Open<AlisSiparisleriRaporu>();
-        tabs.WaitForAssertion(() => Assert.Contains("1111", tabs.Markup));
+        var tabs = FaturalarlaAc(h, "SatisYonetimi.IsyeriBazliSatisRaporu", Fatura(1, 11, Bugun, 1, 1, (1, 10, 10)), Fatura(2, 11, Bugun, 2, 2, (2, 5, 40)), Fatura(3, 10, Ocak, 1, 1, (1, 1, 60)),
+            Fatura(4, 17, Bugun, 1, 3, (1, 100, 100)));
+        // The retail invoice (10) is priced with VAT: 60 is 50 and its VAT; the purchase invoice is no sale.
+        tabs.WaitForAssertion(() => Assert.Equal("Merkez|11|150|180", Satiri(tabs, "Merkez")));
+        Assert.Equal("Kadıköy|5|200|240", Satiri(tabs, "Kadıköy"));
 
-        Satirlar(h, "AlisSiparisleriRaporu", new JObject { ["Sube"] = "Merkez", ["SubeId"] = 1, ["GenelTutar"] = 2222, ["Tarih"] = Bugun });
+        TarihAraligi(tabs, Bugun, Bugun);
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.Equal("Merkez|10|100|120", Satiri(tabs, "Merkez")));
+
+        Secince(tabs, "Kadıköy", "Merkez", "Kadıköy", "Kadıköy|5|200|240");
+
+        TarihAraligi(tabs, "2001-01-01", "2001-12-31");
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".d-md-block .dxbl-grid-empty-data")));
+        Assert.Contains("veribulunamadi", tabs.Find(".d-md-none").TextContent);
+    }
+
+    [Fact]
+    public async Task J63_sales_by_customer_sum_each_customers_invoices_and_the_customer_filter_keeps_one()
+    {
+        await using var h = await Harness.Start();
+        var tabs = FaturalarlaAc(h, "SatisYonetimi.MusteriBazliSatisRaporu", Fatura(1, 11, Bugun, 1, 1, (1, 10, 10)), Fatura(2, 11, Bugun, 2, 1, (2, 5, 40)), Fatura(3, 11, Bugun, 1, 2, (1, 1, 10)),
+            Fatura(4, 17, Bugun, 1, 3, (1, 100, 100)));
+        tabs.WaitForAssertion(() => Assert.Equal("Aydın Gıda|15|300|360", Satiri(tabs, "Aydın Gıda")));
+        Assert.Equal("Ege Tekstil|1|10|12", Satiri(tabs, "Ege Tekstil"));
+        Assert.DoesNotContain("Çelik Metal", Izgara(tabs));
+
+        Secince(tabs, "Ege Tekstil", "Aydın Gıda", "Ege Tekstil", "Ege Tekstil|1|10|12");
+    }
+
+    [Fact]
+    public async Task J58_purchases_by_month_sum_the_purchase_invoices_of_the_chosen_year()
+    {
+        await using var h = await Harness.Start();
+        var tabs = FaturalarlaAc(h, "SatinAlmaYonetimi.AylaraGoreAlimRaporu", Fatura(1, 17, Ocak, 1, 3, (1, 5, 20)), Fatura(2, 17, Ocak, 2, 3, (2, 1, 10)), Fatura(3, 11, Ocak, 1, 1, (1, 50, 50)));
+        tabs.WaitForAssertion(() => Assert.Equal(DateTime.Today.Year + "|Ocak|6|0|6|110|22|132", Satiri(tabs, "Ocak")));
+
+        await tabs.InvokeAsync(() => Masaustu(tabs, ".quavinex-filter-item select")[0].Change((DateTime.Today.Year - 1).ToString()));
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".d-md-block .dxbl-grid-empty-data")));
+    }
+
+    [Fact]
+    public async Task J59_purchases_by_supplier_sum_each_suppliers_invoices_and_the_supplier_filter_keeps_one()
+    {
+        await using var h = await Harness.Start();
+        var tabs = FaturalarlaAc(h, "SatinAlmaYonetimi.TedarikciBazliAlimRaporu", Fatura(1, 17, Bugun, 1, 3, (1, 5, 20)), Fatura(2, 17, Bugun, 1, 3, (2, 1, 10)), Fatura(3, 17, Bugun, 1, 2, (2, 2, 10)),
+            Fatura(4, 11, Bugun, 1, 1, (1, 50, 50)));
+        tabs.WaitForAssertion(() => Assert.Equal("Çelik Metal|6|110|132", Satiri(tabs, "Çelik Metal")));
+        Assert.Equal("Ege Tekstil|2|20|24", Satiri(tabs, "Ege Tekstil"));
+        Assert.DoesNotContain("Aydın Gıda", Izgara(tabs));
+
+        Secince(tabs, "Çelik Metal", "Ege Tekstil", "Çelik Metal", "Çelik Metal|6|110|132");
+    }
+
+    [Fact]
+    public async Task J60_purchases_by_product_sum_each_stocks_lines_and_the_stock_filter_keeps_one()
+    {
+        await using var h = await Harness.Start();
+        var tabs = FaturalarlaAc(h, "SatinAlmaYonetimi.UrunBazliAlmRaporu", Fatura(1, 17, Bugun, 1, 3, (1, 5, 20), (2, 1, 10)), Fatura(2, 17, Bugun, 2, 3, (2, 3, 10)), Fatura(3, 11, Bugun, 1, 1, (2, 50, 50)));
+        tabs.WaitForAssertion(() => Assert.Equal("Somun M8|4|0|4|40|8|48", Satiri(tabs, "Somun M8")));
+        Assert.Equal("Vida M8|5|0|5|100|20|120", Satiri(tabs, "Vida M8"));
+
+        Secince(tabs, "Somun M8", "Vida M8", "Somun M8", "Somun M8|4|0|4|40|8|48");
+    }
+
+    [Fact]
+    public async Task J61_sales_by_month_count_returns_against_the_sales()
+    {
+        await using var h = await Harness.Start();
+        var tabs = FaturalarlaAc(h, "SatisYonetimi.AylaraGoreSatisRaporu", Fatura(1, 11, Ocak, 1, 1, (1, 10, 10)), Fatura(2, 13, Ocak, 1, 1, (1, 2, 10)), Fatura(3, 17, Ocak, 1, 3, (1, 50, 50)));
+        tabs.WaitForAssertion(() => Assert.Equal(DateTime.Today.Year + "|Ocak|10|2|8|80|16|96", Satiri(tabs, "Ocak")));
+    }
+
+    [Fact]
+    public async Task J64_sales_by_salesperson_sum_the_invoices_of_each_salesperson()
+    {
+        await using var h = await Harness.Start();
+        var satici = Fatura(1, 11, Bugun, 1, 1, (1, 10, 10));
+        satici["a_personel"] = 1;
+        var tabs = FaturalarlaAc(h, "SatisYonetimi.PersonelBazliSatisRaporu", satici, Fatura(2, 11, Bugun, 1, 2, (2, 5, 40)));
+        // The invoice without a salesperson is nobody's sale.
+        tabs.WaitForAssertion(() => Assert.Equal("Ayşe Satış|10|10|0|100|20|120", Satiri(tabs, "Ayşe Satış")));
+        Assert.Single(tabs.FindAll(".d-md-block tr.dxbl-grid-data-row"));
+
+        Sec(tabs, "Kadıköy");
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".d-md-block .dxbl-grid-empty-data")));
+    }
+
+    [Fact]
+    public async Task J65_sales_by_product_count_returns_and_the_customer_filter_keeps_its_products()
+    {
+        await using var h = await Harness.Start();
+        var tabs = FaturalarlaAc(h, "SatisYonetimi.UrunBazliSatisRaporu", Fatura(1, 11, Bugun, 1, 1, (1, 10, 10)), Fatura(2, 13, Bugun, 1, 1, (1, 2, 10)), Fatura(3, 11, Bugun, 2, 2, (2, 5, 40)));
+        tabs.WaitForAssertion(() => Assert.Equal("Vida M8|10|2|8|80|16|96", Satiri(tabs, "Vida M8")));
+        Assert.Equal("Somun M8|5|0|5|200|40|240", Satiri(tabs, "Somun M8"));
+
+        Secince(tabs, "Ege Tekstil", "Vida M8", "Somun M8", "Somun M8|5|0|5|200|40|240");
+    }
+
+    [Fact]
+    public async Task J66_purchase_orders_by_branch_show_what_was_received_and_the_footer_refreshes()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "siparis", Siparis(1, 34, Bugun, 1, 3, (1, 10, 10)), Siparis(2, 33, Bugun, 1, 1, (1, 99, 99)));
+        Yaz(h, "irsaliye", new JObject
+        {
+            ["a_id"] = 1, ["a_tur"] = 96, ["a_tarih"] = Bugun, ["a_yer"] = "SIPARIS", ["a_yerid"] = "1", ["a_yertur"] = "34",
+            ["faturaDetay"] = new JArray { new JObject { ["s_sid"] = "1", ["s_miktar"] = "4", ["s_fiyat"] = 10 } }
+        });
+        var tabs = Ac(h, "Client.Pages.BI.SiparisYonetimi.AlisSiparisleriRaporu");
+        // 4 of the 10 ordered came with the waybill made from the order; the sales order is left out.
+        tabs.WaitForAssertion(() => Assert.Equal("Merkez|10|4|6|100|20|100|20|120", Satiri(tabs, "Merkez")));
+
+        Yaz(h, "siparis", Siparis(1, 34, Bugun, 1, 3, (1, 10, 10)), Siparis(3, 34, Bugun, 1, 3, (2, 1, 50)));
         await tabs.InvokeAsync(() => tabs.Find("button[title='yenile']").Click());
-        tabs.WaitForAssertion(() => Assert.Contains("2222", tabs.Markup));
+        tabs.WaitForAssertion(() => Assert.Equal("Merkez|11|4|7|150|30|150|30|180", Satiri(tabs, "Merkez")));
 
         await tabs.InvokeAsync(() => tabs.Find("button[title='kapat']").Click());
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-title")));
+    }
+
+    [Fact]
+    public async Task J67_orders_by_month_start_at_the_kind_the_filter_shows_and_take_each_choice()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "siparis", Siparis(1, 34, Ocak, 1, 3, (1, 5, 20)), Siparis(2, 33, Ocak, 1, 1, (1, 1, 10)));
+        var tabs = Ac(h, "Client.Pages.BI.SiparisYonetimi.AylaraGoreSiparisRaporu");
+        // The filter shows the purchase orders (34) first, and so the report asks them.
+        tabs.WaitForAssertion(() => Assert.Equal("|Ocak|5|100|120", Satiri(tabs, "Ocak")));
+
+        await tabs.InvokeAsync(() => Masaustu(tabs, ".quavinex-filter-item select")[1].Change("33"));
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.Equal("|Ocak|1|10|12", Satiri(tabs, "Ocak")));
+
+        // Chosen again, the purchase orders are asked though they are the filter's default.
+        await tabs.InvokeAsync(() => Masaustu(tabs, ".quavinex-filter-item select")[1].Change("34"));
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.Equal("|Ocak|5|100|120", Satiri(tabs, "Ocak")));
+    }
+
+    [Fact]
+    public async Task J68_sales_orders_status_filter_keeps_the_orders_shipped_in_full_and_the_chart_shows_them()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "siparis", Siparis(1, 33, Bugun, 1, 2, (1, 5, 100)), Siparis(2, 33, Bugun, 1, 1, (1, 9, 100)), Siparis(3, 34, Bugun, 1, 3, (1, 1, 1)));
+        Yaz(h, "irsaliye", new JObject
+        {
+            ["a_id"] = 1, ["a_tur"] = 41, ["a_tarih"] = Bugun, ["a_yer"] = "SIPARIS", ["a_yerid"] = "1", ["a_yertur"] = "33",
+            ["faturaDetay"] = new JArray { new JObject { ["s_sid"] = "1", ["s_miktar"] = "5", ["s_fiyat"] = 100 } }
+        });
+        var tabs = h.Open<SatisSiparisleriRaporu>();
+        tabs.WaitForAssertion(() => Assert.Contains("Aydın Gıda", Izgara(tabs)));
+        // Order 2 waits in full; order 1 went with its waybill (ordered, shipped, waiting, then the amounts).
+        Assert.EndsWith("|1080|180|9|0|9|0|1080", Satiri(tabs, "Aydın Gıda"));
+        Assert.EndsWith("|600|100|5|5|0|600|0", Satiri(tabs, "Ege Tekstil"));
+
+        Sec(tabs, "tamamlanan");
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.DoesNotContain("Aydın Gıda", Izgara(tabs)));
+        Assert.Contains("Ege Tekstil", Izgara(tabs));
+
+        await tabs.InvokeAsync(() => tabs.FindAll(".d-md-block button.view-btn").First(b => b.QuerySelector("i.fa-chart-line") != null).Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".d-md-block .ultra-chart-card")));
+        Assert.Contains("Ege Tekstil", tabs.Find(".d-md-block .ultra-chart-card").TextContent);
+    }
+
+    [Fact]
+    public async Task J68_mobile_view_applies_its_own_branch_filter_and_lists_the_orders_as_cards()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "siparis", Siparis(1, 33, Bugun, 1, 2, (1, 5, 100)), Siparis(2, 33, Bugun, 2, 1, (1, 9, 100)));
+        var tabs = h.Open<SatisSiparisleriRaporu>();
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".d-md-none .sales-card").Count));
+
+        await tabs.InvokeAsync(() => tabs.FindAll(".d-md-none .form-check").First(c => c.TextContent.Trim() == "Kadıköy").QuerySelector("input")!.Change(true));
+        await tabs.InvokeAsync(() => tabs.FindAll(".d-md-none button.btn-primary").First(b => b.TextContent.Trim() == "Uygula").Click());
+
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".d-md-none .sales-card")));
+        Assert.Contains("Aydın Gıda", tabs.Find(".d-md-none .sales-card").TextContent);
     }
 }

@@ -50,17 +50,13 @@ public class SalesReportsTests
     }
 
     [Fact]
-    public async Task J33_graphic_sales_report_lists_the_open_account_sales_of_the_dates()
+    public async Task J33_graphic_sales_report_lists_the_sales_of_the_dates_not_closed_in_full()
     {
         await using var h = await Harness.Start();
-        Rapor(h, "rapor/fatura/faturagrafiksatisraporu", new JObject
-        {
-            ["AcikHesapSatislar"] = new JArray
-            {
-                new JObject { ["cari_kodu"] = "M001", ["cari_adi"] = "Yıldız Market", ["belge_no"] = "SF-1", ["tarih"] = Bugun, ["fis_tutari"] = 1200, ["kapanan_tutar"] = 200, ["kalan_tutar"] = 1000 },
-                new JObject { ["cari_kodu"] = "M002", ["cari_adi"] = "Eski Bakkal", ["belge_no"] = "SF-0", ["tarih"] = "2020-01-15", ["fis_tutari"] = 50, ["kapanan_tutar"] = 0, ["kalan_tutar"] = 50 }
-            }
-        });
+        ReportsTests.Kartlar(h);
+        ReportsTests.Yaz(h, "fatura", ReportsTests.Fatura(1, 11, Bugun, 1, 1, (1, 10, 10)), ReportsTests.Fatura(2, 11, Bugun, 1, 2, (2, 5, 40)),
+            ReportsTests.Fatura(3, 11, "2020-01-15", 1, 1, (1, 1, 50)));
+        ReportsTests.Yaz(h, "faturakapat", new JObject { ["fatura_id"] = 1, ["fatura_tur"] = 11, ["tutar"] = 20 }, new JObject { ["fatura_id"] = 2, ["fatura_tur"] = 11, ["tutar"] = 240 });
         var tabs = Ac<FaturaGrafikSatisRaporu>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
 
@@ -68,33 +64,29 @@ public class SalesReportsTests
         await tabs.InvokeAsync(() => Girdi(tabs, "Bitiş Tarihi").Change(Bugun));
         await tabs.InvokeAsync(() => tabs.FindAll(".nav-link").Last(a => a.TextContent.Trim() == "acikhesapsatislar").Click());
 
-        tabs.WaitForAssertion(() => Assert.Contains("Yıldız Market", Hucreler(tabs)));
-        Assert.Contains("1,000.00", Hucreler(tabs));
-        Assert.DoesNotContain("Eski Bakkal", Hucreler(tabs));
+        // Invoice 1 (120) is closed by 20, invoice 2 in full; invoice 3 is of another year.
+        tabs.WaitForAssertion(() => Assert.Contains("Aydın Gıda", Hucreler(tabs)));
+        Assert.Contains("100.00", Hucreler(tabs));
+        Assert.DoesNotContain("Ege Tekstil", Hucreler(tabs));
+        Assert.DoesNotContain("F-3", Hucreler(tabs));
     }
 
     [Fact]
-    public async Task J33_order_lists_open_the_report_with_the_orders_of_the_year()
+    public async Task J33_order_lists_open_the_report_with_the_order_lines_of_the_year()
     {
         await using var h = await Harness.Start();
-        Rapor(h, "rapor/siparis/listeleri", new JObject
-        {
-            ["rapor"] = new JArray
-            {
-                new JObject { ["belge_no"] = "AS-1", ["cari_adi"] = "Yıldız Market", ["tarih"] = Bugun, ["tutar"] = 480 },
-                new JObject { ["belge_no"] = "AS-0", ["cari_adi"] = "Eski Bakkal", ["tarih"] = "2020-01-15", ["tutar"] = 10 }
-            }
-        });
+        ReportsTests.Kartlar(h);
+        ReportsTests.Yaz(h, "siparis", ReportsTests.Siparis(1, 33, Bugun, 1, 1, (1, 4, 100)), ReportsTests.Siparis(2, 33, "2020-01-15", 1, 1, (1, 1, 10)),
+            ReportsTests.Siparis(3, 34, Bugun, 1, 3, (2, 1, 10)));
         var tabs = Ac<SiparisListeleri>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-print")));
 
         await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
 
-        // The PDF output opens the report page with the answer of the year's dates as its data.
+        // The PDF output opens the report page with the received orders of the year's dates as its data.
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindComponents<Client.Pages.Rapor.RaporAc>()));
         var veri = (IEnumerable<QUAVINEXModels.Models.Api.SiparisListesiModel>)tabs.FindComponent<Client.Pages.Rapor.RaporAc>().Instance.PageParameters["DataSource"];
-        var satirlar = veri.Single().rapor.Select(s => s.ToString()).ToList();
-        Assert.Contains(satirlar, s => s.Contains("AS-1"));
-        Assert.DoesNotContain(satirlar, s => s.Contains("AS-0"));
+        var satir = JObject.Parse(veri.Single().rapor.Single().ToString()!);
+        Assert.Equal(("S-1", "Aydın Gıda", "Vida M8", 4.0, 480.0), ((string)satir["belge_no"]!, (string)satir["cari_adi"]!, (string)satir["stok_adi"]!, (double)satir["miktar"]!, (double)satir["tutar"]!));
     }
 }

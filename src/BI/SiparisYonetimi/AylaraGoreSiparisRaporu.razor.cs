@@ -108,9 +108,8 @@ public partial class AylaraGoreSiparisRaporu : IDisposable, ITabLayoutPage
 
         // default değerler
         request.Yil = currentYear;
-        // The default must be one of the keys in SiparisTurListesi (34 or 33) so the selection
-        // matches a list entry.
-        request.SiparisTur = 33;
+        // The request starts at the entry the filter shows (its DefaultValue).
+        request.SiparisTur = SiparisTurListesi.First().Key;
 
         InitializeColumnConfigs();
         SetFooterButtons();
