@@ -200,15 +200,17 @@ public class ReportsTests
     }
 
     [Fact]
-    public async Task J63_sales_by_customer_sum_each_customers_invoices_and_the_customer_filter_keeps_one()
+    public async Task J63_sales_by_customer_sum_each_customers_invoices_narrowed_by_dates_and_customer()
     {
         await using var h = await Harness.Start();
-        var tabs = FaturalarlaAc(h, "SatisYonetimi.MusteriBazliSatisRaporu", Fatura(1, 11, Bugun, 1, 1, (1, 10, 10)), Fatura(2, 11, Bugun, 2, 1, (2, 5, 40)), Fatura(3, 11, Bugun, 1, 2, (1, 1, 10)),
+        var tabs = FaturalarlaAc(h, "SatisYonetimi.MusteriBazliSatisRaporu", Fatura(1, 11, Bugun, 1, 1, (1, 10, 10)), Fatura(2, 11, Ocak, 2, 1, (2, 5, 40)), Fatura(3, 11, Bugun, 1, 2, (1, 1, 10)),
             Fatura(4, 17, Bugun, 1, 3, (1, 100, 100)));
         tabs.WaitForAssertion(() => Assert.Equal("Aydın Gıda|15|300|360", Satiri(tabs, "Aydın Gıda")));
-        Assert.Equal("Ege Tekstil|1|10|12", Satiri(tabs, "Ege Tekstil"));
         Assert.DoesNotContain("Çelik Metal", Izgara(tabs));
 
+        TarihAraligi(tabs, Bugun, Bugun);
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.Equal("Aydın Gıda|10|100|120", Satiri(tabs, "Aydın Gıda")));
         Secince(tabs, "Ege Tekstil", "Aydın Gıda", "Ege Tekstil", "Ege Tekstil|1|10|12");
     }
 

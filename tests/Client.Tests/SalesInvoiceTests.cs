@@ -85,15 +85,22 @@ public class SalesInvoiceTests
     private static string Toplam(IRenderedComponent<TabPageLayout> tabs, string baslik)
         => tabs.FindAll("td").Last(td => td.TextContent.Trim() == baslik).NextElementSibling!.TextContent.Trim();
 
-    [Fact]
-    public async Task J29_invoice_with_a_line_for_an_account_shows_its_totals_is_stored_and_listed()
+    /// <summary>A new sales invoice opened as the menu does, for the account with a line of 2 Vida (10 each, VAT 20%).</summary>
+    private static IRenderedComponent<TabPageLayout> YeniFatura(Harness h)
     {
-        await using var h = await Harness.Start();
         Kartlar(h);
         var tabs = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(h);
         Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
         Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
         Satir(tabs, "Vida", 2);
+        return tabs;
+    }
+
+    [Fact]
+    public async Task J29_invoice_with_a_line_for_an_account_shows_its_totals_is_stored_and_listed()
+    {
+        await using var h = await Harness.Start();
+        var tabs = YeniFatura(h);
         Bekle(tabs, () => Assert.Equal("24.00", Toplam(tabs, "geneltoplam")));
         Assert.Equal("20.00", Toplam(tabs, "aratoplam"));
         Assert.Equal("4.00", Toplam(tabs, "kdvtoplami"));
@@ -107,6 +114,20 @@ public class SalesInvoiceTests
         var liste = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasi>(h);
         Bekle(liste, () => Assert.Contains("Kaya İnşaat", Hucreler(liste)));
         Assert.Contains("24.00", Hucreler(liste));
+    }
+
+    [Fact]
+    public async Task J62_invoice_saved_by_its_screen_is_counted_by_the_sales_by_branch_and_customer_reports()
+    {
+        await using var h = await Harness.Start();
+        var tabs = YeniFatura(h);
+        Buton(tabs, "fa-save");
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("fatura")));
+
+        var rapor = Ac<Client.Pages.BI.SatisYonetimi.IsyeriBazliSatisRaporu>(h);
+        Bekle(rapor, () => Assert.Equal(new[] { "Merkez", "2", "20", "24" }, Hucreler(rapor)));
+        var musteri = Ac<Client.Pages.BI.SatisYonetimi.MusteriBazliSatisRaporu>(h);
+        Bekle(musteri, () => Assert.Equal(new[] { "Kaya İnşaat", "2", "20", "24" }, Hucreler(musteri)));
     }
 
     [Fact]
