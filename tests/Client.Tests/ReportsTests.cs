@@ -296,6 +296,11 @@ public class ReportsTests
             ["a_id"] = 1, ["a_tur"] = 96, ["a_tarih"] = Bugun, ["a_yer"] = "SIPARIS", ["a_yerid"] = "1", ["a_yertur"] = "34",
             ["faturaDetay"] = new JArray { new JObject { ["s_sid"] = "1", ["s_miktar"] = "4", ["s_fiyat"] = 10 } }
         });
+        // The invoice made from the order over its waybill brings nothing more.
+        var fatura = Fatura(1, 17, Bugun, 1, 3, (1, 4, 10));
+        (fatura["a_yer"], fatura["a_yerid"], fatura["a_yertur"]) = ("SIPARIS", "1", "34");
+        Yaz(h, "fatura", fatura);
+        Yaz(h, "fatura_irsaliye", new JObject { ["fatura_id"] = 1, ["fatura_tur"] = 17, ["evrak_id"] = 1, ["evrak_tur"] = 96 });
         var tabs = Ac(h, "Client.Pages.BI.SiparisYonetimi.AlisSiparisleriRaporu");
         // 4 of the 10 ordered came with the waybill made from the order; the sales order is left out.
         tabs.WaitForAssertion(() => Assert.Equal("Merkez|10|4|6|100|20|100|20|120", Satiri(tabs, "Merkez")));

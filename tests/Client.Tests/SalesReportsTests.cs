@@ -69,6 +69,12 @@ public class SalesReportsTests
         Assert.Contains("100.00", Hucreler(tabs));
         Assert.DoesNotContain("Ege Tekstil", Hucreler(tabs));
         Assert.DoesNotContain("F-3", Hucreler(tabs));
+
+        // Branch averages: the two wholesale invoices of the dates, 360 in all.
+        await tabs.InvokeAsync(() => tabs.FindAll(".nav-link").Last(a => a.TextContent.Trim() == "satisortalamalari").Click());
+        tabs.WaitForAssertion(() => Assert.Contains("Toptan Satış Faturası", Hucreler(tabs)));
+        Assert.Equal(new[] { "Merkez", "Toptan Satış Faturası", "2.00", "360.00", "0.00", "180.00" },
+            tabs.FindAll("tr.dxbl-grid-data-row").Single(r => r.TextContent.Contains("Toptan Satış Faturası")).QuerySelectorAll("td").Select(td => td.TextContent.Trim()));
     }
 
     [Fact]
