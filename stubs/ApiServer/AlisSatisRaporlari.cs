@@ -46,8 +46,9 @@ public class AlisSatisRaporlari
             case "api/bi/personelbazlisatisraporu":
                 return Cevap.Tamam(r, Grupla(Kalemler(r, SatisTurleri, true, "SubeIds").Where(k => !Json.Bos(Personel(k)) && Idler(r, "PersonelIds") is var p && (p == null || p.Contains(Personel(k)))), Personel, "Personel", PersonelAdi, "KDVHaricNetTutar", "KDVTutari"));
             case "api/bi/urunbazlisatisraporu":
+                var markalar = Markalar(r);
                 return Cevap.Tamam(r, Grupla(Kalemler(r, SatisTurleri).Where(k => StokUyar(r, k, "StokId", "UrunGrup") && Icinde(r, "CariId", k.Belge, "a_cari_id") && Icinde(r, "BelgeTurId", k.Belge, "a_tur")
-                    && (Idler(r, "Marka") is not { } m || m.Contains(Json.Metin(Json.Al(Stok(k.StokId), "a_marka")) ?? ""))), k => k.StokId, "Stok", StokAdi, "KDVHaricNetTutar", "KDVTutari"));
+                    && (markalar == null || markalar.Contains(Json.Metin(Json.Al(Stok(k.StokId), "a_marka")) ?? ""))), k => k.StokId, "Stok", StokAdi, "KDVHaricNetTutar", "KDVTutari"));
             case "api/bi/alissiparisleriraporu":
                 return Cevap.Tamam(r, AlisSiparisleri(r));
             case "api/bi/aylaragoresiparisraporu":
@@ -153,6 +154,11 @@ public class AlisSatisRaporlari
 
     /// <summary>The salesperson of a line: its own (a_perid), else the invoice's (a_personel).</summary>
     private static string Personel(Kalem k) => Json.Bos(Json.Metin(Json.Al(k.Satir, "a_perid"))) ? Json.Metin(Json.Al(k.Belge, "a_personel")) : Json.Metin(Json.Al(k.Satir, "a_perid"));
+
+    /// <summary>The brands the brand filter sends by their place (0, 1, ...) among the stored brands with a name, as its drop-down numbers them.</summary>
+    private HashSet<string> Markalar(ApiRequest r) => Idler(r, "Marka") is { } siralar
+        ? store.Kayitlar("stok/marka").OfType<JObject>().Select(m => Json.Metin(Json.Al(m, "adi"))).Where(a => !string.IsNullOrEmpty(a)).Where((a, i) => siralar.Contains(i.ToString())).ToHashSet()
+        : null;
 
     /// <summary>The line's stock is among the sent stocks and its card's group (a_grup1) among the sent groups.</summary>
     private bool StokUyar(ApiRequest r, Kalem k, string stokParam, string grupParam) =>

@@ -61,13 +61,13 @@ public class ReportsTests
     internal static void Yaz(Harness h, string tablo, params JObject[] kayitlar)
         => File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), new JArray(kayitlar).ToString());
 
-    /// <summary>The cards the documents name: two branches, two customers and a supplier (the supplier filter lists it by aadi, unvan1), two stocks, a salesperson.</summary>
+    /// <summary>The cards the documents name: two branches, two customers and a supplier (the supplier filter lists it by aadi, unvan1), two stocks of two brands, a salesperson.</summary>
     internal static void Kartlar(Harness h)
     {
         Subeler(h);
         Yaz(h, "cari", new JObject { ["id"] = 1, ["kod"] = "M001", ["adi"] = "Aydın Gıda" }, new JObject { ["id"] = 2, ["kod"] = "M002", ["adi"] = "Ege Tekstil" },
             new JObject { ["id"] = 3, ["kod"] = "T001", ["adi"] = "Çelik Metal", ["aadi"] = "Çelik Metal", ["unvan1"] = "Çelik Metal" });
-        Yaz(h, "stok", new JObject { ["id"] = 1, ["kod"] = "STK1", ["adi"] = "Vida M8", ["a_grup1"] = "5" }, new JObject { ["id"] = 2, ["kod"] = "STK2", ["adi"] = "Somun M8", ["a_grup1"] = "6" });
+        Yaz(h, "stok", new JObject { ["id"] = 1, ["kod"] = "STK1", ["adi"] = "Vida M8", ["a_marka"] = "Acme" }, new JObject { ["id"] = 2, ["kod"] = "STK2", ["adi"] = "Somun M8", ["a_marka"] = "Beta" });
         Yaz(h, "personel", new JObject { ["a_id"] = 1, ["a_adi"] = "Ayşe Satış" });
     }
 
@@ -275,14 +275,16 @@ public class ReportsTests
     }
 
     [Fact]
-    public async Task J65_sales_by_product_count_returns_and_the_customer_filter_keeps_its_products()
+    public async Task J65_sales_by_product_count_returns_and_the_brand_filter_keeps_its_products()
     {
         await using var h = await Harness.Start();
+        // The brand filter numbers the brands with a name in their stored order: Beta is 1.
+        Yaz(h, "stok_marka", new JObject { ["id"] = 1, ["adi"] = "Acme" }, new JObject { ["id"] = 2, ["adi"] = "" }, new JObject { ["id"] = 3, ["adi"] = "Beta" });
         var tabs = FaturalarlaAc(h, "SatisYonetimi.UrunBazliSatisRaporu", Fatura(1, 11, Bugun, 1, 1, (1, 10, 10)), Fatura(2, 13, Bugun, 1, 1, (1, 2, 10)), Fatura(3, 11, Bugun, 2, 2, (2, 5, 40)));
         tabs.WaitForAssertion(() => Assert.Equal("Vida M8|10|2|8|80|16|96", Satiri(tabs, "Vida M8")));
         Assert.Equal("Somun M8|5|0|5|200|40|240", Satiri(tabs, "Somun M8"));
 
-        Secince(tabs, "Ege Tekstil", "Vida M8", "Somun M8", "Somun M8|5|0|5|200|40|240");
+        Secince(tabs, "Beta", "Vida M8", "Somun M8", "Somun M8|5|0|5|200|40|240");
     }
 
     [Fact]
