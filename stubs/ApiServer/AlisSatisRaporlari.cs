@@ -44,7 +44,7 @@ public class AlisSatisRaporlari
             case "api/bi/musteribazlisatisraporu":
                 return Cevap.Tamam(r, Grupla(Kalemler(r, SatisTurleri).Where(k => Icinde(r, "Musteriler", k.Belge, "a_cari_id")), k => Json.Metin(Json.Al(k.Belge, "a_cari_id")), "Cari", CariAdi, "KDVHaricNetTutar", "KDVTutari"));
             case "api/bi/personelbazlisatisraporu":
-                return Cevap.Tamam(r, Grupla(Kalemler(r, SatisTurleri, true, "SubeIds").Where(k => !Json.Bos(Personel(k)) && Idler(r, "PersonelIds") is var p && (p == null || p.Contains(Personel(k)))), Personel, "Personel", PersonelAdi, "KDVHaricNetTutar", "KDVTutari"));
+                return Cevap.Tamam(r, Grupla(Kalemler(r, SatisTurleri, true, "SubeIds").Where(k => !Json.Bos(Personel(k)) && (Idler(r, "PersonelIds") is not { } p || p.Contains(Personel(k)))), Personel, "Personel", PersonelAdi, "KDVHaricNetTutar", "KDVTutari"));
             case "api/bi/urunbazlisatisraporu":
                 var markalar = Markalar(r);
                 return Cevap.Tamam(r, Grupla(Kalemler(r, SatisTurleri).Where(k => StokUyar(r, k, "StokId", "UrunGrup") && Icinde(r, "CariId", k.Belge, "a_cari_id") && Icinde(r, "BelgeTurId", k.Belge, "a_tur")
