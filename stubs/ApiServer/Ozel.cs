@@ -187,7 +187,7 @@ public class Ozel
     /// Fiscal periods (table "peryot": firma, sira, adi, baslangic_tarih, bitis_tarih). list?firma=F:
     /// the company's periods; a company with none stored has the period its card names
     /// (mali_donem_baslangic, mali_donem_bitis) as period 1. PUT writes the posted period (by sira)
-    /// of the signed-in company, as the posted model names no company; POST adds one to it (an
+    /// of the posted company (firma; the signed-in one when it names none); POST adds one to it (an
     /// error if its sira is taken; the card's period is stored with it); DELETE?firma=F&amp;kod=S
     /// removes period S of company F.
     /// </summary>
@@ -201,18 +201,19 @@ public class Ozel
         }
         if (eylem != "")
             return null;
+        JToken Firma(JObject govde) => Json.Bos(Json.Metin(Json.Al(govde, "firma"))) ? r.FirmaId : Json.Al(govde, "firma").DeepClone();
         if (r.Verb == "POST" && r.Govde is JObject yeni)
         {
-            var firma = r.FirmaId?.ToString();
+            var firma = Firma(yeni);
             var hata = store.Degistir(tablo, l =>
             {
-                var donemler = Donemler(l, firma);
+                var donemler = Donemler(l, Json.Metin(firma));
                 if (donemler.Any(o => Json.Esit(Json.Al(o, "sira"), Json.Metin(Json.Al(yeni, "sira")))))
                     return "donemzatenvar";
                 foreach (var d in donemler.Where(d => d.Parent == null))
                     l.Add(d);
                 var k = (JObject)yeni.DeepClone();
-                k["firma"] = r.FirmaId;
+                k["firma"] = firma;
                 l.Add(k);
                 return null;
             });
@@ -220,14 +221,15 @@ public class Ozel
         }
         if (r.Verb == "PUT" && r.Govde is JObject gelen)
         {
-            var firma = r.FirmaId?.ToString();
+            var firma = Firma(gelen);
             store.Degistir(tablo, l =>
             {
-                var k = l.OfType<JObject>().FirstOrDefault(o => Ayni(o, firma, Json.Metin(Json.Al(gelen, "sira"))));
+                var k = l.OfType<JObject>().FirstOrDefault(o => Ayni(o, Json.Metin(firma), Json.Metin(Json.Al(gelen, "sira"))));
                 if (k == null)
-                    l.Add(k = new JObject { ["firma"] = r.FirmaId });
+                    l.Add(k = new JObject());
                 foreach (var p in gelen.Properties())
                     k[p.Name] = p.Value.DeepClone();
+                k["firma"] = firma.DeepClone();
                 return 0;
             });
             return Cevap.Tamam(r, true);
@@ -590,6 +592,46 @@ public class Ozel
             var sube = subeler.FirstOrDefault(s => Json.Esit(s["id"], Json.Metin(fis["sube_id"])));
             if (sube != null)
                 satir["sube_adi"] ??= sube["adi"]?.DeepClone();
+            satirlar.Add(satir);
+        }
+        return kayitlar.Sayfali(r, satirlar, null);
+    }
+
+    /// <summary>
+    /// ceksenet/bordropagerlist: the cheque/note slips as list rows, each with its account's code and
+    /// name (cari_kod, adi, cari_adi) from the stored account (cari_id).
+    /// </summary>
+    public Cevap BordroListesi(ApiRequest r)
+    {
+        var cariler = store.Kayitlar("cari").OfType<JObject>().ToList();
+        var satirlar = new JArray();
+        foreach (var bordro in store.Kayitlar("ceksenet/bordro").OfType<JObject>())
+        {
+            var satir = (JObject)bordro.DeepClone();
+            var cari = cariler.FirstOrDefault(c => Json.Esit(c["id"], Json.Metin(bordro["cari_id"])));
+            satir["cari_kod"] ??= cari?["kod"]?.DeepClone();
+            satir["adi"] ??= cari?["adi"]?.DeepClone();
+            satir["cari_adi"] ??= cari?["adi"]?.DeepClone();
+            satirlar.Add(satir);
+        }
+        return kayitlar.Sayfali(r, satirlar, null);
+    }
+
+    /// <summary>
+    /// carihesap/virmanpagerlist: the transfer slips as list rows, each with the totals of its lines'
+    /// debit and credit (borc, alacak) and its type's name (tur_adi) from the type's maxid row.
+    /// </summary>
+    public Cevap VirmanListesi(ApiRequest r)
+    {
+        var turler = store.Kayitlar(Numaralar.MaxId).OfType<JObject>().ToList();
+        var satirlar = new JArray();
+        foreach (var fis in store.Kayitlar("carihesap/virman").OfType<JObject>())
+        {
+            var satir = (JObject)fis.DeepClone();
+            var detay = (fis["detay"] as JArray ?? new JArray()).OfType<JObject>().ToList();
+            satir["borc"] = detay.Sum(d => Sayi(d["borc"]));
+            satir["alacak"] = detay.Sum(d => Sayi(d["alacak"]));
+            satir["tur_adi"] ??= turler.FirstOrDefault(t => Json.Esit(t["Id"], Json.Metin(fis["tur"])))?["Adi"]?.DeepClone();
             satirlar.Add(satir);
         }
         return kayitlar.Sayfali(r, satirlar, null);

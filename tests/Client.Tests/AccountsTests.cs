@@ -92,15 +92,15 @@ public class AccountsTests
 
         Sec(tabs, "cari", "Alfa Ltd");
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup input"), i => i.GetAttribute("value")?.Contains("Alfa Ltd") == true));
-        await tabs.InvokeAsync(() => Girdi(tabs, "tutar").Change("150"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "tutar").Change("275.40"));
         await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Trim() == "kaydet").Click());
 
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("carihesap"), f => (int?)f["cari_id"] == 1 && (decimal?)f["mebla"] == 150m && (int?)f["tur"] == 24));
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("carihesap"), f => (int?)f["cari_id"] == 1 && (decimal?)f["mebla"] == 275.40m && (int?)f["tur"] == 24));
         await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
         tabs.WaitForAssertion(() => Assert.Contains("Alfa Ltd", tabs.Find(".dxbl-grid-table").TextContent));
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<CariAra>(("LEFTMENUCLICK", 123)));
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Ltd") && r.TextContent.Contains("150")));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Alfa Ltd") && r.TextContent.Contains("275.40")));
     }
 
     private static JObject? Kayit(Harness h, string alan, string deger)
@@ -273,11 +273,11 @@ public class AccountsTests
         Assert.Contains(detay, d => (int?)d["kod"] == 2 && (double?)d["alacak"] == 250);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-title"), t => t.TextContent.Trim() == "carivirmanislemleri"));
         await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("000001")));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("000001") && r.TextContent.Contains("Cari Virman Fişi") && r.TextContent.Split("250.00").Length == 3));
     }
 
     [Fact]
-    public async Task J10_transfer_voucher_is_kept_when_delete_is_answered_no_and_deleted_on_yes()
+    public async Task J10_transfer_voucher_is_kept_when_delete_is_answered_no_or_no_row_is_chosen_and_deleted_on_yes()
     {
         await using var h = await Harness.Start();
         File.WriteAllText(Path.Combine(h.DataFolder, "carihesap_virman.json"), new JArray(new JObject
@@ -287,6 +287,16 @@ public class AccountsTests
         }).ToString());
         var tabs = Ac<CariVirmanIslemleri>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "000007"));
+        // The phone view's card shows the type's name and the lines' totals.
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".chim-card-title"), t => t.TextContent.Trim() == "Cari Virman Fişi"));
+        Assert.Equal(2, tabs.FindAll(".chim-stat-value").Count(v => v.TextContent.Trim() == "40"));
+
+        // Yes with no row chosen deletes nothing and asks for a row.
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
+        tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "silmekicinsatirseciniz")));
+        Assert.Single(h.Stored("carihesap_virman"));
 
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "000007").Click());
         await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
@@ -550,9 +560,9 @@ public class AccountsTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ayşe Kaya"));
 
         await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "ticaribilgiler").Click());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "vergino"));
         // The desktop tab's input (the card's small-screen view has a "vergino" of its own).
         IElement VergiNo() => tabs.FindAll("label.form-label").Last(l => l.TextContent.Trim() == "vergino").ParentElement!.QuerySelector("input")!;
+        tabs.WaitForAssertion(() => Assert.NotNull(VergiNo()));
         await tabs.InvokeAsync(() => VergiNo().Change("1234567890"));
         tabs.WaitForAssertion(() => Assert.Equal("1234567890", VergiNo().GetAttribute("value")));
         await tabs.InvokeAsync(() => Buton(tabs, "la-save").Click());

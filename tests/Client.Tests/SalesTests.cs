@@ -51,6 +51,9 @@ public class SalesTests
     private static List<string> Hucreler(IRenderedComponent<TabPageLayout> tabs)
         => tabs.FindAll("tr.dxbl-grid-data-row td").Select(td => td.TextContent.Trim()).ToList();
 
+    private static List<string> SatirHucreleri(IElement satir)
+        => satir.QuerySelectorAll("td").Select(td => td.TextContent.Trim()).ToList();
+
     private static IElement SonHucre(IRenderedComponent<TabPageLayout> tabs, string metin)
         => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == metin);
 
@@ -258,8 +261,10 @@ public class SalesTests
         Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("a.dxbl-grid-command-new")));
         Listeden(tabs, "cari", "Kaya İnşaat");
         Satir(tabs, "Vida", 2);
-        Satir(tabs, "Somun", 4);
-        Bekle(tabs, () => Assert.Equal("48.00", Toplam(tabs, "geneltoplam")));
+        Satir(tabs, "Somun", 3);
+        Bekle(tabs, () => Assert.Equal("42.00", Toplam(tabs, "geneltoplam")));
+        Assert.Equal("35.00", Toplam(tabs, "aratoplam"));
+        Assert.Contains(tabs.FindComponent<AlinanSiparislerYeni>().FindAll("tr.dxbl-grid-data-row"), tr => SatirHucreleri(tr).Contains("STK002") && SatirHucreleri(tr).Contains("Somun"));
 
         Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
 
@@ -269,7 +274,7 @@ public class SalesTests
         Assert.Equal(2, ((JArray)siparis["satirlar"]!).Count);
         Buton(tabs, "fa-repeat");
         Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
-        Assert.Contains("48.00", Hucreler(tabs));
+        Assert.Contains("42.00", Hucreler(tabs));
     }
 
     [Fact]
@@ -389,6 +394,40 @@ public class SalesTests
         var irsaliye = tabs.FindComponent<SatisIrsaliyesiYeni>();
         Bekle(tabs, () => Assert.Contains(irsaliye.FindAll("tr.dxbl-grid-data-row"), tr => tr.TextContent.Contains("24.00")));
         Assert.Equal("TEKLIF", (string)h.Stored("irsaliye").Single()["a_yer"]);
+    }
+
+    [Fact]
+    public async Task J31_purchase_slip_is_converted_into_a_purchase_invoice_that_opens_with_its_lines()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "fatura", new JArray { new JObject
+        {
+            ["a_id"] = 1, ["a_tur"] = 71, ["a_bno"] = "AF-1", ["a_cari_id"] = 1, ["a_tarih"] = DateTime.Today,
+            ["faturaDetay"] = new JArray { new JObject { ["a_stok_id"] = 1, ["a_mik"] = 3, ["a_sbrmmik"] = 3, ["a_sbrmcrp"] = 1, ["a_sbrmfiy"] = 10, ["a_kdv"] = 20 } }
+        } });
+        var tabs = Ac<FaturaCevir>(h);
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "kaynakbelge"));
+        tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "kaynakbelge").ParentElement!.QuerySelector("select")!.Change("71")).GetAwaiter().GetResult();
+        Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "bul"));
+
+        Bekle(tabs, () => Assert.Contains("AF-1", Hucreler(tabs)));
+        Assert.Contains("36", Hucreler(tabs));
+        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row").Last(r => r.TextContent.Contains("AF-1")).QuerySelector("input[type=checkbox]")!.Change(true)).GetAwaiter().GetResult();
+        Buton(tabs, "fa-copy");
+        // The question to open the new invoice comes in the session's message box, which the app draws.
+        var kutu = h.Ctx.Render<MessageBoxModal>();
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
+        kutu.WaitForAssertion(() => Assert.NotEmpty(kutu.FindAll(".quavinex-messagebox button")));
+        kutu.InvokeAsync(() => kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click()).GetAwaiter().GetResult();
+
+        // The invoice of the target type carries the slip's lines and opens in the purchase invoice screen.
+        var fatura = (JObject)h.Stored("fatura").Last();
+        Assert.Equal((17, 1, 2), ((int)fatura["a_tur"], (int)fatura["a_cari_id"], (int)fatura["a_id"]));
+        Assert.Equal((1, 3.0), ((int)fatura["faturaDetay"]![0]!["a_stok_id"]!, (double)fatura["faturaDetay"]![0]!["a_sbrmmik"]!));
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>()));
+        Bekle(tabs, () => Assert.Contains("Vida", tabs.FindComponent<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>().Markup));
     }
 
     [Fact]
