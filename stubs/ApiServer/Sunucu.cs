@@ -28,6 +28,7 @@ public class Sunucu
     private readonly Satis satis;
     private readonly Uretim uretim;
     private readonly FinansRaporlari finansRaporlari;
+    private readonly AlisSatisRaporlari alisSatisRaporlari;
     private readonly bool istekLogu;
 
     public Sunucu(Store store, RouteTable rotalar, Auth auth, bool istekLogu)
@@ -48,6 +49,7 @@ public class Sunucu
         satis = new Satis(store, kayitlar, numaralar);
         uretim = new Uretim(store, numaralar, stokEnvanter);
         finansRaporlari = new FinansRaporlari(store, ozel, stokEnvanter, numaralar);
+        alisSatisRaporlari = new AlisSatisRaporlari(store, numaralar);
     }
 
     public async Task Calistir(HttpContext ctx)
@@ -122,6 +124,8 @@ public class Sunucu
 
         if (finansRaporlari.Isle(r) is Cevap finansRaporu)
             return finansRaporu;
+        if (alisSatisRaporlari.Isle(r) is Cevap alisSatisRaporu)
+            return alisSatisRaporu;
 
         if (r.Yol.StartsWith("api/bi/", StringComparison.OrdinalIgnoreCase))
             return raporlar.Isle(r, r.Yol);
