@@ -184,7 +184,7 @@ public class KasaHareketleri
     /// <summary>
     /// rapor/kasa/*, when no rows are stored under the route: the statement of a box (ekstre,
     /// ekstrerapor, rapor: KasaId, BasTarih, BitTarih), the daily statement and the totals of the
-    /// asked boxes (ekstregunlukrapor, kasatoplamlarirapor: Kasalar, Baslangic_Tarihi, Bitis_Tarihi),
+    /// asked boxes of the asked branches (ekstregunlukrapor, kasatoplamlarirapor: Kasalar, Subeler, Baslangic_Tarihi, Bitis_Tarihi),
     /// the receipt of a voucher (makbuz: id).
     /// </summary>
     public Cevap Rapor(ApiRequest r, string a)
@@ -215,8 +215,10 @@ public class KasaHareketleri
             case "kasatoplamlarirapor":
                 {
                     var istenen = r.Params("Kasalar").SelectMany(x => x.Split(',')).Where(x => !Json.Bos(x)).ToHashSet();
+                    var subeler = r.Params("Subeler").SelectMany(x => x.Split(',')).Where(x => !Json.Bos(x)).ToHashSet();
                     var kasalar = store.Kayitlar("kasa").OfType<JObject>()
                         .Where(k => istenen.Count == 0 || istenen.Contains(Json.Metin(Json.Al(k, "id"))))
+                        .Where(k => subeler.Count == 0 || subeler.Contains(Json.Metin(Json.Al(k, "sube_id"))))
                         .Select(k => Ekstre(Json.Metin(Json.Al(k, "id"))));
                     return Cevap.Tamam(r, new JObject { ["Baslangic_Tarihi"] = bas, ["Bitis_Tarihi"] = bit, ["Kasalar"] = new JArray(kasalar) });
                 }

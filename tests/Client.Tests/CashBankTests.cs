@@ -357,19 +357,22 @@ public class CashBankTests
     [InlineData(typeof(KasaEkstreRapor))]
     [InlineData(typeof(KasaEkstreGunlukRapor))]
     [InlineData(typeof(KasaToplamlariRapor))]
-    public async Task J17_cash_report_opens_in_the_report_viewer(Type rapor)
+    public async Task J17_cash_report_shows_the_boxs_totals_in_the_report_viewer(Type rapor)
     {
         await using var h = await Harness.Start();
-        // The report viewer's services, as Program.cs adds them.
-        File.WriteAllText(Path.Combine(h.DataFolder, "kasa.json"), new JArray { new JObject { ["id"] = 1, ["kod"] = "K01", ["adi"] = "Merkez Kasa", ["sube_id"] = 1 } }.ToString());
+        // Two receipts and a payment of the box; each report in its default design.
+        Kasalar(h, Fis(1, 29, 500), Fis(2, 29, 300), Fis(3, 30, 120));
+        File.WriteAllText(Path.Combine(h.DataFolder, "rapor.json"), new JArray(new[] { 68, 69, 72, 73 }.Select(id =>
+            new JObject { ["id"] = id, ["adi"] = "Kasa " + id, ["rapor_id"] = id, ["default_rapor"] = true, ["dosya"] = $"<XtraReport Name=\"Kasa{id}\" DisplayName=\"Kasa {id}\" />" })).ToString());
         var tabs = (IRenderedComponent<TabPageLayout>)typeof(CashBankTests).GetMethod(nameof(Ac), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!
             .MakeGenericMethod(rapor).Invoke(null, new object[] { h })!;
         tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".tab-page-title")));
         var baslik = tabs.Find(".tab-page-title").TextContent.Trim();
+        await tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "tarayicidaac").ParentElement!.QuerySelector("input")!.Change(false));
 
         await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
 
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbr-viewer tr"), r => r.TextContent.Contains("Merkez Kasa") && r.TextContent.Contains("800") && r.TextContent.Contains("120") && r.TextContent.Contains("680")));
         Assert.DoesNotContain(tabs.FindAll(".tab-page-title"), t => t.TextContent.Trim() == baslik);
     }
 
@@ -621,15 +624,20 @@ public class CashBankTests
     {
         await using var h = await Harness.Start();
         Kasalar(h, Fis(1, 29, 500));
+        File.WriteAllText(Path.Combine(h.DataFolder, "rapor.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["adi"] = "Kasa Makbuzu", ["rapor_id"] = 70, ["default_rapor"] = true, ["dosya"] = "<XtraReport Name=\"KasaMakbuzu\" DisplayName=\"Kasa Makbuzu\" />" }
+        }.ToString());
         var tabs = Ac<KasaIslemleri>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000001"));
 
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "KF000001").Click());
         await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".tab-page-title").Count));
+        await tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "tarayicidaac").ParentElement!.QuerySelector("input")!.Change(false));
         await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
 
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbr-viewer tr"), r => r.TextContent.Contains("KF000001") && r.TextContent.Contains("Merkez Kasa") && r.TextContent.Contains("500")));
     }
 
     // The program's frame (MainLayout) joins the select boxes to their endpoints; a popup picking a

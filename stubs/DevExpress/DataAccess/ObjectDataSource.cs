@@ -21,13 +21,10 @@ namespace DevExpress.DataAccess.ObjectBinding
         internal static Type ItemType(object data)
         {
             if (data == null || data is string) return data?.GetType();
-            if (data is IEnumerable)
-            {
-                var enumerable = data.GetType().GetInterfaces().Append(data.GetType())
-                    .FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>));
-                return enumerable?.GetGenericArguments()[0];
-            }
-            return data.GetType();
+            return data is IEnumerable ? ListItemType(data.GetType()) : data.GetType();
         }
+
+        internal static Type ListItemType(Type type) => type.GetInterfaces().Append(type)
+            .FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>))?.GetGenericArguments()[0];
     }
 }

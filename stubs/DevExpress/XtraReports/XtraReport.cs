@@ -24,6 +24,8 @@ namespace DevExpress.XtraReports.UI
         internal Type DataSourceType { get; private set; }
         internal IReadOnlyList<string> Columns { get; private set; } = Array.Empty<string>();
         internal IReadOnlyList<IReadOnlyList<string>> Rows { get; private set; }
+        // A list member of the rows (a document's lines, a summary's boxes) is a detail report of its own.
+        internal IReadOnlyList<XtraReport> Details { get; private set; } = Array.Empty<XtraReport>();
 
         public static XtraReport FromStream(Stream stream, bool loadState)
         {
@@ -63,21 +65,39 @@ namespace DevExpress.XtraReports.UI
             var data = DataSource is ObjectDataSource ods ? ods.DataSource : DataSource;
             var items = data is IEnumerable list && data is not string ? list.Cast<object>().ToList()
                 : data == null || data is Type ? new List<object>() : new List<object> { data };
-            var type = ObjectDataSource.ItemType(data) ?? DataSourceType;
-            var props = type == null || type == typeof(object) || data is Type
+            var type = (ObjectDataSource.ItemType(data) is { } t && t != typeof(object) ? t : null) ?? DataSourceType;
+            var all = type == null || data is Type
                 ? Array.Empty<PropertyInfo>()
                 : type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.GetIndexParameters().Length == 0).ToArray();
+            bool Liste(PropertyInfo p) => p.PropertyType != typeof(string) && typeof(IEnumerable).IsAssignableFrom(p.PropertyType);
+            var props = all.Where(p => !Liste(p)).ToArray();
             Columns = props.Select(p => p.Name).ToList();
             Rows = items.Select(i => (IReadOnlyList<string>)props.Select(p => Convert.ToString(p.GetValue(i))).ToList()).ToList();
+            var details = new List<XtraReport>();
+            foreach (var p in all.Where(Liste))
+            {
+                var detail = new XtraReport { Name = p.Name, DataSourceType = ObjectDataSource.ListItemType(p.PropertyType) };
+                detail.DataSource = items.SelectMany(i => (p.GetValue(i) as IEnumerable)?.Cast<object>() ?? Enumerable.Empty<object>()).ToList();
+                detail.CreateDocumentAsync();
+                details.Add(detail);
+            }
+            Details = details;
             return Task.CompletedTask;
+        }
+
+        private IEnumerable<string> Lines()
+        {
+            var lines = new List<string>();
+            if (Columns.Count > 0) lines.Add(string.Join(" | ", Columns));
+            lines.AddRange(Rows.Select(r => string.Join(" | ", r)));
+            foreach (var d in Details) lines.AddRange(d.Lines().Prepend(d.Name));
+            return lines;
         }
 
         public async Task ExportToPdfAsync(string path)
         {
             if (Rows == null) await CreateDocumentAsync();
-            var lines = new List<string> { DisplayName ?? Name ?? "" };
-            if (Columns.Count > 0) lines.Add(string.Join(" | ", Columns));
-            lines.AddRange(Rows.Select(r => string.Join(" | ", r)));
+            var lines = Lines().Prepend(DisplayName ?? Name ?? "").ToList();
             await File.WriteAllBytesAsync(path, PlainPdf.Write(lines));
         }
     }
