@@ -168,6 +168,17 @@ public class Satis
                     yazdir["satirlar"] = FaturaSatirlari(r.Param("id"), r.Param("tur"));
                     return Cevap.Tamam(r, yazdir);
                 }
+            case ("rapor", "teklif/yazdir"):
+            case ("rapor", "siparis/yazdir"):
+                {
+                    var teklifMi = a == "teklif/yazdir";
+                    var belge = Bul(teklifMi ? Teklifler : Siparisler, r.Param("id"), r.Param("tur"));
+                    if (belge == null)
+                        return Cevap.Hata("kayitbulunamadi");
+                    var yazdir = teklifMi ? ListeSatiri(belge) : SiparisSatiri(belge);
+                    yazdir["satirlar"] = teklifMi ? TeklifSatirlari(belge) : belge["satirlar"]?.DeepClone() ?? new JArray();
+                    return Cevap.Tamam(r, yazdir);
+                }
             case ("teklif", "verilenteklifdetay"):
                 return Cevap.Tamam(r, TeklifSatirlari(Bul(Teklifler, r.Param("teklifId"), r.Param("teklifTur"))));
         }

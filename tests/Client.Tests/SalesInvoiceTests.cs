@@ -132,9 +132,10 @@ public class SalesInvoiceTests
         JObject Fatura(int id, string bno, int kesin) => new()
         {
             ["a_id"] = id, ["a_tur"] = 11, ["a_bno"] = bno, ["a_cari_id"] = 1, ["a_fcari"] = "Kaya İnşaat", ["a_kesin"] = kesin,
-            ["faturaDetay"] = new JArray { new JObject { ["a_sira"] = 1, ["a_stok_id"] = 1, ["a_ambar_id"] = 0, ["a_mik"] = 2, ["a_sbrmmik"] = 2, ["a_sbrmcrp"] = 1, ["a_sbrmfiy"] = 10, ["a_kdv"] = 20, ["a_isk"] = 0, ["a_did"] = 0, ["a_dkur"] = 1 } }
+            ["faturaDetay"] = new JArray { new JObject { ["a_sira"] = 1, ["a_sirano"] = 1, ["a_stok_id"] = 1, ["a_ambar_id"] = 0, ["a_mik"] = 2, ["a_sbrmmik"] = 2, ["a_sbrmcrp"] = 1, ["a_sbrmfiy"] = 10, ["a_kdv"] = 20, ["a_isk"] = 0, ["a_did"] = 0, ["a_dkur"] = 1 } }
         };
         Yaz(h, "fatura", new JArray { Fatura(1, "F-1", 0), Fatura(2, "F-2", 1) });
+        Yaz(h, "rapor", new JArray { new JObject { ["id"] = 1, ["adi"] = "Satış Faturası", ["rapor_id"] = 31, ["default_rapor"] = true, ["dosya"] = "<XtraReport Name=\"Fatura\" DisplayName=\"Satış Faturası\" />" } });
         var tabs = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasi>(h);
         Bekle(tabs, () => Assert.Contains("F-2", Hucreler(tabs)));
 
@@ -148,13 +149,12 @@ public class SalesInvoiceTests
         Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<Client.Pages.SatisDagitim.Fatura.Raporlar.FaturaRaporu>()));
         var yazdir = tabs.FindComponent<Client.Pages.SatisDagitim.Fatura.Raporlar.FaturaRaporu>().Instance;
         Assert.Equal((2, 11, 31), (yazdir.id, yazdir.tur, yazdir.reportId));
+        tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "tarayicidaac").ParentElement!.QuerySelector("input")!.Change(false)).GetAwaiter().GetResult();
         Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "yazdir"));
 
-        // The preview opens the report page with the printed invoice as its data.
-        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<Client.Pages.Rapor.RaporAc>()));
-        var rapor = tabs.FindComponent<Client.Pages.Rapor.RaporAc>().Instance.PageParameters;
-        Assert.Equal(typeof(QUAVINEXModels.Models.Rapor.FaturaYazdirModel), rapor["Type"]);
-        Assert.Single((IEnumerable<QUAVINEXModels.Models.Rapor.FaturaYazdirModel>)rapor["DataSource"]);
+        // The preview shows the printed invoice: its number, customer and grand total, and its lines.
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll(".dxbr-viewer tr"), r => r.TextContent.Contains("F-2") && r.TextContent.Contains("Kaya İnşaat") && r.TextContent.Contains("24")));
+        Assert.Contains(tabs.FindAll(".dxbr-detail tr"), r => r.TextContent.Contains("STK001") && r.TextContent.Contains("Vida"));
     }
 
     [Fact]

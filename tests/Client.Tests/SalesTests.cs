@@ -339,6 +339,48 @@ public class SalesTests
         Bekle(tabs, () => Assert.Equal("24.00", siparis.FindAll("td").Last(td => td.TextContent.Trim() == "geneltoplam").NextElementSibling!.TextContent.Trim()));
     }
 
+    /// <summary>Prints the approved document of the list in its default design and waits for its preview showing the customer, the total and the line.</summary>
+    private static void Yazdirilir(Harness h, IRenderedComponent<TabPageLayout> tabs, int raporId, string toplam)
+    {
+        Yaz(h, "rapor", new JArray { new JObject { ["id"] = 1, ["adi"] = "Belge", ["rapor_id"] = raporId, ["default_rapor"] = true, ["dosya"] = "<XtraReport Name=\"Belge\" DisplayName=\"Belge\" />" } });
+        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
+        Tikla(tabs, () => SonHucre(tabs, "Kaya İnşaat"));
+        Buton(tabs, "fa-print");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<Client.Pages.SatisDagitim.Fatura.Raporlar.FaturaRaporu>()));
+        tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "tarayicidaac").ParentElement!.QuerySelector("input")!.Change(false)).GetAwaiter().GetResult();
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "yazdir"));
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll(".dxbr-viewer tr"), r => r.TextContent.Contains("Kaya İnşaat") && r.TextContent.Contains(toplam)));
+        Assert.Contains(tabs.FindAll(".dxbr-detail tr"), r => r.TextContent.Contains("STK001") && r.TextContent.Contains("Vida"));
+    }
+
+    [Fact]
+    public async Task J27_approved_quote_prints_from_the_list_with_its_customer_lines_and_total()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "teklif", new JArray { new JObject
+        {
+            ["a_id"] = 1, ["a_tur"] = 39, ["a_bno"] = "T-1", ["a_cari_id"] = 1, ["a_kesin"] = 1, ["a_tuttop"] = 24,
+            ["detaylar"] = new JArray { new JObject { ["sid"] = 1, ["skod"] = "STK001", ["sadi"] = "Vida", ["sira"] = 1, ["sirano"] = 1, ["sbrmmik"] = 2, ["smik"] = 2, ["sbrmcarp"] = 1,
+                ["sbrmfiy"] = 10, ["sfiyat"] = 10, ["skdvo"] = 20, ["sisko"] = 0, ["sdovtur"] = 0, ["sdovkur"] = 1, ["sabirim"] = "ADET" } }
+        } });
+        Yazdirilir(h, Ac<VerilenTeklifler>(h), 29, "24");
+    }
+
+    [Fact]
+    public async Task J28_approved_order_prints_from_the_list_with_its_customer_lines_and_total()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "siparis", new JArray { new JObject
+        {
+            ["a_id"] = 1, ["a_tur"] = 33, ["a_bno"] = "SIP-1", ["a_cari_id"] = 1, ["a_tarih"] = "2026-12-01T00:00:00", ["a_kesin"] = 1,
+            ["satirlar"] = new JArray { new JObject { ["Sira"] = 1, ["Tur"] = 33, ["StokId"] = 1, ["SKod"] = "STK001", ["StokAdi"] = "Vida", ["SatirBirim"] = "ADET",
+                ["SatirBirimCarpan"] = 1, ["SatirBirimMiktar"] = 2, ["SatirBirimFiyat"] = 10, ["Kdv"] = 20, ["TutTop"] = 24 } }
+        } });
+        Yazdirilir(h, Ac<AlinanSiparisler>(h), 27, "24");
+    }
+
     private static string Uyarilar(IRenderedComponent<TabPageLayout> tabs)
         => string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent));
 
