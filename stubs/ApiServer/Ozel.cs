@@ -932,12 +932,12 @@ public class Ozel
     }
 
     /// <summary>
-    /// uretimemri/ihtiyacliste (POST, the work order ids): the material needs of those orders, one
+    /// uretimemri/ihtiyacliste (POST, the work order ids) and rapor/uretim/ihtiyaclistesiraporu (GET, the ids as data): the material needs of those orders, one
     /// row a material line of their stored entries (uretimemri_detay), with the order it is for.
     /// </summary>
     public Cevap UretimIhtiyaclari(ApiRequest r)
     {
-        var idler = (r.Govde as JArray ?? new JArray()).Select(Json.Metin).ToHashSet();
+        var idler = (r.Govde as JArray ?? new JArray()).Select(Json.Metin).Concat(r.Params("data")).ToHashSet();
         var satirlar = new JArray();
         foreach (var emir in store.Kayitlar("uretimemri").OfType<JObject>().Where(e => idler.Contains(Json.Metin(Json.Al(e, "id")))))
         {

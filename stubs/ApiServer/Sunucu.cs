@@ -186,7 +186,10 @@ public class Sunucu
             case "uretimemri" when a == "insertfromsiparis":
                 return uretim.SiparistenUretim(r);
             case "uretimemri" when a == "ihtiyacliste":
+            case "rapor/uretim" when a == "ihtiyaclistesiraporu":
                 return ozel.UretimIhtiyaclari(r);
+            case "rapor/uretim" when uretim.Rapor(r, a) is { } uretimRaporu:
+                return uretimRaporu;
             case "operasyon" when a == "timeline" && r.Verb == "POST":
                 return ozel.TimelineGuncelle(r);
             case "okc" when a == "zreport":

@@ -214,6 +214,163 @@ public class Uretim
             return k;
         })));
 
+    /// <summary>
+    /// rapor/uretim/*, the production reports computed from the stored work orders, recipes and stock cards:
+    /// - mamuldurumraporu: the products of the work orders dated from baslangic_tarih to bitis_tarih in the
+    ///   asked states (uretim_durumu against plan_durumu; a work order without one waits, 1), of the asked
+    ///   stocks (stok), stock types (stok_tur, the card's a_tur) and units (mamul_birimi): a row a product
+    ///   with the quantity made and its share of the materials' cost (tutar);
+    /// - recetemaliyetraporu: a row a recipe's product (same stock, type and unit filters) with the cost of
+    ///   its materials, a semi-finished material costed by its own recipe down to seviye levels;
+    /// - detayraporu: a row a product and material of the work orders dated in range, of the asked branches
+    ///   (islem_subesi), with the warehouses they enter and leave;
+    /// - fisraporu (id): the work order with its products and materials.
+    /// </summary>
+    public Cevap Rapor(ApiRequest r, string a)
+    {
+        var bas = Json.Tarih(r.Param("baslangic_tarih"));
+        var bit = Json.Tarih(r.Param("bitis_tarih"));
+        HashSet<string> Liste(string ad) => r.Params(ad).SelectMany(x => x.Split(',')).Where(x => !Json.Bos(x)).ToHashSet();
+        var stoklar = Liste("stok");
+        var turler = Liste("stok_tur");
+        var birimler = Liste("mamul_birimi");
+        bool Uygun(string stokId, string birim)
+        {
+            var stok = Bul("stok", "id", stokId);
+            return (stoklar.Count == 0 || stoklar.Contains(stokId)) && (turler.Count == 0 || turler.Contains(Json.Metin(Json.Al(stok, "a_tur")) ?? ""))
+                && (birimler.Count == 0 || birimler.Contains(birim ?? ""));
+        }
+        IEnumerable<JObject> Emirler() => store.Kayitlar("uretimemri").OfType<JObject>().Where(e =>
+        {
+            var tarih = Json.Tarih(Json.Al(e, "tarih"));
+            return tarih == null || ((bas == null || bas.Value.Year < 2 || tarih.Value.Date >= bas.Value.Date) && (bit == null || bit.Value.Year < 2 || tarih.Value.Date <= bit.Value.Date));
+        });
+        switch (a)
+        {
+            case "mamuldurumraporu":
+                {
+                    var durumlar = Liste("uretim_durumu");
+                    var satirlar = Emirler().Where(e => durumlar.Count == 0 || durumlar.Contains(Json.Metin(Json.Al(e, "plan_durumu")) ?? "1"))
+                        .SelectMany(e => Mamuller(e).Select(m => (m.mamul, m.maliyet)))
+                        .Where(x => Uygun(Json.Metin(Json.Al(x.mamul, "stok_id")), Birim(x.mamul)))
+                        .GroupBy(x => Json.Metin(Json.Al(x.mamul, "stok_id")))
+                        .Select(g =>
+                        {
+                            var stok = Bul("stok", "id", g.Key);
+                            var ilk = g.First().mamul;
+                            return new JObject
+                            {
+                                ["stok_id"] = Json.Al(ilk, "stok_id")?.DeepClone(), ["stok_kod"] = (Json.Al(ilk, "stok_kod") ?? Json.Al(stok, "kod"))?.DeepClone(),
+                                ["stok_adi"] = (Json.Al(ilk, "stok_adi") ?? Json.Al(stok, "adi"))?.DeepClone(), ["birim"] = Birim(ilk),
+                                ["miktar"] = g.Sum(x => Sayi(Json.Al(x.mamul, "miktar"))), ["tutar"] = Math.Round(g.Sum(x => x.maliyet), 2)
+                            };
+                        });
+                    return Cevap.Tamam(r, new JObject { ["rapor"] = new JArray(satirlar) });
+                }
+            case "recetemaliyetraporu":
+                {
+                    var seviye = (int)Sayi(r.Param("seviye"));
+                    var satirlar = new JArray();
+                    foreach (var recete in store.Kayitlar("recete").OfType<JObject>())
+                        foreach (var m in (recete["recete_mamul"] as JArray ?? new JArray()).OfType<JObject>().Where(m => Uygun(Json.Metin(Json.Al(m, "stok_id")), Birim(m))))
+                        {
+                            var stok = Bul("stok", "id", Json.Metin(Json.Al(m, "stok_id")));
+                            satirlar.Add(new JObject
+                            {
+                                ["stok_id"] = Json.Al(m, "stok_id")?.DeepClone(), ["stok_kod"] = (Json.Al(m, "stok_kod") ?? Json.Al(stok, "kod"))?.DeepClone(),
+                                ["stok_adi"] = (Json.Al(m, "stok_adi") ?? Json.Al(stok, "adi"))?.DeepClone(), ["birim"] = Birim(m),
+                                ["miktar"] = Sayi(Json.Al(m, "miktar")), ["tutar"] = Math.Round(ReceteMaliyeti(recete, Math.Max(seviye, 1), new HashSet<string>()), 2)
+                            });
+                        }
+                    return Cevap.Tamam(r, new JObject { ["rapor"] = satirlar });
+                }
+            case "detayraporu":
+                {
+                    var subeler = Liste("islem_subesi");
+                    var satirlar = new JArray();
+                    foreach (var e in Emirler().Where(e => subeler.Count == 0 || subeler.Contains(Json.Metin(Json.Al(e, "sube_id")) ?? "")))
+                        foreach (var (mamul, maliyet) in Mamuller(e))
+                        {
+                            var giris = Bul("ambar", "id", Json.Metin(Json.Al(mamul, "ambar_id") ?? Json.Al(e, "uretim_ambar")));
+                            var mamulMiktar = Sayi(Json.Al(mamul, "miktar"));
+                            foreach (var d in (e["uretimemri_detay"] as JArray ?? new JArray()).OfType<JObject>())
+                            {
+                                var cikis = Bul("ambar", "id", Json.Metin(Json.Al(d, "ambar_id") ?? Json.Al(e, "ambar_id")));
+                                var sarfMiktar = Sayi(Json.Al(d, "miktar"));
+                                satirlar.Add(new JObject
+                                {
+                                    ["baslangic_tarih"] = (Json.Al(e, "son_baslangic_tarih") ?? Json.Al(e, "tarih"))?.DeepClone(),
+                                    ["bitis_tarih"] = (Json.Al(e, "son_bitis_tarih") ?? Json.Al(e, "termin_tarih"))?.DeepClone(),
+                                    ["uretim_no"] = Json.Al(e, "uretim_no")?.DeepClone(),
+                                    ["mamul_kod"] = Json.Al(mamul, "stok_kod")?.DeepClone(), ["mamul_aciklamasi"] = Json.Al(mamul, "stok_adi")?.DeepClone(),
+                                    ["mamul_miktar"] = mamulMiktar, ["mamul_birim"] = Birim(mamul),
+                                    ["mamul_birim_maliyet"] = mamulMiktar == 0 ? 0 : Math.Round(maliyet / mamulMiktar, 2), ["mamul_maliyet_toplam"] = Math.Round(maliyet, 2),
+                                    ["mamul_giris_depo"] = Json.Al(giris, "adi")?.DeepClone(), ["mamul_giris_depo_kod"] = Json.Al(giris, "kod")?.DeepClone(),
+                                    ["sarf_kodu"] = Json.Al(d, "stok_kod")?.DeepClone(), ["sarf_aciklamasi"] = Json.Al(d, "stok_adi")?.DeepClone(),
+                                    ["sarf_miktar"] = sarfMiktar, ["sarf_birim"] = Birim(d),
+                                    ["sarf_birim_maliyet"] = BirimMaliyet(d), ["sarf_maliyet_toplam"] = Math.Round(sarfMiktar * BirimMaliyet(d), 2),
+                                    ["sarf_cikis_depo"] = Json.Al(cikis, "adi")?.DeepClone(), ["sarf_cikis_depo_kod"] = Json.Al(cikis, "kod")?.DeepClone()
+                                });
+                            }
+                        }
+                    return Cevap.Tamam(r, satirlar);
+                }
+            case "fisraporu":
+                {
+                    var emir = Bul("uretimemri", "id", r.Param("id"));
+                    if (emir == null)
+                        return Cevap.Hata("kayitbulunamadi");
+                    var recete = Bul("recete", "id", Json.Metin(Json.Al(emir, "recete_id")));
+                    var fis = (JObject)emir.DeepClone();
+                    fis["recete_kodu"] = Json.Al(recete, "kod")?.DeepClone();
+                    fis["recete_aciklamasi"] = Json.Al(recete, "aciklama1")?.DeepClone();
+                    return Cevap.Tamam(r, fis);
+                }
+        }
+        return null;
+    }
+
+    /// <summary>The products of a work order, each with its share (by quantity) of the cost of the order's materials.</summary>
+    private IEnumerable<(JObject mamul, double maliyet)> Mamuller(JObject emir)
+    {
+        var mamuller = (emir["uretimemri_mamul"] as JArray ?? new JArray()).OfType<JObject>().ToList();
+        var maliyet = (emir["uretimemri_detay"] as JArray ?? new JArray()).OfType<JObject>().Sum(d => Sayi(Json.Al(d, "miktar")) * BirimMaliyet(d));
+        var toplam = mamuller.Sum(m => Sayi(Json.Al(m, "miktar")));
+        return mamuller.Select(m => (m, toplam == 0 ? maliyet / mamuller.Count : maliyet * Sayi(Json.Al(m, "miktar")) / toplam));
+    }
+
+    /// <summary>The cost of a recipe's materials; one with a recipe of its own costs that recipe's unit cost while levels are left.</summary>
+    private double ReceteMaliyeti(JObject recete, int seviye, HashSet<string> yol)
+    {
+        yol = new HashSet<string>(yol) { Json.Metin(Json.Al(recete, "id")) ?? "" };
+        double toplam = 0;
+        foreach (var d in (recete["recete_detay"] as JArray ?? new JArray()).OfType<JObject>())
+        {
+            var stokId = Json.Metin(Json.Al(d, "stok_id"));
+            var alt = seviye > 1 ? Recete(stokId) : null;
+            var birim = BirimMaliyet(d);
+            if (alt != null && !yol.Contains(Json.Metin(Json.Al(alt, "id")) ?? ""))
+            {
+                var urun = (alt["recete_mamul"] as JArray ?? new JArray()).OfType<JObject>().FirstOrDefault(m => Json.Esit(Json.Al(m, "stok_id"), stokId));
+                birim = ReceteMaliyeti(alt, seviye - 1, yol) / (Sayi(Json.Al(urun, "miktar")) is > 0 and var rm ? rm : 1);
+            }
+            toplam += Sayi(Json.Al(d, "miktar")) * birim;
+        }
+        return toplam;
+    }
+
+    /// <summary>A material line's unit cost: its own (birim_fiyati, birim_maliyet), else the stock card's purchase price.</summary>
+    private double BirimMaliyet(JObject satir)
+    {
+        foreach (var alan in new[] { "birim_fiyati", "birim_maliyet" })
+            if (Sayi(Json.Al(satir, alan)) is var n && n != 0)
+                return n;
+        return Sayi(Json.Al(Bul("stok", "id", Json.Metin(Json.Al(satir, "stok_id"))), "a_afiyat"));
+    }
+
+    private string Birim(JObject satir)
+        => Json.Metin(Json.Al(satir, "stok_birim")) ?? Json.Metin(Json.Al(Bul("stok", "id", Json.Metin(Json.Al(satir, "stok_id"))), "a_birim"));
+
     /// <summary>The recipe lines at the work order's quantity (miktar and stok_birim_miktari times oran).</summary>
     private static JArray Olcekle(IEnumerable<JObject> satirlar, double oran)
     {

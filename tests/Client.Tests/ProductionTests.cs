@@ -390,20 +390,48 @@ public class ProductionTests
         pano.WaitForAssertion(() => Assert.Contains(pano.FindAll("td"), c => c.TextContent.Contains("Masa siparisi")));
     }
 
+    /// <summary>The table card and its materials' cards, the table's recipe (four boards at 10, sixteen screws at 0.5) and a finished work order of three tables made today.</summary>
+    private static void MasaUretimi(Harness h)
+    {
+        Kayitlar(h, "stok", new JArray
+        {
+            new JObject { ["id"] = 20, ["kod"] = "MASA", ["adi"] = "Masa", ["a_birim"] = "ADET", ["a_tur"] = "2" },
+            new JObject { ["id"] = 11, ["kod"] = "TAHTA", ["adi"] = "Tahta", ["a_birim"] = "ADET", ["a_afiyat"] = 10 },
+            new JObject { ["id"] = 12, ["kod"] = "VIDA", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_afiyat"] = 0.5 }
+        });
+        JArray Malzemeler(int adet) => new()
+        {
+            new JObject { ["sira_no"] = 1, ["stok_id"] = 11, ["stok_kod"] = "TAHTA", ["stok_adi"] = "Tahta", ["miktar"] = 4 * adet, ["birim_maliyet"] = 10 },
+            new JObject { ["sira_no"] = 2, ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["miktar"] = 16 * adet, ["birim_maliyet"] = 0.5 }
+        };
+        JArray Mamul(int adet) => new() { new JObject { ["sira_no"] = 1, ["stok_id"] = 20, ["stok_kod"] = "MASA", ["stok_adi"] = "Masa", ["miktar"] = adet } };
+        Kayitlar(h, "recete", new JArray { new JObject { ["id"] = 1, ["kod"] = "RCT-1", ["aciklama1"] = "Masa", ["recete_mamul"] = Mamul(1), ["recete_detay"] = Malzemeler(1) } });
+        Kayitlar(h, "uretimemri", new JArray { new JObject
+        {
+            ["id"] = 1, ["uretim_no"] = "UE-7", ["tarih"] = DateTime.Today.ToString("yyyy-MM-ddT00:00:00"), ["recete_id"] = 1, ["plan_durumu"] = 2, ["ambar_id"] = 1, ["sube_id"] = 1,
+            ["uretimemri_mamul"] = Mamul(3), ["uretimemri_detay"] = Malzemeler(3)
+        } });
+    }
+
     [Theory]
-    [InlineData(typeof(MamulDurumRaporu), "rapor_uretim_mamuldurumraporu")]
-    [InlineData(typeof(ReceteMaliyetRaporu), "rapor_uretim_recetemaliyetraporu")]
-    public async Task J113_production_report_opens_in_the_report_viewer(Type rapor, string tablo)
+    [InlineData(typeof(MamulDurumRaporu), 78, "144")]
+    [InlineData(typeof(ReceteMaliyetRaporu), 77, "48")]
+    public async Task J113_production_report_shows_the_products_cost_from_the_work_orders_and_recipes(Type rapor, int raporId, string tutar)
     {
         await using var h = await Harness.Start();
-        File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), new JObject { ["rapor"] = new JArray() }.ToString());
+        MasaUretimi(h);
+        Kayitlar(h, "rapor", new JArray { new JObject { ["id"] = 1, ["adi"] = "Üretim", ["rapor_id"] = raporId, ["default_rapor"] = true, ["dosya"] = "<XtraReport Name=\"Uretim\" DisplayName=\"Üretim\" />" } });
+        ProjectPathManager.WWWROOT_PATH = Path.Combine(h.DataFolder, "wwwroot");
         var tabs = (IRenderedComponent<TabPageLayout>)typeof(ProductionTests).GetMethod(nameof(Ac), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!
             .MakeGenericMethod(rapor).Invoke(null, new object[] { h })!;
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-print")));
 
         await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
 
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbr-viewer")));
+        // The viewer writes the report as a PDF and opens it in a new browser tab: the table with its cost.
+        tabs.WaitForAssertion(() => Assert.Single(h.Ctx.JSInterop.Invocations["open"]), TimeSpan.FromSeconds(5));
+        var pdf = (string)h.Ctx.JSInterop.Invocations["open"].Single().Arguments[0]!;
+        Assert.Contains(File.ReadAllLines(Path.Combine(ProjectPathManager.WWWROOT_PATH, pdf.TrimStart('/'))), l => l.Contains("MASA") && l.Contains(tutar));
     }
 
     /// <summary>A customer, the table card (MASA, id 20), its recipe (RCT-1: four boards, sixteen screws for one table) and an order of three tables.</summary>
@@ -664,7 +692,7 @@ public class ProductionTests
     public async Task J113_production_detail_report_is_downloaded_as_excel()
     {
         await using var h = await Harness.Start();
-        Kayitlar(h, "rapor_uretim_detayraporu", new JArray());
+        MasaUretimi(h);
         var tabs = Ac<UretimDetayRaporu>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-print")));
 
@@ -673,6 +701,12 @@ public class ProductionTests
         // The workbook is made on the render thread (ClosedXML), which takes a while on a first run.
         tabs.WaitForAssertion(() => Assert.StartsWith("Uretim_Detay_Raporu-", (string)h.Ctx.JSInterop.VerifyInvoke("downloadFileFromBytes").Arguments[0]!),
             TimeSpan.FromSeconds(30));
+        // A row a material of the work order, under the columns the screen exports.
+        var dosya = h.Ctx.JSInterop.VerifyInvoke("downloadFileFromBytes").Arguments;
+        using var kitap = new ClosedXML.Excel.XLWorkbook(new MemoryStream(Convert.FromBase64String((string)dosya[1]!)));
+        var satirlar = kitap.Worksheet(1).RowsUsed().Select(r => r.Cells().Select(c => c.GetString()).ToList()).ToList();
+        Assert.Contains("Sarf Kod", satirlar[0]);
+        Assert.Contains(satirlar, r => r.Contains("UE-7") && r.Contains("MASA") && r.Contains("TAHTA") && r.Contains("120") && r.Contains("Merkez Depo"));
     }
 
     [Fact]

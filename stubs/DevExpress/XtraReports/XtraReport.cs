@@ -73,6 +73,13 @@ namespace DevExpress.XtraReports.UI
             var props = all.Where(p => !Liste(p)).ToArray();
             Columns = props.Select(p => p.Name).ToList();
             Rows = items.Select(i => (IReadOnlyList<string>)props.Select(p => Convert.ToString(p.GetValue(i))).ToList()).ToList();
+            if (type != null && typeof(IDictionary).IsAssignableFrom(type))
+            {
+                // Rows of named values (a dictionary a row): a column a name.
+                Columns = items.OfType<IDictionary>().SelectMany(d => d.Keys.Cast<object>().Select(Convert.ToString)).Distinct().ToList();
+                Rows = items.OfType<IDictionary>().Select(d => (IReadOnlyList<string>)Columns.Select(c => d.Contains(c) ? Convert.ToString(d[c]) : "").ToList()).ToList();
+                all = Array.Empty<PropertyInfo>();
+            }
             var details = new List<XtraReport>();
             foreach (var p in all.Where(Liste))
             {
