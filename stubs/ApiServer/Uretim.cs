@@ -224,7 +224,7 @@ public class Uretim
     ///   its materials, a semi-finished material costed by its own recipe down to seviye levels;
     /// - detayraporu: a row a product and material of the work orders dated in range, of the asked branches
     ///   (islem_subesi), with the warehouses they enter and leave;
-    /// - fisraporu (id): the work order with its products and materials.
+    /// - fisraporu, operasyonfisraporu (id): the work order with its recipe, its products, materials and operations.
     /// </summary>
     public Cevap Rapor(ApiRequest r, string a)
     {
@@ -316,6 +316,7 @@ public class Uretim
                     return Cevap.Tamam(r, satirlar);
                 }
             case "fisraporu":
+            case "operasyonfisraporu":
                 {
                     var emir = Bul("uretimemri", "id", r.Param("id"));
                     if (emir == null)

@@ -408,9 +408,29 @@ public class ProductionTests
         Kayitlar(h, "recete", new JArray { new JObject { ["id"] = 1, ["kod"] = "RCT-1", ["aciklama1"] = "Masa", ["recete_mamul"] = Mamul(1), ["recete_detay"] = Malzemeler(1) } });
         Kayitlar(h, "uretimemri", new JArray { new JObject
         {
-            ["id"] = 1, ["uretim_no"] = "UE-7", ["tarih"] = DateTime.Today.ToString("yyyy-MM-ddT00:00:00"), ["recete_id"] = 1, ["plan_durumu"] = 2, ["ambar_id"] = 1, ["sube_id"] = 1,
+            ["id"] = 1, ["uretim_no"] = "UE-7", ["aciklama"] = "Masa siparisi", ["tarih"] = DateTime.Today.ToString("yyyy-MM-ddT00:00:00"), ["recete_id"] = 1, ["plan_durumu"] = 2, ["ambar_id"] = 1, ["sube_id"] = 1,
             ["uretimemri_mamul"] = Mamul(3), ["uretimemri_detay"] = Malzemeler(3)
         } });
+    }
+
+    [Fact]
+    public async Task J103_work_order_slip_prints_from_the_board_with_its_products_and_materials()
+    {
+        await using var h = await Harness.Start();
+        MasaUretimi(h);
+        Kayitlar(h, "rapor", new JArray { new JObject { ["id"] = 1, ["adi"] = "Üretim Fişi", ["rapor_id"] = 30, ["default_rapor"] = true, ["dosya"] = "<XtraReport Name=\"UretimFisi\" DisplayName=\"Üretim Fişi\" />" } });
+        ProjectPathManager.WWWROOT_PATH = Path.Combine(h.DataFolder, "wwwroot");
+        var tabs = Ac<IsEmriYonetim>(h);
+
+        await SatirMenusu(tabs, "Masa siparisi", "yazdir");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-popup *"), e => e.TextContent.Trim() == "Üretim Fişi" && e.Children.Length == 0));
+        await Tikla(tabs, () => tabs.FindAll(".dxbl-popup *").Last(e => e.TextContent.Trim() == "Üretim Fişi" && e.Children.Length == 0));
+        await Tikla(tabs, () => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("Seç")));
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Ctx.JSInterop.Invocations["open"]), TimeSpan.FromSeconds(5));
+        var satirlar = File.ReadAllLines(Path.Combine(ProjectPathManager.WWWROOT_PATH, ((string)h.Ctx.JSInterop.Invocations["open"].Single().Arguments[0]!).TrimStart('/')));
+        Assert.Contains(satirlar, l => l.Contains("UE-7") && l.Contains("RCT-1"));
+        Assert.Contains(satirlar, l => l.Contains("TAHTA") && l.Contains("12"));
     }
 
     [Theory]
