@@ -296,7 +296,8 @@ public class OtherTests
         await using var h = await Harness.Start();
         var bugun = DateTime.Today;
         Yaz(h, "nots/ajanda", new JArray { new JObject { ["id"] = 1, ["not"] = "Tedarikçi toplantısı", ["baslangic"] = bugun.AddHours(10), ["bitis"] = bugun.AddHours(11), ["belge_tur"] = "1" } });
-        Yaz(h, "uretimprosesform", new JArray { new JObject { ["id"] = 3, ["alan_list"] = new JArray { new JObject { ["alan_id"] = 11, ["deger"] = "Mat", ["tanim"] = new JObject { ["id"] = 11, ["tur"] = 1, ["aciklama"] = "Renk Tonu" } } } } });
+        Yaz(h, "uretimemri", new JArray { new JObject { ["id"] = 4, ["uretim_no"] = "UE-4", ["siparis_no"] = "SIP-9", ["uretimemri_mamul"] = new JArray { new JObject { ["stok_kod"] = "MASA", ["stok_adi"] = "Masa", ["miktar"] = 3 } } } });
+        Yaz(h, "uretimprosesform", new JArray { new JObject { ["id"] = 3, ["uretim_id"] = 4, ["alan_list"] = new JArray { new JObject { ["alan_id"] = 11, ["deger"] = "Mat", ["tanim"] = new JObject { ["id"] = 11, ["tur"] = 1, ["aciklama"] = "Renk Tonu" } } } } });
         ProjectPathManager.WWWROOT_PATH = Path.Combine(h.DataFolder, "wwwroot");
         var tabs = Ac<TestPage>(h);
         tabs.WaitForAssertion(() => Assert.Contains("Tedarikçi toplantısı", tabs.Markup));
@@ -323,6 +324,9 @@ public class OtherTests
         var metin = File.ReadAllText(Path.Combine(ProjectPathManager.WWWROOT_PATH, pdf.TrimStart('/')));
         Assert.Contains("renk_tonu", metin);
         Assert.Contains("Mat", metin);
+        // The report's fixed fields carry the form's work order: its order number and product.
+        Assert.Contains("SIP-9", metin);
+        Assert.Contains("MASA", metin);
     }
 
     [Fact]
