@@ -2,4 +2,11 @@ namespace QUAVINEXModels.Models.Api;
 
 public class BankaTahsilTeminatModel
 {
+    public string a_belgeno { get; set; }
+    public string a_adi { get; set; }
+    public DateTime? a_vtarih { get; set; }
+    public string a_islemno { get; set; }
+    public double? a_mebla { get; set; }
+    public string a_ack { get; set; }
+    public string a_portno { get; set; }
 }
