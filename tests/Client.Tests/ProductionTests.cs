@@ -390,7 +390,7 @@ public class ProductionTests
         pano.WaitForAssertion(() => Assert.Contains(pano.FindAll("td"), c => c.TextContent.Contains("Masa siparisi")));
     }
 
-    /// <summary>The table card and its materials' cards, the table's recipe (four boards at 10, sixteen screws at 0.5) and a finished work order of three tables made today.</summary>
+    /// <summary>The table card and its materials' cards, the table's recipe (four boards at 10, sixteen screws at 0.5), a finished work order of three tables made today and a waiting one of five.</summary>
     private static void MasaUretimi(Harness h)
     {
         Kayitlar(h, "stok", new JArray
@@ -410,6 +410,11 @@ public class ProductionTests
         {
             ["id"] = 1, ["uretim_no"] = "UE-7", ["aciklama"] = "Masa siparisi", ["tarih"] = DateTime.Today.ToString("yyyy-MM-ddT00:00:00"), ["recete_id"] = 1, ["plan_durumu"] = 2, ["ambar_id"] = 1, ["sube_id"] = 1,
             ["uretimemri_mamul"] = Mamul(3), ["uretimemri_detay"] = Malzemeler(3)
+        }, new JObject
+        {
+            // Still waiting: the product status report (finished ones by default) leaves it out.
+            ["id"] = 2, ["uretim_no"] = "UE-8", ["aciklama"] = "Bekleyen masalar", ["tarih"] = DateTime.Today.ToString("yyyy-MM-ddT00:00:00"), ["recete_id"] = 1, ["plan_durumu"] = 1, ["sube_id"] = 1,
+            ["uretimemri_mamul"] = Mamul(5), ["uretimemri_detay"] = Malzemeler(5)
         } });
     }
 
