@@ -81,7 +81,7 @@ namespace DevExpress.XtraReports.UI
                 all = Array.Empty<PropertyInfo>();
             }
             var details = new List<XtraReport>();
-            foreach (var p in all.Where(Liste))
+            foreach (var p in all.Where(Liste).Where(p => ObjectDataSource.ListItemType(p.PropertyType) is { IsPrimitive: false } e && e != typeof(string)))
             {
                 var detail = new XtraReport { Name = p.Name, DataSourceType = ObjectDataSource.ListItemType(p.PropertyType) };
                 detail.DataSource = items.SelectMany(i => (p.GetValue(i) as IEnumerable)?.Cast<object>() ?? Enumerable.Empty<object>()).ToList();
