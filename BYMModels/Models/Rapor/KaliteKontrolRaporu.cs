@@ -1,5 +1,9 @@
 namespace BYMModels.Models.Rapor;
 
-public class KaliteKontrolRaporu
+/// <summary>
+/// The fixed fields of a quality form's report (the test page builds its form type on this one), those of
+/// the production form list's report.
+/// </summary>
+public class KaliteKontrolRaporu : QUAVINEXModels.Models.Rapor.KaliteKontrolRaporu
 {
 }
