@@ -105,7 +105,7 @@ public class Satis
                     return Cevap.Tamam(r, new JObject { ["siparisList"] = new JArray(liste) });
                 }
             case ("siparis", "alinansiparisdetay"):
-                return Cevap.Tamam(r, Bul(Siparisler, r.Param("id"), r.Param("sip_tur"))?["satirlar"]?.DeepClone() ?? new JArray());
+                return Cevap.Tamam(r, SiparisDetay(Bul(Siparisler, r.Param("id"), r.Param("sip_tur"))));
             case ("teklif", "teklifonay"):
             case ("teklif", "teklifonayiptal"):
                 return TeklifOnay(r, a == "teklifonayiptal");
@@ -151,11 +151,13 @@ public class Satis
                     .Where(b => Json.Esit(Json.Al(b, "fatura_id"), r.Param("id")) && Json.Esit(Json.Al(b, "fatura_tur"), r.Param("tur")))
                     .Select(b => (b, irs: Bul(Irsaliyeler, Json.Metin(Json.Al(b, "evrak_id")), Json.Metin(Json.Al(b, "evrak_tur")))))
                     .Where(x => x.irs != null)
-                    .Select(x => new JObject
-                    {
-                        ["evrak_id"] = Json.Al(x.irs, "a_id")?.DeepClone(), ["evrak_tur"] = Json.Al(x.irs, "a_tur")?.DeepClone(), ["tarih"] = Json.Al(x.irs, "a_tarih")?.DeepClone(),
-                        ["kod"] = Json.Al(x.irs, "a_kod")?.DeepClone(), ["belge_no"] = Json.Al(x.irs, "a_bno")?.DeepClone(), ["tutar"] = Json.Al(x.irs, "a_tuttop")?.DeepClone()
-                    })));
+                    .Select(x => IrsaliyeBagSatiri(x.irs))));
+            case ("fatura", "baglisiparislist"):
+                return Cevap.Tamam(r, FaturaSiparisSatirlari(r.Param("fatid"), r.Param("fattur")));
+            case ("fatura", "irsaliyebagla") when r.Verb == "GET":
+                return Cevap.Tamam(r, AcikIrsaliyeler(r.Param("cariId"), r.Param("tur")));
+            case ("fatura", "irsaliyebagla/detay"):
+                return Cevap.Tamam(r, IrsaliyeSatirlari(r.Param("id"), r.Param("tur")));
             case ("rapor", "fatura/yazdir"):
                 {
                     var fatura = Bul("fatura", r.Param("id"), r.Param("tur"));
@@ -556,8 +558,12 @@ public class Satis
         var tur = r.Param("belgeTur");
         if (!IrsaliyeTurleri.Contains(tur ?? "") && !FaturaTurleri.Contains(tur ?? ""))
             return Cevap.Hata("belgeturuseciniz", 0);
-        var kalemler = (siparis["satirlar"] as JArray ?? new JArray()).OfType<JObject>().Select(d => new Kalem(Json.Al(d, "StokId"), Sayi(Json.Al(d, "SatirBirimMiktar")), Sayi(Json.Al(d, "SatirBirimCarpan")),
-            Sayi(Json.Al(d, "SatirBirimFiyat")), Sayi(Json.Al(d, "Kdv")), Sayi(Json.Al(d, "Isk")), (int)Sayi(Json.Al(d, "DovTur")), Sayi(Json.Al(d, "DovKur")), Json.Al(d, "SatirBirim"), Json.Al(d, "SatirAciklama")));
+        // A waybill takes what is left of each line (see Kalanlar); an invoice the lines as ordered.
+        var kalanlar = Kalanlar(siparis);
+        var kalemler = (siparis["satirlar"] as JArray ?? new JArray()).OfType<JObject>().Select((d, i) => new Kalem(Json.Al(d, "StokId"), IrsaliyeTurleri.Contains(tur) ? kalanlar[i] : Sayi(Json.Al(d, "SatirBirimMiktar")), Sayi(Json.Al(d, "SatirBirimCarpan")),
+            Sayi(Json.Al(d, "SatirBirimFiyat")), Sayi(Json.Al(d, "Kdv")), Sayi(Json.Al(d, "Isk")), (int)Sayi(Json.Al(d, "DovTur")), Sayi(Json.Al(d, "DovKur")), Json.Al(d, "SatirBirim"), Json.Al(d, "SatirAciklama"))).Where(k => k.Mik > 0).ToList();
+        if (kalemler.Count == 0 && IrsaliyeTurleri.Contains(tur))
+            return Cevap.Hata("siparistekalanmiktarbulunmamaktadir", 0);
         var bno = r.Param("fatIrsBNO");
         var belge = Belge(siparis, "SIPARIS", tur, bno, Json.Tarih(r.Param("fatIrsTarih")), Json.Tarih(r.Param("fatIrsVadeTarih")) ?? Json.Tarih(r.Param("fatIrsTarih")), kalemler);
         belge["a_sipno"] = Json.Al(siparis, "a_bno")?.DeepClone();
@@ -636,8 +642,9 @@ public class Satis
 
     /// <summary>
     /// The lines of a stored waybill under the names its screen reads (sid, sbrmmik, sbrmfiy, ...);
-    /// a line saved with only the save's names (s_sid, s_miktar, s_fiyat) is read from those, its VAT
-    /// from the stock card (wholesale for 41).
+    /// a line saved by a waybill screen (its stock s_sid or sid, s_miktar, s_fiyat) is read from those,
+    /// with the stock's code, name and unit and its VAT from the stock card (wholesale for 41, purchase
+    /// for a purchase waybill).
     /// </summary>
     private JArray IrsaliyeSatirlari(string id, string tur)
     {
@@ -645,19 +652,25 @@ public class Satis
         foreach (var d in (Bul(Irsaliyeler, id, tur)?["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>())
         {
             var satir = (JObject)d.DeepClone();
-            if (Json.Bos(Json.Metin(Json.Al(satir, "sid"))) && !Json.Bos(Json.Metin(Json.Al(satir, "s_sid"))))
+            if (Json.Al(satir, "sbrmmik") == null && !Json.Bos(SatirStokId(satir)))
             {
-                var stok = store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(satir, "s_sid"))));
-                satir["sid"] = int.TryParse(Json.Metin(Json.Al(satir, "s_sid")), out var sid) ? sid : null;
+                var stok = store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), SatirStokId(satir)));
+                satir["sid"] = int.TryParse(SatirStokId(satir), out var sid) ? sid : null;
+                satir["skod"] = stok?["kod"]?.DeepClone();
+                satir["sadi"] = stok?["adi"]?.DeepClone();
+                satir["sbrm"] = satir["sabirim"] = stok?["a_birim"]?.DeepClone() ?? "";
                 satir["sbrmmik"] = satir["smik"] = Sayi(Json.Al(satir, "s_miktar"));
                 satir["sbrmfiy"] = satir["sfiyat"] = Sayi(Json.Al(satir, "s_fiyat"));
                 satir["sbrmcarp"] = 1;
-                satir["skdvo"] = Sayi(Json.Al(stok, tur == "41" ? "a_tpsakdvor" : "a_sakdvor"));
+                satir["skdvo"] = Sayi(Json.Al(stok, !IrsaliyeTurleri.Contains(tur) ? "a_alkdvor" : tur == "41" ? "a_tpsakdvor" : "a_sakdvor"));
             }
             satirlar.Add(satir);
         }
         return satirlar;
     }
+
+    /// <summary>A saved waybill line's stock: the sales screen saves it as s_sid, the purchase screen as sid.</summary>
+    private static string SatirStokId(JObject satir) => Json.Metin(Json.Bos(Json.Metin(Json.Al(satir, "sid"))) ? Json.Al(satir, "s_sid") : Json.Al(satir, "sid"));
 
     private JObject Bul(string tablo, string id, string tur) =>
         store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "a_id"), id) && (string.IsNullOrEmpty(tur) || Json.Esit(Json.Al(k, "a_tur"), tur)));
@@ -719,7 +732,7 @@ public class Satis
                 ["Id"] = Json.Al(d, "a_id")?.DeepClone(), ["Tur"] = Json.Al(d, "a_tur")?.DeepClone(), ["Sira"] = satirlar.Count + 1, ["Sirano"] = satirlar.Count + 1,
                 ["StokId"] = Json.Al(d, "a_stok_id")?.DeepClone(), ["SKod"] = stok?["kod"]?.DeepClone(), ["StokAdi"] = stok?["adi"]?.DeepClone(),
                 ["SatirBirim"] = stok?["a_birim"]?.DeepClone(), ["SatirBirimCarpan"] = 1, ["SatirBirimMiktar"] = miktar, ["SatirBirimFiyat"] = fiyat,
-                ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Tutar"] = miktar * fiyat, ["TutTop"] = miktar * fiyat, ["Kalan"] = miktar
+                ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Tutar"] = miktar * fiyat, ["TutTop"] = miktar * fiyat
             });
         }
         return satirlar;
@@ -728,36 +741,111 @@ public class Satis
     /// <summary>
     /// irsaliye/siparisbaglalist (GET): the lines of the account's (cari_id) orders dated up to tarih,
     /// of the stock (stok_id) unless baz_tur is 2 (account based); siparis_tur 1 those with something
-    /// left (Kalan), 2 the closed ones, 3 all.
+    /// left (see Kalanlar), 2 the closed ones, 3 all.
     /// </summary>
     private JArray SiparisBaglaSatirlari(ApiRequest r)
     {
-        static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
-        var cari = store.Kayitlar("cari").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), r.Param("cari_id")));
         var tarih = Json.Tarih(r.Param("tarih"));
-        var satirlar = new JArray();
-        foreach (var siparis in store.Kayitlar(Siparisler).OfType<JObject>().Where(s => Json.Esit(Json.Al(s, "a_cari_id"), r.Param("cari_id"))))
+        return new JArray(store.Kayitlar(Siparisler).OfType<JObject>().Where(s => Json.Esit(Json.Al(s, "a_cari_id"), r.Param("cari_id")))
+            .Where(s => tarih == null || !(Json.Tarih(Json.Al(s, "a_tarih")) is DateTime t && t.Date > tarih.Value.Date))
+            .SelectMany(SiparisKalanSatirlari)
+            .Where(d => r.Param("baz_tur") == "2" || !(r.Param("stok_id") is string sid && sid != "0" && !Json.Esit(d["stok_id"], sid)))
+            .Where(d => !(r.Param("siparis_tur") == "1" && Sayi(d["kalan"]) <= 0) && !(r.Param("siparis_tur") == "2" && Sayi(d["kalan"]) > 0)));
+    }
+
+    /// <summary>
+    /// fatura/baglisiparislist (GET): the lines of the orders an invoice (fatid, fattur) carries, the
+    /// order it was made from and those its waybills (fatura_irsaliye) were made from, whose stock is
+    /// on the invoice's lines, with what is left of each.
+    /// </summary>
+    private JArray FaturaSiparisSatirlari(string id, string tur)
+    {
+        var fatura = Bul("fatura", id, tur);
+        if (fatura == null)
+            return new JArray();
+        var belgeler = store.Kayitlar(FaturaIrsaliye).OfType<JObject>().Where(b => Json.Esit(Json.Al(b, "fatura_id"), id) && Json.Esit(Json.Al(b, "fatura_tur"), tur))
+            .Select(b => Bul(Irsaliyeler, Json.Metin(Json.Al(b, "evrak_id")), Json.Metin(Json.Al(b, "evrak_tur")))).Where(i => i != null).Prepend(fatura);
+        var stoklar = (fatura["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>().Select(d => Json.Metin(Json.Al(d, "a_stok_id"))).ToHashSet();
+        return new JArray(belgeler.Where(b => Json.Metin(Json.Al(b, "a_yer")) == "SIPARIS").Select(b => Json.Metin(Json.Al(b, "a_yerid")) + "/" + Json.Metin(Json.Al(b, "a_yertur"))).Distinct()
+            .Select(k => Bul(Siparisler, k.Split('/')[0], k.Split('/')[1])).Where(s => s != null)
+            .SelectMany(SiparisKalanSatirlari).Where(d => stoklar.Contains(Json.Metin(d["stok_id"])))
+            .Select(d => { d["stok_kodu"] = d["stok_kod"]?.DeepClone(); d["cari_kodu"] = d["cari_kod"]?.DeepClone(); d["isk"] = d["iskonto"]?.DeepClone(); return d; }));
+    }
+
+    /// <summary>
+    /// fatura/irsaliyebagla (GET): the account's (cariId) waybills of the invoice's (tur) side, purchase
+    /// or sales, that no invoice takes yet: none linked to them (fatura_irsaliye) nor naming their number
+    /// (a_irsaliye, the invoice's waybill numbers), with their total.
+    /// </summary>
+    private JArray AcikIrsaliyeler(string cariId, string tur)
+    {
+        var faturalar = store.Kayitlar("fatura").OfType<JObject>().Where(f => Json.Esit(Json.Al(f, "a_cari_id"), cariId)).ToList();
+        var bagli = store.Kayitlar(FaturaIrsaliye).OfType<JObject>().Select(b => Json.Metin(Json.Al(b, "evrak_id")) + "/" + Json.Metin(Json.Al(b, "evrak_tur"))).ToHashSet();
+        var numaralar = faturalar.SelectMany(f => (Json.Metin(Json.Al(f, "a_irsaliye")) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)).ToHashSet();
+        return new JArray(store.Kayitlar(Irsaliyeler).OfType<JObject>()
+            .Where(i => Json.Esit(Json.Al(i, "a_cari_id"), cariId) && IrsaliyeTurleri.Contains(Json.Metin(Json.Al(i, "a_tur")) ?? "") != AlisFaturaTurleri.Contains(tur ?? ""))
+            .Where(i => !bagli.Contains(Json.Metin(Json.Al(i, "a_id")) + "/" + Json.Metin(Json.Al(i, "a_tur"))) && !numaralar.Contains(Json.Metin(Json.Al(i, "a_bno")) ?? ""))
+            .Select(IrsaliyeBagSatiri));
+    }
+
+    /// <summary>A waybill as the invoice's waybill popups show it, its total the stored one (else that of its lines).</summary>
+    private static JObject IrsaliyeBagSatiri(JObject i) => new()
+    {
+        ["evrak_id"] = Json.Al(i, "a_id")?.DeepClone(), ["evrak_tur"] = Json.Al(i, "a_tur")?.DeepClone(), ["tarih"] = Json.Al(i, "a_tarih")?.DeepClone(),
+        ["kod"] = Json.Al(i, "a_kod")?.DeepClone(), ["belge_no"] = Json.Al(i, "a_bno")?.DeepClone(), ["tutar"] = Json.Al(i, "a_tuttop")?.DeepClone() ?? FaturaListeSatiri(i)["a_tuttop"]
+    };
+
+    /// <summary>An order's lines as stored, each with what is left of it (Kalan).</summary>
+    private JArray SiparisDetay(JObject siparis)
+    {
+        var satirlar = siparis?["satirlar"]?.DeepClone() as JArray ?? new JArray();
+        var kalanlar = siparis == null ? new List<double>() : Kalanlar(siparis);
+        foreach (var (d, i) in satirlar.OfType<JObject>().Select((d, i) => (d, i)))
+            d["Kalan"] = kalanlar[i];
+        return satirlar;
+    }
+
+    /// <summary>An order's lines as the order-link popups show them, with what is ordered (miktar), shipped (kapanan) and left (kalan) of each.</summary>
+    private IEnumerable<JObject> SiparisKalanSatirlari(JObject siparis)
+    {
+        var cari = store.Kayitlar("cari").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(siparis, "a_cari_id"))));
+        var kalanlar = Kalanlar(siparis);
+        return (siparis["satirlar"] as JArray ?? new JArray()).OfType<JObject>().Select((d, i) => new JObject
         {
-            if (tarih != null && Json.Tarih(Json.Al(siparis, "a_tarih")) is DateTime t && t.Date > tarih.Value.Date)
-                continue;
-            foreach (var d in (siparis["satirlar"] as JArray ?? new JArray()).OfType<JObject>())
+            ["id"] = siparis["a_id"]?.DeepClone(), ["tur"] = siparis["a_tur"]?.DeepClone(), ["sira"] = d["Sira"]?.DeepClone(), ["sira_no"] = d["Sirano"]?.DeepClone(),
+            ["tarih"] = siparis["a_tarih"]?.DeepClone(), ["belge_no"] = siparis["a_bno"]?.DeepClone(), ["stok_id"] = d["StokId"]?.DeepClone(), ["stok_kod"] = d["SKod"]?.DeepClone(), ["stok_adi"] = d["StokAdi"]?.DeepClone(),
+            ["miktar"] = Sayi(d["SatirBirimMiktar"]), ["kapanan"] = Sayi(d["SatirBirimMiktar"]) - kalanlar[i], ["kalan"] = kalanlar[i], ["birim_fiyat"] = Sayi(d["SatirBirimFiyat"]),
+            ["kdv"] = Sayi(d["Kdv"]), ["iskonto"] = Sayi(d["Isk"]), ["cari_kod"] = cari?["kod"]?.DeepClone(), ["cari_adi"] = cari?["adi"]?.DeepClone()
+        });
+    }
+
+    /// <summary>
+    /// What is left of each line of an order (in the line's unit): its quantity less what the stored
+    /// waybills carrying the order took of the line's stock, the waybills made from the order
+    /// (a_yer SIPARIS) and the lines naming it (s_sip_id); two lines of one stock are filled in turn.
+    /// </summary>
+    private List<double> Kalanlar(JObject siparis)
+    {
+        var id = Json.Metin(Json.Al(siparis, "a_id"));
+        var yapilanlar = SipariseBagli(Irsaliyeler, id, Json.Metin(Json.Al(siparis, "a_tur"))).Select(i => Json.Metin(Json.Al(i, "a_id"))).ToHashSet();
+        var giden = new Dictionary<string, double>();
+        foreach (var irsaliye in store.Kayitlar(Irsaliyeler).OfType<JObject>())
+        {
+            var siparistenYapildi = yapilanlar.Contains(Json.Metin(Json.Al(irsaliye, "a_id")));
+            foreach (var d in (irsaliye["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>().Where(d => siparistenYapildi || Json.Esit(Json.Al(d, "s_sip_id"), id)))
             {
-                if (r.Param("baz_tur") != "2" && r.Param("stok_id") is string sid && sid != "0" && !Json.Esit(d["StokId"], sid))
-                    continue;
-                var miktar = Sayi(d["SatirBirimMiktar"]);
-                var kalan = d["Kalan"] == null ? miktar : Sayi(d["Kalan"]);
-                if ((r.Param("siparis_tur") == "1" && kalan <= 0) || (r.Param("siparis_tur") == "2" && kalan > 0))
-                    continue;
-                satirlar.Add(new JObject
-                {
-                    ["id"] = siparis["a_id"]?.DeepClone(), ["tur"] = siparis["a_tur"]?.DeepClone(), ["sira"] = d["Sira"]?.DeepClone(), ["sira_no"] = d["Sirano"]?.DeepClone(),
-                    ["tarih"] = siparis["a_tarih"]?.DeepClone(), ["belge_no"] = siparis["a_bno"]?.DeepClone(), ["stok_kod"] = d["SKod"]?.DeepClone(), ["stok_adi"] = d["StokAdi"]?.DeepClone(),
-                    ["miktar"] = miktar, ["kapanan"] = miktar - kalan, ["kalan"] = kalan, ["birim_fiyat"] = Sayi(d["SatirBirimFiyat"]),
-                    ["cari_kod"] = cari?["kod"]?.DeepClone(), ["cari_adi"] = cari?["adi"]?.DeepClone()
-                });
+                var stok = SatirStokId(d) ?? "";
+                giden[stok] = giden.GetValueOrDefault(stok) + Sayi(Json.Al(d, "s_miktar"));
             }
         }
-        return satirlar;
+        return (siparis["satirlar"] as JArray ?? new JArray()).OfType<JObject>().Select(d =>
+        {
+            var stok = Json.Metin(Json.Al(d, "StokId")) ?? "";
+            var carp = Sayi(Json.Al(d, "SatirBirimCarpan")) == 0 ? 1 : Sayi(Json.Al(d, "SatirBirimCarpan"));
+            var alinan = Math.Min(giden.GetValueOrDefault(stok), Sayi(Json.Al(d, "SatirBirimMiktar")) * carp);
+            giden[stok] = giden.GetValueOrDefault(stok) - alinan;
+            return Sayi(Json.Al(d, "SatirBirimMiktar")) - alinan / carp;
+        }).ToList();
     }
 
     /// <summary>The quote type an order takes its lines from: a given (purchase) order from received quotes, a received (sales) order from given quotes.</summary>
@@ -828,7 +916,7 @@ public class Satis
                     ["SatirBirim"] = s["islem_birim"]?.DeepClone(), ["SatirBirimCarpan"] = s["islem_birim_carpan"]?.DeepClone(),
                     ["SatirBirimMiktar"] = miktar / (Sayi(s["islem_birim_carpan"]) == 0 ? 1 : Sayi(s["islem_birim_carpan"])), ["SatirBirimFiyat"] = s["islem_birim_fiyat"]?.DeepClone(),
                     ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Kdv"] = s["kdv_orani"]?.DeepClone(), ["Isk"] = s["iskonto"]?.DeepClone(),
-                    ["Tutar"] = tutar, ["TutKdv"] = kdv, ["TutTop"] = tutar + kdv, ["Kalan"] = miktar,
+                    ["Tutar"] = tutar, ["TutKdv"] = kdv, ["TutTop"] = tutar + kdv,
                     ["DovTur"] = s["doviz_id"]?.DeepClone(), ["DovKur"] = s["doviz_kur"]?.DeepClone(), ["SatirAciklama"] = s["satir_aciklama"]?.DeepClone(),
                     ["TeklifId"] = s["id"]?.DeepClone(), ["TeklifTur"] = s["tur"]?.DeepClone()
                 });

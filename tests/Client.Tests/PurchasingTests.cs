@@ -572,9 +572,12 @@ public class PurchasingTests
             new JObject { ["a_id"] = 7, ["a_tur"] = 34, ["a_bno"] = "SIP-7", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["satirlar"] = new JArray
             {
                 new JObject { ["Sira"] = 1, ["StokId"] = 1, ["SKod"] = "STK001", ["StokAdi"] = "Vida", ["SatirBirim"] = "ADET", ["SatirBirimCarpan"] = 1,
-                    ["SatirBirimMiktar"] = 10, ["SatirBirimFiyat"] = 2.5, ["Kalan"] = 6 }
+                    ["SatirBirimMiktar"] = 10, ["SatirBirimFiyat"] = 2.5 }
             } }
         }.ToString());
+        // 4 of the 10 came with an earlier goods receipt, its line tied to the order as the waybill screen saves it.
+        Belge(h, "irsaliye", "faturaBaslik", "faturaDetay", new JObject { ["a_id"] = 1, ["a_tur"] = 40, ["a_bno"] = "IRS-1", ["a_cari_id"] = 1 },
+            new JObject { ["sid"] = 1, ["s_miktar"] = "4", ["s_fiyat"] = 2.5, ["s_sip_id"] = 7 });
         var (cerceve, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesiYeni>(h);
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
         KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
@@ -589,12 +592,48 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
         Tikla(tabs, () => Buton(tabs, "fa-save"));
 
-        cerceve.WaitForAssertion(() => Assert.Single(h.Stored("irsaliye")));
-        var satir = (JObject)h.Stored("irsaliye")[0]["faturaDetay"]![0]!;
+        cerceve.WaitForAssertion(() => Assert.Equal(2, h.Stored("irsaliye").Count));
+        var satir = (JObject)h.Stored("irsaliye")[1]["faturaDetay"]![0]!;
         Assert.Equal(1, (int)satir["sid"]!);
         // What is left of the order line (6 of 10) is received, at the order's price, tied to the order.
         Assert.Equal("6", (string)satir["s_miktar"]!);
         Assert.Equal(2.5, (double)satir["s_fiyat"]!);
         Assert.Equal(7, (int)satir["s_sip_id"]!);
+    }
+
+    [Fact]
+    public async Task J38_invoice_takes_the_lines_of_the_suppliers_goods_receipt()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        // Two goods receipts as the waybill screen saves them; IRS-4 is already named by an invoice.
+        JObject Irsaliye(int id, string bno) => new() { ["a_id"] = id, ["a_tur"] = 40, ["a_bno"] = bno, ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1,
+            ["faturaDetay"] = new JArray { new JObject { ["sid"] = 1, ["s_miktar"] = "3", ["s_fiyat"] = 2.5 } } };
+        File.WriteAllText(Path.Combine(h.DataFolder, "irsaliye.json"), new JArray { Irsaliye(1, "IRS-4"), Irsaliye(2, "IRS-5") }.ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "fatura.json"), new JArray { new JObject { ["a_id"] = 1, ["a_tur"] = 17, ["a_bno"] = "TF-4", ["a_cari_id"] = 1, ["a_irsaliye"] = "IRS-4" } }.ToString());
+        var (cerceve, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.Fatura.AlisFaturasiKayit>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
+        await tabs.InvokeAsync(() => Girdi(tabs, "belgeno").Change("TF-5"));
+
+        // Details menu -> "irsaliyebagla": the supplier's open goods receipts; the chosen one's lines come onto the invoice.
+        Tikla(tabs, () => Buton(tabs, "fa-angle-up"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("li.dxbl-menu-item"), m => m.TextContent.Trim() == "irsaliyebagla"));
+        Tikla(tabs, () => tabs.FindAll("li.dxbl-menu-item").First(m => m.TextContent.Trim() == "irsaliyebagla"));
+        tabs.WaitForAssertion(() => Assert.Contains("IRS-5", Hucreler(tabs)));
+        Assert.DoesNotContain("IRS-4", Hucreler(tabs));
+        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row").Last(r => r.TextContent.Contains("IRS-5")).QuerySelector("input[type=checkbox]")!.Change(true)).GetAwaiter().GetResult();
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "aktar"));
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-save").HasAttribute("disabled")));
+        Tikla(tabs, () => Buton(tabs, "fa-save"));
+
+        cerceve.WaitForAssertion(() => Assert.Equal(2, h.Stored("fatura").Count));
+        var fatura = (JObject)h.Stored("fatura")[1];
+        var satir = (JObject)fatura["faturaDetay"]![0]!;
+        Assert.Equal((1, 3.0, 2.5, 20.0), ((int)satir["a_stok_id"]!, (double)satir["a_sbrmmik"]!, (double)satir["a_sbrmfiy"]!, (double)satir["a_kdv"]!));
+        // The invoice names the receipt as its own, as TF-4 names IRS-4.
+        Assert.Equal("IRS-5", (string)fatura["a_irsaliye"]);
     }
 }

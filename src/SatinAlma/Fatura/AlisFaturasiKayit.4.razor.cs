@@ -122,6 +122,13 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
                 itemBuilder.AddComponentParameter(7, "Click", EventCallback.Factory.Create<ContextMenuItemClickEventArgs>(this, () => { FaturaIrsaliyeBag?.Init(AFat.a_id, AFat.a_tur); }));
                 itemBuilder.CloseComponent();
 
+                // The supplier's open waybills, picked in FaturaIrsaliyeBagla, bring their lines (FaturaIrsaliyeBagla_Submit).
+                itemBuilder.OpenComponent<DxContextMenuItem>(40);
+                itemBuilder.AddComponentParameter(41, "Text", (string)Localizer["irsaliyebagla"]);
+                itemBuilder.AddComponentParameter(42, "IconCssClass", "menu-icon-sort-by menu-icon");
+                itemBuilder.AddComponentParameter(43, "Click", EventCallback.Factory.Create<ContextMenuItemClickEventArgs>(this, () => FaturaIrsaliyeBagla?.Init(AFatCari.id, AFat.a_tur)));
+                itemBuilder.CloseComponent();
+
                 itemBuilder.OpenComponent<DxContextMenuItem>(8);
                 itemBuilder.AddComponentParameter(9, "Text", (string)Localizer["eknotlar"]);
                 itemBuilder.AddComponentParameter(10, "IconCssClass", "menu-icon-sort-by menu-icon");

@@ -189,7 +189,8 @@ namespace Client.Pages.SatinAlma.Fatura
         }
 
         /// <summary>
-        /// The lines of the waybills chosen in the link popup are added to the invoice.
+        /// The lines of the waybills chosen in the link popup are added to the invoice, which names
+        /// their numbers as its waybills (a_irsaliye).
         /// </summary>
         protected virtual void FaturaIrsaliyeBagla_Submit(List<FaturaIrsaliyeModel> irsaliyeler)
         {
@@ -198,6 +199,7 @@ namespace Client.Pages.SatinAlma.Fatura
                 var sonuc = Api.Send<List<AlisFaturasiDetayModel>>(EndPoints.GetFaturaIrsaliyeBaglaDetay, ("id", irsaliye.evrak_id.ToString()), ("tur", irsaliye.evrak_tur.ToString()));
                 if (sonuc.Status != HttpStatusCode.OK || sonuc.Response?.ICERIK == null)
                     continue;
+                AFat.a_irsaliye = string.IsNullOrEmpty(AFat.a_irsaliye) ? irsaliye.belge_no : AFat.a_irsaliye + "," + irsaliye.belge_no;
                 foreach (var satir in sonuc.Response.ICERIK)
                 {
                     satir.a_id = 0;
