@@ -281,6 +281,73 @@ public class SalesInvoiceTests
         Assert.Equal((1, 11, 1, 41), ((int)bagli["fatura_id"], (int)bagli["fatura_tur"], (int)bagli["evrak_id"], (int)bagli["evrak_tur"]));
     }
 
+    /// <summary>A received order SIP-1 of the account: its line of Vida (10 at 10, VAT 20%).</summary>
+    private static void Siparis(Harness h, double miktar) => Yaz(h, "siparis", new JArray { new JObject
+    {
+        ["a_id"] = 1, ["a_tur"] = 33, ["a_bno"] = "SIP-1", ["a_cari_id"] = 1, ["a_tarih"] = "2026-12-01T00:00:00", ["a_kesin"] = 1,
+        ["satirlar"] = new JArray { new JObject { ["Sira"] = 1, ["Tur"] = 33, ["StokId"] = 1, ["SKod"] = "STK001", ["StokAdi"] = "Vida", ["SatirBirim"] = "ADET",
+            ["SatirBirimCarpan"] = 1, ["SatirBirimMiktar"] = miktar, ["SatirBirimFiyat"] = 10, ["Kdv"] = 20 } }
+    } });
+
+    [Fact]
+    public async Task J29_invoice_shows_the_orders_whose_lines_it_carries_and_opens_one()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Siparis(h, 10);
+        // The invoice made from the order for 4 of its 10.
+        Yaz(h, "fatura", new JArray { new JObject
+        {
+            ["a_id"] = 1, ["a_tur"] = 11, ["a_bno"] = "FAT-1", ["a_cari_id"] = 1, ["a_tarih"] = "2026-12-02T00:00:00", ["a_yer"] = "SIPARIS", ["a_yerid"] = "1", ["a_yertur"] = "33",
+            ["faturaDetay"] = new JArray { new JObject { ["a_sira"] = 1, ["a_sirano"] = 1, ["a_stok_id"] = 1, ["a_ambar_id"] = 0, ["a_mik"] = 4, ["a_sbrmmik"] = 4, ["a_sbrmcrp"] = 1, ["a_sbrmfiy"] = 10, ["a_kdv"] = 20, ["a_isk"] = 0, ["a_did"] = 0, ["a_dkur"] = 1 } }
+        } });
+        var tabs = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasi>(h);
+        Bekle(tabs, () => Assert.Contains("FAT-1", Hucreler(tabs)));
+        tabs.InvokeAsync(() => SonHucre(tabs, "FAT-1").DoubleClick()).GetAwaiter().GetResult();
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>()));
+        var faturaEkrani = tabs.FindComponent<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>();
+        Bekle(tabs, () => Assert.Equal("48.00", faturaEkrani.FindAll("td").Last(td => td.TextContent.Trim() == "geneltoplam").NextElementSibling!.TextContent.Trim()));
+
+        Buton(tabs, "fa-angle-up");
+        Tikla(tabs, () => tabs.FindAll("li").Last(li => li.TextContent.Trim() == "faturayabaglisiparisler"));
+        Bekle(tabs, () => Assert.Contains("SIP-1", Hucreler(tabs)));
+        // The order's line the invoice carries: ordered 10, none shipped yet.
+        var satir = tabs.FindAll("tr.dxbl-grid-data-row").Last(r => r.TextContent.Contains("SIP-1")).QuerySelectorAll("td").Select(td => td.TextContent.Trim()).ToList();
+        Assert.Contains("STK001", satir);
+        Assert.Contains("Kaya İnşaat", satir);
+        Assert.Contains("10", satir);
+
+        // A double click opens the order.
+        tabs.InvokeAsync(() => SonHucre(tabs, "SIP-1").DoubleClick()).GetAwaiter().GetResult();
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>()));
+        Bekle(tabs, () => Assert.Contains("STK001", tabs.FindComponent<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>().Markup));
+    }
+
+    [Fact]
+    public async Task J30_order_shipped_in_part_offers_only_what_is_left_on_the_next_waybill()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Siparis(h, 10);
+        // 4 of the 10 shipped with a waybill made from the order, as the waybill screen saves it.
+        Yaz(h, "irsaliye", new JArray { new JObject
+        {
+            ["a_id"] = 1, ["a_tur"] = 41, ["a_bno"] = "IRS-1", ["a_cari_id"] = 1, ["a_yer"] = "SIPARIS", ["a_yerid"] = "1", ["a_yertur"] = "33",
+            ["faturaDetay"] = new JArray { new JObject { ["s_sid"] = "1", ["s_miktar"] = "4", ["s_fiyat"] = 10 } }
+        } });
+        var tabs = Ac<Client.Pages.SatisDagitim.Siparis.AlinanSiparisler>(h);
+        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
+        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == "Kaya İnşaat").DoubleClick()).GetAwaiter().GetResult();
+        Bekle(tabs, () => Assert.Contains("STK001", tabs.FindComponent<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>().Markup));
+
+        // The next waybill takes the 6 left: 6 x 10 + VAT.
+        SiparistenBelge(tabs, "41", "IRS-2");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<SatisIrsaliyesiYeni>()));
+        var irsaliyeEkrani = tabs.FindComponent<SatisIrsaliyesiYeni>();
+        Bekle(tabs, () => Assert.Equal("72.00", irsaliyeEkrani.FindAll("td").Last(td => td.TextContent.Trim() == "geneltoplam").NextElementSibling!.TextContent.Trim()));
+        Assert.Equal("6", (string)h.Stored("irsaliye")[1]["faturaDetay"]![0]!["s_miktar"]);
+    }
+
     [Fact]
     public async Task J32_vehicle_is_added_listed_and_kept_when_delete_is_answered_No()
     {

@@ -149,6 +149,12 @@ public partial class SatisFaturasiYeni : IDisposable,ITabLayoutPage
                 }));
                 itemsBuilder.CloseComponent();
 
+                itemsBuilder.OpenComponent<DxContextMenuItem>(44);
+                itemsBuilder.AddComponentParameter(45, "Text", (string)Localizer["faturayabaglisiparisler"]);
+                itemsBuilder.AddComponentParameter(46, "IconCssClass", "menu-icon-sort-by menu-icon");
+                itemsBuilder.AddComponentParameter(47, "Click", EventCallback.Factory.Create<ContextMenuItemClickEventArgs>(this, () => FaturaSiparisBag?.Init(SFat.a_id, SFat.a_tur)));
+                itemsBuilder.CloseComponent();
+
                 itemsBuilder.OpenComponent<DxContextMenuItem>(8);
                 itemsBuilder.AddComponentParameter(9, "Text", (string)Localizer["eknotlar"]);
                 itemsBuilder.AddComponentParameter(10, "IconCssClass", "menu-icon-sort-by menu-icon");

@@ -31,6 +31,8 @@ namespace Client.Pages.SatisDagitim.Fatura
     /// </summary>
     public partial class SatisFaturasiYeni
     {
+        protected Client.Pages.SatisDagitim.Components.FaturaSiparisBag FaturaSiparisBag;
+
         public virtual async Task OnCreatingPage(TabLayoutCreatingPageEventArgs e)
         {
             var parameters = e.Parameters ??= new Dictionary<string, object>();
