@@ -241,21 +241,31 @@ public class SalesInvoiceTests
         Yanitla(tabs, "Evet");
     }
 
+    /// <summary>A received order SIP-1 of the account: its line of Vida (at 10, VAT 20%).</summary>
+    private static void Siparis(Harness h, double miktar) => Yaz(h, "siparis", new JArray { new JObject
+    {
+        ["a_id"] = 1, ["a_tur"] = 33, ["a_bno"] = "SIP-1", ["a_cari_id"] = 1, ["a_tarih"] = "2026-12-01T00:00:00", ["a_kesin"] = 1,
+        ["satirlar"] = new JArray { new JObject { ["Sira"] = 1, ["Tur"] = 33, ["StokId"] = 1, ["SKod"] = "STK001", ["StokAdi"] = "Vida", ["SatirBirim"] = "ADET",
+            ["SatirBirimCarpan"] = 1, ["SatirBirimMiktar"] = miktar, ["SatirBirimFiyat"] = 10, ["Kdv"] = 20 } }
+    } });
+
+    /// <summary>Opens the order from the order list.</summary>
+    private static IRenderedComponent<TabPageLayout> SiparisiAc(Harness h)
+    {
+        var tabs = Ac<Client.Pages.SatisDagitim.Siparis.AlinanSiparisler>(h);
+        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
+        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == "Kaya İnşaat").DoubleClick()).GetAwaiter().GetResult();
+        Bekle(tabs, () => Assert.Contains("STK001", tabs.FindComponent<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>().Markup));
+        return tabs;
+    }
+
     [Fact]
     public async Task J30_order_shipped_with_a_waybill_and_invoiced_links_the_three()
     {
         await using var h = await Harness.Start();
         Kartlar(h);
-        Yaz(h, "siparis", new JArray { new JObject
-        {
-            ["a_id"] = 1, ["a_tur"] = 33, ["a_bno"] = "SIP-1", ["a_cari_id"] = 1, ["a_tarih"] = "2026-12-01T00:00:00", ["a_kesin"] = 1,
-            ["satirlar"] = new JArray { new JObject { ["Sira"] = 1, ["Tur"] = 33, ["StokId"] = 1, ["SKod"] = "STK001", ["StokAdi"] = "Vida", ["SatirBirim"] = "ADET",
-                ["SatirBirimCarpan"] = 1, ["SatirBirimMiktar"] = 2, ["SatirBirimFiyat"] = 10, ["Kdv"] = 20, ["TutTop"] = 24 } }
-        } });
-        var tabs = Ac<Client.Pages.SatisDagitim.Siparis.AlinanSiparisler>(h);
-        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
-        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == "Kaya İnşaat").DoubleClick()).GetAwaiter().GetResult();
-        Bekle(tabs, () => Assert.Contains("STK001", tabs.FindComponent<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>().Markup));
+        Siparis(h, 2);
+        var tabs = SiparisiAc(h);
 
         // The order ships with a waybill: it opens with the order's line and carries the order as its place.
         SiparistenBelge(tabs, "41", "IRS-1");
@@ -280,14 +290,6 @@ public class SalesInvoiceTests
         var bagli = h.Stored("fatura_irsaliye").Single();
         Assert.Equal((1, 11, 1, 41), ((int)bagli["fatura_id"], (int)bagli["fatura_tur"], (int)bagli["evrak_id"], (int)bagli["evrak_tur"]));
     }
-
-    /// <summary>A received order SIP-1 of the account: its line of Vida (10 at 10, VAT 20%).</summary>
-    private static void Siparis(Harness h, double miktar) => Yaz(h, "siparis", new JArray { new JObject
-    {
-        ["a_id"] = 1, ["a_tur"] = 33, ["a_bno"] = "SIP-1", ["a_cari_id"] = 1, ["a_tarih"] = "2026-12-01T00:00:00", ["a_kesin"] = 1,
-        ["satirlar"] = new JArray { new JObject { ["Sira"] = 1, ["Tur"] = 33, ["StokId"] = 1, ["SKod"] = "STK001", ["StokAdi"] = "Vida", ["SatirBirim"] = "ADET",
-            ["SatirBirimCarpan"] = 1, ["SatirBirimMiktar"] = miktar, ["SatirBirimFiyat"] = 10, ["Kdv"] = 20 } }
-    } });
 
     [Fact]
     public async Task J29_invoice_shows_the_orders_whose_lines_it_carries_and_opens_one()
@@ -335,10 +337,7 @@ public class SalesInvoiceTests
             ["a_id"] = 1, ["a_tur"] = 41, ["a_bno"] = "IRS-1", ["a_cari_id"] = 1, ["a_yer"] = "SIPARIS", ["a_yerid"] = "1", ["a_yertur"] = "33",
             ["faturaDetay"] = new JArray { new JObject { ["s_sid"] = "1", ["s_miktar"] = "4", ["s_fiyat"] = 10 } }
         } });
-        var tabs = Ac<Client.Pages.SatisDagitim.Siparis.AlinanSiparisler>(h);
-        Bekle(tabs, () => Assert.Contains("Kaya İnşaat", Hucreler(tabs)));
-        tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == "Kaya İnşaat").DoubleClick()).GetAwaiter().GetResult();
-        Bekle(tabs, () => Assert.Contains("STK001", tabs.FindComponent<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>().Markup));
+        var tabs = SiparisiAc(h);
 
         // The next waybill takes the 6 left: 6 x 10 + VAT.
         SiparistenBelge(tabs, "41", "IRS-2");
