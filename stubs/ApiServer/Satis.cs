@@ -766,8 +766,8 @@ public class Satis
         var belgeler = store.Kayitlar(FaturaIrsaliye).OfType<JObject>().Where(b => Json.Esit(Json.Al(b, "fatura_id"), id) && Json.Esit(Json.Al(b, "fatura_tur"), tur))
             .Select(b => Bul(Irsaliyeler, Json.Metin(Json.Al(b, "evrak_id")), Json.Metin(Json.Al(b, "evrak_tur")))).Where(i => i != null).Prepend(fatura);
         var stoklar = (fatura["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>().Select(d => Json.Metin(Json.Al(d, "a_stok_id"))).ToHashSet();
-        return new JArray(belgeler.Where(b => Json.Metin(Json.Al(b, "a_yer")) == "SIPARIS").Select(b => Json.Metin(Json.Al(b, "a_yerid")) + "/" + Json.Metin(Json.Al(b, "a_yertur"))).Distinct()
-            .Select(k => Bul(Siparisler, k.Split('/')[0], k.Split('/')[1])).Where(s => s != null)
+        return new JArray(belgeler.Where(b => Json.Metin(Json.Al(b, "a_yer")) == "SIPARIS")
+            .Select(b => Bul(Siparisler, Json.Metin(Json.Al(b, "a_yerid")), Json.Metin(Json.Al(b, "a_yertur")))).Where(s => s != null).DistinctBy(s => Json.Metin(Json.Al(s, "a_id")))
             .SelectMany(SiparisKalanSatirlari).Where(d => stoklar.Contains(Json.Metin(d["stok_id"])))
             .Select(d => { d["stok_kodu"] = d["stok_kod"]?.DeepClone(); d["cari_kodu"] = d["cari_kod"]?.DeepClone(); d["isk"] = d["iskonto"]?.DeepClone(); return d; }));
     }
