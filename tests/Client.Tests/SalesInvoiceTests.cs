@@ -227,8 +227,8 @@ public class SalesInvoiceTests
         Bekle(tabs, () => Assert.Empty(tabs.FindAll(".quavinex-messagebox button")));
     }
 
-    /// <summary>The order's "belgeolustur": the document type, then its number, then the document it makes opens.</summary>
-    private static void SiparistenBelge(IRenderedComponent<TabPageLayout> tabs, string tur, string belgeNo)
+    /// <summary>The order's "belgeolustur": the document type, then its number, then the document it makes opens (unless refused).</summary>
+    private static void SiparistenBelge(IRenderedComponent<TabPageLayout> tabs, string tur, string belgeNo, bool yapilir = true)
     {
         var siparis = tabs.FindComponent<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>();
         Tikla(tabs, () => siparis.FindAll("button").Last(b => b.TextContent.Trim() == "belgeolustur"));
@@ -238,7 +238,8 @@ public class SalesInvoiceTests
         Bekle(tabs, () => Assert.Contains(siparis.FindAll("label"), l => l.TextContent.Trim() == "vadetarihi"));
         tabs.InvokeAsync(() => siparis.FindAll("label").Last(l => l.TextContent.Trim() == "belgeno").NextElementSibling!.Change(belgeNo)).GetAwaiter().GetResult();
         Tikla(tabs, () => siparis.FindAll("button").Last(b => b.TextContent.Trim() == "onayla"));
-        Yanitla(tabs, "Evet");
+        if (yapilir)
+            Yanitla(tabs, "Evet");
     }
 
     /// <summary>A received order SIP-1 of the account: its line of Vida (at 10, VAT 20%).</summary>
@@ -247,6 +248,13 @@ public class SalesInvoiceTests
         ["a_id"] = 1, ["a_tur"] = 33, ["a_bno"] = "SIP-1", ["a_cari_id"] = 1, ["a_tarih"] = "2026-12-01T00:00:00", ["a_kesin"] = 1,
         ["satirlar"] = new JArray { new JObject { ["Sira"] = 1, ["Tur"] = 33, ["StokId"] = 1, ["SKod"] = "STK001", ["StokAdi"] = "Vida", ["SatirBirim"] = "ADET",
             ["SatirBirimCarpan"] = 1, ["SatirBirimMiktar"] = miktar, ["SatirBirimFiyat"] = 10, ["Kdv"] = 20 } }
+    } });
+
+    /// <summary>The waybill IRS-1 made from the order, shipping 4 of its line, as the waybill screen saves it.</summary>
+    private static void Sevkiyat(Harness h) => Yaz(h, "irsaliye", new JArray { new JObject
+    {
+        ["a_id"] = 1, ["a_tur"] = 41, ["a_bno"] = "IRS-1", ["a_cari_id"] = 1, ["a_yer"] = "SIPARIS", ["a_yerid"] = "1", ["a_yertur"] = "33",
+        ["faturaDetay"] = new JArray { new JObject { ["s_sid"] = "1", ["s_miktar"] = "4", ["s_fiyat"] = 10 } }
     } });
 
     /// <summary>Opens the order from the order list.</summary>
@@ -331,12 +339,8 @@ public class SalesInvoiceTests
         await using var h = await Harness.Start();
         Kartlar(h);
         Siparis(h, 10);
-        // 4 of the 10 shipped with a waybill made from the order, as the waybill screen saves it.
-        Yaz(h, "irsaliye", new JArray { new JObject
-        {
-            ["a_id"] = 1, ["a_tur"] = 41, ["a_bno"] = "IRS-1", ["a_cari_id"] = 1, ["a_yer"] = "SIPARIS", ["a_yerid"] = "1", ["a_yertur"] = "33",
-            ["faturaDetay"] = new JArray { new JObject { ["s_sid"] = "1", ["s_miktar"] = "4", ["s_fiyat"] = 10 } }
-        } });
+        // 4 of the 10 already shipped.
+        Sevkiyat(h);
         var tabs = SiparisiAc(h);
 
         // The next waybill takes the 6 left: 6 x 10 + VAT.
@@ -345,6 +349,21 @@ public class SalesInvoiceTests
         var irsaliyeEkrani = tabs.FindComponent<SatisIrsaliyesiYeni>();
         Bekle(tabs, () => Assert.Equal("72.00", irsaliyeEkrani.FindAll("td").Last(td => td.TextContent.Trim() == "geneltoplam").NextElementSibling!.TextContent.Trim()));
         Assert.Equal("6", (string)h.Stored("irsaliye")[1]["faturaDetay"]![0]!["s_miktar"]);
+    }
+
+    [Fact]
+    public async Task J30_order_shipped_in_full_makes_no_further_waybill()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Siparis(h, 4);
+        Sevkiyat(h);
+        var tabs = SiparisiAc(h);
+
+        SiparistenBelge(tabs, "41", "IRS-2", yapilir: false);
+
+        Bekle(tabs, () => Assert.Contains("siparistekalanmiktarbulunmamaktadir", Uyarilar(tabs)));
+        Assert.Single(h.Stored("irsaliye"));
     }
 
     [Fact]
