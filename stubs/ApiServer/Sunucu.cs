@@ -158,6 +158,10 @@ public class Sunucu
                 return ozel.CariListesi(r);
             case "carihesap" when a == "pagerlist":
                 return ozel.CariIslemListesi(r);
+            case "carihesap" when a == "virmanpagerlist":
+                return ozel.VirmanListesi(r);
+            case "ceksenet" when a == "bordropagerlist":
+                return ozel.BordroListesi(r);
             case "cari" when a == "caritopluıslemfisilist":
                 // The bulk transaction slips are their own table, not the accounts.
                 return Cevap.Tamam(r, kayitlar.Listele(r, TopluIslemFisleri, null));
@@ -191,7 +195,7 @@ public class Sunucu
                 return ozel.TimelineGuncelle(r);
             case "okc" when a == "zreport":
                 return ozel.OkcZRaporu(r);
-            case "kasa" or "kasa/kasaislem" or "rapor/kasa" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:
+            case "kasa" or "kasa/kasaislem" or "rapor/kasa" or "yedekleme" when kasaHareketleri.Isle(r, c, a) is { } kasaCevabi:
                 return kasaCevabi;
             case "rapor/cari/hesapekstresi" when a == "stokdetayli":
                 return ozel.CariEkstre(r);
