@@ -591,12 +591,15 @@ public class PurchasingTests
             new JObject { ["a_id"] = 7, ["a_tur"] = 34, ["a_bno"] = "SIP-7", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["satirlar"] = new JArray
             {
                 new JObject { ["Sira"] = 1, ["StokId"] = 1, ["SKod"] = "STK001", ["StokAdi"] = "Vida", ["SatirBirim"] = "ADET", ["SatirBirimCarpan"] = 1,
+                    ["SatirBirimMiktar"] = 4, ["SatirBirimFiyat"] = 2.5 },
+                new JObject { ["Sira"] = 2, ["StokId"] = 1, ["SKod"] = "STK001", ["StokAdi"] = "Vida", ["SatirBirim"] = "ADET", ["SatirBirimCarpan"] = 1,
                     ["SatirBirimMiktar"] = 10, ["SatirBirimFiyat"] = 2.5 }
             } }
         }.ToString());
-        // 4 of the 10 came with an earlier goods receipt, its line tied to the order as the waybill screen saves it.
+        // 8 of the 14 came with an earlier goods receipt, its line tied to the order as the waybill screen saves it:
+        // the first line's 4, then 4 of the second's 10.
         Belge(h, "irsaliye", "faturaBaslik", "faturaDetay", new JObject { ["a_id"] = 1, ["a_tur"] = 40, ["a_bno"] = "IRS-1", ["a_cari_id"] = 1 },
-            new JObject { ["sid"] = 1, ["s_miktar"] = "4", ["s_fiyat"] = 2.5, ["s_sip_id"] = 7 });
+            new JObject { ["sid"] = 1, ["s_miktar"] = "8", ["s_fiyat"] = 2.5, ["s_sip_id"] = 7 });
         var (cerceve, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesiYeni>(h);
         tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
         KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
@@ -606,6 +609,7 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("li.dxbl-menu-item"), m => m.TextContent.Trim() == "siparisbagla"));
         Tikla(tabs, () => tabs.FindAll("li.dxbl-menu-item").First(m => m.TextContent.Trim() == "siparisbagla"));
         tabs.WaitForAssertion(() => Assert.Contains("SIP-7", Hucreler(tabs)));
+        Assert.Single(tabs.FindAll("tr.dxbl-grid-data-row"), r => r.TextContent.Contains("SIP-7"));
         tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row").Last(r => r.TextContent.Contains("SIP-7")).QuerySelector("input[type=checkbox]")!.Change(true)).GetAwaiter().GetResult();
         Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "aktar"));
         tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
@@ -614,7 +618,7 @@ public class PurchasingTests
         cerceve.WaitForAssertion(() => Assert.Equal(2, h.Stored("irsaliye").Count));
         var satir = (JObject)h.Stored("irsaliye")[1]["faturaDetay"]![0]!;
         Assert.Equal(1, (int)satir["sid"]!);
-        // What is left of the order line (6 of 10) is received, at the order's price, tied to the order.
+        // Only the second line is open: what is left of it (6 of 10) is received, at the order's price, tied to the order.
         Assert.Equal("6", (string)satir["s_miktar"]!);
         Assert.Equal(2.5, (double)satir["s_fiyat"]!);
         Assert.Equal(7, (int)satir["s_sip_id"]!);
