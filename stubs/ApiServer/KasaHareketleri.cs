@@ -220,15 +220,13 @@ public class KasaHareketleri
     }
 
     /// <summary>
-    /// rapor/kasa/*, when no rows are stored under the route: the statement of a box (ekstre,
+    /// rapor/kasa/*: the statement of a box (ekstre,
     /// ekstrerapor, rapor: KasaId, BasTarih, BitTarih), the daily statement and the totals of the
     /// asked boxes of the asked branches (ekstregunlukrapor, kasatoplamlarirapor: Kasalar, Subeler, Baslangic_Tarihi, Bitis_Tarihi),
     /// the receipt of a voucher (makbuz: id).
     /// </summary>
     public Cevap Rapor(ApiRequest r, string a)
     {
-        if (store.Var("rapor/kasa/" + a))
-            return null;
         var bas = Json.Tarih(r.Param("BasTarih", "Baslangic_Tarihi", "baslangic_tarih"));
         var bit = Json.Tarih(r.Param("BitTarih", "Bitis_Tarihi", "bitis_tarih"));
         JObject Ekstre(string kasaId)

@@ -39,7 +39,7 @@ public class Sunucu
         this.istekLogu = istekLogu;
         kayitlar = new Kayitlar(store, rotalar);
         numaralar = new Numaralar(store, kayitlar);
-        raporlar = new Raporlar(store, kayitlar);
+        raporlar = new Raporlar();
         ozel = new Ozel(store, kayitlar, raporlar);
         stokEnvanter = new StokEnvanter(store);
         kasaHareketleri = new KasaHareketleri(store, kayitlar);
