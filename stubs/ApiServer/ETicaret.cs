@@ -1,7 +1,7 @@
 // Stand-in for the ERP's backend API (not the real server): the routes that take marketplace orders
 // and transactions into ERP documents. The marketplaces themselves are outside servers: their lists
 // are the rows stored under their routes (the generic rules); a transfer turns each posted order into
-// a document record of the store and answers one result per order.
+// a document record of the store and answers one result per order. The charging report sums the stored transactions.
 using Newtonsoft.Json.Linq;
 
 namespace ApiServer;
@@ -62,6 +62,8 @@ public class ETicaret
             return TurpakIslemleri(r);
         if (yol.Equals("turpak/settransactions", StringComparison.OrdinalIgnoreCase) && r.Verb == "POST")
             return TurpakTamamla(r);
+        if (yol.Equals("turpak/rapor", StringComparison.OrdinalIgnoreCase))
+            return TurpakRaporu(r);
         if (r.Verb != "POST" || !Aktarimlar.TryGetValue(r.Rota.Yol, out var tablo))
             return null;
 
@@ -169,6 +171,20 @@ public class ETicaret
             return Cevap.Hata("faturaaktarmakicinsecimyapiniz");
         Isaretle("turpak/gettransactions", idler, (satir, _) => satir["TransferCompalated"] = true);
         return Cevap.Tamam(r, true);
+    }
+
+    /// <summary>
+    /// turpak/rapor: the stored transactions (taken in or not) begun between baslangicTarih and
+    /// bitisTarih, one row a plate (plaka) with its energy (kwh, kWh) and amount (tutar, Amount) summed.
+    /// </summary>
+    private Cevap TurpakRaporu(ApiRequest r)
+    {
+        var aralik = FinansRaporlari.Aralik(r, "baslangicTarih", "bitisTarih");
+        return Cevap.Tamam(r, new JArray(store.Kayitlar("turpak/gettransactions").OfType<JObject>()
+            .Where(t => aralik(Json.Al(t, "BeginTime")))
+            .GroupBy(t => Json.Metin(Json.Al(t, "Plate")) ?? "")
+            .OrderBy(g => g.Key)
+            .Select(g => new JObject { ["plaka"] = g.Key, ["kwh"] = g.Sum(t => Satis.Sayi(Json.Al(t, "kWh"))), ["tutar"] = g.Sum(t => Satis.Sayi(Json.Al(t, "Amount"))) })));
     }
 
     /// <summary>

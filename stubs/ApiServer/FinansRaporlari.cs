@@ -52,6 +52,8 @@ public class FinansRaporlari
                 return Cevap.Tamam(r, StokEnvanteri(r));
             case "rapor/cari/hesapekstresi/stokdetayli":
                 return Cevap.Tamam(r, new JObject { ["ekstre"] = CariEkstre(r) });
+            case "rapor/cari/hesapekstresi/stokdetaylifilters":
+                return ozel.FiltreListesi(r, "");
             case "rapor/proje/hesapekstresiraporu":
                 return Cevap.Tamam(r, ProjeEkstresi(r, false));
             case "rapor/proje/hesapekstresistokdetayliraporu":
@@ -74,7 +76,7 @@ public class FinansRaporlari
     private static bool Icinde(HashSet<string> secilen, JToken deger) => secilen.Count == 0 || Json.Bos(Json.Metin(deger)) || secilen.Contains(Json.Metin(deger));
 
     /// <summary>The request's date bounds (the first of the names given that it sends), the end taking its whole day.</summary>
-    private static Func<JToken, bool> Aralik(ApiRequest r, string bas = "BaslangicTarihi", string bit = "BitisTarihi")
+    internal static Func<JToken, bool> Aralik(ApiRequest r, string bas = "BaslangicTarihi", string bit = "BitisTarihi")
     {
         var alt = Json.Tarih(r.Param(bas));
         var ust = Json.Tarih(r.Param(bit));

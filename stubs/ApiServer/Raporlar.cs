@@ -5,7 +5,7 @@ namespace ApiServer;
 
 /// <summary>
 /// A report route that no rule of the stand-in computes from the stored records (FinansRaporlari,
-/// AlisSatisRaporlari, KasaHareketleri, Satis, Uretim, Ozel) answers empty: no object, or no rows.
+/// AlisSatisRaporlari, KasaHareketleri, Satis, Uretim, Ozel, ETicaret) answers empty: no object, or no rows.
 /// </summary>
 public class Raporlar
 {

@@ -235,6 +235,18 @@ public class AccountsTests
         tabs.WaitForAssertion(() => Assert.True(Uyari(tabs, "cariseciniz")));
     }
 
+    [Fact]
+    public async Task J14_statement_filters_offer_the_stored_branches_and_staff_all_chosen()
+    {
+        await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "sube.json"), new JArray(new JObject { ["id"] = 1, ["adi"] = "Merkez" }, new JObject { ["id"] = 2, ["adi"] = "Kadıköy" }).ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "personel.json"), new JArray(new JObject { ["a_id"] = 1, ["a_adi"] = "Ayşe Satış" }).ToString());
+        var tabs = Ac<Client.Pages.FinansYonetimi.Cari.Raporlar.CariHesapEkstresiStokDetayli>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains("Merkez, Kadıköy", tabs.Markup));
+        Assert.Contains("Ayşe Satış", tabs.Markup);
+    }
+
     private static void SatirCari(IRenderedComponent<TabPageLayout> tabs, string adi)
     {
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-row button[title='Liste']")));

@@ -502,6 +502,33 @@ public class EDocsTests
     }
 
     [Fact]
+    public async Task J88_charging_report_sums_each_plates_transactions_of_the_range()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "pazaryeri", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "TURPAK", ["a_adi"] = "TURPAK" } });
+        Yaz(h, "turpak/gettransactions", new JArray
+        {
+            new JObject { ["ID"] = "T-1", ["Plate"] = "34 ABC 12", ["kWh"] = "10.5", ["Amount"] = "100", ["BeginTime"] = DateTime.Today, ["TransferCompalated"] = true },
+            new JObject { ["ID"] = "T-2", ["Plate"] = "34 ABC 12", ["kWh"] = "4", ["Amount"] = "40.25", ["BeginTime"] = DateTime.Today },
+            new JObject { ["ID"] = "T-3", ["Plate"] = "06 XYZ 9", ["kWh"] = "30", ["Amount"] = "300", ["BeginTime"] = DateTime.Today.AddMonths(-2) }
+        });
+        var tabs = Ac<Client.Pages.ETicaret.Siparisler.ETicaretSiparisler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("img.integration-img[alt='Şarj.Net']")));
+        await tabs.InvokeAsync(() => tabs.Find("img.integration-img[alt='Şarj.Net']").Click());
+
+        // The report popup asks for this month by default: the earlier transaction is left out.
+        tabs.WaitForAssertion(() => Buton(tabs, "fa-print"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "raporal"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "raporal").Click());
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Ctx.JSInterop.Invocations["downloadFileFromBytes"]));
+        using var kitap = new ClosedXML.Excel.XLWorkbook(new MemoryStream(Convert.FromBase64String((string)h.Ctx.JSInterop.Invocations["downloadFileFromBytes"].Single().Arguments[1]!)));
+        var satirlar = kitap.Worksheet(1).RowsUsed().Skip(1).Select(r => string.Join("|", r.Cells().Select(c => c.GetString()))).ToList();
+        Assert.Equal(new[] { "34 ABC 12|14.5|140.25" }, satirlar);
+    }
+
+    [Fact]
     public async Task J88_turpak_transaction_taken_in_is_marked_and_once_set_done_is_not_offered_again()
     {
         await using var h = await Harness.Start();
