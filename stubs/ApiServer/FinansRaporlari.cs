@@ -190,13 +190,17 @@ public class FinansRaporlari
     /// api/Bi/AlacakliHesapDurumRaporu and BorcluHesapDurumRaporu: the accounts whose movements leave
     /// them in credit (creditors) or in debit (debtors) by more than Tolerans, with their debit, credit
     /// and balance, branch (sube_id) and salesperson (perid), bounded by Cariler, Subeler, Personeller
-    /// and HesapDurumu (1 active, 2 passive).
+    /// and HesapDurumu (1 active, 2 passive), and HesapGrubu: the screen sends a group's rate (oran) cut to
+    /// its whole part, so the account's group (hgrp, the group's name) is among the stored groups of that rate.
     /// </summary>
     private JArray HesapDurumu(ApiRequest r, bool borclu)
     {
         var cariler = Secilen(r, "Cariler");
         var subeler = Secilen(r, "Subeler");
         var personeller = Secilen(r, "Personeller");
+        var oranlar = Secilen(r, "HesapGrubu");
+        var gruplar = store.Kayitlar("cari/hesapgrubu").OfType<JObject>().Where(g => oranlar.Contains(((int)Sayi(Json.Al(g, "oran"))).ToString()))
+            .Select(g => Json.Metin(Json.Al(g, "adi"))).ToHashSet();
         var durum = r.Param("HesapDurumu");
         var tolerans = Sayi(r.Param("Tolerans"));
         var satirlar = new JArray();
@@ -205,7 +209,7 @@ public class FinansRaporlari
             var id = Json.Metin(Json.Al(cari, "id"));
             var pasif = string.Equals(Json.Metin(Json.Al(cari, "akpas")), "Pasif", StringComparison.OrdinalIgnoreCase);
             if (!Icinde(cariler, id) || !Icinde(subeler, Json.Al(cari, "sube_id")) || !Icinde(personeller, Json.Al(cari, "perid"))
-                || (durum == "1" && pasif) || (durum == "2" && !pasif))
+                || (durum == "1" && pasif) || (durum == "2" && !pasif) || (oranlar.Count > 0 && !gruplar.Contains(Json.Metin(Json.Al(cari, "hgrp")))))
                 continue;
             var hareketler = CariHareketleri(id);
             var borc = hareketler.Sum(h => Sayi(h["borc"]));
@@ -342,18 +346,24 @@ public class FinansRaporlari
     /// <summary>
     /// api/Bi/StokEnvanterRaporu: each stock card (StokId bounds them) with what its slips and
     /// transfers dated in the range left in each warehouse (AmbarKalanlar, by warehouse name; see
-    /// StokEnvanter), its prices and groups; cards with no movement are left out.
+    /// StokEnvanter), its prices and groups; cards with no movement are left out. UrunGrup is the id
+    /// of a group of the level Grup names (1-4: stoktur/stoktur, stoktur1..3), the card keeping that
+    /// level's group by name (a_grup1..4).
     /// </summary>
     private JArray StokEnvanteri(ApiRequest r)
     {
         var bas = Json.Tarih(r.Param("BaslangicTarihi"));
         var bit = Json.Tarih(r.Param("BitisTarihi"));
         var stoklar = Secilen(r, "StokId");
+        var seviye = int.TryParse(r.Param("Grup"), out var g) && g is >= 1 and <= 4 ? g : 0;
+        var urunGrup = r.Param("UrunGrup");
+        var grupAdi = seviye > 0 && !Json.Bos(urunGrup) && urunGrup != "-1"
+            ? Json.Metin(Kart("stoktur/stoktur" + (seviye == 1 ? "" : seviye - 1), urunGrup)?["a_adi"]) ?? "" : null;
         var satirlar = new JArray();
         foreach (var stok in store.Kayitlar("stok").OfType<JObject>())
         {
             var id = Json.Metin(Json.Al(stok, Json.IdAnahtari(stok) ?? "id"));
-            if (!Icinde(stoklar, id))
+            if (!Icinde(stoklar, id) || (grupAdi != null && Json.Metin(Json.Al(stok, "a_grup" + seviye)) != grupAdi))
                 continue;
             var (giren, cikan) = stokEnvanter.DepoHareketleri(id, bas, bit);
             if (giren.Count == 0 && cikan.Count == 0)

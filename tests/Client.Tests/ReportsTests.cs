@@ -249,6 +249,40 @@ public class ReportsTests
     }
 
     [Fact]
+    public async Task J53_J70_group_filters_sent_as_a_rate_and_as_a_groups_id_keep_the_accounts_and_stocks_of_that_group()
+    {
+        await using var h = await Harness.Start();
+        // The creditors' group filter sends a group's rate cut to its whole part (12 for 12.5); the account keeps the group's name.
+        Kayitlar(h, "cari/hesapgrubu", new JObject { ["id"] = 1, ["adi"] = "Toptan", ["oran"] = 12.5 }, new JObject { ["id"] = 2, ["adi"] = "Perakende", ["oran"] = 5 });
+        Kayitlar(h, "cari", new JObject { ["id"] = 1, ["kod"] = "T001", ["adi"] = "Demir Tedarik", ["hgrp"] = "Toptan" }, new JObject { ["id"] = 2, ["kod"] = "T002", ["adi"] = "Kaya Metal", ["hgrp"] = "Perakende" });
+        Kayitlar(h, "fatura", Fatura(1, 17, 1, 300), Fatura(2, 17, 2, 80));
+        var tabs = h.Open<AlacaklilarHesapDurumu>();
+        tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Kaya Metal")));
+        Sec(tabs, "Toptan");
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(Satirlari(tabs), r => r.Contains("Kaya Metal")));
+        Assert.Contains(Satirlari(tabs), r => r.Contains("Demir Tedarik") && r.Contains("-300"));
+
+        // The inventory's product group is the id of a group of the chosen level (1: stoktur), the card keeping its name.
+        Kayitlar(h, "stoktur/stoktur", new JObject { ["a_id"] = 1, ["a_adi"] = "Bağlantı", ["a_akpas"] = 1 }, new JObject { ["a_id"] = 2, ["a_adi"] = "Boya", ["a_akpas"] = 1 });
+        Kayitlar(h, "stok", new JObject { ["id"] = 1, ["kod"] = "STK1", ["adi"] = "Vida", ["a_grup1"] = "Bağlantı" }, new JObject { ["id"] = 2, ["kod"] = "STK2", ["adi"] = "Astar", ["a_grup1"] = "Boya" });
+        Kayitlar(h, "stokislem", new JObject
+        {
+            ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["tarih"] = Bugun + "T00:00:00",
+            ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 5 }, new JObject { ["stok_id"] = 2, ["miktar"] = 7 } }
+        });
+        tabs = h.Open<Client.Pages.BI.StokYonetimi.StokEnvanterRaporu>();
+        tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Astar")));
+        await tabs.InvokeAsync(() => Masaustu(tabs, ".quavinex-filter-item").First(f => f.QuerySelector("label")!.TextContent.Trim() == "grup").QuerySelector("select")!.Change("1"));
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(Masaustu(tabs, ".form-check"), c => c.TextContent.Trim() == "Bağlantı"));
+        Sec(tabs, "Bağlantı");
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(Satirlari(tabs), r => r.Contains("Astar")));
+        Assert.Contains(Satirlari(tabs), r => r.Contains("Vida") && r.Contains("5"));
+    }
+
+    [Fact]
     public async Task J55_cheque_report_mobile_view_draws_its_filters_and_the_cheque_cards()
     {
         await using var h = await Harness.Start();
