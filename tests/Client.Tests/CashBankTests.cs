@@ -570,23 +570,40 @@ public class CashBankTests
         var menu = h.Ctx.Render<LeftMenu>();
         menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
         var tabs = h.Open<KasaAra>();
-        // The install holds a second company the user works in.
-        var vt = JArray.Parse(File.ReadAllText(Path.Combine(h.DataFolder, "veritabanlari.json")));
-        ((JArray)vt[0]["firma"]!).Add(new JObject { ["a_id"] = 2, ["a_adi"] = "KUZEY LTD." });
-        File.WriteAllText(Path.Combine(h.DataFolder, "veritabanlari.json"), vt.ToString());
+        IkinciFirma(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Merkez Kasa"));
 
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Merkez Kasa").Click());
         await tabs.InvokeAsync(() => Buton(tabs, "fa-copy").Click());
+        await IkinciFirmayiSec(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariylatamamlandi")));
+        Assert.Contains(h.Stored("kasa"), k => (string?)k["adi"] == "Merkez Kasa" && (int?)k["firma"] == 2);
+
+        // Signed in to the other company through the menu, the list shows the copy beside the box.
+        await IkinciFirmayaGec(h, menu);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<KasaAra>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("td").Count(c => c.TextContent.Trim() == "Merkez Kasa")));
+    }
+
+    // The install holds a second company the user works in.
+    private static void IkinciFirma(Harness h)
+    {
+        var vt = JArray.Parse(File.ReadAllText(Path.Combine(h.DataFolder, "veritabanlari.json")));
+        ((JArray)vt[0]["firma"]!).Add(new JObject { ["a_id"] = 2, ["a_adi"] = "KUZEY LTD." });
+        File.WriteAllText(Path.Combine(h.DataFolder, "veritabanlari.json"), vt.ToString());
+    }
+
+    private static async Task IkinciFirmayiSec(IRenderedComponent<TabPageLayout> tabs)
+    {
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".company-tree .dxbl-treeview-expand-btn")));
         await tabs.InvokeAsync(() => tabs.Find(".company-tree .dxbl-treeview-expand-btn").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".company-tree .dxbl-treeview-item-text"), n => n.TextContent.Trim() == "KUZEY LTD."));
         await tabs.InvokeAsync(() => tabs.FindAll(".company-tree .dxbl-treeview-item-text").First(n => n.TextContent.Trim() == "KUZEY LTD.").Click());
         await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "girisyap").Click());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariylatamamlandi")));
-        Assert.Contains(h.Stored("kasa"), k => (string?)k["adi"] == "Merkez Kasa" && (int?)k["firma"] == 2);
+    }
 
-        // Signed in to the other company through the menu, the list shows the copy beside the box.
+    private static async Task IkinciFirmayaGec(Harness h, IRenderedComponent<LeftMenu> menu)
+    {
         var oturumDegisti = new TaskCompletionSource();
         h.Get<Microsoft.AspNetCore.Components.Authorization.AuthenticationStateProvider>().AuthenticationStateChanged += _ => oturumDegisti.TrySetResult();
         await menu.InvokeAsync(() => menu.FindAll("button.user-popup-item").First(b => b.TextContent.Contains("firmadegistir")).Click());
@@ -594,8 +611,32 @@ public class CashBankTests
         menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".company-tree .dxbl-active")));
         await menu.InvokeAsync(() => menu.FindAll(".company-tree .dxbl-treeview-item-text").First(n => n.TextContent.Trim() == "KUZEY LTD.").Click());
         await oturumDegisti.Task.WaitAsync(TimeSpan.FromSeconds(5));
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<KasaAra>(("LEFTMENUCLICK", 123)));
-        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("td").Count(c => c.TextContent.Trim() == "Merkez Kasa")));
+    }
+
+    [Fact]
+    public async Task J16_cash_voucher_copied_from_its_card_is_listed_in_the_other_company()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h, Fis(1, 29, 500), Fis(2, 30, 120));
+        h.Login();
+        var menu = h.Ctx.Render<LeftMenu>();
+        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var tabs = h.Open<KasaIslemleri>();
+        IkinciFirma(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000002"));
+
+        // The card's copy takes the voucher open on it, not another record under its box's id.
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "KF000002").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.QuerySelector("i")?.ClassList.Contains("fa-copy") == true).Click());
+        await IkinciFirmayiSec(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariylatamamlandi")));
+        Assert.Contains(h.Stored("kasa/kasaislem"), f => (string?)f["islem_no"] == "KF000002" && (int?)f["firma"] == 2);
+
+        await IkinciFirmayaGec(h, menu);
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("tbody tr").Count(r => r.TextContent.Contains("KF000002"))));
+        Assert.Single(tabs.FindAll("tbody tr"), r => r.TextContent.Contains("KF000001"));
     }
 
     [Fact]

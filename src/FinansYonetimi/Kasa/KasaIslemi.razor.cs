@@ -789,7 +789,7 @@ public class KasaIslemi : ComponentBase
     }
 
     /// <summary>
-    /// Copies the voucher's cash box to each company the user picks. One request entry is built per
+    /// Copies the voucher to each company the user picks. One request entry is built per
     /// selected database/company pair.
     /// </summary>
     protected virtual async Task Yedekle()
@@ -812,7 +812,7 @@ public class KasaIslemi : ComponentBase
                     yedeklenecekTurler.Add(new()
                     {
                         target_company = item.Value.Company,
-                        resource_id = this.item.kasa_id.GetValueOrDefault(),
+                        resource_id = this.item.id,
                         resource_tur = this.item.tur,
                         target_database = item.Value.Database,
                     });
