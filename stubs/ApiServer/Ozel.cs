@@ -910,11 +910,24 @@ public class Ozel
     /// cari/bankahesaplari, calisanlar, ozelgun, gorusmeler (id = the account): the list the stored card
     /// was saved with; null when the card holds none (the table's own rows answer then).
     /// </summary>
-    public Cevap? CariKartListesi(ApiRequest r, string a)
+    public Cevap? CariKartListesi(ApiRequest r, string a) => KartListesi(r, "cari", r.Param("id"), CariKartListeleri[a]);
+
+    /// <summary>The bank account card's lists (bankahesap/X) and the keys the card is saved with (BankaHesapModel).</summary>
+    public static readonly Dictionary<string, string> BankaHesapKartListeleri = new()
     {
-        var id = r.Param("id");
-        var kart = store.Kayitlar("cari").OfType<JObject>().FirstOrDefault(k => Json.Esit(k["id"], id));
-        return kart?[CariKartListeleri[a]] is JArray liste ? Cevap.Tamam(r, liste) : null;
+        ["bankahesaptako"] = "taksit_orani", ["bankahesapgeri"] = "geri_odeme"
+    };
+
+    /// <summary>
+    /// bankahesap/bankahesaptako, bankahesapgeri (a_id = the account): the instalment rates and repayments
+    /// the stored card was saved with; null when the card holds none.
+    /// </summary>
+    public Cevap? BankaHesapKartListesi(ApiRequest r, string a) => KartListesi(r, "bankahesap", r.Param("a_id"), BankaHesapKartListeleri[a]);
+
+    private Cevap? KartListesi(ApiRequest r, string tablo, string id, string alan)
+    {
+        var kart = store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(k => Json.Esit(k["id"], id));
+        return kart?[alan] is JArray liste ? Cevap.Tamam(r, liste) : null;
     }
 
     /// <summary>cari/hareketler: the account's movements (id = the account).</summary>

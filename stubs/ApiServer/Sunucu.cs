@@ -182,6 +182,8 @@ public class Sunucu
                 return ozel.CariHareketListesi(r);
             case "cari" when Ozel.CariKartListeleri.ContainsKey(a) && ozel.CariKartListesi(r, a) is { } kartListesi:
                 return kartListesi;
+            case "bankahesap" when Ozel.BankaHesapKartListeleri.ContainsKey(a) && ozel.BankaHesapKartListesi(r, a) is { } bankaListesi:
+                return bankaListesi;
             case "personel" when a == "pagerlist":
                 return ozel.PersonelListesi(r);
             case "ebanka" when a == "entegrasyon":

@@ -657,6 +657,36 @@ public class CashBankTests
     }
 
     [Fact]
+    public async Task J20_bank_account_card_keeps_its_instalment_rates_and_shows_them_again()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<BankaHesapAra>(h);
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("[title='tooltip_finans_banka_bankahesapkarti_adi'] input")));
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_banka_bankahesapkarti_adi").Change("Ziraat POS"));
+
+        IElement Oranlar() => tabs.FindAll(".tab-pane").First(p => p.Id == "bankakredikartı").QuerySelector("#hareketler")!;
+        tabs.WaitForAssertion(() => Assert.NotNull(Oranlar().QuerySelector(".dxbl-grid-command-new")));
+        await tabs.InvokeAsync(() => Oranlar().QuerySelector(".dxbl-grid-command-new")!.Click());
+        tabs.WaitForAssertion(() => Assert.Equal(5, Oranlar().QuerySelectorAll(".dxbl-grid-edit-row input").Length));
+        // Instalments, commission, points, total deduction, days.
+        foreach (var (sira, deger) in new[] { (0, "3"), (1, "2.5"), (2, "0.75"), (3, "3.25"), (4, "30") })
+            await tabs.InvokeAsync(() => Oranlar().QuerySelectorAll(".dxbl-grid-edit-row input")[sira].Change(deger));
+        await tabs.InvokeAsync(() => Oranlar().QuerySelectorAll(".dxbl-grid-edit-row a").First(a => a.TextContent.Trim() == "Kaydet").Click());
+        tabs.WaitForAssertion(() => Assert.Empty(Oranlar().QuerySelectorAll(".dxbl-grid-edit-row")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("bankahesap"), b => (string?)b["adi"] == "Ziraat POS"));
+        var oran = h.Stored("bankahesap").Single()["taksit_orani"]!.Single();
+        Assert.Equal((3, 2.5, 0.75, 3.25, 30), ((int)oran["a_taksay"]!, (double)oran["a_oran"]!, (double)oran["a_puan"]!, (double)oran["a_kes"]!, (int)oran["a_gun"]!));
+
+        // Opened again from the list, the tab shows the stored rate.
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat POS"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Ziraat POS").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains(Oranlar().QuerySelectorAll("tbody tr"), r => r.TextContent.Contains("2.5") && r.TextContent.Contains("3.25") && r.TextContent.Contains("30")));
+    }
+
+    [Fact]
     public async Task J20_bank_account_movements_list_the_vouchers_of_the_account_and_open_one()
     {
         await using var h = await Harness.Start();
