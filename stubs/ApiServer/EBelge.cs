@@ -57,6 +57,7 @@ public class EBelge
             var tur = Json.Metin(Json.Al(k, "a_tur"));
             var belge = gonderilen.LastOrDefault(b => Json.Metin(b["fatid"]) == id && Json.Metin(b["fattur"]) == tur);
             var sevk = Json.Al(k, "irsaliyeDetay") as JObject ?? new JObject();
+            var ebelge = Json.Al(k, "ebelgeDetay") as JObject ?? new JObject();
             satirlar.Add(new JObject
             {
                 ["a_id"] = id,
@@ -70,11 +71,17 @@ public class EBelge
                 ["irsno"] = Json.Al(k, "a_irsaliye") ?? Json.Al(k, "a_bno"),
                 ["Plaka"] = Json.Al(sevk, "Plaka") ?? Json.Al(sevk, "a_plaka"),
                 ["Sevk_Tarih"] = Json.Metin(Json.Al(sevk, "Sevk_Tarih") ?? Json.Al(k, "a_irsaliyetar")),
+                ["Senaryo"] = TanimAlani("ebelge_senaryo", Json.Al(ebelge, "ebelge_senaryo"), "adi"),
+                ["Para_Birimi"] = TanimAlani("doviz", Json.Al(k, "a_did"), "kod"),
             });
         }
         var filtrelenmis = kayitlar.Filtrele(satirlar, r.Parametreler, null);
         return Cevap.Tamam(r, new JArray(filtrelenmis));
     }
+
+    /// <summary>A value of the type table's record (e-document scenario, currency) a document names by its id.</summary>
+    private JToken TanimAlani(string tablo, JToken id, string alan) =>
+        store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, "id"), Json.Metin(id)))?[alan];
 
     private static double Toplam(JObject k)
     {

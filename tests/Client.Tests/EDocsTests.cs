@@ -40,10 +40,12 @@ public class EDocsTests
             new JObject
             {
                 ["a_id"] = 1, ["a_tur"] = 3, ["a_bno"] = "IRS001", ["a_fcari"] = "ABC Ltd", ["a_fvno"] = "1234567890",
-                ["a_cari_id"] = 5, ["a_tarih"] = DateTime.Today.ToString("yyyy-MM-ddT00:00:00"),
+                ["a_cari_id"] = 5, ["a_tarih"] = DateTime.Today.ToString("yyyy-MM-ddT00:00:00"), ["a_irsaliyetar"] = DateTime.Today.ToString("yyyy-MM-ddT00:00:00"),
+                ["a_did"] = 0, ["ebelgeDetay"] = new JObject { ["ebelge"] = 3, ["ebelge_senaryo"] = 8 },
                 ["faturaDetay"] = new JArray { new JObject { ["s_stok_id"] = 1, ["s_miktar"] = 2, ["s_tutar"] = 50 } }
             }
         });
+        Yaz(h, "ebelge_senaryo", new JArray { new JObject { ["id"] = 8, ["adi"] = "TEMELIRSALIYE", ["etur"] = 3 } });
     }
 
     private static IElement Satir(IRenderedComponent<TabPageLayout> tabs, string metin)
@@ -102,6 +104,10 @@ public class EDocsTests
         // The list comes back with the row marked as sent, and viewing it opens the document's tab.
         tabs.WaitForAssertion(() => Assert.Contains("bg-success", Satir(tabs, "IRS001").ClassName));
         Listelendi(tabs, "IRS001");
+        // The sent row's result panel reads the dispatch note's own values, marked as sent.
+        var gonderilen = tabs.FindComponent<Client.Components.Grid.YGrid<QUAVINEXModels.Models.Api.EIrsaliyeGonderResultModel>>().Instance.DataSource.Single();
+        var sonuc = h.Ctx.Render<Client.Pages.EDevlet.Components.Grid_SendResultModelDetailRowTemplate>(p => p.Add(x => x.data, gonderilen));
+        Assert.Equal(new[] { "IRS001", "TEMELIRSALIYE", DateTime.Today.ToString("dd.MM.yyyy"), "ABC Ltd", "50.00 TL" }, sonuc.FindAll("span.text-success").Select(x => x.TextContent.Trim()));
         Isaretle(tabs, "IRS001");
         tabs.WaitForAssertion(() => Satir(tabs, "IRS001").QuerySelectorAll("td").Last().DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains("e-İrsaliye", tabs.Markup));

@@ -107,7 +107,7 @@ namespace Client.Pages.EDevlet.Components
 	string belgeNumarasi = "";
 	// Each field below uses the same type check. Dispatch notes use the a_* and Sevk_* members,
 	// and every other type uses the invoice member names.
-	if(data is BYMModels.Models.Api.EIrsaliyeGonderResultModel) {
+	if(data is QUAVINEXModels.Models.Api.EIrsaliyeGonderResultModel) {
 		belgeNumarasi = (string)((dynamic)data).a_bno;
 	}
 	else
@@ -115,7 +115,7 @@ namespace Client.Pages.EDevlet.Components
 		belgeNumarasi = (string)((dynamic)data).Belge_Numarasi;
 	}
 	string? tipi = null;
-	if(data is BYMModels.Models.Api.EIrsaliyeGonderResultModel) {
+	if(data is QUAVINEXModels.Models.Api.EIrsaliyeGonderResultModel) {
 		// Dispatch notes have no type, so tipi stays null. A null tipi drops the "Tipi / " part
 		// from both the label and the value.
 		tipi = null;
@@ -125,7 +125,7 @@ namespace Client.Pages.EDevlet.Components
 		tipi = (string)((dynamic)data).Tip;
 	}
 	DateTime? faturaTarihi = null;
-	if(data is BYMModels.Models.Api.EIrsaliyeGonderResultModel) {
+	if(data is QUAVINEXModels.Models.Api.EIrsaliyeGonderResultModel) {
 		faturaTarihi = (DateTime?)((dynamic)data).Sevk_Tarih;
 	}
 	else
@@ -133,7 +133,7 @@ namespace Client.Pages.EDevlet.Components
 		faturaTarihi = (DateTime?)((dynamic)data).Duzenleme_Tarihi;
 	}
 	string aliciAdi = "";
-	if(data is BYMModels.Models.Api.EIrsaliyeGonderResultModel) {
+	if(data is QUAVINEXModels.Models.Api.EIrsaliyeGonderResultModel) {
 		aliciAdi = (string)((dynamic)data).a_fcari;
 	}
 	else
@@ -141,7 +141,7 @@ namespace Client.Pages.EDevlet.Components
 		aliciAdi = (string)((dynamic)data).Alici_Adi;
 	}
 	decimal? toplamVergi = null;
-	if(data is BYMModels.Models.Api.EIrsaliyeGonderResultModel) {
+	if(data is QUAVINEXModels.Models.Api.EIrsaliyeGonderResultModel) {
 		// Dispatch notes carry no tax amount. A null here suppresses the whole tax row further
 		// down.
 		toplamVergi = null;
@@ -151,7 +151,7 @@ namespace Client.Pages.EDevlet.Components
 		toplamVergi = (decimal?)((dynamic)data).Vergi_Tutari;
 	}
 	decimal toplamTutar = 0;
-	if(data is BYMModels.Models.Api.EIrsaliyeGonderResultModel) {
+	if(data is QUAVINEXModels.Models.Api.EIrsaliyeGonderResultModel) {
 		// This value goes through Convert.ToDecimal, so any convertible value is accepted. The
 		// invoice branch uses a direct cast instead, which throws when Odenecek_Tutari is null or
 		// not a decimal.

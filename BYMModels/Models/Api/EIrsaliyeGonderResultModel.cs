@@ -1,5 +1,0 @@
-namespace BYMModels.Models.Api;
-
-public class EIrsaliyeGonderResultModel
-{
-}
