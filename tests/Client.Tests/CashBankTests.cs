@@ -28,11 +28,13 @@ public class CashBankTests
     /// The screens' add, edit and delete buttons follow the user's permissions, which the left
     /// menu loads after sign-in; so the menu is drawn first, then the screen is opened.
     /// </summary>
-    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
+    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h) => MenuyleAc<T>(h, out _);
+
+    private static IRenderedComponent<TabPageLayout> MenuyleAc<T>(Harness h, out IRenderedComponent<LeftMenu> menu)
     {
         h.Login();
-        var menu = h.Ctx.Render<LeftMenu>();
-        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var m = menu = h.Ctx.Render<LeftMenu>();
+        m.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
         return h.Open<T>();
     }
 
@@ -566,10 +568,7 @@ public class CashBankTests
     {
         await using var h = await Harness.Start();
         Kasalar(h);
-        h.Login();
-        var menu = h.Ctx.Render<LeftMenu>();
-        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
-        var tabs = h.Open<KasaAra>();
+        var tabs = MenuyleAc<KasaAra>(h, out var menu);
         IkinciFirma(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Merkez Kasa"));
 
@@ -618,10 +617,7 @@ public class CashBankTests
     {
         await using var h = await Harness.Start();
         Kasalar(h, Fis(1, 29, 500), Fis(2, 30, 120));
-        h.Login();
-        var menu = h.Ctx.Render<LeftMenu>();
-        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
-        var tabs = h.Open<KasaIslemleri>();
+        var tabs = MenuyleAc<KasaIslemleri>(h, out var menu);
         IkinciFirma(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000002"));
 
