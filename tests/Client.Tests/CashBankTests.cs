@@ -28,11 +28,13 @@ public class CashBankTests
     /// The screens' add, edit and delete buttons follow the user's permissions, which the left
     /// menu loads after sign-in; so the menu is drawn first, then the screen is opened.
     /// </summary>
-    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
+    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h) => MenuyleAc<T>(h, out _);
+
+    private static IRenderedComponent<TabPageLayout> MenuyleAc<T>(Harness h, out IRenderedComponent<LeftMenu> menu)
     {
         h.Login();
-        var menu = h.Ctx.Render<LeftMenu>();
-        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
+        var m = menu = h.Ctx.Render<LeftMenu>();
+        m.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
         return h.Open<T>();
     }
 
@@ -566,27 +568,41 @@ public class CashBankTests
     {
         await using var h = await Harness.Start();
         Kasalar(h);
-        h.Login();
-        var menu = h.Ctx.Render<LeftMenu>();
-        menu.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
-        var tabs = h.Open<KasaAra>();
-        // The install holds a second company the user works in.
-        var vt = JArray.Parse(File.ReadAllText(Path.Combine(h.DataFolder, "veritabanlari.json")));
-        ((JArray)vt[0]["firma"]!).Add(new JObject { ["a_id"] = 2, ["a_adi"] = "KUZEY LTD." });
-        File.WriteAllText(Path.Combine(h.DataFolder, "veritabanlari.json"), vt.ToString());
+        var tabs = MenuyleAc<KasaAra>(h, out var menu);
+        IkinciFirma(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Merkez Kasa"));
 
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Merkez Kasa").Click());
         await tabs.InvokeAsync(() => Buton(tabs, "fa-copy").Click());
+        await IkinciFirmayiSec(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariylatamamlandi")));
+        Assert.Contains(h.Stored("kasa"), k => (string?)k["adi"] == "Merkez Kasa" && (int?)k["firma"] == 2);
+
+        // Signed in to the other company through the menu, the list shows the copy beside the box.
+        await IkinciFirmayaGec(h, menu);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<KasaAra>(("LEFTMENUCLICK", 123)));
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("td").Count(c => c.TextContent.Trim() == "Merkez Kasa")));
+    }
+
+    // The install holds a second company the user works in.
+    private static void IkinciFirma(Harness h)
+    {
+        var vt = JArray.Parse(File.ReadAllText(Path.Combine(h.DataFolder, "veritabanlari.json")));
+        ((JArray)vt[0]["firma"]!).Add(new JObject { ["a_id"] = 2, ["a_adi"] = "KUZEY LTD." });
+        File.WriteAllText(Path.Combine(h.DataFolder, "veritabanlari.json"), vt.ToString());
+    }
+
+    private static async Task IkinciFirmayiSec(IRenderedComponent<TabPageLayout> tabs)
+    {
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".company-tree .dxbl-treeview-expand-btn")));
         await tabs.InvokeAsync(() => tabs.Find(".company-tree .dxbl-treeview-expand-btn").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".company-tree .dxbl-treeview-item-text"), n => n.TextContent.Trim() == "KUZEY LTD."));
         await tabs.InvokeAsync(() => tabs.FindAll(".company-tree .dxbl-treeview-item-text").First(n => n.TextContent.Trim() == "KUZEY LTD.").Click());
         await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "girisyap").Click());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariylatamamlandi")));
-        Assert.Contains(h.Stored("kasa"), k => (string?)k["adi"] == "Merkez Kasa" && (int?)k["firma"] == 2);
+    }
 
-        // Signed in to the other company through the menu, the list shows the copy beside the box.
+    private static async Task IkinciFirmayaGec(Harness h, IRenderedComponent<LeftMenu> menu)
+    {
         var oturumDegisti = new TaskCompletionSource();
         h.Get<Microsoft.AspNetCore.Components.Authorization.AuthenticationStateProvider>().AuthenticationStateChanged += _ => oturumDegisti.TrySetResult();
         await menu.InvokeAsync(() => menu.FindAll("button.user-popup-item").First(b => b.TextContent.Contains("firmadegistir")).Click());
@@ -594,8 +610,29 @@ public class CashBankTests
         menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".company-tree .dxbl-active")));
         await menu.InvokeAsync(() => menu.FindAll(".company-tree .dxbl-treeview-item-text").First(n => n.TextContent.Trim() == "KUZEY LTD.").Click());
         await oturumDegisti.Task.WaitAsync(TimeSpan.FromSeconds(5));
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<KasaAra>(("LEFTMENUCLICK", 123)));
-        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("td").Count(c => c.TextContent.Trim() == "Merkez Kasa")));
+    }
+
+    [Fact]
+    public async Task J16_cash_voucher_copied_from_its_card_is_listed_in_the_other_company()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h, Fis(1, 29, 500), Fis(2, 30, 120));
+        var tabs = MenuyleAc<KasaIslemleri>(h, out var menu);
+        IkinciFirma(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000002"));
+
+        // The card's copy takes the voucher open on it, not another record under its box's id.
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "KF000002").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.QuerySelector("i")?.ClassList.Contains("fa-copy") == true).Click());
+        await IkinciFirmayiSec(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariylatamamlandi")));
+        Assert.Contains(h.Stored("kasa/kasaislem"), f => (string?)f["islem_no"] == "KF000002" && (int?)f["firma"] == 2);
+
+        await IkinciFirmayaGec(h, menu);
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("tbody tr").Count(r => r.TextContent.Contains("KF000002"))));
+        Assert.Single(tabs.FindAll("tbody tr"), r => r.TextContent.Contains("KF000001"));
     }
 
     [Fact]
@@ -613,6 +650,36 @@ public class CashBankTests
 
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("bankahesap"), b => (string)b["adi"] == "Ziraat Vadesiz" && (string)b["hesap_nosu"] == "12345" && (string)b["tel"] == "2125550000"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat Vadesiz"));
+    }
+
+    [Fact]
+    public async Task J20_bank_account_card_keeps_its_instalment_rates_and_shows_them_again()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<BankaHesapAra>(h);
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("[title='tooltip_finans_banka_bankahesapkarti_adi'] input")));
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_banka_bankahesapkarti_adi").Change("Ziraat POS"));
+
+        IElement Oranlar() => tabs.FindAll(".tab-pane").First(p => p.Id == "bankakredikartı").QuerySelector("#hareketler")!;
+        tabs.WaitForAssertion(() => Assert.NotNull(Oranlar().QuerySelector(".dxbl-grid-command-new")));
+        await tabs.InvokeAsync(() => Oranlar().QuerySelector(".dxbl-grid-command-new")!.Click());
+        tabs.WaitForAssertion(() => Assert.Equal(5, Oranlar().QuerySelectorAll(".dxbl-grid-edit-row input").Length));
+        // Instalments, commission, points, total deduction, days.
+        foreach (var (sira, deger) in new[] { (0, "3"), (1, "2.5"), (2, "0.75"), (3, "3.25"), (4, "30") })
+            await tabs.InvokeAsync(() => Oranlar().QuerySelectorAll(".dxbl-grid-edit-row input")[sira].Change(deger));
+        await tabs.InvokeAsync(() => Oranlar().QuerySelectorAll(".dxbl-grid-edit-row a").First(a => a.TextContent.Trim() == "Kaydet").Click());
+        tabs.WaitForAssertion(() => Assert.Empty(Oranlar().QuerySelectorAll(".dxbl-grid-edit-row")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("bankahesap"), b => (string?)b["adi"] == "Ziraat POS"));
+        var oran = h.Stored("bankahesap").Single()["taksit_orani"]!.Single();
+        Assert.Equal((3, 2.5, 0.75, 3.25, 30), ((int)oran["a_taksay"]!, (double)oran["a_oran"]!, (double)oran["a_puan"]!, (double)oran["a_kes"]!, (int)oran["a_gun"]!));
+
+        // Opened again from the list, the tab shows the stored rate.
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ziraat POS"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Ziraat POS").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains(Oranlar().QuerySelectorAll("tbody tr"), r => r.TextContent.Contains("2.5") && r.TextContent.Contains("3.25") && r.TextContent.Contains("30")));
     }
 
     [Fact]
