@@ -114,8 +114,11 @@ public class ReportsTests
     {
         Sec(tabs, secenek);
         Uygula(tabs);
-        tabs.WaitForAssertion(() => Assert.DoesNotContain(giden, Izgara(tabs)));
-        Assert.Equal(kalanSatiri, Satiri(tabs, kalan));
+        tabs.WaitForAssertion(() =>
+        {
+            Assert.DoesNotContain(giden, Izgara(tabs));
+            Assert.Equal(kalanSatiri, Satiri(tabs, kalan));
+        });
     }
 
     /// <summary>The cards and the invoices stored, the report opened as the menu does.</summary>
