@@ -76,7 +76,7 @@ public static class Json
     public static readonly string[] TarihBicimleri =
     {
         "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-ddTHH:mm:ss.FFFFFFF", "yyyy-MM-ddTHH:mm:ss.FFFFFFFK", "yyyy-MM-ddTHH:mm:ssK", "yyyy-MM-dd",
-        "dd/MM/yyyy", "dd.MM.yyyy", "dd/MM/yyyy HH:mm:ss", "dd.MM.yyyy HH:mm:ss", "MM/dd/yyyy HH:mm:ss", "M/d/yyyy h:mm:ss tt"
+        "yyyy-MM-dd HH:mm:ss", "dd/MM/yyyy", "dd.MM.yyyy", "dd/MM/yyyy HH:mm:ss", "dd.MM.yyyy HH:mm:ss", "MM/dd/yyyy HH:mm:ss", "M/d/yyyy h:mm:ss tt"
     };
 
     public static DateTime? Tarih(string s)

@@ -45,6 +45,8 @@ public class Satis
                 return Cevap.Tamam(r, BankaHareketleri(r.Param("id"), Json.Tarih(r.Param("baslangicTarihi")), Json.Tarih(r.Param("bitisTarihi"))));
             case ("fatura", "satisfaturasilist"):
                 return Cevap.Tamam(r, new JArray(store.Kayitlar("fatura").OfType<JObject>().Where(f => SatisFaturaTurleri.Contains(Json.Metin(Json.Al(f, "a_tur")) ?? "")).Select(FaturaListeSatiri)));
+            case ("cari", "satilanalinanlist"):
+                return Cevap.Tamam(r, SatilanAlinan(r.Param("cariId"), FinansRaporlari.Aralik(r, "baslangicTarih", "bitisTarih")));
             case ("fatura", "satisfaturasidetay"):
                 return Cevap.Tamam(r, FaturaSatirlari(r.Param("a_id"), r.Param("a_tur")));
             case ("irsaliye", "satisirsaliyesilist"):
@@ -367,6 +369,29 @@ public class Satis
 
     /// <summary>The purchase invoice types (as the cash and bank movements and the invoice conversion open the purchase invoice).</summary>
     internal static readonly HashSet<string> AlisFaturaTurleri = new() { "17", "18", "19", "21", "22", "54", "71", "87", "88" };
+
+    /// <summary>
+    /// cari/satilanalinanlist: a row a stock of the account's stored invoices within the dates, its quantity
+    /// and last date sold, bought and returned (sales returns 12, 13; purchase return 20; purchases AlisFaturaTurleri; the others sales).
+    /// </summary>
+    private JArray SatilanAlinan(string cariId, Func<JToken, bool> aralik)
+    {
+        var satirlar = new Dictionary<string, JObject>();
+        foreach (var f in store.Kayitlar("fatura").OfType<JObject>().Where(f => Json.Esit(Json.Al(f, "a_cari_id"), cariId) && aralik(Json.Al(f, "a_tarih"))).OrderBy(f => Json.Tarih(Json.Al(f, "a_tarih"))))
+        {
+            var tur = Json.Metin(Json.Al(f, "a_tur")) ?? "";
+            var alan = tur is "12" or "13" ? "satis_iade" : tur == "20" ? "alis_iade" : AlisFaturaTurleri.Contains(tur) ? "alis" : "satis";
+            foreach (var d in (f["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>())
+            {
+                var stokId = Json.Metin(Json.Al(d, "a_stok_id")) ?? "";
+                if (!satirlar.TryGetValue(stokId, out var satir))
+                    satirlar[stokId] = satir = new JObject { ["stok_adi"] = Json.Al(store.Kayitlar("stok").OfType<JObject>().FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), stokId)), "adi")?.DeepClone() };
+                satir[alan + "_miktar"] = Sayi(satir[alan + "_miktar"]) + (Sayi(Json.Al(d, "a_mik")) != 0 ? Sayi(Json.Al(d, "a_mik")) : Sayi(Json.Al(d, "a_sbrmmik")));
+                satir[alan + "_tarihi"] = Json.Al(f, "a_tarih")?.DeepClone();
+            }
+        }
+        return new JArray(satirlar.Values);
+    }
 
     /// <summary>
     /// A purchase invoice as its list and mobile list show it: the sales list row (grand total from

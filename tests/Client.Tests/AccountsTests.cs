@@ -492,6 +492,34 @@ public class AccountsTests
     }
 
     [Fact]
+    public async Task J6_card_sold_bought_tab_lists_the_stocks_of_the_accounts_sales_invoice()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
+        File.WriteAllText(Path.Combine(h.DataFolder, "stok.json"), new JArray(new JObject { ["id"] = 1, ["kod"] = "STK1", ["adi"] = "Vida" }, new JObject { ["id"] = 2, ["kod"] = "STK2", ["adi"] = "Somun" }, new JObject { ["id"] = 3, ["kod"] = "STK3", ["adi"] = "Pul" }).ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "fatura.json"), new JArray(
+            new JObject
+            {
+                ["a_id"] = 1, ["a_tur"] = 11, ["a_bno"] = "F-1", ["a_cari_id"] = 1, ["a_tarih"] = DateTime.Today,
+                ["faturaDetay"] = new JArray(new JObject { ["a_stok_id"] = 1, ["a_mik"] = 2, ["a_sbrmfiy"] = 10 }, new JObject { ["a_stok_id"] = 2, ["a_mik"] = 7, ["a_sbrmfiy"] = 5 })
+            },
+            new JObject { ["a_id"] = 2, ["a_tur"] = 11, ["a_bno"] = "F-2", ["a_cari_id"] = 2, ["a_tarih"] = DateTime.Today, ["faturaDetay"] = new JArray(new JObject { ["a_stok_id"] = 3, ["a_mik"] = 4 }) },
+            new JObject { ["a_id"] = 3, ["a_tur"] = 11, ["a_bno"] = "F-3", ["a_cari_id"] = 1, ["a_tarih"] = DateTime.Today.AddYears(-1), ["faturaDetay"] = new JArray(new JObject { ["a_stok_id"] = 3, ["a_mik"] = 4 }) }).ToString());
+        var tabs = Ac<CariAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".nav-link"), a => a.TextContent.Trim() == "ihareketbilgisid"));
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "satilanlaralinanlar").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "bul"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Vida") && r.QuerySelectorAll("td").Any(c => c.TextContent.Trim() == "2")));
+        Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Somun") && r.QuerySelectorAll("td").Any(c => c.TextContent.Trim() == "7"));
+        // Another account's invoice and one before the tab's dates are left out.
+        Assert.DoesNotContain("Pul", tabs.Markup);
+    }
+
+    [Fact]
     public async Task J14_statement_of_the_account_shows_its_voucher_transfer_and_the_stock_lines_of_its_invoice()
     {
         await using var h = await Harness.Start();
