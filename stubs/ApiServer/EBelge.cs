@@ -69,8 +69,8 @@ public class EBelge
                 ["a_tuttop"] = Toplam(k),
                 ["a_kid"] = belge?["uuid"],
                 ["irsno"] = Json.Al(k, "a_irsaliye") ?? Json.Al(k, "a_bno"),
-                ["Plaka"] = Json.Al(sevk, "Plaka") ?? Json.Al(sevk, "a_plaka"),
-                ["Sevk_Tarih"] = Json.Metin(Json.Al(sevk, "Sevk_Tarih") ?? Json.Al(k, "a_irsaliyetar")),
+                ["Plaka"] = Json.Al(sevk, "a_pplaka"),
+                ["Sevk_Tarih"] = Json.Metin(Json.Al(sevk, "a_gontar")) ?? Json.Metin(Json.Al(k, "a_irsaliyetar")),
                 ["Senaryo"] = TanimAlani("ebelge_senaryo", Json.Al(ebelge, "ebelge_senaryo"), "adi"),
                 ["Para_Birimi"] = TanimAlani("doviz", Json.Al(k, "a_did"), "kod"),
             });

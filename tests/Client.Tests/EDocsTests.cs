@@ -42,6 +42,7 @@ public class EDocsTests
                 ["a_id"] = 1, ["a_tur"] = 3, ["a_bno"] = "IRS001", ["a_fcari"] = "ABC Ltd", ["a_fvno"] = "1234567890",
                 ["a_cari_id"] = 5, ["a_tarih"] = DateTime.Today.ToString("yyyy-MM-ddT00:00:00"), ["a_irsaliyetar"] = DateTime.Today.ToString("yyyy-MM-ddT00:00:00"),
                 ["a_did"] = 0, ["ebelgeDetay"] = new JObject { ["ebelge"] = 3, ["ebelge_senaryo"] = 8 },
+                ["irsaliyeDetay"] = new JObject { ["a_pplaka"] = "34 ABC 123", ["a_gontar"] = DateTime.Today.AddDays(1).ToString("yyyy-MM-ddT00:00:00") },
                 ["faturaDetay"] = new JArray { new JObject { ["s_stok_id"] = 1, ["s_miktar"] = 2, ["s_tutar"] = 50 } }
             }
         });
@@ -93,6 +94,7 @@ public class EDocsTests
         var tabs = Ac<EIrsaliyeGonder>(h);
         await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
         Listelendi(tabs, "IRS001");
+        Assert.Contains("34 ABC 123", Satir(tabs, "IRS001").TextContent);
 
         Isaretle(tabs, "IRS001");
         MenudenSec(tabs, "IRS001", "fa-paper-plane");
@@ -104,10 +106,10 @@ public class EDocsTests
         // The list comes back with the row marked as sent, and viewing it opens the document's tab.
         tabs.WaitForAssertion(() => Assert.Contains("bg-success", Satir(tabs, "IRS001").ClassName));
         Listelendi(tabs, "IRS001");
-        // The sent row's result panel reads the dispatch note's own values, marked as sent.
+        // The sent row's result panel reads the dispatch note's own values (its dispatch date), marked as sent.
         var gonderilen = tabs.FindComponent<Client.Components.Grid.YGrid<QUAVINEXModels.Models.Api.EIrsaliyeGonderResultModel>>().Instance.DataSource.Single();
         var sonuc = h.Ctx.Render<Client.Pages.EDevlet.Components.Grid_SendResultModelDetailRowTemplate>(p => p.Add(x => x.data, gonderilen));
-        Assert.Equal(new[] { "IRS001", "TEMELIRSALIYE", DateTime.Today.ToString("dd.MM.yyyy"), "ABC Ltd", "50.00 TL" }, sonuc.FindAll("span.text-success").Select(x => x.TextContent.Trim()));
+        Assert.Equal(new[] { "IRS001", "TEMELIRSALIYE", DateTime.Today.AddDays(1).ToString("dd.MM.yyyy"), "ABC Ltd", "50.00 TL" }, sonuc.FindAll("span.text-success").Select(x => x.TextContent.Trim()));
         Isaretle(tabs, "IRS001");
         tabs.WaitForAssertion(() => Satir(tabs, "IRS001").QuerySelectorAll("td").Last().DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains("e-İrsaliye", tabs.Markup));
@@ -126,6 +128,7 @@ public class EDocsTests
         var tabs = Ac<EIrsaliyeGonder>(h);
         await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
         Listelendi(tabs, "IRS001");
+        Assert.Contains("34 ABC 123", Satir(tabs, "IRS001").TextContent);
 
         Isaretle(tabs, "IRS001");
         MenudenSec(tabs, "IRS001", "fa-paper-plane");
@@ -147,6 +150,7 @@ public class EDocsTests
         var tabs = Ac<EIrsaliyeGonder>(h);
         await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
         Listelendi(tabs, "IRS001");
+        Assert.Contains("34 ABC 123", Satir(tabs, "IRS001").TextContent);
 
         Isaretle(tabs, "IRS001");
         MenudenSec(tabs, "IRS001", "fa-paper-plane");
