@@ -469,20 +469,27 @@ public class AccountsTests
         }).ToString());
     }
 
+    // The account card of "Alfa Ltd" opened from the account list, its tab chosen and searched with the tab's dates.
+    private static async Task<IRenderedComponent<TabPageLayout>> KartSekmesindeBul(Harness h, string sekme)
+    {
+        var tabs = Ac<CariAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".nav-link"), a => a.TextContent.Trim() == "ihareketbilgisid"));
+        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == sekme).Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "bul"));
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click());
+        return tabs;
+    }
+
     [Fact]
     public async Task J6_card_movements_tab_shows_the_debit_voucher_and_the_transfer()
     {
         await using var h = await Harness.Start();
         Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
         VoucherVeVirman(h);
-        var tabs = Ac<CariAra>(h);
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
-
-        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".nav-link"), a => a.TextContent.Trim() == "ihareketbilgisid"));
-        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "ihareketbilgisid").Click());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "bul"));
-        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click());
+        var tabs = await KartSekmesindeBul(h, "ihareketbilgisid");
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Cari Hesap Dekontu") && r.TextContent.Contains("Borç dekontu") && r.TextContent.Contains("150.00")));
         Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Cari Virman Fişi") && r.TextContent.Contains("Virman") && r.TextContent.Contains("40.00") && r.TextContent.Contains("110.00"));
 
@@ -505,14 +512,7 @@ public class AccountsTests
             },
             new JObject { ["a_id"] = 2, ["a_tur"] = 11, ["a_bno"] = "F-2", ["a_cari_id"] = 2, ["a_tarih"] = DateTime.Today, ["faturaDetay"] = new JArray(new JObject { ["a_stok_id"] = 3, ["a_mik"] = 4 }) },
             new JObject { ["a_id"] = 3, ["a_tur"] = 11, ["a_bno"] = "F-3", ["a_cari_id"] = 1, ["a_tarih"] = DateTime.Today.AddYears(-1), ["faturaDetay"] = new JArray(new JObject { ["a_stok_id"] = 3, ["a_mik"] = 4 }) }).ToString());
-        var tabs = Ac<CariAra>(h);
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
-
-        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".nav-link"), a => a.TextContent.Trim() == "ihareketbilgisid"));
-        await tabs.InvokeAsync(() => tabs.FindAll("li.nav-item").First(a => a.TextContent.Trim() == "satilanlaralinanlar").Click());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "bul"));
-        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click());
+        var tabs = await KartSekmesindeBul(h, "satilanlaralinanlar");
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Vida") && r.QuerySelectorAll("td").Any(c => c.TextContent.Trim() == "2")));
         Assert.Contains(tabs.FindAll("tr"), r => r.TextContent.Contains("Somun") && r.QuerySelectorAll("td").Any(c => c.TextContent.Trim() == "7"));
         // Another account's invoice and one before the tab's dates are left out.
