@@ -104,10 +104,9 @@ public class EDocsTests
         // The list comes back with the row marked as sent, and viewing it opens the document's tab.
         tabs.WaitForAssertion(() => Assert.Contains("bg-success", Satir(tabs, "IRS001").ClassName));
         Listelendi(tabs, "IRS001");
-        // The sent row's result panel reads the dispatch note's own values, marked as sent.
-        var gonderilen = tabs.FindComponent<Client.Components.Grid.YGrid<QUAVINEXModels.Models.Api.EIrsaliyeGonderResultModel>>().Instance.DataSource.Single();
-        var sonuc = h.Ctx.Render<Client.Pages.EDevlet.Components.Grid_SendResultModelDetailRowTemplate>(p => p.Add(x => x.data, gonderilen));
-        Assert.Equal(new[] { "IRS001", "TEMELIRSALIYE", DateTime.Today.ToString("dd.MM.yyyy"), "ABC Ltd", "50.00 TL" }, sonuc.FindAll("span.text-success").Select(x => x.TextContent.Trim()));
+        // The sent row's detail row shows its result panel with the dispatch note's own values, marked as sent.
+        tabs.WaitForAssertion(() => Assert.Equal(new[] { "IRS001", "TEMELIRSALIYE", DateTime.Today.ToString("dd.MM.yyyy"), "ABC Ltd", "50.00 TL" },
+            tabs.FindAll(".dxbl-grid-detail-row span.text-success").Select(x => x.TextContent.Trim())));
         Isaretle(tabs, "IRS001");
         tabs.WaitForAssertion(() => Satir(tabs, "IRS001").QuerySelectorAll("td").Last().DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains("e-İrsaliye", tabs.Markup));

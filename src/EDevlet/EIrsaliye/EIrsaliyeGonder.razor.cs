@@ -199,6 +199,13 @@ public partial class EIrsaliyeGonder : ComponentBase, IDisposable, ITabLayoutPag
                     // EfaturaGoruntule works on a single item.
                     GridHelper.AddCustomItem(args, Localizer["goruntule"], () => { Grid_ContextMenu_GoruntuleClick(); }, "fas fa-eye", grid?.SelectedDataItems.Count <= 1, false, "EDevlet.EIrsaliye.Goruntule", permissionManager);
                 }));
+                bodyBuilder.AddAttribute(108, "DetailRowTemplate", (RenderFragment<GridDetailRowTemplateContext>)(detay => detayBuilder =>
+                {
+                    detayBuilder.OpenComponent<Grid_SendResultModelDetailRowTemplate>(109);
+                    detayBuilder.AddAttribute(110, "data", detay.DataItem);
+                    detayBuilder.AddAttribute(111, "context", detay);
+                    detayBuilder.CloseComponent();
+                }));
                 bodyBuilder.AddComponentReferenceCapture(65, value => grid = (YGrid)value);
                 bodyBuilder.CloseComponent();
             }));
