@@ -35,18 +35,6 @@ public class AccountsTests
         return tabs;
     }
 
-    // The program's frame (MainLayout) joins the select boxes to their endpoints; a screen whose lists
-    // read accounts through them opens in the frame's tab layout, as the menu does.
-    private static async Task<IRenderedComponent<TabPageLayout>> CerceveIleAc<T>(Harness h)
-    {
-        h.Login();
-        var cerceve = h.Ctx.Render<Client.Shared.MainLayout>();
-        cerceve.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
-        var tabs = cerceve.FindComponent<TabPageLayout>();
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123)));
-        return tabs;
-    }
-
     private static void Cariler(Harness h, params (int id, string kod, string adi)[] cariler)
     {
         var a = new JArray();
@@ -260,7 +248,7 @@ public class AccountsTests
     {
         await using var h = await Harness.Start();
         Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
-        var tabs = await CerceveIleAc<CariVirmanIslemleri>(h);
+        var tabs = await h.OpenInFrame<CariVirmanIslemleri>();
         await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-menu-item"), m => m.TextContent.Trim() == "carivirmanfisi"));
         await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-menu-item").First(m => m.TextContent.Trim() == "carivirmanfisi").Click());
@@ -729,7 +717,7 @@ public class AccountsTests
         Cariler(h, (1, "C1", "Alfa Ltd"));
         File.WriteAllText(Path.Combine(h.DataFolder, "cari_hesapturu.json"), new JArray(
             new JObject { ["id"] = 1, ["adi"] = "Bayi" }, new JObject { ["id"] = 2, ["adi"] = "Toptancı" }).ToString());
-        var tabs = await CerceveIleAc<CariAra>(h);
+        var tabs = await h.OpenInFrame<CariAra>();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Equal("Alfa Ltd", Girdi(tabs, "adi").GetAttribute("value")));

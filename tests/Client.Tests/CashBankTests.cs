@@ -51,7 +51,7 @@ public class CashBankTests
     {
         await using var h = await Harness.Start();
         File.WriteAllText(Path.Combine(h.DataFolder, "bolum.json"), new JArray { new JObject { ["id"] = 1, ["kod"] = "B01", ["adi"] = "Muhasebe" } }.ToString());
-        var tabs = await CerceveIleAc<PersonelAra>(h);
+        var tabs = await h.OpenInFrame<PersonelAra>();
 
         await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#personel-adi")));
@@ -779,18 +779,6 @@ public class CashBankTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbr-viewer tr"), r => r.TextContent.Contains("KF000001") && r.TextContent.Contains("Merkez Kasa") && r.TextContent.Contains("500")));
     }
 
-    // The program's frame (MainLayout) joins the select boxes to their endpoints; a popup picking a
-    // bank account or an account reads them through it.
-    private static async Task<IRenderedComponent<TabPageLayout>> CerceveIleAc<T>(Harness h)
-    {
-        h.Login();
-        var cerceve = h.Ctx.Render<Client.Shared.MainLayout>();
-        cerceve.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
-        var tabs = cerceve.FindComponent<TabPageLayout>();
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123)));
-        return tabs;
-    }
-
     private static void BankaHesabi(Harness h)
         => File.WriteAllText(Path.Combine(h.DataFolder, "bankahesap.json"), new JArray { new JObject { ["id"] = 1, ["kod"] = "BH1", ["adi"] = "Ziraat Vadesiz" } }.ToString());
 
@@ -813,7 +801,7 @@ public class CashBankTests
         await using var h = await Harness.Start();
         BankaHesabi(h);
         File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), new JArray { new JObject { ["id"] = 7, ["kod"] = "C1", ["adi"] = "Alfa Ltd" } }.ToString());
-        var tabs = await CerceveIleAc<Client.Pages.FinansYonetimi.Cari.CariAra>(h);
+        var tabs = await h.OpenInFrame<Client.Pages.FinansYonetimi.Cari.CariAra>();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Alfa Ltd"));
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Alfa Ltd").DoubleClick());
 
@@ -845,7 +833,7 @@ public class CashBankTests
         {
             new JObject { ["a_id"] = 1, ["a_tur"] = 11, ["a_cari_id"] = 1, ["a_bno"] = "FT000001", ["a_tarih"] = DateTime.Today, ["faturaDetay"] = new JArray() }
         }.ToString());
-        var tabs = await CerceveIleAc<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(h);
+        var tabs = await h.OpenInFrame<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>();
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(("id", 1), ("tur", 11)));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("th, td"), e => e.TextContent.Trim() == "evrakturu"));
 

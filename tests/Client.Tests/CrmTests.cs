@@ -23,18 +23,6 @@ public class CrmTests
         return tabs;
     }
 
-    // The program's frame (MainLayout) joins the select boxes to their endpoints (a customer picked
-    // from a list is read by its id); screens that pick that way open in the frame's tab layout.
-    private static async Task<IRenderedComponent<TabPageLayout>> CerceveIleAc<T>(Harness h)
-    {
-        h.Login();
-        var cerceve = h.Ctx.Render<Client.Shared.MainLayout>();
-        cerceve.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
-        var tabs = cerceve.FindComponent<TabPageLayout>();
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123)));
-        return tabs;
-    }
-
     private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string baslik)
         => tabs.FindAll("button").Last(b => b.GetAttribute("title") == baslik);
 
@@ -250,7 +238,7 @@ public class CrmTests
         await using var h = await Harness.Start();
         Yaz(h, "cari", new JArray { new JObject { ["id"] = 5, ["kod"] = "M001", ["adi"] = "Deniz Lojistik", ["a_caritur"] = 1 } });
         Yaz(h, "crm/muhatap", new JArray { new JObject { ["id"] = 1, ["adi"] = "Ayşe", ["soyadi"] = "Kaya" } });
-        var tabs = await CerceveIleAc<MuhatapTanimlari>(h);
+        var tabs = await h.OpenInFrame<MuhatapTanimlari>();
         tabs.WaitForAssertion(() => Assert.Contains("Ayşe", tabs.Markup));
 
         await tabs.InvokeAsync(() => Buton(tabs, "ekle").Click());

@@ -122,6 +122,20 @@ public sealed class Harness : IAsyncDisposable
         return tabs;
     }
 
+    /// <summary>
+    /// Opens a screen in the program's frame (MainLayout), which joins the select boxes to their
+    /// endpoints: the screens and popups that pick records through them open so, as the menu does.
+    /// </summary>
+    public async Task<IRenderedComponent<TabPageLayout>> OpenInFrame<T>()
+    {
+        Login();
+        var cerceve = Ctx.Render<Client.Shared.MainLayout>();
+        cerceve.WaitForAssertion(() => Assert.True(Get<PermissionManager>().Initialized));
+        var tabs = cerceve.FindComponent<TabPageLayout>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123)));
+        return tabs;
+    }
+
     /// <summary>The records the stand-in keeps for a table (one JSON file a table).</summary>
     public JArray Stored(string table)
     {
