@@ -9,9 +9,9 @@ using Newtonsoft.Json.Linq;
 namespace ApiServer;
 
 /// <summary>
-/// Tables: kullanicilar (users with their password, role and userFrm), veritabanlari (databases,
-/// each with its firma list), roller, oturumlar (every token issued), giris_loglari (sign-ins),
-/// iki_adim_kodlari and sifre_kodlari (codes sent for 2FA and for password reset).
+/// Tables: kullanicilar (users with their password, role and userFrm), veritabanlari (databases, each
+/// offering the companies the company card stores in firma: id, adi), roller, oturumlar (every token
+/// issued), giris_loglari (sign-ins), iki_adim_kodlari and sifre_kodlari (codes sent for 2FA and for password reset).
 /// </summary>
 public class Auth
 {
@@ -87,15 +87,18 @@ public class Auth
             && (string)k["sifre"] == sifre);
     }
 
+    /// <summary>The stored companies (the company card's firma records) as the pickers read them.</summary>
+    public IEnumerable<JObject> Firmalar() =>
+        store.Kayitlar("firma").OfType<JObject>().Select(f => new JObject { ["a_id"] = Json.Al(f, "id"), ["a_adi"] = Json.Al(f, "adi") });
+
     private List<JObject> KullaniciVeritabanlari(JObject kullanici)
     {
         var izinli = (kullanici["firmalar"] as JArray)?.Select(x => Json.Metin(x)).ToHashSet();
         var liste = new List<JObject>();
         foreach (var vt in store.Kayitlar(Veritabanlari).OfType<JObject>())
         {
-            var firmalar = new JArray((vt["firma"] as JArray ?? new JArray()).OfType<JObject>()
-                .Where(f => izinli == null || izinli.Contains(vt.Value<int>("a_id") + ":" + f.Value<int>("a_id")))
-                .Select(f => new JObject { ["a_id"] = f["a_id"], ["a_adi"] = f["a_adi"] }));
+            var firmalar = new JArray(Firmalar()
+                .Where(f => izinli == null || izinli.Contains(vt.Value<int>("a_id") + ":" + f.Value<int>("a_id"))));
             if (firmalar.Count > 0)
                 liste.Add(new JObject { ["a_id"] = vt["a_id"], ["a_adi"] = vt["a_adi"], ["firma"] = firmalar });
         }
@@ -240,7 +243,7 @@ public class Auth
                     {
                         if (eylem == "company" && vtId != null && !Json.Esit(vt["a_id"], vtId))
                             continue;
-                        foreach (var f in (vt["firma"] as JArray ?? new JArray()).OfType<JObject>())
+                        foreach (var f in Firmalar())
                         {
                             if (eylem == "searchcompany" && !string.IsNullOrEmpty(aranan) && ((string)f["a_adi"] ?? "").IndexOf(aranan, StringComparison.CurrentCultureIgnoreCase) < 0)
                                 continue;

@@ -336,8 +336,7 @@ public class Sunucu
         }
 
         var agac = new JArray(store.Kayitlar(Menu).OfType<JObject>().OrderBy(x => x.Value<int?>("sira") ?? 0).Select(Dugum));
-        var firma = store.Kayitlar(Auth.Veritabanlari).OfType<JObject>().Where(v => Json.Esit(v["a_id"], r.DbId?.ToString()))
-            .SelectMany(v => (v["firma"] as JArray ?? new JArray()).OfType<JObject>()).FirstOrDefault(f => Json.Esit(f["a_id"], r.FirmaId?.ToString()));
+        var firma = auth.Firmalar().FirstOrDefault(f => Json.Esit(f["a_id"], r.FirmaId?.ToString()));
         return Cevap.Tamam(r, new JObject
         {
             ["superuser"] = k["superuser"] ?? 0,
@@ -353,9 +352,8 @@ public class Sunucu
     private Cevap GirisLoglari(ApiRequest r)
     {
         var loglar = store.Kayitlar(Auth.GirisLoglari).OfType<JObject>().Where(x => Json.Esit(x["user_id"], r.KullaniciId?.ToString()));
-        var vt = store.Kayitlar(Auth.Veritabanlari).OfType<JObject>().ToList();
-        string FirmaAdi(JObject l) => vt.Where(v => Json.Esit(v["a_id"], Json.Metin(l["db_id"]))).SelectMany(v => (v["firma"] as JArray ?? new JArray()).OfType<JObject>())
-            .FirstOrDefault(f => Json.Esit(f["a_id"], Json.Metin(l["firma_id"])))?.Value<string>("a_adi");
+        var firmalar = auth.Firmalar().ToList();
+        string FirmaAdi(JObject l) => firmalar.FirstOrDefault(f => Json.Esit(f["a_id"], Json.Metin(l["firma_id"])))?.Value<string>("a_adi");
         var sonuc = new JArray(loglar.Reverse().Select(l => new JObject
         {
             ["id"] = l["id"],

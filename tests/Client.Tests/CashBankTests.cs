@@ -579,17 +579,17 @@ public class CashBankTests
         Assert.Contains(h.Stored("kasa"), k => (string?)k["adi"] == "Merkez Kasa" && (int?)k["firma"] == 2);
 
         // Signed in to the other company through the menu, the list shows the copy beside the box.
-        await IkinciFirmayaGec(h, menu);
+        await h.FirmayaGec(menu, "KUZEY LTD.");
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<KasaAra>(("LEFTMENUCLICK", 123)));
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("td").Count(c => c.TextContent.Trim() == "Merkez Kasa")));
     }
 
-    // The install holds a second company the user works in.
+    // The install holds a second company the user works in (a company card's record).
     private static void IkinciFirma(Harness h)
     {
-        var vt = JArray.Parse(File.ReadAllText(Path.Combine(h.DataFolder, "veritabanlari.json")));
-        ((JArray)vt[0]["firma"]!).Add(new JObject { ["a_id"] = 2, ["a_adi"] = "KUZEY LTD." });
-        File.WriteAllText(Path.Combine(h.DataFolder, "veritabanlari.json"), vt.ToString());
+        var firmalar = h.Stored("firma");
+        firmalar.Add(new JObject { ["id"] = 2, ["kod"] = "002", ["adi"] = "KUZEY LTD." });
+        File.WriteAllText(Path.Combine(h.DataFolder, "firma.json"), firmalar.ToString());
     }
 
     private static async Task IkinciFirmayiSec(IRenderedComponent<TabPageLayout> tabs)
@@ -599,17 +599,6 @@ public class CashBankTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".company-tree .dxbl-treeview-item-text"), n => n.TextContent.Trim() == "KUZEY LTD."));
         await tabs.InvokeAsync(() => tabs.FindAll(".company-tree .dxbl-treeview-item-text").First(n => n.TextContent.Trim() == "KUZEY LTD.").Click());
         await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "girisyap").Click());
-    }
-
-    private static async Task IkinciFirmayaGec(Harness h, IRenderedComponent<LeftMenu> menu)
-    {
-        var oturumDegisti = new TaskCompletionSource();
-        h.Get<Microsoft.AspNetCore.Components.Authorization.AuthenticationStateProvider>().AuthenticationStateChanged += _ => oturumDegisti.TrySetResult();
-        await menu.InvokeAsync(() => menu.FindAll("button.user-popup-item").First(b => b.TextContent.Contains("firmadegistir")).Click());
-        // The menu's picker opens on the first company; picking another closes it.
-        menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".company-tree .dxbl-active")));
-        await menu.InvokeAsync(() => menu.FindAll(".company-tree .dxbl-treeview-item-text").First(n => n.TextContent.Trim() == "KUZEY LTD.").Click());
-        await oturumDegisti.Task.WaitAsync(TimeSpan.FromSeconds(5));
     }
 
     [Fact]
@@ -629,7 +618,7 @@ public class CashBankTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islembasariylatamamlandi")));
         Assert.Contains(h.Stored("kasa/kasaislem"), f => (string?)f["islem_no"] == "KF000002" && (int?)f["firma"] == 2);
 
-        await IkinciFirmayaGec(h, menu);
+        await h.FirmayaGec(menu, "KUZEY LTD.");
         await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
         tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("tbody tr").Count(r => r.TextContent.Contains("KF000002"))));
         Assert.Single(tabs.FindAll("tbody tr"), r => r.TextContent.Contains("KF000001"));

@@ -136,6 +136,18 @@ public sealed class Harness : IAsyncDisposable
         return tabs;
     }
 
+    /// <summary>Chooses a company through the left menu's company switch; returns once the session is the chosen company's.</summary>
+    public async Task FirmayaGec(IRenderedComponent<Client.Pages.Comps.LeftMenu> menu, string firma)
+    {
+        var oturumDegisti = new TaskCompletionSource();
+        Get<AuthenticationStateProvider>().AuthenticationStateChanged += _ => oturumDegisti.TrySetResult();
+        await menu.InvokeAsync(() => menu.FindAll("button.user-popup-item").First(b => b.TextContent.Contains("firmadegistir")).Click());
+        // The menu's picker opens on the first company; picking another closes it.
+        menu.WaitForAssertion(() => Assert.NotEmpty(menu.FindAll(".company-tree .dxbl-active")));
+        await menu.InvokeAsync(() => menu.FindAll(".company-tree .dxbl-treeview-item-text").First(n => n.TextContent.Trim() == firma).Click());
+        await oturumDegisti.Task.WaitAsync(TimeSpan.FromSeconds(5));
+    }
+
     /// <summary>The records the stand-in keeps for a table (one JSON file a table).</summary>
     public JArray Stored(string table)
     {

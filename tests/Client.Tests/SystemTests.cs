@@ -21,10 +21,12 @@ public class SystemTests
     /// permissions (the footer buttons ask for them), then the entry is opened through the tab
     /// layout with LeftMenu.OpenPageTabLayout's parameter.
     /// </summary>
-    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h)
+    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h) => Ac<T>(h, out _);
+
+    private static IRenderedComponent<TabPageLayout> Ac<T>(Harness h, out IRenderedComponent<LeftMenu> menu)
     {
         h.Login();
-        h.Ctx.Render<LeftMenu>();
+        menu = h.Ctx.Render<LeftMenu>();
         var tabs = h.Ctx.Render<TabPageLayout>();
         tabs.WaitForAssertion(() => Assert.True(h.Get<PermissionManager>().Initialized));
         tabs.InvokeAsync(() => tabs.Instance.OpenPage<T>(("LEFTMENUCLICK", 123))).GetAwaiter().GetResult();
@@ -476,10 +478,10 @@ public class SystemTests
     }
 
     [Fact]
-    public async Task J93_company_card_is_added_from_the_company_list()
+    public async Task J93_company_card_is_added_from_the_company_list_and_chosen_through_the_company_switch()
     {
         await using var h = await Harness.Start();
-        var tabs = Ac<FirmaListesi>(h);
+        var tabs = Ac<FirmaListesi>(h, out var menu);
         tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
         await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
@@ -508,6 +510,13 @@ public class SystemTests
         await tabs.InvokeAsync(() => tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-save") != null).Click());
         tabs.WaitForAssertion(() => Assert.Contains(h.Stored("peryot"), p => (string)p["adi"] == "Ek Dönem"));
         Assert.Equal(2, (int)h.Stored("peryot").First(p => (string)p["adi"] == "Ek Dönem")["firma"]);
+
+        // The company switch offers the new company; chosen, the session is its and the shell names it.
+        await h.FirmayaGec(menu, "Yeni Firma A.Ş.");
+        var token = ((Client.Providers.CustomAuthStateProvider)h.Get<Microsoft.AspNetCore.Components.Authorization.AuthenticationStateProvider>()).UserToken;
+        Assert.Equal(2, (int)h.Stored("oturumlar").Single(o => (string)o["token"] == token)["firmaid"]);
+        var kabuk = h.Ctx.Render<LeftMenu>();
+        kabuk.WaitForAssertion(() => Assert.Contains("Yeni Firma A.Ş.", kabuk.Markup));
     }
 
     [Fact]
@@ -586,12 +595,13 @@ public class SystemTests
     public async Task Company_chart_of_accounts_is_made_from_the_standard_chart_or_copied_from_another_company()
     {
         await using var h = await Harness.Start();
-        Ekle(h, "firma", new JObject { ["id"] = 2, ["kod"] = "002", ["adi"] = "KUZEY LTD." });
         Kaydet(h, "muhasebe", new JArray { new JObject { ["a_id"] = 1, ["a_kod"] = "100.01", ["a_adi"] = "MERKEZ KASA", ["firma"] = 2 } });
         // The program's layout registers the pickers' lists (the company picker reads them).
         h.Login();
         h.Ctx.Render<Client.Shared.MainLayout>();
         var tabs = Ac<FirmaListesi>(h);
+        // Added once signed in: with two companies the sign-in would ask which one.
+        Ekle(h, "firma", new JObject { ["id"] = 2, ["kod"] = "002", ["adi"] = "KUZEY LTD." });
         tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
         await tabs.InvokeAsync(() => Hucre(tabs, "DEMO TİCARET A.Ş.").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "firmaadi"));
