@@ -189,9 +189,10 @@ public class FinansRaporlari
     /// <summary>
     /// api/Bi/AlacakliHesapDurumRaporu and BorcluHesapDurumRaporu: the accounts whose movements leave
     /// them in credit (creditors) or in debit (debtors) by more than Tolerans, with their debit, credit
-    /// and balance, branch (sube_id) and salesperson (perid), bounded by Cariler, Subeler, Personeller
-    /// and HesapDurumu (1 active, 2 passive), and HesapGrubu: the screen sends a group's rate (oran) cut to
-    /// its whole part, so the account's group (hgrp, the group's name) is among the stored groups of that rate.
+    /// and balance, branch (subeid) and salesperson (perid), bounded by Cariler, Subeler, Personeller
+    /// and HesapDurumu (1 active, 2 passive: the card's akpas "0"), and HesapGrubu: the screen sends a
+    /// group's rate (oran) cut to its whole part, so the account's group (hgrp, the group's name) is
+    /// among the stored groups of that rate.
     /// </summary>
     private JArray HesapDurumu(ApiRequest r, bool borclu)
     {
@@ -207,8 +208,8 @@ public class FinansRaporlari
         foreach (var cari in store.Kayitlar("cari").OfType<JObject>())
         {
             var id = Json.Metin(Json.Al(cari, "id"));
-            var pasif = string.Equals(Json.Metin(Json.Al(cari, "akpas")), "Pasif", StringComparison.OrdinalIgnoreCase);
-            if (!Icinde(cariler, id) || !Icinde(subeler, Json.Al(cari, "sube_id")) || !Icinde(personeller, Json.Al(cari, "perid"))
+            var pasif = Json.Metin(Json.Al(cari, "akpas")) == "0";
+            if (!Icinde(cariler, id) || !Icinde(subeler, Json.Al(cari, "subeid")) || !Icinde(personeller, Json.Al(cari, "perid"))
                 || (durum == "1" && pasif) || (durum == "2" && !pasif) || (oranlar.Count > 0 && !gruplar.Contains(Json.Metin(Json.Al(cari, "hgrp")))))
                 continue;
             var hareketler = CariHareketleri(id);
@@ -221,7 +222,7 @@ public class FinansRaporlari
             {
                 ["Borclu"] = Json.Al(cari, "adi"), [borclu ? "BorcluKodu" : "BorcKodu"] = Json.Al(cari, "kod"),
                 ["Borc"] = borc, ["Alacak"] = alacak, ["Bakiye"] = bakiye,
-                ["Sube"] = Kart("sube", Json.Al(cari, "sube_id"))?["adi"], ["Personel"] = Kart("personel", Json.Al(cari, "perid"))?["a_adi"]
+                ["Sube"] = Kart("sube", Json.Al(cari, "subeid"))?["adi"], ["Personel"] = Kart("personel", Json.Al(cari, "perid"))?["a_adi"]
             });
         }
         return satirlar;
@@ -318,8 +319,9 @@ public class FinansRaporlari
 
     /// <summary>
     /// api/Bi/SiparisYeterlilikRaporu: the stored orders dated in the range, one row a branch
-    /// (a_sube_id; Subeler bounds it): the ordered quantity, what is still open of it (IadeMiktar
-    /// stays 0: no returned order lines are stored), and the lines' amounts with their VAT.
+    /// (a_sube_id; Subeler bounds it): the ordered quantity, the returned one (the sales return
+    /// orders, 126) and what is left, and the lines' amounts (Tutar) with their VAT (KdvTut), the
+    /// returns taken off.
     /// </summary>
     private JArray SiparisYeterlilik(ApiRequest r)
     {
@@ -330,13 +332,15 @@ public class FinansRaporlari
                      .Where(s => aralik(Json.Al(s, "a_tarih")) && Icinde(subeler, Json.Al(s, "a_sube_id")))
                      .GroupBy(s => Json.Metin(Json.Al(s, "a_sube_id")) ?? ""))
         {
-            var detay = g.SelectMany(s => (Json.Al(s, "satirlar") as JArray ?? new JArray()).OfType<JObject>()).ToList();
-            var miktar = detay.Sum(d => Sayi(Json.Al(d, "Mik")));
-            var net = detay.Sum(d => Sayi(Json.Al(d, "Tutar")));
-            var kdv = detay.Sum(d => Sayi(Json.Al(d, "Tutar")) * Sayi(Json.Al(d, "KdvOran")) / 100);
+            var detay = g.SelectMany(s => (Json.Al(s, "satirlar") as JArray ?? new JArray()).OfType<JObject>()
+                .Select(d => (d, isaret: Json.Esit(Json.Al(s, "a_tur"), "126") ? -1 : 1))).ToList();
+            var miktar = detay.Where(x => x.isaret > 0).Sum(x => Sayi(Json.Al(x.d, "Mik")));
+            var iade = detay.Where(x => x.isaret < 0).Sum(x => Sayi(Json.Al(x.d, "Mik")));
+            var net = detay.Sum(x => x.isaret * Sayi(Json.Al(x.d, "Tutar")));
+            var kdv = detay.Sum(x => x.isaret * Sayi(Json.Al(x.d, "KdvTut")));
             satirlar.Add(new JObject
             {
-                ["Sube"] = Kart("sube", g.Key)?["adi"], ["Miktar"] = miktar, ["IadeMiktar"] = 0, ["NetMiktar"] = miktar,
+                ["Sube"] = Kart("sube", g.Key)?["adi"], ["Miktar"] = miktar, ["IadeMiktar"] = iade, ["NetMiktar"] = miktar - iade,
                 ["KdvHaricNetTutar"] = Math.Round(net, 2), ["KdvTutari"] = Math.Round(kdv, 2), ["GenelTutar"] = Math.Round(net + kdv, 2)
             });
         }

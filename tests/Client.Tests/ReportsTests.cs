@@ -35,11 +35,14 @@ public class ReportsTests
         ["kartlar"] = new JArray { new JObject { ["id"] = 0, ["seri_numarasi"] = "S" + id, ["tutar"] = tutar, ["tanzim_tarihi"] = tanzim + "T00:00:00", ["vade_tarihi"] = vade + "T00:00:00" } }
     };
 
-    /// <summary>A supplier owed for a purchase invoice less a payment, a customer owing for a sales invoice less a receipt.</summary>
+    /// <summary>A supplier owed for a purchase invoice less a payment, a customer owing for a sales invoice less a receipt,
+    /// both active cards of Merkez; a passive supplier and a passive customer of Kadıköy (as the card saves them: akpas, subeid).</summary>
     private static void CariHareketleri(Harness h)
     {
-        Kayitlar(h, "cari", new JObject { ["id"] = 1, ["kod"] = "T001", ["adi"] = "Demir Tedarik" }, new JObject { ["id"] = 2, ["kod"] = "M001", ["adi"] = "Yıldız Market" });
-        Kayitlar(h, "fatura", Fatura(1, 17, 1, 300), Fatura(2, 11, 2, 350));
+        Subeler(h);
+        JObject Kart(int id, string kod, string adi, string akpas, int sube) => new() { ["id"] = id, ["kod"] = kod, ["adi"] = adi, ["akpas"] = akpas, ["subeid"] = sube };
+        Kayitlar(h, "cari", Kart(1, "T001", "Demir Tedarik", "1", 1), Kart(2, "M001", "Yıldız Market", "1", 1), Kart(3, "T002", "Kaya Metal", "0", 2), Kart(4, "M002", "Ege Tekstil", "0", 2));
+        Kayitlar(h, "fatura", Fatura(1, 17, 1, 300), Fatura(2, 11, 2, 350), Fatura(3, 17, 3, 80), Fatura(4, 11, 4, 90));
         Kayitlar(h, "kasa/kasaislem", KasaFisi(1, 30, 100, Bugun, 1), KasaFisi(2, 29, 150, Bugun, 2));
     }
 
@@ -73,6 +76,10 @@ public class ReportsTests
 
     private static void Sec(IRenderedComponent<TabPageLayout> tabs, string secenek)
         => tabs.InvokeAsync(() => Masaustu(tabs, ".form-check").First(c => c.TextContent.Trim() == secenek).QuerySelector("input")!.Change(true)).GetAwaiter().GetResult();
+
+    /// <summary>Chooses the value in the desktop filter's select box under the label.</summary>
+    private static void Secim(IRenderedComponent<TabPageLayout> tabs, string etiket, string deger)
+        => tabs.InvokeAsync(() => Masaustu(tabs, ".quavinex-filter-item").First(f => f.QuerySelector("label")!.TextContent.Trim() == etiket).QuerySelector("select")!.Change(deger)).GetAwaiter().GetResult();
 
     private static void Uygula(IRenderedComponent<TabPageLayout> tabs)
         => tabs.InvokeAsync(() => Masaustu(tabs, "button.btn-primary").First(b => b.TextContent.Trim() == "Uygula").Click()).GetAwaiter().GetResult();
@@ -142,7 +149,13 @@ public class ReportsTests
         var tabs = h.Open<AlacaklilarHesapDurumu>();
 
         tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Demir Tedarik") && r.Contains("T001") && r.Contains("-200")));
+        Assert.Contains(Satirlari(tabs), r => r.Contains("Kaya Metal"));
         Assert.DoesNotContain(Satirlari(tabs), r => r.Contains("Yıldız Market"));
+
+        Secim(tabs, "hesapdurumu", "2");
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(Satirlari(tabs), r => r.Contains("Demir Tedarik")));
+        Assert.Contains(Satirlari(tabs), r => r.Contains("Kaya Metal") && r.Contains("-80"));
     }
 
     [Fact]
@@ -152,8 +165,14 @@ public class ReportsTests
         CariHareketleri(h);
         var tabs = h.Open<BorclularHesapDurumu>();
 
-        tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Yıldız Market") && r.Contains("350") && r.Contains("150") && r.Contains("200")));
+        tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Yıldız Market") && r.Contains("350") && r.Contains("150") && r.Contains("200") && r.Contains("Merkez")));
+        Assert.Contains(Satirlari(tabs), r => r.Contains("Ege Tekstil") && r.Contains("Kadıköy"));
         Assert.DoesNotContain(Satirlari(tabs), r => r.Contains("Demir Tedarik"));
+
+        Sec(tabs, "Merkez");
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(Satirlari(tabs), r => r.Contains("Ege Tekstil")));
+        Assert.Contains(Satirlari(tabs), r => r.Contains("Yıldız Market"));
     }
 
     [Fact]
@@ -205,24 +224,25 @@ public class ReportsTests
         tabs.WaitForAssertion(() => Assert.Contains("Kaya İnşaat", tabs.Find(".d-md-block").TextContent));
         Assert.DoesNotContain(Satirlari(tabs), r => r.Contains("Ege Tekstil"));
 
-        await tabs.InvokeAsync(() => Masaustu(tabs, ".quavinex-filter-item").First(f => f.QuerySelector("label")!.TextContent.Trim() == "tarihturu").QuerySelector("select")!.Change("1"));
+        Secim(tabs, "tarihturu", "1");
         Uygula(tabs);
         tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Ege Tekstil")));
     }
 
     [Fact]
-    public async Task J69_order_sufficiency_totals_the_orders_of_each_branch_and_the_branch_filter_keeps_one()
+    public async Task J69_order_sufficiency_totals_the_orders_of_each_branch_less_the_return_orders_and_the_branch_filter_keeps_one()
     {
         await using var h = await Harness.Start();
         Subeler(h);
-        JObject Siparis(int id, int sube, double miktar, double fiyat) => new()
+        // Lines as the order screen saves them (VAT rate Kdv, its amount KdvTut); 126 is the sales return order.
+        JObject Siparis(int id, int tur, int sube, double miktar, double fiyat) => new()
         {
-            ["a_id"] = id, ["a_tur"] = 33, ["a_sube_id"] = sube, ["a_tarih"] = Bugun,
-            ["satirlar"] = new JArray { new JObject { ["StokId"] = 1, ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Tutar"] = miktar * fiyat } }
+            ["a_id"] = id, ["a_tur"] = tur, ["a_sube_id"] = sube, ["a_tarih"] = Bugun,
+            ["satirlar"] = new JArray { new JObject { ["StokId"] = 1, ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Tutar"] = miktar * fiyat, ["Kdv"] = 20, ["KdvTut"] = miktar * fiyat / 5 } }
         };
-        Kayitlar(h, "siparis", Siparis(1, 1, 3, 100), Siparis(2, 1, 6, 3.5), Siparis(3, 2, 4, 1000));
+        Kayitlar(h, "siparis", Siparis(1, 33, 1, 3, 100), Siparis(2, 33, 1, 6, 3.5), Siparis(3, 126, 1, 1, 100), Siparis(4, 33, 2, 4, 1000));
         var tabs = h.Open<SiparisYeterlilikRaporu>();
-        tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Merkez") && r.Contains("321")));
+        tabs.WaitForAssertion(() => Assert.Equal("Merkez|9|1|8|221|44.2|265.2", Satiri(tabs, "Merkez")));
         Assert.Contains("4000", tabs.Markup);
 
         Sec(tabs, "Merkez");
@@ -276,7 +296,7 @@ public class ReportsTests
         });
         tabs = h.Open<Client.Pages.BI.StokYonetimi.StokEnvanterRaporu>();
         tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Astar")));
-        await tabs.InvokeAsync(() => Masaustu(tabs, ".quavinex-filter-item").First(f => f.QuerySelector("label")!.TextContent.Trim() == "grup").QuerySelector("select")!.Change("1"));
+        Secim(tabs, "grup", "1");
         Uygula(tabs);
         tabs.WaitForAssertion(() => Assert.Contains(Masaustu(tabs, ".form-check"), c => c.TextContent.Trim() == "Bağlantı"));
         Sec(tabs, "Bağlantı");
