@@ -44,7 +44,14 @@ public class Satis
             case ("bankahesap", "bankahareketler"):
                 return Cevap.Tamam(r, BankaHareketleri(r.Param("id"), Json.Tarih(r.Param("baslangicTarihi")), Json.Tarih(r.Param("bitisTarihi"))));
             case ("fatura", "satisfaturasilist"):
-                return Cevap.Tamam(r, new JArray(store.Kayitlar("fatura").OfType<JObject>().Where(f => SatisFaturaTurleri.Contains(Json.Metin(Json.Al(f, "a_tur")) ?? "")).Select(FaturaListeSatiri)));
+                return Cevap.Tamam(r, new JArray(store.Kayitlar("fatura").OfType<JObject>().Where(f => SatisFaturaTurleri.Contains(Json.Metin(Json.Al(f, "a_tur")) ?? "")).Select(f => Kesin(FaturaListeSatiri(f), f))));
+            case ("fatura", "faturabilgi"):
+                {
+                    var istenen = (r.Govde as JArray ?? new JArray()).OfType<JObject>();
+                    var liste = istenen.Select(i => Bul("fatura", Json.Metin(Json.Al(i, "fatura_id")), Json.Metin(Json.Al(i, "fatura_tur"))))
+                        .Where(k => k != null).Select(k => { var b = (JObject)k.DeepClone(); b.Remove("faturaDetay"); return Kesin(b, k); });
+                    return Cevap.Tamam(r, new JObject { ["faturaList"] = new JArray(liste) });
+                }
             case ("cari", "satilanalinanlist"):
                 return Cevap.Tamam(r, SatilanAlinan(r.Param("cariId"), FinansRaporlari.Aralik(r, "baslangicTarih", "bitisTarih")));
             case ("fatura", "satisfaturasidetay"):
@@ -405,7 +412,17 @@ public class Satis
         if (Json.Bos(Json.Metin(Json.Al(satir, "a_fcari"))))
             satir["a_fcari"] = satir["c_adi"]?.DeepClone();
         satir["Belge_Tur"] = Json.Al(numaralar.MaxIdSatiri(Json.Metin(Json.Al(fatura, "a_tur")), null), "Adi")?.DeepClone();
-        satir["a_kesin"] = Json.Metin(Json.Al(fatura, "a_kesin")) == "1" || Json.Al(fatura, "onaylı")?.Type == JTokenType.Boolean && (bool)fatura["onaylı"];
+        satir["a_kesin"] = Onayli(fatura);
+        return satir;
+    }
+
+    /// <summary>An invoice approved: a_kesin 1, or onaylı true (its screen's save and fatura/faturaonay write it).</summary>
+    private static bool Onayli(JObject fatura) => Json.Metin(Json.Al(fatura, "a_kesin")) == "1" || Json.Al(fatura, "onaylı")?.Type == JTokenType.Boolean && (bool)fatura["onaylı"];
+
+    /// <summary>An invoice's row (the sales list, fatura/faturabilgi) with a_kesin 1 when the invoice is approved, as its screen and list read it.</summary>
+    private static JObject Kesin(JObject satir, JObject fatura)
+    {
+        satir["a_kesin"] = Onayli(fatura) ? 1 : 0;
         return satir;
     }
 
@@ -440,16 +457,19 @@ public class Satis
 
     /// <summary>
     /// The lines of a stored sales invoice under the names the invoice screen reads (the save sends
-    /// them as a_stok_id, a_mik, a_brmfiy, ...), with the stock's code and name and the amounts.
+    /// them as a_stok_id, a_mik, a_brmfiy, ...), with the stock's code and name and the amounts: the
+    /// line less its discount (sataratop), its VAT (tut_kdv) and both (tut_top), as the screen computes them.
     /// </summary>
     private JArray FaturaSatirlari(string id, string tur)
     {
         static double Sayi(JToken x) => double.TryParse(Json.Metin(x), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var n) ? n : 0;
         var stoklar = store.Kayitlar("stok").OfType<JObject>().ToList();
         var satirlar = new JArray();
-        foreach (var d in (Bul("fatura", id, tur)?["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>())
+        var fatura = Bul("fatura", id, tur);
+        foreach (var d in (fatura?["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>())
         {
             var stok = stoklar.FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(d, "a_stok_id"))));
+            var (net, kdv) = SatirTutari(fatura, d);
             var mik = Sayi(Json.Al(d, "a_mik"));
             var carp = Sayi(Json.Al(d, "a_sbrmcrp"));
             var fiyat = Sayi(Json.Al(d, "a_sbrmfiy")) / (carp == 0 ? 1 : carp);
@@ -463,7 +483,8 @@ public class Satis
                 ["sbrmfiy"] = Json.Al(d, "a_sbrmfiy")?.DeepClone(), ["sbrmmik"] = Json.Al(d, "a_sbrmmik")?.DeepClone(), ["sbrmcarp"] = carp == 0 ? 1 : carp,
                 ["sabirim"] = Json.Al(d, "a_sbrm")?.DeepClone() ?? "", ["skdvo"] = Json.Al(d, "a_kdv")?.DeepClone(), ["sisko"] = Json.Al(d, "a_isk")?.DeepClone(),
                 ["sack"] = Json.Al(d, "a_ack")?.DeepClone(), ["sdovtur"] = Json.Al(d, "a_did")?.DeepClone(), ["sdovkur"] = kur == 0 ? 1 : kur,
-                ["sdovtut"] = mik * fiyat * (1 + Sayi(Json.Al(d, "a_kdv")) / 100) / (kur == 0 ? 1 : kur)
+                ["sdovtut"] = mik * fiyat * (1 + Sayi(Json.Al(d, "a_kdv")) / 100) / (kur == 0 ? 1 : kur),
+                ["sataratop"] = Math.Round(net, 2), ["tut_kdv"] = Math.Round(kdv, 2), ["tut_top"] = Math.Round(net + kdv, 2)
             });
         }
         return satirlar;
@@ -847,13 +868,16 @@ public class Satis
         ["kod"] = Json.Al(i, "a_kod")?.DeepClone(), ["belge_no"] = Json.Al(i, "a_bno")?.DeepClone(), ["tutar"] = Json.Al(i, "a_tuttop")?.DeepClone() ?? FaturaListeSatiri(i)["a_tuttop"]
     };
 
-    /// <summary>An order's lines as stored, each with what is left of it (Kalan).</summary>
+    /// <summary>An order's lines as stored, each with what is left of it (Kalan) and what of it was shipped in the base unit (Kapamik, the screen's Kalan being Mik - Kapamik).</summary>
     private JArray SiparisDetay(JObject siparis)
     {
         var satirlar = siparis?["satirlar"]?.DeepClone() as JArray ?? new JArray();
         var kalanlar = siparis == null ? new List<double>() : Kalanlar(siparis);
         foreach (var (d, i) in satirlar.OfType<JObject>().Select((d, i) => (d, i)))
+        {
             d["Kalan"] = kalanlar[i];
+            d["Kapamik"] = (Sayi(d["SatirBirimMiktar"]) - kalanlar[i]) * (Sayi(d["SatirBirimCarpan"]) == 0 ? 1 : Sayi(d["SatirBirimCarpan"]));
+        }
         return satirlar;
     }
 

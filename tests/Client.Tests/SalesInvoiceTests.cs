@@ -149,26 +149,31 @@ public class SalesInvoiceTests
     }
 
     [Fact]
-    public async Task J29_invoice_is_printed_from_the_list_only_when_approved()
+    public async Task J29_invoice_approved_on_its_screen_is_printed_from_the_list_with_its_line_amounts_an_unapproved_one_is_not()
     {
         await using var h = await Harness.Start();
-        Kartlar(h);
-        JObject Fatura(int id, string bno, int kesin) => new()
+        Yaz(h, "fatura", new JArray { new JObject
         {
-            ["a_id"] = id, ["a_tur"] = 11, ["a_bno"] = bno, ["a_cari_id"] = 1, ["a_fcari"] = "Kaya İnşaat", ["a_kesin"] = kesin,
+            ["a_id"] = 1, ["a_tur"] = 11, ["a_bno"] = "F-1", ["a_cari_id"] = 1, ["a_fcari"] = "Kaya İnşaat", ["a_kesin"] = 0,
             ["faturaDetay"] = new JArray { new JObject { ["a_sira"] = 1, ["a_sirano"] = 1, ["a_stok_id"] = 1, ["a_ambar_id"] = 0, ["a_mik"] = 2, ["a_sbrmmik"] = 2, ["a_sbrmcrp"] = 1, ["a_sbrmfiy"] = 10, ["a_kdv"] = 20, ["a_isk"] = 0, ["a_did"] = 0, ["a_dkur"] = 1 } }
-        };
-        Yaz(h, "fatura", new JArray { Fatura(1, "F-1", 0), Fatura(2, "F-2", 1) });
+        } });
         Yaz(h, "rapor", new JArray { new JObject { ["id"] = 1, ["adi"] = "Satış Faturası", ["rapor_id"] = 31, ["default_rapor"] = true, ["dosya"] = "<XtraReport Name=\"Fatura\" DisplayName=\"Satış Faturası\" />" } });
-        var tabs = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasi>(h);
-        Bekle(tabs, () => Assert.Contains("F-2", Hucreler(tabs)));
 
+        // Saved and approved on its screen ("kaydetveonayla"): reopened as approved, it offers to withdraw the approval.
+        var ekran = YeniFatura(h);
+        Buton(ekran, "fa-check");
+        Yanitla(ekran, "Evet");
+        Bekle(ekran, () => Assert.Contains(ekran.FindAll("button i"), i => i.ClassList.Contains("fa-check-double")));
+        var bno = (string)h.Stored("fatura")[1]["a_bno"]!;
+
+        var tabs = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasi>(h);
+        Bekle(tabs, () => Assert.Contains(bno, Hucreler(tabs)));
         Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-data-row td").First(td => td.TextContent.Trim() == "F-1"));
         Buton(tabs, "fa-print");
         Bekle(tabs, () => Assert.Contains("onaylanmamisbelgeyazdirilamaz", Uyarilar(tabs)));
         Assert.Empty(tabs.FindComponents<Client.Pages.SatisDagitim.Fatura.Raporlar.FaturaRaporu>());
 
-        Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-data-row td").First(td => td.TextContent.Trim() == "F-2"));
+        Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-data-row td").First(td => td.TextContent.Trim() == bno));
         Buton(tabs, "fa-print");
         Bekle(tabs, () => Assert.NotEmpty(tabs.FindComponents<Client.Pages.SatisDagitim.Fatura.Raporlar.FaturaRaporu>()));
         var yazdir = tabs.FindComponent<Client.Pages.SatisDagitim.Fatura.Raporlar.FaturaRaporu>().Instance;
@@ -176,9 +181,13 @@ public class SalesInvoiceTests
         tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "tarayicidaac").ParentElement!.QuerySelector("input")!.Change(false)).GetAwaiter().GetResult();
         Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "yazdir"));
 
-        // The preview shows the printed invoice: its number, customer and grand total, and its lines.
-        Bekle(tabs, () => Assert.Contains(tabs.FindAll(".dxbr-viewer tr"), r => r.TextContent.Contains("F-2") && r.TextContent.Contains("Kaya İnşaat") && r.TextContent.Contains("24")));
-        Assert.Contains(tabs.FindAll(".dxbr-detail tr"), r => r.TextContent.Contains("STK001") && r.TextContent.Contains("Vida"));
+        // The preview shows the printed invoice: its number, customer and grand total, and its line of 2 x 10 with its VAT.
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll(".dxbr-viewer tr"), r => r.TextContent.Contains(bno) && r.TextContent.Contains("Kaya İnşaat") && r.TextContent.Contains("24")));
+        var detay = tabs.Find(".dxbr-detail table");
+        var basliklar = detay.QuerySelectorAll("th").Select(th => th.TextContent.Trim()).ToList();
+        var satir = detay.QuerySelectorAll("tbody tr").Single().QuerySelectorAll("td").Select(td => td.TextContent.Trim()).ToList();
+        Assert.Equal(("STK001", "Vida"), (satir[basliklar.IndexOf("skod")], satir[basliklar.IndexOf("sadi")]));
+        Assert.Equal(("20", "4", "24"), (satir[basliklar.IndexOf("sataratop")], satir[basliklar.IndexOf("tut_kdv")], satir[basliklar.IndexOf("tut_top")]));
     }
 
     [Fact]
@@ -376,13 +385,19 @@ public class SalesInvoiceTests
     }
 
     [Fact]
-    public async Task J30_order_shipped_in_full_makes_no_further_waybill()
+    public async Task J30_order_shipped_in_full_shows_nothing_left_and_makes_no_further_waybill()
     {
         await using var h = await Harness.Start();
         Kartlar(h);
         Siparis(h, 4);
         Sevkiyat(h);
         var tabs = SiparisiAc(h);
+
+        // Its line: the 4 ordered shipped ("kapanan"), none left ("kalan").
+        var siparis = tabs.FindComponent<Client.Pages.SatisDagitim.Siparis.AlinanSiparislerYeni>();
+        var basliklar = siparis.FindAll("th").Select(th => th.TextContent.Trim()).ToList();
+        var satir = siparis.FindAll("tr.dxbl-grid-data-row").Single(tr => tr.TextContent.Contains("STK001")).QuerySelectorAll("td").Select(td => td.TextContent.Trim()).ToList();
+        Assert.Equal(("4.00", "0.00"), (satir[basliklar.IndexOf("kapanan")], satir[basliklar.IndexOf("kalan")]));
 
         SiparistenBelge(tabs, "41", "IRS-2", yapilir: false);
 
