@@ -6,7 +6,7 @@ namespace ApiServer;
 /// <summary>
 /// The report routes of the sales and purchase screens, each summed from the stored documents:
 /// invoices ("fatura", lines faturaDetay, amounts as Satis.SatirTutari), orders ("siparis", lines
-/// satirlar) and the waybills and invoices made from an order (its shipped quantity). Filters are
+/// satirlar) and the waybills and invoices carrying an order (its shipped quantity). Filters are
 /// the request's dates (on a_tarih), year, branches (a_sube_id), accounts, stocks, staff and types;
 /// a list holding the "all" choice -1 is no filter.
 /// </summary>
@@ -18,11 +18,15 @@ public class AlisSatisRaporlari
 
     private readonly Store store;
     private readonly Numaralar numaralar;
+    private readonly Satis satis;
+    private readonly FinansRaporlari finansRaporlari;
 
-    public AlisSatisRaporlari(Store store, Numaralar numaralar)
+    public AlisSatisRaporlari(Store store, Numaralar numaralar, Satis satis, FinansRaporlari finansRaporlari)
     {
         this.store = store;
         this.numaralar = numaralar;
+        this.satis = satis;
+        this.finansRaporlari = finansRaporlari;
     }
 
     private record Kalem(JObject Belge, JObject Satir, string StokId, double Miktar, double Brut, double Net, double Kdv, bool Iade);
@@ -52,7 +56,7 @@ public class AlisSatisRaporlari
             case "api/bi/alissiparisleriraporu":
                 return Cevap.Tamam(r, AlisSiparisleri(r));
             case "api/bi/aylaragoresiparisraporu":
-                return Cevap.Tamam(r, Aylik(SiparisKalemleri(r, new HashSet<string> { r.Param("SiparisTur") ?? "" }, false), null, "KDVHaricNetTutar", null));
+                return Cevap.Tamam(r, Aylik(SiparisKalemleri(r, new HashSet<string> { r.Param("SiparisTur") ?? "" }, false), "Yil", "KDVHaricNetTutar", null));
             case "api/bi/satissiparisleriraporu":
                 return Cevap.Tamam(r, SatisSiparisleri(r));
             case "rapor/fatura/faturagrafiksatisraporu":
@@ -131,8 +135,7 @@ public class AlisSatisRaporlari
         {
             var satir = Toplamlar(g, netAdi, kdvAdi);
             satir["AyString"] = Aylar[g.Key.Ay - 1];
-            if (yilAdi != null)
-                satir[yilAdi] = g.Key.Yil;
+            satir[yilAdi] = g.Key.Yil;
             return satir;
         }));
 
@@ -160,22 +163,20 @@ public class AlisSatisRaporlari
         ? store.Kayitlar("stok/marka").OfType<JObject>().Select(m => Json.Metin(Json.Al(m, "adi"))).Where(a => !string.IsNullOrEmpty(a)).Where((a, i) => siralar.Contains(i.ToString())).ToHashSet()
         : null;
 
-    /// <summary>The line's stock is among the sent stocks and its card's group (a_grup1) among the sent groups.</summary>
+    /// <summary>The line's stock is among the sent stocks and its card's group (a_grup1, a name) among the sent groups (ids of stoktur/stoktur).</summary>
     private bool StokUyar(ApiRequest r, Kalem k, string stokParam, string grupParam) =>
         (Idler(r, stokParam) is not { } stoklar || stoklar.Contains(k.StokId ?? ""))
-        && (Idler(r, grupParam) is not { } gruplar || gruplar.Contains(Json.Metin(Json.Al(Stok(k.StokId), "a_grup1")) ?? ""));
+        && (Idler(r, grupParam) is not { } gruplar || gruplar.Select(g => finansRaporlari.StokGrubu(1, g)).Contains(Json.Metin(Json.Al(Stok(k.StokId), "a_grup1")) ?? ""));
 
     /// <summary>
-    /// How much of each line of an order was shipped: the lines of the waybills, and of the invoices not made
-    /// over a waybill, made from the order (a_yer SIPARIS), taken by stock in the order's line order.
+    /// How much of each line of an order was shipped: what the waybills carrying the order took (Satis.IrsaliyeyleGiden)
+    /// and the lines of the invoices made from the order (a_yer SIPARIS) not over a waybill, taken by stock in the order's line order.
     /// </summary>
     private Dictionary<JObject, double> Sevkler(JObject siparis)
     {
         bool Bagli(JObject b) => Json.Metin(Json.Al(b, "a_yer")) == "SIPARIS" && Json.Esit(Json.Al(b, "a_yerid"), Json.Metin(Json.Al(siparis, "a_id"))) && Json.Esit(Json.Al(b, "a_yertur"), Json.Metin(Json.Al(siparis, "a_tur")));
         var irsaliyeli = store.Kayitlar(Satis.FaturaIrsaliye).OfType<JObject>().Select(b => (Json.Metin(Json.Al(b, "fatura_id")), Json.Metin(Json.Al(b, "fatura_tur")))).ToHashSet();
-        var sevk = new Dictionary<string, double>();
-        foreach (var d in store.Kayitlar(Satis.Irsaliyeler).OfType<JObject>().Where(Bagli).SelectMany(b => (b["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>()))
-            sevk[Json.Metin(Json.Al(d, "s_sid") ?? Json.Al(d, "sid")) ?? ""] = sevk.GetValueOrDefault(Json.Metin(Json.Al(d, "s_sid") ?? Json.Al(d, "sid")) ?? "") + Satis.Sayi(Json.Al(d, "s_miktar") ?? Json.Al(d, "smik"));
+        var sevk = satis.IrsaliyeyleGiden(siparis);
         foreach (var d in store.Kayitlar("fatura").OfType<JObject>().Where(f => Bagli(f) && !irsaliyeli.Contains((Json.Metin(Json.Al(f, "a_id")), Json.Metin(Json.Al(f, "a_tur"))))).SelectMany(f => (f["faturaDetay"] as JArray ?? new JArray()).OfType<JObject>()))
             sevk[Json.Metin(Json.Al(d, "a_stok_id")) ?? ""] = sevk.GetValueOrDefault(Json.Metin(Json.Al(d, "a_stok_id")) ?? "") + Satis.Sayi(Json.Al(d, "a_mik"));
         var sonuc = new Dictionary<JObject, double>();
@@ -233,15 +234,17 @@ public class AlisSatisRaporlari
     }
 
     /// <summary>
-    /// rapor/fatura/faturagrafiksatisraporu: the sales invoices of the dates, branches (islem_subesi) and types
-    /// (islem_turu): AcikHesapSatislar those not closed in full by their closings ("faturakapat"),
+    /// rapor/fatura/faturagrafiksatisraporu: the sales invoices of the dates, branches (islem_subesi), types
+    /// (islem_turu) and currency (doviz_birimi, the currency id the invoice keeps in a_did; none is the local 0):
+    /// AcikHesapSatislar those not closed in full by their closings ("faturakapat"),
     /// SatisOrtalamalarList each branch's count, sales, returns and average a type, from the lines of the stock types (stok_turu).
     /// </summary>
     private JObject GrafikSatis(ApiRequest r)
     {
         var turler = Idler(r, "islem_turu") ?? SatisTurleri;
         var stokTurleri = Idler(r, "stok_turu");
-        var kalemler = Kalemler(r, turler, true, "islem_subesi");
+        var dovizli = int.TryParse(r.Param("doviz_birimi"), out var doviz);
+        var kalemler = Kalemler(r, turler, true, "islem_subesi").Where(k => !dovizli || (int)Satis.Sayi(Json.Al(k.Belge, "a_did")) == doviz).ToList();
         var acik = new JArray();
         foreach (var g in kalemler.Where(k => !k.Iade).GroupBy(k => k.Belge))
         {

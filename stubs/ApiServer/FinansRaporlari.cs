@@ -357,8 +357,7 @@ public class FinansRaporlari
         var stoklar = Secilen(r, "StokId");
         var seviye = int.TryParse(r.Param("Grup"), out var g) && g is >= 1 and <= 4 ? g : 0;
         var urunGrup = r.Param("UrunGrup");
-        var grupAdi = seviye > 0 && !Json.Bos(urunGrup) && urunGrup != "-1"
-            ? Json.Metin(Kart("stoktur/stoktur" + (seviye == 1 ? "" : seviye - 1), urunGrup)?["a_adi"]) ?? "" : null;
+        var grupAdi = seviye > 0 && !Json.Bos(urunGrup) && urunGrup != "-1" ? StokGrubu(seviye, urunGrup) ?? "" : null;
         var satirlar = new JArray();
         foreach (var stok in store.Kayitlar("stok").OfType<JObject>())
         {
@@ -381,6 +380,9 @@ public class FinansRaporlari
         }
         return satirlar;
     }
+
+    /// <summary>The name of the stock group with the id at the level (1-4: stoktur/stoktur, stoktur1..3), as a stock card keeps it (a_grup1..4).</summary>
+    internal string StokGrubu(int seviye, string id) => Json.Metin(Kart("stoktur/stoktur" + (seviye == 1 ? "" : seviye - 1), id)?["a_adi"]);
 
     #endregion
 

@@ -873,10 +873,26 @@ public class Satis
 
     /// <summary>
     /// What is left of each line of an order (in the line's unit): its quantity less what the stored
-    /// waybills carrying the order took of the line's stock, the waybills made from the order
-    /// (a_yer SIPARIS) and the lines naming it (s_sip_id); two lines of one stock are filled in turn.
+    /// waybills carrying the order took of the line's stock (IrsaliyeyleGiden); two lines of one stock are filled in turn.
     /// </summary>
     private List<double> Kalanlar(JObject siparis)
+    {
+        var giden = IrsaliyeyleGiden(siparis);
+        return (siparis["satirlar"] as JArray ?? new JArray()).OfType<JObject>().Select(d =>
+        {
+            var stok = Json.Metin(Json.Al(d, "StokId")) ?? "";
+            var carp = Sayi(Json.Al(d, "SatirBirimCarpan")) == 0 ? 1 : Sayi(Json.Al(d, "SatirBirimCarpan"));
+            var alinan = Math.Min(giden.GetValueOrDefault(stok), Sayi(Json.Al(d, "SatirBirimMiktar")) * carp);
+            giden[stok] = giden.GetValueOrDefault(stok) - alinan;
+            return Sayi(Json.Al(d, "SatirBirimMiktar")) - alinan / carp;
+        }).ToList();
+    }
+
+    /// <summary>
+    /// What the stored waybills carrying an order took of each stock: the waybills made from the order
+    /// (a_yer SIPARIS) and the lines naming it (s_sip_id).
+    /// </summary>
+    internal Dictionary<string, double> IrsaliyeyleGiden(JObject siparis)
     {
         var id = Json.Metin(Json.Al(siparis, "a_id"));
         var yapilanlar = SipariseBagli(Irsaliyeler, id, Json.Metin(Json.Al(siparis, "a_tur"))).Select(i => Json.Metin(Json.Al(i, "a_id"))).ToHashSet();
@@ -890,14 +906,7 @@ public class Satis
                 giden[stok] = giden.GetValueOrDefault(stok) + Sayi(Json.Al(d, "s_miktar"));
             }
         }
-        return (siparis["satirlar"] as JArray ?? new JArray()).OfType<JObject>().Select(d =>
-        {
-            var stok = Json.Metin(Json.Al(d, "StokId")) ?? "";
-            var carp = Sayi(Json.Al(d, "SatirBirimCarpan")) == 0 ? 1 : Sayi(Json.Al(d, "SatirBirimCarpan"));
-            var alinan = Math.Min(giden.GetValueOrDefault(stok), Sayi(Json.Al(d, "SatirBirimMiktar")) * carp);
-            giden[stok] = giden.GetValueOrDefault(stok) - alinan;
-            return Sayi(Json.Al(d, "SatirBirimMiktar")) - alinan / carp;
-        }).ToList();
+        return giden;
     }
 
     /// <summary>The quote type an order takes its lines from: a given (purchase) order from received quotes, a received (sales) order from given quotes.</summary>

@@ -49,7 +49,7 @@ public class Sunucu
         satis = new Satis(store, kayitlar, numaralar);
         uretim = new Uretim(store, numaralar, stokEnvanter);
         finansRaporlari = new FinansRaporlari(store, ozel, stokEnvanter, numaralar);
-        alisSatisRaporlari = new AlisSatisRaporlari(store, numaralar);
+        alisSatisRaporlari = new AlisSatisRaporlari(store, numaralar, satis, finansRaporlari);
     }
 
     public async Task Calistir(HttpContext ctx)

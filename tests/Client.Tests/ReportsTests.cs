@@ -71,19 +71,21 @@ public class ReportsTests
     private static List<string> Satirlari(IRenderedComponent<TabPageLayout> tabs)
         => Masaustu(tabs, "tr.dxbl-grid-data-row").Select(r => r.TextContent).ToList();
 
-    private static void Sec(IRenderedComponent<TabPageLayout> tabs, string secenek)
-        => tabs.InvokeAsync(() => Masaustu(tabs, ".form-check").First(c => c.TextContent.Trim() == secenek).QuerySelector("input")!.Change(true)).GetAwaiter().GetResult();
+    private static void Sec(IRenderedComponent<TabPageLayout> tabs, string secenek, bool secili = true)
+        => tabs.InvokeAsync(() => Masaustu(tabs, ".form-check").First(c => c.TextContent.Trim() == secenek).QuerySelector("input")!.Change(secili)).GetAwaiter().GetResult();
 
     private static void Uygula(IRenderedComponent<TabPageLayout> tabs)
         => tabs.InvokeAsync(() => Masaustu(tabs, "button.btn-primary").First(b => b.TextContent.Trim() == "Uygula").Click()).GetAwaiter().GetResult();
 
-    /// <summary>The cards the documents name: two branches, two customers and a supplier (the supplier filter lists it by aadi, unvan1), two stocks of two brands, a salesperson.</summary>
+    /// <summary>The cards the documents name: two branches, two customers and a supplier (the supplier filter lists it by aadi, unvan1), two stocks of two brands and two groups (the card keeps the group's name), a salesperson.</summary>
     internal static void Kartlar(Harness h)
     {
         Subeler(h);
         Kayitlar(h, "cari", new JObject { ["id"] = 1, ["kod"] = "M001", ["adi"] = "Aydın Gıda" }, new JObject { ["id"] = 2, ["kod"] = "M002", ["adi"] = "Ege Tekstil" },
             new JObject { ["id"] = 3, ["kod"] = "T001", ["adi"] = "Çelik Metal", ["aadi"] = "Çelik Metal", ["unvan1"] = "Çelik Metal" });
-        Kayitlar(h, "stok", new JObject { ["id"] = 1, ["kod"] = "STK1", ["adi"] = "Vida M8", ["a_marka"] = "Acme" }, new JObject { ["id"] = 2, ["kod"] = "STK2", ["adi"] = "Somun M8", ["a_marka"] = "Beta" });
+        Kayitlar(h, "stoktur/stoktur", new JObject { ["a_id"] = 1, ["a_adi"] = "Hırdavat", ["a_akpas"] = 1 }, new JObject { ["a_id"] = 2, ["a_adi"] = "Bağlantı", ["a_akpas"] = 1 });
+        Kayitlar(h, "stok", new JObject { ["id"] = 1, ["kod"] = "STK1", ["adi"] = "Vida M8", ["a_marka"] = "Acme", ["a_grup1"] = "Hırdavat" },
+            new JObject { ["id"] = 2, ["kod"] = "STK2", ["adi"] = "Somun M8", ["a_marka"] = "Beta", ["a_grup1"] = "Bağlantı" });
         Kayitlar(h, "personel", new JObject { ["a_id"] = 1, ["a_adi"] = "Ayşe Satış" });
     }
 
@@ -362,7 +364,7 @@ public class ReportsTests
     }
 
     [Fact]
-    public async Task J60_purchases_by_product_sum_each_stocks_lines_and_the_stock_filter_keeps_one()
+    public async Task J60_purchases_by_product_sum_each_stocks_lines_and_the_stock_and_group_filters_keep_one()
     {
         await using var h = await Harness.Start();
         var tabs = FaturalarlaAc(h, "SatinAlmaYonetimi.UrunBazliAlmRaporu", Fatura(1, 17, Bugun, 1, 3, (1, 5, 20), (2, 1, 10)), Fatura(2, 17, Bugun, 2, 3, (2, 3, 10)), Fatura(3, 11, Bugun, 1, 1, (2, 50, 50)));
@@ -370,6 +372,10 @@ public class ReportsTests
         Assert.Equal("Vida M8|5|0|5|100|20|120", Satiri(tabs, "Vida M8"));
 
         Secince(tabs, "Somun M8", "Vida M8", "Somun M8", "Somun M8|4|0|4|40|8|48");
+
+        // The group filter sends the group's id.
+        Sec(tabs, "Somun M8", false);
+        Secince(tabs, "Hırdavat", "Somun M8", "Vida M8", "Vida M8|5|0|5|100|20|120");
     }
 
     [Fact]
@@ -397,7 +403,7 @@ public class ReportsTests
     }
 
     [Fact]
-    public async Task J65_sales_by_product_count_returns_and_the_brand_filter_keeps_its_products()
+    public async Task J65_sales_by_product_count_returns_and_the_brand_and_group_filters_keep_their_products()
     {
         await using var h = await Harness.Start();
         // The brand filter numbers the brands with a name in their stored order: Beta is 1.
@@ -407,6 +413,9 @@ public class ReportsTests
         Assert.Equal("Somun M8|5|0|5|200|40|240", Satiri(tabs, "Somun M8"));
 
         Secince(tabs, "Beta", "Vida M8", "Somun M8", "Somun M8|5|0|5|200|40|240");
+
+        Sec(tabs, "Beta", false);
+        Secince(tabs, "Hırdavat", "Somun M8", "Vida M8", "Vida M8|10|2|8|80|16|96");
     }
 
     [Fact]
@@ -419,6 +428,11 @@ public class ReportsTests
         {
             ["a_id"] = 1, ["a_tur"] = 96, ["a_tarih"] = Bugun, ["a_yer"] = "SIPARIS", ["a_yerid"] = "1", ["a_yertur"] = "34",
             ["faturaDetay"] = new JArray { new JObject { ["s_sid"] = "1", ["s_miktar"] = "4", ["s_fiyat"] = 10 } }
+        }, new JObject
+        {
+            // A waybill that took the order's lines through its order link names the order on each line.
+            ["a_id"] = 2, ["a_tur"] = 96, ["a_tarih"] = Bugun,
+            ["faturaDetay"] = new JArray { new JObject { ["sid"] = 1, ["s_sid"] = null, ["s_miktar"] = "3", ["s_sip_id"] = 1 } }
         });
         // The invoice made from the order over its waybill brings nothing more.
         var fatura = Fatura(1, 17, Bugun, 1, 3, (1, 4, 10));
@@ -426,35 +440,35 @@ public class ReportsTests
         Kayitlar(h, "fatura", fatura);
         Kayitlar(h, "fatura_irsaliye", new JObject { ["fatura_id"] = 1, ["fatura_tur"] = 17, ["evrak_id"] = 1, ["evrak_tur"] = 96 });
         var tabs = Ac(h, "Client.Pages.BI.SiparisYonetimi.AlisSiparisleriRaporu");
-        // 4 of the 10 ordered came with the waybill made from the order; the sales order is left out.
-        tabs.WaitForAssertion(() => Assert.Equal("Merkez|10|4|6|100|20|100|20|120", Satiri(tabs, "Merkez")));
+        // 4 of the 10 ordered came with the waybill made from the order, 3 with the linked one; the sales order is left out.
+        tabs.WaitForAssertion(() => Assert.Equal("Merkez|10|7|3|100|20|100|20|120", Satiri(tabs, "Merkez")));
 
         Kayitlar(h, "siparis", Siparis(1, 34, Bugun, 1, 3, (1, 10, 10)), Siparis(3, 34, Bugun, 1, 3, (2, 1, 50)));
         await tabs.InvokeAsync(() => tabs.Find("button[title='yenile']").Click());
-        tabs.WaitForAssertion(() => Assert.Equal("Merkez|11|4|7|150|30|150|30|180", Satiri(tabs, "Merkez")));
+        tabs.WaitForAssertion(() => Assert.Equal("Merkez|11|7|4|150|30|150|30|180", Satiri(tabs, "Merkez")));
 
         await tabs.InvokeAsync(() => tabs.Find("button[title='kapat']").Click());
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-title")));
     }
 
     [Fact]
-    public async Task J67_orders_by_month_start_at_the_kind_the_filter_shows_and_take_each_choice()
+    public async Task J67_orders_by_month_show_their_year_start_at_the_kind_the_filter_shows_and_take_each_choice()
     {
         await using var h = await Harness.Start();
         Kartlar(h);
         Kayitlar(h, "siparis", Siparis(1, 34, YilBasi, 1, 3, (1, 5, 20)), Siparis(2, 33, YilBasi, 1, 1, (1, 1, 10)));
         var tabs = Ac(h, "Client.Pages.BI.SiparisYonetimi.AylaraGoreSiparisRaporu");
         // The filter shows the purchase orders (34) first, and so the report asks them.
-        tabs.WaitForAssertion(() => Assert.Equal("|Ocak|5|100|120", Satiri(tabs, "Ocak")));
+        tabs.WaitForAssertion(() => Assert.Equal(DateTime.Today.Year + "|Ocak|5|100|120", Satiri(tabs, "Ocak")));
 
         await tabs.InvokeAsync(() => Masaustu(tabs, ".quavinex-filter-item select")[1].Change("33"));
         Uygula(tabs);
-        tabs.WaitForAssertion(() => Assert.Equal("|Ocak|1|10|12", Satiri(tabs, "Ocak")));
+        tabs.WaitForAssertion(() => Assert.Equal(DateTime.Today.Year + "|Ocak|1|10|12", Satiri(tabs, "Ocak")));
 
         // Chosen again, the purchase orders are asked though they are the filter's default.
         await tabs.InvokeAsync(() => Masaustu(tabs, ".quavinex-filter-item select")[1].Change("34"));
         Uygula(tabs);
-        tabs.WaitForAssertion(() => Assert.Equal("|Ocak|5|100|120", Satiri(tabs, "Ocak")));
+        tabs.WaitForAssertion(() => Assert.Equal(DateTime.Today.Year + "|Ocak|5|100|120", Satiri(tabs, "Ocak")));
     }
 
     [Fact]

@@ -50,12 +50,16 @@ public class SalesReportsTests
     }
 
     [Fact]
-    public async Task J33_graphic_sales_report_lists_the_sales_of_the_dates_not_closed_in_full()
+    public async Task J33_graphic_sales_report_lists_the_sales_of_the_dates_and_currency_not_closed_in_full()
     {
         await using var h = await Harness.Start();
         ReportsTests.Kartlar(h);
+        // Invoice 4 is in dollars: its screen keeps the chosen currency's id in a_did (the lira's, 0, when none is chosen).
+        ReportsTests.Kayitlar(h, "doviz", new JObject { ["id"] = 0, ["kod"] = "TL" }, new JObject { ["id"] = 5, ["kod"] = "USD" });
+        var dolar = ReportsTests.Fatura(4, 11, Bugun, 1, 2, (2, 1, 100));
+        dolar["a_did"] = 5;
         ReportsTests.Kayitlar(h, "fatura", ReportsTests.Fatura(1, 11, Bugun, 1, 1, (1, 10, 10)), ReportsTests.Fatura(2, 11, Bugun, 1, 2, (2, 5, 40)),
-            ReportsTests.Fatura(3, 11, "2020-01-15", 1, 1, (1, 1, 50)));
+            ReportsTests.Fatura(3, 11, "2020-01-15", 1, 1, (1, 1, 50)), dolar);
         ReportsTests.Kayitlar(h, "faturakapat", new JObject { ["fatura_id"] = 1, ["fatura_tur"] = 11, ["tutar"] = 20 }, new JObject { ["fatura_id"] = 2, ["fatura_tur"] = 11, ["tutar"] = 240 });
         var tabs = Ac<FaturaGrafikSatisRaporu>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("input[type=date]")));
@@ -64,7 +68,7 @@ public class SalesReportsTests
         await tabs.InvokeAsync(() => Girdi(tabs, "Bitiş Tarihi").Change(Bugun));
         await tabs.InvokeAsync(() => tabs.FindAll(".nav-link").Last(a => a.TextContent.Trim() == "acikhesapsatislar").Click());
 
-        // Invoice 1 (120) is closed by 20, invoice 2 in full; invoice 3 is of another year.
+        // Invoice 1 (120) is closed by 20, invoice 2 in full; invoice 3 is of another year, invoice 4 of another currency than the lira the filter starts at.
         tabs.WaitForAssertion(() => Assert.Contains("Aydın Gıda", Hucreler(tabs)));
         Assert.Contains("100.00", Hucreler(tabs));
         Assert.DoesNotContain("Ege Tekstil", Hucreler(tabs));
@@ -75,6 +79,13 @@ public class SalesReportsTests
         tabs.WaitForAssertion(() => Assert.Contains("Toptan Satış Faturası", Hucreler(tabs)));
         Assert.Equal(new[] { "Merkez", "Toptan Satış Faturası", "2.00", "360.00", "0.00", "180.00" },
             tabs.FindAll("tr.dxbl-grid-data-row").Single(r => r.TextContent.Contains("Toptan Satış Faturası")).QuerySelectorAll("td").Select(td => td.TextContent.Trim()));
+
+        // With USD chosen only the dollar sale is open.
+        await tabs.InvokeAsync(() => tabs.FindAll("select").First(s => s.QuerySelectorAll("option").Any(o => o.TextContent == "USD")).Change("5"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-search").Click());
+        await tabs.InvokeAsync(() => tabs.FindAll(".nav-link").Last(a => a.TextContent.Trim() == "acikhesapsatislar").Click());
+        tabs.WaitForAssertion(() => Assert.Contains("F-4", Hucreler(tabs)));
+        Assert.DoesNotContain("Aydın Gıda", Hucreler(tabs));
     }
 
     [Fact]

@@ -6,4 +6,5 @@ public class AylaraGoreSiparisRaporuModel
     public double GenelTutar { get; set; }
     public double KDVHaricNetTutar { get; set; }
     public double Miktar { get; set; }
+    public int Yil { get; set; }
 }
