@@ -320,7 +320,7 @@ public class FinansRaporlari
     /// <summary>
     /// api/Bi/SiparisYeterlilikRaporu: the stored orders dated in the range, one row a branch
     /// (a_sube_id; Subeler bounds it): the ordered quantity, the returned one (the sales return
-    /// orders, 126) and what is left, and the lines' amounts (Tutar) with their VAT (KdvTut), the
+    /// orders, 126) and what is left, and the lines' amounts (Tutar less the discount IskTut) with their VAT (KdvTut), the
     /// returns taken off.
     /// </summary>
     private JArray SiparisYeterlilik(ApiRequest r)
@@ -336,7 +336,7 @@ public class FinansRaporlari
                 .Select(d => (d, isaret: Json.Esit(Json.Al(s, "a_tur"), "126") ? -1 : 1))).ToList();
             var miktar = detay.Where(x => x.isaret > 0).Sum(x => Sayi(Json.Al(x.d, "Mik")));
             var iade = detay.Where(x => x.isaret < 0).Sum(x => Sayi(Json.Al(x.d, "Mik")));
-            var net = detay.Sum(x => x.isaret * Sayi(Json.Al(x.d, "Tutar")));
+            var net = detay.Sum(x => x.isaret * (Sayi(Json.Al(x.d, "Tutar")) - Sayi(Json.Al(x.d, "IskTut"))));
             var kdv = detay.Sum(x => x.isaret * Sayi(Json.Al(x.d, "KdvTut")));
             satirlar.Add(new JObject
             {

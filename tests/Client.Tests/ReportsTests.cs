@@ -236,15 +236,15 @@ public class ReportsTests
     {
         await using var h = await Harness.Start();
         Subeler(h);
-        // Lines as the order screen saves them (VAT rate Kdv, its amount KdvTut); 126 is the sales return order.
-        JObject Siparis(int id, int tur, int sube, double miktar, double fiyat) => new()
+        // Lines as the order screen saves them (Tutar before the discount IskTut, VAT rate Kdv, its amount KdvTut after it); 126 is the sales return order.
+        JObject Siparis(int id, int tur, int sube, double miktar, double fiyat, double isk = 0) => new()
         {
             ["a_id"] = id, ["a_tur"] = tur, ["a_sube_id"] = sube, ["a_tarih"] = Bugun,
-            ["satirlar"] = new JArray { new JObject { ["StokId"] = 1, ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Tutar"] = miktar * fiyat, ["Kdv"] = 20, ["KdvTut"] = miktar * fiyat / 5 } }
+            ["satirlar"] = new JArray { new JObject { ["StokId"] = 1, ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Tutar"] = miktar * fiyat, ["IskTut"] = isk, ["Kdv"] = 20, ["KdvTut"] = (miktar * fiyat - isk) / 5 } }
         };
-        Kayitlar(h, "siparis", Siparis(1, 33, 1, 3, 100), Siparis(2, 33, 1, 6, 3.5), Siparis(3, 126, 1, 1, 100), Siparis(4, 33, 2, 4, 1000));
+        Kayitlar(h, "siparis", Siparis(1, 33, 1, 3, 100, 50), Siparis(2, 33, 1, 6, 3.5), Siparis(3, 126, 1, 1, 100), Siparis(4, 33, 2, 4, 1000));
         var tabs = h.Open<SiparisYeterlilikRaporu>();
-        tabs.WaitForAssertion(() => Assert.Equal("Merkez|9|1|8|221|44.2|265.2", Satiri(tabs, "Merkez")));
+        tabs.WaitForAssertion(() => Assert.Equal("Merkez|9|1|8|171|34.2|205.2", Satiri(tabs, "Merkez")));
         Assert.Contains("4000", tabs.Markup);
 
         Sec(tabs, "Merkez");

@@ -124,12 +124,12 @@ public class ShellJobsTests
         await popup.InvokeAsync(() => popup.Instance.OpenPopup());
 
         popup.WaitForAssertion(() => Assert.Contains("Türk Lirası", popup.Markup));
-        await popup.InvokeAsync(() => popup.Find("select").Change("2"));
+        await popup.InvokeAsync(() => popup.Find("select").Change("5"));
         await popup.InvokeAsync(() => popup.FindAll("input").Last().Change("100"));
         await popup.InvokeAsync(() => popup.FindAll("button").Last().Click());
 
         popup.WaitForAssertion(() => Assert.NotNull(secilen));
-        var beklenen = h.Stored("doviz").OfType<JObject>().First(d => (int)d["id"]! == 2);
+        var beklenen = h.Stored("doviz").OfType<JObject>().First(d => (int)d["id"]! == 5);
         Assert.Equal((string)beklenen["kod"]!, secilen!.Value.doviz.kod);
         Assert.Equal((double)beklenen["mbsatis"]!, secilen.Value.kur);
         Assert.Equal(100d, secilen.Value.tutar);

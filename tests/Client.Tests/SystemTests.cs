@@ -690,7 +690,7 @@ public class SystemTests
         Gir(tabs, "adi", "Avro");
         await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "Güncelle").Click());
 
-        tabs.WaitForAssertion(() => Assert.Equal("Avro", (string)h.Stored("doviz").First(d => (int)d["id"] == 3)["adi"]));
+        tabs.WaitForAssertion(() => Assert.Equal("Avro", (string)h.Stored("doviz").First(d => (int)d["id"] == 6)["adi"]));
         Assert.Equal(sayi, h.Stored("doviz").Count);
     }
 
