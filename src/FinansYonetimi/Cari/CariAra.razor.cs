@@ -210,7 +210,9 @@ namespace Client.Pages.FinansYonetimi.Cari
         {
             id = int.TryParse(model?.id, out var id) ? id : null,
             kod = model?.cari_kod,
-            adi = model?.cari_adi
+            adi = model?.cari_adi,
+            vn = model?.vergi_numarasi,
+            vd = model?.vergi_dairesi
         };
 
         private async Task MobilSecildi(CariListModel model)
