@@ -46,7 +46,10 @@ public class EBelge
         return null;
     }
 
-    /// <summary>The stored waybills as the e-waybill list shows them, each with the uuid of its sent e-document.</summary>
+    /// <summary>
+    /// The stored e-waybills (waybills whose e-document part, ebelgeDetay, is of kind 3) as the e-waybill list
+    /// shows them, each with the uuid of its sent e-document; a waybill with no currency (a_did) is in the local one, id 0.
+    /// </summary>
     private Cevap IrsaliyeListesi(ApiRequest r)
     {
         var gonderilen = store.Kayitlar(Belgeler).OfType<JObject>().ToList();
@@ -58,6 +61,8 @@ public class EBelge
             var belge = gonderilen.LastOrDefault(b => Json.Metin(b["fatid"]) == id && Json.Metin(b["fattur"]) == tur);
             var sevk = Json.Al(k, "irsaliyeDetay") as JObject ?? new JObject();
             var ebelge = Json.Al(k, "ebelgeDetay") as JObject ?? new JObject();
+            if (!Json.Esit(Json.Al(ebelge, "ebelge"), "3"))
+                continue;
             satirlar.Add(new JObject
             {
                 ["a_id"] = id,
@@ -68,11 +73,11 @@ public class EBelge
                 ["a_tarih"] = Json.Al(k, "a_tarih"),
                 ["a_tuttop"] = Toplam(k),
                 ["a_kid"] = belge?["uuid"],
-                ["irsno"] = Json.Al(k, "a_irsaliye") ?? Json.Al(k, "a_bno"),
+                ["irsno"] = Json.Metin(Json.Al(k, "a_irsaliye")) ?? Json.Metin(Json.Al(k, "a_bno")),
                 ["Plaka"] = Json.Al(sevk, "a_pplaka"),
-                ["Sevk_Tarih"] = Json.Metin(Json.Al(sevk, "a_gontar")) ?? Json.Metin(Json.Al(k, "a_irsaliyetar")),
+                ["Sevk_Tarih"] = Json.Metin(Json.Al(sevk, "a_gontar")) ?? Json.Metin(Json.Al(k, "a_irsaliyetar")) ?? Json.Metin(Json.Al(k, "a_tarih")),
                 ["Senaryo"] = TanimAlani("ebelge_senaryo", Json.Al(ebelge, "ebelge_senaryo"), "adi"),
-                ["Para_Birimi"] = TanimAlani("doviz", Json.Al(k, "a_did"), "kod"),
+                ["Para_Birimi"] = TanimAlani("doviz", Json.Metin(Json.Al(k, "a_did")) ?? "0", "kod"),
             });
         }
         var filtrelenmis = kayitlar.Filtrele(satirlar, r.Parametreler, null);
@@ -87,8 +92,17 @@ public class EBelge
     {
         if (double.TryParse(Json.Metin(Json.Al(k, "a_tuttop")), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var t))
             return t;
-        return Satirlar(k).Sum(s => double.TryParse(Json.Metin(Json.Al(s, "s_tutar") ?? Json.Al(s, "a_tutar")), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var x) ? x : 0);
+        // A line's amount, or its quantity times its price as the waybill screen saves them (s_miktar, s_fiyat).
+        return Math.Round(Satirlar(k).Sum(s => (Json.Metin(Json.Al(s, "s_tutar")) ?? Json.Metin(Json.Al(s, "a_tutar"))) is { } tutar
+            ? Satis.Sayi(tutar) : Satis.Sayi(Json.Al(s, "s_miktar")) * Satis.Sayi(Json.Al(s, "s_fiyat"))), 2);
     }
+
+    /// <summary>The e-document scenarios and types (ebelge/list), as stored under their own tables.</summary>
+    public Cevap Listeler(ApiRequest r) => Cevap.Tamam(r, new JObject
+    {
+        ["ebelge_senaryo_list"] = new JArray(store.Kayitlar("ebelge_senaryo").Select(x => x.DeepClone())),
+        ["ebelge_tip_list"] = new JArray(store.Kayitlar("ebelge_tip").Select(x => x.DeepClone()))
+    });
 
     private static IEnumerable<JObject> Satirlar(JObject k) =>
         k.Properties().Where(p => p.Value is JArray a && a.Count > 0 && a.All(x => x is JObject)).SelectMany(p => ((JArray)p.Value).OfType<JObject>());

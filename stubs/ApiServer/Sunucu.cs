@@ -217,6 +217,8 @@ public class Sunucu
                 return stokEnvanter.Isle(r);
             case "edevlet" when eBelge.Isle(r, a) is Cevap eBelgeCevabi:
                 return eBelgeCevabi;
+            case "ebelge" when a == "list":
+                return eBelge.Listeler(r);
             case "stok" when a == "devirlihareketstok":
                 return stokEnvanter.Hareketler(r);
             case "stok" when a == "analiz":

@@ -8,6 +8,7 @@ using Client.Pages.EDevlet.EFatura;
 using Client.Pages.EDevlet.EIrsaliye;
 using Client.Pages.JetStok;
 using Client.Pages.Pobol;
+using Client.Pages.SatisDagitim.İrsaliye;
 using Client.Pages.Trendyol.Market;
 using Client.Pages.Turpak;
 using Newtonsoft.Json.Linq;
@@ -46,7 +47,6 @@ public class EDocsTests
                 ["faturaDetay"] = new JArray { new JObject { ["s_stok_id"] = 1, ["s_miktar"] = 2, ["s_tutar"] = 50 } }
             }
         });
-        Yaz(h, "ebelge_senaryo", new JArray { new JObject { ["id"] = 8, ["adi"] = "TEMELIRSALIYE", ["etur"] = 3 } });
     }
 
     private static IElement Satir(IRenderedComponent<TabPageLayout> tabs, string metin)
@@ -112,6 +112,34 @@ public class EDocsTests
         Isaretle(tabs, "IRS001");
         tabs.WaitForAssertion(() => Satir(tabs, "IRS001").QuerySelectorAll("td").Last().DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains("e-İrsaliye", tabs.Markup));
+    }
+
+    [Fact]
+    public async Task J76_waybill_saved_on_the_sales_waybill_screen_is_listed_and_sent_as_an_ewaybill()
+    {
+        await using var h = await Harness.Start();
+        SalesInvoiceTests.Kartlar(h);
+        Yaz(h, "cari", new JArray { new JObject { ["id"] = 1, ["kod"] = "C001", ["adi"] = "Kaya İnşaat", ["vn"] = "9876543210" } });
+        // The seed's company uses e-waybills: the waybill screen saves its waybill as one.
+        var tabs = await h.OpenInFrame<SatisIrsaliyesiYeni>();
+        SalesInvoiceTests.Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
+        SalesInvoiceTests.Satir(tabs, "Vida", 2);
+        SalesInvoiceTests.Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
+        SalesInvoiceTests.Bekle(tabs, () => Assert.NotEmpty(h.Stored("irsaliye")));
+        var bno = (string)h.Stored("irsaliye")[0]["a_bno"]!;
+
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<EIrsaliyeGonder>());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
+        Listelendi(tabs, "9876543210");
+        Assert.Contains(bno, Satir(tabs, "9876543210").TextContent);
+        Isaretle(tabs, "9876543210");
+        MenudenSec(tabs, "9876543210", "fa-paper-plane");
+        Evet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("edevlet/belge"), b => (string)b["belge_no"] == bno && (string)b["alici"] == "9876543210"));
+        // The sent row's panel: its number, scenario, date, receiver and its line's quantity times price, in lira.
+        tabs.WaitForAssertion(() => Assert.Equal(new[] { bno, "TEMELIRSALIYE", DateTime.Today.ToString("dd.MM.yyyy"), "Kaya İnşaat", "20.00 TL" },
+            tabs.FindAll(".dxbl-grid-detail-row span.text-success").Select(x => x.TextContent.Trim())));
     }
 
     [Fact]

@@ -18,9 +18,9 @@ public class SalesInvoiceTests
         return h.Open<T>();
     }
 
-    private static void Bekle(IRenderedComponent<TabPageLayout> tabs, Action kosul) => tabs.WaitForAssertion(kosul, TimeSpan.FromSeconds(10));
+    internal static void Bekle(IRenderedComponent<TabPageLayout> tabs, Action kosul) => tabs.WaitForAssertion(kosul, TimeSpan.FromSeconds(10));
 
-    private static void Tikla(IRenderedComponent<TabPageLayout> tabs, Func<IElement> bul)
+    internal static void Tikla(IRenderedComponent<TabPageLayout> tabs, Func<IElement> bul)
         => tabs.InvokeAsync(() => bul().Click()).GetAwaiter().GetResult();
 
     private static void Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
@@ -32,14 +32,14 @@ public class SalesInvoiceTests
     private static IElement Girdi(IRenderedComponent<TabPageLayout> tabs, string etiket)
         => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input, textarea, select")!;
 
-    private static List<string> Hucreler(IRenderedComponent<TabPageLayout> tabs)
+    internal static List<string> Hucreler(IRenderedComponent<TabPageLayout> tabs)
         => tabs.FindAll("tr.dxbl-grid-data-row td").Select(td => td.TextContent.Trim()).ToList();
 
     private static string Uyarilar(IRenderedComponent<TabPageLayout> tabs)
         => string.Join("\n", tabs.FindAll(".quavinex-toasts").Select(t => t.TextContent));
 
 
-    private static void Kartlar(Harness h)
+    internal static void Kartlar(Harness h)
     {
         Yaz(h, "cari", new JArray { new JObject { ["id"] = 1, ["kod"] = "C001", ["adi"] = "Kaya İnşaat" } });
         Yaz(h, "stok", new JArray
@@ -59,11 +59,11 @@ public class SalesInvoiceTests
         Tikla(tabs, () => Kutu().QuerySelectorAll("td, .dropdown-item").Last(e => e.TextContent.Trim() == metin || e.TextContent.Trim().EndsWith(" - " + metin)));
     }
 
-    private static IElement SonHucre(IRenderedComponent<TabPageLayout> tabs, string metin)
+    internal static IElement SonHucre(IRenderedComponent<TabPageLayout> tabs, string metin)
         => tabs.FindAll("tr.dxbl-grid-data-row td").Last(td => td.TextContent.Trim() == metin);
 
     /// <summary>Picks with a picker's list page: "Seç" opens it as a popup, a double click sends the row back.</summary>
-    private static void Sec(IRenderedComponent<TabPageLayout> tabs, Func<IElement> sec, string metin)
+    internal static void Sec(IRenderedComponent<TabPageLayout> tabs, Func<IElement> sec, string metin)
     {
         Tikla(tabs, sec);
         Bekle(tabs, () => Assert.Contains(metin, Hucreler(tabs)));
@@ -71,7 +71,7 @@ public class SalesInvoiceTests
     }
 
     /// <summary>A new line of the document grid: the stock from the stock list, then the quantity, then the line is kept.</summary>
-    private static void Satir(IRenderedComponent<TabPageLayout> tabs, string stok, double miktar)
+    internal static void Satir(IRenderedComponent<TabPageLayout> tabs, string stok, double miktar)
     {
         Tikla(tabs, () => tabs.FindAll("a.dxbl-grid-command-new").Last());
         Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row")));
@@ -83,7 +83,7 @@ public class SalesInvoiceTests
     }
 
     /// <summary>The text in the cell beside a caption of the totals table.</summary>
-    private static string Toplam(IRenderedComponent<TabPageLayout> tabs, string baslik)
+    internal static string Toplam(IRenderedComponent<TabPageLayout> tabs, string baslik)
         => tabs.FindAll("td").Last(td => td.TextContent.Trim() == baslik).NextElementSibling!.TextContent.Trim();
 
     /// <summary>A new sales invoice opened as the menu does, for the account with a line of 2 Vida (10 each, VAT 20%).</summary>
