@@ -48,7 +48,8 @@ public class Satis
             case ("cari", "satilanalinanlist"):
                 return Cevap.Tamam(r, SatilanAlinan(r.Param("cariId"), FinansRaporlari.Aralik(r, "baslangicTarih", "bitisTarih")));
             case ("fatura", "satisfaturasidetay"):
-                return Cevap.Tamam(r, FaturaSatirlari(r.Param("a_id"), r.Param("a_tur")));
+                // The invoice screen asks by a_id, a_tur; its copy page by fatura_id, fatura_tur.
+                return Cevap.Tamam(r, FaturaSatirlari(r.Param("a_id", "fatura_id"), r.Param("a_tur", "fatura_tur")));
             case ("irsaliye", "satisirsaliyesilist"):
                 return Cevap.Tamam(r, new JArray(store.Kayitlar(Irsaliyeler).OfType<JObject>().Select(IrsaliyeListeSatiri)));
             case ("irsaliye", "siparisbaglalist"):

@@ -182,6 +182,39 @@ public class SalesInvoiceTests
     }
 
     [Fact]
+    public async Task J29_invoice_copied_from_the_list_takes_its_lines_and_is_stored_as_a_new_invoice()
+    {
+        await using var h = await Harness.Start();
+        var tabs = YeniFatura(h);
+        Buton(tabs, "fa-save");
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("fatura")));
+        var kaynak = (JObject)h.Stored("fatura")[0];
+
+        var liste = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasi>(h);
+        Bekle(liste, () => Assert.Contains("Kaya İnşaat", Hucreler(liste)));
+        // With no row chosen the copy asks for one.
+        Buton(liste, "fa-copy");
+        Bekle(liste, () => Assert.Contains("satirseciniz", Uyarilar(liste)));
+        Assert.Empty(liste.FindComponents<Client.Pages.SatisDagitim.Fatura.SatisFaturasiKopyala>());
+
+        Tikla(liste, () => SonHucre(liste, "Kaya İnşaat"));
+        Buton(liste, "fa-copy");
+        Bekle(liste, () => Assert.NotEmpty(liste.FindComponents<Client.Pages.SatisDagitim.Fatura.SatisFaturasiKopyala>()));
+        var kopya = liste.FindComponent<Client.Pages.SatisDagitim.Fatura.SatisFaturasiKopyala>();
+        Bekle(liste, () => Assert.Contains(kopya.FindAll("tr.dxbl-grid-data-row"), tr => tr.TextContent.Contains("STK001") && tr.TextContent.Contains("Vida")));
+        Bekle(liste, () => Assert.Equal("24.00", kopya.FindAll("td").Last(td => td.TextContent.Trim() == "geneltoplam").NextElementSibling!.TextContent.Trim()));
+        Buton(liste, "fa-save");
+
+        Bekle(liste, () => Assert.Equal(2, h.Stored("fatura").Count));
+        var yeni = (JObject)h.Stored("fatura")[1];
+        Assert.Equal(2, (int)yeni["a_id"]);
+        Assert.Equal((1, 11), ((int)yeni["a_cari_id"], (int)yeni["a_tur"]));
+        Assert.Equal("1-" + (string)kaynak["a_bno"], (string)yeni["a_bno"]);
+        var satir = (JObject)yeni["faturaDetay"]!.Single();
+        Assert.Equal((1, 2.0, 10.0), ((int)satir["a_stok_id"], (double)satir["a_mik"], (double)satir["a_brmfiy"]));
+    }
+
+    [Fact]
     public async Task J29_invoice_closed_by_cash_is_a_movement_of_the_cash_box()
     {
         await using var h = await Harness.Start();
@@ -241,6 +274,33 @@ public class SalesInvoiceTests
         // The waybill list shows it with the total its screen showed.
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatisDagitim.İrsaliye.Satisİrsaliyesi>());
         Bekle(tabs, () => Assert.Contains(tabs.FindComponent<Client.Pages.SatisDagitim.İrsaliye.Satisİrsaliyesi>().FindAll("td"), c => c.TextContent.Trim() == "36.00"));
+    }
+
+    [Fact]
+    public async Task J30_waybill_copied_from_the_list_takes_its_lines_and_is_stored_as_a_new_waybill()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        var tabs = Ac<SatisIrsaliyesiYeni>(h);
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
+        Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
+        Satir(tabs, "Vida", 3);
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("irsaliye")));
+
+        var liste = Ac<Satisİrsaliyesi>(h);
+        Bekle(liste, () => Assert.Contains("36.00", Hucreler(liste)));
+        Tikla(liste, () => SonHucre(liste, "36.00"));
+        Buton(liste, "fa-copy");
+        Bekle(liste, () => Assert.NotEmpty(liste.FindComponents<SatisIrsaliyesiKopyala>()));
+        var kopya = liste.FindComponent<SatisIrsaliyesiKopyala>();
+        Bekle(liste, () => Assert.Equal("36.00", kopya.FindAll("td").Last(td => td.TextContent.Trim() == "geneltoplam").NextElementSibling!.TextContent.Trim()));
+        Buton(liste, "fa-save");
+
+        Bekle(liste, () => Assert.Equal(2, h.Stored("irsaliye").Count));
+        var yeni = (JObject)h.Stored("irsaliye")[1];
+        Assert.Equal((2, 1, 41), ((int)yeni["a_id"], (int)yeni["a_cari_id"], (int)yeni["a_tur"]));
+        Assert.Equal(new[] { ("1", 3.0) }, yeni["faturaDetay"]!.Select(d => ((string)d["s_sid"], double.Parse((string)d["s_miktar"]!, System.Globalization.CultureInfo.InvariantCulture))));
     }
 
     /// <summary>Answers the open question box (Evet / Hayır).</summary>

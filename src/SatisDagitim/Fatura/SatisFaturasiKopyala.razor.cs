@@ -165,10 +165,11 @@ namespace Client.Pages.SatisDagitim.Fatura
                     if (faturares.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.OK) && faturares.Response.ICERIK != null && faturares.Response.ICERIK.faturaList.Count > 0)
                     {
                         SFat = faturares.Response.ICERIK.faturaList.First();
-                        SFatCari.id = SFat.a_cari_id;
+                        // The account and depot are read whole: the checks before the save read their codes.
+                        SFatCari = Api.Send<CariModel>(EndPoints.CariGet, new { id = SFat.a_cari_id }).Response?.ICERIK ?? new CariModel { id = SFat.a_cari_id };
                         // A null warehouse becomes 0. A branch id of null or 0 leaves SFatSube
                         // unchanged.
-                        SFatAmbar.id = SFat.a_ambar_id ?? 0;
+                        SFatAmbar = Api.Send<AmbarModel>(EndPoints.AmbarGet, new { id = SFat.a_ambar_id }).Response?.ICERIK ?? new AmbarModel { id = SFat.a_ambar_id ?? 0 };
                         if (SFat.a_sube_id != null && SFat.a_sube_id != 0)
                         {
                             SFatSube.id = (int)SFat.a_sube_id;
