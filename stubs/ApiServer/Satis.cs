@@ -154,7 +154,7 @@ public class Satis
                 {
                     var istenen = (r.Govde as JArray ?? new JArray()).OfType<JObject>();
                     var liste = istenen.Select(i => Bul(Irsaliyeler, Json.Metin(Json.Al(i, "fatura_id")), Json.Metin(Json.Al(i, "fatura_tur"))))
-                        .Where(k => k != null).Select(k => { var b = (JObject)k.DeepClone(); b.Remove("faturaDetay"); return b; });
+                        .Where(k => k != null).Select(k => { var b = (JObject)k.DeepClone(); b.Remove("faturaDetay"); return Kesin(b, k); });
                     return Cevap.Tamam(r, new JObject { ["faturaList"] = new JArray(liste) });
                 }
             case ("irsaliye", "satisirsaliyesidetay"):
@@ -416,10 +416,10 @@ public class Satis
         return satir;
     }
 
-    /// <summary>An invoice approved: a_kesin 1, or onaylı true (its screen's save and fatura/faturaonay write it).</summary>
+    /// <summary>An invoice (or a waybill) approved: a_kesin 1, or onaylı true (its screen's save and fatura/faturaonay write it).</summary>
     private static bool Onayli(JObject fatura) => Json.Metin(Json.Al(fatura, "a_kesin")) == "1" || Json.Al(fatura, "onaylı")?.Type == JTokenType.Boolean && (bool)fatura["onaylı"];
 
-    /// <summary>An invoice's row (the sales list, fatura/faturabilgi) with a_kesin 1 when the invoice is approved, as its screen and list read it.</summary>
+    /// <summary>An invoice's row (the sales list, fatura/faturabilgi, a waybill's irsaliye/irsaliyebilgi) with a_kesin 1 when it is approved, as its screen and list read it.</summary>
     private static JObject Kesin(JObject satir, JObject fatura)
     {
         satir["a_kesin"] = Onayli(fatura) ? 1 : 0;
@@ -740,7 +740,7 @@ public class Satis
     /// <summary>A saved waybill line's stock: the sales screen saves it as s_sid, the purchase screen as sid.</summary>
     private static string SatirStokId(JObject satir) => Json.Metin(Json.Bos(Json.Metin(Json.Al(satir, "sid"))) ? Json.Al(satir, "s_sid") : Json.Al(satir, "sid"));
 
-    private JObject Bul(string tablo, string id, string tur) =>
+    internal JObject Bul(string tablo, string id, string tur) =>
         store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(k => Json.Esit(Json.Al(k, "a_id"), id) && (string.IsNullOrEmpty(tur) || Json.Esit(Json.Al(k, "a_tur"), tur)));
 
     /// <summary>Inserts the document (a_id 0 gets the next id of its table) or replaces the stored one.</summary>

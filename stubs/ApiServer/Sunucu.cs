@@ -560,8 +560,9 @@ public class Sunucu
         if (a.EndsWith("onay") || a.EndsWith("onayiptal"))
         {
             var iptal = a.EndsWith("iptal");
-            var tablo = c;
             var id = r.Param("id", "a_id");
+            // A waybill is approved on the invoice's route (fatura/faturaonay) with its type: the waybill of that id and type.
+            var tablo = c == "fatura" && satis.Bul(Satis.Irsaliyeler, id, r.Param("tur")) != null ? Satis.Irsaliyeler : c;
             var kayit = store.Kayitlar(tablo).OfType<JObject>().FirstOrDefault(o => Json.Esit(Json.Al(o, Json.IdAnahtari(o) ?? "id"), id));
             if (kayit == null)
                 return Cevap.Hata("kayitbulunamadi", false);

@@ -247,6 +247,14 @@ public class SalesInvoiceTests
         Assert.False(string.IsNullOrEmpty((string)irsaliye["a_bno"]));
         Assert.False(string.IsNullOrEmpty((string)irsaliye["a_kod"]));
 
+        // Approved on its screen (the invoice route with the waybill's type), it reopens approved; the invoice of the same id stays as it was.
+        Yaz(h, "fatura", new JArray { new JObject { ["a_id"] = 1, ["a_tur"] = 11, ["a_bno"] = "F-1" } });
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "onayla"));
+        Yanitla(tabs, "Evet");
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "onayiptal"));
+        Assert.True(tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet").HasAttribute("disabled"));
+        Assert.Equal(new JObject { ["a_id"] = 1, ["a_tur"] = 11, ["a_bno"] = "F-1" }.ToString(), h.Stored("fatura").Single().ToString());
+
         // The waybill list shows it with the total its screen showed.
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatisDagitim.İrsaliye.Satisİrsaliyesi>());
         Bekle(tabs, () => Assert.Contains(tabs.FindComponent<Client.Pages.SatisDagitim.İrsaliye.Satisİrsaliyesi>().FindAll("td"), c => c.TextContent.Trim() == "36.00"));
