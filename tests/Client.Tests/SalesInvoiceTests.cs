@@ -98,7 +98,7 @@ public class SalesInvoiceTests
     }
 
     [Fact]
-    public async Task J29_invoice_with_two_lines_for_an_account_shows_its_totals_is_stored_and_listed()
+    public async Task J29_invoice_with_two_lines_for_an_account_shows_its_totals_is_stored_listed_and_updated_when_reopened()
     {
         await using var h = await Harness.Start();
         var tabs = YeniFatura(h);
@@ -117,6 +117,21 @@ public class SalesInvoiceTests
         var liste = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasi>(h);
         Bekle(liste, () => Assert.Contains("Kaya İnşaat", Hucreler(liste)));
         Assert.Contains("42.00", Hucreler(liste));
+
+        // Reopened from the list with the Vida line's quantity changed to 5, it is saved as an update of the same invoice.
+        liste.InvokeAsync(() => SonHucre(liste, "Kaya İnşaat").DoubleClick()).GetAwaiter().GetResult();
+        Bekle(liste, () => Assert.NotEmpty(liste.FindComponents<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>()));
+        var ekran = liste.FindComponent<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>();
+        Bekle(liste, () => Assert.Contains(ekran.FindAll("tr.dxbl-grid-data-row"), tr => tr.TextContent.Contains("Somun")));
+        Tikla(liste, () => ekran.FindAll("tr.dxbl-grid-data-row").Last(tr => tr.TextContent.Contains("Vida")).QuerySelectorAll("a").First(a => a.TextContent == "Düzenle"));
+        Bekle(liste, () => Assert.NotEmpty(ekran.FindAll("tr.dxbl-grid-edit-row input[type=number]")));
+        await liste.InvokeAsync(() => ekran.FindAll("tr.dxbl-grid-edit-row input[type=number]").First().Change("5"));
+        Tikla(liste, () => ekran.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet"));
+        Bekle(liste, () => Assert.Equal("78.00", ekran.FindAll("td").Last(td => td.TextContent.Trim() == "geneltoplam").NextElementSibling!.TextContent.Trim()));
+        Buton(liste, "fa-save");
+
+        Bekle(liste, () => Assert.Equal(5.0, (double)h.Stored("fatura").Single()["faturaDetay"]!.First(d => (int)d["a_stok_id"] == 1)["a_mik"]!));
+        Assert.Equal(1, (int)h.Stored("fatura").Single()["a_id"]);
     }
 
     [Fact]

@@ -87,7 +87,8 @@ namespace Client.Pages.SatisDagitim.Fatura
                 if (faturaBilgi.Status == HttpStatusCode.OK && faturaBilgi.Response?.ICERIK != null && faturaBilgi.Response.ICERIK.faturaList?.Count > 0)
                 {
                     SFat = faturaBilgi.Response.ICERIK.faturaList.First();
-                    SFatCari.id = SFat.a_cari_id;
+                    // The account is read whole: the checks before the save read its code.
+                    SFatCari = Api.Send<CariModel>(EndPoints.CariGet, new { id = SFat.a_cari_id }).Response?.ICERIK ?? new CariModel { id = SFat.a_cari_id };
                     SFatAmbar.id = SFat.a_ambar_id ?? 0;
                     if (SFat.a_sube_id != null && SFat.a_sube_id != 0)
                         SFatSube.id = (int)SFat.a_sube_id;
