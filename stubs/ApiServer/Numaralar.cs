@@ -119,6 +119,8 @@ public class Numaralar
     {
         var satir = store.Kayitlar(MaxId).OfType<JObject>().FirstOrDefault(x => Json.Esit(x["Id"], tur) && (string.IsNullOrEmpty(fp) || x["FP"] == null || string.Equals(Json.Metin(x["FP"]), fp, StringComparison.OrdinalIgnoreCase)))
             ?? new JObject { ["Id"] = int.TryParse(tur, out var n) ? n : 0, ["Adi"] = "", ["Tur"] = "", ["FP"] = fp ?? "P", ["Kod"] = "" };
+        // The date up to which the type's documents are final: none unless the row stores one (the saves read it).
+        satir["evrak_kesin"] ??= new JObject { ["tarih"] = null };
         // A document type that stores its Deger (an invoice type's sign on the account, as the invoice
         // closing reads it) keeps it; the others get their next number.
         if (satir["Deger"] != null && satir["Deger"].Type != JTokenType.Null)

@@ -62,7 +62,8 @@ public class Satis
             case ("fatura", "alisfaturasifiyatguncelle"):
                 return StokFiyatlariYaz(r);
             case ("fatura", "alisfaturasidetay"):
-                return Cevap.Tamam(r, FaturaSatirlari(r.Param("f_no"), r.Param("f_tip")));
+                // The invoice screen asks by f_no/f_tip, its copy by id/tur.
+                return Cevap.Tamam(r, FaturaSatirlari(r.Param("f_no", "id"), r.Param("f_tip", "tur")));
             case ("fatura", "faturacevir") when r.Verb == "GET":
                 return Cevap.Tamam(r, CevrilecekFaturalar(r));
             case ("fatura", "faturacevir"):
@@ -152,6 +153,8 @@ public class Satis
                 }
             case ("irsaliye", "satisirsaliyesidetay"):
                 return Cevap.Tamam(r, IrsaliyeSatirlari(r.Param("a_id"), r.Param("a_tur")));
+            case ("irsaliye", "alisirsaliyesidetay"):
+                return Cevap.Tamam(r, IrsaliyeSatirlari(r.Param("a_id", "id"), r.Param("a_tur", "tur")));
             case ("fatura", "irsaliyebag"):
                 return Cevap.Tamam(r, new JArray(store.Kayitlar(FaturaIrsaliye).OfType<JObject>()
                     .Where(b => Json.Esit(Json.Al(b, "fatura_id"), r.Param("id")) && Json.Esit(Json.Al(b, "fatura_tur"), r.Param("tur")))
@@ -201,7 +204,6 @@ public class Satis
     private JObject FaturaHazirlik(string tur)
     {
         var maxId = numaralar.MaxIdSatiri(tur, null);
-        maxId["evrak_kesin"] ??= new JObject { ["tarih"] = null };
         JArray Liste(string tablo) => new JArray(store.Kayitlar(tablo).OfType<JObject>().Select(x => x.DeepClone()));
         return new JObject
         {

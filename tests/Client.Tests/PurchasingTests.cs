@@ -659,4 +659,57 @@ public class PurchasingTests
         // The invoice names the receipt as its own, as TF-4 names IRS-4.
         Assert.Equal("IRS-5", (string)fatura["a_irsaliye"]);
     }
+
+    [Fact]
+    public async Task J38_purchase_invoice_is_copied_from_its_list_into_a_new_one_with_its_lines()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        Belge(h, "fatura", "faturaBaslik", "faturaDetay",
+            new JObject { ["a_id"] = 1, ["a_tur"] = 17, ["a_kod"] = "F000001", ["a_bno"] = "TF-7", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_ambar_id"] = 1, ["a_sube_id"] = 1 },
+            new JObject { ["a_id"] = 1, ["a_sira"] = 1, ["a_sirano"] = 1, ["a_stok_id"] = 1, ["a_mik"] = 10, ["a_sbrmmik"] = 10, ["a_sbrmfiy"] = 2.5, ["a_sbrmcrp"] = 1, ["a_kdv"] = 20, ["a_isk"] = 0, ["a_sbrm"] = "ADET", ["a_did"] = 0, ["a_dkur"] = 1, ["a_ambar_id"] = 1 });
+        var (cerceve, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.Fatura.AlisFaturası>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("TF-7", Hucreler(tabs)));
+
+        // No row chosen: the copy asks for one.
+        Tikla(tabs, () => tabs.FindAll("button").First(b => b.TextContent.Trim() == "kopyala"));
+        tabs.WaitForAssertion(() => Assert.Contains("satirseciniz", Uyarilar(tabs)));
+
+        Sec(tabs, "TF-7");
+        Tikla(tabs, () => tabs.FindAll("button").First(b => b.TextContent.Trim() == "kopyala"));
+        tabs.WaitForAssertion(() => Assert.Equal("1-TF-7", Girdi(tabs, "belgeno").GetAttribute("value")));
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+        Tikla(tabs, () => Buton(tabs, "fa-save"));
+
+        cerceve.WaitForAssertion(() => Assert.Equal(2, h.Stored("fatura").Count));
+        var kopya = (JObject)h.Stored("fatura")[1];
+        Assert.Equal(("1-TF-7", 17, 1), ((string)kopya["a_bno"]!, (int)kopya["a_tur"]!, (int)kopya["a_cari_id"]!));
+        var satir = (JObject)kopya["faturaDetay"]![0]!;
+        Assert.Equal((1, 10.0, 2.5), ((int)satir["a_stok_id"]!, (double)satir["a_sbrmmik"]!, (double)satir["a_sbrmfiy"]!));
+        Assert.Equal("TF-7", (string)h.Stored("fatura")[0]["a_bno"]);
+    }
+
+    [Fact]
+    public async Task J39_purchase_waybill_is_copied_from_its_list_with_its_lines_quantity()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        Belge(h, "irsaliye", "faturaBaslik", "faturaDetay", new JObject { ["a_id"] = 1, ["a_tur"] = 40, ["a_kod"] = "I000001", ["a_bno"] = "IRS-1", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_ambar_id"] = 1, ["a_sube_id"] = 1 },
+            new JObject { ["sid"] = 1, ["s_miktar"] = "8", ["s_fiyat"] = 2.5 });
+        var (cerceve, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.İrsaliye.AlisIrsaliyesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("IRS-1", Hucreler(tabs)));
+        Sec(tabs, "IRS-1");
+        Tikla(tabs, () => tabs.FindAll("button").First(b => b.TextContent.Trim() == "kopyala"));
+        tabs.WaitForAssertion(() => Assert.Equal("1-IRS-1", Girdi(tabs, "belgeno").GetAttribute("value")));
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+        Tikla(tabs, () => Buton(tabs, "fa-save"));
+
+        cerceve.WaitForAssertion(() => Assert.Equal(2, h.Stored("irsaliye").Count));
+        var kopya = (JObject)h.Stored("irsaliye")[1];
+        Assert.Equal("1-IRS-1", (string)kopya["a_bno"]);
+        var satir = (JObject)kopya["faturaDetay"]![0]!;
+        Assert.Equal((1, "8", 2.5), ((int)satir["sid"]!, (string)satir["s_miktar"]!, (double)satir["s_fiyat"]!));
+    }
 }

@@ -23,6 +23,9 @@ namespace Client.Pages.SatinAlma.Fatura
 
         protected virtual void GetFaturaDetay()
         {
+            // A new invoice has no stored lines: the copy turns the loaded invoice into one (a_id 0) at
+            // its first render, which may come before the page's creation ends here.
+            if (AFat.a_id == 0) return;
             var result = Api.Send<List<AlisFaturasiDetayModel>>(EndPoints.GetAlisFaturasiDetay, new { f_no = AFat.a_id, f_tip = AFat.a_tur });
             if (result.Status == System.Net.HttpStatusCode.OK)
             {
