@@ -1,4 +1,5 @@
 using Client.Components.General;
+using Client.Components.Grid;
 using Client.Components.Models;
 using Client.Components.Utilities;
 using DevExpress.Blazor;
@@ -268,6 +269,22 @@ namespace Client.Utilities
         /// The grid's selected rows of the given type (rows of another type are left out), or null when none is chosen.
         /// </summary>
         public static List<T> GetSelectedDatas<T>(GridView grid) => grid?.GetSelectedDatas<T>();
+
+        /// <summary>
+        /// A document list's copy: the first selected document opens on the copy page T with its id and
+        /// type, as the order and quote lists copy theirs; with no row chosen nothing opens.
+        /// </summary>
+        public static async Task BelgeKopyala<T>(YGrid<FaturaBilgiMasterModel> grid, TabLayoutManager tabs, ToastProvider toast, string satirSeciniz)
+        {
+            var secili = grid?.GetSelectedDatas<FaturaBilgiMasterModel>();
+            if (secili == null || secili.Count == 0)
+            {
+                toast?.ShowError(satirSeciniz);
+                return;
+            }
+            if (tabs.GetTabLayout() is { } layout)
+                await layout.OpenPage<T>(("id", secili.First().a_id), ("tur", secili.First().a_tur));
+        }
 
         #endregion
     }

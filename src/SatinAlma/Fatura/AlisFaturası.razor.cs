@@ -79,21 +79,7 @@ namespace Client.Pages.SatinAlma.Fatura
                 await layout.OpenPage<AlisFaturasiKayit>(("tur", 17));
         }
 
-        /// <summary>
-        /// Copies the first selected invoice into a new one. With no selection, an error toast is
-        /// shown and no page opens.
-        /// </summary>
-        private async Task BelgeKopyala()
-        {
-            var secili = grid?.GetSelectedDatas<FaturaBilgiMasterModel>();
-            if (secili == null || secili.Any() == false)
-            {
-                Toast?.ShowError(Localizer["satirseciniz"]);
-                return;
-            }
-            if (TabPageManager.GetTabLayout() is { } layout)
-                await layout.OpenPage<AlisFaturasiKopyala>(("id", secili.First().a_id), ("tur", secili.First().a_tur));
-        }
+        private Task BelgeKopyala() => GridHelper.BelgeKopyala<AlisFaturasiKopyala>(grid, TabPageManager, Toast, Localizer["satirseciniz"]);
 
         public void Dispose()
         {

@@ -65,21 +65,7 @@ namespace Client.Pages.SatinAlma.İrsaliye
                 await layout.OpenPage<AlisIrsaliyesiYeni>(("tur", 40));
         }
 
-        /// <summary>
-        /// Copies the first selected waybill into a new one. With no selection, an error toast is
-        /// shown and no page opens.
-        /// </summary>
-        private async Task BelgeKopyala()
-        {
-            var secili = grid?.GetSelectedDatas<FaturaBilgiMasterModel>();
-            if (secili == null || secili.Any() == false)
-            {
-                Toast?.ShowError(Localizer["satirseciniz"]);
-                return;
-            }
-            if (TabPageManager.GetTabLayout() is { } layout)
-                await layout.OpenPage<AlisIrsaliyesiKopyala>(("id", secili.First().a_id), ("tur", secili.First().a_tur));
-        }
+        private Task BelgeKopyala() => GridHelper.BelgeKopyala<AlisIrsaliyesiKopyala>(grid, TabPageManager, Toast, Localizer["satirseciniz"]);
 
         public void Dispose()
         {

@@ -83,21 +83,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                 await layout.OpenPage<Raporlar.FaturaRaporu>(this, false, ("id", fatura.a_id), ("tur", fatura.a_tur));
         }
 
-        /// <summary>
-        /// The selected invoice opens on the copy page with its id and type, as the order and quote
-        /// lists copy theirs; with no row chosen nothing opens.
-        /// </summary>
-        private async Task BelgeKopyala()
-        {
-            var secili = grid?.GetSelectedDatas<FaturaBilgiMasterModel>();
-            if (secili == null || secili.Count == 0)
-            {
-                Toast?.ShowError(Localizer["satirseciniz"]);
-                return;
-            }
-            if (TabPageManager.GetTabLayout() is { } layout)
-                await layout.OpenPage<SatisFaturasiKopyala>(("id", secili.First().a_id), ("tur", secili.First().a_tur));
-        }
+        private Task BelgeKopyala() => GridHelper.BelgeKopyala<SatisFaturasiKopyala>(grid, TabPageManager, Toast, Localizer["satirseciniz"]);
 
         public void Dispose()
         {

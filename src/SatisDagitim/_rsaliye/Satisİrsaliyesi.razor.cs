@@ -65,21 +65,7 @@ namespace Client.Pages.SatisDagitim.İrsaliye
                 await layout.OpenPage<SatisIrsaliyesiYeni>(("tur", 41));
         }
 
-        /// <summary>
-        /// The selected waybill opens on the copy page with its id and type, as the order and quote
-        /// lists copy theirs; with no row chosen nothing opens.
-        /// </summary>
-        private async Task BelgeKopyala()
-        {
-            var secili = grid?.GetSelectedDatas<FaturaBilgiMasterModel>();
-            if (secili == null || secili.Count == 0)
-            {
-                Toast?.ShowError(Localizer["satirseciniz"]);
-                return;
-            }
-            if (TabPageManager.GetTabLayout() is { } layout)
-                await layout.OpenPage<SatisIrsaliyesiKopyala>(("id", secili.First().a_id), ("tur", secili.First().a_tur));
-        }
+        private Task BelgeKopyala() => GridHelper.BelgeKopyala<SatisIrsaliyesiKopyala>(grid, TabPageManager, Toast, Localizer["satirseciniz"]);
 
         public void Dispose()
         {
