@@ -119,7 +119,7 @@ public class EDocsTests
     {
         await using var h = await Harness.Start();
         SalesInvoiceTests.Kartlar(h);
-        Yaz(h, "cari", new JArray { new JObject { ["id"] = 1, ["kod"] = "C001", ["adi"] = "Kaya İnşaat", ["vn"] = "9876543210" } });
+        Yaz(h, "cari", new JArray { new JObject { ["id"] = 1, ["kod"] = "C001", ["adi"] = "Kaya İnşaat", ["vn"] = "9876543210", ["fadres1"] = "Atatürk Cad. 5", ["fsehir"] = "İzmir" } });
         // The seed's company uses e-waybills: the waybill screen saves its waybill as one.
         var tabs = await h.OpenInFrame<SatisIrsaliyesiYeni>();
         SalesInvoiceTests.Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
@@ -127,6 +127,8 @@ public class EDocsTests
         SalesInvoiceTests.Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
         SalesInvoiceTests.Bekle(tabs, () => Assert.NotEmpty(h.Stored("irsaliye")));
         var bno = (string)h.Stored("irsaliye")[0]["a_bno"]!;
+        // The account picked from the account list brings its card: the waybill carries its address.
+        Assert.Equal(("Atatürk Cad. 5", "İzmir"), ((string)h.Stored("irsaliye")[0]["a_fadres1"]!, (string)h.Stored("irsaliye")[0]["a_fsehir"]!));
 
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<EIrsaliyeGonder>());
         await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());

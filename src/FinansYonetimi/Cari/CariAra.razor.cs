@@ -189,6 +189,7 @@ namespace Client.Pages.FinansYonetimi.Cari
 
         /// <summary>
         /// Seçim modunda satırın kaydı açan sayfaya CariModel olarak gider; çoklu seçimde seçili satırların hepsi.
+        /// Tek seçimde cari kartı okunur: belgeler adres, vergi ve iskonto bilgilerini ondan alır.
         /// </summary>
         protected virtual async Task SelectItem(CariListModel model)
         {
@@ -203,7 +204,8 @@ namespace Client.Pages.FinansYonetimi.Cari
                 return;
             }
             await layout.ClosePopups();
-            await layout.SendPopupData<CariModel>(CariModeli(model));
+            var cari = CariModeli(model);
+            await layout.SendPopupData<CariModel>(Api.Send<CariModel>(Client.Utilities.EndPoints.CariGet, new { id = cari.id }).Response?.ICERIK ?? cari);
         }
 
         private static CariModel CariModeli(CariListModel model) => new()
