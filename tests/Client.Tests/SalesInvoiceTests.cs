@@ -41,7 +41,7 @@ public class SalesInvoiceTests
 
     internal static void Kartlar(Harness h)
     {
-        Yaz(h, "cari", new JArray { new JObject { ["id"] = 1, ["kod"] = "C001", ["adi"] = "Kaya İnşaat" } });
+        Yaz(h, "cari", new JArray { new JObject { ["id"] = 1, ["kod"] = "C001", ["adi"] = "Kaya İnşaat", ["fadres1"] = "Liman Cad. 4", ["vn"] = "1234567890" } });
         Yaz(h, "stok", new JArray
         {
             new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_sfiyat"] = 10.0, ["a_sakdvor"] = 20, ["a_tpsakdvor"] = 20, ["a_tur"] = "1" },
@@ -113,6 +113,8 @@ public class SalesInvoiceTests
         Assert.Equal(1, (int)fatura["a_cari_id"]);
         Assert.Equal(11, (int)fatura["a_tur"]);
         Assert.False(string.IsNullOrEmpty((string)fatura["a_bno"]));
+        Assert.Equal("Liman Cad. 4", (string)fatura["a_fadres1"]);
+        Assert.Equal("1234567890", (string)fatura["a_fvno"]);
 
         var liste = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasi>(h);
         Bekle(liste, () => Assert.Contains("Kaya İnşaat", Hucreler(liste)));

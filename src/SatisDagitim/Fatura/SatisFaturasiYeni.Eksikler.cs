@@ -187,14 +187,18 @@ namespace Client.Pages.SatisDagitim.Fatura
         }
 
         /// <summary>
-        /// The customer picked on the header: its name goes to the invoice and the e-document
-        /// state is worked out again.
+        /// The customer picked on the header: its name, address and tax number go to the invoice (as the
+        /// waybill takes them) and the e-document state is worked out again from the tax number.
         /// </summary>
         protected virtual void CariSecildi(CariModel cari)
         {
             SFatCari = cari ?? new CariModel();
             SFat.a_cari_id = SFatCari.id;
             SFat.a_fcari = SFatCari.adi;
+            SFat.a_fadres1 = SFatCari.fadres1?.Trim();
+            SFat.a_fadres2 = SFatCari.fadres2?.Trim();
+            SFat.a_fvno = SFatCari.vn?.Trim();
+            SFat.a_fvda = SFatCari.vd?.Trim();
             _ = MukellefSorgula();
         }
 
