@@ -532,15 +532,21 @@ public class PurchasingTests
         Assert.Single(h.Stored("fatura"));
     }
 
-    [Fact]
-    public async Task J38_sale_prices_are_updated_from_a_saved_invoice_line()
+    /// <summary>A stored purchase invoice TF-7 of the supplier with one line: 10 Vida at 2.5.</summary>
+    private static void KayitliAlisFaturasi(Harness h)
     {
-        await using var h = await Harness.Start();
         StokKartlari(h);
         Cariler(h);
         Belge(h, "fatura", "faturaBaslik", "faturaDetay",
             new JObject { ["a_id"] = 1, ["a_tur"] = 17, ["a_kod"] = "F000001", ["a_bno"] = "TF-7", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_ambar_id"] = 1, ["a_sube_id"] = 1 },
             new JObject { ["a_id"] = 1, ["a_sira"] = 1, ["a_sirano"] = 1, ["a_stok_id"] = 1, ["a_mik"] = 10, ["a_sbrmmik"] = 10, ["a_sbrmfiy"] = 2.5, ["a_sbrmcrp"] = 1, ["a_kdv"] = 20, ["a_isk"] = 0, ["a_sbrm"] = "ADET", ["a_did"] = 0, ["a_dkur"] = 1, ["a_ambar_id"] = 1 });
+    }
+
+    [Fact]
+    public async Task J38_sale_prices_are_updated_from_a_saved_invoice_line()
+    {
+        await using var h = await Harness.Start();
+        KayitliAlisFaturasi(h);
         var (_, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.Fatura.AlisFaturası>(h);
         tabs.WaitForAssertion(() => Assert.Contains("TF-7", Hucreler(tabs)));
         tabs.InvokeAsync(() => SonHucre(tabs, "TF-7").DoubleClick()).GetAwaiter().GetResult();
@@ -664,11 +670,7 @@ public class PurchasingTests
     public async Task J38_purchase_invoice_is_copied_from_its_list_into_a_new_one_with_its_lines()
     {
         await using var h = await Harness.Start();
-        StokKartlari(h);
-        Cariler(h);
-        Belge(h, "fatura", "faturaBaslik", "faturaDetay",
-            new JObject { ["a_id"] = 1, ["a_tur"] = 17, ["a_kod"] = "F000001", ["a_bno"] = "TF-7", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_ambar_id"] = 1, ["a_sube_id"] = 1 },
-            new JObject { ["a_id"] = 1, ["a_sira"] = 1, ["a_sirano"] = 1, ["a_stok_id"] = 1, ["a_mik"] = 10, ["a_sbrmmik"] = 10, ["a_sbrmfiy"] = 2.5, ["a_sbrmcrp"] = 1, ["a_kdv"] = 20, ["a_isk"] = 0, ["a_sbrm"] = "ADET", ["a_did"] = 0, ["a_dkur"] = 1, ["a_ambar_id"] = 1 });
+        KayitliAlisFaturasi(h);
         var (cerceve, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.Fatura.AlisFaturası>(h);
         tabs.WaitForAssertion(() => Assert.Contains("TF-7", Hucreler(tabs)));
 
