@@ -122,7 +122,7 @@ public class EDocsTests
         Yaz(h, "cari", new JArray { new JObject { ["id"] = 1, ["kod"] = "C001", ["adi"] = "Kaya İnşaat", ["vn"] = "9876543210", ["fadres1"] = "Atatürk Cad. 5", ["fsehir"] = "İzmir" } });
         // The seed's company uses e-waybills: the waybill screen saves its waybill as one.
         var tabs = await h.OpenInFrame<SatisIrsaliyesiYeni>();
-        SalesInvoiceTests.Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
+        SalesInvoiceTests.CariSec(tabs);
         SalesInvoiceTests.Satir(tabs, "Vida", 2);
         SalesInvoiceTests.Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
         SalesInvoiceTests.Bekle(tabs, () => Assert.NotEmpty(h.Stored("irsaliye")));

@@ -92,10 +92,24 @@ public class SalesInvoiceTests
         Kartlar(h);
         var tabs = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(h);
         Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
-        Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
+        CariSec(tabs);
         Satir(tabs, "Vida", 2);
         return tabs;
     }
+
+    /// <summary>A new sales waybill for the account Kaya İnşaat, picked with the account list.</summary>
+    private static IRenderedComponent<TabPageLayout> YeniIrsaliye(Harness h)
+    {
+        Kartlar(h);
+        var tabs = Ac<SatisIrsaliyesiYeni>(h);
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
+        CariSec(tabs);
+        return tabs;
+    }
+
+    /// <summary>Picks the account Kaya İnşaat with the header's account list ("Seç").</summary>
+    internal static void CariSec(IRenderedComponent<TabPageLayout> tabs) =>
+        Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
 
     [Fact]
     public async Task J29_invoice_with_two_lines_for_an_account_shows_its_totals_is_stored_listed_and_updated_when_reopened()
@@ -244,12 +258,8 @@ public class SalesInvoiceTests
     public async Task J29_invoice_closed_by_cash_is_a_movement_of_the_cash_box()
     {
         await using var h = await Harness.Start();
-        Kartlar(h);
         Yaz(h, "kasa", new JArray { new JObject { ["id"] = 1, ["kod"] = "K01", ["adi"] = "Merkez Kasa" } });
-        var tabs = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(h);
-        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
-        Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
-        Satir(tabs, "Vida", 2);
+        var tabs = YeniFatura(h);
         Buton(tabs, "fa-save");
         Bekle(tabs, () => Assert.NotEmpty(h.Stored("fatura")));
 
@@ -278,10 +288,7 @@ public class SalesInvoiceTests
     public async Task J30_waybill_with_two_lines_for_an_account_shows_its_totals_and_stores_its_lines()
     {
         await using var h = await Harness.Start();
-        Kartlar(h);
-        var tabs = Ac<SatisIrsaliyesiYeni>(h);
-        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
-        Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
+        var tabs = YeniIrsaliye(h);
         // Two lines: the numbering template's id is no line limit.
         Satir(tabs, "Vida", 2);
         Satir(tabs, "Vida", 1);
@@ -314,10 +321,7 @@ public class SalesInvoiceTests
     public async Task J30_waybill_copied_from_the_list_takes_its_lines_and_is_stored_as_a_new_waybill()
     {
         await using var h = await Harness.Start();
-        Kartlar(h);
-        var tabs = Ac<SatisIrsaliyesiYeni>(h);
-        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
-        Sec(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "cari").ParentElement!.QuerySelector("button[title='Seç']")!, "Kaya İnşaat");
+        var tabs = YeniIrsaliye(h);
         Satir(tabs, "Vida", 3);
         Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
         Bekle(tabs, () => Assert.NotEmpty(h.Stored("irsaliye")));
