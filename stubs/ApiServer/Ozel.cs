@@ -560,6 +560,9 @@ public class Ozel
             satir["bakiye_tur"] = borc > alacak ? "B" : borc < alacak ? "A" : "";
             satirlar.Add(satir);
         }
+        // The lists' a_caritur asks for a kind of account (CARI_TURU: customer or supplier, 0 all) that no card keeps:
+        // the card's caritur is real (1) or potential (2, as the CRM card makes them), so the kind bounds nothing.
+        (r.Govde as JArray)?.OfType<JObject>().Where(f => Json.Esit(Json.Al(f, "FilterName"), "a_caritur")).ToList().ForEach(f => f.Remove());
         return kayitlar.Sayfali(r, satirlar, null);
     }
 

@@ -86,7 +86,7 @@ public class CrmTests
     }
 
     [Fact]
-    public async Task J71_new_customer_needs_a_name_before_it_is_saved()
+    public async Task J71_new_customer_needs_a_name_and_is_listed_once_saved()
     {
         await using var h = await Harness.Start();
         var tabs = Ac<CrmMusteriAra>(h);
@@ -103,18 +103,8 @@ public class CrmTests
         Assert.Equal(2, (int?)kart["caritur"]);
         Assert.False(string.IsNullOrEmpty((string?)kart["kod"]));
         tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".tab-page-title")));
-
-        // One typed as a real customer (type 1) is listed.
-        await tabs.InvokeAsync(() => Buton(tabs, "yeni").Click());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cariTuru"));
-        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Ege Tekstil"));
-        await tabs.InvokeAsync(() => Girdi(tabs, "cariTuru").Change("1"));
-        await tabs.InvokeAsync(() => Buton(tabs, "kaydet").Click());
-        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cari"), c => (string?)c["adi"] == "Ege Tekstil" && (int?)c["caritur"] == 1));
-        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll(".tab-page-title")));
         await tabs.InvokeAsync(() => Buton(tabs, "yenile").Click());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Ege Tekstil"));
-        Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Mavi Gıda");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Mavi Gıda"));
     }
 
     [Fact]
