@@ -785,8 +785,9 @@ public class Satis
 
     /// <summary>
     /// A purchase order's lines as its screen sends them (a_stok_id, a_miktar, a_fiyat in the line's
-    /// unit) under the names the order screen and list read (StokId, SatirBirimMiktar, SatirBirimFiyat,
-    /// Mik, BrmFiy, Tutar, TutTop), with the stock's code, name and unit; no VAT rate comes with them.
+    /// unit a_fk_yekod) under the names the order screen and list read (StokId, SatirBirim, SatirBirimMiktar,
+    /// SatirBirimFiyat, Mik, BrmFiy, Tutar, TutTop), with the stock's code and name and the unit's multiplier
+    /// from the stock's units (StokBirimleri); no VAT rate comes with them.
     /// </summary>
     private JArray SiparisSatirlari(JArray gelen)
     {
@@ -798,12 +799,15 @@ public class Satis
             var stok = stoklar.FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(d, "a_stok_id"))));
             var miktar = Sayi(Json.Al(d, "a_miktar"));
             var fiyat = Sayi(Json.Al(d, "a_fiyat"));
+            var birim = Json.Metin(Json.Al(d, "a_fk_yekod")) ?? Json.Metin(stok?["a_birim"]);
+            var carp = Sayi(StokBirimleri(Json.Metin(Json.Al(d, "a_stok_id"))).OfType<JObject>().FirstOrDefault(b => Json.Metin(b["a_1birim"]) == birim)?["a_1brmcar"]);
+            carp = carp == 0 ? 1 : carp;
             satirlar.Add(new JObject
             {
                 ["Id"] = Json.Al(d, "a_id")?.DeepClone(), ["Tur"] = Json.Al(d, "a_tur")?.DeepClone(), ["Sira"] = satirlar.Count + 1, ["Sirano"] = satirlar.Count + 1,
                 ["StokId"] = Json.Al(d, "a_stok_id")?.DeepClone(), ["SKod"] = stok?["kod"]?.DeepClone(), ["StokAdi"] = stok?["adi"]?.DeepClone(),
-                ["SatirBirim"] = stok?["a_birim"]?.DeepClone(), ["SatirBirimCarpan"] = 1, ["SatirBirimMiktar"] = miktar, ["SatirBirimFiyat"] = fiyat,
-                ["Mik"] = miktar, ["BrmFiy"] = fiyat, ["Tutar"] = miktar * fiyat, ["TutTop"] = miktar * fiyat
+                ["SatirBirim"] = birim, ["SatirBirimCarpan"] = carp, ["SatirBirimMiktar"] = miktar, ["SatirBirimFiyat"] = fiyat,
+                ["Mik"] = miktar * carp, ["BrmFiy"] = fiyat / carp, ["Tutar"] = miktar * fiyat, ["TutTop"] = miktar * fiyat
             });
             // The line's VAT is the stock card's, as the order screen fills it (its lines are sent without it).
             var kdv = Sayi(Json.Al(stok, "a_sakdvor"));

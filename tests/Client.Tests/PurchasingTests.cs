@@ -47,7 +47,7 @@ public class PurchasingTests
         }.ToString());
 
     /// <summary>Adds a line with the grid's plus, picks the stock in the picker's popup list and ends the line's editing.</summary>
-    private static void SatirEkle(IRenderedComponent<TabPageLayout> tabs, string stokKod, string stokAdi, string? miktar = null)
+    private static void SatirEkle(IRenderedComponent<TabPageLayout> tabs, string stokKod, string stokAdi, string? miktar = null, string? birim = null)
     {
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("th a i.fa-plus, th a.dxbl-grid-command-new")));
         Tikla(tabs, () => tabs.FindAll("th a.dxbl-grid-command-new").LastOrDefault() ?? tabs.FindAll("th a:has(i.fa-plus)").Last());
@@ -59,6 +59,9 @@ public class PurchasingTests
             + string.Join(" ", tabs.FindAll("tr.dxbl-grid-edit-row input").Select(i => i.GetAttribute("value")))));
         if (miktar != null)
             tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-edit-row input[type=number]").First().Change(miktar)).GetAwaiter().GetResult();
+        // The unit box shows the card's main unit until another of the stock's units is typed in.
+        if (birim != null)
+            tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-edit-row input").First(i => i.GetAttribute("value") == "ADET").Change(birim)).GetAwaiter().GetResult();
         Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet"));
     }
 
@@ -413,6 +416,8 @@ public class PurchasingTests
         await using var h = await Harness.Start();
         StokKartlari(h);
         Cariler(h);
+        // Somun is also sold in boxes of 12, at 60 a box.
+        File.WriteAllText(Path.Combine(h.DataFolder, "stoklot.json"), new JArray { new JObject { ["id"] = 1, ["a_stok_id"] = 2, ["a_1birim"] = "KOLI", ["a_1brmcar"] = "12", ["a_sfiyat"] = 60.0 } }.ToString());
         var (cerceve, tabs) = await CerceveIleAc<VerilenSiparisler>(h);
         tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
         Tikla(tabs, () => Buton(tabs, "fa-plus"));
@@ -420,8 +425,8 @@ public class PurchasingTests
         var kod = Girdi(tabs, "islemno").GetAttribute("value");
         KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
         SatirEkle(tabs, "STK001", "Vida", "10");
-        SatirEkle(tabs, "STK002", "Somun", "5");
-        tabs.WaitForAssertion(() => Assert.Equal("84.00", Toplam(tabs, "geneltoplam")));
+        SatirEkle(tabs, "STK002", "Somun", "5", "KOLI");
+        tabs.WaitForAssertion(() => Assert.Equal("408.00", Toplam(tabs, "geneltoplam")));
         Assert.Contains("Somun", SatirHucreleri(tabs, "STK002"));
         Tikla(tabs, () => Buton(tabs, "fa-save"));
 
@@ -434,9 +439,16 @@ public class PurchasingTests
         Assert.Equal(10, (double)satir["SatirBirimMiktar"]!);
         // The line fill asks the sale price (SAT) of the card, as the order's code does.
         Assert.Equal(4, (double)satir["SatirBirimFiyat"]!);
+        // The line in boxes is stored in boxes: 5 boxes of 12 are 60 pieces.
+        var koli = (JObject)siparis["satirlar"]![1]!;
+        Assert.Equal(("KOLI", 12.0, 5.0, 60.0), ((string)koli["SatirBirim"]!, (double)koli["SatirBirimCarpan"]!, (double)koli["SatirBirimMiktar"]!, (double)koli["Mik"]!));
         // Saving closes the order and brings its list back, with the total the order showed.
         cerceve.WaitForAssertion(() => Assert.Contains(kod, Hucreler(cerceve.FindComponent<TabPageLayout>())));
-        Assert.Contains("84.00", Hucreler(cerceve.FindComponent<TabPageLayout>()));
+        Assert.Contains("408.00", Hucreler(cerceve.FindComponent<TabPageLayout>()));
+        // Opened again, the order shows the line in boxes.
+        tabs = cerceve.FindComponent<TabPageLayout>();
+        tabs.InvokeAsync(() => SonHucre(tabs, kod).DoubleClick()).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.Contains("KOLI", SatirHucreleri(tabs, "Somun")));
     }
 
     [Fact]

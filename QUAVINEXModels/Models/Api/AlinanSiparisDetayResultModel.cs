@@ -8,7 +8,6 @@ public class AlinanSiparisDetayResultModel
     public string AnaBirim { get; set; }
     public DateTime Atar { get; set; }
     public string Barkod { get; set; }
-    public string Birim { get; set; }
     public double BrmFiy { get; set; }
     public string DepKe { get; set; }
     public int DepoId { get; set; }

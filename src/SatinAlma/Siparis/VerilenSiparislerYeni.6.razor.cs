@@ -139,7 +139,7 @@ namespace Client.Pages.SatinAlma.Siparis
                     a_esat = siparisDetModel.Esat,
                     a_fiyat = siparisDetModel.SatirBirimFiyat,
                     a_miktar = siparisDetModel.SatirBirimMiktar,
-                    a_fk_yekod = siparisDetModel.Birim,
+                    a_fk_yekod = siparisDetModel.SatirBirim,
                     a_ftur = siparisDetModel.KassaTur,
                     a_iskpp = siparisDetModel.Iskpp,
                     a_iskv1 = siparisDetModel.Iskv1,
