@@ -306,6 +306,12 @@ namespace Client.Pages.Abone
 
         private IEnumerable<AboneListItem> ApplyFilter(IEnumerable<AboneListItem> source, Filtre filter)
         {
+            // The date range reads both bounds itself, so it is applied even when the first is empty.
+            if (filter.FilterName == "sonraki_fatura")
+            {
+                return ApplyDateRangeFilter(source, filter);
+            }
+
             // A filter with no value leaves the list unchanged.
             if (string.IsNullOrWhiteSpace(filter.FilterValue1))
             {
@@ -322,7 +328,7 @@ namespace Client.Pages.Abone
             return filter.FilterName switch
             {
                 "durum" => source.Where(x => values.Contains(x.Durum)),
-                "periyot" => source.Where(x => values.Contains(x.Periyot)),
+                "periyot" => source.Where(x => values.Contains(x.Periyot) || (x.Periyot.StartsWith("1 ") && values.Contains(x.Periyot.Substring(2)))),
                 "temsilci" => source.Where(x => values.Contains(x.MusteriTemsilcisi)),
                 "belge" => ApplyBelgeFilter(source, values),
                 "sonraki_fatura" => ApplyDateRangeFilter(source, filter),
