@@ -178,6 +178,23 @@ public class ReportsTests
     }
 
     [Fact]
+    public async Task J54_debtors_open_with_a_group_stored_without_a_rate_and_its_filter_keeps_its_accounts()
+    {
+        await using var h = await Harness.Start();
+        // The group filter sends a group's rate cut to its whole part; a group without a rate sends 0.
+        Kayitlar(h, "cari/hesapgrubu", new JObject { ["id"] = 1, ["adi"] = "Bayi" }, new JObject { ["id"] = 2, ["adi"] = "Perakende", ["oran"] = 5 });
+        Kayitlar(h, "cari", new JObject { ["id"] = 1, ["kod"] = "M001", ["adi"] = "Yıldız Market", ["hgrp"] = "Bayi" }, new JObject { ["id"] = 2, ["kod"] = "M002", ["adi"] = "Ege Tekstil", ["hgrp"] = "Perakende" });
+        Kayitlar(h, "fatura", Fatura(1, 11, 1, 350), Fatura(2, 11, 2, 90));
+        var tabs = h.Open<BorclularHesapDurumu>();
+        tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Ege Tekstil")));
+
+        Sec(tabs, "Bayi");
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(Satirlari(tabs), r => r.Contains("Ege Tekstil")));
+        Assert.Contains(Satirlari(tabs), r => r.Contains("Yıldız Market") && r.Contains("350"));
+    }
+
+    [Fact]
     public async Task J56_payments_sum_the_cash_card_and_cheque_payments_of_the_range_into_one_row()
     {
         await using var h = await Harness.Start();
