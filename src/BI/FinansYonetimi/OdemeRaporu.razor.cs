@@ -367,7 +367,9 @@ namespace Client.Pages.BI.FinansYonetimi
             }
             catch (Exception ex)
             {
-
+                LoadingPanelVisible = false;
+                Toast?.ShowError("Bir Sorunla karşılaştım! " + ex.Message);
+                await InvokeAsync(StateHasChanged);
             }
         }
 
