@@ -315,7 +315,9 @@ public partial class IsyeriBazliSatisRaporu : ComponentBase, ITabLayoutPage, IDi
                 }
                 else
                 {
-                    request.Subeler = SubeListesi.Select(s => s.id).ToList();
+                    request.Subeler = SelectedSubeList.Any(x => x.Key == -1)
+                        ? SubeListesi.Select(s => s.id).ToList()
+                        : SelectedSubeList.Select(x => x.Key).ToList();
                 }
             }
 
