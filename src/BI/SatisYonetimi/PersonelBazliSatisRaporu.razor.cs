@@ -273,7 +273,7 @@ namespace Client.Pages.BI.SatisYonetimi
                     }
                     else
                     {
-                        request.SubeIds = new List<int> { -1 };
+                        request.SubeIds = SelectedSubeList.Any() ? SelectedSubeList.Select(x => x.Key).ToList() : new List<int> { -1 };
                     }
 
                     var personelFilter = filtreler.FirstOrDefault(l => l.FilterName == "personel");
@@ -289,7 +289,7 @@ namespace Client.Pages.BI.SatisYonetimi
                     }
                     else
                     {
-                        request.PersonelIds = new List<int> { -1 };
+                        request.PersonelIds = SelectedPersonelList.Any() ? SelectedPersonelList.Select(x => x.Key).ToList() : new List<int> { -1 };
                     }
                 }
 
