@@ -212,11 +212,14 @@ public partial class AlisSiparisleriRaporu() : ComponentBase, ITabLayoutPage, ID
         await DetermineActiveViewSource();
         FilterComponent? activeFilterComponent = null;
 
-        // On mobile the filter stays null, so the call below returns without loading. Mobile data
-        // comes only through LoadGridDataFromMobile.
+        // On mobile the filter comes from the mobile view, so both views reload through the call below.
         if (_activeViewSource != "mobile")
         {
             activeFilterComponent = gridView.filterComponent;
+        }
+        else
+        {
+            activeFilterComponent = AlisSiparisleriRaporuMobilRef?.filterComponent;
         }
 
         await LoadGridDataInternal(activeFilterComponent);
@@ -228,6 +231,7 @@ public partial class AlisSiparisleriRaporu() : ComponentBase, ITabLayoutPage, ID
         // Without a filter component nothing is requested, and DataSource keeps its previous rows.
         if (activeFilterComponent is null)
         {
+            LoadingPanelVisible = false;
             return;
         }
 
