@@ -280,7 +280,10 @@ namespace Client.Pages.BI.SiparisYonetimi
 
             // Filtre bileşeni yoksa veri yüklenmez
             if (activeFilterComponent == null)
+            {
+                LoadingPanelVisible = false;
                 return;
+            }
 
             // Filtreleri al
             var filterList = activeFilterComponent.GetActiveFilters(false);
