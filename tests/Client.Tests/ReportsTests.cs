@@ -291,6 +291,32 @@ public class ReportsTests
     }
 
     [Fact]
+    public async Task J70_stock_inventory_with_two_product_groups_chosen_lists_the_stocks_of_both()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "stoktur/stoktur", new JObject { ["a_id"] = 1, ["a_adi"] = "Bağlantı", ["a_akpas"] = 1 }, new JObject { ["a_id"] = 2, ["a_adi"] = "Boya", ["a_akpas"] = 1 });
+        Kayitlar(h, "stok", new JObject { ["id"] = 1, ["kod"] = "STK1", ["adi"] = "Vida", ["a_grup1"] = "Bağlantı" }, new JObject { ["id"] = 2, ["kod"] = "STK2", ["adi"] = "Astar", ["a_grup1"] = "Boya" });
+        Kayitlar(h, "stokislem", new JObject
+        {
+            ["id"] = 1, ["tur"] = 6, ["depo_id"] = 1, ["tarih"] = Bugun + "T00:00:00",
+            ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 5 }, new JObject { ["stok_id"] = 2, ["miktar"] = 7 } }
+        });
+        var tabs = h.Open<Client.Pages.BI.StokYonetimi.StokEnvanterRaporu>();
+        tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Astar")));
+        Secim(tabs, "grup", "1");
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(Masaustu(tabs, ".form-check"), c => c.TextContent.Trim() == "Boya"));
+
+        Sec(tabs, "Bağlantı");
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(Satirlari(tabs), r => r.Contains("Astar")));
+        Sec(tabs, "Boya");
+        Uygula(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains(Satirlari(tabs), r => r.Contains("Astar") && r.Contains("7")));
+        Assert.Contains(Satirlari(tabs), r => r.Contains("Vida") && r.Contains("5"));
+    }
+
+    [Fact]
     public async Task J53_J70_group_filters_sent_as_a_rate_and_as_a_groups_id_keep_the_accounts_and_stocks_of_that_group()
     {
         await using var h = await Harness.Start();

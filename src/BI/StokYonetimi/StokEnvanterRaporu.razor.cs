@@ -709,8 +709,8 @@ namespace Client.Pages.BI.StokYonetimi
                 {
                     var urunGrupValue = urunGrupFilter.FilterValue1.Trim().Trim('\'');
                     // "-1" means no product group restriction and is sent as null. Any other value
-                    // is parsed as the numeric id.
-                    request.UrunGrup = urunGrupValue == "-1" ? null : int.Parse(urunGrupValue);
+                    // is parsed as the numeric id, and is sent as null when it does not parse.
+                    request.UrunGrup = urunGrupValue == "-1" ? null : (int.TryParse(urunGrupValue, out int urunGrupId) ? urunGrupId : (int?)null);
                 }
                 else
                 {
