@@ -638,9 +638,8 @@ namespace Client.Pages.BI.StokYonetimi.StokYonetimiMobil
             if (urunGrupFilter != null && !string.IsNullOrEmpty(urunGrupFilter.FilterValue1))
             {
                 var cleaned = urunGrupFilter.FilterValue1.Trim().Trim('\'');
-                // "-1" maps to null. Any other value must be an integer string, or int.Parse
-                // throws.
-                request.UrunGrup = cleaned == "-1" ? null : int.Parse(cleaned);
+                // "-1" maps to null. Non-numeric values also map to null.
+                request.UrunGrup = cleaned != "-1" && int.TryParse(cleaned, out var urunGrupVal) ? urunGrupVal : null;
             }
             else
             {
