@@ -72,7 +72,22 @@ namespace Client.Pages.CRM.Firsat
                 // The responsible person is the first entry of FirsatFakeData.Personeller, or
                 // "Atanmadı" when that list is empty.
                 var kolon = FirsatFakeData.Personeller.FirstOrDefault() ?? "Atanmadı";
-                var yeniVm = new FirsatVm();
+                var yeniVm = new FirsatVm
+                {
+                    Baslik = string.IsNullOrWhiteSpace(QuickBaslik) ? (QuickSecilenCari.adi ?? "Yeni Fırsat") : QuickBaslik,
+                    MusteriAdi = QuickSecilenCari.adi ?? "—",
+                    IletisimEmail = QuickEmail,
+                    IletisimTelefon = QuickTelefon,
+                    Tutar = QuickTutar ?? 0,
+                    Oncelik = QuickOncelik,
+                    AsamaId = QuickAddAsamaId,
+                    Sira = -1,
+                    BeklenenKapanis = QuickAddPresetDate ?? DateTime.Today.AddDays(14),
+                    SorumluPersonel = kolon,
+                    SorumluKisaltma = FirsatFakeData.Kisalt(kolon),
+                    AvatarRenk = FirsatFakeData.AvatarRenkUret(kolon),
+                };
+                if (QuickCariId.HasValue) yeniVm.CariId = QuickCariId.Value;
                 var yeni = new CrmFirsatModel
                 {
                     baslik = string.IsNullOrWhiteSpace(QuickBaslik) ? QuickKontakArama.Trim() : QuickBaslik.Trim(),
@@ -112,9 +127,10 @@ namespace Client.Pages.CRM.Firsat
 
             if (CanSubmitQuickAdd)
             {
+                var onceki = Firsatlar.ToList();
                 ConfirmQuickAdd();
-                // The highest Id is taken as the card just added.
-                var ilk = Firsatlar.OrderByDescending(x => x.Id).FirstOrDefault();
+                // The card not present before the add is taken as the card just added.
+                var ilk = Firsatlar.FirstOrDefault(x => !onceki.Contains(x));
                 if (ilk != null)
                     OpenDrawer(ilk);
             }
