@@ -287,6 +287,7 @@ namespace Client.Pages.CRM.Firsat
         private async void OpenActivityPlannerAsync(FirsatVm? firsat)
         {
             if (firsat == null) return;
+            DrawerFirsat = firsat;
             DrawerActiveTab = "Aktiviteler";
             DrawerVisible = true;
             ActivityPlannerOpen = true;
