@@ -335,7 +335,10 @@ public class CrmMusteriAra : ComponentBase, ITabLayoutPage, IDisposable
         // The data source is only created after the first render, so CariDataSource is null while
         // that first render is built.
         if (firstRender)
+        {
             LoadGridData();
+            StateHasChanged();
+        }
     }
 
     #endregion Lifecycle
@@ -365,13 +368,12 @@ public class CrmMusteriAra : ComponentBase, ITabLayoutPage, IDisposable
                 // CustomAuthStateProvider.
                 var authToken = ((CustomAuthStateProvider)authProvider).UserToken;
                 var client = Api.GetHttpClient(authToken);
-                // Any account-type filter coming from the filter bar under either name is dropped,
-                // along with akpas. A single a_caritur is then added from CariTuruFiltresi, so
+                // Any account-type filter coming from the filter bar under either name is dropped.
+                // A single a_caritur is then added from CariTuruFiltresi, so
                 // every request carries exactly one type filter, and it is the page's own value.
                 var filters = (gridViewTemplate?.GetFilters() ?? new())
                     .Where(f => !string.Equals(f.FilterName, "caritur", StringComparison.OrdinalIgnoreCase))
                     .Where(f => !string.Equals(f.FilterName, "a_caritur", StringComparison.OrdinalIgnoreCase))
-                    .Where(f => !string.Equals(f.FilterName, "akpas", StringComparison.OrdinalIgnoreCase))
                     .ToList();
                 filters.Add(new QUAVINEXModels.Models.Api.Filtre
                 {
