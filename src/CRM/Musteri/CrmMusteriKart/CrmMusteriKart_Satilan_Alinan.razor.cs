@@ -28,12 +28,12 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
             if (Cari is not null && Cari?.id != 0)
             {
                 RequestResultModel<List<QUAVINEXModels.Models.Api.CariSatilanAlinanListModel>> req;
-                // Both bounds are sent as midnight of their day, so any time part of the chosen
-                // dates is dropped.
+                // The start bound is sent as midnight and the end bound as the last second of its day,
+                // so any time part of the chosen dates is dropped.
                 req = Api.Send<List<QUAVINEXModels.Models.Api.CariSatilanAlinanListModel>>(Utilities.EndPoints.CariGetSatilanAlinanList,
                         ("cariId", Cari?.id.ToString()),
                         ("baslangicTarih", DateHareket1.ToString("yyyy-MM-dd 00:00:00")),
-                        ("bitisTarih", DateHareket2.ToString("yyyy-MM-dd 00:00:00"))
+                        ("bitisTarih", DateHareket2.ToString("yyyy-MM-dd 23:59:59"))
                     );
                 if (req.Status == System.Net.HttpStatusCode.OK)
                 {
