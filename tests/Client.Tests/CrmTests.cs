@@ -291,6 +291,21 @@ public class CrmTests
     }
 
     [Fact]
+    public async Task J71_account_type_chosen_in_the_list_is_deleted_on_yes()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "cari/hesapturu", new JArray { new JObject { ["id"] = 1, ["adi"] = "Bayi" }, new JObject { ["id"] = 2, ["adi"] = "Perakende" } });
+        var tabs = Ac<Client.Pages.CRM.Musteri.CrmMusteriKart.Grup.CariHesapTuru>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Bayi"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Bayi").Click());
+        await tabs.InvokeAsync(() => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains("fa-trash-alt") == true).Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
+        tabs.WaitForAssertion(() => Assert.Equal("Perakende", (string?)Assert.Single(h.Stored("cari/hesapturu"))["adi"]));
+    }
+
+    [Fact]
     public async Task J73_quick_add_stores_an_activity()
     {
         await using var h = await Harness.Start();

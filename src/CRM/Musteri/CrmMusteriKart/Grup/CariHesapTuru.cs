@@ -288,10 +288,11 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart.Grup
                     return;
                 case DialogResult.Yes:
                     {
-                        // Selected rows are read as strings, and each one is sent as the "adi"
+                        // Selected rows are read as account-type models, and the string form of
+                        // each one, as shown in the grid, is sent as the "adi"
                         // parameter of the delete call. A null selection stops here with an error
                         // toast.
-                        var gridDatas = grid?.GetSelectedDatas<string>();
+                        var gridDatas = grid?.GetSelectedDatas<CariHesapTuruModel>();
                         if (gridDatas == null)
                         {
                             Toast?.ShowError(Localizer["satirseciniz"]);
