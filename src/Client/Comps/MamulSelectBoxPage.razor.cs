@@ -129,21 +129,20 @@ public class MamulSelectBoxPage<TModel> : ComponentBase, ITabLayoutPage, IDispos
         {
             gridLoading = true;
 
-            // The list is read from the first entry of PageParameters, not from the
-            // CustomListAction entry, so a caller must put the list or its Func first. A null
-            // PageParameters throws here.
-            if (PageParameters.FirstOrDefault(p => p.Key == "CustomListAction").Value is not null)
+            // The list or its Func is read from the CustomListAction entry of PageParameters.
+            var customList = PageParameters?.FirstOrDefault(p => p.Key == "CustomListAction").Value;
+            if (customList is not null)
             {
                 // Exact type match: a subclass of List<TModel> or any other type fits neither
                 // branch, and DataSource keeps its previous value, which is an empty list on first
                 // load.
-                if (PageParameters.First().Value.GetType() == typeof(List<TModel>))
+                if (customList.GetType() == typeof(List<TModel>))
                 {
-                    DataSource = (List<TModel>)PageParameters.First().Value;
+                    DataSource = (List<TModel>)customList;
                 }
-                else if (PageParameters.First().Value.GetType() == typeof(Func<List<TModel>>))
+                else if (customList.GetType() == typeof(Func<List<TModel>>))
                 {
-                    Func<List<TModel>> getListFunc = (Func<List<TModel>>)PageParameters.First().Value;
+                    Func<List<TModel>> getListFunc = (Func<List<TModel>>)customList;
                     // The Func runs synchronously on the render thread, so a slow supplier blocks
                     // the page until it returns.
                     DataSource = getListFunc();
@@ -162,7 +161,8 @@ public class MamulSelectBoxPage<TModel> : ComponentBase, ITabLayoutPage, IDispos
         }
         catch
         {
-
+            gridLoading = false;
+            StateHasChanged();
         }
     }
 
