@@ -130,6 +130,7 @@ namespace Client.Comps
         /// </summary>
         public async Task<ReportSelectPopupResult?> Init(int raporid)
         {
+            selectedData = new QUAVINEXModels.Models.Api.RaporModel() { id = -999 };
             var result = Api.Send<List<QUAVINEXModels.Models.Api.RaporModel>>(EndPoints.RaporList, ("id", raporid.ToString()));
             if (result.Status == HttpStatusCode.OK)
             {
@@ -189,6 +190,7 @@ namespace Client.Comps
                     if (result2.Status == HttpStatusCode.OK && result2.Response?.DURUM == EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.BASARILI))
                     {
                         this.raporList = result2.Response?.ICERIK ?? new List<QUAVINEXModels.Models.Api.RaporModel>();
+                        selectedData = new QUAVINEXModels.Models.Api.RaporModel() { id = -999 };
                         Toast?.ShowSuccess("Tasarım başarıyla silindi.");
                     }
                     else
