@@ -85,6 +85,7 @@ namespace Client.Providers
                 UserFrm = userSession.userFrmModel;
                 UserId = userSession.userId ?? 0;
                 UserName = userSession.userName ?? "";
+                FirmaName = userSession.firmaName ?? "";
 
                 return new AuthenticationState(claims);
             }
