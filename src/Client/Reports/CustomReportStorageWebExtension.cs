@@ -154,12 +154,9 @@ namespace Client.Reports
                         // a Type.
                         item.dosya_ad = (dataSource.DataSource as Type)?.FullName ?? null;
                         reqOut = Api.Send<bool>(EndPoints.DefaultRaporUpdate, item);
-                        if (reqOut.Status != HttpStatusCode.OK)
+                        if (reqOut.Status != HttpStatusCode.OK || reqOut.Response?.DURUM != EnumsHelper.GetMessage(NUMARATOR.BASARILI))
                         {
-                            if (reqOut.Response?.DURUM != EnumsHelper.GetMessage(NUMARATOR.BASARILI))
-                            {
-                                throw new FaultException(new FaultReason("Default rapor kaydedilemez."), new FaultCode("Server"), "SetData");
-                            }
+                            throw new FaultException(new FaultReason("Default rapor kaydedilemez."), new FaultCode("Server"), "SetData");
                         }
                     }
                     else
@@ -171,17 +168,22 @@ namespace Client.Reports
                         item.dosya = Encoding.UTF8.GetString(memoryStream.ToArray());
                         item.dosya_ad = (dataSource.DataSource as Type)?.FullName ?? null;
                         reqOut = Api.Send<bool>(EndPoints.RaporUpdate, item);
+                        if (reqOut.Status != HttpStatusCode.OK || reqOut.Response?.DURUM != EnumsHelper.GetMessage(NUMARATOR.BASARILI))
+                        {
+                            throw new FaultException(new FaultReason(reqOut.Response?.MESAJ ?? "Bir hata oluştu!"), new FaultCode("Server"), "SetData");
+                        }
                     }
                 }
             }
         }
 
         /// <summary>
-        /// The new layout is inserted under the name defaultUrl, and that same name is returned as
-        /// its url.
+        /// The new layout is inserted under the name defaultUrl, and the id the service assigns is
+        /// returned as its url.
         /// </summary>
         public override string SetNewData(XtraReport report, string defaultUrl)
         {
+            string newUrl = defaultUrl;
             if (report.DataSource is ObjectDataSource dataSource)
             {
                 using (var memoryStream = new MemoryStream())
@@ -194,16 +196,14 @@ namespace Client.Reports
                     item.dosya = Encoding.UTF8.GetString(memoryStream.ToArray());
                     item.dosya_ad = (dataSource.DataSource as Type)?.FullName ?? null;
                     RequestResultModel<int> reqOut = Api.Send<int>(EndPoints.RaporInsert, item);
-                    if (reqOut.Status != HttpStatusCode.OK)
+                    if (reqOut.Status != HttpStatusCode.OK || reqOut.Response?.DURUM != EnumsHelper.GetMessage(NUMARATOR.BASARILI))
                     {
-                        if (reqOut.Response?.DURUM != EnumsHelper.GetMessage(NUMARATOR.BASARILI))
-                        {
-                            throw new FaultException(new FaultReason(reqOut.Response?.MESAJ ?? "Bir hata oluştu!"), new FaultCode("Server"), "SetData");
-                        }
+                        throw new FaultException(new FaultReason(reqOut.Response?.MESAJ ?? "Bir hata oluştu!"), new FaultCode("Server"), "SetData");
                     }
+                    newUrl = reqOut.Response?.ICERIK.ToString() ?? defaultUrl;
                 }
             }
-            return defaultUrl;
+            return newUrl;
         }
     }
 }
