@@ -470,7 +470,7 @@ namespace Client.Services
         {
             messageBoxManager?.ShowError("Kullanıcı bilgilerinizle başka bir platformda giriş yapılmıştır. Oturum sonlandırılıyor.").ConfigureAwait(true).GetAwaiter().GetResult();
 
-            authStateProvider.UpdateAuthenticationState(null).ConfigureAwait(false).GetAwaiter();
+            authStateProvider.UpdateAuthenticationState(null).ConfigureAwait(false).GetAwaiter().GetResult();
 
             // Passing true forces a full browser reload, which drops all in-memory circuit state
             // for this user.
