@@ -37,8 +37,11 @@ namespace Client.Services
 
             var cacheKey = GenerateCacheKey(token, endpoint, method, assemblyName);
 
-            Cache.Set(cacheKey, response, new MemoryCacheEntryOptions());
-            _keys.Add(cacheKey);
+            Cache.Set(cacheKey, response, new MemoryCacheEntryOptions { AbsoluteExpirationRelativeToNow = cacheDuration });
+            lock (_keys)
+            {
+                _keys.Add(cacheKey);
+            }
 
             // to check in debug
             Cache.TryGetValue(cacheKey, out object? _);
@@ -94,7 +97,10 @@ namespace Client.Services
         // Method to get all keys
         public static IEnumerable<string> GetAllKeys()
         {
-            return _keys;
+            lock (_keys)
+            {
+                return new List<string>(_keys);
+            }
         }
 
         // Method to get all entries (both keys and values)
@@ -102,7 +108,7 @@ namespace Client.Services
         {
             // Enumerated lazily, so the cache is read when the caller iterates rather than when
             // this is called.
-            foreach (var key in _keys)
+            foreach (var key in GetAllKeys())
             {
                 if (Cache.TryGetValue(key, out var value))
                 {
