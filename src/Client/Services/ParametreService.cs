@@ -206,10 +206,10 @@ namespace Client.Services
         public string GetIrsaliyeParaBirimi()
         {
             CheckParams();
-            var hane = GetHane("160");
+            var hane = GetValue("160");
             if (hane != null) return hane;
-            // Defaults to one decimal place, unlike the N2 used for the other quantity formats.
-            return "N1";
+            // Defaults to "0", like the other currency parameters.
+            return "0";
         }
 
         public string GetIrsaliyeSatirAciklamasi()
