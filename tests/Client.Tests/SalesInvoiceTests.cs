@@ -180,6 +180,21 @@ public class SalesInvoiceTests
     }
 
     [Fact]
+    public async Task J29_unit_price_cut_to_two_decimals_keeps_its_last_cent()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        Yaz(h, "stok", new JArray { new JObject { ["id"] = 1, ["kod"] = "STK001", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_sfiyat"] = 1.15, ["a_sakdvor"] = 20, ["a_tpsakdvor"] = 20, ["a_tur"] = "1" } });
+        Yaz(h, "parametre", new JArray { new JObject { ["parametre_id"] = "059", ["deger"] = "2" } });
+        var tabs = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(h);
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
+        CariSec(tabs);
+        Satir(tabs, "Vida", 2);
+
+        Bekle(tabs, () => Assert.Equal("2.30", Toplam(tabs, "aratoplam")));
+    }
+
+    [Fact]
     public async Task J29_invoice_approved_on_its_screen_is_printed_from_the_list_with_its_line_amounts_an_unapproved_one_is_not()
     {
         await using var h = await Harness.Start();

@@ -111,7 +111,7 @@ namespace Client.Utilities
 
                 ekle += double.Parse(stringBir);
 
-                return double.Parse(sol) + ekle;
+                return negatif ? -(double.Parse(sol) + ekle) : double.Parse(sol) + ekle;
             }
             else
             {
@@ -119,7 +119,7 @@ namespace Client.Utilities
                 sonDeger = sol + "." + sag;
             }
 
-            return double.Parse(sonDeger);
+            return negatif ? -double.Parse(sonDeger) : double.Parse(sonDeger);
         }
         /// <summary>
         /// Cuts to basamak places toward zero without rounding. basamak is capped at 10, and 0 or
@@ -136,7 +136,7 @@ namespace Client.Utilities
 
             bolen = Math.Pow(10, (double)basamaksayisi);//10, 100, 1000 , 10000 
 
-            sonuc = (long)(bolen * deger); //2.1*10=21
+            sonuc = (long)Math.Round(bolen * deger, 9); //2.1*10=21
             sonuc2 = sonuc / bolen;
 
             return sonuc2;
@@ -279,6 +279,8 @@ namespace Client.Utilities
                         N += (P % 2 == 0 ? 3 : 1) * int.Parse(STRKOD.Substring(P, 1));
                     }
                     SON = (byte)((N / 10 + 1) * 10 - N);
+                    if (SON == 10)
+                        SON = 0;
                     STRKOD = STRKOD.Substring(0, 13) + SON.ToString();
                     break;
             }
@@ -309,7 +311,7 @@ namespace Client.Utilities
             }
             else if (tur == "INT2of5")
             {
-                if (!int.TryParse(barkod, out i))
+                if (barkod.Length == 0 || !barkod.All(ch => ch >= '0' && ch <= '9'))
                     return ("Barkod nümerik olmalıdır.", false);
             }
             else if (tur == "EAN14")
