@@ -83,7 +83,7 @@ namespace Client.Pages.Comps.Dashboard.FinancialReports
         /// </summary>
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
-            if (firstRender && _renderChart)
+            if (firstRender && !_renderChart)
             {
                 _renderChart = true;
                 await Task.Delay(1000);
@@ -183,12 +183,12 @@ namespace Client.Pages.Comps.Dashboard.FinancialReports
             <h3 class="text-success fw-bold" b-pnk7brljnz>$7,430,863</h3>
             <span class="badge bg-success text-light fw-bold text-center py-2 px-3 mt-2" b-pnk7brljnz>Geçen Yıla Göre +%42,9</span></div></div>
             <div class="col-md-9" b-pnk7brljnz><div class="card shadow-lg h-100" b-pnk7brljnz><div class="card-header" b-pnk7brljnz><div class="d-flex justify-content-between align-items-center w-100" b-pnk7brljnz><h4 class="mb-0" b-pnk7brljnz>{detailsTitle}</h4>
-            <div class="nav-pills-container-content mb-0" b-pnk7brljnz><ul class="nav nav-pills " id="incomeDetailsTabs" role="tablist" b-pnk7brljnz><li class="nav-item " role="presentation" b-pnk7brljnz><a class="nav-link active" id="table-tab" data-bs-toggle="tab" href="#tableContent" role="tab" aria-controls="tableContent" aria-selected="true" b-pnk7brljnz><i class="fas fa-table me-1" b-pnk7brljnz></i> Tablo
+            <div class="nav-pills-container-content mb-0" b-pnk7brljnz><ul class="nav nav-pills " id="{paneId}DetailsTabs" role="tablist" b-pnk7brljnz><li class="nav-item " role="presentation" b-pnk7brljnz><a class="nav-link active" id="{paneId}-table-tab" data-bs-toggle="tab" href="#{paneId}-tableContent" role="tab" aria-controls="{paneId}-tableContent" aria-selected="true" b-pnk7brljnz><i class="fas fa-table me-1" b-pnk7brljnz></i> Tablo
             </a></li>
-            <li class="nav-item " role="presentation" b-pnk7brljnz><a class="nav-link " id="chart-tab" data-bs-toggle="tab" href="#chartContent" role="tab" aria-controls="chartContent" aria-selected="false" b-pnk7brljnz><i class="fas fa-chart-line me-1" b-pnk7brljnz></i> Grafik
+            <li class="nav-item " role="presentation" b-pnk7brljnz><a class="nav-link " id="{paneId}-chart-tab" data-bs-toggle="tab" href="#{paneId}-chartContent" role="tab" aria-controls="{paneId}-chartContent" aria-selected="false" b-pnk7brljnz><i class="fas fa-chart-line me-1" b-pnk7brljnz></i> Grafik
             </a></li></ul></div></div></div>
-            <div class="card-body" b-pnk7brljnz><div class="tab-content" b-pnk7brljnz><div class="tab-pane fade show " id="chartContent" role="tabpanel" aria-labelledby="chart-tab" b-pnk7brljnz><div class="chart-container d-flex justify-content-center align-items-center" b-pnk7brljnz><div {chartIdAttribute} b-pnk7brljnz></div></div></div>
-            <div class="tab-pane fade show active" id="tableContent" role="tabpanel" aria-labelledby="table-tab" b-pnk7brljnz><div class="table-responsive scrollable-table-wrapper" b-pnk7brljnz><table class="table table-hover table-striped " b-pnk7brljnz><thead class="table-light" b-pnk7brljnz><tr b-pnk7brljnz><th b-pnk7brljnz>Gelir Kaynağı</th>
+            <div class="card-body" b-pnk7brljnz><div class="tab-content" b-pnk7brljnz><div class="tab-pane fade show " id="{paneId}-chartContent" role="tabpanel" aria-labelledby="{paneId}-chart-tab" b-pnk7brljnz><div class="chart-container d-flex justify-content-center align-items-center" b-pnk7brljnz><div {chartIdAttribute} b-pnk7brljnz></div></div></div>
+            <div class="tab-pane fade show active" id="{paneId}-tableContent" role="tabpanel" aria-labelledby="{paneId}-table-tab" b-pnk7brljnz><div class="table-responsive scrollable-table-wrapper" b-pnk7brljnz><table class="table table-hover table-striped " b-pnk7brljnz><thead class="table-light" b-pnk7brljnz><tr b-pnk7brljnz><th b-pnk7brljnz>Gelir Kaynağı</th>
             <th b-pnk7brljnz>Miktar (TL)</th>
             <th b-pnk7brljnz>Yüzde</th>
             <th b-pnk7brljnz>Değişim</th></tr></thead>
