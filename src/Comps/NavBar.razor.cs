@@ -110,9 +110,9 @@ namespace Client.Pages.Comps
                 ((Providers.CustomAuthStateProvider)authStateProvider).FirmaName = companyName;
                 ((Providers.CustomAuthStateProvider)authStateProvider).UserName = userName;
             }
-            // This runs after every render. While any field is still "NULL", each run fetches
-            // again and asks for another render, so the fetch repeats until all three fields load.
-            await OnMouseEnterHeader();
+            // On the first render only, any field still "NULL" is fetched once more; later
+            // renders do not fetch.
+            if (firstRender) await OnMouseEnterHeader();
             await base.OnAfterRenderAsync(firstRender);
         }
 
@@ -162,7 +162,8 @@ namespace Client.Pages.Comps
                     }
 
 
-                    var companySelectResult = await selectCompany?.Show(content);
+                    if (selectCompany == null) return;
+                    var companySelectResult = await selectCompany.Show(content);
 
                     // Seçim yapılmadıysa çık
                     if (companySelectResult==null) return;
