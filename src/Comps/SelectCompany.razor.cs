@@ -366,6 +366,7 @@ public class SelectCompany : DialogComponent<(int dbId, int compId)?>
         // first company of the first database is pre-selected instead.
         var dbid = await sessionManager.GetAsync<int?>("db-id");
         var compid = await sessionManager.GetAsync<int?>("firm-id");
+        Init = false;
         if (dbid == null || compid == null)
         {
             if (Content.Any() && Content[0].Content != null && Content[0].Content.Any())
