@@ -201,6 +201,7 @@ namespace Client.Pages.Comps
                 }).ToList(),
             }).ToList();
 
+            selected = new List<(int dbId, int compId)?>();
             await popup?.Show();
             var data = await WaitAsync();
 
