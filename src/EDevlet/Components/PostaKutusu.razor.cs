@@ -141,6 +141,7 @@ namespace Client.Pages.EDevlet.Components
                 ds = new List<KolayGibUserClientData>();
 
             DataSource = ds;
+            Selected = null;
 
             await popup?.Show();
             return await WaitAsync();
