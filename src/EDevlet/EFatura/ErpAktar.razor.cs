@@ -402,6 +402,7 @@ namespace Client.Pages.EDevlet.EFatura
             FaturaGrid.DeselectDataItem(fatdet);
             FaturaGrid.DeselectAllOnPage();
             await FaturaGrid.DeselectAllAsync();
+            ToplamHesapla();
         }
 
         protected virtual async Task Grid_EditModelSaving(GridEditModelSavingEventArgs e)
