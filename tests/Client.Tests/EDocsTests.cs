@@ -172,6 +172,40 @@ public class EDocsTests
     }
 
     [Fact]
+    public async Task J76_ewaybills_sent_together_go_each_to_its_own_receivers_mailbox()
+    {
+        await using var h = await Harness.Start();
+        Irsaliye(h);
+        // A second waybill like the first, to a receiver with a single mailbox.
+        var irsaliyeler = JArray.Parse(File.ReadAllText(Path.Combine(h.DataFolder, "irsaliye.json")));
+        var ikinci = (JObject)irsaliyeler[0].DeepClone();
+        ikinci["a_id"] = 2; ikinci["a_bno"] = "IRS002"; ikinci["a_fcari"] = "XYZ AŞ"; ikinci["a_fvno"] = "9876543210";
+        irsaliyeler.Add(ikinci);
+        Yaz(h, "irsaliye", irsaliyeler);
+        Yaz(h, "edevlet/postakutusu", new JArray
+        {
+            new JObject { ["identifier"] = "1234567890", ["alias"] = "urn:mail:merkez@abc", ["title"] = "ABC Ltd" },
+            new JObject { ["identifier"] = "1234567890", ["alias"] = "urn:mail:sube@abc", ["title"] = "ABC Ltd" },
+            new JObject { ["identifier"] = "9876543210", ["alias"] = "urn:mail:xyz", ["title"] = "XYZ AŞ" }
+        });
+        var tabs = Ac<EIrsaliyeGonder>(h);
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
+        Listelendi(tabs, "IRS002");
+
+        Isaretle(tabs, "IRS001");
+        Isaretle(tabs, "IRS002");
+        MenudenSec(tabs, "IRS001", "fa-paper-plane");
+        Evet(tabs);
+        tabs.WaitForAssertion(() => Assert.Contains("urn:mail:sube@abc", tabs.Markup));
+        await tabs.InvokeAsync(() => tabs.FindAll("tr").First(r => r.TextContent.Contains("urn:mail:sube@abc")).QuerySelector("td")!.Click());
+        await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Contains("secimyap")).Click());
+
+        tabs.WaitForAssertion(() => Assert.Equal(2, h.Stored("edevlet/belge").Count));
+        Assert.Equal("urn:mail:sube@abc", (string)h.Stored("edevlet/belge").Single(b => (string)b["belge_no"] == "IRS001")["aliciAdresi"]);
+        Assert.Equal("urn:mail:xyz", (string)h.Stored("edevlet/belge").Single(b => (string)b["belge_no"] == "IRS002")["aliciAdresi"]);
+    }
+
+    [Fact]
     public async Task J76_ewaybill_send_answered_no_sends_nothing()
     {
         await using var h = await Harness.Start();

@@ -534,8 +534,9 @@ public partial class EIrsaliyeGonder : ComponentBase, IDisposable, ITabLayoutPag
         string errorMessage = "";
         foreach (var item in SelectedDatas)
         {
-            // One request object serves all items. Each pass overwrites the fields set below
-            // before sending.
+            // Each item gets a fresh request object, and the fields below are set on it before
+            // sending.
+            eirsaliyeGonderRequest = new();
             eirsaliyeGonderRequest.fatid = item.a_id;
             eirsaliyeGonderRequest.fattur = item.a_tur;
             eirsaliyeGonderRequest.aliciTcVkn = item.a_fvno ??string.Empty;
@@ -585,7 +586,7 @@ public partial class EIrsaliyeGonder : ComponentBase, IDisposable, ITabLayoutPag
                     continue;
                 }
                 eirsaliyeGonderRequest.aliciAdresi = selectedGiden;
-                var resultGonder2 = Api.Send<string>(EndPoints.EFaturaGonder, eirsaliyeGonderRequest);
+                var resultGonder2 = Api.Send<string>(EndPoints.EIrsaliyeGonder, eirsaliyeGonderRequest);
                 if (resultGonder2.Status == HttpStatusCode.OK && resultGonder2.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Basarili))
                 {
                     selectedCount++;
