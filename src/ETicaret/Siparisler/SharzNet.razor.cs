@@ -285,6 +285,8 @@ namespace Client.Pages.ETicaret.Siparisler
             // InvokeAsync.
             Task.Run(() =>
             {
+                try
+                {
                 // Requests every transaction, not only paid ones. SetTransferCompalated is false,
                 // so listing does not mark anything at the network.
                 var param = new TurpakAccountingGetTransactionsRequestModel { PaidOnly = false, SetTransferCompalated = false };
@@ -306,7 +308,13 @@ namespace Client.Pages.ETicaret.Siparisler
                         return;
                     }
                 }
-                Toast?.ShowError(result.Response?.MESAJ ?? Localizer["birhatailekarsilastimlutfentekrardeneyiniz"]);
+                string hata = result.Response?.MESAJ ?? Localizer["birhatailekarsilastimlutfentekrardeneyiniz"];
+                InvokeAsync(() => { LoadingPanelVisible = false; StateHasChanged(); Toast?.ShowError(hata); });
+                }
+                catch (Exception)
+                {
+                    InvokeAsync(() => { LoadingPanelVisible = false; StateHasChanged(); Toast?.ShowError(Localizer["birhatailekarsilastimlutfentekrardeneyiniz"]); });
+                }
             });
         }
 
