@@ -418,7 +418,7 @@ public class TrendyolMarket : ComponentBase
             var model = new TrendyolMarketRequestSiparisModel
             {
                 startDate = 1262304000,
-                endDate = 1733971200,
+                endDate = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
                 page = 1,
                 size = 50,
                 sortDirection = "DESC",
@@ -445,6 +445,9 @@ public class TrendyolMarket : ComponentBase
         }
         catch (Exception)
         {
+            LoadingPanelVisible = false;
+            StateHasChanged();
+            await MessageBox?.ShowError((string)Localizer["birhatailekarsilastimlutfentekrardeneyiniz"], "Hata");
         }
     }
 
