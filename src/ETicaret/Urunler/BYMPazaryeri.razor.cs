@@ -127,6 +127,11 @@ namespace Client.Pages.ETicaret.Urunler
             builder.OpenComponent<ToastProvider>(26);
             builder.AddComponentReferenceCapture(27, value => Toast = (ToastProvider)value);
             builder.CloseComponent();
+            builder.AddMarkupContent(44, "\r\n");
+
+            builder.OpenComponent<ProductPopup>(45);
+            builder.AddComponentReferenceCapture(46, value => ProductPopupComponent = (ProductPopup)value);
+            builder.CloseComponent();
         }
 
         protected override async Task OnInitializedAsync()
