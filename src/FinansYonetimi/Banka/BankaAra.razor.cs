@@ -428,9 +428,9 @@ namespace Client.Pages.FinansYonetimi.Banka
 
             if (dataItem is BankaKartModel clickedItem)
             {
-                // ModelObject is replaced by the clicked row's item, and the popup inputs bind to
-                // that object.
-                ModelObject = clickedItem;
+                // ModelObject is replaced by a copy of the clicked row's item, and the popup inputs
+                // bind to that copy.
+                ModelObject = JsonSerializer.Deserialize<BankaKartModel>(JsonSerializer.Serialize(clickedItem)) ?? new BankaKartModel();
 
                 IsPopupVisible = true;
                 StateHasChanged();
@@ -447,7 +447,7 @@ namespace Client.Pages.FinansYonetimi.Banka
 
             if (bankaKart != null)
             {
-                ModelObject = bankaKart;
+                ModelObject = JsonSerializer.Deserialize<BankaKartModel>(JsonSerializer.Serialize(bankaKart)) ?? new BankaKartModel();
                 IsPopupVisible = true;
                 StateHasChanged();
             }
@@ -508,6 +508,9 @@ namespace Client.Pages.FinansYonetimi.Banka
                         }
                     }
 
+                    // Reset grid state
+                    grid?.DeselectAllAsync();
+                    grid?.Reload();
                 }
 
             }
