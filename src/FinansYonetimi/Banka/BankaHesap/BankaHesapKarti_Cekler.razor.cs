@@ -259,6 +259,7 @@ namespace Client.Pages.FinansYonetimi.Banka.BankaHesap
                 // references are only captured during rendering. A failed load can only show its
                 // toast once those references exist.
                 await BankaCekHareket();
+                StateHasChanged();
             }
 
 
