@@ -182,7 +182,7 @@ public class BankaHesapKarti_PosBlokaj : ComponentBase
             if (firstRender)
             {
                 await BankaHesapPos();
-
+                StateHasChanged();
             }
             await base.OnAfterRenderAsync(firstRender);
     }
