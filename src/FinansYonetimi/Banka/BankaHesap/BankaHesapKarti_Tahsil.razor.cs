@@ -193,6 +193,7 @@ namespace Client.Pages.FinansYonetimi.Banka.BankaHesap
             if (firstRender)
             {
                 await BankaHesapTahsil();
+                StateHasChanged();
             }
 
             await base.OnAfterRenderAsync(firstRender);
