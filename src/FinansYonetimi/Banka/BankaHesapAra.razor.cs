@@ -552,6 +552,15 @@ namespace Client.Pages.FinansYonetimi.Banka
                     }
                 
 
+                if (basarili == 1)
+                {
+                    Toast?.ShowSuccess(Localizer["bankalarbasarilasilindi"]);
+                }
+                else
+                {
+                    Toast?.ShowError(hatalar);
+                }
+
                 bankaHesapMobil?.LoadMobileData();
             }
         }
