@@ -57,6 +57,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariAraMobil
         #region Mobile Variables
         private List<CariListModel> mobileCariList = new List<CariListModel>();
         private string mobileSearchText = "";
+        private int loadVersion;
 
         // Pagination
         private int currentPage = 1;
@@ -270,6 +271,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariAraMobil
 
         public async Task LoadMobileData()
         {
+            var version = ++loadVersion;
             // Loading göster
             LoadingPanelVisible = true;
             // Renders the spinner before the request is awaited. Without this, it would only show
@@ -322,6 +324,8 @@ namespace Client.Pages.FinansYonetimi.Cari.CariAraMobil
                 if (response.IsSuccessStatusCode)
                 {
                     var json = await response.Content.ReadAsStringAsync();
+                    if (version != loadVersion)
+                        return;
                     var result = JsonConvert.DeserializeObject<DevExtremeLoadResult>(json);
 
                     totalRowCount = result?.totalCount ?? 0;
@@ -343,14 +347,20 @@ namespace Client.Pages.FinansYonetimi.Cari.CariAraMobil
             catch (Exception ex)
             {
                 Console.WriteLine("Mobil veri yükleme hatası: " + ex.Message);
-                mobileCariList = new List<CariListModel>();
-                totalRowCount = 0;
+                if (version == loadVersion)
+                {
+                    mobileCariList = new List<CariListModel>();
+                    totalRowCount = 0;
+                }
             }
             finally
             {
-                LoadingPanelVisible = false;
-                // The cards are collapsed after every load, whether it succeeded or failed.
-                expandedItems.Clear(); // Veri değişince açık itemları kapat
+                if (version == loadVersion)
+                {
+                    LoadingPanelVisible = false;
+                    // The cards are collapsed after the latest load, whether it succeeded or failed.
+                    expandedItems.Clear(); // Veri değişince açık itemları kapat
+                }
                 await InvokeAsync(StateHasChanged);
             }
         }
