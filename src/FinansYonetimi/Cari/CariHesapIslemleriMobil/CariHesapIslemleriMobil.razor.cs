@@ -77,6 +77,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariHesapIslemleriMobil
         private bool LoadingPanelVisible { get; set; } = true;
         private List<CariHesapIslemiListModel> mobileCariHesapIslemList = new();
         private string mobileSearchText = "";
+        private int loadVersion;
 
         private int currentPage = 1;
         private int pageSize = 20;
@@ -215,6 +216,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariHesapIslemleriMobil
         /// </summary>
         public async Task LoadMobileData()
         {
+            var version = ++loadVersion;
             try
             {
                 LoadingPanelVisible = true;
@@ -256,10 +258,12 @@ namespace Client.Pages.FinansYonetimi.Cari.CariHesapIslemleriMobil
                 var content = new StringContent(json, System.Text.Encoding.UTF8, "application/json");
 
                 var response = await httpClient.PostAsync(uri, content);
+                if (version != loadVersion) return;
 
                 if (response.IsSuccessStatusCode)
                 {
                     var result = await response.Content.ReadAsStringAsync();
+                    if (version != loadVersion) return;
                     var loadResult = JsonConvert.DeserializeObject<DevExtremeLoadResult>(result);
 
                     // A null or unreadable body counts as zero rows.
@@ -284,6 +288,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariHesapIslemleriMobil
             }
             catch (Exception ex)
             {
+                if (version != loadVersion) return;
                 // Any failure here, such as the cast, the network call or the JSON parsing, leaves
                 // an empty list and a count of 0, so the empty state is shown.
                 Console.WriteLine($"Mobil veri yükleme hatası: {ex.Message}");
@@ -292,10 +297,13 @@ namespace Client.Pages.FinansYonetimi.Cari.CariHesapIslemleriMobil
             }
             finally
             {
-                LoadingPanelVisible = false;
-                // Runs on success and on failure, so no card stays expanded across a search,
-                // filter or page change.
-                expandedItems.Clear();
+                if (version == loadVersion)
+                {
+                    LoadingPanelVisible = false;
+                    // Runs on success and on failure, so no card stays expanded across a search,
+                    // filter or page change.
+                    expandedItems.Clear();
+                }
                 await InvokeAsync(StateHasChanged);
             }
         }
