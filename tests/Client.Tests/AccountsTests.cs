@@ -61,6 +61,29 @@ public class AccountsTests
         tabs.WaitForAssertion(() => Assert.Contains("Deneme Ticaret", tabs.Markup));
     }
 
+    [Fact]
+    public async Task J6_account_card_gives_a_new_account_the_shipping_gsm_default_of_its_required_field()
+    {
+        await using var h = await Harness.Start();
+        // TextBox14 is the card's shipping GSM box (TextBox9 the billing one).
+        File.WriteAllText(Path.Combine(h.DataFolder, "zorunlualanlar.json"), new JArray
+        {
+            new JObject { ["form"] = "CARI", ["obje"] = "TextBox14", ["metin"] = "sevkgsm", ["deger"] = true, ["ilkleme"] = "5320000000" }
+        }.ToString());
+        var tabs = Ac<CariAra>(h);
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "adi"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Deneme Ticaret"));
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "la-save").HasAttribute("disabled")));
+        await tabs.InvokeAsync(() => Buton(tabs, "la-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cari"), c => (string)c["adi"] == "Deneme Ticaret"));
+        var cari = h.Stored("cari").OfType<JObject>().Single(c => (string)c["adi"] == "Deneme Ticaret");
+        Assert.Equal("5320000000", (string?)cari["sgsm"]);
+        Assert.True(string.IsNullOrEmpty((string?)cari["fgsm"]));
+    }
+
     private static void Sec(IRenderedComponent<TabPageLayout> tabs, string etiket, string satir)
     {
         tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("button[title='Seç']")!.Click()).GetAwaiter().GetResult();

@@ -1575,7 +1575,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
                 case "TextBox89": return ("spkod", typeof(string));
                 case "TextBox16": return ("stel", typeof(string));
                 case "TextBox15": return ("sfax", typeof(string));
-                case "TextBox14": return ("fgsm", typeof(string));
+                case "TextBox14": return ("sgsm", typeof(string));
                 case "TextBox13": return ("semail", typeof(string));
                 case "TextBox12": return ("sweb", typeof(string));
                 case "TextBox18": return ("vd", typeof(string));
