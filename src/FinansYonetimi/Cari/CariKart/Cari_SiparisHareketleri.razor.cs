@@ -75,7 +75,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
             eBelgeTur = new Dictionary<int, string>()
             {  
                 { 33, Localizer["alinansiparisler"]},
-                { 34, Localizer["alinansiparisler"]},                
+                { 34, Localizer["verilensiparisler"]},                
                 { 126, Localizer["satisiadesiparisi"]},
                 { 127, Localizer["satinalmaiadesiparisi"]},
             };
