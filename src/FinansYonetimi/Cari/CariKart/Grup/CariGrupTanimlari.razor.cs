@@ -339,8 +339,12 @@ public class CariGrupTanimlari : ComponentBase, ITabLayoutPage, IDisposable
                 DataSource = result.Response.ICERIK ?? new();
                 LoadingPanelVisible = false;
                 StateHasChanged();
+                return;
             }
         }
+        LoadingPanelVisible = false;
+        Toast?.ShowError(result.Response?.MESAJ ?? result.Status.ToString());
+        StateHasChanged();
     }
 
     #endregion Initialization
