@@ -340,15 +340,26 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart.Grup
         {
             LoadingPanelVisible = true;
 
-            var result = Api.Send<List<CariHesapGrubuModel>>(GetListOperation, null);
-
-            if (result.Status == HttpStatusCode.OK && result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Basarili))
+            try
             {
-                // Awaiting here gives Blazor a point to render before the list is swapped in.
-                await Task.Delay(100);
-                DataSource = result.Response.ICERIK ?? new List<CariHesapGrubuModel>();
-                LoadingPanelVisible = false;
-                StateHasChanged();
+                var result = Api.Send<List<CariHesapGrubuModel>>(GetListOperation, null);
+
+                if (result.Status == HttpStatusCode.OK && result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Basarili))
+                {
+                    // Awaiting here gives Blazor a point to render before the list is swapped in.
+                    await Task.Delay(100);
+                    DataSource = result.Response.ICERIK ?? new List<CariHesapGrubuModel>();
+                    LoadingPanelVisible = false;
+                    StateHasChanged();
+                }
+            }
+            finally
+            {
+                if (LoadingPanelVisible)
+                {
+                    LoadingPanelVisible = false;
+                    StateHasChanged();
+                }
             }
 
 
