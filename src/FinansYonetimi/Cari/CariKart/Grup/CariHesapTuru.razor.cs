@@ -295,8 +295,8 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart.Grup
         }
         protected virtual async Task LoadGridData()
         {
-            // The panel is hidden again only on an OK status whose DURUM equals the NUMARATOR.YENI
-            // message. No other outcome sets it back to false.
+            // The list is replaced only on an OK status whose DURUM equals the NUMARATOR.YENI
+            // message. Any other outcome hides the panel and shows an error toast.
             LoadingPanelVisible = true;
 
             RequestResultModel<List<CariHesapTuruModel>> result = Api.Send<List<CariHesapTuruModel>>(GetListOperation);
@@ -312,8 +312,12 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart.Grup
                     DataSource = result.Response.ICERIK ?? new();
                     LoadingPanelVisible = false;
                     StateHasChanged();
+                    return;
                 }
             }
+            LoadingPanelVisible = false;
+            Toast?.ShowError(result.Response?.MESAJ ?? result.Status.ToString());
+            StateHasChanged();
         }
         /// <summary>
         /// A double-click currently has no effect. The handler only completes.
