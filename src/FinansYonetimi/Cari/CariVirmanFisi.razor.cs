@@ -583,11 +583,12 @@ namespace Client.Pages.FinansYonetimi.Cari
         protected virtual void FaturaSiraDuzelt(CariVirmanDetayModel row)
         {
             // Veri listesindeki tüm kayıtlara sorgulayarak sıra numarası atıyoruz
+            var kayitli = row == null ? null : DataSource.FirstOrDefault(d => ReferenceEquals(d, row) || d.sira == row.sira);
             var sira = 1;
             foreach (CariVirmanDetayModel drow in DataSource)
                 drow.sira = sira++;
             if (row != null)
-                row.sira = sira++;
+                row.sira = kayitli?.sira ?? sira++;
         }
         /// <summary>
         /// Totals are computed over a copy of DataSource so the row being edited can be swapped in
