@@ -592,6 +592,8 @@ namespace Client.Pages.FinansYonetimi.Cari.Raporlar
             }
 
             await LoginManager.Show();
+            try
+            {
             // DovizList can't supply the ids here because it contains the -1 sentinel. The full
             // currency list is fetched again, and its ids are sent when "Hepsi" is selected.
             if (SeciliDoviz.FirstOrDefault()?.id == -1)
@@ -656,6 +658,22 @@ namespace Client.Pages.FinansYonetimi.Cari.Raporlar
                     }
 
                 }
+                else
+                {
+                    await LoginManager.Hide();
+                    Toast?.ShowError(result.Response?.MESAJ ?? result.Status.ToString());
+                }
+            }
+            else
+            {
+                await LoginManager.Hide();
+                Toast?.ShowError(result.Status.ToString());
+            }
+            }
+            catch (Exception ex)
+            {
+                await LoginManager.Hide();
+                Toast?.ShowError(ex.Message);
             }
         }
         public void Dispose()
