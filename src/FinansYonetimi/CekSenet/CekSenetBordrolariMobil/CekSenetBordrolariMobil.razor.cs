@@ -662,6 +662,7 @@ namespace Client.Pages.FinansYonetimi.CekSenet.CekSenetBordrolariMobil
         /// </summary>
         public async Task LoadMobileData()
         {
+            int version = ++loadVersion;
             try
             {
                 LoadingPanelVisible = true;
@@ -697,10 +698,12 @@ namespace Client.Pages.FinansYonetimi.CekSenet.CekSenetBordrolariMobil
                 var json = Newtonsoft.Json.JsonConvert.SerializeObject(liste);
                 var content = new StringContent(json, System.Text.Encoding.UTF8, "application/json");
                 var response = await client.PostAsync(url, content);
+                if (version != loadVersion) return;
 
                 if (response.IsSuccessStatusCode)
                 {
                     var responseContent = await response.Content.ReadAsStringAsync();
+                    if (version != loadVersion) return;
                     // A null result, for example from a body of "null", gives zero rows and an
                     // empty list.
                     var result = Newtonsoft.Json.JsonConvert.DeserializeObject<DevExtremeLoadResult>(responseContent);
@@ -725,6 +728,7 @@ namespace Client.Pages.FinansYonetimi.CekSenet.CekSenetBordrolariMobil
             }
             catch (Exception ex)
             {
+                if (version != loadVersion) return;
                 Console.WriteLine("Mobil veri yükleme hatası: " + ex.Message);
                 mobileCekSenetBordroList = new();
                 totalRowCount = 0;
@@ -739,6 +743,7 @@ namespace Client.Pages.FinansYonetimi.CekSenet.CekSenetBordrolariMobil
         }
 
         private int totalRowCount = 0;
+        private int loadVersion = 0;
 
         /// <summary>
         /// There is always at least one page, so currentPage can be clamped to it. For example, 45
