@@ -239,22 +239,22 @@ public class CashBankTests
     private static IElement Alan(IRenderedComponent<TabPageLayout> tabs, string tooltip)
         => tabs.Find($"[title='{tooltip}'] input");
 
-    private static void CekSenetKartlari(Harness h)
+    private static void CekSenetKartlari(Harness h, int grup = 2)
     {
         File.WriteAllText(Path.Combine(h.DataFolder, "ceksenet_kart.json"), new JArray
         {
             new JObject
             {
-                ["id"] = 1, ["tur"] = 1, ["kart_grup_id"] = 2, ["portfoy_numarasi"] = "PF-001", ["seri_numarasi"] = "A123", ["borclusu"] = "Ali Veli",
+                ["id"] = 1, ["tur"] = 1, ["kart_grup_id"] = grup, ["portfoy_numarasi"] = "PF-001", ["seri_numarasi"] = "A123", ["borclusu"] = "Ali Veli",
                 ["vergi_numarasi"] = "1234567890", ["tutar"] = 1500.0, ["doviz_kur"] = 1.0,
                 ["tanzim_tarihi"] = "2026-12-01T00:00:00", ["vade_tarihi"] = "2026-12-31T00:00:00"
             }
         }.ToString());
     }
 
-    private static IRenderedComponent<TabPageLayout> CekSenetKartiAc(Harness h)
+    private static IRenderedComponent<TabPageLayout> CekSenetKartiAc(Harness h, int grup = 2)
     {
-        CekSenetKartlari(h);
+        CekSenetKartlari(h, grup);
         var tabs = Ac<CekSenetKartlari>(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "PF-001"));
         tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "PF-001").DoubleClick()).GetAwaiter().GetResult();
@@ -292,6 +292,20 @@ public class CashBankTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("tutari0olamaz")));
 
         Assert.Equal("A123", (string)h.Stored("ceksenet/kart")[0]["seri_numarasi"]);
+        Assert.Equal(1500.0, (double)h.Stored("ceksenet/kart")[0]["tutar"]);
+    }
+
+    [Fact]
+    public async Task J22_own_bank_cheque_card_without_a_bank_is_refused()
+    {
+        await using var h = await Harness.Start();
+        // Group 3 is a cheque of our own bank: it needs the bank account it is drawn on.
+        var tabs = CekSenetKartiAc(h, grup: 3);
+
+        await tabs.InvokeAsync(() => Alan(tabs, "tooltip_finans_cari_ceksenetkart_tltutari").Change(2500.0));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("bankabosolamaz")));
         Assert.Equal(1500.0, (double)h.Stored("ceksenet/kart")[0]["tutar"]);
     }
 

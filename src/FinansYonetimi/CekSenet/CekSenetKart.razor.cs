@@ -742,7 +742,7 @@ namespace Client.Pages.FinansYonetimi.CekSenet
                 {
                     Toast?.ShowError(Localizer["vadetarihitanzimtarihindeneskiolamaz"]);
                 }
-                else if (new List<int>() { 3, 39 }.Contains(item.kart_grup_id ?? 0) && item.banka_id == 0)
+                else if (new List<int>() { 3, 39 }.Contains(item.kart_grup_id ?? 0) && (item.banka_id ?? 0) == 0)
                 {
                     Toast?.ShowError(Localizer["bankabosolamaz"]);
                 }
@@ -778,7 +778,7 @@ namespace Client.Pages.FinansYonetimi.CekSenet
                     // API call. The popup is closed first.
                     if (bordro)
                     {
-                        if (onItemSelected.HasDelegate)
+                        if (onItemSubmit.HasDelegate)
                         {                                
                             popup?.Close();
                             await onItemSubmit.InvokeAsync(item);                               
@@ -1044,6 +1044,10 @@ namespace Client.Pages.FinansYonetimi.CekSenet
             // nothing.
             builder.OpenComponent<ToastProvider>(7);
             builder.AddComponentReferenceCapture(8, value => Toast = (ToastProvider)value);
+            builder.CloseComponent();
+
+            builder.OpenComponent<KayitBilgisi>(9);
+            builder.AddComponentReferenceCapture(10, value => KayitBilgisi = (KayitBilgisi)value);
             builder.CloseComponent();
         }
 
