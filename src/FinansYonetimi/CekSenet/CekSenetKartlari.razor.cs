@@ -153,6 +153,8 @@ namespace Client.Pages.FinansYonetimi.CekSenet
 
                         GridHelper.AddCustomItem(e, Localizer["duzenle"], async () =>
                         {
+                            if (!permissionManager.HasPermission("Finans.CekSenet.Kartlari.Duzenle")) return;
+
                             // The row is looked up when the menu item is chosen, using the visible
                             // index from when the menu was opened.
                             var item = grid?.GetDataItem(e.VisibleIndex) as CekSenetKartListModel;
@@ -371,6 +373,7 @@ namespace Client.Pages.FinansYonetimi.CekSenet
         /// </summary>
         protected virtual async Task gridDoubleClickedRow(CekSenetKartListModel ceksenetkart)
         {
+            if (!permissionManager.HasPermission("Finans.CekSenet.Kartlari.Duzenle")) return;
 
 
             await Task.Delay(0);
