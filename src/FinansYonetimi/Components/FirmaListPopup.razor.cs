@@ -177,6 +177,7 @@ namespace Client.Pages.FinansYonetimi.Components
 
             ).ToList() }).ToList();
 
+            selected = new List<(int, int)?>();
             await popup?.Show();
             var data = await WaitAsync();
             // Runs only after the dialog has closed. The returned pairs are tuple values, so
