@@ -834,8 +834,9 @@ namespace Client.Pages.FinansYonetimi.EBanka
                 var datas = e.DataItem as EBANKARULE.DetailData;
                 // Only an existing row can change kind. detaykod, detadi and detid belong to the
                 // kind in detay (1 Cari, 2 Stok, 4 Kasa, 5 Muhasebe), so switching kinds clears
-                // them; otherwise a Cari code could stay on a Kasa row. New rows skip this step.
-                if (datas.detay != newItem.detay)
+                // them unless a new code was picked in the same edit; otherwise a Cari code could
+                // stay on a Kasa row. New rows skip this step.
+                if (datas.detay != newItem.detay && newItem.detaykod == datas.detaykod && newItem.detid == datas.detid)
                 {
                     newItem.detaykod = "";
                     newItem.detadi = "";
