@@ -492,6 +492,30 @@ public class CashBankTests
     }
 
     [Fact]
+    public async Task J16_cash_voucher_in_a_currency_records_the_amount_divided_by_the_rate()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "doviz.json"), new JArray
+        {
+            new JObject { ["id"] = 0, ["kod"] = "TL", ["adi"] = "Türk Lirası", ["mbsatis"] = 1 },
+            new JObject { ["id"] = 5, ["kod"] = "USD", ["adi"] = "Amerikan Doları", ["mbsatis"] = 30 }
+        }.ToString());
+        var tabs = await h.OpenInFrame<KasaIslemleri>();
+
+        YeniFis(tabs, "kasatahsilatfisi");
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input").Change(300.0));
+        // The currency is picked after the amount.
+        IElement Doviz() => tabs.Find(".dxbl-popup label[title='tooltip_kasaislemi_doviz']").ParentElement!;
+        await tabs.InvokeAsync(() => Doviz().QuerySelector("button[title='Liste']")!.Click());
+        tabs.WaitForAssertion(() => Assert.Contains(Doviz().QuerySelectorAll(".dropdown-item"), d => d.TextContent.Contains("USD")));
+        await tabs.InvokeAsync(() => Doviz().QuerySelectorAll(".dropdown-item").First(d => d.TextContent.Contains("USD")).Click());
+        FisKaydet(tabs);
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("kasa/kasaislem"), f => (double)f["mebla"] == 300.0 && (int?)f["doviz_id"] == 5 && (double?)f["doviz_tutari"] == 10.0));
+    }
+
+    [Fact]
     public async Task J16_cash_voucher_without_amount_is_refused_and_says_why()
     {
         await using var h = await Harness.Start();

@@ -716,8 +716,8 @@ public class KasaIslemi : ComponentBase
     {
         // A missing selling rate falls back to 1.
         item.doviz_kuru = e.Model?.mbsatis ?? 1;
-        // Example: amount 100 at rate 30 gives a foreign amount of 3000.
-        item.doviz_tutari = item.doviz_kuru * item.mebla;
+        // Example: amount 300 at rate 30 gives a foreign amount of 10.
+        item.doviz_tutari = item.mebla / item.doviz_kuru;
     }
 
     /// <summary>
