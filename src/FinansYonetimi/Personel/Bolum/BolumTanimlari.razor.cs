@@ -195,16 +195,12 @@ namespace Client.Pages.FinansYonetimi.Personel.Bolum
 
             GridHelper.AddCustomItem(e, Localizer["duzenle"], async () =>
             {
-                var kasa = grid?.GetDataItem(e.VisibleIndex) as KasaListResultModel;
-                if (kasa != null)
+                var bolum = grid?.GetDataItem(e.VisibleIndex) as BolumModel;
+                if (bolum != null)
                 {
-                    TabPageLayout layout = TabPageManager.GetTabLayout();
-                    if (layout != null)
-                    {
-                        (string, object) parametre = ("id", kasa?.id ?? 0);
-                        await layout.OpenPage<global::Client.Pages.FinansYonetimi.Personel.PersonelKart.Personel>(new (string, object)[] { parametre });
-                    }
+                    PopupComponent?.Init(bolum.id);
                 }
+                await Task.CompletedTask;
             }, "fas fa-edit", true, false, "", null);
 
             // Deletes whatever is selected, which gridRowContextMenuShown has narrowed to the
@@ -306,8 +302,7 @@ namespace Client.Pages.FinansYonetimi.Personel.Bolum
         /// </summary>
         protected virtual async Task LoadGridData()
         {
-            // The panel is cleared only on the success path below, where the status is OK and
-            // DURUM matches the Basarili message.
+            // The panel is cleared after the request completes, whatever its outcome.
             LoadingPanelVisible = true;
             // Api.Send is not awaited here and returns its result directly.
             RequestResultModel<List<BolumModel>> result = Api.Send<List<BolumModel>>(EndPoints.BolumGetList);
@@ -321,11 +316,11 @@ namespace Client.Pages.FinansYonetimi.Personel.Bolum
                     await Task.Delay(100);
                     // A null ICERIK becomes an empty list, so the grid is never bound to null.
                     DataSource = result.Response.ICERIK ?? new List<BolumModel>();
-
-                    LoadingPanelVisible = false;
-                    StateHasChanged();
                 }
             }
+
+            LoadingPanelVisible = false;
+            StateHasChanged();
         }
 
         /// <summary>
