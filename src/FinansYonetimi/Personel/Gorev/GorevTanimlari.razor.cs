@@ -129,12 +129,9 @@ namespace Client.Pages.FinansYonetimi.Personel.Gorev
                         GridHelper.AddCustomItem(e, Localizer["yenile"], new Action(async () => await LoadGridData()), "fas fa-arrows-rotate", true, false, "", null);
                         GridHelper.AddCustomItem(e, Localizer["duzenle"], new Action(async () =>
                         {
-                            if (grid?.GetDataItem(e.VisibleIndex) is KasaListResultModel kasa)
+                            if (grid?.GetDataItem(e.VisibleIndex) is GorevModel model)
                             {
-                                if (TabPageManager.GetTabLayout() is TabPageLayout tabLayout)
-                                {
-                                    await tabLayout.OpenPage<Client.Pages.FinansYonetimi.Personel.PersonelKart.Personel>(new (string, object)[] { ("id", kasa?.id ?? 0) });
-                                }
+                                this.PopupComponent?.Init(model.id);
                             }
                         }), "fas fa-edit", true, false, "", null);
                         GridHelper.AddCustomItem(e, Localizer["sil"], new Action(async () => await ClickDeleteButton()), "fas fa-x", true, false, "", null);
@@ -293,6 +290,8 @@ namespace Client.Pages.FinansYonetimi.Personel.Gorev
                 }
 
             }
+            LoadingPanelVisible = false;
+            StateHasChanged();
         }
 
         /// <summary>
