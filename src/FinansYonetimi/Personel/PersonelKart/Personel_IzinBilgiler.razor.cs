@@ -218,14 +218,19 @@ namespace Client.Pages.FinansYonetimi.Personel.PersonelKart
         /// <summary>
         /// Runs after every render, not just the first. DataSource then points at the model's own
         /// list, so adds, replacements and removals in the grid act directly on
-        /// PersonelModel.izin_list. The first render shows the initial empty list. Throws if
+        /// PersonelModel.izin_list. The first render shows the initial empty list, then a new
+        /// render is requested when the list changes. Throws if
         /// PersonelModel is null. If izin_list is null, later Add and Remove calls throw.
         /// </summary>
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
 
 
-            DataSource = PersonelModel.izin_list;
+            if (!ReferenceEquals(DataSource, PersonelModel.izin_list))
+            {
+                DataSource = PersonelModel.izin_list;
+                StateHasChanged();
+            }
 
 
             await base.OnAfterRenderAsync(firstRender);
