@@ -283,13 +283,20 @@ namespace Client.Pages.ProjeYonetimi
             {
                 var result = Api.Send<List<ProjeHesapEkstresiStokDetaysizRapor>>(EndPoints.ProjeHesapEkstresiRaporu, model);
 
+                if (result.Status != HttpStatusCode.OK || result.Response?.DURUM != EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.NUMARATOR) || result.Response?.ICERIK == null)
+                {
+                    await LoginManager.Hide();
+                    Toast?.ShowError(Localizer[result.Response?.DURUM ?? result.Status.ToString()]);
+                    return;
+                }
+
                 if (result.Status == HttpStatusCode.OK)
                 {
                     if (result.Response?.DURUM == EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.NUMARATOR))
                     {
                         if (result.Response.ICERIK != null)
                         {
-                            // The overlay is hidden only once content has arrived, before either
+                            // When content has arrived, the overlay is hidden before either
                             // output path runs.
                             await LoginManager.Hide();
 
@@ -334,6 +341,13 @@ namespace Client.Pages.ProjeYonetimi
             else
             {
                 var result = Api.Send<List<ProjeHesapEkstresiStokDetayliRapor>>(EndPoints.ProjeHesapEkstresiStokDetayliRaporu, model);
+
+                if (result.Status != HttpStatusCode.OK || result.Response?.DURUM != EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.NUMARATOR) || result.Response?.ICERIK == null)
+                {
+                    await LoginManager.Hide();
+                    Toast?.ShowError(Localizer[result.Response?.DURUM ?? result.Status.ToString()]);
+                    return;
+                }
 
                 if (result.Status == HttpStatusCode.OK)
                 {
