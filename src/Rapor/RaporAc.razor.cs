@@ -351,6 +351,11 @@ public class RaporAc : ComponentBase, ITabLayoutPage, IDisposable
             }
 
 
+            if (this.report == null)
+            {
+                return;
+            }
+
             // These fixed values replace the Name and DisplayName stored in the loaded design.
             this.report.Name = "214213";
             this.report.DisplayName = "122134123";
