@@ -237,10 +237,11 @@ namespace Client.Pages.SatinAlma.Fatura
                 await FaturaGrid.SaveChangesAsync();
             }
 
-            // The new row goes right after the clicked row. Taking sira as max + 1 keeps it unique
-            // and unmatched by any saved line, so deleting it later needs no delivery-note check.
+            // The new row goes right after the clicked row. Taking sira as max + 1 over current and
+            // deleted lines keeps it unique and unmatched by any saved line, so deleting it later
+            // needs no delivery-note check.
             // The list must not be empty, because Max throws on an empty sequence.
-            FaturaDetDataSource.Insert(index + 1, new AlisFaturasiDetayModel { sira = FaturaDetDataSource.Max(l => l.sira) + 1 });
+            FaturaDetDataSource.Insert(index + 1, new AlisFaturasiDetayModel { sira = FaturaDetDataSource.Concat(AFatSilinenler).Max(l => l.sira) + 1 });
             FaturaSiraDuzelt(null);
             FaturaGrid?.Reload();
             StateHasChanged();
