@@ -176,15 +176,14 @@ namespace Client.Pages.SatinAlma.Fatura
                                 miktar = miktar - item.smik;
                                 if (miktar <= stok.min_stok) item.MMSEV = 1;
                                 else item.MMSEV = 0;
-
-
-                                // Within this branch, a lot-tracked line (a_selo not 0) must have
-                                // a lot quantity equal to its line quantity.
-                                if (item.a_selo != 0 && item.stokparti_cikan != item.smik)
-                                {
-                                    stoklot += $"Kod: {item.skod}, lot adeti: {item.stokparti_cikan}<br>";
-                                }
                             }
+                        }
+
+                        // A lot-tracked line (a_selo set, not 0) must have a lot quantity equal to
+                        // its line quantity.
+                        if ((item.a_selo ?? 0) != 0 && item.stokparti_cikan != item.smik)
+                        {
+                            stoklot += $"Kod: {item.skod}, lot adeti: {item.stokparti_cikan}<br>";
                         }
                     }
 
@@ -329,8 +328,8 @@ namespace Client.Pages.SatinAlma.Fatura
         }
 
         /// <summary>
-        /// Toggles approval. Approving runs BelgeDogrula once with no prior confirmations, so a Yes
-        /// on the returned warning goes straight to the server call. Reversing runs no validation.
+        /// Toggles approval. Approving repeats BelgeDogrula and adds each confirmed warning to the
+        /// list, so every check runs before the server call. Reversing runs no validation.
         /// </summary>
         protected virtual async Task FaturaOnayIslem()
         {
@@ -338,14 +337,17 @@ namespace Client.Pages.SatinAlma.Fatura
 
             if (AFat.a_onay != 1)
             {
-                (int, string) onayResult = await BelgeDogrula(new List<string>());
+                List<string> onaylanmisHatalar = new List<string>();
+                (int, string) onayResult = await BelgeDogrula(onaylanmisHatalar);
 
-                if (onayResult.Item1 != 1)
+                while (onayResult.Item1 != 1)
                 {
                     if (onayResult.Item1 == 2)
                     {
                         var result = await MessageBox?.ShowQuestion(onayResult.Item2, Localizer["question"]);
                         if (result != DialogResult.Yes) return;
+                        onaylanmisHatalar.Add(onayResult.Item2);
+                        onayResult = await BelgeDogrula(onaylanmisHatalar);
                     }
                     else
                     {
