@@ -599,6 +599,24 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J38_cleared_warehouse_of_an_invoice_is_empty_until_one_is_picked_again()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        var tabs = await AlisFaturasiDoldur(h, "TF-1003");
+
+        Tikla(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "depo").ParentElement!.QuerySelector("button[title='Temizle']")!);
+        tabs.WaitForAssertion(() => Assert.True(string.IsNullOrEmpty(Girdi(tabs, "depo").GetAttribute("value"))));
+        KutudanSec(tabs, "depo", "Merkez Depo");
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-save").HasAttribute("disabled")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("fatura")));
+        Assert.Equal(1, (int)h.Stored("fatura")[0]["a_ambar_id"]!);
+    }
+
+    [Fact]
     public async Task J39_waybill_takes_the_lines_of_the_suppliers_order()
     {
         await using var h = await Harness.Start();

@@ -159,7 +159,7 @@ namespace Client.Pages.SatinAlma.Fatura
         /// </summary>
         private void AmbarDegisti(AmbarModel ambar)
         {
-            if (ambar.id != 0)
+            if (ambar?.id != 0)
             {
                 if (ambar is not null)
                 {
