@@ -263,6 +263,8 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
                 if (result.Response.ICERIK == 0)
                 {
                     Toast?.ShowError(Localizer["isleminizgerceklestirilemedilutfentekrardeneyiniz"]);
+
+                    return false;
                 }
 
                 var tabLayout = TabPageManager.GetTabLayout();
@@ -321,6 +323,10 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
                             Toast?.ShowError(Localizer["faturasatirlarisilinirkenhataolustu"]);
                         }
                     }
+                }
+                else
+                {
+                    Toast?.ShowError(Localizer["faturasatirlarisilinirkenhataolustu"]);
                 }
             }
 
