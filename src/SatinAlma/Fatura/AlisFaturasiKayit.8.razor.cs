@@ -27,7 +27,8 @@ namespace Client.Pages.SatinAlma.Fatura
                     var idProperty = typeof(TList).GetProperty(idPropertyName, BindingFlags.Instance | BindingFlags.Public);
                     if (idProperty != null)
                     {
-                        var newList = dataSource.Where(item => idProperty.GetValue(item) == idProperty.GetValue(item)).ToList();
+                        var defaultId = idProperty.PropertyType.IsValueType ? Activator.CreateInstance(idProperty.PropertyType) : null;
+                        var newList = dataSource.Where(item => Equals(idProperty.GetValue(item), defaultId)).ToList();
 
                         foreach (var list in newList)
                             dataSource.Remove(list);
