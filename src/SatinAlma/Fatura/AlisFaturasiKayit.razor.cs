@@ -455,7 +455,7 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
             if (AFat.a_fvno != null && !string.IsNullOrEmpty(AFat.a_fvno))
             {
                 var res = Api.Send<bool>(GetMukellefSorgula, ("vkntc", AFat.a_fvno));
-                if(res.Status == HttpStatusCode.OK && res.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Basarili))
+                if(res.Status == HttpStatusCode.OK && res.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Basarili) && res.Response.ICERIK == true)
                 {
                     await InvokeAsync(() =>
                     {
