@@ -639,6 +639,7 @@ namespace Client.Pages.SatinAlma.Fatura.AlisFaturasiMobil
         private int currentPage = 1;
         private int pageSize = 20;
         private int totalRowCount = 0;
+        private int loadVersion = 0;
         /// <summary>
         /// Cleared on every load, in the finally block of LoadMobileData.
         /// </summary>
@@ -745,6 +746,7 @@ namespace Client.Pages.SatinAlma.Fatura.AlisFaturasiMobil
 
         public async Task LoadMobileData()
         {
+            var version = ++loadVersion;
             try
             {
                 // The spinner is set and rendered before the request is awaited, so it appears
@@ -786,10 +788,12 @@ namespace Client.Pages.SatinAlma.Fatura.AlisFaturasiMobil
                 var stringContent = new StringContent(jsonString, System.Text.Encoding.UTF8, "application/json");
 
                 var response = await http.PostAsync(uri, stringContent);
+                if (version != loadVersion) return;
 
                 if (response.IsSuccessStatusCode)
                 {
                     var json = await response.Content.ReadAsStringAsync();
+                    if (version != loadVersion) return;
                     var result = Newtonsoft.Json.JsonConvert.DeserializeObject<DevExtremeLoadResult>(json);
 
                     totalRowCount = result?.totalCount ?? 0;
@@ -818,16 +822,20 @@ namespace Client.Pages.SatinAlma.Fatura.AlisFaturasiMobil
                 // An exception is only written to the console. The user sees the same empty state
                 // as for a non-success status.
                 Console.WriteLine($"Mobil veri yükleme hatası: {ex.Message}");
+                if (version != loadVersion) return;
                 mobileFaturaList = new List<AlisFaturasiListModel>();
                 totalRowCount = 0;
             }
             finally
             {
-                // Always runs, even after a failure: the spinner is hidden and all cards are
-                // collapsed before the final render.
-                LoadingPanelVisible = false;
-                expandedItems.Clear();
-                await this.InvokeAsync(StateHasChanged);
+                // Always runs, even after a failure: for the newest load, the spinner is hidden
+                // and all cards are collapsed before the final render.
+                if (version == loadVersion)
+                {
+                    LoadingPanelVisible = false;
+                    expandedItems.Clear();
+                    await this.InvokeAsync(StateHasChanged);
+                }
             }
         }
 
