@@ -702,6 +702,7 @@ namespace Client.Pages.SatinAlma.Siparis
             if (firstRender)
             {
                 LoadGridData();
+                StateHasChanged();
 
                 if (firstRender)
                 {
@@ -813,7 +814,7 @@ namespace Client.Pages.SatinAlma.Siparis
             TabPageLayout cmp = TabPageManager.GetTabLayout();
             if (cmp != null)
             {
-                await cmp.OpenPage<AlinanSiparislerYeni>(("id", siparis.Id), ("tur", siparis.Tur));
+                await cmp.OpenPage<VerilenSiparislerYeni>(("id", siparis.Id), ("tur", siparis.Tur));
             }
         }
 
@@ -853,7 +854,7 @@ namespace Client.Pages.SatinAlma.Siparis
             TabPageLayout cmp = TabPageManager.GetTabLayout();
             if (cmp != null)
             {
-                await cmp.OpenPage<AlinanSiparislerKopyala>(("id", siparis.Id), ("tur", siparis.Tur), ("yenitur", siparis.Tur));
+                await cmp.OpenPage<VerilenSiparislerKopyala>(("id", siparis.Id), ("tur", siparis.Tur), ("yenitur", siparis.Tur));
             }
         }
         /// <summary>
@@ -999,6 +1000,15 @@ namespace Client.Pages.SatinAlma.Siparis
                         msg += $"{siparis.Kod} {Localizer["silinemedi"]}, {res.Response?.MESAJ}.<br />";
                     }
                 }
+                if (saved == 1)
+                {
+                    Toast?.ShowSuccess(Localizer["belgelerbasariylasilindi"]);
+                }
+                else
+                {
+                    Toast?.ShowError($"{saved}/1 {Localizer["adetbelgesilindi"]}<br />" + msg);
+                }
+
                 // The mobile list is reloaded whatever the outcome of the delete.
                 verilenSiparisMobil?.LoadMobileData();
             }
