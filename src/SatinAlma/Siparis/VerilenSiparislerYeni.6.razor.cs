@@ -237,6 +237,11 @@ namespace Client.Pages.SatinAlma.Siparis
                     var silinenFaAtIds = SiparisSilinenler.Select(l => l.Sira).ToList();
                     ab<int, int, List<int>> item = new(Siparis.a_id, Siparis.a_tur, silinenFaAtIds);
                     var delete = Api.Send<int>(EndPoints.DeleteSiparisSatirlari, item);
+                    if (delete.Status != HttpStatusCode.OK || delete.Response?.DURUM != EnumsHelper.GetMessage(NUMARATOR.TAMAM))
+                    {
+                        Toast?.ShowError(delete.Response?.MESAJ ?? Localizer["faturasatirlarisilinirkenbbirhataolustu"]);
+                        return false;
+                    }
                     if (delete.Status == HttpStatusCode.OK)
                     {
                         if (delete.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.TAMAM))
@@ -252,7 +257,7 @@ namespace Client.Pages.SatinAlma.Siparis
                     }
                 }
                    
-                // The update is sent whether or not the line deletion succeeded.
+                // The update is sent only after any line deletion request has been accepted.
                 var result = Api.Send<bool>(EndPoints.UpdateSiparis, siparisModel);
                 if (result.Status == HttpStatusCode.OK && result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.TAMAM))
                 {
