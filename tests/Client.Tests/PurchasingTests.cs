@@ -466,6 +466,29 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J37_order_whose_personnel_is_cleared_is_saved_without_one()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Cariler(h);
+        File.WriteAllText(Path.Combine(h.DataFolder, "personel.json"), "[{\"a_id\":1,\"a_kod\":\"P01\",\"a_adi\":\"Ayşe Kaya\"}]");
+        var (cerceve, tabs) = await CerceveIleAc<VerilenSiparisler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        Tikla(tabs, () => Buton(tabs, "fa-plus"));
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        KutudanSec(tabs, "cari", "Tedarikçi A.Ş.");
+        KutudanSec(tabs, "personel", "Ayşe Kaya");
+        SatirEkle(tabs, "STK001", "Vida", "10");
+
+        Tikla(tabs, () => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "personel").ParentElement!.QuerySelector("button[title='Temizle']")!);
+        tabs.WaitForAssertion(() => Assert.True(string.IsNullOrEmpty(Girdi(tabs, "personel").GetAttribute("value"))));
+        Tikla(tabs, () => Buton(tabs, "fa-save"));
+
+        cerceve.WaitForAssertion(() => Assert.Single(h.Stored("siparis")));
+        Assert.Equal(JTokenType.Null, (h.Stored("siparis")[0]["a_personel"] ?? JValue.CreateNull()).Type);
+    }
+
+    [Fact]
     public async Task J39_purchase_waybill_is_saved_with_its_line_and_listed()
     {
         await using var h = await Harness.Start();

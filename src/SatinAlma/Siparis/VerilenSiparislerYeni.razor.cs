@@ -470,7 +470,7 @@ namespace Client.Pages.SatinAlma.Siparis
             builder.AddComponentParameter(234, "SelectedItemChanged", Callback<PersonelModel>(e =>
             {
                 Personel = e;
-                Siparis.a_personel = e.a_id;
+                Siparis.a_personel = e?.a_id;
             }));
             builder.AddComponentParameter(235, "Value", Siparis.a_personel);
             builder.AddComponentParameter(236, "ValueChanged", Callback<int?>(value => Siparis.a_personel = value));
@@ -536,7 +536,7 @@ namespace Client.Pages.SatinAlma.Siparis
             builder.AddComponentParameter(311, "SelectedItemChanged", Callback<CariAdresModel>(e =>
             {
                 CariAdres = e;
-                Siparis.a_adresid = e.a_sira;
+                Siparis.a_adresid = e?.a_sira;
             }));
             builder.AddComponentParameter(312, "Value", Siparis.a_adresid);
             builder.AddComponentParameter(313, "ValueChanged", Callback<int?>(value => Siparis.a_adresid = value));
