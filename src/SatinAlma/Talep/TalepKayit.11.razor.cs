@@ -21,7 +21,7 @@ namespace Client.Pages.SatinAlma.Talep
             {
                 // The line number is read before saving, because saving ends the edit and clears
                 // the edit context.
-                var currentSira = ((SatisFaturasiDetayModel)TalepGrid?.GetEditContext().Model)?.sira ?? 0;
+                var currentSira = ((TalepDetayModel)TalepGrid?.GetEditContext().Model)?.sira ?? 0;
 
                 if (TalepGrid.IsEditingNewRow() || TalepGrid.IsEditing())
                     await TalepGrid.SaveChangesAsync();
