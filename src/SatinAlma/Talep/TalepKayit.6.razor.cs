@@ -45,7 +45,7 @@ namespace Client.Pages.SatinAlma.Talep
         void Ambar_Selected(AmbarModel ambar)
         {
             // A selection with id 0 leaves the stored warehouse unchanged.
-            if (ambar.id != 0)
+            if (ambar?.id != 0)
             {
                 // A warehouse with cikis 0 allows no issues, so show the warning and clear both
                 // the id and the model so neither keeps the rejected choice.
