@@ -294,7 +294,7 @@ public partial class TalepKayit : ComponentBase, ITabLayoutPage, IDisposable
             Toast?.ShowError(Localizer["turbilgisineerisilemedi"]);
         });
 
-        _ = Task.Run(() => 
+        Task tevkifatYukleme = Task.Run(() => 
         {
             RequestResultModel<List<TevkifatModel>> tevkifatResult = Api.Send<List<TevkifatModel>>(EndPoints.AzureTevkifatGetList);
             if (tevkifatResult.Status == HttpStatusCode.OK)
@@ -358,7 +358,8 @@ public partial class TalepKayit : ComponentBase, ITabLayoutPage, IDisposable
 
                         // Falls back to an empty model when no withholding entry matches the
                         // header.
-                        Tevkifat = TevkifatList.Find(l => l.id == Talep.a_tevtur) ?? new();
+                        await tevkifatYukleme;
+                        Tevkifat = TevkifatList?.Find(l => l.id == Talep.a_tevtur) ?? new();
                         if (Talep.a_kesin != 1)
                         {
                             BelgeKilit = false;
