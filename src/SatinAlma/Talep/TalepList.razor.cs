@@ -247,9 +247,9 @@ namespace Client.Pages.SatinAlma.Talep
 
         async Task belgeAc(int tur = 130, int id = 0)
         {
-            // Both opening a row and creating a new document need the edit permission. Without it
-            // the method returns silently, with no message.
-            if (!permissionManager.HasPermission("SatinAlma.TalepFisleri.Duzenle"))
+            // Opening a row needs the edit permission; creating a new document needs the add
+            // permission. Without it the method returns silently, with no message.
+            if (!permissionManager.HasPermission(id == 0 ? "SatinAlma.TalepFisleri.Ekle" : "SatinAlma.TalepFisleri.Duzenle"))
                 return;
 
             var parent = TabPageManager.GetTabLayout();
