@@ -64,6 +64,7 @@ namespace Client.Pages.SatinAlma.Teklifler.AlinanTekliflerMobil
 
         private List<VerilenTekliflerListResultModel> mobileAlinanTekliflerList = new();
         private string mobileSearchText = "";
+        private int loadVersion;
         private int currentPage = 1;
         private int pageSize = 20;
         private int totalRowCount;
@@ -591,6 +592,7 @@ namespace Client.Pages.SatinAlma.Teklifler.AlinanTekliflerMobil
         /// </summary>
         public async Task LoadMobileData()
         {
+            var version = ++loadVersion;
             LoadingPanelVisible = true;
             await InvokeAsync(StateHasChanged);
 
@@ -621,10 +623,12 @@ namespace Client.Pages.SatinAlma.Teklifler.AlinanTekliflerMobil
                 var json = JsonConvert.SerializeObject(search);
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
                 var response = await httpClient.PostAsync(url, content);
+                if (version != loadVersion) return;
 
                 if (response.IsSuccessStatusCode)
                 {
                     var responseJson = await response.Content.ReadAsStringAsync();
+                    if (version != loadVersion) return;
                     var result = JsonConvert.DeserializeObject<DevExtremeLoadResult>(responseJson);
                     // A missing body or missing totalCount counts as 0 rows. currentPage is
                     // clamped here, before the rows are assigned, so a shrunken result never
@@ -647,14 +651,20 @@ namespace Client.Pages.SatinAlma.Teklifler.AlinanTekliflerMobil
             catch (Exception ex)
             {
                 Console.WriteLine($"Mobil veri yükleme hatası: {ex.Message}");
-                mobileAlinanTekliflerList = new List<VerilenTekliflerListResultModel>();
-                totalRowCount = 0;
+                if (version == loadVersion)
+                {
+                    mobileAlinanTekliflerList = new List<VerilenTekliflerListResultModel>();
+                    totalRowCount = 0;
+                }
             }
             finally
             {
-                LoadingPanelVisible = false;
-                expandedItems.Clear();
-                await InvokeAsync(StateHasChanged);
+                if (version == loadVersion)
+                {
+                    LoadingPanelVisible = false;
+                    expandedItems.Clear();
+                    await InvokeAsync(StateHasChanged);
+                }
             }
         }
 
