@@ -196,6 +196,7 @@ namespace Client.Pages.SatinAlma.İrsaliye
                     if (result.Response.ICERIK == 0)
                     {
                         Toast?.ShowError(Localizer["isleminizgerceklestirilmedilutfentekrardeneyiniz"].Value);
+                        return false;
                     }
                     Irsaliye.a_id = result.Response.ICERIK;
                     // id and tur are removed before being added back, so each key holds only the
