@@ -234,8 +234,8 @@ public partial class AlisIrsaliyesiYeni : ITabLayoutPage
                 // editing starts.
                 List<TList> silinecekler = dataSource.Where(x =>
                 idProperty.GetValue(x) == null ||
-                (idProperty.PropertyType == typeof(int?) && (int?)idProperty.GetValue(x) == 0 || (int?)idProperty.GetValue(x) == 0) ||
-                (idProperty.PropertyType == typeof(long?) && (long?)idProperty.GetValue(x) == 0 || (long?)idProperty.GetValue(x) == 0)
+                ((idProperty.PropertyType == typeof(int?) || idProperty.PropertyType == typeof(int)) && (int?)idProperty.GetValue(x) == 0) ||
+                ((idProperty.PropertyType == typeof(long?) || idProperty.PropertyType == typeof(long)) && (long?)idProperty.GetValue(x) == 0)
                 ).ToList();
 
                 foreach(var item in silinecekler)
