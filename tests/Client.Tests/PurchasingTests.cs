@@ -370,6 +370,41 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J37_order_paid_in_cash_is_a_voucher_of_the_users_cash_box_not_of_the_bank_account()
+    {
+        await using var h = await Harness.Start();
+        // The user's bank account is 1 and cash box 2.
+        var kullanicilar = h.Stored("kullanicilar");
+        kullanicilar[0]["userFrm"]!["KasaId"] = 2;
+        File.WriteAllText(Path.Combine(h.DataFolder, "kullanicilar.json"), kullanicilar.ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "kasa.json"), "[{\"id\":2,\"kod\":\"K02\",\"adi\":\"Şube Kasa\"}]");
+        StokKartlari(h);
+        Cariler(h);
+        Belge(h, "siparis", "siparisBaslik", "siparisDetay",
+            new JObject { ["a_id"] = 1, ["a_tur"] = 34, ["a_kod"] = "VS0001", ["a_bno"] = "SIP-3", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_tuttop"] = 240.0 },
+            new JObject { ["a_id"] = 1, ["StokId"] = 1, ["StokKodu"] = "STK001", ["StokAdi"] = "Vida", ["Miktar"] = 20, ["Fiyat"] = 10 });
+        var tabs = Ac<VerilenSiparisler>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("SIP-3", Hucreler(tabs)));
+        await tabs.InvokeAsync(() => SonHucre(tabs, "SIP-3").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Equal("SIP-3", Girdi(tabs, "belgeno").GetAttribute("value")));
+
+        // The closing opens on a bank transfer; switched to a cash payment, it is paid from the user's cash box.
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-angle-up").Click());
+        Tikla(tabs, () => tabs.FindAll("li").Last(li => li.TextContent.Trim() == "tahsilatislemleri"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("th, td"), e => e.TextContent.Trim() == "evrakturu"));
+        Tikla(tabs, () => tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-plus") != null));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "tutar"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "belgeturu").Change("30"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "tutar").Change("240"));
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "onayla"));
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(h.Stored("faturakapat")));
+        var kapama = (JObject)h.Stored("faturakapat")[0];
+        Assert.Equal((30, 2), ((int)kapama["evrak_tur"]!, (int)kapama["referans_id"]!));
+        Assert.Equal(2, (int)h.Stored("kasa/kasaislem").Single()["kasa_id"]!);
+    }
+
+    [Fact]
     public async Task J37_order_takes_the_lines_of_the_suppliers_quote()
     {
         await using var h = await Harness.Start();

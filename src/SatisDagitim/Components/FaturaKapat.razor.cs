@@ -300,23 +300,23 @@ namespace Client.Pages.SatisDagitim.Components
             }
         }
         /// <summary>
-        /// Only types 27, 29 and 65 reset referans_id here. For 28, 30 and 74 the previously chosen
-        /// reference is kept.
+        /// Resets referans_id to the user's bank for bank types and to the user's cash box for cash
+        /// types.
         /// </summary>
         private void EvrakTur_ValueChanged()
         {
             if (item != null && item.evrak_tur != null)
             {
                 var user = ((CustomAuthStateProvider)authProvider).UserFrm;
-                if (item.evrak_tur == 27)
+                if (item.evrak_tur == 27 || item.evrak_tur == 28)
                 {
                     item.referans_id = user?.BankaId;
                 }
-                else if (item.evrak_tur == 29)
+                else if (item.evrak_tur == 29 || item.evrak_tur == 30)
                 {
                     item.referans_id = user?.KasaId;
                 }
-                else if (item.evrak_tur == 65)
+                else if (item.evrak_tur == 65 || item.evrak_tur == 74)
                 {
                     item.referans_id = user?.BankaId;
                 }
