@@ -55,6 +55,7 @@ namespace Client.Pages.SatisDagitim.Fatura.FaturaMobil.SatisFaturasiMobil
         private int currentPage = 1;
         private int pageSize = 20;
         private HashSet<SatisFaturasiListModel> expandedItems = new();
+        private int loadVersion;
 
         /// <summary>
         /// The filter component hosts both the filter drawer and the list. Its reference is
@@ -598,6 +599,7 @@ namespace Client.Pages.SatisDagitim.Fatura.FaturaMobil.SatisFaturasiMobil
             // The spinner is rendered before the request starts so it is visible while the
             // response is awaited. InvokeAsync lets this public method be called from outside the
             // component's render context.
+            var requestVersion = ++loadVersion;
             LoadingPanelVisible = true;
             await InvokeAsync(StateHasChanged);
 
@@ -633,11 +635,13 @@ namespace Client.Pages.SatisDagitim.Fatura.FaturaMobil.SatisFaturasiMobil
                 var jsonContent = JsonConvert.SerializeObject(mobilFiltreler);
                 var content = new StringContent(jsonContent, System.Text.Encoding.UTF8, "application/json");
                 var response = await httpClient.PostAsync(url, content);
+                if (requestVersion != loadVersion) return;
                 
                 // A non-success status clears the list and the count without showing a message.
                 if (response.IsSuccessStatusCode)
                 {
                     var result = await response.Content.ReadAsStringAsync();
+                    if (requestVersion != loadVersion) return;
                     var dxResult = JsonConvert.DeserializeObject<DevExtremeLoadResult>(result);
                     
                     totalRowCount = dxResult?.totalCount ?? 0;
@@ -663,14 +667,18 @@ namespace Client.Pages.SatisDagitim.Fatura.FaturaMobil.SatisFaturasiMobil
             catch (Exception ex)
             {
                 Console.WriteLine($"Mobil veri yükleme hatası: {ex.Message}");
+                if (requestVersion != loadVersion) return;
                 mobileFaturaList = new List<SatisFaturasiListModel>();
                 totalRowCount = 0;
             }
             finally
             {
-                LoadingPanelVisible = false;
-                expandedItems.Clear();
-                await InvokeAsync(StateHasChanged);
+                if (requestVersion == loadVersion)
+                {
+                    LoadingPanelVisible = false;
+                    expandedItems.Clear();
+                    await InvokeAsync(StateHasChanged);
+                }
             }
         }
 
