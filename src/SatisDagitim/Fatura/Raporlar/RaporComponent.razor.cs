@@ -269,7 +269,7 @@ namespace Client.Pages.SatisDagitim.Fatura.Raporlar
                         master = new FiltreMasModel()
                         {
                             id = SelectedFilter.master.id,
-                            kod = FiltreAdi,
+                            kod = SelectedFilter.master.kod,
                             sayfaadi = PageName,
                             tur = 2,
                         },
