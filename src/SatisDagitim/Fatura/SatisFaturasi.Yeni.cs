@@ -211,12 +211,17 @@ public partial class SatisFaturasiYeni : ComponentBase
             if (iskualikontrol)
             {
                 SFatSilinenler.Add(item);
+                FaturaDetDataSource.Remove(item);
                 FaturaSiraDuzelt();
             }
             else
             {
                 Toast?.ShowError(Localizer["bagliirsaliyesatirlarisilinemez"]);
             }
+        }
+        else
+        {
+            FaturaDetDataSource.Remove(item);
         }
         ToplamHesapla();
     }
