@@ -214,7 +214,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                                 // This uses sdovtut as loaded, before the currency adjustments
                                 // below. Example: sdovtut 118, skdvo 18, smik 2 gives 118 / 1.18 /
                                 // 2 = 50.
-                                item.sdovtutharic = item.sdovtut / (1d + (item.skdvo / 100d)) / item.smik;
+                                item.sdovtutharic = item.smik == 0 ? 0 : item.sdovtut / (1d + (item.skdvo / 100d)) / item.smik;
                                 item.sdovtutharic = item.sdovtutharic.Kurus(KBS);
                                 // An empty sale unit falls back to the base unit with factor 1. A
                                 // whitespace-only unit takes the first branch and trims to empty.
