@@ -183,9 +183,9 @@ namespace Client.Pages.SatisDagitim.Fatura
             // it is updated.
             if (SFat.a_id == 0)
             {
-                // For inserts, the e-document flag is always sent as 1, whatever was selected on
+                // For inserts, the e-document flag is taken from the e-document type selected on
                 // the screen.
-                faturaModel.ebelgeDetay.ebelge = 1;
+                faturaModel.ebelgeDetay.ebelge = eBelgeTur?.etur ?? 0;
                 // SendWithQuestion may ask the user something, so it needs this page's message
                 // box.
                 Api.MessageBox = MessageBox;
@@ -196,11 +196,11 @@ namespace Client.Pages.SatisDagitim.Fatura
                     {
                         Toast?.ShowError(Localizer["isleminizgerceklestirilmedilutfentekrardeneyiniz"]);
                     }
-                    // The new id is stored and the save counts as done only when a tab layout
-                    // exists. Without one, kaydedildi stays false even though the insert
-                    // succeeded.
+                    // The new id is stored and the save counts as done only when the server
+                    // returned an id and a tab layout exists. Without one, kaydedildi stays false
+                    // even though the insert succeeded.
                     TabPageLayout? tabLayout = TabPageManager.GetTabLayout();
-                    if (tabLayout != null)
+                    if (tabLayout != null && result.Response.ICERIK != 0)
                     {
                         SFat.a_id = result.Response.ICERIK;
                         // The old id and tur entries are removed first, so the page parameters
@@ -244,9 +244,19 @@ namespace Client.Pages.SatisDagitim.Fatura
                                 Toast?.ShowError(Localizer["faturasatirlarisilinirkenbbirhataolustu"]);
                             }
                         }
+                        else
+                        {
+                            Toast?.ShowError(delResult.Response?.MESAJ ?? Localizer["birhatailekarsilastimlutfendahasonratekrardeneyiniz"]);
+                            return false;
+                        }
+                    }
+                    else
+                    {
+                        Toast?.ShowError(delResult.Response?.MESAJ ?? Localizer["birhatailekarsilastimlutfendahasonratekrardeneyiniz"]);
+                        return false;
                     }
                 }
-                // The update is sent even when deleting lines failed or removed fewer lines than
+                // The update is sent even when deleting lines removed fewer lines than
                 // requested.
                 var result = Api.Send<bool>(EndPoints.UpdateFatura, faturaModel);
                 if (result.Status == System.Net.HttpStatusCode.OK)
