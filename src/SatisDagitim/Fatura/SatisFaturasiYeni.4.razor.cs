@@ -191,7 +191,7 @@ public partial class SatisFaturasiYeni : ComponentBase, ITabLayoutPage, IDisposa
             {
                 await JsRuntime.InvokeVoidAsync("window.pressKey", "enter");
                 // F6 turns the price into a per-unit price, e.g. 120 over quantity 4 gives 30.
-                var f = row.sbrmfiy / row.sbrmmik;
+                var f = row.sbrmmik != 0 ? row.sbrmfiy / row.sbrmmik : row.sbrmfiy;
                 row.sbrmfiy = f;
                 StateHasChanged();
                 KalemHesapla(row);
