@@ -199,7 +199,7 @@ namespace Client.Pages.SatisDagitim.Fatura
             if (MaxId.evrak_kesin.tarih != null)
             {
                 DateTime kesinTar = (DateTime)MaxId.evrak_kesin.tarih;
-                if (DateTime.Compare(kesinTar, (DateTime)SFat.a_tarih) > 0)
+                if (DateTime.Compare(kesinTar, SFat.a_tarih ?? DateTime.Now) > 0)
                 {
                     return (0, Localizer["belgeislemi"] + " " + kesinTar.ToShortDateString() + " " + Localizer["tarihindenoncekiislemlericinkilitlidir"]);
                 }
@@ -277,6 +277,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                         {
                             satisIada = 0;
                         }
+                    }
                         // With balance type "B" or empty, the invoice total is added to the
                         // balance. With "A", the balance is subtracted from the total. For
                         // example, bakiye 800, geneltoplam 300, risklim 1200 and satisIada 200
@@ -319,7 +320,6 @@ namespace Client.Pages.SatisDagitim.Fatura
                                 }
                             }
                         }
-                    }
                 }
             }
 
@@ -374,6 +374,8 @@ namespace Client.Pages.SatisDagitim.Fatura
                                 {
                                     item.MMSEV = 0;
                                 }
+                            }
+                        }
                                 // Lot kontrol
                                 if (SFat.a_tur != 12 && SFat.a_tur != 13)
                                 {
@@ -385,8 +387,6 @@ namespace Client.Pages.SatisDagitim.Fatura
                                         beyaz += "Kod: " + item.skod + ", lot adeti: " + item.stokparti_cikan + "<br>";
                                     }
                                 }
-                            }
-                        }
 
                     }
 
