@@ -195,6 +195,22 @@ public class SalesInvoiceTests
     }
 
     [Fact]
+    public async Task J29_retail_invoice_with_a_line_of_no_quantity_keeps_its_totals()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        var tabs = Ac<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(h);
+        // A retail invoice (type 10): its prices include VAT.
+        tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatisDagitim.Fatura.SatisFaturasiYeni>(("tur", 10))).GetAwaiter().GetResult();
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "cari"));
+        CariSec(tabs);
+        Satir(tabs, "Vida", 2);
+        Satir(tabs, "Somun", 0);
+
+        Bekle(tabs, () => Assert.Equal("20.00", Toplam(tabs, "geneltoplam")));
+    }
+
+    [Fact]
     public async Task J29_invoice_approved_on_its_screen_is_printed_from_the_list_with_its_line_amounts_an_unapproved_one_is_not()
     {
         await using var h = await Harness.Start();

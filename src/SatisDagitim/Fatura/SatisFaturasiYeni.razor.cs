@@ -100,7 +100,7 @@ public partial class SatisFaturasiYeni
             List<StoklotNewModel> liste = GetBirimler(row.sid).ToList();
             if (string.IsNullOrEmpty(row.sabirim))
             {
-                row.sabirim = liste.First()?.a_1birim ?? "";
+                row.sabirim = liste.FirstOrDefault()?.a_1birim ?? "";
             }
 
             // A unit not found for the stock changes nothing.
@@ -404,7 +404,10 @@ public partial class SatisFaturasiYeni
                 stutar = fiyat * miktar;
                 stutar = Extensions.Kurus(stutar, 2);
                 stutar = stutar / kdvDegeri;
-                fiyat = stutar / miktar;
+                if (miktar != 0)
+                {
+                    fiyat = stutar / miktar;
+                }
             }
 
             stutar = miktar * fiyat;
