@@ -108,6 +108,7 @@ namespace Client.Pages.SatisDagitim.Siparis.AlinanSiparisMobil
         private int currentPage = 1;
         private int totalRowCount;
         private int pageSize = 20;
+        private int loadVersion;
         /// <summary>
         /// This starts true, so the spinner shows until the first load finishes.
         /// </summary>
@@ -827,6 +828,7 @@ namespace Client.Pages.SatisDagitim.Siparis.AlinanSiparisMobil
         /// </summary>
         public async Task LoadMobileData()
         {
+            var version = ++loadVersion;
             try
             {
                 // The spinner flag is set and rendered before the request is awaited, so the
@@ -872,11 +874,13 @@ namespace Client.Pages.SatisDagitim.Siparis.AlinanSiparisMobil
                 var content = new StringContent(jsonStr, Encoding.UTF8, "application/json");
 
                 var response = await httpClient.PostAsync(absoluteUri, content);
+                if (version != loadVersion) return;
                 // A non-success status ends the same way as an exception: an empty list and a
                 // total of zero, which renders the empty state.
                 if (response.IsSuccessStatusCode)
                 {
                     var responseBody = await response.Content.ReadAsStringAsync();
+                    if (version != loadVersion) return;
 
                     var result = JsonConvert.DeserializeObject<DevExtremeLoadResult>(responseBody);
                     totalRowCount = result?.totalCount ?? 0;
@@ -904,16 +908,20 @@ namespace Client.Pages.SatisDagitim.Siparis.AlinanSiparisMobil
             {
                 // The failure is written only to the console. The user sees only the empty state.
                 Console.WriteLine($"Mobil veri yükleme hatası: {ex.Message}");
+                if (version != loadVersion) return;
                 mobileSiparisList = new List<AlinanSiparisListResultModel>();
                 totalRowCount = 0;
             }
             finally
             {
                 // The finally block runs on success, on failure and on an exception, so the
-                // spinner is always hidden. The expanded set is emptied because the list it
-                // pointed into has just been replaced.
-                LoadingPanelVisible = false;
-                expandedItems.Clear();
+                // spinner is hidden once the latest load ends. The expanded set is emptied because
+                // the list it pointed into has just been replaced.
+                if (version == loadVersion)
+                {
+                    LoadingPanelVisible = false;
+                    expandedItems.Clear();
+                }
                 await InvokeAsync(StateHasChanged);
             }
         }
