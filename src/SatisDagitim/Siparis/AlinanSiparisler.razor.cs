@@ -141,7 +141,7 @@ namespace Client.Pages.SatisDagitim.Siparis
                         grid?.SelectRow(e.VisibleIndex, true);
                         // Refresh rebuilds the whole data source rather than only reloading the
                         // grid.
-                        Client.Utilities.GridHelper.AddCustomItem(e, (string)Localizer["yenile"], async () => LoadGridData(), "fas fa-arrows-rotate", true, false, "", null);
+                        Client.Utilities.GridHelper.AddCustomItem(e, (string)Localizer["yenile"], async () => { LoadGridData(); await InvokeAsync(StateHasChanged); }, "fas fa-arrows-rotate", true, false, "", null);
                         Client.Utilities.GridHelper.AddCustomItem(e, (string)Localizer["duzenle"], async () =>
                         {
                             var siparis = grid?.GetDataItem(e.VisibleIndex) as AlinanSiparisListResultModel;
@@ -635,6 +635,7 @@ namespace Client.Pages.SatisDagitim.Siparis
             if (firstRender)
             {
                 LoadGridData();
+                StateHasChanged();
                 if (firstRender && this.alinanSiparisMobil != null)
                 {
                     alinanSiparisMobil?.LoadMobileData();
@@ -927,6 +928,14 @@ namespace Client.Pages.SatisDagitim.Siparis
                     }
                 }
 
+                if (successCount == 1)
+                {
+                    Toast?.ShowSuccess((string)Localizer["belgelerbasariylasilindi"]);
+                }
+                else
+                {
+                    Toast?.ShowError($"{successCount}/1 {Localizer["adetbelgesilindi"]}<br />{errors}");
+                }
 
                 alinanSiparisMobil?.LoadMobileData();
             }
