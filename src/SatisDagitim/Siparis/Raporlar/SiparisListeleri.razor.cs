@@ -154,6 +154,7 @@ namespace Client.Pages.SatisDagitim.Siparis.Raporlar
                     }
                 }
             }
+            await LoginManager.Hide();
         }
         #endregion
     }
