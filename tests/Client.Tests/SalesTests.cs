@@ -278,6 +278,26 @@ public class SalesTests
     }
 
     [Fact]
+    public async Task J28_order_line_of_no_quantity_is_stored_with_a_zero_net_unit_price()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        var tabs = Ac<AlinanSiparisler>(h);
+        Buton(tabs, "fa-plus");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("a.dxbl-grid-command-new")));
+        Listeden(tabs, "cari", "Kaya İnşaat");
+        Satir(tabs, "Vida", 2);
+        Satir(tabs, "Somun", 0);
+        Bekle(tabs, () => Assert.Equal("24.00", Toplam(tabs, "geneltoplam")));
+
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Trim() == "kaydet"));
+
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("siparis")));
+        var satirlar = (JArray)h.Stored("siparis")[0]["satirlar"]!;
+        Assert.Equal(0, (double)satirlar.Single(s => (string)s["SKod"] == "STK002")["NetBrmFiyat"]!);
+    }
+
+    [Fact]
     public async Task J28_order_approved_then_withdrawn_keeps_a_revision_shown_in_its_revisions()
     {
         await using var h = await Harness.Start();

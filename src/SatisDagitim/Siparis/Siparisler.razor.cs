@@ -683,7 +683,7 @@ namespace Client.Pages.SatisDagitim.Siparis
                     row.SbrmFykdv = (row.SatirBirimFiyat * (1 + row.Kdv / 100)).Kurus(BASAMAK);
                 }
                 row.Sataratop = BirSatirdakiNetTutar;
-                row.NetBrmFiyat = BirSatirdakiNetTutar / row.SatirBirimMiktar;
+                row.NetBrmFiyat = row.SatirBirimMiktar == 0 ? 0 : BirSatirdakiNetTutar / row.SatirBirimMiktar;
                 row.KdvTevtut = BirSatirdakiKdvTutar;
                 row.DovTutHarcikTop = ((tutarHesap - BirSatirkiTutar) / row.DovKur);
                 StateHasChanged();
