@@ -93,14 +93,19 @@ public partial class TeklifRevizyonDetay : ComponentBase, ITabLayoutPage, IDispo
     public async Task OnCreatingPage(TabLayoutCreatingPageEventArgs e)
     {
         int id, tur, rev_no;
-        int.TryParse(e.Parameters.FirstOrDefault(p => p.Key == "id").Value?.ToString(), out id);
-        int.TryParse(e.Parameters.FirstOrDefault(p => p.Key == "tur").Value?.ToString(), out tur);
+        bool gecerli = int.TryParse(e.Parameters.FirstOrDefault(p => p.Key == "id").Value?.ToString(), out id);
+        gecerli &= int.TryParse(e.Parameters.FirstOrDefault(p => p.Key == "tur").Value?.ToString(), out tur);
         int.TryParse(e.Parameters.FirstOrDefault(p => p.Key == "revizyon_no").Value?.ToString(), out rev_no);
 
-        // A missing or non-numeric parameter parses to 0 and is replaced by a fixed default, so a
-        // request is always sent.
-        this.tur = tur == 0 ? 38 : tur;
-        this.id = id == 0 ? 111 : id;
+        // A missing or non-numeric id or type is reported and no request is sent. A missing,
+        // zero or non-numeric revision number is treated as revision 1.
+        if (!gecerli)
+        {
+            Toast?.ShowError(Localizer["revizyonlargetirilirkenbirhataolustu"]);
+            return;
+        }
+        this.tur = tur;
+        this.id = id;
         this.revizyon_no = rev_no == 0 ? 1 : rev_no;
 
         // ÖNCELİKLE genel talep bilgilerini getir
@@ -294,8 +299,8 @@ public partial class TeklifRevizyonDetay : ComponentBase, ITabLayoutPage, IDispo
         kdvtoplami = kdvTutar;
         geneltoplam = toplamGenel;
         aratoplam = toplamAra;
-        // A null header rate gives a currency total of 0.
-        doviztop = toplamGenel / Teklif.a_dkur ?? 0;
+        // A null or zero header rate gives a currency total of 0.
+        doviztop = Teklif.a_dkur == 0 ? 0 : toplamGenel / Teklif.a_dkur ?? 0;
         toplam = toplamIskonto + toplamAra;
         giskontotoplam = toplamIndirim;
         tevkifattutari = tevkifatTutar;
