@@ -533,7 +533,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
         protected virtual async Task Grid_Stok_OnKeyUp(KeyboardEventArgs key)
         {
             var edit = TeklifGrid?.GetEditContext();
-            var detay = edit?.Model as SatisFaturasiDetayModel;
+            var detay = edit?.Model as VerilenTeklifDetayResultModel;
 
             if (key.Key == "F7")
             {
