@@ -237,9 +237,8 @@ public partial class VerilenTeklifYeni : ComponentBase, ITabLayoutPage, IDisposa
 
         row.sbrmmik = Miktar;
         row.sabirim = guncellenenModel.a_birim;
-        // The unit price comes from the stock card's sale price, whereas sfiyat above comes from
-        // the fetched price.
-        row.sbrmfiy = guncellenenModel.a_sfiyat!;
+        // The unit price comes from the fetched price, the same as sfiyat above.
+        row.sbrmfiy = apiResponse.Response.ICERIK.RET_Fiyat;
         row.sbrmcarp = 1;
         row.a_tur = Teklif.a_tur;
         row.a_id = Teklif.a_id;
