@@ -88,7 +88,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
         private void olc(AmbarModel ambar)
         {
             // A selection with id 0 leaves the current warehouse and a_ambar_id unchanged.
-            if (ambar.id != 0)
+            if (ambar?.id != 0)
             {
                 // A warehouse with cikis equal to 0 allows no outgoing stock, so it is refused and
                 // both the quote's a_ambar_id and TeklifAmbar are cleared.
@@ -170,7 +170,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
             {
                 // The edited row's sira is read before saving, while the edit context still
                 // exists. It falls back to 0 when nothing is being edited.
-                var currentSira = ((SatisFaturasiDetayModel)TeklifGrid?.GetEditContext().Model)?.sira ?? 0;
+                var currentSira = ((VerilenTeklifDetayResultModel)TeklifGrid?.GetEditContext().Model)?.sira ?? 0;
                 if (TeklifGrid.IsEditingNewRow() || TeklifGrid.IsEditing())
                 {
                     await TeklifGrid?.SaveChangesAsync();
