@@ -22,11 +22,11 @@ public partial class VerilenTeklifYeni
         var TevkifatToplam = TeklifDetDataSource.Sum(x => x.a_kdvteva);
 
         // Tax is backed out of the tax-inclusive total. For example, a single line of 118 at 18%
-        // gives 118 / 1.18 = 100, so the tax is 18. The rates of all tax-inclusive lines are added
-        // into one divisor.
-        KdvTutar = KDVliToplam - (KDVliToplam / ((100.0 + Convert.ToDouble(TeklifDetDataSource.Where(x => x.skdvli == true).Sum(x => x.skdvo))) / 100));
-        // The net total has the tax added to it, and the grand total adds the tax once more.
-        KDVsizToplam = KDVsizToplam + KdvTutar;
+        // gives 118 / 1.18 = 100, so the tax is 18. Each tax-inclusive line is backed out with its
+        // own rate.
+        KdvTutar = TeklifDetDataSource.Where(x => x.skdvli == true).Sum(x => x.sbrmmik * x.sbrmfiy - (x.sbrmmik * x.sbrmfiy / ((100.0 + Convert.ToDouble(x.skdvo)) / 100)));
+        // The net total takes the tax-inclusive lines without their tax, and the grand total adds the tax.
+        KDVsizToplam = KDVsizToplam + KDVliToplam - KdvTutar;
         TeklifToplam = new TeklifToplamModel
         {
             KDVLiToplam = KDVliToplam,
