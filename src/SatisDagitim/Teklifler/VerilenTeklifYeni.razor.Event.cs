@@ -114,9 +114,8 @@ public partial class VerilenTeklifYeni
             a_doc_no = Teklif.a_doc_no,
         };
         TeklifSiraDuzelt(clearModel);
-        // Inserting at index 0 puts the new line at the top of the grid. The sequence number is
-        // set before the insert.
-        TeklifDetDataSource.Insert(0, clearModel);
+        // The defaults become the grid's new item. The sequence number is set before that.
+        e.NewItem = clearModel;
         // Address records are loaded for the customer code of the grid's new item.
         await AdresKayitlariGetir(((VerilenTeklifDetayResultModel)e.NewItem!).scari_kodu!);
     }
