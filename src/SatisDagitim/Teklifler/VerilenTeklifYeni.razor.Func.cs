@@ -57,8 +57,8 @@ public partial class VerilenTeklifYeni
             }
             if (ChangedColumnFieldName == "smik")
             {
-                // The amount uses the page-level Miktar, not the quantity in the edited cell.
-                double aciklama = Convert.ToDouble(TeklifGrid.GetEditModel<VerilenTeklifDetayResultModel>().sfiyat) * Miktar;
+                // The amount uses the quantity in the edited cell.
+                double aciklama = Convert.ToDouble(TeklifGrid.GetEditModel<VerilenTeklifDetayResultModel>().sfiyat) * Convert.ToDouble(TeklifGrid.GetEditModel<VerilenTeklifDetayResultModel>().smik);
                 await TeklifGrid.SetEditorTextAsync(aciklama.ToString(), "stutar");
             }
         }
