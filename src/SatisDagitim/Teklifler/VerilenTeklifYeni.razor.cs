@@ -699,17 +699,17 @@ namespace Client.Pages.SatisDagitim.Teklifler
                         {
                             // Each line's share is (line amount + line VAT) / kiskontotoplam. For
                             // example, a line of 80 + 20 VAT against a total of 400 gives 0.25, so
-                            // its amount becomes 0.25 × 80 = 20. A zero share is replaced by 1, so
-                            // that line keeps its own values.
-                            var oran = ((double)row.d_tutar + (double)row.d_kdv) / tum2;
+                            // its amount becomes 0.25 × 400 = 100. A zero total gives a zero share.
+                            // A zero share is replaced by 1, so that line keeps its own values.
+                            var oran = tum2 == 0 ? 0 : ((double)row.d_tutar + (double)row.d_kdv) / tum2;
                             var katsayi = Convert.ToDouble(oran == 0 ? 1 : oran);
 
                             IskDuzenle(row, "F");
 
-                            ktm = Convert.ToDouble(katsayi) * (double)row.d_tutar;
+                            ktm = Convert.ToDouble(katsayi) * (oran == 0 ? (double)row.d_tutar : ktm2);
                             isk = Convert.ToDouble(katsayi) * (double)row.d_isktoplam;
-                            tut = Convert.ToDouble(katsayi) * (double)row.d_tutar;
-                            kdv = Convert.ToDouble(katsayi) * (double)row.d_kdv;
+                            tut = Convert.ToDouble(katsayi) * (oran == 0 ? (double)row.d_tutar : tum2);
+                            kdv = Convert.ToDouble(katsayi) * (oran == 0 ? (double)row.d_kdv : kdv2);
 
                             row.d_kdv = Convert.ToDouble(kdv);
                             row.d_isktoplam = isk;
