@@ -651,6 +651,7 @@ namespace Client.Pages.SatisDagitim.Teklifler.VerilenTekliflerMobil
         {
             // The flag is set and rendered before the request starts, so the spinner replaces the
             // list while the call is in flight.
+            var version = ++loadVersion;
             LoadingPanelVisible = true;
             await InvokeAsync(StateHasChanged);
 
@@ -703,10 +704,12 @@ namespace Client.Pages.SatisDagitim.Teklifler.VerilenTekliflerMobil
                 var content = new StringContent(jsonContent, System.Text.Encoding.UTF8, "application/json");
 
                 var response = await svcInstance.PostAsync(requestUri, content);
+                if (version != loadVersion) return;
 
                 if (response.IsSuccessStatusCode)
                 {
                     var json = await response.Content.ReadAsStringAsync();
+                    if (version != loadVersion) return;
                     var apiResult = Newtonsoft.Json.JsonConvert.DeserializeObject<DevExtremeLoadResult>(json);
                     totalRowCount = apiResult?.totalCount ?? 0;
 
@@ -733,6 +736,7 @@ namespace Client.Pages.SatisDagitim.Teklifler.VerilenTekliflerMobil
             {
                 // The failure is only written to the console. The user sees the empty state, not
                 // an error message.
+                if (version != loadVersion) return;
                 Console.WriteLine("Mobil veri yükleme hatası: " + ex.Message);
                 mobileAlinanTekliflerList = new();
                 totalRowCount = 0;
@@ -749,6 +753,7 @@ namespace Client.Pages.SatisDagitim.Teklifler.VerilenTekliflerMobil
         }
 
         int totalRowCount = 0;
+        int loadVersion = 0;
 
         /// <summary>
         /// There is always at least one page, even when nothing is loaded, so currentPage is never
