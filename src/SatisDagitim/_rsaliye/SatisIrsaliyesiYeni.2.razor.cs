@@ -210,6 +210,7 @@ namespace Client.Pages.SatisDagitim.İrsaliye
                     if (fatseriInsert.Response.ICERIK == 0)
                     {
                         Toast?.ShowError(Localizer["isleminizgerceklestirilmedilutfentekrardeneyiniz"]);
+                        return false;
                     }
 
                     Irsaliye.a_id = fatseriInsert.Response.ICERIK;
@@ -265,6 +266,18 @@ namespace Client.Pages.SatisDagitim.İrsaliye
                                 Toast?.ShowError(Localizer["irsaliyesatirlarisilinirkenbirhataolustu"]);
                             }
                         }
+                        else
+                        {
+                            Toast?.ShowError(fatseriSilint.Response?.MESAJ ??
+                                             Localizer["birhatailekarsilastimlutfendahasonratekrardeneyiniz"]);
+                            return false;
+                        }
+                    }
+                    else
+                    {
+                        Toast?.ShowError(fatseriSilint.Response?.MESAJ ??
+                                         Localizer["birhatailekarsilastimlutfendahasonratekrardeneyiniz"]);
+                        return false;
                     }
                 }
 
