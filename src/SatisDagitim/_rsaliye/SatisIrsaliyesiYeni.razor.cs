@@ -625,10 +625,11 @@ public partial class SatisIrsaliyesiYeni : ComponentBase, ITabLayoutPage, IDispo
             {
                 if (requestResult.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.TAMAM))
                 {
-                    foreach (var item in stokIds)
+                    foreach (var secili in selected)
                     {
-                        // Only the first line carrying each stock id is updated.
-                        var evrakSatiri = IrsaliyeDetDataSource.FirstOrDefault(l => l.sid == item);
+                        var item = secili.sid ?? 0;
+                        // Each selected line is updated, matched on a_id, a_tur, sira and sirano.
+                        var evrakSatiri = IrsaliyeDetDataSource.FirstOrDefault(l => l.a_id == secili.a_id && l.a_tur == secili.a_tur && l.sira == secili.sira && l.sirano == secili.sirano);
                         var stokFiyat = requestResult.Response.ICERIK?.FirstOrDefault(l => l.stok_id == item);
                         if (evrakSatiri != null && stokFiyat != null)
                         {
