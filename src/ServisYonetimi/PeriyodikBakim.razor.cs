@@ -337,10 +337,10 @@ namespace Client.Pages.ServisYonetimi
                     PropertyInfo idProperty = typeof(TList).GetProperty(idPropertyName, BindingFlags.Instance | BindingFlags.Public);
                     if (idProperty != null)
                     {
-                        // Rows whose id is 0 count as never saved. The property must hold an int,
-                        // or the unboxing cast throws. ToArray takes a copy so removing rows
+                        // Rows whose id is 0 count as never saved. Only an int value of 0 matches;
+                        // other property types match no row. ToArray takes a copy so removing rows
                         // doesn't break the enumeration.
-                        foreach (TList row in dataSource.Where(p1 => (int)idProperty.GetValue(p1) == 0).ToArray())
+                        foreach (TList row in dataSource.Where(p1 => Equals(idProperty.GetValue(p1), 0)).ToArray())
                         {
                             dataSource.Remove(row);
                         }
