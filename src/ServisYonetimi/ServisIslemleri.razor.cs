@@ -384,8 +384,8 @@ namespace Client.Pages.ServisYonetimi
         //GRID-METHODS
         protected virtual async Task LoadGridData()
         {
-            // The panel blocks the content while loading. It is set back to false only inside the
-            // success branch below.
+            // The panel blocks the content while loading. It is set back to false once the request
+            // has finished, whatever the outcome.
             LoadingPanelVisible = true;
 
             RequestResultModel<List<ServisIslemModel>> Response = Api.Send<List<ServisIslemModel>>(EndPoints.ServisGetList);
@@ -400,8 +400,14 @@ namespace Client.Pages.ServisYonetimi
                     // Data source.
                     ServisIslemleriDataSource = Response.Response.ICERIK ?? new List<ServisIslemModel>();
                     LoadingPanelVisible = false;
+                    return;
                 }
 
+            }
+            LoadingPanelVisible = false;
+            if (MessageBox != null)
+            {
+                await MessageBox.ShowError("İşleminiz gerçekleştirilemedi lütfan daha sonra tekrar deneyiniz.", "Hata");
             }
         }
 
