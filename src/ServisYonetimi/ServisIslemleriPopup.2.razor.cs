@@ -29,6 +29,11 @@ namespace Client.Pages.ServisYonetimi
         private const string TrashIcon = "<i class=\"fas fa-trash-alt user-select-none fs-2 text-primary\"></i>";
 
         /// <summary>
+        /// The fault grid on the exit tab, kept apart from the intake tab's grid.
+        /// </summary>
+        private GridView ArizalarGrid;
+
+        /// <summary>
         /// Sequence numbers are unique across the whole file, and each render method owns a block:
         /// body 5–675, footer 677–687. Keep them constant per call site and increasing, and leave
         /// each helper the gap it needs, because Blazor's diff matches frames by these numbers.
@@ -231,9 +236,9 @@ namespace Client.Pages.ServisYonetimi
                 content.AddAttribute(280, "Columns", (RenderFragment)(columns =>
                 {
                     AddCommandColumn(columns, 281,
-                        () => Grid_KeyUp<ServisIslemGetModel>(new KeyboardEventArgs { Key = "Insert" }, ServiseGirisDataSource, ServiseGirisGrid, "a_id", typeof(int?)),
+                        () => Grid_KeyUp<ServisIslemGetModel>(new KeyboardEventArgs { Key = "Insert" }, ServiseGirisDataSource, ArizalarGrid, "a_id", typeof(int?)),
                         index => DeleteServisData(index),
-                        () => ServiseGirisGrid);
+                        () => ArizalarGrid);
                     columns.AddMarkupContent(301, "\r\n                                                    ");
                     AddDataColumn(columns, 302, "Cihaz Id", "a_cid");
                     columns.AddMarkupContent(307, "\r\n                                                    ");
@@ -243,7 +248,7 @@ namespace Client.Pages.ServisYonetimi
                     columns.AddMarkupContent(319, "\r\n                                                    ");
                     AddDataColumn(columns, 320, "Id", "a_id", false);
                 }));
-                content.AddComponentReferenceCapture(326, value => ServiseGirisGrid = (GridView)value);
+                content.AddComponentReferenceCapture(326, value => ArizalarGrid = (GridView)value);
                 content.CloseComponent();
                 content.CloseElement();
                 content.AddMarkupContent(327, "\r\n                                        ");

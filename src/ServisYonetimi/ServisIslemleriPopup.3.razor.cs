@@ -91,9 +91,10 @@ public partial class ServisIslemleriPopup : ComponentBase
             if (getirpersonel.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.basarili))
             {
                 YapilanIslemler = (getirpersonel.Response?.ICERIK ?? new List<ServisPersonel>());
-                // Staff work is filtered to the entry selected in ServiseGirisGrid. With no
-                // selection the id falls back to 0, so only records whose a_aid is 0 are shown.
-                YapilanIslemlerDataSource = YapilanIslemler.ToList().Where(l => l.a_aid == (((ServisIslemGetModel)ServiseGirisGrid?.SelectedDataItem)?.a_id ?? 0)).ToList();
+                // Staff work is filtered to the entry selected in ArizalarGrid, the fault grid beside
+                // it. With no selection the id falls back to 0, so only records whose a_aid is 0 are
+                // shown.
+                YapilanIslemlerDataSource = YapilanIslemler.ToList().Where(l => l.a_aid == (((ServisIslemGetModel)ArizalarGrid?.SelectedDataItem)?.a_id ?? 0)).ToList();
                 StateHasChanged();
             }
         }
