@@ -70,8 +70,12 @@ public partial class ServisIslemleriPopup : ComponentBase
     {
 
     }
+    // The record shown, kept so that a delete reloads the same record.
+    private int servisCid, servisSira;
     public async Task Init(int cid, int sira)
     {
+        servisCid = cid;
+        servisSira = sira;
         popup.Show();
         // The three loads are independent. If one fails or has a non-success DURUM, only that list
         // keeps its previous contents.
@@ -177,7 +181,7 @@ public partial class ServisIslemleriPopup : ComponentBase
             else
                 await MessageBox?.ShowError("İşleminiz gerçekleştirilemedi lütfan daha sonra tekrar deneyiniz.", "Hata");
             // The lists are reloaded whether or not the delete succeeded.
-            await Init(selectedItem.a_sira.GetValueOrDefault(), selectedItem.a_id);
+            await Init(servisCid, servisSira);
             StateHasChanged();
         }
     }
@@ -195,7 +199,7 @@ public partial class ServisIslemleriPopup : ComponentBase
             else
                 await MessageBox?.ShowError("İşleminiz gerçekleştirilemedi lütfan daha sonra tekrar deneyiniz.", "Hata");
             // The lists are reloaded whether or not the delete succeeded.
-            await Init(selectedItem.a_sira, selectedItem.a_id.GetValueOrDefault());
+            await Init(servisCid, servisSira);
             StateHasChanged();
         }
     }
@@ -209,9 +213,6 @@ public partial class ServisIslemleriPopup : ComponentBase
     }
     protected virtual async Task Grid_EditModelSaving(GridEditModelSavingEventArgs e)
     {
-        if (KullanilanMalzemelerIscilikGrid.IsEditingNewRow() || KullanilanMalzemelerIscilikGrid.IsEditing())
-            await KullanilanMalzemelerIscilikGrid?.SaveChangesAsync();
-
         var yapilanislem = ((Servisparca)e.EditModel);
         // Rows without a stock id (null or 0) are never stored. New rows are appended, and edited
         // rows replace the original at its position. If the original isn't in the list, IndexOf
