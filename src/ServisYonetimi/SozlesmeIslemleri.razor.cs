@@ -285,7 +285,7 @@ namespace Client.Pages.ServisYonetimi
 			// The null-conditional covers the grid not being captured yet. The "as" cast yields
 			// null when the row item is not that type, and in either case the handler falls
 			// through without acting.
-			var data = grid?.GetDataItem(e.VisibleIndex) as ReceteMamulModel;
+			var data = grid?.GetDataItem(e.VisibleIndex) as CariModel;
 			if (data != null)
 			{
 				// A tab can only be opened through a TabPageLayout, so other layout types are
