@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using System.Text.Json;
 using System.Threading.Tasks;
 using QUAVINEXModels.Enums;
 using QUAVINEXModels.Models.Api;
@@ -84,8 +85,12 @@ public class DovizTanimlari : ComponentBase, ITabLayoutPage, IDisposable
     {
         // The popup fields bind directly to selectedItem, so it must be set before Show renders
         // the body.
-        selectedItem = item;
+        selectedItem = CopyItem(item);
         await Popup?.Show();
+    }
+    private static DovizResultModel CopyItem(DovizResultModel item)
+    {
+        return JsonSerializer.Deserialize<DovizResultModel>(JsonSerializer.Serialize(item)) ?? new DovizResultModel();
     }
     #endregion
 
@@ -211,12 +216,12 @@ public class DovizTanimlari : ComponentBase, ITabLayoutPage, IDisposable
                __builder.AddComponentParameter(114, "Permission", "SistemAraclari.DovizTanimlari.Duzenle");
                __builder.AddComponentParameter(115, "Click", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<EventCallback<MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, async () =>
                {
-                   // Does nothing when no row is selected. The null-coalescing fallback below only
+                   // Does nothing when no row is selected. The fallback below only
                    // matters if the selected item is not a DovizResultModel.
                    if (grid?.SelectedDataItem != null)
                    {
                        var item = grid?.SelectedDataItem as DovizResultModel;
-                       selectedItem = item ?? new DovizResultModel();
+                       selectedItem = item != null ? CopyItem(item) : new DovizResultModel();
                        await Popup?.Show();
                    }
                })));
@@ -263,7 +268,7 @@ public class DovizTanimlari : ComponentBase, ITabLayoutPage, IDisposable
     /// <summary>
     /// Loads synchronously through Api.Send. The panel is hidden and the rows replaced only when
     /// the status is 200 OK and DURUM equals the KAYITBULUNDU message. On any other outcome the
-    /// loading panel stays visible and the previous DataSource is kept.
+    /// loading panel is hidden, an error is shown and the previous DataSource is kept.
     /// </summary>
     protected virtual void LoadGridData()
     {
@@ -278,8 +283,12 @@ public class DovizTanimlari : ComponentBase, ITabLayoutPage, IDisposable
                 DataSource = result.Response.ICERIK ?? new();
                 LoadingPanelVisible = false;
                 StateHasChanged();
+                return;
             }
         }
+        LoadingPanelVisible = false;
+        Toast?.ShowError(result.Response?.MESAJ ?? Localizer["birhataolustu"]);
+        StateHasChanged();
     }
 
 
