@@ -756,7 +756,7 @@ namespace Client.Pages.Stok.AbonelikTanimi
 
         /// <summary>
         /// With an "id" in PageParameters this updates, and otherwise it inserts. Like delete, it
-        /// only rejects a null code or name; emptiness is left to form validation.
+        /// rejects a null code or name; emptiness is then caught by form validation before sending.
         /// </summary>
         public virtual async Task ClickedSaveButton(bool Kopyala = false)
         {
@@ -765,6 +765,10 @@ namespace Client.Pages.Stok.AbonelikTanimi
                 Toast?.ShowError(Localizer["koduveyeaadibosolamaz"]);
                 return;
             }
+
+            await ValidateForm();
+            if (!isFormValid)
+                return;
 
             var val = PageParameters?.FirstOrDefault(p => p.Key == "id").Value?.ToString();
             // a_tur is forced on every save so the record keeps passing the type check in
