@@ -373,15 +373,15 @@ public class AbonelikTanimi_FiyatBilgisi : ComponentBase
         builder.OpenComponent<QUAVINEXCheckboxInput>(180);
         builder.AddComponentParameter(181, "InfoTooltip", Localizer["tooltip_hizmet_fiyatbilgisi_tevkifatsatisgecerli"].Value);
         builder.AddComponentParameter(182, "Label", Localizer["tevkifatsatistagecerli"].Value);
-        builder.AddComponentParameter(183, "CheckboxValueByte", Hizmet.a_tevalaktif);
-        builder.AddComponentParameter(184, "CheckboxValueByteChanged", EventCallback.Factory.Create<byte?>(this, value => Hizmet.a_tevalaktif = value));
+        builder.AddComponentParameter(183, "CheckboxValueByte", Hizmet.a_tevsataktif);
+        builder.AddComponentParameter(184, "CheckboxValueByteChanged", EventCallback.Factory.Create<byte?>(this, value => Hizmet.a_tevsataktif = value));
         builder.CloseComponent();
 
         builder.OpenComponent<QUAVINEXCheckboxInput>(186);
         builder.AddComponentParameter(187, "InfoTooltip", Localizer["tooltip_hizmet_fiyatbilgisi_tevkifatalisgecerli"].Value);
         builder.AddComponentParameter(188, "Label", Localizer["tevkifatalistagecerli"].Value);
-        builder.AddComponentParameter(189, "CheckboxValueByte", Hizmet.a_tevsataktif);
-        builder.AddComponentParameter(190, "CheckboxValueByteChanged", EventCallback.Factory.Create<byte?>(this, value => Hizmet.a_tevsataktif = value));
+        builder.AddComponentParameter(189, "CheckboxValueByte", Hizmet.a_tevalaktif);
+        builder.AddComponentParameter(190, "CheckboxValueByteChanged", EventCallback.Factory.Create<byte?>(this, value => Hizmet.a_tevalaktif = value));
         builder.CloseComponent();
     }
 
