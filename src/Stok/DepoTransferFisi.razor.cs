@@ -260,8 +260,8 @@ public class DepoTransferFisi : ComponentBase, ITabLayoutPage, IDisposable
 
 
     /// <summary>
-    /// Deletes the slip passed in by the mobile list, not the grid selection. A null grid selection
-    /// still aborts the delete with an error toast.
+    /// Deletes the slip passed in by the mobile list, not the grid selection. A null slip
+    /// aborts the delete with an error toast.
     /// </summary>
     protected async virtual Task DeleteSelectedItems(DepoTransferFisiListModel transferfisi)
     {
@@ -269,7 +269,7 @@ public class DepoTransferFisi : ComponentBase, ITabLayoutPage, IDisposable
         if (dialogResult == DialogResult.Yes)
         {
             var transferfisis = grid?.GetSelectedDatas<DepoTransferFisiListModel>();
-            if (transferfisis == null)
+            if (transferfisi == null)
             {
                 Toast?.ShowError(Localizer["silmekicinsatirseciniz"].Value);
                 return;
@@ -282,6 +282,14 @@ public class DepoTransferFisi : ComponentBase, ITabLayoutPage, IDisposable
                 i++;
             else
                 Hatalar += transferfisi.kod + ", " + responseDeactive.Response?.MESAJ + ".<br />"; ;
+
+            if (i == 1)
+                Toast?.ShowSuccess(Localizer["islembasariylatamamlandi"].Value);
+            else
+                Toast?.ShowError(Localizer["islemtamamlanirkenhataolustu"].Value + " " + Hatalar);
+
+            grid?.Reload();
+            depoTransferFisiMobil?.LoadMobileData();
         }
     }
 
