@@ -494,7 +494,7 @@ public class FiyatListesiKayitlariYeniKayit : ComponentBase, IDisposable, ITabLa
 
         if(TumCariHesaplariKullan)
         {
-            StokFiyatListesi.cari_id = null;
+            StokFiyatListesi.cari_id = 0;
             StokFiyatListesi.cari_adi = Localizer["tumu"];
             FiyatListesiCari = new CariModel();
         }
@@ -1180,7 +1180,7 @@ public class FiyatListesiKayitlariYeniKayit : ComponentBase, IDisposable, ITabLa
 
     protected virtual void OnRowDelete(GridRowDeleteEventArgs args)
     {
-        var a = args.DataItem as DepoTransferFisiDetayModel;
+        var a = args.DataItem as StokFiyatListeKayitlariDetayModel;
         if (a is not null)
         {
             DeleteTeklifDet(args.VisibleIndex);

@@ -654,6 +654,23 @@ public class StockTests
     }
 
     [Fact]
+    public async Task J46_Price_list_for_all_accounts_is_stored_for_all_accounts()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        FiyatListesi(h);
+        var tabs = Ac<FiyatListeKayitlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("FL1", Hucreler(tabs)));
+
+        await tabs.InvokeAsync(() => Hucre(tabs, "FL1").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains("STK001", Hucreler(tabs)));
+        await tabs.InvokeAsync(() => Girdi(tabs, "tumcarihesapkartlarinikullan").Change(true));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Equal(0, (int?)h.Stored("fiyatlistesi")[0]["StokFiyatMaster"]!["cari_id"]));
+    }
+
+    [Fact]
     public async Task J46_Price_list_without_items_is_refused_and_a_delete_answered_no_keeps_the_list()
     {
         await using var h = await Harness.Start();
