@@ -148,7 +148,7 @@ namespace Client.Pages.Stok
             builder.OpenElement(sequence, "div");
             builder.AddAttribute(sequence + 1, "class", "my-5 text-center");
             builder.OpenComponent<DxButton>(sequence + 2);
-            builder.AddComponentParameter(sequence + 3, "Value", value);
+            builder.AddComponentParameter(sequence + 3, "Text", value?.ToString());
             builder.AddComponentParameter(sequence + 4, "CssClass", "btn btn-primary");
             builder.CloseComponent();
             builder.CloseElement();
