@@ -655,8 +655,8 @@ namespace Client.Pages.Stok.HizmetKart
 
             // With an "id" parameter the record is loaded on a background task that is not
             // awaited, so this method returns before the data arrives and the page first renders
-            // the default model. A non-OK status or a non-OKEY result is dropped silently and
-            // leaves that default model in place.
+            // the default model. A non-OK status, a non-OKEY result or an exception shows an error
+            // message and leaves that default model in place.
             var id = e.Parameters.FirstOrDefault(p => p.Key == "id").Value?.ToString();
             if (!string.IsNullOrEmpty(id))
             {
@@ -678,9 +678,11 @@ namespace Client.Pages.Stok.HizmetKart
                             // This runs on a pool thread, so the re-render is marshalled back
                             // through InvokeAsync.
                             InvokeAsync(StateHasChanged);
+                            return;
                         }
                     }
-                });
+                    InvokeAsync(() => { Toast?.ShowError(response.Response?.MESAJ ?? Localizer["islemtamamlanirkenhataolustu"]); });
+                }).ContinueWith(t => InvokeAsync(() => { Toast?.ShowError(Localizer["islemtamamlanirkenhataolustu"]); }), TaskContinuationOptions.OnlyOnFaulted);
             }
             else
             {
