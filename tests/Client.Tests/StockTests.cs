@@ -218,6 +218,28 @@ public class StockTests
     public Task J43_Subscription_card_is_stored_as_a_subscription_and_listed() => KartKaydedilirVeListelenir<AbonelikTanimi, AbonelikTanimlari>("kod", "Bakım Aboneliği", "12");
 
     [Fact]
+    public async Task J41_Service_card_valid_in_sales_withholding_is_stored_with_the_sales_flag()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        var tabs = Ac<Hizmet>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kod").GetAttribute("value"))));
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Danışmanlık"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("option"), o => o.TextContent == "SAAT"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "birim").Change("SAAT"));
+
+        await tabs.InvokeAsync(() => Sekme(tabs, "fiyatbilgisi"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "tevkifatsatistagecerli"));
+        await tabs.InvokeAsync(() => Girdi(tabs, "tevkifatsatistagecerli").Change(true));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("stok"), s => (string)s["adi"] == "Danışmanlık"));
+        var kart = (JObject)h.Stored("stok").First(s => (string)s["adi"] == "Danışmanlık");
+        Assert.Equal(1, (int?)kart["a_tevsataktif"]);
+        Assert.NotEqual(1, (int?)kart["a_tevalaktif"]);
+    }
+
+    [Fact]
     public async Task J44_Stock_group_is_added_under_its_upper_groups()
     {
         await using var h = await Harness.Start();

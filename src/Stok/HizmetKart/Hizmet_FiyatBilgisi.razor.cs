@@ -219,15 +219,15 @@ namespace Client.Pages.Stok.HizmetKart
             builder.OpenComponent<QUAVINEXCheckboxInput>(20);
             builder.AddComponentParameter(21, "InfoTooltip", (string)Localizer["tooltip_hizmet_fiyatbilgisi_tevkifatsatisgecerli"]);
             builder.AddComponentParameter(22, "Label", (string)Localizer["tevkifatsatistagecerli"]);
-            builder.AddComponentParameter(23, "CheckboxValueByte", Hizmet.a_tevalaktif);
-            builder.AddComponentParameter(24, "CheckboxValueByteChanged", EventCallback.Factory.Create<byte?>(this, value => Hizmet.a_tevalaktif = value));
+            builder.AddComponentParameter(23, "CheckboxValueByte", Hizmet.a_tevsataktif);
+            builder.AddComponentParameter(24, "CheckboxValueByteChanged", EventCallback.Factory.Create<byte?>(this, value => Hizmet.a_tevsataktif = value));
             builder.CloseComponent();
 
             builder.OpenComponent<QUAVINEXCheckboxInput>(30);
             builder.AddComponentParameter(31, "InfoTooltip", (string)Localizer["tooltip_hizmet_fiyatbilgisi_tevkifatalisgecerli"]);
             builder.AddComponentParameter(32, "Label", (string)Localizer["tevkifatalistagecerli"]);
-            builder.AddComponentParameter(33, "CheckboxValueByte", Hizmet.a_tevsataktif);
-            builder.AddComponentParameter(34, "CheckboxValueByteChanged", EventCallback.Factory.Create<byte?>(this, value => Hizmet.a_tevsataktif = value));
+            builder.AddComponentParameter(33, "CheckboxValueByte", Hizmet.a_tevalaktif);
+            builder.AddComponentParameter(34, "CheckboxValueByteChanged", EventCallback.Factory.Create<byte?>(this, value => Hizmet.a_tevalaktif = value));
             builder.CloseComponent();
         }
 
