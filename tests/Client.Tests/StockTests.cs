@@ -218,6 +218,21 @@ public class StockTests
     public Task J43_Subscription_card_is_stored_as_a_subscription_and_listed() => KartKaydedilirVeListelenir<AbonelikTanimi, AbonelikTanimlari>("kod", "Bakım Aboneliği", "12");
 
     [Fact]
+    public async Task J42_Expense_card_without_a_unit_is_not_saved()
+    {
+        await using var h = await Harness.Start();
+        Birimler(h);
+        var tabs = Ac<Masraf>(h);
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "kodu").GetAttribute("value"))));
+
+        await tabs.InvokeAsync(() => Girdi(tabs, "adi").Change("Birimsiz"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+
+        Assert.DoesNotContain(h.Stored("stok"), s => (string)s["adi"] == "Birimsiz");
+        Assert.Equal("Birimsiz", Girdi(tabs, "adi").GetAttribute("value"));
+    }
+
+    [Fact]
     public async Task J41_Service_card_valid_in_sales_withholding_is_stored_with_the_sales_flag()
     {
         await using var h = await Harness.Start();

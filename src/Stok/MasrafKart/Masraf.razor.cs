@@ -933,6 +933,11 @@ namespace Client.Pages.Stok.MasrafKart
             string? id = PageParameters?.FirstOrDefault(p => p.Key == "id").Value?.ToString();
             if (!string.IsNullOrEmpty(id))
             {
+                await ValidateForm();
+                if (!isFormValid)
+                {
+                    return;
+                }
 
                 RequestResultModel<bool>? res = Api.Send<bool>(EndPoints.StokUpdate, ModelObjectStok);
                 if (res.Status == HttpStatusCode.OK)
@@ -980,10 +985,15 @@ namespace Client.Pages.Stok.MasrafKart
             else
             {
                 // The insert path rejects a null kod or adi before calling the API. Only null is
-                // caught here; whitespace still relies on the form validation.
+                // caught here; whitespace is then stopped by the form validation.
                 if (ModelObjectStok.stok.kod is null || ModelObjectStok.stok.adi is null)
                 {
                     Toast?.ShowError(Localizer["koduveyeaadibosolamaz"]);
+                    return;
+                }
+                await ValidateForm();
+                if (!isFormValid)
+                {
                     return;
                 }
                 RequestResultModel<int>? res = Api.Send<int>(EndPoints.StokInsert, ModelObjectStok);
