@@ -83,6 +83,7 @@ namespace Client.Pages.Stok.StokKart.MarkaModel
         List<StokGrupModel> NewStokGrup6List { get; set; } = new();
         List<StokGrupModel> NewStokGrup7List { get; set; } = new();
         private StokGrupPopupComponent grupComp { get; set; }
+        private List<Task> grupYuklemeleri = new();
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
@@ -188,9 +189,10 @@ namespace Client.Pages.Stok.StokKart.MarkaModel
         /// is looked up and level 3 is refiltered. StokGrupChange also clears a_grup3 through
         /// a_grup7.
         /// </summary>
-        protected virtual void StokGrupComponentClosed(int sira)
+        protected virtual async void StokGrupComponentClosed(int sira)
         {
             StokGrupGetir();
+            await Task.WhenAll(grupYuklemeleri).ContinueWith(_ => { });
             // Shifts from the saved level to its parent level. For a save on level 1, sira becomes
             // 0, and level 1 has no parent to refilter.
             sira--;
@@ -320,6 +322,7 @@ namespace Client.Pages.Stok.StokKart.MarkaModel
         {
             if (id == null)
             {
+                grupYuklemeleri = new List<Task>();
                 StokGrupGetir(1);
                 StokGrupGetir(2);
                 StokGrupGetir(3);
@@ -337,7 +340,7 @@ namespace Client.Pages.Stok.StokKart.MarkaModel
             // Api.Send returns its result directly, so each load runs on a background thread to
             // keep the UI thread free. A finished load re-renders through InvokeAsync, because
             // StateHasChanged must run on the renderer's context.
-            Task.Run(() =>
+            grupYuklemeleri.Add(Task.Run(() =>
             {
                 switch (id)
                 {
@@ -450,7 +453,7 @@ namespace Client.Pages.Stok.StokKart.MarkaModel
                 }
 
                 InvokeAsync(StateHasChanged);
-            });
+            }));
         }
     }
 }
