@@ -295,7 +295,8 @@ namespace Client.Pages.Stok.StokKart
                 }
                 catch (Exception ex)
                 {
-
+                    Console.Error.WriteLine(ex);
+                    StokPage.CloseLoader();
                 }
             }
 
