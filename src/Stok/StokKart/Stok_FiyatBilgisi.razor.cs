@@ -337,13 +337,13 @@ public class Stok_FiyatBilgisi : ComponentBase
         // Byte-valued checkbox: the component reports byte? through CheckboxValueByteChanged, and
         // that value is written straight back to the model.
         builder.OpenComponent<QUAVINEXCheckboxInput>(19);
-        builder.AddComponentParameter(20, "Label", (string)Localizer["tevkifatsatistagecerli"]);
+        builder.AddComponentParameter(20, "Label", (string)Localizer["tevkifatalistagecerli"]);
         builder.AddComponentParameter(21, "CheckboxValueByte", Stok.a_tevalaktif);
         builder.AddComponentParameter(22, "CheckboxValueByteChanged", EventCallback.Factory.Create<byte?>(this, v => Stok.a_tevalaktif = v));
         builder.CloseComponent();
 
         builder.OpenComponent<QUAVINEXCheckboxInput>(23);
-        builder.AddComponentParameter(24, "Label", (string)Localizer["tevkifatalistagecerli"]);
+        builder.AddComponentParameter(24, "Label", (string)Localizer["tevkifatsatistagecerli"]);
         builder.AddComponentParameter(25, "CheckboxValueByte", Stok.a_tevsataktif);
         builder.AddComponentParameter(26, "CheckboxValueByteChanged", EventCallback.Factory.Create<byte?>(this, v => Stok.a_tevsataktif = v));
         builder.CloseComponent();
