@@ -518,7 +518,7 @@ namespace Client.Pages.Stok.StokKartıMobil
                         builder.OpenElement(232, "input");
                         builder.AddAttribute(233, "type", "number");
                         builder.AddAttribute(234, "class", "form-control-mobile");
-                        builder.AddAttribute(235, "value", _editFiyatValue);
+                        builder.AddAttribute(235, "value", BindConverter.FormatValue(_editFiyatValue, CultureInfo.InvariantCulture));
                         builder.AddAttribute(236, "quavinex-on-focus-select-all");
                         builder.AddAttribute(237, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, OnEditFiyatChanged));
                         builder.AddAttribute(238, "step", "0.01");
@@ -663,9 +663,10 @@ namespace Client.Pages.Stok.StokKartıMobil
 
         private void OnEditFiyatChanged(ChangeEventArgs e)
         {
-            // Parses with the current culture. Input that does not parse leaves the previous price
-            // in place instead of resetting it to 0.
-            if (double.TryParse(e.Value?.ToString(), out var fiyat))
+            // Parses with InvariantCulture, as the number input always uses "." for decimals.
+            // Input that does not parse leaves the previous price in place instead of resetting it
+            // to 0.
+            if (double.TryParse(e.Value?.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out var fiyat))
             {
                 _editFiyatValue = fiyat;
             }
