@@ -128,6 +128,7 @@ public class Takvim : ComponentBase, ITabLayoutPage, IDisposable
     }
     private void SchedulerDateChanged(DateTime x)
     {
+        StartDate = x;
         Scheduler.StartDate = x;
         StateHasChanged();
     }
