@@ -151,6 +151,7 @@ public partial class ExcelImportSablon
             {
                 if (getir.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.ISLEMBASARILI) && getir.Response != null)
                 {
+                    model.id = getir.Response.ICERIK;
                     Toast?.ShowSuccess("Başarıyla kaydedildi.");
                 }
                 else
