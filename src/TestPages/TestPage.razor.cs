@@ -140,7 +140,7 @@ namespace Client.Pages.TestPages
             builder.AddComponentParameter(11, "ValueFieldName", "Key");
             builder.AddComponentParameter(12, "TextFieldName", "Value");
             builder.AddComponentParameter(13, "AllowUserInput", false);
-            // Maps the combo value to a scheduler view: 1 is Timeline, 2 is WorkWeek and 3 is
+            // Maps the combo value to a scheduler view: 1 is Month, 2 is WorkWeek and 3 is
             // Week. Any other value is only stored. Scheduler is null before the first render
             // finishes, and this handler does not check for that.
             builder.AddComponentParameter(14, "ValueChanged", EventCallback.Factory.Create<int>(this, (int val) =>
@@ -148,7 +148,7 @@ namespace Client.Pages.TestPages
                 GosterimSekli = val;
                 if (val == 1)
                 {
-                    Scheduler.ActiveViewType = DevExpress.Blazor.SchedulerViewType.Timeline;
+                    Scheduler.ActiveViewType = DevExpress.Blazor.SchedulerViewType.Month;
                 }
                 else if (val == 2)
                 {
