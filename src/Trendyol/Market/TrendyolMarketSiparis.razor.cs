@@ -212,7 +212,7 @@ namespace Client.Pages.Trendyol.Market
                 search.supplierId = 100000L;
                 search.status = "Created";
                 search.startDate = 1262304000L;
-                search.endDate = 1733971200L;
+                search.endDate = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 // Only the first page is requested, so at most 50 orders are listed per load.
                 search.page = 1;
                 search.size = 50;
@@ -233,7 +233,14 @@ namespace Client.Pages.Trendyol.Market
                     var Asd = await MessageBox?.ShowError(result.Response?.MESAJ ?? Localizer["birhatailekarsilastimlutfentekrardeneyiniz"], "Hata");
                 }
             }
-            catch (Exception ex) { }
+            catch (Exception ex)
+            {
+                await LoginManager.Hide();
+                if (MessageBox != null)
+                {
+                    await MessageBox.ShowError(Localizer["birhatailekarsilastimlutfentekrardeneyiniz"], "Hata");
+                }
+            }
         }
 
         /// <summary>
