@@ -261,6 +261,7 @@ public class TrendyolMarketUrun : ComponentBase, ITabLayoutPage, IDisposable
             await InvokeAsync(StateHasChanged);
             
             await LoadGridData();
+            await InvokeAsync(StateHasChanged);
         }
 
         // Later renders do not reload. Only the refresh button fetches the list again.
