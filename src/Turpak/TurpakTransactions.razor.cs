@@ -173,7 +173,12 @@ public partial class TurpakTransactions : ComponentBase, ITabLayoutPage, IDispos
 				}
 			}
 
-			Toast?.ShowError(result.Response?.MESAJ ?? Localizer["birhatailekarsilastimlutfentekrardeneyiniz"]);
+			InvokeAsync(() =>
+			{
+				Toast?.ShowError(result.Response?.MESAJ ?? Localizer["birhatailekarsilastimlutfentekrardeneyiniz"]);
+				LoadingPanelVisible = false;
+				StateHasChanged();
+			});
 		});
 	}
 
