@@ -83,6 +83,8 @@ namespace Client.Pages.Uretim.Form
 
         private List<FormTanimlariModel> formList;
 
+        private bool saveCancelled;
+
         /// <summary>
         /// Every read calls the form-definitions endpoint again, including each render of the type
         /// editor and each save. A failed call keeps the last list that loaded, or an empty list if
@@ -219,7 +221,10 @@ namespace Client.Pages.Uretim.Form
                 // another. It waits briefly between the save and the new row.
                 cell.AddAttribute(50, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, async () =>
                 {
+                    saveCancelled = false;
                     await grid?.SaveChangesAsync();
+                    if (saveCancelled)
+                        return;
                     await Task.Delay(10);
                     await grid?.StartEditNewRowAsync();
                 }));
@@ -384,6 +389,7 @@ namespace Client.Pages.Uretim.Form
                     // Cancelling the save keeps the row in edit mode, so the user's input stays.
                     // The server's MESAJ is shown when present, otherwise a localized text.
                     e.Cancel = true;
+                    saveCancelled = true;
                     Toast?.ShowError(response.Response?.MESAJ ?? Localizer["kayitisleminizyapilamadilutfentekrardeneyin"]);
                 }
             }
@@ -400,6 +406,7 @@ namespace Client.Pages.Uretim.Form
                 else
                 {
                     e.Cancel = true;
+                    saveCancelled = true;
                     Toast?.ShowError(response.Response?.MESAJ ?? Localizer["guncellemeislemiyapilamadilutfentekrardeneyin"]);
                 }
             }
