@@ -549,6 +549,7 @@ namespace Client.Pages.Uretim.Form
 
                 // Reloads the grid after the delete, whether it succeeded or not.
                 grid?.Reload();
+                LoadGridData();
             }
         }
 
