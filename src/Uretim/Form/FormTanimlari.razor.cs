@@ -70,6 +70,7 @@ namespace Client.Pages.Uretim.Form
 
         List<FormTanimlariModel> DataSource { get; set; } = [];
         GridView grid;
+        private bool saveCancelled;
 
         #region Layout
 
@@ -178,7 +179,10 @@ namespace Client.Pages.Uretim.Form
         {
             AddIconLink(builder, "fa-save", async () =>
             {
+                saveCancelled = false;
                 await grid?.SaveChangesAsync();
+                if (saveCancelled)
+                    return;
                 // Opens a fresh new row right after saving so records can be entered one after
                 // another. The short delay lets the save finish before the next edit row starts.
                 await Task.Delay(10);
@@ -356,6 +360,7 @@ namespace Client.Pages.Uretim.Form
                     Toast?.ShowError(result.Response?.MESAJ ?? Localizer["guncellemeisleminizyapilamadilutfentekrardeneyiniz"]);
                 }
             }
+            saveCancelled = e.Cancel;
         }
 
         #endregion Interface Methods
