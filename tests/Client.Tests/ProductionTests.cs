@@ -735,6 +735,44 @@ public class ProductionTests
     }
 
     [Fact]
+    public async Task J103_packing_form_stores_a_content_row_in_the_package_chosen_for_it()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimemri", new JArray { new JObject { ["id"] = 5, ["uretim_no"] = "URT-5", ["aciklama"] = "Dolap" } });
+        // Each stock's packages are numbered from 1, so both stocks have a package 1.
+        JObject Paket(int stok, string adi) => new() { ["id"] = 0, ["sira"] = 1, ["stok_id"] = stok, ["stok_adi"] = adi, ["paket"] = 3, ["paket_adi"] = "Koli", ["malzeme_miktari"] = 1 };
+        Kayitlar(h, "uretimpaketleme", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 5,
+                ["master"] = new JArray
+                {
+                    new JObject { ["id"] = 0, ["stok_id"] = 20, ["stok_adi"] = "Masa", ["miktar"] = 1, ["paketleme_turu"] = 1 },
+                    new JObject { ["id"] = 0, ["stok_id"] = 21, ["stok_adi"] = "Sandalye", ["miktar"] = 1, ["paketleme_turu"] = 1 }
+                },
+                ["detay"] = new JArray { Paket(20, "Masa"), Paket(21, "Sandalye") }
+            }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        await SatirMenusu(tabs, "Dolap", "paketleme");
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("td").Count(c => c.TextContent.Trim() == "Sandalye")));
+
+        // The chair's package (the package grid comes after the stock grid) gets one content row.
+        await Tikla(tabs, () => tabs.FindAll("td").Last(c => c.TextContent.Trim() == "Sandalye"));
+        await Tikla(tabs, () => tabs.FindAll("a i.fa-plus").Last().ParentElement!);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row i.fa-save")));
+        await Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row i.fa-save").First().ParentElement!);
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("uretimpaketleme"), p => (int)p["id"]! != 5));
+        var paketler = (JArray)h.Stored("uretimpaketleme").First(p => (int)p["id"]! != 5)["detay"]!;
+        int Icerik(int stok) => (paketler.Single(d => (int)d["stok_id"]! == stok)["icerik"] as JArray)?.Count ?? 0;
+        Assert.Equal(1, Icerik(21));
+        Assert.Equal(0, Icerik(20));
+    }
+
+    [Fact]
     public async Task J113_production_detail_report_is_downloaded_as_excel()
     {
         await using var h = await Harness.Start();

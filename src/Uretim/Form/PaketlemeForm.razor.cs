@@ -91,20 +91,20 @@ namespace Client.Pages.Uretim.Form
         }
         /// <summary>
         /// A new content row takes the sira of the package currently selected in the package grid,
-        /// or 0 when none is selected. After each add or edit, that package's icerik is replaced
-        /// with a fresh list of all content rows carrying the same sira. Packages and content rows
-        /// are matched by sira alone.
+        /// or 0 when none is selected. After each add or edit, the selected package's icerik is
+        /// set to the same list the content grid shows.
         /// </summary>
         protected virtual void DetIcerikGrid_EditModelSaving(GridEditModelSavingEventArgs e)
         {
             var model = (UretimPaketlemeDetayIcerikModel)e.EditModel;
+            var paket = grid_detay?.SelectedDataItem as UretimPaketlemeDetayModel;
             if (e.IsNew)
             {
-                model.sira = (grid_detay?.SelectedDataItem as UretimPaketlemeDetayModel)?.sira ?? 0;
+                model.sira = paket?.sira ?? 0;
                 detayIcerikDataSource.Add(model);
-                if (detayIcerikDataSource.Any(l => l.sira == model.sira))
+                if (paket != null)
                 {
-                    detayDataSource.First(l => l.sira == model.sira).icerik = detayIcerikDataSource.Where(l => l.sira == model.sira).ToList();
+                    paket.icerik = detayIcerikDataSource;
                 }
             }
             else
@@ -113,9 +113,9 @@ namespace Client.Pages.Uretim.Form
                 if (index >= 0)
                 {
                     detayIcerikDataSource[index] = model;
-                    if (detayIcerikDataSource.Any(l => l.sira == model.sira))
+                    if (paket != null)
                     {
-                        detayDataSource.First(l => l.sira == model.sira).icerik = detayIcerikDataSource.Where(l => l.sira == model.sira).ToList();
+                        paket.icerik = detayIcerikDataSource;
                     }
                 }
             }
