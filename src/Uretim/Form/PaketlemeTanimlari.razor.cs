@@ -150,6 +150,8 @@ public class PaketlemeTanimlari : ComponentBase, ITabLayoutPage
                 // lets the grid finish the save before the next edit starts.
                 await ((DevExpress.Blazor.DxGrid)grid)?.SaveChangesAsync();
                 await Task.Delay(10);
+                if (((DevExpress.Blazor.DxGrid)grid)?.IsEditing() == true)
+                    return;
                 await ((DevExpress.Blazor.DxGrid)grid)?.StartEditNewRowAsync();
             });
             AddIconLink(cell, 1, "fa-times", () => ((DevExpress.Blazor.DxGrid)grid)?.CancelEditAsync());
