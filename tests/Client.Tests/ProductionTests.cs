@@ -377,6 +377,39 @@ public class ProductionTests
     }
 
     [Fact]
+    public async Task J110_a_date_field_left_as_shown_is_stored_with_the_date_it_shows()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimprosesformtanimlari", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 1, ["adi"] = "Boya Kontrol", ["tur"] = 1,
+                ["alanlar"] = new JArray { new JObject { ["id"] = 1, ["master"] = 1, ["tur"] = 5, ["aciklama"] = "Kontrol tarihi" } }
+            }
+        });
+        Kayitlar(h, "uretimemri", new JArray { new JObject { ["id"] = 7, ["uretim_no"] = "URT-7", ["aciklama"] = "Dolap" } });
+        h.Login();
+        h.Ctx.Render<Client.Shared.MainLayout>();
+        var tabs = Ac<ProsesFormListesi>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treeview-item-text"), n => n.TextContent.Contains("Boya Kontrol")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-treeview-item-text").First(n => n.TextContent.Contains("Boya Kontrol")).Click());
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("ekle")).Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "Kontrol tarihi"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("label").First(l => l.TextContent.Trim() == "uretimemri").ParentElement!.QuerySelector("button[title='Liste']")!.Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dropdown-item")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dropdown-item").First().Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("uretimprosesform")));
+        Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), (string)h.Stored("uretimprosesform").Single()["alan_list"]![0]!["deger"]!);
+    }
+
+    [Fact]
     public async Task J103_a_work_order_for_a_recipe_is_saved_with_its_materials_and_shown_on_the_board()
     {
         await using var h = await Harness.Start();

@@ -178,11 +178,17 @@ namespace Client.Pages.Uretim.Form
                 else if (item.tanim.tur == 5)
                 {
                     // If parsing fails, date stays DateTime.MinValue and the picker shows today
-                    // instead. item.deger is only written when the picker raises ValueChanged.
+                    // instead. An empty item.deger takes that shown date; otherwise it is only
+                    // written when the picker raises ValueChanged.
                     DateTime.TryParse(item.deger, out DateTime date);
 
                     if (date == DateTime.MinValue)
+                    {
                         date = DateTime.Today;
+
+                        if (string.IsNullOrEmpty(item.deger))
+                            item.deger = date.ToString("yyyy-MM-dd");
+                    }
 
                     builder.OpenComponent<QuavinexDateEdit>(88);
                     builder.AddComponentParameter(89, "InfoTooltip", Localizer["tooltip_finans_uretim_prosesform_aciklama"].Value);
