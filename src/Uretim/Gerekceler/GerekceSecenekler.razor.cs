@@ -72,11 +72,22 @@ namespace Client.Pages.Uretim.Gerekceler
         {
             if (grid is not null)
             {
+                var target = grid.GetDataItem(visibleIndex);
+
                 if (grid.IsEditingNewRow() || grid.IsEditing())
                     await grid.SaveChangesAsync();
 
                 foreach (UretimGerekceSecimlerModel item in DataSource.Where(p => string.IsNullOrEmpty(p.aciklama)).ToArray())
                     DataSource.Remove(item);
+
+                for (int i = 0; i < grid.GetVisibleRowCount(); i++)
+                {
+                    if (ReferenceEquals(grid.GetDataItem(i), target))
+                    {
+                        visibleIndex = i;
+                        break;
+                    }
+                }
 
                 await grid.StartEditRowAsync(visibleIndex);
             }
