@@ -68,7 +68,7 @@ public class GridInput<T> : DxMaskedInput<T>
             _jsModule ??= await JS.InvokeAsync<IJSObjectReference>("import", "./Pages/Uretim/IsEmri/GridInput.razor.js");
 
             FocusOnEditStart = false;
-            Id = "123";
+            Id = $"gridinput-{Guid.NewGuid():N}";
 
             // Re-renders so the new Id and focus setting reach the markup the script looks up by
             // Id.
