@@ -118,7 +118,6 @@ namespace Client.Pages.Uretim.IsEmri
                 {
                     if (detailIndex >= 0)
                     {
-                        model.planlama_detay?[detailIndex].operasyon_list?.Clear();
                         var op_adlari = response
                              .Where(x => model.planlama_detay?[detailIndex].operasyon_list?.Contains(x.operasyon_id ?? 0) == true)
                              .Select(x => x.operasyon_adi)
@@ -285,7 +284,12 @@ namespace Client.Pages.Uretim.IsEmri
                     model.id = 0;
                     try
                     {
-                        if (!ayar.etiket_yazdir_uretim_emri) return;
+                        if (!ayar.etiket_yazdir_uretim_emri)
+                        {
+                            notificationService.ShowSuccess("Kayıt Eklendi");
+                            await InvokeAsync(StateHasChanged);
+                            return;
+                        }
 
                         var _baseServiceRaporAyar = await HttpClientService.CreateClient(HttpContext);
                         var ayarRapor = await _baseServiceRaporAyar.Get<QUAVINEXModels.Models.Api.AciklamaModel>(Controllers.Ayarlar.GetAciklama);
