@@ -581,7 +581,7 @@ public partial class IsEmriKayit : ComponentBase, ITabLayoutPage
                 __builder2.AddComponentParameter(793, "ValueChanged",
                     EventCallback.Factory.Create<int?>(this, (int? __value) => model.islem_sirasi = __value));
                 __builder2.AddComponentParameter(794, "DisplayFormat", "N0");
-                __builder2.AddComponentParameter(795, "Increment", 1m);
+                __builder2.AddComponentParameter(795, "Increment", 1);
                 __builder2.AddComponentParameter(796, "decimals", "0");
                 __builder2.AddComponentParameter(797, "NullText", " ");
                 __builder2.CloseComponent();
