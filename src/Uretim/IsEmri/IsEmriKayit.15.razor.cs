@@ -88,8 +88,11 @@ namespace Client.Pages.Uretim.IsEmri
                             // rate 25 gives a foreign price of 2.
                             row.miktar = row.stok_birim_miktari * row.stok_birim_carpani;
                             row.tutar = row.birim_fiyati * row.miktar;
-                            row.doviz_birim_fiyati = row.birim_fiyati / row.doviz_kur;
-                            row.doviz_tutari = row.doviz_birim_fiyati * row.miktar;
+                            if ((row.doviz_kur ?? 0) != 0)
+                            {
+                                row.doviz_birim_fiyati = row.birim_fiyati / row.doviz_kur;
+                                row.doviz_tutari = row.doviz_birim_fiyati * row.miktar;
+                            }
                         }
 
                     }
@@ -99,30 +102,42 @@ namespace Client.Pages.Uretim.IsEmri
             {
                 row.miktar = row.stok_birim_miktari * row.stok_birim_carpani;
                 row.tutar = row.birim_fiyati * row.miktar;
-                row.doviz_birim_fiyati = row.birim_fiyati / row.doviz_kur;
-                row.doviz_tutari = row.doviz_birim_fiyati * row.miktar;
+                if ((row.doviz_kur ?? 0) != 0)
+                {
+                    row.doviz_birim_fiyati = row.birim_fiyati / row.doviz_kur;
+                    row.doviz_tutari = row.doviz_birim_fiyati * row.miktar;
+                }
             }
             else if (fieldName == "stok_birim_miktari")
             {
                 row.miktar = row.stok_birim_miktari * row.stok_birim_carpani;
                 row.tutar = row.birim_fiyati * row.miktar;
-                row.doviz_birim_fiyati = row.birim_fiyati / row.doviz_kur;
-                row.doviz_tutari = row.doviz_birim_fiyati * row.miktar;
+                if ((row.doviz_kur ?? 0) != 0)
+                {
+                    row.doviz_birim_fiyati = row.birim_fiyati / row.doviz_kur;
+                    row.doviz_tutari = row.doviz_birim_fiyati * row.miktar;
+                }
             }
             else if (fieldName == "miktar")
             {
                 // Works back to the unit quantity, e.g. 36 / 12 = 3.
                 row.stok_birim_miktari = row.miktar / row.stok_birim_carpani;
                 row.tutar = row.birim_fiyati * row.miktar;
-                row.doviz_birim_fiyati = row.birim_fiyati / row.doviz_kur;
-                row.doviz_tutari = row.doviz_birim_fiyati * row.miktar;
+                if ((row.doviz_kur ?? 0) != 0)
+                {
+                    row.doviz_birim_fiyati = row.birim_fiyati / row.doviz_kur;
+                    row.doviz_tutari = row.doviz_birim_fiyati * row.miktar;
+                }
             }
             else if (fieldName == "birim_fiyati")
             {
                 row.miktar = row.stok_birim_miktari * row.stok_birim_carpani;
                 row.tutar = row.birim_fiyati * row.miktar;
-                row.doviz_birim_fiyati = row.birim_fiyati / row.doviz_kur;
-                row.doviz_tutari = row.doviz_birim_fiyati * row.miktar;
+                if ((row.doviz_kur ?? 0) != 0)
+                {
+                    row.doviz_birim_fiyati = row.birim_fiyati / row.doviz_kur;
+                    row.doviz_tutari = row.doviz_birim_fiyati * row.miktar;
+                }
             }
             else if (fieldName == "fire_orani")
             {
@@ -164,11 +179,14 @@ namespace Client.Pages.Uretim.IsEmri
             }
             else if (fieldName == "doviz_kur")
             {
-                row.birim_fiyati = row.doviz_birim_fiyati * row.doviz_kur;
-                // Uses the local price just set above, so the order of these two lines matters.
-                row.doviz_birim_fiyati = row.birim_fiyati / row.doviz_kur;
-                row.doviz_tutari = row.doviz_birim_fiyati * row.miktar;
-                row.tutar = row.birim_fiyati * row.miktar;
+                if ((row.doviz_kur ?? 0) != 0)
+                {
+                    row.birim_fiyati = row.doviz_birim_fiyati * row.doviz_kur;
+                    // Uses the local price just set above, so the order of these two lines matters.
+                    row.doviz_birim_fiyati = row.birim_fiyati / row.doviz_kur;
+                    row.doviz_tutari = row.doviz_birim_fiyati * row.miktar;
+                    row.tutar = row.birim_fiyati * row.miktar;
+                }
             }
             // Re-renders through the component's dispatcher.
             await InvokeAsync(StateHasChanged);
