@@ -444,6 +444,44 @@ public class ProductionTests
         pano.WaitForAssertion(() => Assert.Contains(pano.FindAll("td"), c => c.TextContent.Contains("Masa siparisi")));
     }
 
+    [Fact]
+    public async Task J103_a_material_deleted_after_the_work_order_is_saved_leaves_the_grid_and_the_next_save()
+    {
+        await using var h = await Harness.Start();
+        // The table's top is made by its own recipe, so the saved order stays open on its product tree.
+        Kayitlar(h, "recete", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 1, ["kod"] = "RCT-1", ["aciklama1"] = "Masa",
+                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 20, ["stok_kod"] = "MASA", ["stok_adi"] = "Masa", ["stok_birim_miktari"] = 1, ["stok_birim_carpani"] = 1, ["miktar"] = 1 } },
+                ["recete_detay"] = new JArray
+                {
+                    new JObject { ["sira_no"] = 1, ["stok_id"] = 30, ["stok_kod"] = "TABLA", ["stok_adi"] = "Tabla", ["stok_birim_miktari"] = 1, ["miktar"] = 1, ["birim_maliyet"] = 40 },
+                    new JObject { ["sira_no"] = 2, ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["stok_birim_miktari"] = 16, ["miktar"] = 16, ["birim_maliyet"] = 0.5 }
+                }
+            },
+            new JObject
+            {
+                ["id"] = 2, ["kod"] = "RCT-2", ["aciklama1"] = "Tabla",
+                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 30, ["stok_kod"] = "TABLA", ["stok_adi"] = "Tabla", ["miktar"] = 1 } },
+                ["recete_detay"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 11, ["stok_kod"] = "TAHTA", ["stok_adi"] = "Tahta", ["miktar"] = 4, ["birim_maliyet"] = 10 } }
+            }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        await Tikla(tabs, () => Buton(tabs, "fa-plus"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "recete"));
+        Sec(tabs, "recete", "RCT-1");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("VIDA")));
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treelist td"), c => c.TextContent.Trim() == "RCT-2"));
+
+        await Tikla(tabs, () => tabs.FindAll("tr").Last(r => r.TextContent.Contains("VIDA")).QuerySelector("i.fa-trash-alt")!.ParentElement!);
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Contains("VIDA")));
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
+        tabs.WaitForAssertion(() => Assert.Equal(new[] { "TABLA" }, ((JArray)h.Stored("uretimemri").Single()["uretimemri_detay"]!).Select(d => (string)d["stok_kod"]!)));
+    }
+
     /// <summary>The table card and its materials' cards, the table's recipe (four boards at 10, sixteen screws at 0.5), a finished work order of three tables made today and a waiting one of five.</summary>
     private static void MasaUretimi(Harness h)
     {

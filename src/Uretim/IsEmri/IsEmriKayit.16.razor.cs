@@ -36,6 +36,7 @@ namespace Client.Pages.Uretim.IsEmri
             {
                 UretimDetayDataSource.Remove(seciliRecete);
             }
+            grid2?.EndUpdate();
 
             if (grid != null)
             {
@@ -50,6 +51,7 @@ namespace Client.Pages.Uretim.IsEmri
             {
                 UretimMamulDataSource.Remove(seciliRecete);
             }
+            grid?.EndUpdate();
 
             // Only material lines are required; an order may have no product lines.
             if (UretimDetayDataSource.Count == 0)
@@ -175,7 +177,7 @@ namespace Client.Pages.Uretim.IsEmri
                 // and 5 units the unit price is 50.
                 var oran = (row.maliyet_dagilim_orani ?? 0) / 100;
                 row.birim_fiyati = (ModelObject.genel_toplam * oran) / row.stok_birim_miktari;
-                row.tutar = ModelObject.genel_toplam * oran * row.stok_birim_miktari;
+                row.tutar = ModelObject.genel_toplam * oran;
                 if (row.doviz_kur == null || row.doviz_kur == 0)
                     row.doviz_kur = 1;
                 row.doviz_tutar = row.tutar * row.doviz_kur;
