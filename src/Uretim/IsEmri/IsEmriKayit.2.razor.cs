@@ -382,7 +382,7 @@ public partial class IsEmriKayit : ComponentBase, ITabLayoutPage, IDisposable
         model.ambar_id = ModelObject.fire_ambar;
         if (model.doviz_id != 0)
         {
-            model.doviz_kur = e.alis_fiyat;
+            model.birim_fiyati = e.alis_fiyat;
         }
         else
         {
@@ -396,6 +396,11 @@ public partial class IsEmriKayit : ComponentBase, ITabLayoutPage, IDisposable
             if (result.Response?.DURUM == EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.Basarili))
             {
                 model.doviz_adi = result.Response.ICERIK?.kod ?? string.Empty;
+                if (model.doviz_id != 0 && (result.Response.ICERIK?.mbsatis ?? 0) != 0)
+                {
+                    model.doviz_kur = result.Response.ICERIK?.mbsatis;
+                    model.birim_fiyati = e.alis_fiyat * model.doviz_kur;
+                }
             }
         }
         // This runs before the foreign amounts below, so they read tutar and miktar as they stand
