@@ -119,7 +119,7 @@ namespace Client.Pages.Uretim.IsEmri
             var respond = await MessageBox?.ShowQuestion("Satırların seçilen ambara bağlanmasını istiyor musunuz?", "Soru");
             if (respond == DialogResult.Yes)
             {
-                (grid2 as DxGrid)?.SaveChangesAsync();
+                await ((grid2 as DxGrid)?.SaveChangesAsync() ?? Task.CompletedTask);
                 // Every detail line is rebound, not just the selected one. A cleared selection
                 // writes 0 as ambar_id.
                 UretimDetayDataSource.ForEach(l => { l.ambar_id = model.Model?.id ?? 0; });
@@ -131,7 +131,7 @@ namespace Client.Pages.Uretim.IsEmri
             var respond = await MessageBox?.ShowQuestion("Satırların seçilen ambara bağlanmasını istiyor musunuz?", "Soru");
             if (respond == DialogResult.Yes)
             {
-                (grid as DxGrid)?.SaveChangesAsync();
+                await ((grid as DxGrid)?.SaveChangesAsync() ?? Task.CompletedTask);
                 // The same rule applies to product lines: all are rebound, and an empty selection
                 // writes 0.
                 UretimMamulDataSource.ForEach(l => { l.ambar_id = model.Model?.id ?? 0; });
