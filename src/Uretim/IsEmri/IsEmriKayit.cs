@@ -144,11 +144,12 @@ namespace Client.Pages.Uretim.IsEmri
             model.stok_birim_miktari = 1;
             model.doviz_kur = 1;
             model.ambar_id = ModelObject.uretim_ambar;
-            // With a currency set, alis_fiyat goes into doviz_kur and birim_fiyati is unchanged;
-            // without one it becomes the unit price.
+            // With a currency set, alis_fiyat becomes the foreign unit price and the unit price is
+            // converted at the currency's rate below; without one it becomes the unit price.
             if (model.doviz_id != 0)
             {
-                model.doviz_kur = e.alis_fiyat;
+                model.doviz_birim_fiyati = e.alis_fiyat;
+                model.birim_fiyati = e.alis_fiyat;
             }
             else
             {
@@ -162,6 +163,11 @@ namespace Client.Pages.Uretim.IsEmri
                 if (response.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.OK))
                 {
                     model.doviz_adi = response.Response.ICERIK?.kod ?? "";
+                    if (model.doviz_id != 0 && (response.Response.ICERIK?.mbsatis ?? 0) != 0)
+                    {
+                        model.doviz_kur = response.Response.ICERIK?.mbsatis;
+                        model.birim_fiyati = e.alis_fiyat * model.doviz_kur;
+                    }
                 }
             }
             await MamulKalemHesapla(model, "stok_birim");
