@@ -432,6 +432,8 @@ namespace Client.Pages.Uretim.IsEmri
             // The index is a grid row index, resolved through the grid rather than the list.
             // Removing an item that is not found does nothing.
             UretimMamulDataSource.Remove((UretimEmriMamulModel)grid?.GetDataItem(index));
+            CalcUretimMamul();
+            CalcMamulMaliyet();
         }
 
         #endregion
