@@ -729,6 +729,21 @@ public class ProductionTests
     }
 
     [Fact]
+    public async Task J103_a_document_over_10_mb_is_refused_with_an_error_and_not_stored()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimemri", new JArray { new JObject { ["id"] = 5, ["uretim_no"] = "URT-5", ["aciklama"] = "Dolap" } });
+        var tabs = Ac<IsEmriYonetim>(h);
+        await SatirMenusu(tabs, "Dolap", "dokumanlarigoruntule");
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindComponents<Microsoft.AspNetCore.Components.Forms.InputFile>()));
+
+        tabs.FindComponent<Microsoft.AspNetCore.Components.Forms.InputFile>().UploadFiles(InputFileContent.CreateFromBinary(new byte[11 * 1024 * 1024], "plan.png"));
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("birhataolustu")));
+        Assert.Empty(h.Stored("uretimemri/resim"));
+    }
+
+    [Fact]
     public async Task J103_a_saved_work_order_shows_its_product_tree_and_a_chosen_semi_finished_product_gets_its_own_work_order()
     {
         await using var h = await Harness.Start();

@@ -315,6 +315,11 @@ namespace Client.Pages.Uretim.IsEmri
             // file.
             long maxFileSize = 1024 * 1024 * 10; 
             // Maximum dosya boyutuna kontrol ekleyelim
+            if (file.Size > maxFileSize)
+            {
+                Toast?.ShowError(Localizer["birhataolustu"]);
+                return;
+            }
             await file.OpenReadStream(maxFileSize).CopyToAsync(stream);
 
             // The whole file is buffered in memory and sent as a byte array.
