@@ -491,9 +491,8 @@ public class AlacaklilarHesapDurumu : ComponentBase, ITabLayoutPage, IDisposable
         };
         // The key sent for an account group is the integer part of the group's oran value, not an
         // identifier. For example, oran 12.5 becomes key 12. Two groups whose oran values truncate
-        // to the same integer share one key. A group with a null oran makes Value throw, and
-        // initialization stops.
-        HesapGrubuDropdownData.AddRange(HesapGrubuList.Select(s => new KeyValuePair<int, string>((int)s.oran.Value, s.adi)));
+        // to the same integer share one key. A group with a null oran gets 0.
+        HesapGrubuDropdownData.AddRange(HesapGrubuList.Select(s => new KeyValuePair<int, string>((int)(s.oran ?? 0), s.adi)));
         SelectedHesapGrubuList = new List<KeyValuePair<int, string>>
         {
             HesapGrubuDropdownData.First(x => x.Key == -1)
