@@ -265,7 +265,11 @@ namespace Client.Pages.BI.SiparisYonetimi
             {
                 activeFilterComponent = gridView.filterComponent;
             }
-            // Mobile ise, null gönder (mobile kendi içinde çağıracak)
+            // Mobile ise, mobile görünümün filtresini al
+            else
+            {
+                activeFilterComponent = SiparisYeterlilikRaporuMobilRef?.filterComponent;
+            }
 
             await LoadGridDataInternal(activeFilterComponent);
         }
