@@ -90,11 +90,12 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
             // An account with id 0 is treated as not yet saved, and no request is sent.
             if (Cari is null || Cari.id == 0) return;
 
-            // Both bounds are sent with a 00:00:00 time, whatever time the picked dates carry.
+            // The start bound is sent with a 00:00:00 time and the end bound with 23:59:59,
+            // whatever time the picked dates carry.
             var result = Api.Send<List<CariSatilanAlinanListModel>>(EndPoints.CariGetSatilanAlinanList,
                 ("cariId", Cari.id.ToString()!),
                 ("baslangicTarih", DateHareket1.ToString("yyyy-MM-dd 00:00:00")),
-                ("bitisTarih", DateHareket2.ToString("yyyy-MM-dd 00:00:00")));
+                ("bitisTarih", DateHareket2.ToString("yyyy-MM-dd 23:59:59")));
 
             // On a non-OK status or a non-success DURUM, the previous rows stay in the grid and
             // nothing is shown to the user.
