@@ -339,9 +339,9 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart.Grup
             var result = await MessageBox?.ShowQuestion(Localizer["silmekistediginizdeneminmisiniz"], "Soru");
             if (result == DialogResult.Yes)
             {
-                // Selected rows are read as strings, and each string is sent as the "adi"
-                // parameter. Rows are therefore deleted by name.
-                var selectedRow = grid == null ? null : GridHelper.GetSelectedDatas<string>(grid);
+                // Selected rows are read as account-type models, and the string form of each one,
+                // its name, is sent as the "adi" parameter. Rows are therefore deleted by name.
+                var selectedRow = grid == null ? null : GridHelper.GetSelectedDatas<CariHesapTuruModel>(grid);
                 if (selectedRow == null)
                 {
                     Toast?.ShowError(Localizer["satirseciniz"]);
@@ -351,7 +351,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart.Grup
                 var success = 0;
                 var errorMessages = "";
 
-                foreach (string id in selectedRow)
+                foreach (var id in selectedRow)
                 {
                     // There is one request per row, sent in order. A failed row does not stop the
                     // remaining ones.
