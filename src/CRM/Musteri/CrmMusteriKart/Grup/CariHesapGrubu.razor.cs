@@ -249,8 +249,9 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart.Grup
             DialogResult messageBoxResult = await MessageBox?.ShowQuestion(Localizer["silmekistediginizdeneminmisiniz"], "Soru");
             if (messageBoxResult == DialogResult.Yes)
             {
-                // Selected rows are read as strings and each is sent as the "adi" key.
-                List<string>? RecList = grid?.GetSelectedDatas<string>();
+                // Selected rows are read as account-group models and the name of each is sent as
+                // the "adi" key.
+                List<CariHesapGrubuModel>? RecList = grid?.GetSelectedDatas<CariHesapGrubuModel>();
                 if (RecList == null)
                 {
                     Toast?.ShowError(Localizer["satirseciniz"]);
@@ -261,7 +262,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart.Grup
                 // Each group is deleted with its own request, and a failure does not stop the
                 // remaining ones. Failures are collected as "name + not-deleted text + server
                 // MESAJ" lines ending in <br />.
-                foreach (string item in RecList)
+                foreach (var item in RecList)
                 {
                     var res = Api.Send<bool>(DeleteOperation, ("adi", item.ToString()));
                     // This is the same success rule as the list load: an OK status, a non-null

@@ -379,9 +379,9 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart.Grup
             var response = await MessageBox?.ShowQuestion(Localizer["silmekistediginizdeneminmisiniz"], "Soru");
             if (response == DialogResult.Yes)
             {
-                // Selected rows are read as strings, and each one is sent as the "adi" parameter
-                // of a delete request.
-                List<string> selectedDatas = grid?.GetSelectedDatas<string>();
+                // Selected rows are read as account-group models, and the name of each one is sent
+                // as the "adi" parameter of a delete request.
+                List<CariHesapGrubuModel> selectedDatas = grid?.GetSelectedDatas<CariHesapGrubuModel>();
                 if (selectedDatas == null)
                 {
                     Toast?.ShowError(Localizer["satirseciniz"]);
