@@ -80,11 +80,10 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
         }
         protected override Task OnInitializedAsync()
         {
-            // The keys are what the search sends as ebelgeid. 33 and 34 share one caption, so the
-            // user cannot tell those two entries apart.
+            // The keys are what the search sends as ebelgeid.
             eBelgeTur = new()
             {
-                { 33, Localizer["alinansiparisler"] },{ 34, Localizer["alinansiparisler"] },{ 126, Localizer["satisiadesiparisi"] },{ 127, Localizer["satinalmaiadesiparisi"] }
+                { 33, Localizer["alinansiparisler"] },{ 34, Localizer["verilensiparisler"] },{ 126, Localizer["satisiadesiparisi"] },{ 127, Localizer["satinalmaiadesiparisi"] }
             };
             return base.OnInitializedAsync();
         }
