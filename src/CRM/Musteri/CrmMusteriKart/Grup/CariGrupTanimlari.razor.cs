@@ -313,8 +313,12 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart.Grup
                     DataSource = result.Response.ICERIK ?? new List<CariGrupModel>();
                     LoadingPanelVisible = false;
                     StateHasChanged();
+                    return;
                 }
             }
+            LoadingPanelVisible = false;
+            Toast?.ShowError(result.Response?.MESAJ ?? result.Status.ToString());
+            StateHasChanged();
         }
         protected virtual async Task ClickInsertButton()
         {
