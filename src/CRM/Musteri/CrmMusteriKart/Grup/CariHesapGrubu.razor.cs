@@ -231,10 +231,10 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart.Grup
                     await System.Threading.Tasks.Task.Delay(100);
                     // A null ICERIK becomes an empty list, so the grid is never bound to null.
                     DataSource = result.Response.ICERIK ?? new List<CariHesapGrubuModel>();
-                    LoadingPanelVisible = false;
-                    StateHasChanged();
                 }
             }
+            LoadingPanelVisible = false;
+            StateHasChanged();
         }
         protected virtual async Task ClickInsertButton() =>
             await cariHesapGrubuPopupComponent?.Init(null);
