@@ -78,6 +78,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.KasaIslemMobil
         private int currentPage = 1;
         private int pageSize = 20;
         private int totalRowCount;
+        private int loadVersion;
         /// <summary>
         /// Holds the card items currently open. Every reload creates new item instances that would
         /// never match the old entries, which is why the set is cleared after each load and on
@@ -242,6 +243,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.KasaIslemMobil
 
         public async Task LoadMobileData()
         {
+            var version = ++loadVersion;
             LoadingPanelVisible = true;
             // Renders the loading overlay before the HTTP call is awaited. InvokeAsync lets this
             // run even when the call arrives from outside the renderer's context.
@@ -279,12 +281,14 @@ namespace Client.Pages.FinansYonetimi.Kasa.KasaIslemMobil
                 var content = new StringContent(jsonValues, Encoding.UTF8, "application/json");
 
                 var response = await _httpClient.PostAsync(absoluteUri, content);
+                if (version != loadVersion) return;
 
                 // A non-success status clears the list and count without any message, so the user
                 // sees the empty state.
                 if (response.IsSuccessStatusCode)
                 {
                     var jsonString = await response.Content.ReadAsStringAsync();
+                    if (version != loadVersion) return;
                     var result = JsonConvert.DeserializeObject<DevExtremeLoadResult>(jsonString);
 
                     // totalPages is derived from totalRowCount, so the count has to be stored
@@ -314,6 +318,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.KasaIslemMobil
             }
             catch (Exception ex)
             {
+                if (version != loadVersion) return;
                 // Failures are written only to the console. The list and count are reset so the
                 // page falls back to the empty state, not stale rows.
                 Console.WriteLine($"Mobil veri yükleme hatası: {ex.Message}");
