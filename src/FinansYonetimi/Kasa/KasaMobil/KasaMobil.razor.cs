@@ -39,6 +39,7 @@ public partial class KasaMobil : ComponentBase
     private List<KasaListResultModel> mobileKasaList = new();
     private string mobileSearchText = "";
     private int totalRowCount = 0;
+    private int loadVersion;
     private int currentPage = 1;
     private int pageSize = 20;
     /// <summary>
@@ -135,6 +136,7 @@ public partial class KasaMobil : ComponentBase
         // In popup mode nothing loads, and the loading flag keeps its initial value.
         if (FromPopup) return;
 
+        var version = ++loadVersion;
         LoadingPanelVisible = true;
         // Renders the spinner before the network calls are awaited.
         await InvokeAsync(StateHasChanged);
@@ -179,6 +181,7 @@ public partial class KasaMobil : ComponentBase
             if (countResponse.IsSuccessStatusCode)
             {
                 var countJson = await countResponse.Content.ReadAsStringAsync();
+                if (version != loadVersion) return;
                 // A body that is not a number keeps the previous total.
                 if (int.TryParse(countJson, out int count))
                     totalRowCount = count;
@@ -194,10 +197,12 @@ public partial class KasaMobil : ComponentBase
             }
 
             var response = await client.SendAsync(request);
+            if (version != loadVersion) return;
             
             if (response.IsSuccessStatusCode)
             {
                 var json = await response.Content.ReadAsStringAsync();
+                if (version != loadVersion) return;
                 // The rows arrive untyped, so they are serialized again and read back as
                 // KasaListResultModel.
                 var result = JsonConvert.DeserializeObject<DevExtremeLoadResult>(json);
@@ -228,6 +233,7 @@ public partial class KasaMobil : ComponentBase
         }
         catch (Exception ex)
         {
+            if (version != loadVersion) return;
             // The error is only written to the console, and the user sees the empty state.
             Console.WriteLine("Mobil veri yükleme hatası: " + ex.Message);
             mobileKasaList = new List<KasaListResultModel>();
