@@ -27,6 +27,7 @@ public abstract class MobilListe<TModel> : ComponentBase
     protected List<TModel> liste = new();
     protected string aramaMetni = "";
     protected int totalRowCount;
+    private int loadVersion;
     protected int currentPage = 1;
     protected const int pageSize = 20;
     protected int totalPages => totalRowCount > 0 ? (int)Math.Ceiling((double)totalRowCount / pageSize) : 1;
@@ -62,6 +63,7 @@ public abstract class MobilListe<TModel> : ComponentBase
     {
         if (FromPopup) return;
 
+        var version = ++loadVersion;
         LoadingPanelVisible = true;
         await InvokeAsync(StateHasChanged);
         try
@@ -78,11 +80,13 @@ public abstract class MobilListe<TModel> : ComponentBase
 
             var response = await client.SendAsync(request);
             var sonuc = response.IsSuccessStatusCode ? JsonConvert.DeserializeObject<SayfaSonucu>(await response.Content.ReadAsStringAsync()) : null;
+            if (version != loadVersion) return;
             liste = sonuc?.data ?? new();
             totalRowCount = sonuc?.totalCount ?? 0;
         }
         catch (Exception ex)
         {
+            if (version != loadVersion) return;
             Console.WriteLine("Mobil veri yükleme hatası: " + ex.Message);
             liste = new();
             totalRowCount = 0;
