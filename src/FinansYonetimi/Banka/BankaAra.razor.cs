@@ -438,11 +438,16 @@ namespace Client.Pages.FinansYonetimi.Banka
         }
 
         /// <summary>
-        /// This overload is used by the mobile "open" action. It opens the popup for any non-null
-        /// item.
+        /// This overload is used by the mobile "open" action. Like the double click, it needs the
+        /// edit permission, and then opens the popup for any non-null item.
         /// </summary>
         protected virtual async Task gridDoubleClickedRow(BankaKartModel bankaKart)
         {
+            if (!permissionManager.HasPermission("Finans.Banka.BankaKarti.Duzenle"))
+            {
+                return;
+            }
+
             await Task.Delay(0);
 
             if (bankaKart != null)
