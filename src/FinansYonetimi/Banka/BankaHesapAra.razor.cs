@@ -446,6 +446,10 @@ namespace Client.Pages.FinansYonetimi.Banka
                     }
                     else
                     {
+                        if (!permissionManager.HasPermission("Finans.Banka.BankaHesapKarti.Duzenle"))
+                        {
+                            return;
+                        }
                         (string, object) pageData = ("id", bankaHesap?.id ?? 0);
                         await layout!.OpenPage<BankaHesap.BankaHesapKarti>(pageData);
                     }
