@@ -708,6 +708,9 @@ namespace Client.Pages.FinansYonetimi.Kasa
 
         protected virtual async Task gridDoubleClickedRow(KasaIslemListModel kasaIslem)
         {
+            if (!permissionManager.HasPermission("Finans.Kasa.KasaIslemleri.Duzenle"))
+                return;
+
             if (kasaIslem == null)
                 return;
 
