@@ -419,6 +419,7 @@ namespace Client.Pages.FinansYonetimi.Cari
         }
         protected virtual async Task gridDoubleClickedRow(CariHesapVirmanIslemiListModel virman)
         {
+            if (!permissionManager.HasPermission("Finans.Cari.VirmanIslemleri.Duzenle")) return;
 
             await Task.Delay(0);
             if (virman != null)
