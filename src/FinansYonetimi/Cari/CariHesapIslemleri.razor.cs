@@ -729,7 +729,8 @@ public partial class CariHesapIslemleri : ComponentBase, ITabLayoutPage, IDispos
         switch (e.Action)
         {
             case "open":
-                await IslemAc(e.Item);
+                if (permissionManager.HasPermission("Finans.Cari.HesapIslemleri.Duzenle"))
+                    await IslemAc(e.Item);
                 break;
             case "backup":
                 await BelgeYedekle(e.Item);
