@@ -303,6 +303,7 @@ private async Task bordroAc(int tur=123, int? id = null)
   /// </summary>
   private async Task bordroAc(CekSenetBordroListModel cekSenet)
 {
+    if (!permissionManager.HasPermission("Finans.CekSenet.Bordrolari.Duzenle")) return;
     var layout = TabPageManager.GetTabLayout();
     if (layout is not null)
         await layout.OpenPage<CekSenetBordroKayit>(
