@@ -284,7 +284,8 @@ namespace Client.Pages.FinansYonetimi.Cari
             switch (e.Item1)
             {
                 case "edit":
-                    await KartAc(e.Item2);
+                    if (permissionManager.HasPermission("Finans.Cari.Kart.Duzenle"))
+                        await KartAc(e.Item2);
                     break;
                 case "delete":
                     await Sil(e.Item2);
