@@ -296,8 +296,8 @@ namespace Client.Pages.SatisDagitim.Teklifler
             geneltoplam = geneltop.Kurus(KBS);
             aratoplam = geneltop_ara.Kurus(KBS);
 
-            // A null a_dkur gives a null result, which is stored as 0.
-            var doviztop = (geneltoplam / Teklif.a_dkur);
+            // A null or zero a_dkur gives a currency total of 0.
+            var doviztop = Teklif.a_dkur == 0 ? 0 : (geneltoplam / Teklif.a_dkur);
 
             this.doviztop = doviztop ?? 0;
 
