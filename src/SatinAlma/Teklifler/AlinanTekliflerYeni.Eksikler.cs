@@ -532,7 +532,7 @@ namespace Client.Pages.SatinAlma.Teklifler
         protected virtual async Task Grid_Stok_OnKeyUp(KeyboardEventArgs key)
         {
             var edit = TeklifGrid?.GetEditContext();
-            var detay = edit?.Model as SatisFaturasiDetayModel;
+            var detay = edit?.Model as VerilenTeklifDetayResultModel;
 
             if (key.Key == "F7")
             {
