@@ -592,11 +592,10 @@ namespace Client.Pages.SatinAlma.İrsaliye
             var sonuc = Api.Send<List<StokFiyatListesi>>(EndPoints.FaturaFiyatGuncelle, new FaturaFiyatGuncelleRequest() { tur = tur, stok = stokIds });
             if (sonuc.Status != HttpStatusCode.OK || sonuc.Response?.DURUM != EnumsHelper.GetMessage(NUMARATOR.TAMAM))
                 return;
-            foreach (var stokId in stokIds)
+            foreach (var satir in secilenler)
             {
-                // Only the first line carrying each stock id is updated.
-                var satir = IrsaliyeDetDataSource.FirstOrDefault(l => l.sid == stokId);
-                var stokFiyat = sonuc.Response.ICERIK?.FirstOrDefault(l => l.stok_id == stokId);
+                // Each selected line is updated with the price of its own stock.
+                var stokFiyat = sonuc.Response.ICERIK?.FirstOrDefault(l => l.stok_id == (satir.sid ?? 0));
                 if (satir != null && stokFiyat != null)
                 {
                     double fiyat = stokFiyat.fiyat;
