@@ -263,12 +263,11 @@ namespace Client.Pages.SatinAlma.Fatura
                 {
                     if (result.Response?.DURUM == EnumsHelper.GetMessage<NUMARATOR>(NUMARATOR.Success))
                     {
-                        foreach (int item in ids)
+                        foreach (var stok in selected)
                         {
-                            // Lines are matched by sid. When several lines share a stock, only the
-                            // first one is updated. A missing sid was sent as 0.
-                            var stok = FaturaDetDataSource.FirstOrDefault(l => l.sid == item);
-                            var fiyat = result.Response.ICERIK?.FirstOrDefault(l => l.stok_id == item);
+                            // Each selected line is updated with the price of its own stock. A
+                            // missing sid was sent as 0.
+                            var fiyat = result.Response.ICERIK?.FirstOrDefault(l => l.stok_id == stok.sid.GetValueOrDefault());
                             if (stok != null && fiyat != null)
                             {
                                 double tutar = fiyat.fiyat;
