@@ -782,12 +782,15 @@ namespace Client.Pages.Stok.HizmetKart
         public virtual async Task ClickedSaveButton(bool Kopyala = false)
         {
             // Only null is rejected here. An empty or whitespace code or name passes this check
-            // even though validation flags it.
+            // and is then stopped by the form validation.
             if (ModelObjectStok.stok.kod == null || ModelObjectStok.stok.adi == null)
             {
                 Toast?.ShowError(Localizer["koduveyeaadibosolamaz"]);
                 return;
             }
+            await ValidateForm();
+            if (!isFormValid)
+                return;
             // a_tur always follows the subscription switch: "12" when it is selected, otherwise
             // "5".
             ModelObjectStok.stok.a_tur = AbonelikSecili ? "12" : "5";
