@@ -786,7 +786,7 @@ namespace Client.Pages.Stok.MasrafKart
             {
                 // The load runs in a background task that is not awaited, so this method returns
                 // before the record arrives and the first renders show the empty model. A non-OK
-                // status or a non-success DURUM leaves the empty model in place and shows no
+                // status or a non-success DURUM leaves the empty model in place and shows an error
                 // message.
                 _ = Task.Run(() =>
                 {
@@ -804,8 +804,10 @@ namespace Client.Pages.Stok.MasrafKart
                             // InvokeAsync because this code runs inside Task.Run.
                             editContext.Validate();
                             InvokeAsync(StateHasChanged);
+                            return;
                         }
                     }
+                    InvokeAsync(() => Toast?.ShowError(res.Response?.MESAJ ?? Localizer["islemtamamlanirkenhataolustu"]));
                 });
             }
             else
