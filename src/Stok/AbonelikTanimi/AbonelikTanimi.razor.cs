@@ -639,7 +639,7 @@ namespace Client.Pages.Stok.AbonelikTanimi
                     {
                         // A load counts as successful only when the HTTP status is OK and DURUM
                         // equals the message of NUMARATOR.Basarili. Any other outcome leaves the
-                        // page as it is and shows nothing.
+                        // page as it is and shows an error message.
                         if (loadResponse.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Basarili))
                         {
                             // A success with no ICERIK becomes an empty StokModel, which then goes
@@ -657,8 +657,10 @@ namespace Client.Pages.Stok.AbonelikTanimi
                             }
                             else
                                 InvokeAsync(() => Toast?.ShowError("Seçilen kayıt abonelik tanımı değil."));
+                            return;
                         }
                     }
+                    InvokeAsync(() => Toast?.ShowError(loadResponse.Response?.MESAJ ?? Localizer["islemtamamlanirkenhataolustu"]));
                 });
             }
             else
