@@ -278,7 +278,7 @@ public class TrendyolMarketUrun : ComponentBase, ITabLayoutPage, IDisposable
             // The request is built from fixed values on every call, so each load asks for page 1
             // with 50 items.
             request.startDate = 1262304000;
-            request.endDate = 1733971200;
+            request.endDate = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
             request.page = 1;  
             request.size = 50;
             request.supplierId = 388041;
