@@ -308,9 +308,8 @@ namespace Client.Comps
 				await LoadGridData();
 				
 
-				// PageParameters must not be null here. A missing key gives a default pair whose
-				// Value is null, so nothing is pre-ticked.
-				if (PageParameters.FirstOrDefault(p => p.Key == "MultipleValues").Value != null)
+				// A null PageParameters or a missing key gives a null value, so nothing is pre-ticked.
+				if (PageParameters?.FirstOrDefault(p => p.Key == "MultipleValues").Value != null)
 				{
                     // Only an exact List<int> is accepted; any other collection type is ignored.
                     if (PageParameters.FirstOrDefault(l => l.Key == "MultipleValues").Value.GetType() == typeof(List<int>))
@@ -336,7 +335,7 @@ namespace Client.Comps
 			    // CustomListAction may be an exact List<TModel> or an exact Func<List<TModel>>.
 			    // Any other type leaves DataSource unchanged. Without the key, the manager's list
 			    // is used and null becomes an empty list.
-			    if (PageParameters.FirstOrDefault(p => p.Key == "CustomListAction").Value != null)
+			    if (PageParameters?.FirstOrDefault(p => p.Key == "CustomListAction").Value != null)
 			    {
 				    if (PageParameters.FirstOrDefault(l => l.Key == "CustomListAction").Value.GetType() == typeof(List<TModel>))
 				    {
