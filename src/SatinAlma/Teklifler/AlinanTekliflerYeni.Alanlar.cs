@@ -478,7 +478,7 @@ namespace Client.Pages.SatinAlma.Teklifler
             });
 
 
-            Task.Run(delegate
+            Task tevkifatYukleme = Task.Run(delegate
             {
                 var vergiTevkifat = Api.Send<List<TevkifatModel>>(EndPoints.AzureTevkifatGetList);
                 if (vergiTevkifat.Status == HttpStatusCode.OK)
@@ -548,6 +548,7 @@ namespace Client.Pages.SatinAlma.Teklifler
 
                             // When no withholding type matches a_tevtur, an empty model is used
                             // instead of null.
+                            await tevkifatYukleme;
                             Tevkifat = TevkifatList.Find(l => l.id == this.Teklif.a_tevtur) ?? new();
 
                             if (this.Teklif.a_kesin != 1)
