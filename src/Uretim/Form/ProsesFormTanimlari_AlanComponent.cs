@@ -344,10 +344,13 @@ using Client.Components.Utilities;
                         __builder4.OpenElement(38, "a");
                         // Save, then pause, then open a fresh new row. The pause yields to the
                         // renderer between the two grid calls, so the save button lets the user
-                        // enter rows one after another.
+                        // enter rows one after another. A refused save keeps its row in edit mode,
+                        // and then no new row is opened.
                         __builder4.AddAttribute(39, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, async () => {
                             await (grid?.SaveChangesAsync());
                             await Task.Delay(10);
+                            if (grid?.IsEditing() == true)
+                                return;
                             await (grid?.StartEditNewRowAsync());
                         }
                         ));
