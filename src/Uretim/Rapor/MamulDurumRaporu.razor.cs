@@ -248,6 +248,7 @@ namespace Client.Pages.Uretim.Rapor
             }
             // Reached when the HTTP status is not OK, DURUM is not the success message, or ICERIK
             // is null. When the server sent no MESAJ, the generic localized error is shown.
+            await LoginManager.Hide();
             Toast?.ShowError(result.Response?.MESAJ ?? Localizer["islemtamamlanirkenhataolustu"]);
         }
 
