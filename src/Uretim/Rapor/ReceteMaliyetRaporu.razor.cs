@@ -212,6 +212,7 @@ namespace Client.Pages.Uretim.Rapor
             // This is reached when the status is not OK, DURUM is not the success message or
             // ICERIK is null. The server message is shown if present, otherwise the localized
             // generic error.
+            await LoginManager.Hide();
             Toast?.ShowError(result.Response?.MESAJ ?? Localizer["islemtamamlanirkenhataolustu"]);
         }
 
