@@ -27,6 +27,7 @@ namespace Client.Pages.SatinAlma.Siparis.VerilenSiparisMobil
         private int currentPage = 1;
         private int pageSize = 20;
         private int totalRowCount;
+        private int loadVersion;
         private int totalPages => Math.Max(1, (int)Math.Ceiling(totalRowCount / (double)pageSize));
 
         protected override async Task OnInitializedAsync()
@@ -36,6 +37,7 @@ namespace Client.Pages.SatinAlma.Siparis.VerilenSiparisMobil
 
         public async Task LoadMobileData()
         {
+            var version = ++loadVersion;
             LoadingPanelVisible = true;
             await InvokeAsync(StateHasChanged);
             try
@@ -49,9 +51,11 @@ namespace Client.Pages.SatinAlma.Siparis.VerilenSiparisMobil
                 var url = Navigation.ToAbsoluteUri(ApiHelper.BaseAddress + "/siparis/siparislistpager?skip=" + ((currentPage - 1) * pageSize) + "&take=" + pageSize + "&requireTotalCount=true");
                 var content = new StringContent(JsonConvert.SerializeObject(search), Encoding.UTF8, "application/json");
                 var response = await httpClient.PostAsync(url, content);
+                if (version != loadVersion) return;
                 if (response.IsSuccessStatusCode)
                 {
                     var result = JsonConvert.DeserializeObject<DevExtremeLoadResult>(await response.Content.ReadAsStringAsync());
+                    if (version != loadVersion) return;
                     totalRowCount = result?.totalCount ?? 0;
                     if (currentPage > totalPages)
                         currentPage = totalPages;
@@ -64,6 +68,7 @@ namespace Client.Pages.SatinAlma.Siparis.VerilenSiparisMobil
             }
             catch
             {
+                if (version != loadVersion) return;
                 mobileSiparisList = new();
             }
             finally
