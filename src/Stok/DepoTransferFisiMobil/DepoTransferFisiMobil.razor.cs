@@ -186,10 +186,12 @@ namespace Client.Pages.Stok.DepoTransferFisiMobil
         }
 
         private int totalRowCount = 0;
+        private int loadVersion;
 
         // Mobil view için veri yükle - SP'den pagination + search + filtreler ile
         public async Task LoadMobileData()
         {
+            var version = ++loadVersion;
             try
             {
                 // The spinner is set and rendered before the request starts, so it stays visible
@@ -225,10 +227,12 @@ namespace Client.Pages.Stok.DepoTransferFisiMobil
                 var jsonFiltreler = JsonConvert.SerializeObject(filtreler);
                 var dataContent = new StringContent(jsonFiltreler, Encoding.UTF8, "application/json");
                 var dataResponse = await WebApi.PostAsync(dataUrl, dataContent);
+                if (version != loadVersion) return;
 
                 if (dataResponse.IsSuccessStatusCode)
                 {
                     var dataJsonResult = await dataResponse.Content.ReadAsStringAsync();
+                    if (version != loadVersion) return;
                     var result = JsonConvert.DeserializeObject<DevExtremeLoadResult>(dataJsonResult);
 
                     // Toplam kayıt sayısı
@@ -250,6 +254,7 @@ namespace Client.Pages.Stok.DepoTransferFisiMobil
             }
             catch (Exception ex)
             {
+                if (version != loadVersion) return;
                 // Any failure leaves an empty list and a zero count, so the empty-state panel is
                 // shown instead of stale cards.
                 Console.WriteLine($"Mobil veri yükleme hatası: {ex.Message}");
