@@ -57,6 +57,7 @@ namespace Client.Pages.Stok.StokGirisCikisMobil
         private int currentPage = 1;
         private int pageSize = 20;
         private int totalRowCount;
+        private int loadVersion;
 
         [Parameter] public EventCallback<(string action, StokGirisIslemListModel item)> OnItemClick { get; set; }
         [Parameter] public EventCallback<StokGirisIslemListModel> OnSelect { get; set; }
@@ -590,6 +591,7 @@ namespace Client.Pages.Stok.StokGirisCikisMobil
 
         public async Task LoadMobileData()
         {
+            var version = ++loadVersion;
             try
             {
                 // The spinner is turned on and rendered before the request is awaited, so it is
@@ -639,9 +641,11 @@ namespace Client.Pages.Stok.StokGirisCikisMobil
                 StringContent content = new StringContent(json, Encoding.UTF8, "application/json");
 
                 HttpResponseMessage response = await httpClient.PostAsync(uri, content);
+                if (version != loadVersion) return;
                 if (response.IsSuccessStatusCode)
                 {
                     string responseContent = await response.Content.ReadAsStringAsync();
+                    if (version != loadVersion) return;
                     var result = JsonConvert.DeserializeObject<DevExtremeLoadResult>(responseContent);
                     totalRowCount = result?.totalCount ?? 0;
                     // The data elements arrive as untyped objects, so each one is serialized back
@@ -656,6 +660,7 @@ namespace Client.Pages.Stok.StokGirisCikisMobil
             }
             catch (Exception ex)
             {
+                if (version != loadVersion) return;
                 Console.WriteLine("Mobil veri yükleme hatası: " + ex.Message);
                 mobileStokGirisCikisList = new();
                 totalRowCount = 0;
