@@ -219,7 +219,7 @@ public partial class SatisFaturasiYeni
                     item.stutar = item.smik * item.sfiyat;
                     // VAT is taken out of the currency amount per base unit, e.g. 118 at 18% over
                     // quantity 2 gives 50.
-                    item.sdovtutharic = item.sdovtut / (1 + item.skdvo / 100) / item.smik;
+                    item.sdovtutharic = item.smik == 0 ? 0 : item.sdovtut / (1 + item.skdvo / 100) / item.smik;
                     item.sdovtutharic = item.sdovtutharic.Kurus(KBS);
                     // Rows without a unit fall back to the base unit with multiplier 1.
                     if (item.sabirim != "")
