@@ -448,33 +448,7 @@ public class ProductionTests
     public async Task J103_a_material_deleted_after_the_work_order_is_saved_leaves_the_grid_and_the_next_save()
     {
         await using var h = await Harness.Start();
-        // The table's top is made by its own recipe, so the saved order stays open on its product tree.
-        Kayitlar(h, "recete", new JArray
-        {
-            new JObject
-            {
-                ["id"] = 1, ["kod"] = "RCT-1", ["aciklama1"] = "Masa",
-                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 20, ["stok_kod"] = "MASA", ["stok_adi"] = "Masa", ["stok_birim_miktari"] = 1, ["stok_birim_carpani"] = 1, ["miktar"] = 1 } },
-                ["recete_detay"] = new JArray
-                {
-                    new JObject { ["sira_no"] = 1, ["stok_id"] = 30, ["stok_kod"] = "TABLA", ["stok_adi"] = "Tabla", ["stok_birim_miktari"] = 1, ["miktar"] = 1, ["birim_maliyet"] = 40 },
-                    new JObject { ["sira_no"] = 2, ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["stok_birim_miktari"] = 16, ["miktar"] = 16, ["birim_maliyet"] = 0.5 }
-                }
-            },
-            new JObject
-            {
-                ["id"] = 2, ["kod"] = "RCT-2", ["aciklama1"] = "Tabla",
-                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 30, ["stok_kod"] = "TABLA", ["stok_adi"] = "Tabla", ["miktar"] = 1 } },
-                ["recete_detay"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 11, ["stok_kod"] = "TAHTA", ["stok_adi"] = "Tahta", ["miktar"] = 4, ["birim_maliyet"] = 10 } }
-            }
-        });
-        var tabs = Ac<IsEmriYonetim>(h);
-        await Tikla(tabs, () => Buton(tabs, "fa-plus"));
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "recete"));
-        Sec(tabs, "recete", "RCT-1");
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("VIDA")));
-        await Tikla(tabs, () => Buton(tabs, "fa-save"));
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treelist td"), c => c.TextContent.Trim() == "RCT-2"));
+        var tabs = await MasaIsEmriKaydedilir(h);
 
         await Tikla(tabs, () => tabs.FindAll("tr").Last(r => r.TextContent.Contains("VIDA")).QuerySelector("i.fa-trash-alt")!.ParentElement!);
         tabs.WaitForAssertion(() => Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Contains("VIDA")));
@@ -549,6 +523,38 @@ public class ProductionTests
         tabs.WaitForAssertion(() => Assert.Single(h.Ctx.JSInterop.Invocations["open"]), TimeSpan.FromSeconds(5));
         var pdf = (string)h.Ctx.JSInterop.Invocations["open"].Single().Arguments[0]!;
         Assert.Contains(File.ReadAllLines(Path.Combine(ProjectPathManager.WWWROOT_PATH, pdf.TrimStart('/'))), l => l.Contains("MASA") && l.Contains(tutar));
+    }
+
+    /// <summary>A work order saved for the table's recipe (top and screws), whose top is made by a recipe of its own; the order stays open on its product tree.</summary>
+    private static async Task<IRenderedComponent<TabPageLayout>> MasaIsEmriKaydedilir(Harness h)
+    {
+        Kayitlar(h, "recete", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 1, ["kod"] = "RCT-1", ["aciklama1"] = "Masa",
+                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 20, ["stok_kod"] = "MASA", ["stok_adi"] = "Masa", ["stok_birim_miktari"] = 1, ["stok_birim_carpani"] = 1, ["miktar"] = 1 } },
+                ["recete_detay"] = new JArray
+                {
+                    new JObject { ["sira_no"] = 1, ["stok_id"] = 30, ["stok_kod"] = "TABLA", ["stok_adi"] = "Tabla", ["stok_birim_miktari"] = 1, ["miktar"] = 1, ["birim_maliyet"] = 40 },
+                    new JObject { ["sira_no"] = 2, ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["stok_birim_miktari"] = 16, ["miktar"] = 16, ["birim_maliyet"] = 0.5 }
+                }
+            },
+            new JObject
+            {
+                ["id"] = 2, ["kod"] = "RCT-2", ["aciklama1"] = "Tabla",
+                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 30, ["stok_kod"] = "TABLA", ["stok_adi"] = "Tabla", ["miktar"] = 1 } },
+                ["recete_detay"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 11, ["stok_kod"] = "TAHTA", ["stok_adi"] = "Tahta", ["miktar"] = 4, ["birim_maliyet"] = 10 } }
+            }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        await Tikla(tabs, () => Buton(tabs, "fa-plus"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "recete"));
+        Sec(tabs, "recete", "RCT-1");
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("VIDA")));
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treelist td"), c => c.TextContent.Trim() == "RCT-2"));
+        return tabs;
     }
 
     /// <summary>A customer, the table card (MASA, id 20), its recipe (RCT-1: four boards, sixteen screws for one table) and an order of three tables.</summary>
@@ -747,33 +753,7 @@ public class ProductionTests
     public async Task J103_a_saved_work_order_shows_its_product_tree_and_a_chosen_semi_finished_product_gets_its_own_work_order()
     {
         await using var h = await Harness.Start();
-        Kayitlar(h, "recete", new JArray
-        {
-            new JObject
-            {
-                ["id"] = 1, ["kod"] = "RCT-1", ["aciklama1"] = "Masa",
-                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 20, ["stok_kod"] = "MASA", ["stok_adi"] = "Masa", ["stok_birim_miktari"] = 1, ["stok_birim_carpani"] = 1, ["miktar"] = 1 } },
-                ["recete_detay"] = new JArray
-                {
-                    new JObject { ["sira_no"] = 1, ["stok_id"] = 30, ["stok_kod"] = "TABLA", ["stok_adi"] = "Tabla", ["stok_birim_miktari"] = 1, ["miktar"] = 1, ["birim_maliyet"] = 40 },
-                    new JObject { ["sira_no"] = 2, ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["stok_birim_miktari"] = 16, ["miktar"] = 16, ["birim_maliyet"] = 0.5 }
-                }
-            },
-            new JObject
-            {
-                ["id"] = 2, ["kod"] = "RCT-2", ["aciklama1"] = "Tabla",
-                ["recete_mamul"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 30, ["stok_kod"] = "TABLA", ["stok_adi"] = "Tabla", ["miktar"] = 1 } },
-                ["recete_detay"] = new JArray { new JObject { ["sira_no"] = 1, ["stok_id"] = 11, ["stok_kod"] = "TAHTA", ["stok_adi"] = "Tahta", ["miktar"] = 4, ["birim_maliyet"] = 10 } }
-            }
-        });
-        var tabs = Ac<IsEmriYonetim>(h);
-        await Tikla(tabs, () => Buton(tabs, "fa-plus"));
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "recete"));
-        Sec(tabs, "recete", "RCT-1");
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("TABLA")));
-        await Tikla(tabs, () => Buton(tabs, "fa-save"));
-
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbl-treelist td"), c => c.TextContent.Trim() == "RCT-2"));
+        var tabs = await MasaIsEmriKaydedilir(h);
         Assert.DoesNotContain(tabs.FindAll(".dxbl-treelist td"), c => c.TextContent.Trim() == "VIDA");
         await tabs.InvokeAsync(() => tabs.Find(".dxbl-treelist input[type=checkbox]").Change(true));
         await Tikla(tabs, () => tabs.FindAll("button").First(b => b.TextContent.Trim() == "olustur"));

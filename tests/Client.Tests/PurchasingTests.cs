@@ -348,15 +348,21 @@ public class PurchasingTests
         Assert.Empty(h.Stored("teklif"));
     }
 
-    [Fact]
-    public async Task J37_order_is_listed_opened_and_deleted()
+    /// <summary>The stocks, the accounts and a stored purchase order SIP-3 of the supplier (20 screws at 10).</summary>
+    private static void KayitliSiparis(Harness h)
     {
-        await using var h = await Harness.Start();
         StokKartlari(h);
         Cariler(h);
         Belge(h, "siparis", "siparisBaslik", "siparisDetay",
             new JObject { ["a_id"] = 1, ["a_tur"] = 34, ["a_kod"] = "VS0001", ["a_bno"] = "SIP-3", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_tuttop"] = 240.0 },
             new JObject { ["a_id"] = 1, ["StokId"] = 1, ["StokKodu"] = "STK001", ["StokAdi"] = "Vida", ["Miktar"] = 20, ["Fiyat"] = 10 });
+    }
+
+    [Fact]
+    public async Task J37_order_is_listed_opened_and_deleted()
+    {
+        await using var h = await Harness.Start();
+        KayitliSiparis(h);
         var tabs = Ac<VerilenSiparisler>(h);
         tabs.WaitForAssertion(() => Assert.Contains("SIP-3", Hucreler(tabs)));
         Assert.Contains("Tedarikçi A.Ş.", Hucreler(tabs));
@@ -378,11 +384,7 @@ public class PurchasingTests
         kullanicilar[0]["userFrm"]!["KasaId"] = 2;
         File.WriteAllText(Path.Combine(h.DataFolder, "kullanicilar.json"), kullanicilar.ToString());
         File.WriteAllText(Path.Combine(h.DataFolder, "kasa.json"), "[{\"id\":2,\"kod\":\"K02\",\"adi\":\"Şube Kasa\"}]");
-        StokKartlari(h);
-        Cariler(h);
-        Belge(h, "siparis", "siparisBaslik", "siparisDetay",
-            new JObject { ["a_id"] = 1, ["a_tur"] = 34, ["a_kod"] = "VS0001", ["a_bno"] = "SIP-3", ["a_tarih"] = DateTime.Today, ["a_cari_id"] = 1, ["a_tuttop"] = 240.0 },
-            new JObject { ["a_id"] = 1, ["StokId"] = 1, ["StokKodu"] = "STK001", ["StokAdi"] = "Vida", ["Miktar"] = 20, ["Fiyat"] = 10 });
+        KayitliSiparis(h);
         var tabs = Ac<VerilenSiparisler>(h);
         tabs.WaitForAssertion(() => Assert.Contains("SIP-3", Hucreler(tabs)));
         await tabs.InvokeAsync(() => SonHucre(tabs, "SIP-3").DoubleClick());

@@ -82,6 +82,18 @@ public class SalesTests
         Bekle(tabs, () => Assert.False(string.IsNullOrEmpty(tabs.FindAll("label").LastOrDefault(l => l.TextContent.Trim() == "belgeno")?.ParentElement!.QuerySelector("input")!.GetAttribute("value"))));
     }
 
+    /// <summary>A new order from the order list for the account Kaya İnşaat, with a first line of 2 screws.</summary>
+    private static IRenderedComponent<TabPageLayout> YeniSiparis(Harness h)
+    {
+        Kartlar(h);
+        var tabs = Ac<AlinanSiparisler>(h);
+        Buton(tabs, "fa-plus");
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("a.dxbl-grid-command-new")));
+        Listeden(tabs, "cari", "Kaya İnşaat");
+        Satir(tabs, "Vida", 2);
+        return tabs;
+    }
+
     /// <summary>A new line of the document grid: the stock from the stock list, then the quantity, then the line is kept.</summary>
     private static void Satir(IRenderedComponent<TabPageLayout> tabs, string stok, double miktar)
     {
@@ -255,12 +267,7 @@ public class SalesTests
     public async Task J28_order_with_two_lines_is_stored_and_listed_with_its_total()
     {
         await using var h = await Harness.Start();
-        Kartlar(h);
-        var tabs = Ac<AlinanSiparisler>(h);
-        Buton(tabs, "fa-plus");
-        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("a.dxbl-grid-command-new")));
-        Listeden(tabs, "cari", "Kaya İnşaat");
-        Satir(tabs, "Vida", 2);
+        var tabs = YeniSiparis(h);
         Satir(tabs, "Somun", 3);
         Bekle(tabs, () => Assert.Equal("42.00", Toplam(tabs, "geneltoplam")));
         Assert.Equal("35.00", Toplam(tabs, "aratoplam"));
@@ -281,12 +288,7 @@ public class SalesTests
     public async Task J28_order_line_of_no_quantity_is_stored_with_a_zero_net_unit_price()
     {
         await using var h = await Harness.Start();
-        Kartlar(h);
-        var tabs = Ac<AlinanSiparisler>(h);
-        Buton(tabs, "fa-plus");
-        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("a.dxbl-grid-command-new")));
-        Listeden(tabs, "cari", "Kaya İnşaat");
-        Satir(tabs, "Vida", 2);
+        var tabs = YeniSiparis(h);
         Satir(tabs, "Somun", 0);
         Bekle(tabs, () => Assert.Equal("24.00", Toplam(tabs, "geneltoplam")));
 
