@@ -643,6 +643,34 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J38_purchase_invoice_approved_on_its_screen_is_stored_approved()
+    {
+        await using var h = await Harness.Start();
+        KayitliAlisFaturasi(h);
+        // Dated inside the user's fiscal period (Peryot_Btar to Peryot_Star), and with onaylı as its screen saves it.
+        var kayit = (JObject)h.Stored("fatura")[0];
+        kayit["a_tarih"] = kayit["faturaBaslik"]!["a_tarih"] = new DateTime(2026, 6, 15);
+        kayit["onaylı"] = false;
+        File.WriteAllText(Path.Combine(h.DataFolder, "fatura.json"), new JArray { kayit }.ToString());
+        var (_, tabs) = await CerceveIleAc<Client.Pages.SatinAlma.Fatura.AlisFaturası>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("TF-7", Hucreler(tabs)));
+        tabs.InvokeAsync(() => SonHucre(tabs, "TF-7").DoubleClick()).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
+
+        // As in the save test above, a field is changed first: the reopened form is checked before its supplier is loaded, so its buttons start disabled.
+        tabs.InvokeAsync(() => Girdi(tabs, "belgeno").Change("TF-7")).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-check").HasAttribute("disabled")));
+        Tikla(tabs, () => Buton(tabs, "fa-check"));
+        tabs.WaitForAssertion(() => Assert.True((bool)h.Stored("fatura")[0]["onaylı"]!));
+
+        // Reopened from its list, it shows as approved: its button now offers to withdraw the approval.
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.Fatura.AlisFaturası>());
+        tabs.WaitForAssertion(() => Assert.Contains("TF-7", Hucreler(tabs)));
+        tabs.InvokeAsync(() => SonHucre(tabs, "TF-7").DoubleClick()).GetAwaiter().GetResult();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button i"), i => i.ClassList.Contains("fa-check-double")));
+    }
+
+    [Fact]
     public async Task J38_purchase_invoice_is_refused_without_its_supplier()
     {
         await using var h = await Harness.Start();
