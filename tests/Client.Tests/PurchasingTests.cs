@@ -657,8 +657,6 @@ public class PurchasingTests
         tabs.InvokeAsync(() => SonHucre(tabs, "TF-7").DoubleClick()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.Contains("Vida", Hucreler(tabs)));
 
-        // As in the save test above, a field is changed first: the reopened form is checked before its supplier is loaded, so its buttons start disabled.
-        tabs.InvokeAsync(() => Girdi(tabs, "belgeno").Change("TF-7")).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.False(Buton(tabs, "fa-check").HasAttribute("disabled")));
         Tikla(tabs, () => Buton(tabs, "fa-check"));
         tabs.WaitForAssertion(() => Assert.True((bool)h.Stored("fatura")[0]["onaylı"]!));

@@ -395,14 +395,14 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
                     if(response.Response.ICERIK != null && response.Response.ICERIK.faturaList.Count > 0)
                     {
                         AFat = response.Response.ICERIK.faturaList.First();
-                        await OnBaslik();
-                        GetFaturaDetay();
                         AFatCari.id = AFat.a_cari_id;
                         // Nullable ids fall back to 0, which the selectors treat as nothing
                         // selected.
                         AFatAmbar.id = AFat.a_ambar_id ?? 0;
                         AFatFiyatListesi.id = AFat.a_fl_id ?? 0;
                         CariVeAmbarYukle();
+                        await OnBaslik();
+                        GetFaturaDetay();
                         BelgeOnay = AFat.a_kesin == 1;
                         StateHasChanged();
                         // Runs after the invoice is known because the footer depends on its approval
