@@ -121,7 +121,7 @@ public partial class SatisFaturasiYeni : ComponentBase
             await FaturaGrid.SaveChangesAsync();
         FaturaDetDataSource.Insert(index + 1, new SatisFaturasiDetayModel
         {
-            sira = FaturaDetDataSource.Max(l => l.sira) + 1
+            sira = FaturaDetDataSource.Concat(SFatSilinenler).Max(l => l.sira) + 1
         });
 
         FaturaSiraDuzelt();

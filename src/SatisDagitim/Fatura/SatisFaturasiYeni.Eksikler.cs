@@ -252,7 +252,7 @@ namespace Client.Pages.SatisDagitim.Fatura
         {
             if (e.IsNew && e.EditModel is SatisFaturasiDetayModel satir)
             {
-                satir.sira = FaturaDetDataSource.Count > 0 ? FaturaDetDataSource.Max(p => p.sira) + 1 : 1;
+                satir.sira = FaturaDetDataSource.Concat(SFatSilinenler).Select(p => p.sira).DefaultIfEmpty(0).Max() + 1;
                 FaturaSiraDuzelt(satir);
             }
         }
