@@ -422,10 +422,10 @@ public class Satis
     /// <summary>An invoice (or a waybill) approved: a_kesin 1, or onaylı true (its screen's save and fatura/faturaonay write it).</summary>
     private static bool Onayli(JObject fatura) => Json.Metin(Json.Al(fatura, "a_kesin")) == "1" || Json.Al(fatura, "onaylı")?.Type == JTokenType.Boolean && (bool)fatura["onaylı"];
 
-    /// <summary>An invoice's row (the sales list, fatura/faturabilgi, a waybill's irsaliye/irsaliyebilgi) with a_kesin 1 when it is approved, as its screen and list read it.</summary>
+    /// <summary>An invoice's row (the sales list, fatura/faturabilgi, a waybill's irsaliye/irsaliyebilgi) with a_kesin 1 when it is approved, as its screen and list read it, and a_onay alike (the purchase invoice's approve button approves or takes back by it).</summary>
     private static JObject Kesin(JObject satir, JObject fatura)
     {
-        satir["a_kesin"] = Onayli(fatura) ? 1 : 0;
+        satir["a_kesin"] = satir["a_onay"] = Onayli(fatura) ? 1 : 0;
         return satir;
     }
 

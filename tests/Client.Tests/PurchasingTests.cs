@@ -666,6 +666,10 @@ public class PurchasingTests
         tabs.WaitForAssertion(() => Assert.Contains("TF-7", Hucreler(tabs)));
         tabs.InvokeAsync(() => SonHucre(tabs, "TF-7").DoubleClick()).GetAwaiter().GetResult();
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button i"), i => i.ClassList.Contains("fa-check-double")));
+
+        // The same button takes the approval back.
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.QuerySelector("i.fa-check-double") != null));
+        tabs.WaitForAssertion(() => Assert.False((bool)h.Stored("fatura")[0]["onaylı"]!));
     }
 
     [Fact]
