@@ -135,6 +135,8 @@ namespace Client.Pages.Uretim.IsEmri
                 await LoginManager.Show();
                 // Yields once so the loading overlay can render before the saves start.
                 await Task.Delay(1);
+                try
+                {
                 foreach (var item in selectedData)
                 {
                     // Reads the row from the data source rather than the selected object, so a
@@ -144,7 +146,11 @@ namespace Client.Pages.Uretim.IsEmri
                     // Orders are saved one at a time, one per selected row, in selection order.
                     await Kopya?.Save(arac.recete_id, arac.mamul_id, arac.uretilecek_sarf_miktari, sube, fireambar, girisambar);
                 }
-                await LoginManager.Hide();
+                }
+                finally
+                {
+                    await LoginManager.Hide();
+                }
                 Toast?.ShowSuccess(Localizer["isleminizbasarilibirsekildegerceklestirildi"]);
 
                 var tab = TabPageManager.GetTabLayout();
