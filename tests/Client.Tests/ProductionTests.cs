@@ -919,6 +919,33 @@ public class ProductionTests
     }
 
     [Fact]
+    public async Task J103_hiding_sufficient_needs_keeps_the_same_materials_merged()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimemri", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 5, ["uretim_no"] = "URT-5", ["aciklama"] = "Dolap",
+                ["uretimemri_detay"] = new JArray
+                {
+                    new JObject { ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["miktar"] = 16 },
+                    new JObject { ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["miktar"] = 4 }
+                }
+            }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Dolap")));
+        await Tikla(tabs, () => tabs.FindAll("td").First(c => c.TextContent.Contains("Dolap")));
+        await SatirMenusu(tabs, "Dolap", "ihtiyaclistesisecilen");
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll("td"), c => c.TextContent.Trim() == "Vida"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("label").First(l => l.TextContent.Trim() == "ambarbakiyesiyeterliolanlarigostermek").ParentElement!.QuerySelector("input")!.Change(true));
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll("td"), c => c.TextContent.Trim() == "Vida"));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "20");
+    }
+
+    [Fact]
     public async Task J105_moving_an_operation_later_pushes_the_operation_its_rule_makes_wait()
     {
         await using var h = await Harness.Start();

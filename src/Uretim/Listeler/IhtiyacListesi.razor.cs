@@ -327,8 +327,8 @@ namespace Client.Pages.Uretim.Listeler
             {
                 // Loading only happens on first render and only when PageParameters has an "id"
                 // entry. A value that isn't a List<int> becomes an empty list. If the key is
-                // absent, the status isn't OK, or DURUM isn't Basarili, PanelVisible is never
-                // cleared and the loading panel stays over the grid.
+                // absent, the loading panel is hidden. If the status isn't OK or DURUM isn't
+                // Basarili, the loading panel is hidden and the server message is shown.
                 if (PageParameters.Any(l => l.Key == "id"))
                 {
                     // Setting PanelVisible and yielding with Task.Delay(1) lets the loading panel
@@ -362,6 +362,17 @@ namespace Client.Pages.Uretim.Listeler
                             await InvokeAsync(StateHasChanged);
                         }
                     }
+                    if (PanelVisible)
+                    {
+                        PanelVisible = false;
+                        Toast?.ShowError(result.Response?.MESAJ ?? Localizer["listelenirkenbirhataolustu"]);
+                        await InvokeAsync(StateHasChanged);
+                    }
+                }
+                else
+                {
+                    PanelVisible = false;
+                    await InvokeAsync(StateHasChanged);
                 }
             }
 
@@ -385,6 +396,10 @@ namespace Client.Pages.Uretim.Listeler
             if (yeterlilerigizle)
             {
                 IhtiyacListeDataSource = TempIhtiyacListeDataSource.ToList().Where(l => l.ihtiyac_miktari > 0).ToList();
+                if (aynilarigizle)
+                {
+                    aynilarigizle_CheckboxChanged(aynilarigizle);
+                }
                 StateHasChanged();
             }
             else
@@ -437,9 +452,11 @@ namespace Client.Pages.Uretim.Listeler
                      uretim_no = group.First().uretim_no,
                      stok_adi= group.First().stok_adi,
                      stok_alis_fiyat= group.First().stok_alis_fiyat,
+                     stok_alis_kdv = group.First().stok_alis_kdv,
                      depo_id = group.Key.depo_id,
                      depo_sube_id=group.First().depo_sube_id,
                  })
+                 .Where(l => !yeterlilerigizle || l.ihtiyac_miktari > 0)
                  .ToList();
                 StateHasChanged();
             }
