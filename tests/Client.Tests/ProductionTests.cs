@@ -160,6 +160,40 @@ public class ProductionTests
         Assert.Equal(20, (int)((JArray)recete["recete_mamul"]!).Single()["stok_id"]!);
     }
 
+    /// <summary>Opens the recipe screen with the pickers' lists registered, over the given stock cards.</summary>
+    private static IRenderedComponent<TabPageLayout> YeniRecete(Harness h, JArray stoklar)
+    {
+        Kayitlar(h, "stok", stoklar);
+        h.Login();
+        h.Ctx.Render<Client.Shared.MainLayout>();
+        var tabs = Ac<ReceteKayit>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".recete-genel-toplam")));
+        return tabs;
+    }
+
+    [Fact]
+    public async Task J104_a_product_of_two_units_takes_the_recipe_cost_once_and_half_of_it_a_unit()
+    {
+        await using var h = await Harness.Start();
+        var tabs = YeniRecete(h, new JArray
+        {
+            new JObject { ["id"] = 20, ["kod"] = "MASA", ["adi"] = "Masa", ["a_birim"] = "ADET" },
+            new JObject { ["id"] = 11, ["kod"] = "TAHTA", ["adi"] = "Tahta", ["a_birim"] = "ADET", ["a_afiyat"] = 10.0 }
+        });
+        await Yaz(tabs, () => Girdi(tabs, "kod"), "RCT-2");
+        await YeniSatir(tabs, "malzemeler", "TAHTA");
+        await Tikla(tabs, () => tabs.FindAll("h5").First(b => b.TextContent.Trim() == "malzemeler").ParentElement!.QuerySelector("th i.fa-plus")!.ParentElement!);
+        await YeniSatir(tabs, "mamuller", "MASA");
+        // The product takes 100% of the cost 10, over 2 units.
+        await Yaz(tabs, () => Duzenlenen(tabs, "mamuller", "birimmiktar").QuerySelector("input")!, "2");
+        tabs.WaitForAssertion(() => Assert.Equal("5", Duzenlenen(tabs, "mamuller", "birimmaliyet").QuerySelector("input")!.GetAttribute("value")));
+        Assert.Equal("10.00", Duzenlenen(tabs, "mamuller", "tutar").TextContent.Trim());
+
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("recete")));
+        Assert.Equal(5.0, (double)h.Stored("recete").Single()["recete_mamul"]![0]!["doviz_birim_fiyati"]!);
+    }
+
     [Fact]
     public async Task J111_output_control_forms_list_and_a_delete_answered_no_keeps_the_form()
     {

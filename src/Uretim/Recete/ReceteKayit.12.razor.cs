@@ -145,10 +145,10 @@ namespace Client.Pages.Uretim.Recete
                 // The share is a percentage: 25 gives 0.25 of the grand total.
                 var oran = (row.maliyet_dagilim_orani / 100);
                 row.birim_maliyeti = ((ModelObject.genel_toplam * oran) / row.stok_birim_miktari);
-                row.tutar = (ModelObject.genel_toplam * oran * row.stok_birim_miktari);
+                row.tutar = (ModelObject.genel_toplam * oran);
                 if (!(row.doviz_kuru is not null && row.doviz_kuru != 0)) row.doviz_kuru = 1;
                 row.doviz_tutari = (row.tutar * row.doviz_kuru);
-                row.doviz_birim_fiyati = (decimal)(row.doviz_tutari ?? ((0) / row.stok_birim_miktari) ?? 0);
+                row.doviz_birim_fiyati = (row.stok_birim_miktari ?? 0) == 0 ? 0 : (decimal)((row.doviz_tutari ?? 0) / row.stok_birim_miktari);
                 row.fiyat = (row.doviz_tutari / row.doviz_kuru);
             }
             StateHasChanged();
