@@ -275,7 +275,10 @@ namespace Client.Pages.Uretim.Recete
                 {
                     await _toastProvider.ShowToast(QUAVINEXResource.Resource.kaydetmebasarili, icon: "fas fa-exclamation-triangle");
 
-                    await CRUDCallback?.Invoke(this);
+                    if (CRUDCallback != null)
+                    {
+                        await CRUDCallback.Invoke(this);
+                    }
 
                     await ReceteMamulGrid?.DataBind();
                     await ReceteDetGrid?.DataBind();
@@ -301,7 +304,10 @@ namespace Client.Pages.Uretim.Recete
                 {
                     await _toastProvider.ShowToast(QUAVINEXResource.Resource.kaydetmebasarili, icon: "fas fa-exclamation-triangle");
 
-                    await CRUDCallback?.Invoke(this);
+                    if (CRUDCallback != null)
+                    {
+                        await CRUDCallback.Invoke(this);
+                    }
 
                     await ReceteMamulGrid?.DataBind();
                     await ReceteDetGrid?.DataBind();
@@ -380,14 +386,21 @@ namespace Client.Pages.Uretim.Recete
 
 
         /// <summary>
-        /// Tab layout save action. It always goes through CreateAsync and returns true whatever the
-        /// insert returned.
+        /// Tab layout save action. A positive oid goes through UpdateAsync, any other through
+        /// CreateAsync, and the result reports whether the save succeeded.
         /// </summary>
         public async Task<bool> DoWork(object? arg = null)
         {
-            await CreateAsync(false);
+            if (oid > 0)
+            {
+                await UpdateAsync(false);
+            }
+            else
+            {
+                await CreateAsync(false);
+            }
 
-            return true;
+            return ResponseJson?.Success == true;
         }
 
         /// <summary>
@@ -607,6 +620,7 @@ namespace Client.Pages.Uretim.Recete
         async Task OperasyonSiraNoUpdating(int eskiSiraNo, RotaYonetimiModel active)
         {
             int siraNo = 0;
+            bool activeAtandi = false;
 
             if (RotaYonetimiDataSource != null)
             {
@@ -624,11 +638,15 @@ namespace Client.Pages.Uretim.Recete
                         }
                         else if (item.sira_no.GetValueOrDefault() > eskiSiraNo)
                         {
-                            siraNo++;
-                            item.sira_no = siraNo;
+                            if (!activeAtandi)
+                            {
+                                siraNo++;
+                                active.sira_no = siraNo;
+                                activeAtandi = true;
+                            }
 
                             siraNo++;
-                            active.sira_no = siraNo;
+                            item.sira_no = siraNo;
                         }
                     }
                 }
@@ -877,7 +895,7 @@ namespace Client.Pages.Uretim.Recete
             builder.AddComponentParameter(48, "TextWrapEnabled", false);
             builder.AddComponentParameter(49, "Pager", false);
             builder.AddComponentParameter(50, "CustomizeEditModel", EventCallback.Factory.Create<GridCustomizeEditModelEventArgs>(this, Grid_CustomizeEditModelReceteDet));
-            builder.AddComponentParameter(51, "EditModelSaving", EventCallback.Factory.Create<GridEditModelSavingEventArgs>(this, Grid_EditModelSavingReceteDet));
+            builder.AddComponentParameter(51, "EditModelSaving", EventCallback.Factory.Create<GridEditModelSavingEventArgs>(this, Grid_EditModelSavingReceteMamul));
             builder.AddComponentParameter(52, "EditNewRowPosition", GridEditNewRowPosition.Bottom);
             builder.AddComponentParameter(53, "EditMode", GridEditMode.EditCell);
             builder.AddComponentParameter(54, "Columns", new RenderFragment(ReceteMamulColumns));
@@ -1082,7 +1100,7 @@ namespace Client.Pages.Uretim.Recete
             builder.AddComponentParameter(17, "TextWrapEnabled", false);
             builder.AddComponentParameter(18, "ValidationEnabled", false);
             builder.AddComponentParameter(19, "Data", ReceteDetDataSource);
-            builder.AddComponentParameter(20, "EditModelSaving", EventCallback.Factory.Create<GridEditModelSavingEventArgs>(this, Grid_EditModelSavingReceteMamul));
+            builder.AddComponentParameter(20, "EditModelSaving", EventCallback.Factory.Create<GridEditModelSavingEventArgs>(this, Grid_EditModelSavingReceteDet));
             builder.AddComponentParameter(21, "CustomizeEditModel", EventCallback.Factory.Create<GridCustomizeEditModelEventArgs>(this, Grid_CustomizeEditModelReceteMamul));
             builder.AddComponentParameter(22, "EditNewRowPosition", GridEditNewRowPosition.Bottom);
             builder.AddComponentParameter(23, "EditMode", GridEditMode.EditCell);
