@@ -172,6 +172,19 @@ public class ProductionTests
     }
 
     [Fact]
+    public async Task J104_a_material_priced_in_a_foreign_currency_costs_its_price_at_the_rate()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "doviz", new JArray { new JObject { ["id"] = 2, ["kod"] = "USD", ["mbsatis"] = 30.0 } });
+        var tabs = YeniRecete(h, new JArray { new JObject { ["id"] = 11, ["kod"] = "TAHTA", ["adi"] = "Tahta", ["a_birim"] = "ADET", ["a_afiyat"] = 10.0, ["a_afkurid"] = 2 } });
+
+        // 10 USD at 30; the second line's picker enters the first.
+        await YeniSatir(tabs, "malzemeler", "TAHTA");
+        await YeniSatir(tabs, "malzemeler", "TAHTA");
+        tabs.WaitForAssertion(() => Assert.Equal("300.00", tabs.Find(".recete-malzeme-toplam").TextContent));
+    }
+
+    [Fact]
     public async Task J104_a_product_of_two_units_takes_the_recipe_cost_once_and_half_of_it_a_unit()
     {
         await using var h = await Harness.Start();

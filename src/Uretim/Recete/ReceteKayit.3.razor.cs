@@ -145,8 +145,8 @@ namespace Client.Pages.Uretim.Recete
                         maxx2 = ReceteMamulDataSource.Max(p1 => p1.islem_sirasi.GetValueOrDefault(1));
                     }
                     maxx2++;
-                    selected.sira_no = maxx2;
-                    selected.islem_sirasi = maxx;
+                    selected.sira_no = maxx;
+                    selected.islem_sirasi = maxx2;
                     // For the first item the numbers computed above are discarded, and the edited
                     // row keeps its own.
                     if (i == 0)
@@ -170,13 +170,13 @@ namespace Client.Pages.Uretim.Recete
             model.stok_adi = e.adi;
             model.stok_birim = e.birim;
             // With no purchase currency, doviz_id becomes 0 and birim_maliyet is taken straight
-            // from alis_fiyat.
+            // from alis_fiyat; with one, alis_fiyat is converted at the currency's rate below.
             model.doviz_id = e.alis_fiyat_kur_id ?? 0;
             model.stok_birim_miktari = 1;
             model.doviz_kur = 1;
             if (model.doviz_id != 0)
             {
-                model.doviz_kur = e.alis_fiyat;
+                model.birim_maliyet = e.alis_fiyat;
             }
             else
             {
@@ -188,6 +188,11 @@ namespace Client.Pages.Uretim.Recete
                 if (result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Basarili))
                 {
                     model.doviz_adi = result.Response.ICERIK?.kod ?? "";
+                    if (model.doviz_id != 0 && (result.Response.ICERIK?.mbsatis ?? 0) != 0)
+                    {
+                        model.doviz_kur = result.Response.ICERIK?.mbsatis;
+                        model.birim_maliyet = e.alis_fiyat * model.doviz_kur;
+                    }
                 }
             }
             // The unit change is applied before the amounts below are derived from tutar and
@@ -197,7 +202,7 @@ namespace Client.Pages.Uretim.Recete
             var miktar = model.tutar / model.miktar;
             var dovizBirim = miktar / model.doviz_kur;
 
-            model.doviz_birim_fiyati = (decimal)(model.birim_maliyet ?? (0 / model.doviz_kur ?? 1));
+            model.doviz_birim_fiyati = (decimal)((model.birim_maliyet ?? 0) / (model.doviz_kur ?? 1));
             model.doviz_toplami = model.miktar * dovizBirim;
             // The output-cost split runs after the consumed row's values are set, so it works from
             // the updated figures.
@@ -264,7 +269,7 @@ namespace Client.Pages.Uretim.Recete
                         item.doviz_kuru = 1;
                     }
                     item.doviz_tutari = item.tutar * item.doviz_kuru;
-                    item.doviz_birim_fiyati = (decimal)(item.doviz_tutari ?? ((0) / item.stok_birim_miktari) ?? 0);
+                    item.doviz_birim_fiyati = (item.stok_birim_miktari ?? 0) == 0 ? 0 : (decimal)((item.doviz_tutari ?? 0) / item.stok_birim_miktari);
                     item.fiyat = item.doviz_tutari / item.doviz_kuru;
                 }
             }
