@@ -158,7 +158,7 @@ namespace Client.Pages.Uretim.Recete
                                 // BeginUpdate and EndUpdate wrap the edit start so the grid
                                 // batches the change.
                                 grid.BeginUpdate();
-                                grid.StartEditDataItemAsync(rowIndex + 1);
+                                grid.StartEditRowAsync(rowIndex + 1);
                                 grid.EndUpdate();
                             }
                             break;
@@ -170,7 +170,7 @@ namespace Client.Pages.Uretim.Recete
                                 rowIndex = grid.GetFocusedMasterRowVisibleIndex();
                                 grid.FocusMasterRow(rowIndex - 1);
                                 grid.BeginUpdate();
-                                grid.StartEditDataItemAsync(rowIndex - 1);
+                                grid.StartEditRowAsync(rowIndex - 1);
                                 grid.EndUpdate();
                             }
                             break;
