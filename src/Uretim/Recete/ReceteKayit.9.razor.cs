@@ -121,7 +121,7 @@ namespace Client.Pages.Uretim.Recete
 				    __builder2.AddComponentParameter(39, "TextChanged", EventCallback.Factory.Create<string>(this, async () =>
 				    {
 					    await Task.Delay(10);
-					    await ChangedRowField(model, nameof(model.stok_birim_fiyati));
+					    await ChangedRowField(model, nameof(model.stok_birim_miktari));
 				    }));
 				    __builder2.AddComponentParameter(40, "onkeyup", keyUp);
 				    __builder2.AddComponentParameter(41, "Value", model.stok_birim_miktari);
