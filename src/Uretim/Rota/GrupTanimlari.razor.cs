@@ -212,6 +212,7 @@ namespace Client.Pages.Uretim.Rota
             if (firstRender)
             {
                 LoadGridData();
+                StateHasChanged();
               
             }
 
