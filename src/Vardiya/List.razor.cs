@@ -101,6 +101,8 @@ namespace Client.Pages.Vardiya
             }
             else
                 Toast?.ShowError(result.Response?.MESAJ ?? Localizer["listelenirkenbirhataolustu"]);
+            LoadingPanelVisible = false;
+            StateHasChanged();
         }
         #endregion
 

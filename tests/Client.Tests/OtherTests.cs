@@ -128,6 +128,19 @@ public class OtherTests
     }
 
     [Fact]
+    public async Task J115_a_failed_shift_list_shows_its_error_and_uncovers_the_grid()
+    {
+        await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "vardiya.json"), "[");
+        var tabs = Ac<Client.Pages.Vardiya.List>(h);
+        tabs.WaitForAssertion(() =>
+        {
+            Assert.NotEmpty(tabs.FindAll(".quavinex-toasts .text-bg-danger"));
+            Assert.Empty(tabs.FindAll(".quavinex-loading-overlay"));
+        });
+    }
+
+    [Fact]
     public async Task J116_a_subscription_is_saved_from_its_list_and_listed_and_a_delete_answered_no_keeps_it()
     {
         await using var h = await Harness.Start();
