@@ -9,6 +9,7 @@ using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using Starterkit._keenthemes.libs;
@@ -133,6 +134,7 @@ namespace Client.Pages.Uretim.Kontrol
                 content.AddContent(46, (string)Localizer["vazgec"]);
                 content.CloseElement();
             }));
+            builder.AddComponentParameter(48, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, ClosePage));
             builder.CloseComponent();
 
             builder.CloseElement();
