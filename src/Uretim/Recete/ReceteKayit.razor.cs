@@ -82,17 +82,14 @@ namespace Client.Pages.Uretim.Recete
             model.stok_kod = e.kod;
             model.stok_adi = e.adi;
             model.stok_birim = e.birim;
-            // A doviz_id of 0 means no currency, so alis_fiyat goes to birim_maliyeti instead of
-            // doviz_kuru.
+            // A doviz_id of 0 means no currency, so alis_fiyat is the unit cost as it is; with a
+            // currency it is converted at the currency's rate below.
             model.doviz_id = e.alis_fiyat_kur_id ?? 0;
             model.stok_birim_miktari = 1;
 
-            // Seçilen dövizin adını getir
-            if (model.doviz_id != 0)
-                model.doviz_kuru = e.alis_fiyat;
-            else
-                model.birim_maliyeti = e.alis_fiyat;
+            model.birim_maliyeti = e.alis_fiyat;
 
+            // Seçilen dövizin adını getir
             var response = Api.Send<DovizResultModel>(EndPoints.DovizGet, ("id", model.doviz_id.ToString()));
             if (response.Status == System.Net.HttpStatusCode.OK)
             {
@@ -100,6 +97,11 @@ namespace Client.Pages.Uretim.Recete
                 {
                     // On any other response, doviz_adi keeps its previous value.
                     model.doviz_adi = response.Response.ICERIK?.kod ?? "";
+                    if (model.doviz_id != 0 && (response.Response.ICERIK?.mbsatis ?? 0) != 0)
+                    {
+                        model.doviz_kuru = response.Response.ICERIK?.mbsatis;
+                        model.birim_maliyeti = e.alis_fiyat * model.doviz_kuru;
+                    }
                 }
             }
             await MamulKalemHesapla(model, "stok_birim");
