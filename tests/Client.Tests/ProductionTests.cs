@@ -142,6 +142,8 @@ public class ProductionTests
         await YeniSatir(tabs, "malzemeler", "VIDA");
         tabs.WaitForAssertion(() => Assert.Equal("40.00", tabs.Find(".recete-malzeme-toplam").TextContent));
         await Yaz(tabs, () => Duzenlenen(tabs, "malzemeler", "birimmiktar").QuerySelector("input")!, "16");
+        // The quantity cell recalculates its line a moment after the typing, as the screen's delay has it.
+        tabs.WaitForAssertion(() => Assert.Equal("8.00", Duzenlenen(tabs, "malzemeler", "tutar").TextContent.Trim()));
 
         await Tikla(tabs, () => Buton(tabs, "fa-save"));
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("receteicerisinesatirgirmedenkayitisllemiyapamazsiniz")));
