@@ -966,16 +966,19 @@ public class Ozel
 
     /// <summary>
     /// uretimemri/ihtiyacliste (POST, the work order ids) and rapor/uretim/ihtiyaclistesiraporu (GET, the ids as data): the material needs of those orders, one
-    /// row a material line of their stored entries (uretimemri_detay), with the order it is for.
+    /// row a material line of their stored entries (uretimemri_detay), with the order it is for, the order's
+    /// customer (cari_id) and the stock card's purchase VAT rate and price (a_alkdvor, a_afiyat).
     /// </summary>
     public Cevap UretimIhtiyaclari(ApiRequest r)
     {
         var idler = (r.Govde as JArray ?? new JArray()).Select(Json.Metin).Concat(r.Params("data")).ToHashSet();
+        var stoklar = store.Kayitlar("stok").OfType<JObject>().ToList();
         var satirlar = new JArray();
         foreach (var emir in store.Kayitlar("uretimemri").OfType<JObject>().Where(e => idler.Contains(Json.Metin(Json.Al(e, "id")))))
         {
             foreach (var d in (emir["uretimemri_detay"] as JArray ?? new JArray()).OfType<JObject>())
             {
+                var stok = stoklar.FirstOrDefault(k => Json.Esit(k["id"], Json.Metin(d["stok_id"])));
                 satirlar.Add(new JObject
                 {
                     ["stok_id"] = d["stok_id"]?.DeepClone(),
@@ -986,7 +989,10 @@ public class Ozel
                     ["ihtiyac_miktari"] = d["miktar"]?.DeepClone() ?? 0,
                     ["depo_id"] = d["ambar_id"]?.DeepClone(),
                     ["uretim_no"] = emir["uretim_no"]?.DeepClone(),
-                    ["uretim_aciklama"] = emir["aciklama"]?.DeepClone()
+                    ["uretim_aciklama"] = emir["aciklama"]?.DeepClone(),
+                    ["musteri_cari_id"] = (int)Sayi(Json.Al(emir, "cari_id")),
+                    ["stok_alis_kdv"] = Sayi(Json.Al(stok, "a_alkdvor")),
+                    ["stok_alis_fiyat"] = Sayi(Json.Al(stok, "a_afiyat"))
                 });
             }
         }

@@ -102,12 +102,13 @@ public class Satis
             case ("siparis", "siparisguncelle"):
                 {
                     var govde = r.Govde as JObject ?? new JObject();
-                    // A purchase order comes as {siparisBaslik, siparisSatir (a_* lines), onaylı}.
+                    // A purchase order comes as {siparisBaslik, siparisSatir (a_* lines), onaylı}; the
+                    // production needs list sends its lines as siparisDetay instead.
                     if ((govde["siparis"] ?? govde["siparisBaslik"]) is not JObject siparis)
                         return null;
                     if (govde["onaylı"] is JValue onayli)
                         siparis["onaylı"] = onayli.DeepClone();
-                    siparis["satirlar"] = govde["satirlar"]?.DeepClone() ?? SiparisSatirlari(govde["siparisSatir"] as JArray);
+                    siparis["satirlar"] = govde["satirlar"]?.DeepClone() ?? SiparisSatirlari(govde["siparisSatir"] is JArray { Count: > 0 } satir ? satir : govde["siparisDetay"] as JArray);
                     return Cevap.Tamam(r, a == "siparisekle" ? Kaydet(Siparisler, siparis) : Kaydet(Siparisler, siparis) > 0);
                 }
             case ("siparis", "siparislistpager"):
@@ -787,7 +788,8 @@ public class Satis
     /// A purchase order's lines as its screen sends them (a_stok_id, a_miktar, a_fiyat in the line's
     /// unit a_fk_yekod) under the names the order screen and list read (StokId, SatirBirim, SatirBirimMiktar,
     /// SatirBirimFiyat, Mik, BrmFiy, Tutar, TutTop), with the stock's code and name and the unit's multiplier
-    /// from the stock's units (StokBirimleri); no VAT rate comes with them.
+    /// from the stock's units (StokBirimleri); no VAT rate comes with them. The production needs list sends
+    /// a_stok_id, a_sbrmmik, a_sbrmfiy and its VAT rate a_kdv (siparisDetay lines) in the stock's unit.
     /// </summary>
     private JArray SiparisSatirlari(JArray gelen)
     {
@@ -797,8 +799,8 @@ public class Satis
         foreach (var d in (gelen ?? new JArray()).OfType<JObject>())
         {
             var stok = stoklar.FirstOrDefault(x => Json.Esit(Json.Al(x, "id"), Json.Metin(Json.Al(d, "a_stok_id"))));
-            var miktar = Sayi(Json.Al(d, "a_miktar"));
-            var fiyat = Sayi(Json.Al(d, "a_fiyat"));
+            var miktar = Sayi(Json.Al(d, "a_miktar") ?? Json.Al(d, "a_sbrmmik"));
+            var fiyat = Sayi(Json.Al(d, "a_fiyat") ?? Json.Al(d, "a_sbrmfiy"));
             var birim = Json.Metin(Json.Al(d, "a_fk_yekod")) ?? Json.Metin(stok?["a_birim"]);
             var carp = Sayi(StokBirimleri(Json.Metin(Json.Al(d, "a_stok_id"))).OfType<JObject>().FirstOrDefault(b => Json.Metin(b["a_1birim"]) == birim)?["a_1brmcar"]);
             carp = carp == 0 ? 1 : carp;
@@ -809,8 +811,9 @@ public class Satis
                 ["SatirBirim"] = birim, ["SatirBirimCarpan"] = carp, ["SatirBirimMiktar"] = miktar, ["SatirBirimFiyat"] = fiyat,
                 ["Mik"] = miktar * carp, ["BrmFiy"] = fiyat / carp, ["Tutar"] = miktar * fiyat, ["TutTop"] = miktar * fiyat
             });
-            // The line's VAT is the stock card's, as the order screen fills it (its lines are sent without it).
-            var kdv = Sayi(Json.Al(stok, "a_sakdvor"));
+            // The line's VAT is the stock card's, as the order screen fills it (its lines are sent without it),
+            // unless the line sends its own rate (a_kdv).
+            var kdv = Sayi(Json.Al(d, "a_kdv") ?? Json.Al(stok, "a_sakdvor"));
             satirlar.Last()["Kdv"] = kdv;
             satirlar.Last()["TutKdv"] = miktar * fiyat * kdv / 100;
             satirlar.Last()["TutTop"] = miktar * fiyat + miktar * fiyat * kdv / 100;
