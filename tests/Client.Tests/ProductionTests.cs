@@ -995,6 +995,38 @@ public class ProductionTests
     }
 
     [Fact]
+    public async Task J103_purchase_order_from_the_needs_list_carries_the_merged_quantity_and_the_stocks_purchase_vat()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "stok", new JArray { new JObject { ["id"] = 12, ["kod"] = "VIDA", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_alkdvor"] = 20, ["a_afiyat"] = 0.5 } });
+        Kayitlar(h, "uretimemri", new JArray
+        {
+            new JObject
+            {
+                ["id"] = 5, ["uretim_no"] = "URT-5", ["aciklama"] = "Dolap", ["cari_id"] = 3,
+                ["uretimemri_detay"] = new JArray
+                {
+                    new JObject { ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["miktar"] = 16 },
+                    new JObject { ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["miktar"] = 4 }
+                }
+            }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Dolap")));
+        await Tikla(tabs, () => tabs.FindAll("td").First(c => c.TextContent.Contains("Dolap")));
+        await SatirMenusu(tabs, "Dolap", "ihtiyaclistesisecilen");
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll("td"), c => c.TextContent.Trim() == "Vida"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row").Last(r => r.TextContent.Contains("Vida")).QuerySelector("input[type=checkbox]")!.Change(true));
+        await Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Contains("satinalmasiparisolustur")));
+
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("siparis")));
+        var satir = Assert.Single((JArray)h.Stored("siparis").Single()["satirlar"]!);
+        Assert.Equal(20, (double)satir["SatirBirimMiktar"]!);
+        Assert.Equal(20, (double)satir["Kdv"]!);
+    }
+
+    [Fact]
     public async Task J105_moving_an_operation_later_pushes_the_operation_its_rule_makes_wait()
     {
         await using var h = await Harness.Start();
