@@ -967,38 +967,9 @@ public class ProductionTests
         Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Cam");
     }
 
-    [Fact]
-    public async Task J103_hiding_sufficient_needs_keeps_the_same_materials_merged()
+    /// <summary>A customer's work order with two lines of the same stock (16 and 4 screws), its needs list opened from the board.</summary>
+    private static async Task<IRenderedComponent<TabPageLayout>> IkiVidaIhtiyaci(Harness h)
     {
-        await using var h = await Harness.Start();
-        Kayitlar(h, "uretimemri", new JArray
-        {
-            new JObject
-            {
-                ["id"] = 5, ["uretim_no"] = "URT-5", ["aciklama"] = "Dolap",
-                ["uretimemri_detay"] = new JArray
-                {
-                    new JObject { ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["miktar"] = 16 },
-                    new JObject { ["stok_id"] = 12, ["stok_kod"] = "VIDA", ["stok_adi"] = "Vida", ["miktar"] = 4 }
-                }
-            }
-        });
-        var tabs = Ac<IsEmriYonetim>(h);
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Dolap")));
-        await Tikla(tabs, () => tabs.FindAll("td").First(c => c.TextContent.Contains("Dolap")));
-        await SatirMenusu(tabs, "Dolap", "ihtiyaclistesisecilen");
-        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll("td"), c => c.TextContent.Trim() == "Vida"));
-
-        await tabs.InvokeAsync(() => tabs.FindAll("label").First(l => l.TextContent.Trim() == "ambarbakiyesiyeterliolanlarigostermek").ParentElement!.QuerySelector("input")!.Change(true));
-        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll("td"), c => c.TextContent.Trim() == "Vida"));
-        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "20");
-    }
-
-    [Fact]
-    public async Task J103_purchase_order_from_the_needs_list_carries_the_merged_quantity_and_the_stocks_purchase_vat()
-    {
-        await using var h = await Harness.Start();
-        Kayitlar(h, "stok", new JArray { new JObject { ["id"] = 12, ["kod"] = "VIDA", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_alkdvor"] = 20, ["a_afiyat"] = 0.5 } });
         Kayitlar(h, "uretimemri", new JArray
         {
             new JObject
@@ -1016,6 +987,26 @@ public class ProductionTests
         await Tikla(tabs, () => tabs.FindAll("td").First(c => c.TextContent.Contains("Dolap")));
         await SatirMenusu(tabs, "Dolap", "ihtiyaclistesisecilen");
         tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll("td"), c => c.TextContent.Trim() == "Vida"));
+        return tabs;
+    }
+
+    [Fact]
+    public async Task J103_hiding_sufficient_needs_keeps_the_same_materials_merged()
+    {
+        await using var h = await Harness.Start();
+        var tabs = await IkiVidaIhtiyaci(h);
+
+        await tabs.InvokeAsync(() => tabs.FindAll("label").First(l => l.TextContent.Trim() == "ambarbakiyesiyeterliolanlarigostermek").ParentElement!.QuerySelector("input")!.Change(true));
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll("td"), c => c.TextContent.Trim() == "Vida"));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "20");
+    }
+
+    [Fact]
+    public async Task J103_purchase_order_from_the_needs_list_carries_the_merged_quantity_and_the_stocks_purchase_vat()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "stok", new JArray { new JObject { ["id"] = 12, ["kod"] = "VIDA", ["adi"] = "Vida", ["a_birim"] = "ADET", ["a_alkdvor"] = 20, ["a_afiyat"] = 0.5 } });
+        var tabs = await IkiVidaIhtiyaci(h);
 
         await tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row").Last(r => r.TextContent.Contains("Vida")).QuerySelector("input[type=checkbox]")!.Change(true));
         await Tikla(tabs, () => tabs.FindAll("button").Last(b => b.TextContent.Contains("satinalmasiparisolustur")));
