@@ -210,6 +210,43 @@ public class ProductionTests
     }
 
     [Fact]
+    public async Task J104_a_route_chosen_on_a_new_recipe_brings_its_operations_and_is_stored_with_it()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "rota", new JArray { new JObject { ["id"] = 4 } });
+        Kayitlar(h, "operasyon", new JArray
+        {
+            new JObject { ["id"] = 7, ["kod"] = "KES", ["aciklama"] = "Kesim" },
+            new JObject { ["id"] = 8, ["kod"] = "BOY", ["aciklama"] = "Boya" }
+        });
+        // The route's operations, one row each; a row of another route stays out.
+        Kayitlar(h, "rota-yonetimi", new JArray
+        {
+            new JObject { ["id"] = 1, ["rota_id"] = 4, ["rota_aciklama"] = "Masa rotasi", ["operasyon_id"] = 7, ["sira_no"] = 1 },
+            new JObject { ["id"] = 2, ["rota_id"] = 4, ["rota_aciklama"] = "Masa rotasi", ["operasyon_id"] = 8, ["sira_no"] = 2 },
+            new JObject { ["id"] = 3, ["rota_id"] = 5, ["rota_aciklama"] = "Dolap rotasi", ["operasyon_id"] = 8, ["sira_no"] = 1 }
+        });
+        var tabs = YeniRecete(h, new JArray { new JObject { ["id"] = 20, ["kod"] = "MASA", ["adi"] = "Masa", ["a_birim"] = "ADET" } });
+        await Yaz(tabs, () => Girdi(tabs, "kod"), "RCT-4");
+
+        await Tikla(tabs, () => tabs.FindAll("label").First(l => l.TextContent.Trim() == "rota").ParentElement!.QuerySelector("button[title='Liste']")!);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("label").First(l => l.TextContent.Trim() == "rota").ParentElement!.QuerySelectorAll(".dropdown-item")));
+        await Tikla(tabs, () => tabs.FindAll("label").First(l => l.TextContent.Trim() == "rota").ParentElement!.QuerySelector(".dropdown-item")!);
+
+        var operasyonlar = () => tabs.FindAll("h5").First(b => b.TextContent.Trim() == "rotaoperasyonlari").ParentElement!;
+        tabs.WaitForAssertion(() => Assert.Equal(new[] { "KES - Kesim", "BOY - Boya" },
+            operasyonlar().QuerySelectorAll("tbody input").Select(i => i.GetAttribute("value")).Where(v => v is "KES - Kesim" or "BOY - Boya")));
+        Assert.DoesNotContain("Dolap rotasi", operasyonlar().TextContent);
+
+        await YeniSatir(tabs, "mamuller", "MASA");
+        await Tikla(tabs, () => Buton(tabs, "fa-save"));
+        tabs.WaitForAssertion(() => Assert.Single(h.Stored("recete")));
+        var recete = h.Stored("recete").Single();
+        Assert.Equal(4, (int)recete["rota_id"]!);
+        Assert.Equal(new[] { 7, 8 }, ((JArray)recete["recete_operasyon"]!).Select(o => (int)o["operasyon_id"]!));
+    }
+
+    [Fact]
     public async Task J111_output_control_forms_list_and_a_delete_answered_no_keeps_the_form()
     {
         await using var h = await Harness.Start();
