@@ -213,7 +213,7 @@ public class ProductionTests
     public async Task J104_a_route_chosen_on_a_new_recipe_brings_its_operations_and_is_stored_with_it()
     {
         await using var h = await Harness.Start();
-        Kayitlar(h, "rota", new JArray { new JObject { ["id"] = 4 } });
+        Kayitlar(h, "rota", new JArray { new JObject { ["id"] = 5, ["aciklama"] = "Dolap rotasi" }, new JObject { ["id"] = 4, ["aciklama"] = "Masa rotasi" } });
         Kayitlar(h, "operasyon", new JArray
         {
             new JObject { ["id"] = 7, ["kod"] = "KES", ["aciklama"] = "Kesim" },
@@ -230,8 +230,8 @@ public class ProductionTests
         await Yaz(tabs, () => Girdi(tabs, "kod"), "RCT-4");
 
         await Tikla(tabs, () => tabs.FindAll("label").First(l => l.TextContent.Trim() == "rota").ParentElement!.QuerySelector("button[title='Liste']")!);
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("label").First(l => l.TextContent.Trim() == "rota").ParentElement!.QuerySelectorAll(".dropdown-item")));
-        await Tikla(tabs, () => tabs.FindAll("label").First(l => l.TextContent.Trim() == "rota").ParentElement!.QuerySelector(".dropdown-item")!);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), i => i.TextContent.Trim() == "Masa rotasi"));
+        await Tikla(tabs, () => tabs.FindAll(".dropdown-item").First(i => i.TextContent.Trim() == "Masa rotasi"));
 
         var operasyonlar = () => tabs.FindAll("h5").First(b => b.TextContent.Trim() == "rotaoperasyonlari").ParentElement!;
         tabs.WaitForAssertion(() => Assert.Equal(new[] { "KES - Kesim", "BOY - Boya" },
