@@ -174,14 +174,7 @@ namespace Client.Pages.Uretim.Recete
             model.doviz_id = e.alis_fiyat_kur_id ?? 0;
             model.stok_birim_miktari = 1;
             model.doviz_kur = 1;
-            if (model.doviz_id != 0)
-            {
-                model.birim_maliyet = e.alis_fiyat;
-            }
-            else
-            {
-                model.birim_maliyet = e.alis_fiyat;
-            }
+            model.birim_maliyet = e.alis_fiyat;
             var result = Api.Send<DovizResultModel>(EndPoints.DovizGet, ("id", model.doviz_id.ToString()));
             if (result.Status == HttpStatusCode.OK)
             {
