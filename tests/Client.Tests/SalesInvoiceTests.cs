@@ -23,8 +23,12 @@ public class SalesInvoiceTests
     internal static void Tikla(IRenderedComponent<TabPageLayout> tabs, Func<IElement> bul)
         => tabs.InvokeAsync(() => bul().Click()).GetAwaiter().GetResult();
 
+    /// <summary>The tab host draws a screen's footer once the screen has loaded (the invoice's after its taxpayer query, later than its lines and totals): the button is waited for.</summary>
     private static void Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
-        => Tikla(tabs, () => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true));
+    {
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("button"), b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true));
+        Tikla(tabs, () => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true));
+    }
 
     private static void Yaz(Harness h, string tablo, JArray kayitlar)
         => File.WriteAllText(Path.Combine(h.DataFolder, tablo.Replace('/', '_') + ".json"), kayitlar.ToString());
@@ -298,6 +302,7 @@ public class SalesInvoiceTests
         Bekle(tabs, () => Assert.Contains(tabs.FindAll("th, td"), e => e.TextContent.Trim() == "evrakturu"));
         Tikla(tabs, () => tabs.FindAll("a").Last(a => a.QuerySelector("i.fa-plus") != null));
         Bekle(tabs, () => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "tutar"));
+        Bekle(tabs, () => Assert.Contains(Girdi(tabs, "belgeturu").QuerySelectorAll("option"), o => o.GetAttribute("value") == "29"));
         await tabs.InvokeAsync(() => Girdi(tabs, "belgeturu").Change("29"));
         Listeden(tabs, "kasa", "Merkez Kasa");
         await tabs.InvokeAsync(() => Girdi(tabs, "tutar").Change("24"));
