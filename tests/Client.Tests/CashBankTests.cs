@@ -571,6 +571,8 @@ public class CashBankTests
 
         await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Merkez Kasa").DoubleClick());
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button"), b => b.TextContent.Trim() == "bul"));
+        // The card loads its box off the renderer; "bul" asks for the movements of the box it shows.
+        tabs.WaitForAssertion(() => Assert.Equal("Merkez Kasa", Alan(tabs, "tooltip_finans_cari_kasa_adi").GetAttribute("value")));
         await tabs.InvokeAsync(() => tabs.FindAll("button").First(b => b.TextContent.Trim() == "bul").Click());
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000002"));
