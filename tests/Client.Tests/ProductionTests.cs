@@ -713,7 +713,8 @@ public class ProductionTests
             await Tikla(tabs, () => Buton(tabs, "fa-sliders"));
             tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("li.dxbl-menu-item"), m => m.TextContent.Trim() == "siparistenuretimolustur"));
             await Tikla(tabs, () => tabs.FindAll("li.dxbl-menu-item").First(m => m.TextContent.Trim() == "siparistenuretimolustur"));
-            tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-popup td"), c => c.TextContent.Trim() == "Kaya İnşaat"));
+            // The popup's grid loads its orders off the renderer, which takes a while on a first run.
+            tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".tab-page-popup td"), c => c.TextContent.Trim() == "Kaya İnşaat"), TimeSpan.FromSeconds(30));
             await Tikla(tabs, () => tabs.FindAll(".tab-page-popup td").First(c => c.TextContent.Trim() == "Kaya İnşaat"));
             tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".tab-page-popup button i.fa-check-double")));
             await Tikla(tabs, () => tabs.FindAll(".tab-page-popup button i.fa-check-double").First().ParentElement!);

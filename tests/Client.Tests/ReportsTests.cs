@@ -358,9 +358,10 @@ public class ReportsTests
         Kayitlar(h, "ceksenet/bordro", Bordro(1, 1, 1, 1500, Bugun, Bugun));
         var tabs = h.Open<CekSenetDurumRaporu>();
 
-        tabs.WaitForAssertion(() => Assert.Contains("Kaya İnşaat", tabs.Find(".d-md-none").TextContent));
+        // The customer's name is in the filters before the cards are drawn; the amount is on the card.
+        tabs.WaitForAssertion(() => Assert.Contains("1,500.00", tabs.Find(".d-md-none").TextContent));
+        Assert.Contains("Kaya İnşaat", tabs.Find(".d-md-none").TextContent);
         Assert.Equal(6, tabs.FindAll(".d-md-none .quavinex-filter-item").Count);
-        Assert.Contains("1,500.00", tabs.Find(".d-md-none").TextContent);
     }
 
 
