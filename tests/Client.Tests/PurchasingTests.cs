@@ -665,7 +665,8 @@ public class PurchasingTests
         await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Client.Pages.SatinAlma.Fatura.AlisFaturası>());
         tabs.WaitForAssertion(() => Assert.Contains("TF-7", Hucreler(tabs)));
         tabs.InvokeAsync(() => SonHucre(tabs, "TF-7").DoubleClick()).GetAwaiter().GetResult();
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button i"), i => i.ClassList.Contains("fa-check-double")));
+        // The screen's blocking calls redraw the footer late on a busy machine: 10 s, as the sales tests wait.
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("button i"), i => i.ClassList.Contains("fa-check-double")), TimeSpan.FromSeconds(10));
 
         // The same button takes the approval back.
         Tikla(tabs, () => tabs.FindAll("button").Last(b => b.QuerySelector("i.fa-check-double") != null));
