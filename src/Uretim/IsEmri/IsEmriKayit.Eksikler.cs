@@ -13,7 +13,7 @@ namespace Client.Pages.Uretim.IsEmri
 {
     /// <summary>
     /// The members of the work order entry that its pieces call but no piece declares: the grid
-    /// references and templates the code-built page (IsEmriKayit.2.cs) names, the recipe fill, the
+    /// references and templates the code-built page (IsEmriKayit.Gorunum.cs) names, the recipe fill, the
     /// route operation buttons, the planning footers and the cleanup. Its address is the one the
     /// page itself and the order management's link go to (/uretimemri/kayit).
     /// </summary>
