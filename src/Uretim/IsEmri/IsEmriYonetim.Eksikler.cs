@@ -58,12 +58,12 @@ namespace Client.Pages.Uretim.IsEmri
 
         RenderFragment<TabPageLayoutFooterCreatingContext> ff => FooterToolbar;
 
-        RenderFragment<object> DurumTemplate => jom;
-        RenderFragment<object> UretimSureTemplate => jon;
-        RenderFragment<object> OperasyonSureTemplate => joo;
-        RenderFragment<object> IstasyonEditTemplate => jop;
-        RenderFragment<object> MakinelerTemplate => joq;
-        RenderFragment<object> MakinelerEditTemplate => joq;
+        RenderFragment<object> DurumTemplate => UretimDurumItemTemplate;
+        RenderFragment<object> UretimSureTemplate => UretimSureItemTemplate;
+        RenderFragment<object> OperasyonSureTemplate => OperasyonSureItemTemplate;
+        RenderFragment<object> IstasyonEditTemplate => IstasyonItemTemplate;
+        RenderFragment<object> MakinelerTemplate => MakinelerItemTemplate;
+        RenderFragment<object> MakinelerEditTemplate => MakinelerItemTemplate;
         RenderFragment<object> OperatorTemplate => OperatorItemTemplate;
         RenderFragment<object> OperatorEditTemplate => OperatorItemTemplate;
         RenderFragment<object> AktifSureTemplate => GecenSureItemTemplate;

@@ -88,7 +88,7 @@ namespace Client.Pages.Uretim.IsEmri
         /// the choice straight back to the row item, without a request. The fixed sequence numbers
         /// must stay the same on every call so Blazor can diff the rendered tree.
         /// </summary>
-        private Microsoft.AspNetCore.Components.RenderFragment jom(object context) => __builder =>
+        private Microsoft.AspNetCore.Components.RenderFragment UretimDurumItemTemplate(object context) => __builder =>
         {
             DevExpress.Blazor.GridDataColumnCellDisplayTemplateContext e = context as DevExpress.Blazor.GridDataColumnCellDisplayTemplateContext;
             if (e != null)
@@ -107,7 +107,7 @@ namespace Client.Pages.Uretim.IsEmri
         /// <summary>
         /// Shows the production duration of a master row as text, with no editing.
         /// </summary>
-        private Microsoft.AspNetCore.Components.RenderFragment jon(object context) => __builder =>
+        private Microsoft.AspNetCore.Components.RenderFragment UretimSureItemTemplate(object context) => __builder =>
         {
             DevExpress.Blazor.GridDataColumnCellDisplayTemplateContext e = context as DevExpress.Blazor.GridDataColumnCellDisplayTemplateContext;
 
@@ -128,7 +128,7 @@ namespace Client.Pages.Uretim.IsEmri
                 __builder.CloseElement();
             }
         };
-        private Microsoft.AspNetCore.Components.RenderFragment joo(object context) => __builder =>
+        private Microsoft.AspNetCore.Components.RenderFragment OperasyonSureItemTemplate(object context) => __builder =>
         {
             DevExpress.Blazor.GridDataColumnCellDisplayTemplateContext e = context as DevExpress.Blazor.GridDataColumnCellDisplayTemplateContext;
 
@@ -341,7 +341,7 @@ namespace Client.Pages.Uretim.IsEmri
             return [];
         }
 
-        private Microsoft.AspNetCore.Components.RenderFragment jop(object context) => __builder =>
+        private Microsoft.AspNetCore.Components.RenderFragment IstasyonItemTemplate(object context) => __builder =>
         {
             // Unlike the other templates, this one takes the route row itself as context rather
             // than a grid cell context. Any other object renders nothing.
@@ -374,7 +374,7 @@ namespace Client.Pages.Uretim.IsEmri
                 __builder.CloseElement();
             }
         };
-        private Microsoft.AspNetCore.Components.RenderFragment joq(object context) => __builder =>
+        private Microsoft.AspNetCore.Components.RenderFragment MakinelerItemTemplate(object context) => __builder =>
         {
             var model = context as UretimEmriRotaListResultModel;
 
