@@ -98,8 +98,7 @@ namespace Client.Pages.Uretim.Rapor
                 // Only keys in model.uretim_durumu are kept, so the model stays the single store
                 // of the status selection. Filtre_DurumList must already be set when this is read,
                 // which OnInitializedAsync does before the first render.
-                var list = Filtre_DurumList.Where(l => model.uretim_durumu.Contains(l.Key));
-                return list;
+                return Filtre_DurumList.Where(l => model.uretim_durumu.Contains(l.Key));
             }
             set
             {
@@ -117,8 +116,7 @@ namespace Client.Pages.Uretim.Rapor
         {
             get
             {
-                var list = Filtre_StokTurList.Where(l => model.stok_tur.Contains(l.Key));
-                return list;
+                return Filtre_StokTurList.Where(l => model.stok_tur.Contains(l.Key));
             }
             set
             {
