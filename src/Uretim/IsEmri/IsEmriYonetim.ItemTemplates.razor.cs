@@ -332,26 +332,26 @@ namespace Client.Pages.Uretim.IsEmri
                     __builder2.OpenComponent<DxContextMenuItem>(221);
                     __builder2.AddComponentParameter(222, "Text", (string)Localizer["ihtiyaclistesi"]);
                     __builder2.AddComponentParameter(223, "IconCssClass", "menu-icon-sort-by menu-icon");
-                    __builder2.AddComponentParameter(224, "Click", (EventCallback<ContextMenuItemClickEventArgs>)EventCallback.Factory.Create<ContextMenuItemClickEventArgs>((object)this, new System.Func<Task>(ClickIhtiyacListButton)));
+                    __builder2.AddComponentParameter(224, "Click", EventCallback.Factory.Create<ContextMenuItemClickEventArgs>((object)this, new System.Func<Task>(ClickIhtiyacListButton)));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(225, "\r\n                    ");
                     __builder2.OpenComponent<DxContextMenuItem>(226);
                     __builder2.AddComponentParameter(227, "Text", (string)Localizer["disveri"]);
                     __builder2.AddComponentParameter(228, "IconCssClass", "menu-icon-sort-by menu-icon");
                     // The menu item is a no-op while excelPopup has not been captured yet.
-                    __builder2.AddComponentParameter(229, "Click", (EventCallback<ContextMenuItemClickEventArgs>)EventCallback.Factory.Create<ContextMenuItemClickEventArgs>((object)this, new System.Func<Task>(() => excelPopup?.Show())));
+                    __builder2.AddComponentParameter(229, "Click", EventCallback.Factory.Create<ContextMenuItemClickEventArgs>((object)this, new System.Func<Task>(() => excelPopup?.Show())));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(230, "\r\n                    ");
                     __builder2.OpenComponent<DxContextMenuItem>(231);
                     __builder2.AddComponentParameter(232, "Text", (string)Localizer["operasyonyoğunluk"]);
                     __builder2.AddComponentParameter(233, "IconCssClass", "menu-icon-sort-by menu-icon");
-                    __builder2.AddComponentParameter(234, "Click", (EventCallback<ContextMenuItemClickEventArgs>)EventCallback.Factory.Create<ContextMenuItemClickEventArgs>((object)this, new System.Func<Task>(ClickOperasyonButton)));
+                    __builder2.AddComponentParameter(234, "Click", EventCallback.Factory.Create<ContextMenuItemClickEventArgs>((object)this, new System.Func<Task>(ClickOperasyonButton)));
                     __builder2.CloseComponent();
                     __builder2.AddMarkupContent(235, "\r\n                    ");
                     __builder2.OpenComponent<DxContextMenuItem>(236);
                     __builder2.AddComponentParameter(237, "Text", (string)Localizer["siparistenuretimolustur"]);
                     __builder2.AddComponentParameter(238, "IconCssClass", "menu-icon-sort-by menu-icon");
-                    __builder2.AddComponentParameter(239, "Click", (EventCallback<ContextMenuItemClickEventArgs>)EventCallback.Factory.Create<ContextMenuItemClickEventArgs>((object)this, new System.Func<Task>(ClickedSiparistenUretimOlustur)));
+                    __builder2.AddComponentParameter(239, "Click", EventCallback.Factory.Create<ContextMenuItemClickEventArgs>((object)this, new System.Func<Task>(ClickedSiparistenUretimOlustur)));
                     __builder2.CloseComponent();
                 });
                 // The menu reference is only set once this fragment has rendered. The actions
@@ -369,7 +369,7 @@ namespace Client.Pages.Uretim.IsEmri
                 __builder.AddComponentParameter(247, "TooltipText", (string)Localizer["ekle"]);
                 __builder.AddComponentParameter(248, "CssClass", "w-35px h-35px btn btn-icon btn-light-primary hover-elevate-up form-control p-2");
                 __builder.AddComponentParameter(249, "IconCssClass", "fas fa-plus fs-4");
-                __builder.AddComponentParameter(250, "Click", (EventCallback<MouseEventArgs>)EventCallback.Factory.Create<MouseEventArgs>((object)this, new System.Func<Task>(ClickNewButton)));
+                __builder.AddComponentParameter(250, "Click", EventCallback.Factory.Create<MouseEventArgs>((object)this, new System.Func<Task>(ClickNewButton)));
                 __builder.CloseComponent();
                 __builder.CloseElement();
                 __builder.AddMarkupContent(251, "\r\n                ");
@@ -377,7 +377,7 @@ namespace Client.Pages.Uretim.IsEmri
                 __builder.AddComponentParameter(253, "TooltipText", (string)Localizer["islemler"]);
                 __builder.AddComponentParameter(254, "CssClass", "w-35px h-35px btn btn-icon btn-light-primary hover-elevate-up form-control me-2 p-2");
                 __builder.AddComponentParameter(255, "IconCssClass", "fas fa-sliders fs-4");
-                __builder.AddComponentParameter(256, "Click", (EventCallback<MouseEventArgs>)EventCallback.Factory.Create<MouseEventArgs>((object)this, async (MouseEventArgs e) =>
+                __builder.AddComponentParameter(256, "Click", EventCallback.Factory.Create<MouseEventArgs>((object)this, async (MouseEventArgs e) =>
                 {
                     // The mouse event is passed so the menu opens where the button was clicked.
                     await FooterAddContextMenu_FaturaOlustur.ShowAsync(e);
@@ -388,21 +388,21 @@ namespace Client.Pages.Uretim.IsEmri
                 __builder.AddComponentParameter(259, "TooltipText", (string)Localizer["degistir"]);
                 __builder.AddComponentParameter(260, "CssClass", "w-35px h-35px btn btn-icon btn-light-primary hover-elevate-up form-control me-2 p-2");
                 __builder.AddComponentParameter(261, "IconCssClass", "fas fa-edit fs-4");
-                __builder.AddComponentParameter(262, "Click", (EventCallback<MouseEventArgs>)EventCallback.Factory.Create<MouseEventArgs>((object)this, new System.Func<Task>(ClickUpdateButton)));
+                __builder.AddComponentParameter(262, "Click", EventCallback.Factory.Create<MouseEventArgs>((object)this, new System.Func<Task>(ClickUpdateButton)));
                 __builder.CloseComponent();
                 __builder.AddMarkupContent(263, "\r\n\r\n                ");
                 __builder.OpenComponent<QuavinexTooltipButton>(264);
                 __builder.AddComponentParameter(265, "TooltipText", (string)Localizer["yenile"]);
                 __builder.AddComponentParameter(266, "CssClass", "w-35px h-35px btn btn-icon btn-light-primary hover-elevate-up form-control me-2 p-2");
                 __builder.AddComponentParameter(267, "IconCssClass", "fas fa-repeat fs-4");
-                __builder.AddComponentParameter(268, "Click", (EventCallback<MouseEventArgs>)EventCallback.Factory.Create<MouseEventArgs>((object)this, new System.Func<Task>(RefreshList)));
+                __builder.AddComponentParameter(268, "Click", EventCallback.Factory.Create<MouseEventArgs>((object)this, new System.Func<Task>(RefreshList)));
                 __builder.CloseComponent();
                 __builder.AddMarkupContent(269, "\r\n\r\n                ");
                 __builder.OpenComponent<QuavinexTooltipButton>(270);
                 __builder.AddComponentParameter(271, "TooltipText", (string)Localizer["sil"]);
                 __builder.AddComponentParameter(272, "CssClass", "w-35px h-35px btn btn-icon btn-light-primary hover-elevate-up form-control me-2 p-2");
                 __builder.AddComponentParameter(273, "IconCssClass", "fas fa-trash-alt fs-4");
-                __builder.AddComponentParameter(274, "Click", (EventCallback<MouseEventArgs>)EventCallback.Factory.Create<MouseEventArgs>((object)this, new System.Func<Task>(DeleteSelectedItems)));
+                __builder.AddComponentParameter(274, "Click", EventCallback.Factory.Create<MouseEventArgs>((object)this, new System.Func<Task>(DeleteSelectedItems)));
                 __builder.CloseComponent();
                 __builder.CloseElement();
             }
