@@ -1,6 +1,0 @@
-namespace Client.Pages.CRM.Musteri.CrmMusteriKart
-{
-    public partial class Cari_HareketBilgileri
-    {
-    }
-}
