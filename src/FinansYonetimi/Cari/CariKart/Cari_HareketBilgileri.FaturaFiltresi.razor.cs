@@ -19,7 +19,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
         /// matches each frame to the same source position on every render; they must not come from
         /// loop counters or runtime state.
         /// </summary>
-        private void uef(RenderTreeBuilder builder)
+        private void RenderFaturaFiltresi(RenderTreeBuilder builder)
         {
             builder.OpenElement(0, "div");
             builder.AddAttribute(1, "class", "d-flex flex-column flex-md-row col-md-12 gap-md-3");

@@ -8,7 +8,6 @@ using Client.Pages.FinansYonetimi.Kasa;
 using Client.Utilities;
 using DevExpress.Blazor;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 using System.Net;
 
@@ -27,13 +26,6 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
         private KasaIslemi KasaIslemi { get; set; }
         private BankaHesapIslemi BankaHesapIslemi { get; set; }
         private CekSenetKart CekSenetKart { get; set; }
-
-        private void uea(RenderTreeBuilder builder) => RenderHareketGrid(builder);
-        private void uek(RenderTreeBuilder builder) => RenderFaturaGrid(builder);
-        private void uep(RenderTreeBuilder builder) => RenderHareketFiltreleri(builder);
-        private void ueu(RenderTreeBuilder builder) => BuildIrsaliyeGrid(builder);
-        private void ufe(RenderTreeBuilder builder) => RenderSiparisGrid(builder);
-        private void uga(RenderTreeBuilder builder) => BuildCekSenetGrid(builder);
 
         private void OnCheckedChanged(bool value)
         {

@@ -138,7 +138,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
             builder.AddComponentParameter(74, "FullHeight", false);
             builder.AddComponentParameter(75, "Height", "44vh");
             builder.AddAttribute(76, "GridHeader", new RenderFragment(BuildHareketlerHeader));
-            builder.AddAttribute(140, "GridBody", new RenderFragment(uea));
+            builder.AddAttribute(140, "GridBody", new RenderFragment(RenderHareketGrid));
             builder.CloseComponent();
             builder.CloseElement();
             builder.AddMarkupContent(400, "\r\n            \r\n            ");
@@ -153,8 +153,8 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
             builder.AddComponentParameter(408, "HeaderCssClas", "col-12 d-flex mb-2 bg-gray-300i bg-opacity-25 flex-column flex-md-row");
             builder.AddComponentParameter(409, "FullHeight", false);
             builder.AddComponentParameter(410, "Height", "44vh");
-            builder.AddAttribute(411, "GridHeader", new RenderFragment(uef));
-            builder.AddAttribute(475, "GridBody", new RenderFragment(uek));
+            builder.AddAttribute(411, "GridHeader", new RenderFragment(RenderFaturaFiltresi));
+            builder.AddAttribute(475, "GridBody", new RenderFragment(RenderFaturaGrid));
             builder.CloseComponent();
             builder.CloseElement();
             builder.AddMarkupContent(960, "\r\n            \r\n            ");
@@ -169,8 +169,8 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
             builder.AddComponentParameter(968, "HeaderCssClas", "col-12 d-flex mb-2 bg-gray-300i bg-opacity-25 flex-column flex-md-row");
             builder.AddComponentParameter(969, "FullHeight", false);
             builder.AddComponentParameter(970, "Height", "44vh");
-            builder.AddAttribute(971, "GridHeader", new RenderFragment(uep));
-            builder.AddAttribute(1040, "GridBody", new RenderFragment(ueu));
+            builder.AddAttribute(971, "GridHeader", new RenderFragment(RenderHareketFiltreleri));
+            builder.AddAttribute(1040, "GridBody", new RenderFragment(BuildIrsaliyeGrid));
             builder.CloseComponent();
             builder.CloseElement();
             builder.AddMarkupContent(1591, "\r\n            \r\n            ");
@@ -185,8 +185,8 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
             builder.AddComponentParameter(1599, "HeaderCssClas", "col-12 d-flex mb-2 bg-gray-300i bg-opacity-25 flex-column flex-md-row");
             builder.AddComponentParameter(1600, "FullHeight", false);
             builder.AddComponentParameter(1601, "Height", "44vh");
-            builder.AddAttribute(1602, "GridHeader", new RenderFragment(uez));
-            builder.AddAttribute(1666, "GridBody", new RenderFragment(ufe));
+            builder.AddAttribute(1602, "GridHeader", new RenderFragment(SiparisFiltresi));
+            builder.AddAttribute(1666, "GridBody", new RenderFragment(RenderSiparisGrid));
             builder.CloseComponent();
             builder.CloseElement();
             builder.AddMarkupContent(2219, "\r\n            \r\n            ");
@@ -201,8 +201,8 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
             builder.AddComponentParameter(2227, "HeaderCssClas", "col-12 d-flex mb-2 bg-gray-300i bg-opacity-25 flex-column flex-md-row");
             builder.AddComponentParameter(2228, "FullHeight", false);
             builder.AddComponentParameter(2229, "Height", "44vh");
-            builder.AddAttribute(2230, "GridHeader", new RenderFragment(ufj));
-            builder.AddAttribute(2294, "GridBody", new RenderFragment(ufo));
+            builder.AddAttribute(2230, "GridHeader", new RenderFragment(TeklifFiltresi));
+            builder.AddAttribute(2294, "GridBody", new RenderFragment(RenderTeklifGrid));
             builder.CloseComponent();
             builder.CloseElement();
             builder.AddMarkupContent(2569, "\r\n            \r\n            ");
@@ -217,8 +217,8 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
             builder.AddComponentParameter(2577, "HeaderCssClas", "col-12 d-flex mb-2 bg-gray-300i bg-opacity-25 flex-column flex-md-row");
             builder.AddComponentParameter(2578, "FullHeight", false);
             builder.AddComponentParameter(2579, "Height", "44vh");
-            builder.AddAttribute(2580, "GridHeader", new RenderFragment(ufv));
-            builder.AddAttribute(2644, "GridBody", new RenderFragment(uga));
+            builder.AddAttribute(2580, "GridHeader", new RenderFragment(CekSenetFiltresi));
+            builder.AddAttribute(2644, "GridBody", new RenderFragment(BuildCekSenetGrid));
             builder.CloseComponent();
             builder.CloseElement();
 
