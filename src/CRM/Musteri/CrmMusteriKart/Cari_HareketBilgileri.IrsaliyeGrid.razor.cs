@@ -10,7 +10,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
     public partial class Cari_HareketBilgileri : ComponentBase
     {
         /// <summary>
-        /// vyi builds the loading panel with the delivery-note grid as its child content, so the
+        /// RenderIrsaliyeGrid builds the loading panel with the delivery-note grid as its child content, so the
         /// panel can cover the grid while data loads. Every sequence number here is a literal, and
         /// they rise from 1052 to 1606 in source order. Blazor matches frames between renders by
         /// these numbers, so each number must stay tied to the same element or component. If a
@@ -18,7 +18,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
         /// and builds a new one. For the grid, that means a new instance that loses its filter row
         /// input and scroll position.
         /// </summary>
-        private void vyi(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder2)
+        private void RenderIrsaliyeGrid(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder2)
         {
             // The panel is opened first so that the grid is built inside its child content. If the
             // two are rendered side by side, the panel can no longer cover the grid.

@@ -13,7 +13,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
         /// Anything placed in the panel's ChildContent is what the panel covers while
         /// LoadingPanelVisible is true.
         /// </summary>
-        void Template(RenderTreeBuilder __builder2)
+        void RenderSiparisGrid(RenderTreeBuilder __builder2)
         {
             // Sequence numbers in this method are fixed per source position and must stay unique,
             // because the renderer diffs frames by them. Numbering them at run time, such as from
