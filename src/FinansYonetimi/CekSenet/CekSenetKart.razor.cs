@@ -820,9 +820,9 @@ namespace Client.Pages.FinansYonetimi.CekSenet
 
                 if (onItemSelected.HasDelegate)
                 {
-                    // Each row raises its own onItemSelected call. sho is async void, so ForEach
+                    // Each row raises its own onItemSelected call. SecilenKaydiGonder is async void, so ForEach
                     // does not wait, and the popup closes while handlers may still be running.
-                    data.ForEach(sho);
+                    data.ForEach(SecilenKaydiGonder);
                 }
 
 
@@ -835,7 +835,7 @@ namespace Client.Pages.FinansYonetimi.CekSenet
         /// Seçilen kaydı callback'e gönderir
         /// </summary>
         /// <param name="data">Seçilen kayıt</param>
-        private async void sho(CekSenetKartListModel data)
+        private async void SecilenKaydiGonder(CekSenetKartListModel data)
         {
             await onItemSelected.InvokeAsync(data); 
         }

@@ -464,21 +464,21 @@ public partial class OkcAra : ComponentBase, ITabLayoutPage, IDisposable
         // on that row.
         grid?.SelectRow(e.VisibleIndex, true);
         
-        GridHelper.AddCustomItem(e, Localizer["yenile"], item0, "fas fa-arrows-rotate",
+        GridHelper.AddCustomItem(e, Localizer["yenile"], Yenile, "fas fa-arrows-rotate",
             true, false, "", null);
         
-        GridHelper.AddCustomItem(e, Localizer["duzenle"], item1, "fas fa-edit",
+        GridHelper.AddCustomItem(e, Localizer["duzenle"], Duzenle, "fas fa-edit",
             true, false, "", null);
 
-        GridHelper.AddCustomItem(e, Localizer["sil"], item2, "fas fa-x",
+        GridHelper.AddCustomItem(e, Localizer["sil"], Sil, "fas fa-x",
             true, false, "", null);
 
 
 
-        void item0() =>
+        void Yenile() =>
             LoadGridData();
 
-        async void item1()
+        async void Duzenle()
         {
             if (e.VisibleIndex > -1 && (grid?.GetDataItem(e.VisibleIndex))?.GetType() == dynamicType)
             {
@@ -493,7 +493,7 @@ public partial class OkcAra : ComponentBase, ITabLayoutPage, IDisposable
             }
         }
        
-        async void item2()
+        async void Sil()
         {
           await ClickedDeleteButton();
         }
