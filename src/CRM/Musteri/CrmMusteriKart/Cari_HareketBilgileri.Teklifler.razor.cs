@@ -38,7 +38,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
             // The checkbox only reads tarihDevir. The change callback below does not assign the
             // field, so the box and the date inputs reflect a new state only if OnCheckedChanged
             // sets tarihDevir.
-            __builder2.AddComponentParameter(2259, "CheckboxValue",(bool)(tarihDevir));
+            __builder2.AddComponentParameter(2259, "CheckboxValue",tarihDevir);
             // The receiver `this` makes Blazor re-render this component after OnCheckedChanged
             // returns. That re-render is what flips ReadOnly on the two date inputs.
             __builder2.AddComponentParameter(2260, "CheckboxValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<bool>(this, new System.Action<bool>((bool value) => { OnCheckedChanged(value); ;  } ))      );
@@ -108,7 +108,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
             __builder2.AddComponentParameter(2289, "Label",(string)((IStringLocalizer)Localizer)["sube"]);
             // col-2 fixes the label width so the dropdown beside it keeps a stable position.
             __builder2.AddComponentParameter(2290, "LabelCssClass", "quavinex-default-input-text col-2 pe-2");
-            __builder2.AddComponentParameter(2291, "TooltipEnabled",(bool)(true));
+            __builder2.AddComponentParameter(2291, "TooltipEnabled",true);
             __builder2.AddComponentParameter(2292, "TooltipText", "Şube");
             __builder2.CloseComponent();
             __builder2.AddMarkupContent(2293, "\r\n                                ");
@@ -126,7 +126,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
             // callback. A null report leaves seciliSubeler null, and code reading it afterwards
             // must allow for that.
             __builder2.AddComponentParameter(2298, "SelectedValuesChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<object>(this, new System.Action<object>((object items) => { seciliSubeler = (List<SubeModel>)items;;  } ))      );
-            __builder2.AddComponentParameter(2299, "SelectAll",(bool)(true));
+            __builder2.AddComponentParameter(2299, "SelectAll",true);
             __builder2.CloseComponent();
             __builder2.CloseElement();
             __builder2.CloseElement();
@@ -186,7 +186,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
         private void RenderTeklifGrid(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder2)
         {
             __builder2.OpenComponent<Client.Components.General.LoadingPanelComponent>(2320);
-            __builder2.AddComponentParameter(2321, "Visible",(bool)(LoadingPanelVisible));
+            __builder2.AddComponentParameter(2321, "Visible",LoadingPanelVisible);
             // The panel's visibility is two-way bound. If the panel changes Visible itself,
             // LoadingPanelVisible follows, so the page and panel never disagree about whether
             // loading is shown.
@@ -202,10 +202,10 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
                 // The height tracks the viewport minus a fixed 100px for the surrounding layout. A
                 // 900px-high window gives an 800px grid.
                 __builder3.AddComponentParameter(2327, "style", "height:calc(100vh - 100px)");
-                __builder3.AddComponentParameter(2328, "AllowSelectRowByClick",(bool)(true));
-                __builder3.AddComponentParameter(2329, "ShowFilterRow",(bool)(true));
-                __builder3.AddComponentParameter(2330, "ShowRowContextMenu",(bool)(true));
-                __builder3.AddComponentParameter(2331, "TextWrapEnabled",(bool)(false));
+                __builder3.AddComponentParameter(2328, "AllowSelectRowByClick",true);
+                __builder3.AddComponentParameter(2329, "ShowFilterRow",true);
+                __builder3.AddComponentParameter(2330, "ShowRowContextMenu",true);
+                __builder3.AddComponentParameter(2331, "TextWrapEnabled",false);
                 // Double-click runs gridDoubleClickedRow with the clicked row's event arguments.
                 __builder3.AddComponentParameter(2332, "RowDoubleClick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<DevExpress.Blazor.GridRowClickEventArgs>(this, gridDoubleClickedRow));
                 // Right-clicking a row runs OnTeklifRowContextMenuShown, which moves the selection

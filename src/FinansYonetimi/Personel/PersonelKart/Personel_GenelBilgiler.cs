@@ -60,7 +60,7 @@ namespace Client.Pages.FinansYonetimi.Personel.PersonelKart
             // Both panels use the same title key and TreeViewOpened true, so both start expanded.
             __builder.OpenComponent<Client.Components.General.QuavinexTreeContent>(13);
             __builder.AddComponentParameter(14, "Title", (string)(Localizer["genelbilgiler"]));
-            __builder.AddComponentParameter(15, "TreeViewOpened", (bool)(true));
+            __builder.AddComponentParameter(15, "TreeViewOpened", true);
             // The first panel holds the three address lines, phone, fax and mobile. Each is a
             // string with a maximum length of 99.
             __builder.AddAttribute(16, "ChildContent", (RenderFragment)((__builder2) => {
@@ -292,7 +292,7 @@ namespace Client.Pages.FinansYonetimi.Personel.PersonelKart
             __builder.AddAttribute(72, "class", "row w-100");
             __builder.OpenComponent<Client.Components.General.QuavinexTreeContent>(73);
             __builder.AddComponentParameter(74, "Title", (string)(Localizer["genelbilgiler"]));
-            __builder.AddComponentParameter(75, "TreeViewOpened", (bool)(true));
+            __builder.AddComponentParameter(75, "TreeViewOpened", true);
             __builder.AddAttribute(76, "ChildContent", (RenderFragment)((__builder2) => {
                 // Gender, marital status and education are combo boxes over an int-keyed
                 // dictionary. Value is the display column and Key is the value column.
@@ -300,7 +300,7 @@ namespace Client.Pages.FinansYonetimi.Personel.PersonelKart
                 __builder2.AddComponentParameter(78, "InfoTooltip", (string)(Localizer["tooltip_finans_personel_genelbilgiler_cinsiyet"]));
                 __builder2.AddComponentParameter(79, "Label", (string)(Localizer["cinsiyet"]));
                 // Null is disallowed on all three combo boxes.
-                __builder2.AddComponentParameter(80, "AllowNull", (bool)(false));
+                __builder2.AddComponentParameter(80, "AllowNull", false);
                 __builder2.AddComponentParameter(81, "TextFieldName", "Value");
                 __builder2.AddComponentParameter(82, "ValueFieldName", "Key");
                 // A new dictionary with freshly localized labels is built on every render. A
@@ -333,7 +333,7 @@ namespace Client.Pages.FinansYonetimi.Personel.PersonelKart
                 __builder2.OpenComponent<Client.Components.ComboBoxInput<KeyValuePair<int, string>, int>>(88);
                 __builder2.AddComponentParameter(89, "InfoTooltip", (string)(Localizer["tooltip_finans_personel_genelbilgiler_medenihali"]));
                 __builder2.AddComponentParameter(90, "Label", (string)(Localizer["medenihali"]));
-                __builder2.AddComponentParameter(91, "AllowNull", (bool)(false));
+                __builder2.AddComponentParameter(91, "AllowNull", false);
                 __builder2.AddComponentParameter(92, "TextFieldName", "Value");
                 __builder2.AddComponentParameter(93, "ValueFieldName", "Key");
                 // Marital status follows the same binding pattern as gender, with three entries
@@ -362,7 +362,7 @@ namespace Client.Pages.FinansYonetimi.Personel.PersonelKart
                 __builder2.OpenComponent<Client.Components.ComboBoxInput<KeyValuePair<int, string>, int>>(99);
                 __builder2.AddComponentParameter(100, "InfoTooltip", (string)(Localizer["tooltip_finans_personel_genelbilgiler_tahsili"]));
                 __builder2.AddComponentParameter(101, "Label", (string)(Localizer["tahsili"]));
-                __builder2.AddComponentParameter(102, "AllowNull", (bool)(false));
+                __builder2.AddComponentParameter(102, "AllowNull", false);
                 __builder2.AddComponentParameter(103, "TextFieldName", "Value");
                 __builder2.AddComponentParameter(104, "ValueFieldName", "Key");
                 // Keys start at 1 in every list. Gender uses 1 and 2, marital status 1 to 3, and
