@@ -372,8 +372,7 @@ namespace Client.Pages.FinansYonetimi.Banka.BankaSubeleriMobil
         {
             var prop = typeof(BankaSubeModel).GetProperty(propName);
             // ToString uses the current culture for numbers and dates.
-            var value = prop?.GetValue(item)?.ToString() ?? "";
-            return value;
+            return prop?.GetValue(item)?.ToString() ?? "";
         }
 
         private string FormatValue(string value, string format)

@@ -236,8 +236,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariAraMobil
         private string GetPropertyValue(CariListModel item, string propName)
         {
             var prop = typeof(CariListModel).GetProperty(propName);
-            var value = prop?.GetValue(item)?.ToString() ?? "";
-            return value;
+            return prop?.GetValue(item)?.ToString() ?? "";
         }
 
         /// <summary>

@@ -118,8 +118,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.Raporlar
         {
             get
             {
-                var list = SubeList.Where(l => model.Subeler.Contains(l.id)).Cast<object>().ToList();
-                return list;
+                return SubeList.Where(l => model.Subeler.Contains(l.id)).Cast<object>().ToList();
             }
             set
             {
@@ -142,8 +141,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.Raporlar
         {
             get
             {
-                var list = KasaList.Where(l => model.Kasalar.Contains(l.id)).Cast<object>().ToList();
-                return list;
+                return KasaList.Where(l => model.Kasalar.Contains(l.id)).Cast<object>().ToList();
             }
         }
 
