@@ -129,7 +129,7 @@ namespace Client.Pages.FinansYonetimi.Cari
                     // Success needs both HTTP 200 and DURUM equal to the message of NUMARATOR
                     // value 1. On either failure the server's MESAJ is shown when present,
                     // otherwise the localized fallback.
-                    if (maxIdResult.Response?.DURUM == EnumsHelper.GetMessage((NUMARATOR)1))
+                    if (maxIdResult.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
                     {
                         maxId = maxIdResult.Response.ICERIK!; // maximum id ve tip adı bilgilerini alıyoruz
                     }
@@ -150,7 +150,7 @@ namespace Client.Pages.FinansYonetimi.Cari
 
                 if (result.Status == HttpStatusCode.OK)
                 {
-                    if (result.Response?.DURUM == EnumsHelper.GetMessage((NUMARATOR)1))
+                    if (result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
                     {
                         // A success response without ICERIK still opens the popup, with an empty
                         // model.
@@ -180,7 +180,7 @@ namespace Client.Pages.FinansYonetimi.Cari
 
                 if (result.Status == HttpStatusCode.OK)
                 {
-                    if (result.Response?.DURUM == EnumsHelper.GetMessage((NUMARATOR)1))
+                    if (result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
                     {
                         maxId = result.Response.ICERIK ?? new MaxIdModel(); // maximum id ve tip adı bilgilerini alıyoruz
 
@@ -254,7 +254,7 @@ namespace Client.Pages.FinansYonetimi.Cari
                 if (result.Status == HttpStatusCode.OK)
                 {
                     // Eğer giriş işlemi başarılı ise, popup'ı kapatıyoruz ve kullanıcıya bilgi veriyoruz.
-                    if (result.Response?.DURUM == EnumsHelper.GetMessage((NUMARATOR)1))
+                    if (result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
                     {
                         // Eğer ICERIK 0 ise, bu bir hatadır.
                         if (result.Response.ICERIK == 0)
@@ -287,7 +287,7 @@ namespace Client.Pages.FinansYonetimi.Cari
                 if (result.Status == HttpStatusCode.OK)
                 {
                     // Eğer giriş işlemi başarılı ise, popup'ı kapatıyoruz ve kullanıcıya bilgi veriyoruz.
-                    if (result.Response?.DURUM == EnumsHelper.GetMessage((NUMARATOR)1))
+                    if (result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
                     {
                         // Eğer ICERIK false ise, bu bir hatadır.
                         if (result.Response.ICERIK == false)
