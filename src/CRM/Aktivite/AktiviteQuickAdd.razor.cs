@@ -64,21 +64,21 @@ public partial class AktiviteQuickAdd
     private async Task LoadLookupDataAsync()
     {
         // Tip listesi
-        var r1 = Api.Send<List<CrmAktiviteTurModel>>(EndPoints.CrmAktiviteTurGetList, null);
-        if (r1.Status == HttpStatusCode.OK && r1.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
+        var tipSonuc = Api.Send<List<CrmAktiviteTurModel>>(EndPoints.CrmAktiviteTurGetList, null);
+        if (tipSonuc.Status == HttpStatusCode.OK && tipSonuc.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
         {
             // Entries with a null name show as "—".
-            AktiviteTipleri = (r1.Response?.ICERIK ?? [])
+            AktiviteTipleri = (tipSonuc.Response?.ICERIK ?? [])
                 .OrderBy(x => x.id)
                 .Select(x => new KeyValuePair<int, string>(x.id, x.adi ?? "—"))
                 .ToList();
         }
 
         // Durum listesi
-        var r2 = Api.Send<List<CrmAktiviteDurumModel>>(EndPoints.CrmAktiviteDurumGetList, null);
-        if (r2.Status == HttpStatusCode.OK && r2.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
+        var durumSonuc = Api.Send<List<CrmAktiviteDurumModel>>(EndPoints.CrmAktiviteDurumGetList, null);
+        if (durumSonuc.Status == HttpStatusCode.OK && durumSonuc.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
         {
-            AktiviteDurumlari = (r2.Response?.ICERIK ?? [])
+            AktiviteDurumlari = (durumSonuc.Response?.ICERIK ?? [])
                 .OrderBy(x => x.id)
                 .Select(x => new KeyValuePair<int, string>(x.id, x.adi ?? "—"))
                 .ToList();
