@@ -178,7 +178,7 @@ namespace Client.Pages.Pobol
         {
             // The popup is closed before the request, so it is not shown over the loading overlay.
             IsPopupVisible = false;
-            var selectedModels =  (List<ApiOrderDatum>)grid?.SelectedDataItems?.Cast<ApiOrderDatum>().ToList();
+            var selectedModels =  grid?.SelectedDataItems?.Cast<ApiOrderDatum>().ToList();
 
             // A null branch or warehouse is sent as 0. The selected orders are taken from the grid
             // as they stand when Send is pressed.

@@ -184,7 +184,7 @@ namespace Client.Pages.BI.FinansYonetimi
                 new KeyValuePair<int, string>(-1,Localizer["tumu"])
             };
             SubeDropdownData.AddRange(SubeListesi.Select(s => new KeyValuePair<int, string>(s.id, s.adi)));
-            SelectedSubeList = new List<KeyValuePair<int, string>>() { SubeDropdownData.First(x => (int)x.Key == -1) };
+            SelectedSubeList = new List<KeyValuePair<int, string>>() { SubeDropdownData.First(x => x.Key == -1) };
             request.Subeler = new List<int>() { -1 };
 
             TurDropdownData = new List<KeyValuePair<int, string>>

@@ -28,7 +28,7 @@ namespace Client.Pages.BI.SiparisYonetimi.SiparisYonetimiMobil
                 __builder2.AddMarkupContent(8, "\r\n        ");
                 __builder2.OpenComponent<global::Client.Components.FilterComponent.CustomFilterComponent<KeyValuePair<int, string>>>(9);
                 __builder2.AddComponentParameter(10, "Items", SubeDropdownData);
-                __builder2.AddComponentParameter(11, "Caption", (string)(Localizer["sube"].Value));
+                __builder2.AddComponentParameter(11, "Caption", Localizer["sube"].Value);
                 __builder2.AddComponentParameter(12, "Name", "sube");
                 __builder2.AddComponentParameter(13, "TextFieldName", "Value");
                 __builder2.AddComponentParameter(14, "ValueFieldName", "Key");
