@@ -219,8 +219,7 @@ namespace Client
                         if (!string.IsNullOrEmpty(cookieValue))
                         {
                             // Cookie'deki deðeri parse et
-                            var cultureInfo = CookieRequestCultureProvider.ParseCookieValue(cookieValue);
-                            return cultureInfo;
+                            return CookieRequestCultureProvider.ParseCookieValue(cookieValue);
                         }
 
                         // Cookie yoksa tarayýcý dilini kontrol et

@@ -423,8 +423,7 @@ namespace Client.Services
         /// </summary>
         public string GetCulture()
         {
-            var acceptLanguage = System.Globalization.CultureInfo.CurrentUICulture.Name;
-            return acceptLanguage;
+            return System.Globalization.CultureInfo.CurrentUICulture.Name;
         }
         /// <summary>
         /// Order of precedence: CF-Connecting-IP, then the first entry of X-Forwarded-For, then the

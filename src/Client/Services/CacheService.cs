@@ -90,8 +90,7 @@ namespace Client.Services
         {
             // Example key: "tok:Orders/List:Get". Requests with the same token, endpoint and
             // method share one entry.
-            var cacheKey = $"{token}:{endpoint}:{method}";
-            return cacheKey;
+            return $"{token}:{endpoint}:{method}";
         }
 
         // Method to get all keys

@@ -60,8 +60,7 @@ namespace Client.Shared
                         // as Response.ICERIK, and a null anywhere on that path returns null.
                         var sendResult = genericSendMethod.Invoke(Api, new object[] { item.GetValue(null) as Client.Utilities.ApiRequestOption, null });
                         var reqResultModel = sendResult?.GetType().GetProperty("Response")?.GetValue(sendResult);
-                        var iCerik = reqResultModel?.GetType().GetProperty("ICERIK")?.GetValue(reqResultModel);
-                        return iCerik;
+                        return reqResultModel?.GetType().GetProperty("ICERIK")?.GetValue(reqResultModel);
                     });
                 }
                 //SelectBox get controller action register
@@ -80,8 +79,7 @@ namespace Client.Shared
                             // "42").
                             var sendResult = genericSendMethod.Invoke(Api, new object[] { item.GetValue(null) as Client.Utilities.ApiRequestOption, new (string, string)[] { ("id", id.ToString()) } });
                             var reqResultModel = sendResult?.GetType().GetProperty("Response")?.GetValue(sendResult);
-                            var iCerik = reqResultModel?.GetType().GetProperty("ICERIK")?.GetValue(reqResultModel);
-                            return iCerik;
+                            return reqResultModel?.GetType().GetProperty("ICERIK")?.GetValue(reqResultModel);
                         });
                     }
                 }
@@ -100,8 +98,7 @@ namespace Client.Shared
                         {
                             var sendResult = genericSendMethod.Invoke(Api, new object[] { item.GetValue(null) as Client.Utilities.ApiRequestOption, new (string, string)[]{("param", param)}});
                             var reqResultModel = sendResult?.GetType().GetProperty("Response")?.GetValue(sendResult);
-                            var iCerik = reqResultModel?.GetType().GetProperty("ICERIK")?.GetValue(reqResultModel);
-                            return iCerik;
+                            return reqResultModel?.GetType().GetProperty("ICERIK")?.GetValue(reqResultModel);
                         });
                     }
                 }
@@ -126,8 +123,7 @@ namespace Client.Shared
                                 var sendResult = genericSendMethod.Invoke(Api, new object[] { item.GetValue(null) as Client.Utilities.ApiRequestOption, new (string, string)[]
                                         { (InputIdentityColumnName is null ? "kod" : InputIdentityColumnName.Name, inputValue.ToString()) } });
                                 var reqResultModel = sendResult?.GetType().GetProperty("Response")?.GetValue(sendResult);
-                                var iCerik = reqResultModel?.GetType().GetProperty("ICERIK")?.GetValue(reqResultModel);
-                                return iCerik;
+                                return reqResultModel?.GetType().GetProperty("ICERIK")?.GetValue(reqResultModel);
                             }
                             else
                             {
@@ -245,8 +241,7 @@ namespace Client.Shared
             gridViewHelper.GetCurrentPage = () =>
             {
                 var tabLayoutManager = TabPageManager.GetTabLayout();
-                var activePageType = tabLayoutManager?.GetActivePage()?.GetType();
-                return activePageType;
+                return tabLayoutManager?.GetActivePage()?.GetType();
             };
         }
             // Anonymous users get only the login redirect, and none of the frame below is built

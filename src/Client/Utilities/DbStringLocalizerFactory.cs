@@ -54,8 +54,7 @@ namespace Client.Utilities
                 var translations = _cache.GetOrCreate($"translations-{_culture}", entry =>
                 {
                     entry.AbsoluteExpirationRelativeToNow = TimeSpan.FromMinutes(30);
-                    var dbTranslations = LoadTranslationsFromDb();
-                    return dbTranslations;
+                    return LoadTranslationsFromDb();
                 });
                 // If a load by this instance got no response, the empty dictionary is evicted so
                 // the next lookup retries. cached reflects only loads done by this instance.
