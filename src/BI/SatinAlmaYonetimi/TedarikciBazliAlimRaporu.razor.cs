@@ -169,7 +169,7 @@ namespace Client.Pages.BI.SatinAlmaYonetimi
             builder.AddComponentParameter(2, "Name", "tarih");
             // Uses the date preset whose key is 14. If no preset has that key, FirstOrDefault
             // passes a default pair.
-            builder.AddComponentParameter(3, "DefaultDate", Client.Utilities.Constants.GetDateSelectionDates().FirstOrDefault(x => x.Key == 14));
+            builder.AddComponentParameter(3, "DefaultDate", Client.Utilities.Constants.GetDateSelectionDates().FirstOrDefault(x => x.Key == (int)DateSelectionFilterEnum.ThisYear));
             builder.CloseComponent();
 
             builder.OpenComponent<CustomFilterComponent<KeyValuePair<int, string>>>(4);

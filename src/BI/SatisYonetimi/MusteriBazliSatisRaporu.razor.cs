@@ -213,7 +213,7 @@ namespace Client.Pages.BI.SatisYonetimi
             builder.AddComponentParameter(2, "Name", "tarih");
             // If no date selection has key 14, FirstOrDefault passes the default value of the
             // element type.
-            builder.AddComponentParameter(3, "DefaultDate", Constants.GetDateSelectionDates().FirstOrDefault(x => x.Key == 14));
+            builder.AddComponentParameter(3, "DefaultDate", Constants.GetDateSelectionDates().FirstOrDefault(x => x.Key == (int)DateSelectionFilterEnum.ThisYear));
             builder.CloseComponent();
 
             builder.OpenComponent<CustomFilterComponent<KeyValuePair<int, string>>>(4);
