@@ -315,7 +315,7 @@ namespace Client.Pages.SatinAlma.Siparis
         protected virtual void EkNotlarAc()
         {
             if (Siparis.a_id != 0)
-                EkNotlar?.Init((int)Siparis.a_id, Siparis.a_tur);
+                EkNotlar?.Init(Siparis.a_id, Siparis.a_tur);
         }
 
         protected virtual async Task RevizyonAc()
@@ -327,7 +327,7 @@ namespace Client.Pages.SatinAlma.Siparis
 
         protected virtual async Task TeklifAktar()
         {
-            TeklifBagla?.Init((int)Siparis.a_id, Siparis.a_tur, SiparisCari?.id ?? 0, Siparis.a_sube_id ?? 0, Siparis.a_ambar_id ?? 0);
+            TeklifBagla?.Init(Siparis.a_id, Siparis.a_tur, SiparisCari?.id ?? 0, Siparis.a_sube_id ?? 0, Siparis.a_ambar_id ?? 0);
             await Task.CompletedTask;
         }
 
@@ -335,7 +335,7 @@ namespace Client.Pages.SatinAlma.Siparis
         {
             if (Siparis.a_id == 0)
                 return;
-            FaturaKapat?.Init((int)Siparis.a_id, Siparis.a_tur);
+            FaturaKapat?.Init(Siparis.a_id, Siparis.a_tur);
             await FaturaKapatPopup.Show();
         }
     }
