@@ -51,17 +51,17 @@ namespace Client.Pages.SatinAlma.Teklifler
 
                         if (tabPage != null)
                         {
-                            Type ss = null;
+                            Type sayfaTipi = null;
                             // Only 34, 17, 71 and 43 map to a page; 17 and 71 share the same page,
                             // and any other tur opens no tab.
                             if (tur == 34)
-                                ss = typeof(VerilenSiparislerYeni);
+                                sayfaTipi = typeof(VerilenSiparislerYeni);
                             else if (tur == 17 || tur == 71)
-                                ss = typeof(AlisFaturasiKayit);
+                                sayfaTipi = typeof(AlisFaturasiKayit);
                             else if (tur == 43)
-                                ss = typeof(AlisIrsaliyesiYeni);
+                                sayfaTipi = typeof(AlisIrsaliyesiYeni);
 
-                            if (ss != null)
+                            if (sayfaTipi != null)
                             {
                                 var method = tabPage.GetType().GetMethods()
                                     .Where(m => m.Name == "OpenPage");
@@ -70,14 +70,14 @@ namespace Client.Pages.SatinAlma.Teklifler
                                 // Picks the OpenPage overload that takes a single (string,
                                 // object)[] so it can be closed over the page type chosen at
                                 // runtime.
-                                var method2 = method.FirstOrDefault(l =>
+                                var openPage = method.FirstOrDefault(l =>
                                     l.GetParameters().Length == 1 &&
                                     l.GetParameters()[0].ParameterType == typeof((string, object)[])
                                 );
 
-                                if (method2 != null)
+                                if (openPage != null)
                                 {
-                                    var genericMethod = method2.MakeGenericMethod(ss);
+                                    var genericMethod = openPage.MakeGenericMethod(sayfaTipi);
                                     // The new document id and tur go to the page as parameters.
                                     await (Task)genericMethod.Invoke(tabPage, new object[] { new (string, object)[] { ("id", result.Response.ICERIK), ("tur", tur) } });
                                 }
