@@ -22,7 +22,7 @@ namespace Client.Pages.TestPages
                 __builder2.OpenComponent<global::DevExpress.Blazor.DxTreeView>(3);
                 __builder2.AddComponentParameter(4, "Data", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::System.Collections.IEnumerable>((global::System.Collections.IEnumerable)(raporList)));
                 __builder2.AddComponentParameter(5, "AnimationType", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::DevExpress.Blazor.LayoutAnimationType>(global::DevExpress.Blazor.LayoutAnimationType.Fade));
-                __builder2.AddComponentParameter(6, "AllowSelectNodes", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>((System.Boolean)(true)));
+                __builder2.AddComponentParameter(6, "AllowSelectNodes", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
                 // Both fields are taken from the same node so that the type name and the number
                 // always describe one entry. Every node's DataItem is a RaporList, because the
                 // tree is bound to raporList.

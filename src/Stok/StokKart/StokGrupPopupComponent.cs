@@ -286,7 +286,7 @@ public class StokGrupPopupComponent : ComponentBase
             {
                 if (result.Response?.DURUM == NUMARATOR.Başarılı.GetMessage() && result.Response.ICERIK != null)
                 {
-                    GrupList = (List<StokturModel>)result.Response.ICERIK;
+                    GrupList = result.Response.ICERIK;
                 }
             }
         }
@@ -301,7 +301,7 @@ public class StokGrupPopupComponent : ComponentBase
             {
                 if (result.Response?.DURUM == NUMARATOR.Başarılı.GetMessage() && result.Response.ICERIK != null)
                 {
-                    Grup1List = (List<Stoktur1Model>)result.Response.ICERIK;
+                    Grup1List = result.Response.ICERIK;
                 }
             }
         }
@@ -315,7 +315,7 @@ public class StokGrupPopupComponent : ComponentBase
             {
                 if (result.Response?.DURUM == NUMARATOR.Başarılı.GetMessage() && result.Response.ICERIK != null)
                 {
-                    Grup2List = (List<Stoktur2Model>)result.Response.ICERIK;
+                    Grup2List = result.Response.ICERIK;
                 }
             }
         }
@@ -328,7 +328,7 @@ public class StokGrupPopupComponent : ComponentBase
             {
                 if (result.Response?.DURUM == NUMARATOR.Başarılı.GetMessage() && result.Response.ICERIK != null)
                 {
-                    Grup3List = (List<Stoktur3Model>)result.Response.ICERIK;
+                    Grup3List = result.Response.ICERIK;
                 }
             }
         }
