@@ -121,8 +121,7 @@ namespace Client.Pages.SistemAraclari
                     // On any other outcome sube keeps its current value and no message is shown.
                     if (r.Response?.DURUM == EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.Basarili))
                     {
-                        var d = r.Response.ICERIK ?? new SubeKartModel();
-                        sube = d;
+                        sube = r.Response.ICERIK ?? new SubeKartModel();
 
                         // The first refresh draws the loaded fields while the series section is
                         // still hidden. The second, after loaded is set, adds the series boxes

@@ -348,8 +348,7 @@ namespace Client.Pages.Stok
         {
             get
             {
-                var selected = SubeList.Where(l => model.islem_subesi.Contains(l.id)).Cast<object>().ToList();
-                return selected;
+                return SubeList.Where(l => model.islem_subesi.Contains(l.id)).Cast<object>().ToList();
             }
             set
             {
@@ -418,7 +417,6 @@ namespace Client.Pages.Stok
                     var layout = TabPageManager.GetTabLayout();
                     if (layout != null)
                     {
-                        var grid = this.grid;
                         var data = grid?.SelectedDataItems.FirstOrDefault();
                         await layout.OpenPage<FiyatListesiKayitlariKopyala>(
                             ("id", (data as FListemModel)?.id ?? 0)

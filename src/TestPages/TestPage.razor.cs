@@ -321,8 +321,7 @@ namespace Client.Pages.TestPages
                     // The XOR of the hash bytes stays within 0 to 255. For example, a value of 37
                     // gives 37 % 10 + 1 = 8.
                     var value = hash.Aggregate(0, (acc, b) => acc ^ b);
-                    var result = (Math.Abs(value) % 10) + 1;
-                    labelId = result; // 1-10 aras² dšnderecek
+                    labelId = (Math.Abs(value) % 10) + 1; // 1-10 aras² dšnderecek
                 }
 
                 // A missing start or end becomes the current time. Only tum_gun equal to 1 marks
@@ -517,13 +516,11 @@ namespace Client.Pages.TestPages
                         EndDate = StartDate.AddMonths(1).AddDays(-1);
                         break;
                     case DevExpress.Blazor.SchedulerViewType.WorkWeek:
-                        var weekdata = StartDate.StartOfWeek(DayOfWeek.Monday);
-                        StartDate = weekdata;
+                        StartDate = StartDate.StartOfWeek(DayOfWeek.Monday);
                         EndDate = StartDate.AddDays(6);
                         break;
                     case DevExpress.Blazor.SchedulerViewType.Week:
-                        var weekdata1 = StartDate.StartOfWeek(DayOfWeek.Monday);
-                        StartDate = weekdata1;
+                        StartDate = StartDate.StartOfWeek(DayOfWeek.Monday);
                         EndDate = StartDate.AddDays(4);
                         break;
                 }

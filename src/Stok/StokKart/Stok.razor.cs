@@ -439,8 +439,7 @@ namespace Client.Pages.Stok.StokKart
                                 // The model and parameters are reset before closing, so the page
                                 // no longer refers to the deleted record and the delete button
                                 // disables.
-                                var stok = new QUAVINEXModels.Models.Api.StokModel();
-                                StokData = stok;
+                                StokData = new QUAVINEXModels.Models.Api.StokModel();
                                 PageParameters = new();
                                 await InvokeAsync(StateHasChanged);
                                 Toast?.ShowSuccess(Localizer["islembasariylatamamlandi"]);
