@@ -381,7 +381,7 @@ public class FaturaCevir : ComponentBase, ITabLayoutPage, IDisposable
         {
             var result = Api.Send<NumaratorGetModel>(EndPoints.NumaratorGetNo
                 , ("tur", HedefId.ToString())
-                , ("fp", (string)"p")
+                , ("fp", "p")
                 , ("cari", CariId.ToString())
                 , ("sube", RequestModel.sube.ToString())
                 );

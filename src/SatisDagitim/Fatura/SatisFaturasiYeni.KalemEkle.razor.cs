@@ -42,7 +42,7 @@ public partial class SatisFaturasiYeni : ComponentBase, ITabLayoutPage, IDisposa
       
       // Items whose sales are stopped (a_sadur 1) or that are passive (a_akpas "0") are rejected
       // before any row field is written.
-      if ((int?)stok.a_sadur == 1)
+      if (stok.a_sadur == 1)
       {
          Toast?.ShowError(Localizer["stoksatisidurdurulmustur"]);
          return;

@@ -811,11 +811,11 @@ public partial class SatisFaturasiYeni
         a_kdv = 0;
         for (i = 0; i <= 100; i++)
         {
-            a_kdv = (double)(a_kdv + kdvYenilenenMatraqh[i]);
+            a_kdv = a_kdv + kdvYenilenenMatraqh[i];
         }
         a_kdv = Extensions.Kurus(a_kdv, 2);
 
-        kdvYuv = (double)(a_kdv - i_kdv_toplam);
+        kdvYuv = a_kdv - i_kdv_toplam;
 
         kdvYuv = Extensions.Kurus(kdvYuv, 2);
 

@@ -140,7 +140,7 @@ namespace Client.Pages.SatisDagitim.Siparis
         protected virtual void EkNotlarAc()
         {
             if (Siparis.a_id != 0)
-                EkNotlar?.Init((int)Siparis.a_id, Siparis.a_tur);
+                EkNotlar?.Init(Siparis.a_id, Siparis.a_tur);
         }
 
         protected virtual async Task RevizyonAc()
@@ -152,7 +152,7 @@ namespace Client.Pages.SatisDagitim.Siparis
 
         protected virtual async Task TeklifAktar()
         {
-            TeklifBagla?.Init((int)Siparis.a_id, Siparis.a_tur, SiparisCari?.id ?? 0, Siparis.a_sube_id ?? 0, Siparis.a_ambar_id ?? 0);
+            TeklifBagla?.Init(Siparis.a_id, Siparis.a_tur, SiparisCari?.id ?? 0, Siparis.a_sube_id ?? 0, Siparis.a_ambar_id ?? 0);
             await Task.CompletedTask;
         }
 

@@ -936,11 +936,11 @@ namespace Client.Pages.SatisDagitim.Teklifler
             row.d_varyantkodu = row.d_varyantkodu;
             row.d_varyantadi = row.d_varyantadi;
             row.d_ver_miktar = 0;
-            row.d_ver1 = (string)row.d_ver1;
-            row.d_ver2 = (string)row.d_ver2;
-            row.d_ver3 = (string)row.d_ver3;
-            row.d_ver4 = (string)row.d_ver4;
-            row.d_ver5 = (string)row.d_ver5;
+            row.d_ver1 = row.d_ver1;
+            row.d_ver2 = row.d_ver2;
+            row.d_ver3 = row.d_ver3;
+            row.d_ver4 = row.d_ver4;
+            row.d_ver5 = row.d_ver5;
             row.d_aciklama = "";
             row.d_aciklama2 = "";
             row.d_eirsaliyeid = 0;
