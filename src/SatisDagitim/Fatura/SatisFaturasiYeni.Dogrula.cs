@@ -37,24 +37,24 @@ namespace Client.Pages.SatisDagitim.Fatura
             // A number made only of whitespace counts as missing.
             if (SFat.a_kod == null || SFat.a_kod.Trim().Length == 0)
             {
-                return (0, Localizer["islemnumarasieksik"]);
+                return (GecerlilikDurum.Gecersiz, Localizer["islemnumarasieksik"]);
             }
 
             if (SFat.a_bno == null || SFat.a_bno.Trim().Length == 0)
             {
-                return (0, Localizer["belgenumarasieksik"]);
+                return (GecerlilikDurum.Gecersiz, Localizer["belgenumarasieksik"]);
             }
 
             if (FaturaDetDataSource.Count == 0)
             {
-                return (0, Localizer["faturasatirlarieksik"]);
+                return (GecerlilikDurum.Gecersiz, Localizer["faturasatirlarieksik"]);
             }
 
             // This rejection also keeps the per-unit division in the minimum price check from
             // dividing by zero.
             if (FaturaDetDataSource.Where(l => l.smik == 0).Any())
             {
-                return (0, Localizer["evraktamiktariolmayanurunlervar"]);
+                return (GecerlilikDurum.Gecersiz, Localizer["evraktamiktariolmayanurunlervar"]);
             }
             RequestResultModel<List<StokMiktarModel>> faturaStokMiktarlariRes;
             DovizResultModel? dovBak;
@@ -62,7 +62,7 @@ namespace Client.Pages.SatisDagitim.Fatura
             {
                 if(!SFat.a_sube_id.HasValue || SFatSube.kod == null)
                 {
-                    return (0, Localizer["subesecimizorunludur"]);
+                    return (GecerlilikDurum.Gecersiz, Localizer["subesecimizorunludur"]);
                 }
             }
 
@@ -101,7 +101,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                                 {
                                     if (siparisFaturaFiyati > item.sbrmfiy)
                                     {
-                                        return (0, "Dip fiyatın altında fiyat girilmiştir.<br>Satır No: " + item.sira);
+                                        return (GecerlilikDurum.Gecersiz, "Dip fiyatın altında fiyat girilmiştir.<br>Satır No: " + item.sira);
                                     }
                                 }
                                 else
@@ -112,7 +112,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                                     // zero because rows with smik 0 were rejected above.
                                     if (siparisFaturaFiyati > ((item.stutar - item.tut_isk) / item.smik))
                                     {
-                                        return (0, "Dip fiyatın altında fiyat girilmiştir.<br>Satır No: " + item.sira);
+                                        return (GecerlilikDurum.Gecersiz, "Dip fiyatın altında fiyat girilmiştir.<br>Satır No: " + item.sira);
                                     }
                                 }
                             }
@@ -120,12 +120,12 @@ namespace Client.Pages.SatisDagitim.Fatura
                     }
                     else
                     {
-                        return (0, "Sistem hatası.");
+                        return (GecerlilikDurum.Gecersiz, "Sistem hatası.");
                     }
                 }
                 else
                 {
-                    return (0, "Sistem hatası.");
+                    return (GecerlilikDurum.Gecersiz, "Sistem hatası.");
                 }
             }
 
@@ -141,7 +141,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                 {
                     if (resTak.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.OK))
                     {
-                        return (0, "Kredili satış hareketleri olan fiş carisi değiştirilemez.");
+                        return (GecerlilikDurum.Gecersiz, "Kredili satış hareketleri olan fiş carisi değiştirilemez.");
                     }
                 }
                 RequestResultModel<CariTaksitModel> resKapama = Api.Send<CariTaksitModel>(EndPoints.FaturaKapatGet, ("ftur", SFat.a_tur.ToString()), ("fid", SFat.a_id.ToString()));
@@ -149,7 +149,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                 {
                     if (resKapama.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.OK))
                     {
-                        return (0, "Faturaya bağlı kapatma hareketleri var, cari hesap değiştirilemez.");
+                        return (GecerlilikDurum.Gecersiz, "Faturaya bağlı kapatma hareketleri var, cari hesap değiştirilemez.");
                     }
                 }
             }
@@ -164,32 +164,32 @@ namespace Client.Pages.SatisDagitim.Fatura
                     {
                         if (resBno.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.OK))
                         {
-                            return (0, Localizer["bubelgenumarasibaskabirevraktakullanilmis"]);
+                            return (GecerlilikDurum.Gecersiz, Localizer["bubelgenumarasibaskabirevraktakullanilmis"]);
                         }
                     }
                 }
             }
             if (SFatCari.kod == null || SFatCari.kod.Trim().Length == 0)
             {
-                return (0, Localizer["carihesapkoduhatali"]);
+                return (GecerlilikDurum.Gecersiz, Localizer["carihesapkoduhatali"]);
             }
 
             if (SFatAmbar.kod == null || SFatAmbar.kod.Trim().Length == 0)
             {
-                return (0, Localizer["depokoduhatali"]);
+                return (GecerlilikDurum.Gecersiz, Localizer["depokoduhatali"]);
             }
 
             // When a_tarih is null, the current time is compared instead. A date earlier than
             // Peryot_Btar is rejected.
             if ((SFat.a_tarih - sendFrmUser.Peryot_Btar ?? DateTime.Now - sendFrmUser.Peryot_Btar).TotalDays < 0)
             {
-                return (0, Localizer["kayitmalidonemdisindakucuk"]);
+                return (GecerlilikDurum.Gecersiz, Localizer["kayitmalidonemdisindakucuk"]);
             }
 
             // A date later than Peryot_Star is rejected.
             if ((SFat.a_tarih - sendFrmUser.Peryot_Star ?? DateTime.Now - sendFrmUser.Peryot_Star).TotalDays > 0)
             {
-                return (0, Localizer["kayitmalidonemdisindabuyuk"]);
+                return (GecerlilikDurum.Gecersiz, Localizer["kayitmalidonemdisindabuyuk"]);
             }
 
 
@@ -201,7 +201,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                 DateTime kesinTar = (DateTime)MaxId.evrak_kesin.tarih;
                 if (DateTime.Compare(kesinTar, SFat.a_tarih ?? DateTime.Now) > 0)
                 {
-                    return (0, Localizer["belgeislemi"] + " " + kesinTar.ToShortDateString() + " " + Localizer["tarihindenoncekiislemlericinkilitlidir"]);
+                    return (GecerlilikDurum.Gecersiz, Localizer["belgeislemi"] + " " + kesinTar.ToShortDateString() + " " + Localizer["tarihindenoncekiislemlericinkilitlidir"]);
                 }
             }
 
@@ -229,7 +229,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                                 // checked.
                                 if (stokDepo != null && item.smik > stokDepo.kalan)
                                 {
-                                    return (0, Localizer["negatifedusensatirlarvardir"] + "<br>" + Localizer["satirno"] + ": " + item.sira);
+                                    return (GecerlilikDurum.Gecersiz, Localizer["negatifedusensatirlarvardir"] + "<br>" + Localizer["satirno"] + ": " + item.sira);
                                 }
                             }
                         }
@@ -245,7 +245,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                     var soru = Localizer["birimfiyati0olanurunlervardevamedilsinmi"];
                     if (!onaylanmisHatalar.Contains(soru))
                     {
-                        return (2, soru);
+                        return (GecerlilikDurum.Beklemede, soru);
                     }
                 }
             }
@@ -292,12 +292,12 @@ namespace Client.Pages.SatisDagitim.Fatura
                                     var soru = Localizer["caririsklimitiniasiyorislemecontinumsinmi"];
                                     if (!onaylanmisHatalar.Contains(soru))
                                     {
-                                        return (2, soru);
+                                        return (GecerlilikDurum.Beklemede, soru);
                                     }
                                 }
                                 else if (SFatCari.risk == 2)
                                 {
-                                    return (0, Localizer["caririsklimitiniasiyorislemdurduruldu"]);
+                                    return (GecerlilikDurum.Gecersiz, Localizer["caririsklimitiniasiyorislemdurduruldu"]);
                                 }
                             }
 
@@ -311,12 +311,12 @@ namespace Client.Pages.SatisDagitim.Fatura
                                     var soru = Localizer["caririsklimitiniasiyorislemecontinumsinmi"];
                                     if (!onaylanmisHatalar.Contains(soru))
                                     {
-                                        return (2, soru);
+                                        return (GecerlilikDurum.Beklemede, soru);
                                     }
                                 }
                                 else if (SFatCari.risk == 2)
                                 {
-                                    return (0, Localizer["caririsklimitiniasiyorislemdurduruldu"]);
+                                    return (GecerlilikDurum.Gecersiz, Localizer["caririsklimitiniasiyorislemdurduruldu"]);
                                 }
                             }
                         }
@@ -329,7 +329,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                 var soru = Localizer["tutarisifir0olanbelgeyionaylamakistiyorusmusunuz"];
                 if (!onaylanmisHatalar.Contains(soru))
                 {
-                    return (2, soru);
+                    return (GecerlilikDurum.Beklemede, soru);
                 }
             }
 
@@ -394,7 +394,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                     // every row. A lot mismatch blocks before the minimum stock question is asked.
                     if (beyaz.Length > 0)
                     {
-                        return (0, Localizer["lotuyumsuzlugu"] + beyaz);
+                        return (GecerlilikDurum.Gecersiz, Localizer["lotuyumsuzlugu"] + beyaz);
                     }
 
                     if (FaturaDetDataSource.Where(l => l.MMSEV == 1).Any())
@@ -402,13 +402,13 @@ namespace Client.Pages.SatisDagitim.Fatura
                         var soru = Localizer["minimumseviyealtinadusenstoklarvardevametekistiyorusmusunuz"];
                         if (!onaylanmisHatalar.Contains(soru))
                         {
-                            return (2, soru);
+                            return (GecerlilikDurum.Beklemede, soru);
                         }
                     }
                 }
             }
 
-            return (1, "");
+            return (GecerlilikDurum.Gecerli, "");
         }
 
 
@@ -424,40 +424,40 @@ namespace Client.Pages.SatisDagitim.Fatura
 
             if (SFat.a_kod == null || SFat.a_kod.Trim().Length == 0)
             {
-                return (0, Localizer["islemnumarasieksik"]);
+                return (GecerlilikDurum.Gecersiz, Localizer["islemnumarasieksik"]);
             }
 
             if (SFat.a_bno == null || SFat.a_bno.Trim().Length == 0)
             {
-                return (0, Localizer["belgenumerasieksik"]);
+                return (GecerlilikDurum.Gecersiz, Localizer["belgenumerasieksik"]);
             }
 
             if (FaturaDetDataSource.Count == 0)
             {
-                return (0, Localizer["faturasatirlarieksik"]);
+                return (GecerlilikDurum.Gecersiz, Localizer["faturasatirlarieksik"]);
             }
 
             if (FaturaDetDataSource.Where(l => l.smik == 0).Any())
             {
-                return (0, Localizer["evraktamiktarionurunlervar"]);
+                return (GecerlilikDurum.Gecersiz, Localizer["evraktamiktarionurunlervar"]);
             }
 
             if (parametreler.GetFaturaSubeSecimi() == 1)
             {
                 if (!SFat.a_sube_id.HasValue || SFatSube.kod == null)
                 {
-                    return (0, Localizer["subesecimizorunludur"]);
+                    return (GecerlilikDurum.Gecersiz, Localizer["subesecimizorunludur"]);
                 }
             }
 
             if (SFatCari.kod == null || SFatCari.kod.Trim().Length == 0)
             {
-                return (0, Localizer["carihesapkoduhatali"]);
+                return (GecerlilikDurum.Gecersiz, Localizer["carihesapkoduhatali"]);
             }
 
             if (SFatAmbar.kod == null || SFatAmbar.kod.Trim().Length == 0)
             {
-                return (0, Localizer["depokoduhatali"]);
+                return (GecerlilikDurum.Gecersiz, Localizer["depokoduhatali"]);
             }
 
             // Unlike BelgeDogrula, the period check here runs only when the parameter is 1.
@@ -465,12 +465,12 @@ namespace Client.Pages.SatisDagitim.Fatura
             {
                 if ((SFat.a_tarih - sendFrmUser.Peryot_Btar ?? DateTime.Now - sendFrmUser.Peryot_Btar).TotalDays < 0)
                 {
-                    return (0, Localizer["kayitmalidonemdisindaKucuk"]);
+                    return (GecerlilikDurum.Gecersiz, Localizer["kayitmalidonemdisindaKucuk"]);
                 }
 
                 if ((SFat.a_tarih - sendFrmUser.Peryot_Star ?? DateTime.Now - sendFrmUser.Peryot_Star).TotalDays > 0)
                 {
-                    return (0, Localizer["kayitmalidonemdisindaBuyuk"]);
+                    return (GecerlilikDurum.Gecersiz, Localizer["kayitmalidonemdisindaBuyuk"]);
                 }
             }
 
@@ -482,7 +482,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                 if (DateTime.Compare(kesinTar, (DateTime)SFat.a_tarih) > 0)
                 {
                     // The localized text takes the lock date as its {0} argument.
-                    return (0, string.Format(Localizer["belgeIslemiKilitli"], kesinTar.ToShortDateString()));
+                    return (GecerlilikDurum.Gecersiz, string.Format(Localizer["belgeIslemiKilitli"], kesinTar.ToShortDateString()));
                 }
             }
 
@@ -493,7 +493,7 @@ namespace Client.Pages.SatisDagitim.Fatura
                     var soru = Localizer["birimFiyati0Urunler"];
                     if (!onaylanmisHatalar.Contains(soru))
                     {
-                        return (2, soru);
+                        return (GecerlilikDurum.Beklemede, soru);
                     }
                 }
             }
@@ -503,10 +503,10 @@ namespace Client.Pages.SatisDagitim.Fatura
                 var soru = Localizer["tutari0OlanBelgeOnaylanacak"];
                 if (!onaylanmisHatalar.Contains(soru))
                 {
-                    return (2, soru);
+                    return (GecerlilikDurum.Beklemede, soru);
                 }
             }
-            return (1, "");
+            return (GecerlilikDurum.Gecerli, "");
         }
 
 
