@@ -776,7 +776,7 @@ public partial class SatisFaturasiYeni
 
         double[] kdvIskontu =  new double[101];
         double[] kdvMatrah = new double[101];
-        double[] kdvYenilenenMatraqh = new double[101];
+        double[] kdvYenilenenMatrah = new double[101];
         double otvFlag = 0, a_kdv = 0, kdvYuv = 0, i_kdv_toplam = 0;
 
         // An invoice with no lines has no rounding difference.
@@ -789,7 +789,7 @@ public partial class SatisFaturasiYeni
         {
             kdvIskontu[i] = 0;
             kdvMatrah[i] = 0;
-            kdvYenilenenMatraqh[i] = 0;
+            kdvYenilenenMatrah[i] = 0;
         }
 
         i_kdv_toplam = 0;
@@ -805,13 +805,13 @@ public partial class SatisFaturasiYeni
         for (i = 0; i <= 100; i++)
         {
             otvFlag = (double)i / 100;
-            kdvYenilenenMatraqh[i] = (kdvMatrah[i] - kdvIskontu[i]) * otvFlag;
+            kdvYenilenenMatrah[i] = (kdvMatrah[i] - kdvIskontu[i]) * otvFlag;
         }
 
         a_kdv = 0;
         for (i = 0; i <= 100; i++)
         {
-            a_kdv = a_kdv + kdvYenilenenMatraqh[i];
+            a_kdv = a_kdv + kdvYenilenenMatrah[i];
         }
         a_kdv = Extensions.Kurus(a_kdv, 2);
 

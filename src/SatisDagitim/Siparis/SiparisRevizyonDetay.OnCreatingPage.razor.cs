@@ -29,14 +29,14 @@ namespace Client.Pages.SatisDagitim.Siparis
     {
         public async Task OnCreatingPage(TabLayoutCreatingPageEventArgs e)
         {
-            int.TryParse(e.Parameters.FirstOrDefault(p => p.Key == "id").Value?.ToString(), out var tempid1);
-            int.TryParse(e.Parameters.FirstOrDefault(p => p.Key == "tur").Value?.ToString(), out var tempid2);
-            int.TryParse(e.Parameters.FirstOrDefault(p => p.Key == "revizyon_no").Value?.ToString(), out var tempid3);
-            tur = tempid2;
-            id = tempid1;
+            int.TryParse(e.Parameters.FirstOrDefault(p => p.Key == "id").Value?.ToString(), out var _id);
+            int.TryParse(e.Parameters.FirstOrDefault(p => p.Key == "tur").Value?.ToString(), out var _tur);
+            int.TryParse(e.Parameters.FirstOrDefault(p => p.Key == "revizyon_no").Value?.ToString(), out var _revizyon_no);
+            tur = _tur;
+            id = _id;
             // A missing, zero or non-numeric revision number is treated as revision 1; the order
             // number and type stay 0 in that case.
-            revizyon_no = tempid3 == 0 ? 1 : tempid3;
+            revizyon_no = _revizyon_no == 0 ? 1 : _revizyon_no;
             var responseData = Api.Send<SiparisRevBilgiModel>(EndPoints.GetSiparisRevizyonBilgi, new List<SiparisRevBilgiRequestModel>() { new SiparisRevBilgiRequestModel() { rev_no = revizyon_no, siparis_id = id, siparis_tur = tur } });
             // Success needs both an HTTP OK and a DURUM matching the SUCCESS message; an OK
             // response with any other DURUM shows the error instead.

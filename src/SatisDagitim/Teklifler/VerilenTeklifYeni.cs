@@ -85,7 +85,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
 
         /* ITabLayoutPage Üyeleri End */
 
-        private void olc(AmbarModel ambar)
+        private void AmbarCikisKontrol(AmbarModel ambar)
         {
             // A selection with id 0 leaves the current warehouse and a_ambar_id unchanged.
             if (ambar?.id != 0)
