@@ -8,7 +8,7 @@ namespace Starterkit.Components
     }
 }
 
-namespace Starterkit.Entensions
+namespace Starterkit.Extensions
 {
     internal sealed class ThemeNamespaceMarker
     {
@@ -92,7 +92,7 @@ namespace Starterkit._keenthemes.partials
     }
 }
 
-namespace Starterkit._kenthemes.layout
+namespace Starterkit._keenthemes.layout
 {
     internal sealed class ThemeNamespaceMarker
     {

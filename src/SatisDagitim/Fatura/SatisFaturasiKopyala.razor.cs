@@ -20,7 +20,7 @@ using Starterkit._keenthemes.libs;
 using QUAVINEXModels.Models.Api;
 using QUAVINEXModels.Models.StokKart;
 using System.Threading.Tasks;
-using Starterkit.Entensions;
+using Starterkit.Extensions;
 using QUAVINEXModels;
 using QUAVINEXModels.Utilities;
 using Microsoft.JSInterop;

@@ -30,7 +30,7 @@ using Client.Components.Interface;
 using Client.Components.InputGroups;
 using Starterkit._keenthemes.libs;
 using Client.Utilities;
-using Starterkit._kenthemes.layout;
+using Starterkit._keenthemes.layout;
 using QUAVINEXModels.Models.Tanimlamalar;
 using QUAVINEXModels.Models.Results;
 using Client.Components.General;
