@@ -64,7 +64,7 @@ namespace Starterkit.Partials.SidebarMenu
     }
 }
 
-namespace Starterkit.Utilities.KTApi
+namespace Starterkit.Utilities
 {
     internal sealed class ThemeNamespaceMarker
     {
@@ -72,13 +72,6 @@ namespace Starterkit.Utilities.KTApi
 }
 
 namespace Starterkit._keenthemes.libs.Middlewares.Models.Settings
-{
-    internal sealed class ThemeNamespaceMarker
-    {
-    }
-}
-
-namespace Starterkit._keenthemes.modules.keenthemes
 {
     internal sealed class ThemeNamespaceMarker
     {
