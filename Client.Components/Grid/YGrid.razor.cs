@@ -229,7 +229,7 @@ namespace Client.Components.Grid
                         var secili = e.Value is bool b && b;
                         var tur = model?.GetType().GetProperty(kolon.FieldName)?.PropertyType;
                         var hedef = tur == null ? null : Nullable.GetUnderlyingType(tur) ?? tur;
-                        GridColumnConfig.WriteField(model, kolon.FieldName, hedef == typeof(bool) ? secili : (object)(secili ? 1 : 0));
+                        GridColumnConfig.WriteField(model, kolon.FieldName, hedef == typeof(bool) ? secili : (secili ? 1 : 0));
                         await DegisiklikBildir(kolon, model);
                     }));
                     break;

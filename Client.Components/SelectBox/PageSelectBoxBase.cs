@@ -147,7 +147,7 @@ namespace Client.Components.General
             if (CurrentPage != null)
                 await layout.OpenPage<TPage>(CurrentPage, true, parametreler);
             else
-                await layout.OpenPage<TPage>(parametreler.Append(("FromPopup", (object)true)).ToArray());
+                await layout.OpenPage<TPage>(parametreler.Append(("FromPopup", true)).ToArray());
         }
 
         protected virtual async Task PopupVerisiGeldi(object veri)

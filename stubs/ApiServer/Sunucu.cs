@@ -493,7 +493,7 @@ public class Sunucu
                     {
                         var var = l.OfType<JObject>().FirstOrDefault(Eslesir);
                         if (var != null && !Json.Esit(var["user_id"], r.KullaniciId.ToString()))
-                            return (JObject)null;
+                            return null;
                         if (var != null)
                             return var;
                         gelen["kilit_id"] = Kayitlar.YeniId(l, "kilit_id");

@@ -176,7 +176,7 @@ namespace Client.Components.General
         public Task OpenPage<T>(object parent, params (string, object)[] parameters) => Open(typeof(T), parent as ITabLayoutPage, true, parameters);
 
         public Task OpenPage<T>(object parent, bool popup, params (string, object)[] parameters)
-            => Open(typeof(T), parent as ITabLayoutPage, true, popup ? parameters.Append(("FromPopup", (object)true)).ToArray() : parameters);
+            => Open(typeof(T), parent as ITabLayoutPage, true, popup ? parameters.Append(("FromPopup", true)).ToArray() : parameters);
 
         private Task Open(Type type, ITabLayoutPage parent, bool parentGiven, (string, object)[] parameters)
             => InvokeAsync(() => OpenCore(type, parent, parentGiven, parameters));

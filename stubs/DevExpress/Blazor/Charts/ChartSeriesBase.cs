@@ -35,7 +35,7 @@ namespace DevExpress.Blazor
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             builder.OpenComponent<CascadingValue<IChartSeries>>(0);
-            builder.AddComponentParameter(1, "Value", (IChartSeries)this);
+            builder.AddComponentParameter(1, "Value", this);
             builder.AddComponentParameter(2, "IsFixed", true);
             builder.AddComponentParameter(3, "ChildContent", ChildContent);
             builder.CloseComponent();
