@@ -72,8 +72,7 @@ public class Kayitlar
         {
             var bas = eylem.Substring(0, i);
             var son = eylem.Substring(i + 1);
-            var alt = CozIc(controller + "/" + bas, son, verb);
-            return alt;
+            return CozIc(controller + "/" + bas, son, verb);
         }
         var e = eylem.ToLowerInvariant();
         if (e.EndsWith("pagerlist") || e.EndsWith("listpager") || e == "pager")
