@@ -22,7 +22,7 @@ public class Ozel
     };
 
     private static readonly string[] TutarAlanlari = { "a_geneltoplam", "geneltoplam", "a_genel_toplam", "a_toplam", "toplam", "a_tutar", "tutar", "a_mebla", "mebla" };
-    private static readonly string[] TutarAlanlari2 = { "a_dovizli_toplam", "dovizli_toplam", "a_dtoplam", "dtoplam", "a_doviz_tutar", "doviz_tutar", "a_dtutar" };
+    private static readonly string[] DovizliTutarAlanlari = { "a_dovizli_toplam", "dovizli_toplam", "a_dtoplam", "dtoplam", "a_doviz_tutar", "doviz_tutar", "a_dtutar" };
 
     private readonly Store store;
     private readonly Kayitlar kayitlar;
@@ -391,10 +391,10 @@ public class Ozel
             var aktif = Json.Metin(m["durum"]) == "1";
             if ((durum == "1" && !aktif) || (durum == "2" && aktif)) continue;
             if (subeler.Count > 0 && !subeler.Contains(Json.Metin(m["sube_id"]) ?? "")) continue;
-            var lb = Json.Tarih(m["baslangic_tarih"]);
-            var lbit = Json.Tarih(m["bitis_tarih"]);
-            if (bit != null && lb != null && lb.Value.Date > bit.Value.Date) continue;
-            if (bas != null && lbit != null && lbit.Value.Date < bas.Value.Date) continue;
+            var listeBas = Json.Tarih(m["baslangic_tarih"]);
+            var listeBit = Json.Tarih(m["bitis_tarih"]);
+            if (bit != null && listeBas != null && listeBas.Value.Date > bit.Value.Date) continue;
+            if (bas != null && listeBit != null && listeBit.Value.Date < bas.Value.Date) continue;
             sonuc.Add(new JObject
             {
                 ["id"] = m["id"] ?? kayit["id"],
@@ -454,14 +454,14 @@ public class Ozel
         var dizi = new JArray(liste);
         var turAnahtar = new[] { "a_tur", "tur", "belge_tur" }.Select(x => Kayitlar.Anahtar(dizi, x)).FirstOrDefault(x => x != null);
         var tutar = TutarAlanlari.Select(x => Kayitlar.Anahtar(dizi, x)).FirstOrDefault(x => x != null);
-        var tutar2 = TutarAlanlari2.Select(x => Kayitlar.Anahtar(dizi, x)).FirstOrDefault(x => x != null);
+        var dovizliTutar = DovizliTutarAlanlari.Select(x => Kayitlar.Anahtar(dizi, x)).FirstOrDefault(x => x != null);
         decimal Sayi(JObject o, string k) => k != null && decimal.TryParse(Json.Metin(Json.Al(o, k)), NumberStyles.Any, CultureInfo.InvariantCulture, out var n) ? n : 0;
         var sonuc = new JArray(liste.GroupBy(o => turAnahtar == null ? "" : Json.Metin(Json.Al(o, turAnahtar)) ?? "").Select(g => new JObject
         {
             ["belge_turu"] = turlar.FirstOrDefault(t => Json.Esit(t["Id"], g.Key))?.Value<string>("Adi") ?? g.Key,
             ["kayit_sayisi"] = g.Count(),
             ["kumulatif_toplam"] = g.Sum(o => Sayi(o, tutar)),
-            ["kumulatif_toplam2"] = g.Sum(o => Sayi(o, tutar2))
+            ["kumulatif_toplam2"] = g.Sum(o => Sayi(o, dovizliTutar))
         }));
         return Cevap.Tamam(r, sonuc);
     }

@@ -491,11 +491,11 @@ public class Sunucu
                     tur = Tur(gelen);
                     var sonuc = store.Degistir(tablo, l =>
                     {
-                        var var = l.OfType<JObject>().FirstOrDefault(Eslesir);
-                        if (var != null && !Json.Esit(var["user_id"], r.KullaniciId.ToString()))
+                        var mevcut = l.OfType<JObject>().FirstOrDefault(Eslesir);
+                        if (mevcut != null && !Json.Esit(mevcut["user_id"], r.KullaniciId.ToString()))
                             return null;
-                        if (var != null)
-                            return var;
+                        if (mevcut != null)
+                            return mevcut;
                         gelen["kilit_id"] = Kayitlar.YeniId(l, "kilit_id");
                         // The client sends no tag (a_tag ""); the lock screen removes a chosen lock by its tag.
                         if (string.IsNullOrEmpty(Json.Metin(Json.Al(gelen, "a_tag") ?? Json.Al(gelen, "tag"))))

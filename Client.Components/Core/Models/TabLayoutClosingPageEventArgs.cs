@@ -9,11 +9,11 @@ namespace Client.Components.Models
     /// </summary>
     public class TabLayoutClosingPageEventArgs : EventArgs
     {
-        public TabLayoutClosingPageEventArgs(TabPageLayout tabPageLayout, ITabLayoutPage page, bool askQuesiton)
+        public TabLayoutClosingPageEventArgs(TabPageLayout tabPageLayout, ITabLayoutPage page, bool askQuestion)
         {
             TabPageLayout = tabPageLayout;
             Page = page;
-            AskQuesiton = askQuesiton;
+            AskQuesiton = askQuestion;
         }
 
         public TabPageLayout TabPageLayout { get; }
