@@ -16,9 +16,9 @@ using static Client.Utilities.GridHelper;
 namespace Client.Pages.SatinAlma.Fatura
 {
     /// <summary>
-    /// The purchase invoice's members that its markup and fragments call and no fragment holds:
-    /// the line and total calculations, the grid's columns, keys and events, the header pickers'
-    /// handlers and the pickers' lists. They follow the sales waybill and the purchase order.
+    /// The purchase invoice's line and total calculations, the grid's columns, keys and events,
+    /// the header pickers' handlers and the pickers' lists, as on the sales waybill and the
+    /// purchase order.
     /// </summary>
     public partial class AlisFaturasiKayit
     {

@@ -15,9 +15,8 @@ using QUAVINEXModels.Utilities;
 namespace Client.Pages.SatinAlma.Siparis
 {
     /// <summary>
-    /// The purchase order's members that its markup and fragments call and no fragment holds:
-    /// opening by id, the grid's keys and line events, the pickers' lists and the footer's
-    /// actions. They follow the sales order, dispatch note and quote pages.
+    /// The purchase order's opening by id, the grid's keys and line events, the pickers' lists
+    /// and the footer's actions, as on the sales order, dispatch note and quote pages.
     /// </summary>
     public partial class VerilenSiparislerYeni
     {

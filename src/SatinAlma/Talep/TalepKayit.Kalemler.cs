@@ -17,10 +17,10 @@ using System.Net;
 namespace Client.Pages.SatinAlma.Talep
 {
     /// <summary>
-    /// The handlers and render pieces the request's code-built page and its code call that no
-    /// fragment of the page holds. They follow the purchase quote (AlinanTekliflerYeni), whose
-    /// lines are priced the same way; the request line keeps its amounts in stutar (gross),
-    /// a_isktop (line discounts), a_giskonto (general discount), a_kdvtop (VAT) and a_tuttop (net).
+    /// The request's line calculations and line handlers and the render pieces of its code-built
+    /// page. The lines are priced as on the purchase quote (AlinanTekliflerYeni); the request
+    /// line keeps its amounts in stutar (gross), a_isktop (line discounts), a_giskonto (general
+    /// discount), a_kdvtop (VAT) and a_tuttop (net).
     /// </summary>
     public partial class TalepKayit
     {

@@ -24,9 +24,8 @@ using System.Reflection;
 namespace Client.Pages.SatinAlma.Teklifler
 {
     /// <summary>
-    /// The handlers the purchase quote's markup and code call that no fragment of the page holds.
-    /// They follow the sales quote (VerilenTeklifYeni), which holds the same members for the same
-    /// line model.
+    /// The purchase quote's handlers, as on the sales quote (VerilenTeklifYeni), which has the
+    /// same members for the same line model.
     /// </summary>
     public partial class AlinanTekliflerYeni
     {

@@ -16,10 +16,9 @@ using QUAVINEXModels.Utilities;
 namespace Client.Pages.SatinAlma.İrsaliye
 {
     /// <summary>
-    /// The purchase waybill's members that its code-built markup and fragments call and no
-    /// fragment holds: opening by id, the line and total calculation, the grid's keys, line events
-    /// and context menu, the pickers' lists and the header's handlers. They follow the sales
-    /// waybill, the purchase invoice and the purchase order.
+    /// The purchase waybill's opening by id, the line and total calculation, the grid's keys,
+    /// line events and context menu, the pickers' lists and the header's handlers, as on the
+    /// sales waybill, the purchase invoice and the purchase order.
     /// </summary>
     public partial class AlisIrsaliyesiYeni
     {

@@ -26,8 +26,8 @@ namespace Client.Pages.SatisDagitim.Fatura
     }
 
     /// <summary>
-    /// The page events and handlers the sales invoice's fragments call that none of them holds,
-    /// in the purchase invoice's shape.
+    /// The sales invoice's page events (opening, first render, shortcuts) and its header, line
+    /// and e-document handlers, in the purchase invoice's shape.
     /// </summary>
     public partial class SatisFaturasiYeni
     {

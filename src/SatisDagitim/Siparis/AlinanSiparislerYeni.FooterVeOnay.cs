@@ -12,8 +12,8 @@ using QUAVINEXModels.Utilities;
 namespace Client.Pages.SatisDagitim.Siparis
 {
     /// <summary>
-    /// The sales order's footer actions and document state that the copy page calls and no
-    /// fragment holds. They follow the purchase order, which has them for the same models.
+    /// The sales order's footer actions and document state, as on the purchase order, which has
+    /// them for the same models.
     /// </summary>
     public partial class AlinanSiparislerYeni
     {

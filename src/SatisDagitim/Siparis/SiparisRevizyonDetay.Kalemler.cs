@@ -11,9 +11,9 @@ using QUAVINEXModels.Models.Api;
 namespace Client.Pages.SatisDagitim.Siparis
 {
     /// <summary>
-    /// The order revision page's members that its code-built markup and loader use and no
-    /// fragment holds: the order and revision keys, the line grid's columns, the sections of the
-    /// detail tabs, the totals and the pickers' lists. The lines and totals follow the sales order.
+    /// The order revision page's order and revision keys, the line grid's columns, the sections
+    /// of the detail tabs, the totals and the pickers' lists. The lines and totals follow the
+    /// sales order.
     /// </summary>
     public partial class SiparisRevizyonDetay
     {

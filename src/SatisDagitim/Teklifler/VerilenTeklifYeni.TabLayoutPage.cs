@@ -13,8 +13,8 @@ using QUAVINEXModels.Models.Api;
 namespace Client.Pages.SatisDagitim.Teklifler
 {
     /// <summary>
-    /// The members the quote's markup and code call that no fragment of the page holds. They
-    /// follow the sales order and dispatch note pages, which hold the same members.
+    /// The quote's tab page members, footer and grid handlers, as on the sales order and dispatch
+    /// note pages, which have the same members.
     /// </summary>
     public partial class VerilenTeklifYeni
     {

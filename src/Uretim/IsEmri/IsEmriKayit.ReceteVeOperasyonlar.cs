@@ -12,10 +12,10 @@ using Microsoft.AspNetCore.Components.Web;
 namespace Client.Pages.Uretim.IsEmri
 {
     /// <summary>
-    /// The members of the work order entry that its pieces call but no piece declares: the grid
-    /// references and templates the code-built page (IsEmriKayit.Gorunum.cs) names, the recipe fill, the
-    /// route operation buttons, the planning footers and the cleanup. Its address is the one the
-    /// page itself and the order management's link go to (/uretimemri/kayit).
+    /// The work order entry's grid references and templates the code-built page
+    /// (IsEmriKayit.Gorunum.cs) names, the recipe fill, the route operation buttons, the planning
+    /// footers and the cleanup. Its address is the one the page itself and the order
+    /// management's link go to (/uretimemri/kayit).
     /// </summary>
     [Client.Components.Attributes.TabPage("Üretim Emri", "/uretimemri/kayit")]
     [Route("/uretimemri/kayit")]

@@ -14,9 +14,9 @@ using Newtonsoft.Json;
 namespace Client.Pages.Uretim.IsEmri
 {
     /// <summary>
-    /// The members of the work order board that its other pieces call but no piece declares: the
-    /// start-up, the list load, the toolbar and menu actions, the status changes and the cell
-    /// templates the column setup names (they are the templates of the other pieces).
+    /// The work order board's start-up, the list load, the toolbar and menu actions, the status
+    /// changes and the cell templates the column setup names (they are the templates of the
+    /// other pieces).
     /// </summary>
     public partial class IsEmriYonetim
     {
@@ -277,8 +277,8 @@ namespace Client.Pages.Uretim.IsEmri
         }
 
         /// <summary>
-        /// The lean production menu opens screens of other areas by their class name, as the menu
-        /// does, so this page does not need them in its own build.
+        /// The lean production menu opens screens of other areas by their full class name, as the
+        /// menu does.
         /// </summary>
         private async Task YalinUretimSayfasi(string sinifAdi)
         {

@@ -7,8 +7,7 @@ using Microsoft.AspNetCore.Components.Web;
 namespace Client.Pages.Uretim.Recete
 {
     /// <summary>
-    /// The members of the recipe screen that its pieces call but no piece declares: the row
-    /// recalculations, adding a product row, the save button.
+    /// The recipe screen's row recalculations, adding a product row, the save button.
     /// </summary>
     public partial class ReceteKayit
     {
