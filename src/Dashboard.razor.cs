@@ -57,7 +57,7 @@ namespace Client.Pages
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
 
         // Page Properties

@@ -38,7 +38,7 @@ namespace Client.Pages
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         public bool Switch { get; set; } = false;
         private bool _isMounted = false;

@@ -40,7 +40,7 @@ public partial class Menu : ComponentBase
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] private ShortcutManager ShortcutManager { get; set; }
     [Inject] private ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
     [Inject] private IKTTheme KTTheme { get; set; }
     #endregion
     #region Param     

@@ -54,7 +54,7 @@ public class Takvim : ComponentBase, ITabLayoutPage, IDisposable
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] private ShortcutManager ShortcutManager { get; set; }
     [Inject] ApiService Api { get; set; }
-    [Inject] LoadingManager LoginManager { get; set; }
+    [Inject] LoadingManager LoadingManager { get; set; }
     [Inject] IKTTheme KTTheme { get; set; } = default!;
 
     protected string schedulerKey { get; set; }

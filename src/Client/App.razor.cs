@@ -40,7 +40,7 @@ public class App : ComponentBase
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] private ShortcutManager ShortcutManager { get; set; }
     [Inject] private ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
     [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = null!;
 
     protected override void BuildRenderTree(RenderTreeBuilder __builder)

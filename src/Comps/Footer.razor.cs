@@ -49,7 +49,7 @@ namespace Client.Pages.Comps
         [Microsoft.AspNetCore.Components.InjectAttribute] private Microsoft.AspNetCore.Components.NavigationManager Navigation { get; set; }
         [Microsoft.AspNetCore.Components.InjectAttribute] private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Microsoft.AspNetCore.Components.InjectAttribute] private Client.Services.ApiService Api { get; set; }
-        [Microsoft.AspNetCore.Components.InjectAttribute] private Client.Services.LoadingManager LoginManager { get; set; }
+        [Microsoft.AspNetCore.Components.InjectAttribute] private Client.Services.LoadingManager LoadingManager { get; set; }
         [Microsoft.AspNetCore.Components.InjectAttribute] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
     }
 }

@@ -46,7 +46,7 @@ namespace Client.Pages.Comps
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private IKTTheme KTTheme { get; set; }
         // --------------------------------------------------
         #endregion
@@ -892,9 +892,9 @@ namespace Client.Pages.Comps
         private async Task ChangeFirmaClicked()
         {
             CloseMobileMenu();
-            await LoginManager.Show();
+            await LoadingManager.Show();
             var result = Api.Send<List<LoginResultModel>>(EndPoints.AuthChangeFirma);
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
             if (result.Status == System.Net.HttpStatusCode.OK && result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
             {
                 var userData = result.Response?.ICERIK ?? [];

@@ -34,7 +34,7 @@ namespace Client.Pages.Comps
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
         [Parameter] public List<MenuYetki> Menus { get; set; } = new();
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
 
         [Parameter] public Func<MenuYetki, Task> OpenPageCallback { get; set; }
@@ -277,9 +277,9 @@ namespace Client.Pages.Comps
 
             // The loading indicator covers only the first request. The token exchange below runs
             // without it.
-            await LoginManager.Show();
+            await LoadingManager.Show();
             var result = Api.Send<List<LoginResultModel>>(EndPoints.AuthChangeFirma);
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
 
             if (result.Status == System.Net.HttpStatusCode.OK && result.Response?.DURUM == EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.İşlemBasarili))
             {

@@ -54,7 +54,7 @@ namespace Client.Pages.Comps
         [Microsoft.AspNetCore.Components.InjectAttribute] private NavigationManager Navigation { get; set; }
         [Microsoft.AspNetCore.Components.InjectAttribute] private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Microsoft.AspNetCore.Components.InjectAttribute] private Client.Services.ApiService Api { get; set; }
-        [Microsoft.AspNetCore.Components.InjectAttribute] private Client.Services.LoadingManager LoginManager { get; set; }
+        [Microsoft.AspNetCore.Components.InjectAttribute] private Client.Services.LoadingManager LoadingManager { get; set; }
         [Microsoft.AspNetCore.Components.InjectAttribute] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
         private System.Globalization.CultureInfo[] supportedCultures = new[]
@@ -136,10 +136,10 @@ namespace Client.Pages.Comps
         /// </summary>
         private async Task ChangeFirmaClicked()
         {
-            await LoginManager.Show();
+            await LoadingManager.Show();
             var result = Api.Send<List<LoginResultModel>>(global::Client.Utilities.EndPoints.AuthChangeFirma);
 
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
             if (result.Status == System.Net.HttpStatusCode.OK)
             {
                 if (result.Response?.DURUM == EnumsHelper.GetMessage((QUAVINEXModels.Enums.NUMARATOR)1))

@@ -42,7 +42,7 @@ public class SelectCompany : DialogComponent<(int dbId, int compId)?>
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] private ShortcutManager ShortcutManager { get; set; }
     [Inject] private ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
     [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
     private List<LoginResultModel> Companies { get; set; }
     private List<LoginResultModel> FilteredCompanies { get; set; }

@@ -48,7 +48,7 @@ namespace Client.Pages.ETicaret
 		[Inject] private NavigationManager Navigation { get; set; }
 		[Inject] private ShortcutManager ShortcutManager { get; set; }
 		[Inject] private ApiService Api { get; set; }
-		[Inject] private LoadingManager LoginManager { get; set; }
+		[Inject] private LoadingManager LoadingManager { get; set; }
 		[Inject] private IKTTheme KTTheme { get; set; }
 
 		#region Interface Properties

@@ -53,7 +53,7 @@ namespace Client.Pages.JetStok
 
         [Inject] Services.ApiService Api { get; set; }
 
-        [Inject] Services.LoadingManager LoginManager { get; set; }
+        [Inject] Services.LoadingManager LoadingManager { get; set; }
 
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 

@@ -44,7 +44,7 @@ namespace Client.Pages.JetStok
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Inject] private Client.Services.ApiService Api { get; set; }
-        [Inject] private Client.Services.LoadingManager LoginManager { get; set; }
+        [Inject] private Client.Services.LoadingManager LoadingManager { get; set; }
         [Inject] private IKTTheme KTTheme { get; set; }
 
         public QUAVINEXModels.Models.Api.JetStokOrderModel ModelObject = new QUAVINEXModels.Models.Api.JetStokOrderModel();

@@ -48,7 +48,7 @@ namespace Client.Pages.JetStok
         [Inject] private ShortcutManager ShortcutManager { get; set; }
 
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
         #endregion
 

@@ -59,7 +59,7 @@ namespace Client.Pages.Pobol
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private IKTTheme KTTheme { get; set; }
         public string Title { get; set; } = "Pobol Siparişler";
         public string Id { get; set; } = "pobol_siparisler";
@@ -145,13 +145,13 @@ namespace Client.Pages.Pobol
                 parentid = 0,
                 perpage = -1
             };
-            await LoginManager.Show();
+            await LoadingManager.Show();
             // Send is not awaited here; its result is used directly while the loading overlay is
             // shown.
             RequestResultModel<PobolApiOrdersModel> result = Api.Send<PobolApiOrdersModel>(EndPoints.PobolOrdersList, orderList);
 
             await Task.Delay(50);
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
             // Success needs both HTTP 200 and a DURUM equal to the message of NUMARATOR.fatura. A
             // 200 with any other DURUM, or with no Response, goes to the error branch.
             if (result.Status == System.Net.HttpStatusCode.OK && result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.fatura))
@@ -183,11 +183,11 @@ namespace Client.Pages.Pobol
             // A null branch or warehouse is sent as 0. The selected orders are taken from the grid
             // as they stand when Send is pressed.
             PobolToR1RequestModel model = new PobolToR1RequestModel { order_list = selectedModels, onay = true, sube_id = SubeId ?? 0, ambar_id = DepoId ?? 0 };
-            await LoginManager.Show();
+            await LoadingManager.Show();
             RequestResultModel<List<R1ToPobolResponseModel>> result = Api.Send<List<R1ToPobolResponseModel>>(EndPoints.PobolOrderToR1, model);
 
             await Task.Delay(50);
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
             // Besides the status and DURUM check, ICERIK must be non-null before the per-order
             // results are read.
             if (result.Status == System.Net.HttpStatusCode.OK && result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.fatura) && result.Response.ICERIK != null)

@@ -252,7 +252,7 @@ namespace Client.Pages.Pobol
         private ApiService Api { get; set; }
 
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
 
         [Inject]
         private IKTTheme KTTheme { get; set; }

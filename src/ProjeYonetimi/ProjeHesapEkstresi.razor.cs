@@ -68,7 +68,7 @@ namespace Client.Pages.ProjeYonetimi
 
         [Inject] private ApiService Api { get; set; }
 
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
 
         [Inject] private IKTTheme KTTheme { get; set; }
 
@@ -265,7 +265,7 @@ namespace Client.Pages.ProjeYonetimi
                 return;
             }
 
-            await LoginManager.Show();
+            await LoadingManager.Show();
 
             // Selected ids are copied into the request just before sending, so the model reflects
             // the dropdowns at click time. Cari codes and dates are written into the model
@@ -285,7 +285,7 @@ namespace Client.Pages.ProjeYonetimi
 
                 if (result.Status != HttpStatusCode.OK || result.Response?.DURUM != EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.NUMARATOR) || result.Response?.ICERIK == null)
                 {
-                    await LoginManager.Hide();
+                    await LoadingManager.Hide();
                     Toast?.ShowError(Localizer[result.Response?.DURUM ?? result.Status.ToString()]);
                     return;
                 }
@@ -298,7 +298,7 @@ namespace Client.Pages.ProjeYonetimi
                         {
                             // When content has arrived, the overlay is hidden before either
                             // output path runs.
-                            await LoginManager.Hide();
+                            await LoadingManager.Hide();
 
                             var type = typeof(ProjeHesapEkstresiStokDetaysizRapor);
 
@@ -344,7 +344,7 @@ namespace Client.Pages.ProjeYonetimi
 
                 if (result.Status != HttpStatusCode.OK || result.Response?.DURUM != EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.NUMARATOR) || result.Response?.ICERIK == null)
                 {
-                    await LoginManager.Hide();
+                    await LoadingManager.Hide();
                     Toast?.ShowError(Localizer[result.Response?.DURUM ?? result.Status.ToString()]);
                     return;
                 }
@@ -355,7 +355,7 @@ namespace Client.Pages.ProjeYonetimi
                     {
                         if (result.Response.ICERIK != null)
                         {
-                            await LoginManager.Hide();
+                            await LoadingManager.Hide();
 
                             var type = typeof(ProjeHesapEkstresiStokDetayliRapor);
 

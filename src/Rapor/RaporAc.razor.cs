@@ -60,7 +60,7 @@ public class RaporAc : ComponentBase, ITabLayoutPage, IDisposable
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] private ShortcutManager ShortcutManager { get; set; }
     [Inject] private ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
     [Inject] private IKTTheme KTTheme { get; set; }
     [Inject] public IReportProvider reportProvider { get; set; }
 
@@ -156,7 +156,7 @@ public class RaporAc : ComponentBase, ITabLayoutPage, IDisposable
 
                                     if (downloadAsPDF)
                                     {
-                                        await LoginManager.Show();
+                                        await LoadingManager.Show();
 
                                         _report.DataSource = ds;
                                         // A fresh GUID per export keeps concurrent exports from
@@ -184,7 +184,7 @@ public class RaporAc : ComponentBase, ITabLayoutPage, IDisposable
 
                                         if (tabLayout != null)
                                         {
-                                            await LoginManager.Hide();
+                                            await LoadingManager.Hide();
                                             // After the PDF opens, this tab page closes itself.
                                             // The viewer is never shown on this path.
                                             await tabLayout.ClosePage(this, true);
@@ -238,7 +238,7 @@ public class RaporAc : ComponentBase, ITabLayoutPage, IDisposable
 
                                     if (downloadAsPDF)
                                     {
-                                        await LoginManager.Show();
+                                        await LoadingManager.Show();
 
                                         _report.DataSource = ds;
                                         var _guid = Guid.NewGuid();
@@ -258,7 +258,7 @@ public class RaporAc : ComponentBase, ITabLayoutPage, IDisposable
 
                                         if (tabLayout != null)
                                         {
-                                            await LoginManager.Hide();
+                                            await LoadingManager.Hide();
                                             await tabLayout.ClosePage(this, true);
                                         }
 

@@ -87,7 +87,7 @@ namespace Client.Pages.Rapor
 
 
         [Inject]
-        private LoadingManager LoginManager { get; set; } = null!;
+        private LoadingManager LoadingManager { get; set; } = null!;
 
         [Inject]
         private IKTTheme KTTheme { get; set; } = null!;

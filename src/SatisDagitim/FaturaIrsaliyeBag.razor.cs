@@ -38,7 +38,7 @@ namespace Client.Pages.SatisDagitim
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] global::Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] Services.ApiService Api { get; set; } = default!;
-        [Inject] Services.LoadingManager LoginManager { get; set; } = default!;
+        [Inject] Services.LoadingManager LoadingManager { get; set; } = default!;
 
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = default!;
 

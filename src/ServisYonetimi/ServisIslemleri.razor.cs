@@ -92,7 +92,7 @@ namespace Client.Pages.ServisYonetimi
         [Inject]
         private ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         IKTTheme KTTheme { get; set; }
 

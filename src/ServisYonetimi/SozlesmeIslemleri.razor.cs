@@ -41,7 +41,7 @@ namespace Client.Pages.ServisYonetimi
 		[Inject] protected NavigationManager Navigation { get; set; }
 		[Inject] protected Components.Utilities.ShortcutManager ShortcutManager { get; set; }
 		[Inject] protected ApiService Api { get; set; }
-		[Inject] protected LoadingManager LoginManager { get; set; }
+		[Inject] protected LoadingManager LoadingManager { get; set; }
 		[Inject] protected IKTTheme KTTheme { get; set; }
 
 		private bool LoadingPanelVisible { get; set; }

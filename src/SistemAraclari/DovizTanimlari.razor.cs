@@ -49,7 +49,7 @@ public class DovizTanimlari : ComponentBase, ITabLayoutPage, IDisposable
     [Inject] NavigationManager Navigation { get; set; } = default!;
     [Inject] ShortcutManager ShortcutManager { get; set; } = default!;
     [Inject] ApiService Api { get; set; } = default!;
-    [Inject] LoadingManager LoginManager { get; set; } = default!;
+    [Inject] LoadingManager LoadingManager { get; set; } = default!;
     [Inject] IKTTheme KTTheme { get; set; }
     #endregion
     #region Grid Tanımları

@@ -241,7 +241,7 @@ public class OzelKodTanimlari : ComponentBase, ITabLayoutPage, IDisposable
     [Inject] NavigationManager Navigation { get; set; }
     [Inject] ShortcutManager ShortcutManager { get; set; }
     [Inject] ApiService Api { get; set; }
-    [Inject] LoadingManager LoginManager { get; set; }
+    [Inject] LoadingManager LoadingManager { get; set; }
     [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
     protected int? gruptur { get; set; }

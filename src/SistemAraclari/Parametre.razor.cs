@@ -40,7 +40,7 @@ public class Parametre : ComponentBase , ITabLayoutPage, IDisposable
     [Inject] protected NavigationManager Navigation { get; set; }
     [Inject] protected ShortcutManager ShortcutManager { get; set; }
     [Inject] protected ApiService Api { get; set; }
-    [Inject] protected LoadingManager LoginManager { get; set; }
+    [Inject] protected LoadingManager LoadingManager { get; set; }
     [Inject] protected IKTTheme KTTheme { get; set; }
     protected GridView grid { get; set; }
     protected List<ParametreModel> dataSource { get; set; } = new();
@@ -170,7 +170,7 @@ public class Parametre : ComponentBase , ITabLayoutPage, IDisposable
     /// </summary>
     private async void Kaydet()
     {
-        await LoginManager.Show();
+        await LoadingManager.Show();
         // This body runs on a pool thread, so the loading overlay is hidden through InvokeAsync to
         // reach the renderer's dispatcher.
         await Task.Run(async () =>
@@ -182,7 +182,7 @@ public class Parametre : ComponentBase , ITabLayoutPage, IDisposable
                 {
                     await InvokeAsync(async () =>
                     {
-                        await LoginManager.Hide();
+                        await LoadingManager.Hide();
                     });
                     // Clears the cached settings so that later reads pick up the saved values.
                     parametreler.Clear();
@@ -195,7 +195,7 @@ public class Parametre : ComponentBase , ITabLayoutPage, IDisposable
 
             await InvokeAsync(async () =>
             {
-                await LoginManager.Hide();
+                await LoadingManager.Hide();
             });
             // The back end's MESAJ is shown when present, and the localized text otherwise. The
             // overlay is hidden on this path as well, so it is not left open after a failure.

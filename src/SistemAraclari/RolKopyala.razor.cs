@@ -59,7 +59,7 @@ namespace Client.Pages.SistemAraclari
         [Inject] NavigationManager Navigation { get; set; } = null!;
         [Inject] Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; } = null!;
         [Inject] ApiService Api { get; set; } = null!;
-        [Inject] LoadingManager LoginManager { get; set; } = null!;
+        [Inject] LoadingManager LoadingManager { get; set; } = null!;
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = null!;
 
         /// <summary>

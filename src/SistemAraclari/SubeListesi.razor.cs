@@ -79,7 +79,7 @@ namespace Client.Pages.SistemAraclari
         [Inject]
         private Services.ApiService Api { get; set; } = default!;
         [Inject]
-        private Services.LoadingManager LoginManager { get; set; } = default!;
+        private Services.LoadingManager LoadingManager { get; set; } = default!;
         [Inject]
         private IKTTheme KTTheme { get; set; }
 

@@ -49,7 +49,7 @@ namespace Client.Pages.SistemAraclari
         [Inject] private NavigationManager Navigation { get; set; } = null!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = null!;
         [Inject] private ApiService Api { get; set; } = null!;
-        [Inject] private LoadingManager LoginManager { get; set; } = null!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = null!;
         [Inject] private IKTTheme KTTheme { get; set; } = default!;
         /// <summary>
         /// Starts as an empty model so the first render, before any load, has fields to bind.

@@ -505,7 +505,7 @@ public class DepoTransferFisi : ComponentBase, ITabLayoutPage, IDisposable
 
     [Inject] ApiService Api { get; set; }
 
-    [Inject] LoadingManager LoginManager { get; set; }
+    [Inject] LoadingManager LoadingManager { get; set; }
 
     [Inject] IKTTheme KTTheme { get; set; }
 

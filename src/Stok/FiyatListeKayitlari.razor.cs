@@ -64,7 +64,7 @@ namespace Client.Pages.Stok
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
 
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
 
         [Inject] private IKTTheme KTTheme { get; set; }
         protected bool LoadingPanelVisible { get; set; } = true;

@@ -56,7 +56,7 @@ public class FiyatListesiKayitlariYeniKayit : ComponentBase, IDisposable, ITabLa
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] ShortcutManager ShortcutManager { get; set; }
     [Inject] ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
     [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
     public string Title { get; set; } = "Fiyat Listesi Yeni Kayıt";

@@ -39,7 +39,7 @@ namespace Client.Pages.Stok
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] global::Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         #endregion
 

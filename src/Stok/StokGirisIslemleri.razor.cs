@@ -60,7 +60,7 @@ namespace Client.Pages.Stok
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] global::Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         #endregion
 

@@ -36,7 +36,7 @@ namespace Client.Pages.TestPages
 		[Inject] private NavigationManager Navigation { set; get; }
 		[Inject] private ShortcutManager ShortcutManager { set; get; }
 		[Inject] private ApiService Api { get; set; }
-		[Inject] private LoadingManager LoginManager { get; set; }
+		[Inject] private LoadingManager LoadingManager { get; set; }
 		[Inject] IKTTheme KTTheme { get; set; }
 		private int? selectedId { get; set; }
 		private string selectedData = "";

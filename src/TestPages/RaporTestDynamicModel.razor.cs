@@ -52,7 +52,7 @@ public partial class RaporTestDynamicModel : ComponentBase, ITabLayoutPage, IDis
 
     [Inject] Client.Services.ApiService Api { get; set; }
 
-    [Inject] Client.Services.LoadingManager LoginManager { get; set; }
+    [Inject] Client.Services.LoadingManager LoadingManager { get; set; }
 
     [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 

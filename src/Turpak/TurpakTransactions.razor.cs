@@ -65,7 +65,7 @@ public partial class TurpakTransactions : ComponentBase, ITabLayoutPage, IDispos
 	private ApiService Api { get; set; }
 
 	[Inject]
-	private LoadingManager LoginManager { get; set; }
+	private LoadingManager LoadingManager { get; set; }
 	[Inject]
 	private IKTTheme KTTheme { get; set; } = default!;
 
@@ -253,13 +253,13 @@ public partial class TurpakTransactions : ComponentBase, ITabLayoutPage, IDispos
 		// overlay.
 		IsPopupVisible = false;
 
-		await LoginManager.Show();
+		await LoadingManager.Show();
 
 		var res = Api.Send<List<TurpakResponseModel>>(EndPoints.TurpakFatura, model);
 
 		await Task.Delay(10);
 
-		await LoginManager.Hide();
+		await LoadingManager.Hide();
 
 
 		if (res.Status == HttpStatusCode.OK)

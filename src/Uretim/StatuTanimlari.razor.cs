@@ -55,7 +55,7 @@ public partial class StatuTanimlari : ComponentBase, ITabLayoutPage, IDisposable
     [Inject]
     ApiService Api { get; set; }
     [Inject]
-    LoadingManager LoginManager { get; set; }
+    LoadingManager LoadingManager { get; set; }
     [Inject]
     Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 

@@ -51,7 +51,7 @@ namespace Client.Pages.Vardiya
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] Services.ApiService Api { get; set; }
-        [Inject] Services.LoadingManager LoginManager { get; set; }
+        [Inject] Services.LoadingManager LoadingManager { get; set; }
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         #endregion
 

@@ -65,7 +65,7 @@ namespace Client.Pages.Vardiya
 
         [Inject] ApiService Api { get; set; }
 
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
 
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         public VardiyaModel model { get; set; } = new VardiyaModel();

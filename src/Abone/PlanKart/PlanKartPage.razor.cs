@@ -54,7 +54,7 @@ public class PlanKartPage : ComponentBase, ITabLayoutPage, IDisposable
     [Inject] private NavigationManager Navigation { get; set; } = default!;
     [Inject] private ShortcutManager ShortcutManager { get; set; } = default!;
     [Inject] private ApiService Api { get; set; } = default!;
-    [Inject] private LoadingManager LoginManager { get; set; } = default!;
+    [Inject] private LoadingManager LoadingManager { get; set; } = default!;
     [Inject] private IKTTheme KTTheme { get; set; } = default!;
 
     #endregion

@@ -58,7 +58,7 @@ public class AlacaklilarHesapDurumu : ComponentBase, ITabLayoutPage, IDisposable
     [Inject] protected NavigationManager Navigation { get; set; } = null!;
     [Inject] protected ShortcutManager ShortcutManager { get; set; } = null!;
     [Inject] protected ApiService Api { get; set; } = null!;
-    [Inject] protected LoadingManager LoginManager { get; set; } = null!;
+    [Inject] protected LoadingManager LoadingManager { get; set; } = null!;
     [Inject] protected Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = null!;
 
     #endregion

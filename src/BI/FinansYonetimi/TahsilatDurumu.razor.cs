@@ -111,7 +111,7 @@ namespace Client.Pages.BI.FinansYonetimi
         private ApiService Api { get; set; }
 
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private IKTTheme KTTheme { get; set; }
         #endregion

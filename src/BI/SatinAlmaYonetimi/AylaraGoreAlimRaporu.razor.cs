@@ -38,7 +38,7 @@ namespace Client.Pages.BI.SatinAlmaYonetimi
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
         #endregion
 

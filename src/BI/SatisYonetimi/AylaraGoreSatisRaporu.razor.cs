@@ -45,7 +45,7 @@ namespace Client.Pages.BI.SatisYonetimi
         [Inject] private NavigationManager Navigation { get; set; } = default!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] private ApiService Api { get; set; } = default!;
-        [Inject] private LoadingManager LoginManager { get; set; } = default!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = default!;
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = default!;
 
         RenderFragment<TabPageLayoutFooterCreatingContext>? _footerFragment;

@@ -68,7 +68,7 @@ public partial class IsyeriBazliSatisRaporu : ComponentBase, ITabLayoutPage, IDi
 
     [Inject] private ApiService Api { get; set; }
 
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
 
     [Inject] private IKTTheme KTTheme { get; set; }
 

@@ -64,7 +64,7 @@ namespace Client.Pages.BI.SatisYonetimi
         [Inject] private Microsoft.AspNetCore.Components.NavigationManager Navigation { get; set; }
         [Inject] private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Inject] private Client.Services.ApiService Api { get; set; }
-        [Inject] private Client.Services.LoadingManager LoginManager { get; set; }
+        [Inject] private Client.Services.LoadingManager LoadingManager { get; set; }
         [Inject] private IKTTheme KTTheme { get; set; }
         #endregion
         #region [-- Properties --]

@@ -51,7 +51,7 @@ public partial class AlisSiparisleriRaporu() : ComponentBase, ITabLayoutPage, ID
     [Inject] private ShortcutManager ShortcutManager { get; set; }
 
     [Inject] private ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
     [Inject] private IKTTheme KTTheme { get; set; }
 
     private RenderFragment<TabPageLayoutFooterCreatingContext> _footerFragment;

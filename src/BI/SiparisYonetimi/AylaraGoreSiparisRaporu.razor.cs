@@ -44,7 +44,7 @@ public partial class AylaraGoreSiparisRaporu : IDisposable, ITabLayoutPage
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] private ShortcutManager ShortcutManager { get; set; }
     [Inject] private ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
     [Inject] private IKTTheme KTTheme { get; set; }
 
     private RenderFragment<TabPageLayoutFooterCreatingContext> _footerFragment;

@@ -90,7 +90,7 @@ namespace Client.Pages.BI.SiparisYonetimi
         private ApiService Api { get; set; }
 
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
 
         [Inject]
         private IKTTheme KTTheme { get; set; }

@@ -203,7 +203,7 @@ namespace Client.Pages.BI.StokYonetimi
         /// <summary>
         /// This parameter represents loadingPanel functions
         /// </summary>
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
 
         /// <summary>
         /// This parameter represents KTTheme functions

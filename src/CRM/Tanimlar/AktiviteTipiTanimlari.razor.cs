@@ -50,7 +50,7 @@ namespace Client.Pages.CRM.Tanimlar
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private IKTTheme KTTheme { get; set; }
 
         public string Title { get; set; }= "Tür Tanımları";

@@ -73,7 +73,7 @@ namespace Client.Pages.CRM.Tanimlar
         [Inject]
         ApiService Api { get; set; }
         [Inject]
-        LoadingManager LoginManager { get; set; }
+        LoadingManager LoadingManager { get; set; }
         [Inject]
         Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 

@@ -134,7 +134,7 @@ namespace Client.Comps
         [Inject]
         private ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private IKTTheme KTTheme { get; set; }
         private ToastProvider? Toast { get; set; }

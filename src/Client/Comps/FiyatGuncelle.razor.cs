@@ -32,7 +32,7 @@ public class FiyatGuncelle : ComponentBase
     [Microsoft.AspNetCore.Components.Inject] private NavigationManager Navigation { get; set; }
     [Microsoft.AspNetCore.Components.Inject] private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
     [Microsoft.AspNetCore.Components.Inject] private Client.Services.ApiService Api { get; set; }
-    [Microsoft.AspNetCore.Components.Inject] private Client.Services.LoadingManager LoginManager { get; set; }
+    [Microsoft.AspNetCore.Components.Inject] private Client.Services.LoadingManager LoadingManager { get; set; }
     [Microsoft.AspNetCore.Components.Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme{ get; set; }
 
     #region ## Var ##

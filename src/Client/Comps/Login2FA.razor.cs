@@ -73,7 +73,7 @@ namespace Client.Comps
         private Client.Services.ApiService Api { get; set; }
 
         [Inject]
-        private Client.Services.LoadingManager LoginManager { get; set; }
+        private Client.Services.LoadingManager LoadingManager { get; set; }
 
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }

@@ -38,7 +38,7 @@ namespace Client.Comps
         [Inject] NavigationManager Navigation { get; set; } = default!;
         [Inject] Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] Services.ApiService Api { get; set; } = default!;
-        [Inject] Services.LoadingManager LoginManager { get; set; } = default!;
+        [Inject] Services.LoadingManager LoadingManager { get; set; } = default!;
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = default!;
         [Parameter] public EventCallback<int> Selected { get; set; }
         protected Popup popup { get; set; }
@@ -176,7 +176,7 @@ namespace Client.Comps
                 Toast?.ShowError("Varsayılan tasarım silinemez.");
                 return;
             }
-            await LoginManager?.Show();
+            await LoadingManager?.Show();
 
             var result = Api.Send<bool>(EndPoints.RaporDelete, ("id", selectedData.id.ToString()));
             if (result.Status == HttpStatusCode.OK)
@@ -206,7 +206,7 @@ namespace Client.Comps
             }
             // Reached after any non-OK or failed delete response too, so the overlay is hidden on
             // those paths.
-            await LoginManager?.Hide();
+            await LoadingManager?.Hide();
         }
 
         /// <summary>

@@ -36,7 +36,7 @@ public class AuthLayout : LayoutComponentBase
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] private ShortcutManager ShortcutManager { get; set; }
     [Inject] private ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
     [Inject] private IKTTheme KTTheme { get; set; } = null!;
 
     protected override void BuildRenderTree(RenderTreeBuilder __builder)

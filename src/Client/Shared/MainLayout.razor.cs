@@ -426,7 +426,7 @@ namespace Client.Shared
     ApiService Api { get; set; } = default!;
 
     [Inject]
-    LoadingManager LoginManager { get; set; } = default!;
+    LoadingManager LoadingManager { get; set; } = default!;
 
 
     [Inject]

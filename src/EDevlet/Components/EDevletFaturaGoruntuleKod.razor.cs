@@ -42,7 +42,7 @@ namespace Client.Pages.EDevlet.Components
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; } = default!;
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
         public string Title { get; set; } = "Fatura Görüntüle";
         public string Id { get; set; } = "edevlet_fatura_goruntule";

@@ -85,7 +85,7 @@ namespace Client.Pages.EDevlet.Components
         private Client.Services.ApiService Api { get; set; }
 
         [Microsoft.AspNetCore.Components.Inject]
-        private Client.Services.LoadingManager LoginManager { get; set; }
+        private Client.Services.LoadingManager LoadingManager { get; set; }
 
         [Microsoft.AspNetCore.Components.Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }

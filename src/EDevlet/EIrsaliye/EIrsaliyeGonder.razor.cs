@@ -46,7 +46,7 @@ public partial class EIrsaliyeGonder : ComponentBase, IDisposable, ITabLayoutPag
     [Inject] NavigationManager Navigation { get; set; } = null!;
     [Inject] ShortcutManager ShortcutManager { get; set; } = null!;
     [Inject] ApiService Api { get; set; } = null!;
-    [Inject] LoadingManager LoginManager { get; set; } = null!;
+    [Inject] LoadingManager LoadingManager { get; set; } = null!;
     [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = null!;
 
     public string Title { get; set; } = "E-Irsaliye Gönder";
@@ -623,7 +623,7 @@ public partial class EIrsaliyeGonder : ComponentBase, IDisposable, ITabLayoutPag
         {
             return;
         }
-        await LoginManager.Show();
+        await LoadingManager.Show();
         if (grid == null)
             return;
 
@@ -664,7 +664,7 @@ public partial class EIrsaliyeGonder : ComponentBase, IDisposable, ITabLayoutPag
         var resultGonder = Api.Send<string>(EndPoints.EIrsaliyeGonder, eirsaliyeGonderRequest);
         // Hidden straight after the request so the error toast or the new tab is not covered by
         // the loader.
-        await LoginManager.Hide();
+        await LoadingManager.Hide();
         if (resultGonder.Status == HttpStatusCode.OK)
         {
             if (resultGonder.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Basarili))

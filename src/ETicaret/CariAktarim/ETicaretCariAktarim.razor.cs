@@ -49,7 +49,7 @@ namespace Client.Pages.ETicaret.CariAktarim
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private Client.Services.LoadingManager LoginManager { get; set; }
+        [Inject] private Client.Services.LoadingManager LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         #endregion
 

@@ -56,7 +56,7 @@ namespace Client.Pages.ETicaret.CariAktarim
         [Parameter] public ITabLayoutPage MainPage { get; set; } = null!;
         [Inject] ShortcutManager ShortcutManager { get; set; } = null!;
         [Inject] ApiService Api { get; set; } = null!;
-        [Inject] LoadingManager LoginManager { get; set; } = null!;
+        [Inject] LoadingManager LoadingManager { get; set; } = null!;
         [Inject] IKTTheme KTTheme { get; set; } = null!;
         private MessageBox MessageBox = null!;
         protected Client.Components.General.ToastProvider Toast = null!;
@@ -273,9 +273,9 @@ namespace Client.Pages.ETicaret.CariAktarim
 			var result = await MessageBox?.ShowQuestion(Localizer["guncellemekistediginizeeminisiniz"], "Soru");
 			if (result == DialogResult.Yes)
 			{
-				await LoginManager.Show();
+				await LoadingManager.Show();
 				var response = Api.Send<bool>(EndPoints.PobolUpdateTransferredMembers, null);
-				await LoginManager.Hide();
+				await LoadingManager.Hide();
 
 				// HTTP 200 with a success DURUM only means the request was handled; ICERIK false
 				// still means the update did not go through.
@@ -299,9 +299,9 @@ namespace Client.Pages.ETicaret.CariAktarim
 			var result = await MessageBox?.ShowQuestion(Localizer["tumcarilerepostaladresleriyleseslestirmekistediginizdeneminisiniz"], "Soru");
 			if (result == DialogResult.Yes)
 			{
-				await LoginManager.Show();
+				await LoadingManager.Show();
 				var response = Api.Send<bool>(EndPoints.PobolMatchCari, null);
-				await LoginManager.Hide();
+				await LoadingManager.Hide();
 
 				if (response.Status == HttpStatusCode.OK && response.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.ISLEMBASARILI))
 				{

@@ -59,7 +59,7 @@ public partial class ETicaretSiparisler : ComponentBase, ITabLayoutPage, IDispos
     private ApiService Api { get; set; }
 
     [Inject]
-    private LoadingManager LoginManager { get; set; }
+    private LoadingManager LoadingManager { get; set; }
     [Inject]
     private IKTTheme KTTheme { get; set; }
 

@@ -57,7 +57,7 @@ namespace Client.Pages.ETicaret.Siparisler
         [Inject] private NavigationManager Navigation { get; set; } = null!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = null!;
         [Inject] private ApiService Api { get; set; } = null!;
-        [Inject] private LoadingManager LoginManager { get; set; } = null!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = null!;
         /// <summary>
         /// This is not injected. It is captured from the ToastProvider rendered below, so it stays
         /// null until the first render, hence the null-conditional calls.

@@ -38,7 +38,7 @@ namespace Client.Pages.ETicaret.Siparisler
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private IKTTheme KTTheme { get; set; }
 
         [Parameter] public Client.Components.Interface.ITabLayoutPage MainPage { get; set; }
@@ -144,10 +144,10 @@ namespace Client.Pages.ETicaret.Siparisler
                 perpage = -1,
             };
 
-            await LoginManager.Show();
+            await LoadingManager.Show();
             RequestResultModel<PobolApiOrdersModel> result = Api.Send<PobolApiOrdersModel>(Utilities.EndPoints.PobolOrdersList, orderList);
             await Task.Delay(50);
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
 
             if (result.Status == System.Net.HttpStatusCode.OK)
             {
@@ -190,10 +190,10 @@ namespace Client.Pages.ETicaret.Siparisler
                 ambar_id = this.DepoId.GetValueOrDefault()
             };
 
-            await LoginManager.Show();
+            await LoadingManager.Show();
             RequestResultModel<List<R1ToPobolResponseModel>> result = Api.Send<List<R1ToPobolResponseModel>>(Utilities.EndPoints.PobolOrderToR1, orderList);
             await Task.Delay(50);
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
 
             // A null ICERIK is handled like a failed call, even when the status and DURUM indicate
             // success.

@@ -76,7 +76,7 @@ namespace Client.Pages.ETicaret.Siparisler
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
 
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
@@ -391,12 +391,12 @@ namespace Client.Pages.ETicaret.Siparisler
             // overlay.
             IsPopupVisible = false;
 
-            await LoginManager.Show();
+            await LoadingManager.Show();
             var result = Api.Send<List<TurpakResponseModel>>(EndPoints.TurpakFatura, ar1);
             
             await Task.Delay(10);
 
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
 
             if (result.Status == HttpStatusCode.OK)
             {

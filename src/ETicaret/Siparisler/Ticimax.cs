@@ -54,7 +54,7 @@ public class Ticimax: ComponentBase
 	[Inject] NavigationManager Navigation { get; set; }
 	[Inject] ShortcutManager ShortcutManager { get; set; }
 	[Inject] ApiService Api { get; set; }
-	[Inject] LoadingManager LoginManager { get; set; }
+	[Inject] LoadingManager LoadingManager { get; set; }
 	[Inject] IKTTheme KTTheme { get; set; }
 	protected override void OnAfterRender(bool firstRender)
 	{
@@ -142,13 +142,13 @@ public class Ticimax: ComponentBase
 		// before calling this.
 		var Selected = grid.SelectedDataItems.Cast<TicimaxWebSiparisModel>().ToList();
 
-		await LoginManager.Show();
+		await LoadingManager.Show();
 
 		// All selected orders go in one request. The reply holds one entry per order, with an
 		// aktarim flag and an ack message.
 		var response = Api.Send<List<TicimaxSiparisAktarimResponse>>(EndPoints.TicimaxImportBelge, Selected);
 		await Task.Delay(10);
-		await LoginManager.Hide();
+		await LoadingManager.Hide();
 
 		if (response.Status == System.Net.HttpStatusCode.OK)
 		{

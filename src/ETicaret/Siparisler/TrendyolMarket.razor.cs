@@ -87,7 +87,7 @@ public class TrendyolMarket : ComponentBase
 
     [Inject] private ApiService Api { get; set; }
 
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
 
     [Inject] private IKTTheme KTTheme { get; set; }
 

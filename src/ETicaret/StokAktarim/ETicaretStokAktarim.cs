@@ -70,7 +70,7 @@ namespace Client.Pages.ETicaret.StokAktarim
         [Inject] private NavigationManager? Navigation { get; set; } = default!;
         [Inject] private ShortcutManager? ShortcutManager { get; set; } = default!;
         [Inject] private ApiService? Api { get; set; }
-        [Inject] private LoadingManager? LoginManager { get; set; }
+        [Inject] private LoadingManager? LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = default!;
 
         #endregion Injected Services

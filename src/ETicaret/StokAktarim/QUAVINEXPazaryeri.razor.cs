@@ -56,7 +56,7 @@ namespace Client.Pages.ETicaret.StokAktarim
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
 
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
 
         [Inject] IKTTheme KTTheme { get; set; }
 

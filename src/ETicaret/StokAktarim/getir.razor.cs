@@ -49,7 +49,7 @@ public partial class PobolAktar
     [Inject] NavigationManager Navigation { get; set; }
     [Inject] ShortcutManager ShortcutManager { get; set; }
     [Inject] ApiService Api { get; set; }
-    [Inject] LoadingManager LoginManager { get; set; }
+    [Inject] LoadingManager LoadingManager { get; set; }
     [Inject] IKTTheme KTTheme { get; set; }
     #endregion
 
@@ -189,11 +189,11 @@ public partial class PobolAktar
         switch (answer)
         {
             case DialogResult.Yes:
-                await LoginManager.Show();
+                await LoadingManager.Show();
 
                 var result = Api.Send<bool>(EndPoints.PobolUpdateTransferredProducts);
 
-                await LoginManager.Hide();
+                await LoadingManager.Hide();
 
                 if (result.Status == System.Net.HttpStatusCode.OK && result.Response?.DURUM == EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.OK))
                 {
@@ -227,11 +227,11 @@ public partial class PobolAktar
         switch (answer)
         {
             case DialogResult.Yes:
-                await LoginManager.Show();
+                await LoadingManager.Show();
 
                 var result = Api.Send<bool>(EndPoints.PobolMatchStok);
 
-                await LoginManager.Hide();
+                await LoadingManager.Hide();
 
                 // A non-OK HTTP status and a non-OK DURUM show the same message. The server MESAJ
                 // is used when present, and the generic text otherwise.
@@ -284,11 +284,11 @@ public partial class PobolAktar
         switch (answer)
         {
             case DialogResult.Yes:
-                await LoginManager.Show();
+                await LoadingManager.Show();
 
                 var result = Api.Send<List<R1ToPobolResponseModel>>(EndPoints.PobolCreateProduct, selectedItems.Select(l => l.stok.id).ToList());
 
-                await LoginManager.Hide();
+                await LoadingManager.Hide();
 
                 // A null ICERIK is treated like a failed call, even with an OK status.
                 if (result.Status == System.Net.HttpStatusCode.OK && result.Response?.DURUM == EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.OK) && result.Response?.ICERIK != null)

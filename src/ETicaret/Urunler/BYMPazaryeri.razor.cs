@@ -73,7 +73,7 @@ namespace Client.Pages.ETicaret.Urunler
         [Inject]
         private ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 

@@ -42,7 +42,7 @@ namespace Client.Pages.ETicaret.Urunler
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
         /// <summary>
         /// Generated per instance so the Bootstrap tab buttons target this page's panes through

@@ -53,7 +53,7 @@ namespace Client.Pages.ETicaret.Urunler
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
         [Parameter] public Components.Interface.ITabLayoutPage MainPage { get; set; }
 

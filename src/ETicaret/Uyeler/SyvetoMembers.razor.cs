@@ -86,7 +86,7 @@ namespace Client.Pages.ETicaret.Uyeler
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private IKTTheme KTTheme { get; set; }
 
         protected override async Task OnInitializedAsync()
@@ -223,10 +223,10 @@ namespace Client.Pages.ETicaret.Uyeler
             memberlist.perpage = -1;
             // The loading indicator is shown and hidden around the request only. The result is
             // checked after the indicator is gone.
-            await LoginManager.Show();
+            await LoadingManager.Show();
             var result = Api.Send<SyvetoMembersModel>(EndPoints.SyvetoMembersList, memberlist);
             await Task.Delay(50);
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
 
 
             if (result.Status == HttpStatusCode.OK)

@@ -62,7 +62,7 @@ namespace Client.Pages.FinansYonetimi.Banka
         [Inject] private NavigationManager Navigation { get; set; } = default!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] private ApiService Api { get; set; } = default!;
-        [Inject] private LoadingManager LoginManager { get; set; } = default!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = default!;
         [Inject] private IKTTheme KTTheme { get; set; } = default!;
         protected MessageBox MessageBox;
         protected ToastProvider Toast;

@@ -76,7 +76,7 @@ namespace Client.Pages.FinansYonetimi.Cari
         ApiService Api { get; set; } // API isteklerini yönetmek için ApiService'i kullanıyoruz.
 
         [Inject]
-        LoadingManager LoginManager { get; set; } // Yükleme ekranını yönetmek için LoadingManager'ı kullanıyoruz.
+        LoadingManager LoadingManager { get; set; } // Yükleme ekranını yönetmek için LoadingManager'ı kullanıyoruz.
 
         [Inject]
         IKTTheme KTTheme { get; set; } // Buraya KeenThemes'e ait tema servisi inject ediliyor. Tema yönetimi için kullanılıyor.

@@ -42,7 +42,7 @@ public partial class CariHesapIslemleri : ComponentBase, ITabLayoutPage, IDispos
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] ShortcutManager ShortcutManager { get; set; }
     [Inject] ApiService Api { get; set; }
-    [Inject] LoadingManager LoginManager { get; set; }
+    [Inject] LoadingManager LoadingManager { get; set; }
     [Inject] private IKTTheme KTTheme { get; set; }
 
 

@@ -55,7 +55,7 @@ namespace Client.Pages.FinansYonetimi.Cari
         [Inject]
         private Services.ApiService Api { get; set; }
         [Inject]
-        private Services.LoadingManager LoginManager { get; set; }  
+        private Services.LoadingManager LoadingManager { get; set; }  
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 

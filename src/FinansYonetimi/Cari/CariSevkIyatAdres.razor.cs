@@ -72,7 +72,7 @@ namespace Client.Pages.FinansYonetimi.Cari
         private ApiService Api { get; set; }
 
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
 
         [Inject]
         private IKTTheme KTTheme { get; set; }

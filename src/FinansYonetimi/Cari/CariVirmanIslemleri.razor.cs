@@ -53,7 +53,7 @@ namespace Client.Pages.FinansYonetimi.Cari
         [Inject] NavigationManager Navigation { get; set; } = default!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] ApiService Api { get; set; } = default!;
-        [Inject] LoadingManager LoginManager { get; set; } = default!;
+        [Inject] LoadingManager LoadingManager { get; set; } = default!;
         [Inject] IKTTheme KTTheme { get; set; } = default!;
         private RenderFragment<TabPageLayoutFooterCreatingContext> _footerFragment;
         private CariVirmanMobil.CariVirmanMobil cariVirmanMobil;

@@ -69,7 +69,7 @@ namespace Client.Pages.FinansYonetimi.Cari
 
         [Inject] private ApiService Api { get; set; } = default!;
 
-        [Inject] private LoadingManager LoginManager { get; set; } = default!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = default!;
 
         [Inject] private IKTTheme KTTheme { get; set; } = default!;
         #endregion

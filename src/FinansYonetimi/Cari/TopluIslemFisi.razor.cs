@@ -67,7 +67,7 @@ namespace Client.Pages.FinansYonetimi.Cari
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
         private ToastProvider Toast { get; set; }

@@ -37,7 +37,7 @@ namespace Client.Pages.FinansYonetimi.Cari
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
         #endregion

@@ -561,7 +561,7 @@ protected virtual void LoadGridData()
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] private ShortcutManager ShortcutManager { get; set; }
     [Inject] private ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
     [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
 

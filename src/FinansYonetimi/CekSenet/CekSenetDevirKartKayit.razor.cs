@@ -36,7 +36,7 @@ namespace Client.Pages.FinansYonetimi.CekSenet
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
         public string Title { get; set; } = "Çek Senet Devir Kartı Kayıt";
         public string Id { get; set; } = "finansyonetimi_ceksenet_devirkartipage";

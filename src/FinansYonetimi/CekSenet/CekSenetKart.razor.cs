@@ -111,7 +111,7 @@ namespace Client.Pages.FinansYonetimi.CekSenet
         /// Loading Manager
         /// </summary>
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         /// <summary>
         /// KT Teması
         /// </summary>

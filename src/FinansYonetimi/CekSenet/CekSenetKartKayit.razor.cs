@@ -112,7 +112,7 @@ namespace Client.Pages.FinansYonetimi.CekSenet
         private ApiService Api { get; set; } = null!;
 
         [Inject]
-        private LoadingManager LoginManager { get; set; } = null!;
+        private LoadingManager LoadingManager { get; set; } = null!;
 
         #endregion Servisler
 

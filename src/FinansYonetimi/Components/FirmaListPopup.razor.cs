@@ -136,7 +136,7 @@ namespace Client.Pages.FinansYonetimi.Components
         private Services.ApiService Api { get; set; }
 
         [Microsoft.AspNetCore.Components.Inject]
-        private Services.LoadingManager LoginManager { get; set; }
+        private Services.LoadingManager LoadingManager { get; set; }
 
         [Microsoft.AspNetCore.Components.Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }

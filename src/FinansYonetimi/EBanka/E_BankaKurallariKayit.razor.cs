@@ -977,7 +977,7 @@ namespace Client.Pages.FinansYonetimi.EBanka
         [Inject]
         private ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private IKTTheme KTTheme { get; set; }
         public string Title { get; set; } = "E-Banka Kuralları Yeni Kayıt";

@@ -57,7 +57,7 @@ public class KasaIslemi : ComponentBase
     [Inject] private NavigationManager Navigation { get; set; } = null!;
     [Inject] private ShortcutManager ShortcutManager { get; set; } = null!;
     [Inject] private ApiService Api { get; set; } = null!;
-    [Inject] private LoadingManager LoginManager { get; set; } = null!;
+    [Inject] private LoadingManager LoadingManager { get; set; } = null!;
     [Inject] private IKTTheme KTTheme { get; set; } = null!;
 
     [Parameter] public string Yer { get; set; } = "";

@@ -66,7 +66,7 @@ namespace Client.Pages.FinansYonetimi.Kasa
 
         [Inject] ApiService Api { get; set; } = default!;
 
-        [Inject] LoadingManager LoginManager { get; set; } = default!;
+        [Inject] LoadingManager LoadingManager { get; set; } = default!;
 
         [Inject]
         IKTTheme KTTheme { get; set; } = default!;   //Tema degistirme

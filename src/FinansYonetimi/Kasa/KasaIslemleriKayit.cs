@@ -53,7 +53,7 @@ namespace Client.Pages.FinansYonetimi.Kasa
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
         #endregion
 

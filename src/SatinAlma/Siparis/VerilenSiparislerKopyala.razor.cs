@@ -51,7 +51,7 @@ namespace Client.Pages.SatinAlma.Siparis
 
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
 
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         public string Title { get; set; } = "Verilen Siparişler Kopyala";

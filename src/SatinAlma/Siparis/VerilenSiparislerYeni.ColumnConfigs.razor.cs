@@ -428,7 +428,7 @@ namespace Client.Pages.SatinAlma.Siparis
 
         [Inject] private ApiService Api { get; set; }
 
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
 
 
         [Inject] private IKTTheme KTTheme { get; set; }

@@ -77,7 +77,7 @@ namespace Client.Pages.SatinAlma.Talep
         ApiService Api { get; set; } = default!;
 
         [Inject]
-        LoadingManager LoginManager { get; set; } = default!;
+        LoadingManager LoadingManager { get; set; } = default!;
 
         [Inject]
         private IKTTheme KTTheme { get; set; } = default!;

@@ -40,7 +40,7 @@ namespace Client.Pages.SatinAlma.Talep
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
 
         protected bool LoadingPanelVisible { get; set; } = true;

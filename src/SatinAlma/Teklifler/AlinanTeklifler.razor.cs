@@ -55,7 +55,7 @@ namespace Client.Pages.SatinAlma.Teklifler
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] private Services.ApiService Api { get; set; }
-        [Inject] private Services.LoadingManager LoginManager { get; set; }
+        [Inject] private Services.LoadingManager LoadingManager { get; set; }
         [Inject] private IKTTheme KTTheme { get; set; }
         #endregion
         #region ────────── Component References ──────────

@@ -585,7 +585,7 @@ namespace Client.Pages.SatinAlma.Teklifler
             private ApiService Api { get; set; }
 
             [Inject]
-            private LoadingManager LoginManager { get; set; }
+            private LoadingManager LoadingManager { get; set; }
 
             [Inject]
             private IKTTheme KTTheme { get; set; }

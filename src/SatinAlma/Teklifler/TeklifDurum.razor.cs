@@ -71,7 +71,7 @@ namespace Client.Pages.SatinAlma.Teklifler
         [Inject] NavigationManager Navigation { get; set; } = default!;
         [Inject] ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] ApiService Api { get; set; } = default!;
-        [Inject] LoadingManager LoginManager { get; set; } = default!;
+        [Inject] LoadingManager LoadingManager { get; set; } = default!;
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = default!;
         #endregion
 

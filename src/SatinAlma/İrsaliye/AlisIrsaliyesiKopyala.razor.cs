@@ -46,7 +46,7 @@ namespace Client.Pages.SatinAlma.İrsaliye
         [Inject] private NavigationManager Navigation { get; set; } = default!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] private ApiService Api { get; set; } = default!;
-        [Inject] private LoadingManager LoginManager { get; set; } = default!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = default!;
         [Inject] private IKTTheme KTTheme { get; set; } = default!;
 
         public string Title { get; set; } = "Alış İrsaliyesi Kopyala";

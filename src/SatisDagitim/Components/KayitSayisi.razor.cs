@@ -39,7 +39,7 @@ namespace Client.Pages.SatisDagitim.Components
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         protected Client.Components.General.ToastProvider Toast { get; set; } = null!;
         protected Popup popup = null!;

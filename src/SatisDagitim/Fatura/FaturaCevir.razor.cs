@@ -48,7 +48,7 @@ public class FaturaCevir : ComponentBase, ITabLayoutPage, IDisposable
     [Inject] NavigationManager Navigation { get; set; }
     [Inject] ShortcutManager ShortcutManager { get; set; }
     [Inject] ApiService Api { get; set; }
-    [Inject] LoadingManager LoginManager { get; set; }
+    [Inject] LoadingManager LoadingManager { get; set; }
     [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
     #endregion
     private RenderFragment<TabPageLayoutFooterCreatingContext> _footerFragment;
@@ -301,7 +301,7 @@ public class FaturaCevir : ComponentBase, ITabLayoutPage, IDisposable
         // The popup closes before the request, so an error toast appears with the popup already
         // gone and the entered values still kept in RequestModel.
         SavePopup?.Close();
-        await LoginManager.Show();
+        await LoadingManager.Show();
 
         var result = Api.Send<FaturaCevirResponseModel>(EndPoints.FaturaCevirPost, RequestModel);
         if (result.Status == HttpStatusCode.OK)
@@ -367,7 +367,7 @@ public class FaturaCevir : ComponentBase, ITabLayoutPage, IDisposable
             Toast?.ShowError(result.Response?.MESAJ ?? Localizer["birhatailekarsilastimlutfendahasonratekrardeneyiniz"]);
         }
 
-        await LoginManager.Hide();
+        await LoadingManager.Hide();
     }
     /// <summary>
     /// Fetches the next document number for the current target type, customer and request branch.

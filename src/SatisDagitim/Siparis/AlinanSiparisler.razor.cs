@@ -68,7 +68,7 @@ namespace Client.Pages.SatisDagitim.Siparis
         [Inject] private NavigationManager Navigation { get; set; } = null!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = null!;
         [Inject] private ApiService Api { get; set; } = null!;
-        [Inject] private LoadingManager LoginManager { get; set; } = null!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = null!;
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = null!;
 
 

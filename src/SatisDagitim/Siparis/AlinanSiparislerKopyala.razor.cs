@@ -44,7 +44,7 @@ namespace Client.Pages.SatisDagitim.Siparis
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
         /// <summary>

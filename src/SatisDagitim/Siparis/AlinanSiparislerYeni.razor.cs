@@ -106,7 +106,7 @@ namespace Client.Pages.SatisDagitim.Siparis
         private ApiService Api { get; set; }
 
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
 
         [Inject]
         private global::Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }

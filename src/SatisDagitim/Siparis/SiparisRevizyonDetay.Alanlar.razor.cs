@@ -54,7 +54,7 @@ namespace Client.Pages.SatisDagitim.Siparis
         [Inject]
         private ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         IKTTheme KTTheme { get; set; }
 

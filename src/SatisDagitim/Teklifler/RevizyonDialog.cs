@@ -63,7 +63,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
         private ApiService Api { get; set; }
 
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private IKTTheme KTTheme { get; set; }
 

@@ -40,7 +40,7 @@ public class StokBazliFaturaList : ComponentBase
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
     [Inject] private Client.Services.ApiService Api { get; set; }
-    [Inject] private Client.Services.LoadingManager LoginManager { get; set; }
+    [Inject] private Client.Services.LoadingManager LoadingManager { get; set; }
     [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
     protected List<TeklifStokBazindaFaturaListesi> DataSource { get; set; } = new List<TeklifStokBazindaFaturaListesi>();

@@ -48,7 +48,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
         /// <summary>
         /// Builds the line-item grid's columns. Only the stock, quantity, unit, price, VAT,

@@ -90,7 +90,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
         [Inject]
         private Client.Services.ApiService Api { get; set; }
         [Inject]
-        private Client.Services.LoadingManager LoginManager { get; set; }
+        private Client.Services.LoadingManager LoadingManager { get; set; }
         public string Title { get; set; } = "Verilen Teklifler Kopyala";
         public string Id { get; set; } = "satis_verilenteklifler_kopyala";
         public TabPageFooterType FooterType { get; set; } = TabPageFooterType.Custom;

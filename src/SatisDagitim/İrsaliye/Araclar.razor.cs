@@ -51,7 +51,7 @@ namespace Client.Pages.SatisDagitim.İrsaliye
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private global::Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         /// <summary>
         /// Replaced as a whole on each successful load rather than changed in place.

@@ -45,7 +45,7 @@ namespace Client.Pages.SatisDagitim.İrsaliye
         private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Inject]
         private ApiService Api { get; set; }
-        [Inject] private Services.LoadingManager LoginManager { get; set; }
+        [Inject] private Services.LoadingManager LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
         public string Title { get; set; } = "Satış İrsaliyesi Kopyala";

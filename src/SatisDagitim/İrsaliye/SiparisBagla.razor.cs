@@ -55,7 +55,7 @@ namespace Client.Pages.SatisDagitim.İrsaliye
 
         [Inject] private ApiService Api { get; set; }
 
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
 
         [Inject] private IKTTheme KTTheme { get; set; }
 

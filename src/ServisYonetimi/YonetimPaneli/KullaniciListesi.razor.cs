@@ -47,7 +47,7 @@ namespace Client.Pages.ServisYonetimi.YonetimPaneli
         [Inject] private NavigationManager Navigation { get; set; } = null!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = null!;
         [Inject] private ApiService Api { get; set; } = null!;
-        [Inject] private LoadingManager LoginManager { get; set; } = null!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = null!;
         [Inject] private IKTTheme KTTheme { get; set; } = null!;
         #endregion
 

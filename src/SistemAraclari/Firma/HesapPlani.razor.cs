@@ -71,7 +71,7 @@ namespace Client.Pages.SistemAraclari.Firma
         private ApiService Api { get; set; }
 
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
 
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }

@@ -533,7 +533,7 @@ namespace Client.Pages.Stok.AbonelikTanimi
         [Inject] NavigationManager Navigation { get; set; } = null!;
         [Inject] ShortcutManager ShortcutManager { get; set; } = null!;
         [Inject] ApiService Api { get; set; } = null!;
-        [Inject] Services.LoadingManager LoginManager { get; set; } = null!;
+        [Inject] Services.LoadingManager LoadingManager { get; set; } = null!;
         [Inject] IKTTheme KTTheme { get; set; } = null!;
 
         public void Dispose()

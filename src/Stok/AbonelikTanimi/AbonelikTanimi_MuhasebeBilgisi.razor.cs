@@ -35,7 +35,7 @@ namespace Client.Pages.Stok.AbonelikTanimi
         [Inject] private NavigationManager Navigation { get; set; } = default!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] private ApiService Api { get; set; } = default!;
-        [Inject] private Services.LoadingManager LoginManager { get; set; } = default!;
+        [Inject] private Services.LoadingManager LoadingManager { get; set; } = default!;
         /// <summary>
         /// Must be supplied by the parent, because it is dereferenced without a null check after
         /// the first render.

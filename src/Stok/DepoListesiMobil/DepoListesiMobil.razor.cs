@@ -64,7 +64,7 @@ namespace Client.Pages.Stok.DepoListesiMobil
         [Inject]
         ApiService Api { get; set; }
         [Inject]
-        LoadingManager LoginManager { get; set; }
+        LoadingManager LoadingManager { get; set; }
         [Inject]
         Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         [Parameter]

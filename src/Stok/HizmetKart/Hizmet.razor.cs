@@ -75,7 +75,7 @@ namespace Client.Pages.Stok.HizmetKart
         [Inject]
         private ApiService Api { get; set; } = default!;
         [Inject]
-        private LoadingManager LoginManager { get; set; } = default!;
+        private LoadingManager LoadingManager { get; set; } = default!;
         [Inject]
         private IKTTheme KTTheme { get; set; } = null!;
 

@@ -56,7 +56,7 @@ namespace Client.Pages.Stok.HizmetKart
         [Inject] private Microsoft.AspNetCore.Components.NavigationManager Navigation { get; set; }
         [Inject] private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Inject] private Client.Services.ApiService Api { get; set; }
-        [Inject] private Client.Services.LoadingManager LoginManager { get; set; }
+        [Inject] private Client.Services.LoadingManager LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
         /// <summary>

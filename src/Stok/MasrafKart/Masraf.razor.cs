@@ -117,7 +117,7 @@ namespace Client.Pages.Stok.MasrafKart
         /// <summary>
         /// Yükleme durumu yönetimi için kullanılır.
         /// </summary>
-        [Inject] private LoadingManager LoginManager { get; set; } = default!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = default!;
 
         /// <summary>
         /// Tema yönetimi için kullanılır.

@@ -29,7 +29,7 @@ public partial class Masraf_DokumanTakibi : ComponentBase
     [Inject] Microsoft.AspNetCore.Components.NavigationManager Navigation { get; set; }
     [Inject] Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
     [Inject] Client.Services.ApiService Api { get; set; }
-    [Inject] Client.Services.LoadingManager LoginManager { get; set; }
+    [Inject] Client.Services.LoadingManager LoadingManager { get; set; }
     [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
     /// <summary>

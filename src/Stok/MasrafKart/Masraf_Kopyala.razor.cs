@@ -81,7 +81,7 @@ namespace Client.Pages.Stok.MasrafKart
         [Inject]
         private ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 

@@ -30,7 +30,7 @@ namespace Client.Pages.Stok.Raporlar
         [Inject] NavigationManager Navigation { set; get; }
         [Inject] ShortcutManager ShortcutManager { set; get; }
         [Inject] ApiService Api { set; get; }
-        [Inject] LoadingManager LoginManager { set; get; }
+        [Inject] LoadingManager LoadingManager { set; get; }
         [Inject] IKTTheme KTTheme { set; get; }
         QUAVINEXModels.Models.Rapor.StokEnvanterIkiTarihArasiRequest model { set; get; } = new();
         /// <summary>

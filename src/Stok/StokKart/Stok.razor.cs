@@ -48,7 +48,7 @@ namespace Client.Pages.Stok.StokKart
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ApiService Api { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
         public EditContext editContext;
         private ValidationMessageStore? messageStore;

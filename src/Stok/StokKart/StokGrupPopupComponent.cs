@@ -50,7 +50,7 @@ public class StokGrupPopupComponent : ComponentBase
     [Inject] NavigationManager Navigation { get; set; }
     [Inject] ShortcutManager ShortcutManager { get; set; }
     [Inject] ApiService Api { get; set; }
-    [Inject] LoadingManager LoginManager { get; set; }
+    [Inject] LoadingManager LoadingManager { get; set; }
     [Inject] IKTTheme KTTheme { get; set; }
 
     QUAVINEXModels.Models.Api.StokGrupModel grup { get; set; } = new QUAVINEXModels.Models.Api.StokGrupModel();

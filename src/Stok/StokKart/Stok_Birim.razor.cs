@@ -47,7 +47,7 @@ namespace Client.Pages.Stok.StokKart
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Inject] private Client.Services.ApiService Api { get; set; }
-        [Inject] Client.Services.LoadingManager LoginManager { get; set; }
+        [Inject] Client.Services.LoadingManager LoadingManager { get; set; }
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         protected Components.General.GridViewTemplate GridViewTemplate { get; set; }
         protected Components.General.GridView grid { get; set; }

@@ -67,7 +67,7 @@ namespace Client.Pages.Stok.StokKart
         ApiService Api { get; set; }
 
         [Inject]
-        LoadingManager LoginManager { get; set; }
+        LoadingManager LoadingManager { get; set; }
 
         [Inject]
         Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }

@@ -91,7 +91,7 @@ namespace Client.Pages.Stok.StokKart
         Services.ApiService Api { get; set; }
 
         [Inject]
-        Services.LoadingManager LoginManager { get; set; }
+        Services.LoadingManager LoadingManager { get; set; }
 
         [Inject]
         Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }

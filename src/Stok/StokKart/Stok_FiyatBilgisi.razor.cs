@@ -54,7 +54,7 @@ public class Stok_FiyatBilgisi : ComponentBase
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] private ShortcutManager ShortcutManager { get; set; }
     [Inject] private ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
 
     [Inject] private IKTTheme KTTheme { get; set; }
 

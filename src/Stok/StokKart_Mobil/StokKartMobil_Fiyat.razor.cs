@@ -81,7 +81,7 @@ public class StokKartMobil_Fiyat : ComponentBase
     private ApiService Api { get; set; }
 
     [Inject]
-    private global::Client.Services.LoadingManager LoginManager { get; set; }
+    private global::Client.Services.LoadingManager LoadingManager { get; set; }
 
     [Inject]
     private IKTTheme KTTheme { get; set; }

@@ -38,7 +38,7 @@ namespace Client.Pages.Stok.StokKartıMobil
         [Inject] private NavigationManager Navigation { get; set; } = default!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] private ApiService Api { get; set; } = default!;
-        [Inject] private LoadingManager LoginManager { get; set; } = default!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = default!;
         [Inject] private IKTTheme KTTheme { get; set; } = default!;
         [Parameter] public StokModel StokData { get; set; }
         [Parameter] public Client.Pages.Stok.StokKart.Stok StokPage { get; set; }

@@ -59,7 +59,7 @@ namespace Client.Pages.Trendyol.Market
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private Client.Services.ApiService Api { get; set; }
-        [Inject] private Client.Services.LoadingManager LoginManager { get; set; }
+        [Inject] private Client.Services.LoadingManager LoadingManager { get; set; }
 
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
@@ -161,12 +161,12 @@ namespace Client.Pages.Trendyol.Market
             search.cari_id = cariid ?? 0;
             #endregion
 
-            await LoginManager.Show();
+            await LoadingManager.Show();
 
             // Send is not awaited, so the loading overlay stays up for the whole call, between
             // Show and Hide.
             RequestResultModel<List<TrendyolMarketResponseModel>>? Result = Api.Send<List<TrendyolMarketResponseModel>>(EndPoints.TrendyolToOrderR1, search);
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
 
             // Success needs both HTTP 200 and a DURUM matching the localized success message;
             // anything else falls to the error branch.
@@ -203,7 +203,7 @@ namespace Client.Pages.Trendyol.Market
             grid?.DeselectAllAsync();
             try
             {
-                await LoginManager.Show();
+                await LoadingManager.Show();
                 var search = new ApiCallModel();
 
                 #region Veri Getirme Şeçeneklerı
@@ -220,7 +220,7 @@ namespace Client.Pages.Trendyol.Market
                 #endregion
 
                 var result = Api.Send<List<TrendyolGoMarketOrderModel>>(EndPoints.TrendyolOrderList, search);
-                await LoginManager.Hide();
+                await LoadingManager.Hide();
 
                 if (result.Status == HttpStatusCode.OK && result.Response?.DURUM == QUAVINEXModels.Utilities.EnumsHelper.GetMessage(NUMARATOR.BASARILI))
                 {
@@ -235,7 +235,7 @@ namespace Client.Pages.Trendyol.Market
             }
             catch (Exception ex)
             {
-                await LoginManager.Hide();
+                await LoadingManager.Hide();
                 if (MessageBox != null)
                 {
                     await MessageBox.ShowError(Localizer["birhatailekarsilastimlutfentekrardeneyiniz"], "Hata");

@@ -40,7 +40,7 @@ public class CikisFormSelectFormPopup : ComponentBase
     [Inject] NavigationManager Navigation { get; set; } = default!;
     [Inject] ShortcutManager ShortcutManager { get; set; } = default!;
     [Inject] ApiService Api { get; set; } = default!;
-    [Inject] LoadingManager LoginManager { get; set; } = default!;
+    [Inject] LoadingManager LoadingManager { get; set; } = default!;
     [Inject] IKTTheme KTTheme { get; set; } = default!;
 
     Components.General.Popup? popup { get; set; }

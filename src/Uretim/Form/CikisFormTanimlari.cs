@@ -68,7 +68,7 @@ namespace Client.Pages.Uretim.Form
         private ApiService Api { get; set; }
 
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
 
         [Inject] private IKTTheme KTTheme { get; set; }
 

@@ -274,7 +274,7 @@ namespace Client.Pages.Uretim.Form
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
         ///Metotlar
@@ -345,7 +345,7 @@ namespace Client.Pages.Uretim.Form
             {
                 // The loading overlay stays up through the report selection and is hidden only
                 // after it.
-                await LoginManager.Show();
+                await LoadingManager.Show();
                 // Starts from an empty model. If the request fails or returns no content, the
                 // fields below come from this empty model instead.
                 UretimProsesFormModel? dosyastok = new();
@@ -468,7 +468,7 @@ namespace Client.Pages.Uretim.Form
                 var listInstance = Activator.CreateInstance(listType);
 
                 var item = Activator.CreateInstance(dynamicType);
-                await LoginManager.Hide();
+                await LoadingManager.Hide();
 
                 foreach (var item1 in propnamelist)
                 {

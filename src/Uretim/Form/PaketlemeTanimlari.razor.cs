@@ -48,7 +48,7 @@ public class PaketlemeTanimlari : ComponentBase, ITabLayoutPage
     [Inject]
     private ApiService Api { get; set; }
     [Inject]
-    private LoadingManager LoginManager { get; set; }
+    private LoadingManager LoadingManager { get; set; }
     [Inject]
     private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 

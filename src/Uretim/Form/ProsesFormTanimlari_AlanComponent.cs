@@ -1187,7 +1187,7 @@ using Client.Components.Utilities;
     [Inject] NavigationManager Navigation { get; set; }
     [Inject] ShortcutManager ShortcutManager { get; set; }
     [Inject] ApiService Api { get; set; }
-    [Inject] LoadingManager LoginManager { get; set; }
+    [Inject] LoadingManager LoadingManager { get; set; }
     [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
     /// <summary>
     /// The grid's data. It is changed in place by insert, update and delete, so it matches what the

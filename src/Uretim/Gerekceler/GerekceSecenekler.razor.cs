@@ -160,7 +160,7 @@ namespace Client.Pages.Uretim.Gerekceler
         private Client.Services.ApiService? Api { get; set; }
 
         [Inject]
-        private Client.Services.LoadingManager? LoginManager { get; set; }
+        private Client.Services.LoadingManager? LoadingManager { get; set; }
 
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme? KTTheme { get; set; }

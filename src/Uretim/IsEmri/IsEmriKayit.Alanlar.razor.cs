@@ -46,7 +46,7 @@ namespace Client.Pages.Uretim.IsEmri
 		[Inject] private NavigationManager Navigation { get; set; }
 		[Inject] private ShortcutManager ShortcutManager { get; set; }
 		[Inject] private ApiService Api { get; set; }
-		[Inject] private LoadingManager LoginManager { get; set; }
+		[Inject] private LoadingManager LoadingManager { get; set; }
 		[Inject] IKTTheme KTTheme { get; set; }
 		public List<Func<object, Task>> PageSelectBox_PopupSelectFunctions { get; set; } = new List<Func<object, Task>>();
 

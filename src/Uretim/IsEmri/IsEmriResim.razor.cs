@@ -61,7 +61,7 @@ namespace Client.Pages.Uretim.IsEmri
         [Inject] NavigationManager Navigation { get; set; } = default!;
         [Inject] ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] ApiService Api { get; set; } = default!;
-        [Inject] LoadingManager LoginManager { get; set; } = default!;
+        [Inject] LoadingManager LoadingManager { get; set; } = default!;
         [Inject] IKTTheme KTTheme { get; set; } = default!;
 
         public string Title { get; set; } = "Üretim Emri Dökümanları";

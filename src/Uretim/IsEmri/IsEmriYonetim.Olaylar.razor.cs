@@ -51,7 +51,7 @@ namespace Client.Pages.Uretim.IsEmri
         ShortcutManager ShortcutManager { get; set; }
 
         [Inject]
-        Services.LoadingManager LoginManager { get; set; }
+        Services.LoadingManager LoadingManager { get; set; }
         [Inject]
         Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 

@@ -132,7 +132,7 @@ namespace Client.Pages.Uretim.IsEmri
             await popup?.Close();
             if (selectedData != null && selectedData.Any())
             {
-                await LoginManager.Show();
+                await LoadingManager.Show();
                 // Yields once so the loading overlay can render before the saves start.
                 await Task.Delay(1);
                 try
@@ -149,7 +149,7 @@ namespace Client.Pages.Uretim.IsEmri
                 }
                 finally
                 {
-                    await LoginManager.Hide();
+                    await LoadingManager.Hide();
                 }
                 Toast?.ShowSuccess(Localizer["isleminizbasarilibirsekildegerceklestirildi"]);
 

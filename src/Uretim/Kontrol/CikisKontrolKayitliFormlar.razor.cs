@@ -120,7 +120,7 @@ public class CikisKontrolKayitliFormlar : ComponentBase, ITabLayoutPage, IDispos
 
     [Inject] ApiService Api { get; set; }
 
-    [Inject] LoadingManager LoginManager { get; set; }
+    [Inject] LoadingManager LoadingManager { get; set; }
 
     protected override async Task OnInitializedAsync()
     {

@@ -133,7 +133,7 @@ public class KaliteKontrolFormExcel : ComponentBase, ITabLayoutPage, IDisposable
 
     [Inject] ApiService Api { get; set; }
 
-    [Inject] LoadingManager LoginManager { get; set; }
+    [Inject] LoadingManager LoadingManager { get; set; }
 
     protected override async Task OnInitializedAsync()
     {

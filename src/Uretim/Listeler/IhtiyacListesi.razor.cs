@@ -51,7 +51,7 @@ namespace Client.Pages.Uretim.Listeler
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private IKTTheme KTTheme { get; set; }
         /// <summary>
         /// The list as received from the server. Every filter and merge is derived from it, so it

@@ -46,7 +46,7 @@ namespace Client.Pages.Uretim.Maliyetlendirme
         [Inject] NavigationManager Navigation { get; set; } = default!;
         [Inject] ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] ApiService Api { get; set; } = default!;
-        [Inject] LoadingManager LoginManager { get; set; } = default!;
+        [Inject] LoadingManager LoadingManager { get; set; } = default!;
         [Inject] IKTTheme KTTheme { get; set; } = default!;
 
         GridView grid;

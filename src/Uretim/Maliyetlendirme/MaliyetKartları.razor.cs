@@ -39,7 +39,7 @@ public partial class MaliyetKartları : ComponentBase
     [Inject] NavigationManager Navigation { get; set; } = default!;
     [Inject] ShortcutManager ShortcutManager { get; set; } = default!;
     [Inject] ApiService Api { get; set; } = default!;
-    [Inject] LoadingManager LoginManager { get; set; } = default!;
+    [Inject] LoadingManager LoadingManager { get; set; } = default!;
     [Inject] IKTTheme KTTheme { get; set; } = default!;
     GridView grid;
     Popup maliyetEkle;

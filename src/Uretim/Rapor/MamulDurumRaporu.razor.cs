@@ -52,7 +52,7 @@ namespace Client.Pages.Uretim.Rapor
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         #endregion
 
@@ -183,7 +183,7 @@ namespace Client.Pages.Uretim.Rapor
 
         protected virtual async Task ClickedPrintButton()
         {
-            await LoginManager.Show();
+            await LoadingManager.Show();
 
             // Units are sent by name, not by id. A null name becomes an empty string, and an empty
             // selection sends an empty list.
@@ -200,7 +200,7 @@ namespace Client.Pages.Uretim.Rapor
                 {
                     if (result.Response.ICERIK != null)
                     {
-                        await LoginManager.Hide();
+                        await LoadingManager.Hide();
 
                         var selectresult = rapor;
                         var type = typeof(QUAVINEXModels.Models.Rapor.MamulDurumRaporu);
@@ -246,7 +246,7 @@ namespace Client.Pages.Uretim.Rapor
             }
             // Reached when the HTTP status is not OK, DURUM is not the success message, or ICERIK
             // is null. When the server sent no MESAJ, the generic localized error is shown.
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
             Toast?.ShowError(result.Response?.MESAJ ?? Localizer["islemtamamlanirkenhataolustu"]);
         }
 

@@ -134,7 +134,7 @@ namespace Client.Pages.Uretim.Rapor
         private Client.Services.ApiService Api { get; set; }
 
         [Inject]
-        private Client.Services.LoadingManager LoginManager { get; set; }
+        private Client.Services.LoadingManager LoadingManager { get; set; }
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
@@ -162,7 +162,7 @@ namespace Client.Pages.Uretim.Rapor
 
         protected virtual async Task ClickedPrintButton()
         {
-            await LoginManager.Show();
+            await LoadingManager.Show();
 
             // Units are sent by name. A null name becomes an empty string, and a null selection
             // list becomes an empty list, so mamul_birimi is never null.
@@ -174,7 +174,7 @@ namespace Client.Pages.Uretim.Rapor
                 if (result.Response?.DURUM == EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.Başarılı)
                     && result.Response.ICERIK != null)
                 {
-                    await LoginManager.Hide();
+                    await LoadingManager.Hide();
                     // PDF output opens a new tab that renders with RaporAc. The single result
                     // object is wrapped in a one-element list because DataSource is passed as a
                     // list.
@@ -212,7 +212,7 @@ namespace Client.Pages.Uretim.Rapor
             // This is reached when the status is not OK, DURUM is not the success message or
             // ICERIK is null. The server message is shown if present, otherwise the localized
             // generic error.
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
             Toast?.ShowError(result.Response?.MESAJ ?? Localizer["islemtamamlanirkenhataolustu"]);
         }
 

@@ -53,7 +53,7 @@ namespace Client.Pages.Uretim.Rapor
         [Inject] private NavigationManager Navigation { get; set; } = null!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = null!;
         [Inject] private ApiService Api { get; set; } = null!;
-        [Inject] private LoadingManager LoginManager { get; set; } = null!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = null!;
         [Inject] private IKTTheme KTTheme { get; set; } = null!;
 
         #endregion
@@ -342,7 +342,7 @@ namespace Client.Pages.Uretim.Rapor
         {
             // The loading indicator is hidden on every path. On success it is hidden before the
             // download starts, and on failure it is hidden before the toast.
-            await LoginManager.Show();
+            await LoadingManager.Show();
 
             // Branch ids are copied into the request at click time, so the latest dropdown
             // selection is sent. An empty selection sends an empty list.
@@ -358,7 +358,7 @@ namespace Client.Pages.Uretim.Rapor
                 // error toast below, which shows the response's MESAJ.
                 if (result.Response?.DURUM == EnumsHelper.GetMessage(Enums.NUMARATOR.KAYIT_TAMAMLANDI) && result.Response.ICERIK != null)
                 {
-                    await LoginManager.Hide();
+                    await LoadingManager.Hide();
                     // Any other output type returns without a file and without a message, because
                     // the return below is reached either way.
                     if (raporComponent.ciktitipi == (int)PrintPageType.Excel)
@@ -376,7 +376,7 @@ namespace Client.Pages.Uretim.Rapor
                     return;
                 }
             }
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
             // When the response carries no MESAJ, the localized generic error text is shown.
             Toast?.ShowError(result.Response?.MESAJ ?? Localizer["islemtamamlanirkenhataolustu"]);
         }

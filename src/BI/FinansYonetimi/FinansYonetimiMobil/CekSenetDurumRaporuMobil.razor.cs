@@ -55,7 +55,7 @@ namespace Client.Pages.BI.FinansYonetimi.FinansYonetimiMobil
         [Inject]
         private ApiService Api { get; set; } = default!;
 
-        [Inject] private LoadingManager LoginManager { get; set; } = default!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = default!;
 
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = default!;

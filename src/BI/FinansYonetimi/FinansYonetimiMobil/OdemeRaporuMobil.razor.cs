@@ -600,7 +600,7 @@ namespace Client.Pages.BI.FinansYonetimi.FinansYonetimiMobil
     [Inject] NavigationManager Navigation { get; set; }
     [Inject] ShortcutManager ShortcutManager { get; set; }
     [Inject] ApiService Api { get; set; }
-    [Inject] LoadingManager LoginManager { get; set; }
+    [Inject] LoadingManager LoadingManager { get; set; }
     [Inject] IKTTheme KTTheme { get; set; }
     #endregion
     /// <summary>

@@ -830,7 +830,7 @@ namespace Client.Pages.BI.SatisYonetimi.SatisYonetimiMobil
     Client.Services.ApiService Api { get; set; }
 
     [Inject]
-    Client.Services.LoadingManager LoginManager { get; set; }
+    Client.Services.LoadingManager LoadingManager { get; set; }
     [Inject]
     Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
     public string gridId { get; set; } = "aylara-gore-satis-mobil";

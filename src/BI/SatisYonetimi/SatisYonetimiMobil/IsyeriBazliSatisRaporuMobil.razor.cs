@@ -57,7 +57,7 @@ namespace Client.Pages.BI.SatisYonetimi.SatisYonetimiMobil
         [Inject] private Microsoft.AspNetCore.Components.NavigationManager Navigation { get; set; } = default!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] private Client.Services.ApiService Api { get; set; } = default!; 
-        [Inject] private Client.Services.LoadingManager LoginManager { get; set; } = default!;
+        [Inject] private Client.Services.LoadingManager LoadingManager { get; set; } = default!;
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = default!;
 
         [Parameter] public EventCallback<DateTime> OnBaslangicTarihiChanged { get; set; }

@@ -57,7 +57,7 @@ namespace Client.Pages.BI.SatisYonetimi.SatisYonetimiMobil
         [Inject] protected NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private IKTTheme KTTheme { get; set; }
 
         // Component References

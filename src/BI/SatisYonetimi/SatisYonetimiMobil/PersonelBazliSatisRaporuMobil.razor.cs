@@ -80,7 +80,7 @@ namespace Client.Pages.BI.SatisYonetimi.SatisYonetimiMobil
         private ApiService Api { get; set; }
 
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
 
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }

@@ -45,7 +45,7 @@ namespace Client.Pages.BI.SatisYonetimi.SatisYonetimiMobil
         [Inject] private NavigationManager Navigation { get; set; } = default!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] private ApiService Api { get; set; } = default!;
-        [Inject] private LoadingManager LoginManager { get; set; } = default!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = default!;
         [Inject] private IKTTheme KTTheme { get; set; } = default!;
 
         [Parameter] public List<UrunBazliSatisRaporuModel> DataSource { get; set; } = new();

@@ -47,7 +47,7 @@ namespace Client.Pages.BI.SiparisYonetimi.SiparisYonetimiMobil
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Inject] private Client.Services.ApiService Api { get; set; }
-        [Inject] private Client.Services.LoadingManager LoginManager { get; set; }
+        [Inject] private Client.Services.LoadingManager LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
         #endregion

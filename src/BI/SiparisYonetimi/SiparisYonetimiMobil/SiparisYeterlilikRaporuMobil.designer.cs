@@ -586,7 +586,7 @@ namespace Client.Pages.BI.SiparisYonetimi.SiparisYonetimiMobil
         [Inject]
         private Client.Services.ApiService Api { get; set; }
 
-        [Inject] private Client.Services.LoadingManager LoginManager { get; set; }
+        [Inject] private Client.Services.LoadingManager LoadingManager { get; set; }
 
 
         [Inject]

@@ -202,7 +202,7 @@ public class Cari_B2BB2C : ComponentBase
     private ApiService Api { get; set; }
 
     [Inject]
-    private LoadingManager LoginManager { get; set; }
+    private LoadingManager LoadingManager { get; set; }
 
     [Inject]
     private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }

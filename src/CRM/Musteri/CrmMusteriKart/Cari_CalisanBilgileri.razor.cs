@@ -69,7 +69,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
         private ApiService Api { get; set; }
 
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
 
         [Inject]
         private IKTTheme KTTheme { get; set; }

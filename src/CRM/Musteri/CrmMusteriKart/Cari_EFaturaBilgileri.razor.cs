@@ -43,7 +43,7 @@ public partial class Cari_EFaturaBilgileri : ComponentBase
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] private ShortcutManager ShortcutManager { get; set; }
     [Inject] private ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
     [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
     Dictionary<int, string> kararDict = new();

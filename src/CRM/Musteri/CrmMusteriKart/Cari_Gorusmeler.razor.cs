@@ -40,7 +40,7 @@ public class Cari_Gorusmeler : ComponentBase
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
     [Inject] private ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
     [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
 

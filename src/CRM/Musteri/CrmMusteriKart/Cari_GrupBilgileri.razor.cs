@@ -55,7 +55,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
         [Inject]
         private Client.Services.ApiService Api { get; set; } = default!;
         [Inject]
-        private Client.Services.LoadingManager LoginManager { get; set; } = default!;
+        private Client.Services.LoadingManager LoadingManager { get; set; } = default!;
 
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = default!;

@@ -39,7 +39,7 @@ public class Cari_RiskYonetimi : ComponentBase
     [Microsoft.AspNetCore.Components.Inject] NavigationManager Navigation { get; set; } = null!;
     [Microsoft.AspNetCore.Components.Inject] ShortcutManager ShortcutManager { get; set; } = null!;
     [Microsoft.AspNetCore.Components.Inject] ApiService Api { get; set; } = null!;
-    [Microsoft.AspNetCore.Components.Inject] LoadingManager LoginManager { get; set; } = null!;
+    [Microsoft.AspNetCore.Components.Inject] LoadingManager LoadingManager { get; set; } = null!;
     [Microsoft.AspNetCore.Components.Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
     [Parameter] public CariModel Cari { get; set; } = null!;

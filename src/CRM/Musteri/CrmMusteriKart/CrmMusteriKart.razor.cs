@@ -82,7 +82,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart
         [Inject]
         ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private IKTTheme KTTheme { get; set; }
         [Inject] private IJSRuntime JS { set; get; }

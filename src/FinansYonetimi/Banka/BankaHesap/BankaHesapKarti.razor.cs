@@ -79,7 +79,7 @@ namespace Client.Pages.FinansYonetimi.Banka.BankaHesap
         [Inject]
         private ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private IKTTheme KTTheme { get; set; }
 

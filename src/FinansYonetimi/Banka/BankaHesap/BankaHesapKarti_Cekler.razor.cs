@@ -233,7 +233,7 @@ namespace Client.Pages.FinansYonetimi.Banka.BankaHesap
         #endregion
         #region Business
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
         /// <summary>

@@ -55,7 +55,7 @@ namespace Client.Pages.FinansYonetimi.Banka.BankaHesap
         [Inject]
         private ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 

@@ -38,7 +38,7 @@ namespace Client.Pages.FinansYonetimi.Banka.BankaHesap
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
 
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         [Parameter] public BankaHesapModel BankaHesap { get; set; } = new BankaHesapModel();

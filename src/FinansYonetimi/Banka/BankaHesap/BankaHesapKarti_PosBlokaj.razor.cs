@@ -50,7 +50,7 @@ public class BankaHesapKarti_PosBlokaj : ComponentBase
     [Inject] private NavigationManager Navigation { get; set; } = default!;
     [Inject] private ShortcutManager ShortcutManager { get; set; } = default!;
     [Inject] private ApiService Api { get; set; } = default!;
-    [Inject] private LoadingManager LoginManager { get; set; } = default!;
+    [Inject] private LoadingManager LoadingManager { get; set; } = default!;
     [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = default!;
 
     [Parameter] public BankaHesapModel BankaHesap { get; set; } = new();

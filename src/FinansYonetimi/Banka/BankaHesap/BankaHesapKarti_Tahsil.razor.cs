@@ -38,7 +38,7 @@ namespace Client.Pages.FinansYonetimi.Banka.BankaHesap
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Inject] private Services.ApiService Api { get; set; }
-        [Inject] private Services.LoadingManager LoginManager { get; set; }
+        [Inject] private Services.LoadingManager LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = default!;
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariHesapIslemleriMobil
         [Inject] NavigationManager Navigation { get; set; } = null!;
         [Inject] ShortcutManager ShortcutManager { get; set; } = null!;
         [Inject] ApiService Api { get; set; } = null!;
-        [Inject] LoadingManager LoginManager { get; set; } = null!;
+        [Inject] LoadingManager LoadingManager { get; set; } = null!;
         [Inject] private IKTTheme KTTheme { get; set; } = default!;
         [Parameter] public GridDetailRowTemplateContext context { get; set; }
         [Parameter] public EventCallback<(string Action, CariHesapIslemiListModel Cari)> OnItemClick { get; set; }

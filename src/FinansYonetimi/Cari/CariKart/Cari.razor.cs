@@ -121,7 +121,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
         private ApiService Api { set; get; } = null!;
 
         [Inject]
-        private LoadingManager LoginManager { set; get; } = null!;
+        private LoadingManager LoadingManager { set; get; } = null!;
 
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { set; get; } = null!;

@@ -60,7 +60,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
 
         [Inject] private ApiService Api { get; set; } = default!;
 
-        [Inject] private LoadingManager LoginManager { get; set; } = default!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = default!;
 
         [Inject] private IKTTheme KTTheme { get; set; } = default!;
 

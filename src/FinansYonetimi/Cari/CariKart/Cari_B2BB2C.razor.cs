@@ -152,6 +152,6 @@ public partial class Cari_B2BB2C
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] private Components.Utilities.ShortcutManager ShortcutManager { get; set; }
     [Inject] private ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
     [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 }

@@ -39,7 +39,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
         [Inject] NavigationManager Navigation { get; set; } = default!;
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         private GridView gridDokuman = default!;
         /// <summary>

@@ -69,7 +69,7 @@ public class Cari_DovizliHareket : ComponentBase
     [Inject] NavigationManager Navigation { get; set; }
     [Inject] ShortcutManager ShortcutManager { get; set; }
     [Inject] ApiService Api { get; set; }
-    [Inject] LoadingManager LoginManager { get; set; }
+    [Inject] LoadingManager LoadingManager { get; set; }
     [Inject] IKTTheme KTTheme { get; set; }
 
     #endregion

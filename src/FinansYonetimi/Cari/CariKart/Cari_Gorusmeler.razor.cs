@@ -180,7 +180,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
         /// <summary>
         /// Loading manager inject
         /// </summary>
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
 
         /// <summary>

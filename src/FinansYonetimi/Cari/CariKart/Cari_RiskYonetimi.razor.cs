@@ -55,7 +55,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
         [Inject] private ShortcutManager ShortcutManager { get; set; }
 
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
 
         [Parameter] public CariModel Cari { get; set; }
         [Parameter] public Cari Page { get; set; }

@@ -50,7 +50,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
 
         #region NİTRO ++++++++
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private IKTTheme KTTheme { get; set; }
 
         #endregion

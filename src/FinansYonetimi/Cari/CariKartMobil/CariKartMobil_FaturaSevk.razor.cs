@@ -47,7 +47,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKartMobil
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
         #endregion
 

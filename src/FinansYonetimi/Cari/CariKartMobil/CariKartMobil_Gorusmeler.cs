@@ -61,7 +61,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKartMobil
         [Inject]
         private Client.Services.ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         IKTTheme KTTheme { get; set; }
         private bool isLoading = false;

@@ -50,7 +50,7 @@ namespace Client.Pages.FinansYonetimi.Cari.Raporlar
         [Inject] private NavigationManager? Navigation { get; set; } = null!;
         [Inject] private ShortcutManager? ShortcutManager { get; set; } = null!;
         [Inject] private ApiService Api { get; set; } = null!;
-        [Inject] private LoadingManager LoginManager { get; set; } = null!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = null!;
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = null!;
         public List<Filtre> Filters { get; set; } = new();
         private CariHesapEkstresiStokDetayliRequestModel model { get; set; } = new();
@@ -591,7 +591,7 @@ namespace Client.Pages.FinansYonetimi.Cari.Raporlar
                 return;
             }
 
-            await LoginManager.Show();
+            await LoadingManager.Show();
             try
             {
             // DovizList can't supply the ids here because it contains the -1 sentinel. The full
@@ -620,7 +620,7 @@ namespace Client.Pages.FinansYonetimi.Cari.Raporlar
             {
                 if (result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Basarili) && result.Response.ICERIK is not null)
                 {
-                    await LoginManager.Hide();
+                    await LoadingManager.Hide();
 
                     var selectResult = rapor;
                     var type = typeof(QUAVINEXModels.Models.Rapor.CariHesapEkstresiStokDetayli);
@@ -660,19 +660,19 @@ namespace Client.Pages.FinansYonetimi.Cari.Raporlar
                 }
                 else
                 {
-                    await LoginManager.Hide();
+                    await LoadingManager.Hide();
                     Toast?.ShowError(result.Response?.MESAJ ?? result.Status.ToString());
                 }
             }
             else
             {
-                await LoginManager.Hide();
+                await LoadingManager.Hide();
                 Toast?.ShowError(result.Status.ToString());
             }
             }
             catch (Exception ex)
             {
-                await LoginManager.Hide();
+                await LoadingManager.Hide();
                 Toast?.ShowError(ex.Message);
             }
         }

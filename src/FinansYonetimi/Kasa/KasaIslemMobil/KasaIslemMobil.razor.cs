@@ -58,7 +58,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.KasaIslemMobil
         [Inject]
         private ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private IKTTheme KTTheme { get; set; }
         [Parameter]

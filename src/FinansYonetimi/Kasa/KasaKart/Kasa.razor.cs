@@ -69,7 +69,7 @@ public class Kasa : ComponentBase, ITabLayoutPage, IDisposable
     private ApiService Api { get; set; } = null!;
 
     [Inject]
-    private LoadingManager LoginManager { get; set; } = null!;
+    private LoadingManager LoadingManager { get; set; } = null!;
 
     [Inject]
     private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = null!;

@@ -50,7 +50,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.KasaKart
         [Inject] Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; } // Shortcutlar
         [Inject] ApiService Api { get; set; }
 
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
 
         [Inject] IKTTheme KTTheme { get; set; } // Themeler
         #endregion

@@ -32,7 +32,7 @@ public partial class KasaMobil : ComponentBase
     [Inject] private NavigationManager Navigation { get; set; }
     [Inject] private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
     [Inject] private Client.Services.ApiService Api { get; set; }
-    [Inject] private Client.Services.LoadingManager LoginManager { get; set; }
+    [Inject] private Client.Services.LoadingManager LoadingManager { get; set; }
     [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
     private bool LoadingPanelVisible { get; set; } = true;

@@ -47,7 +47,7 @@ public partial class OkcAra : ComponentBase, ITabLayoutPage, IDisposable
     [Inject] NavigationManager Navigation { get; set; }
     [Inject] ShortcutManager ShortcutManager { get; set; }
     [Inject] ApiService Api { get; set; }
-    [Inject] LoadingManager LoginManager { get; set; }
+    [Inject] LoadingManager LoadingManager { get; set; }
     [Inject] IKTTheme KTTheme { get; set; }
 
     public string Title { get; set; } = "OKC Listesi";

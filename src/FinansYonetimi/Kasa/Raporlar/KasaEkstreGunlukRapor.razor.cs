@@ -68,7 +68,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.Raporlar
         [Inject]
         private ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private IKTTheme KTTheme { get; set; }
 
@@ -195,7 +195,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.Raporlar
         /// </summary>
         protected virtual async Task ClickedPrintButton()
         {
-            await LoginManager.Show();
+            await LoadingManager.Show();
 
 
 
@@ -204,7 +204,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.Raporlar
 
 
             var result = Api.Send<KasaEkstreGunlukRaporuModel>(EndPoints.KasaEkstreGunlukRaporuGet, model);
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
 
             if (result.Status == System.Net.HttpStatusCode.OK)
             {
@@ -240,7 +240,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.Raporlar
             }
 
 
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
         }
 
         /// <summary>

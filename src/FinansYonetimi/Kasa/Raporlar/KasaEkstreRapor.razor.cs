@@ -139,12 +139,12 @@ namespace Client.Pages.FinansYonetimi.Kasa.Raporlar
         /// </summary>
         protected virtual async Task ClickedPrintButton()
         {
-            await LoginManager.Show();
+            await LoadingManager.Show();
             ReportSelectPopupResult? rapor = raporComponent.rapor;
 
 
             Client.Models.Results.RequestResultModel<KasaEkstreRaporu?> result = Api.Send<KasaEkstreRaporu?>(EndPoints.KasaEkstreRaporuGet, model);
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
 
             if (result.Status == HttpStatusCode.OK)
             {
@@ -183,7 +183,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.Raporlar
             }
 
             // Hata durumunda bile loading'i kapat
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
         }
         #endregion
     }

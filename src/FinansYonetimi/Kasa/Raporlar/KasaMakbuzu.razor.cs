@@ -47,7 +47,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.Raporlar
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private IKTTheme KTTheme { get; set; }
         #endregion
         #region Components
@@ -246,12 +246,12 @@ namespace Client.Pages.FinansYonetimi.Kasa.Raporlar
         /// </summary>
         protected virtual async Task ClickedPrintButton()
         {
-            await LoginManager.Show();
+            await LoadingManager.Show();
             // The selected report is read before the request, so any change made while the request
             // runs is not used.
             var rapor = raporComponent?.rapor;
             var result = Api.Send<KasaIslemMakbuzu>(EndPoints.KasaMakbuzuGet, model);
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
             if (result.Status == HttpStatusCode.OK)
             {
                 // Requires HTTP 200, a DURUM equal to the success message, and non-null content.
@@ -282,7 +282,7 @@ namespace Client.Pages.FinansYonetimi.Kasa.Raporlar
                     return;
                 }
             }
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
         }
         #endregion
 

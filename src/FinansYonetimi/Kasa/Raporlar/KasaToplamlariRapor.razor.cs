@@ -63,7 +63,7 @@ public class KasaToplamlariRapor : ComponentBase, ITabLayoutPage, IDisposable
     private NavigationManager Navigation { get; set; }
     [Inject] private ShortcutManager ShortcutManager { get; set; }
     [Inject] private ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
 
     [Inject] private IKTTheme KTTheme { get; set; }
 
@@ -186,14 +186,14 @@ public class KasaToplamlariRapor : ComponentBase, ITabLayoutPage, IDisposable
 
     protected virtual async Task ClickedPrintButton()
     {
-        await LoginManager.Show();
+        await LoadingManager.Show();
         // The report selection is read from the captured RaporComponent, which is assigned only
         // once a render has run. Printing relies on the footer appearing after that.
         var rapor = this.raporComponent.rapor;
         // The call is not awaited and its result is read straight away, so the loader stays up for
         // the whole request and is hidden only after the response is in hand.
         var result = Api.Send<KasaToplamRaporuModel>(EndPoints.KasaToplamlariRaporuGet, this.model);
-        await LoginManager.Hide();
+        await LoadingManager.Hide();
         if (result.Status == System.Net.HttpStatusCode.OK)
         {
 
@@ -224,7 +224,7 @@ public class KasaToplamlariRapor : ComponentBase, ITabLayoutPage, IDisposable
                 return;
             }
         }
-        await LoginManager.Hide();
+        await LoadingManager.Hide();
 
     }
 

@@ -43,7 +43,7 @@ namespace Client.Pages.FinansYonetimi.Personel.Bolum
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] ShortcutManager ShortcutManager { get; set; }
         [Inject] ApiService Api { get; set; }
-        [Inject] LoadingManager LoginManager { get; set; }
+        [Inject] LoadingManager LoadingManager { get; set; }
         [Inject] IKTTheme KTTheme { get; set; }
 
         public string Title { get; set; } = "Personel Bölüm Tanımları";

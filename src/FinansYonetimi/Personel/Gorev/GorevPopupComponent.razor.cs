@@ -42,7 +42,7 @@ namespace Client.Pages.FinansYonetimi.Personel.Gorev
         [Inject] private NavigationManager Navigation { get; set; } = default!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] private ApiService Api { get; set; } = default!;
-        [Inject] private LoadingManager LoginManager { get; set; } = default!;
+        [Inject] private LoadingManager LoadingManager { get; set; } = default!;
         [Inject] private IKTTheme KTTheme { get; set; } = default!;
 
         private GorevModel item { get; set; } = new GorevModel();

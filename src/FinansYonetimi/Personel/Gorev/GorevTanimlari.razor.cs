@@ -54,7 +54,7 @@ namespace Client.Pages.FinansYonetimi.Personel.Gorev
         [Inject] private NavigationManager Navigation { get; set; } = null!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = null!;
         [Inject] private Services.ApiService Api { get; set; } = null!;
-        [Inject] private Services.LoadingManager LoginManager { get; set; } = null!;
+        [Inject] private Services.LoadingManager LoadingManager { get; set; } = null!;
 
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = null!;
 

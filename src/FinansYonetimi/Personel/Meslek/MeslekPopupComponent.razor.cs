@@ -240,7 +240,7 @@ namespace Client.Pages.FinansYonetimi.Personel.Meslek
         [Inject]
         private ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private IKTTheme KTTheme { get; set; }
         /// <summary>

@@ -568,7 +568,7 @@ namespace Client.Pages.FinansYonetimi.Personel.PersonelKart
         [global::Microsoft.AspNetCore.Components.InjectAttribute] private Microsoft.AspNetCore.Components.NavigationManager Navigation { get; set; } = default!;
         [global::Microsoft.AspNetCore.Components.InjectAttribute] private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; } = default!;
         [global::Microsoft.AspNetCore.Components.InjectAttribute] private Client.Services.ApiService Api { get; set; } = default!;
-        [global::Microsoft.AspNetCore.Components.InjectAttribute] private Client.Services.LoadingManager LoginManager { get; set; } = default!;
+        [global::Microsoft.AspNetCore.Components.InjectAttribute] private Client.Services.LoadingManager LoadingManager { get; set; } = default!;
         [global::Microsoft.AspNetCore.Components.InjectAttribute] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = default!;
     }
 }

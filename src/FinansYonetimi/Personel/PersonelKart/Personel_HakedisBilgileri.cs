@@ -39,7 +39,7 @@ namespace Client.Pages.FinansYonetimi.Personel.PersonelKart
         [Inject] private NavigationManager Navigation { get; set; } = default!;
         [Inject] private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; } = default!;
         [Inject] private Client.Services.ApiService Api { get; set; } = default!;
-        [Inject] private Client.Services.LoadingManager LoginManager { get; set; } = default!;
+        [Inject] private Client.Services.LoadingManager LoadingManager { get; set; } = default!;
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = default!;
 
         protected Client.Components.General.GridView grid { get; set; } = default!;

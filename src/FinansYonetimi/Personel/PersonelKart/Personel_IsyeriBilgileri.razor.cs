@@ -71,7 +71,7 @@ public class Personel_IsyeriBilgileri : ComponentBase
     private ApiService Api { get; set; }
 
     [Inject]
-    private LoadingManager LoginManager { get; set; }
+    private LoadingManager LoadingManager { get; set; }
 
     [Inject]
     private IKTTheme KTTheme { get; set; }

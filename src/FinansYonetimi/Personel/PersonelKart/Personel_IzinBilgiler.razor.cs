@@ -77,7 +77,7 @@ namespace Client.Pages.FinansYonetimi.Personel.PersonelKart
 
 
         [Inject]
-        LoadingManager LoginManager { get; set; }
+        LoadingManager LoadingManager { get; set; }
 
         [Inject] IKTTheme KTTheme { get; set; }
 

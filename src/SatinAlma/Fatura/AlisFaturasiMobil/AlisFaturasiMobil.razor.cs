@@ -886,7 +886,7 @@ namespace Client.Pages.SatinAlma.Fatura.AlisFaturasiMobil
         [Microsoft.AspNetCore.Components.Inject] private Microsoft.AspNetCore.Components.NavigationManager Navigation { get; set; }
         [Microsoft.AspNetCore.Components.Inject] private Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Microsoft.AspNetCore.Components.Inject] private Client.Services.ApiService Api { get; set; }
-        [Microsoft.AspNetCore.Components.Inject] private Client.Services.LoadingManager LoginManager { get; set; }
+        [Microsoft.AspNetCore.Components.Inject] private Client.Services.LoadingManager LoadingManager { get; set; }
         [Microsoft.AspNetCore.Components.Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
         public string gridId { get; set; } = "grid-alisfaturasi-ara-mobil";

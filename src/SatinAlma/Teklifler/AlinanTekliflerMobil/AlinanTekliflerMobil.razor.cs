@@ -54,7 +54,7 @@ namespace Client.Pages.SatinAlma.Teklifler.AlinanTekliflerMobil
         #pragma warning restore IDE0044
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
         /// <summary>

@@ -74,7 +74,7 @@ namespace Client.Pages.SatisDagitim.Fatura.Raporlar
         [Inject]
         private Client.Services.ApiService Api { get; set; }
         [Inject]
-        private Client.Services.LoadingManager LoginManager { get; set; }
+        private Client.Services.LoadingManager LoadingManager { get; set; }
         [Inject]
         IKTTheme KTTheme { get; set; }
         public FilterContextModel FilterContext { get; set; } = new FilterContextModel();

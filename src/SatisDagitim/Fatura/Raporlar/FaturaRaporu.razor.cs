@@ -53,7 +53,7 @@ namespace Client.Pages.SatisDagitim.Fatura.Raporlar
         [Inject] ShortcutManager ShortcutManager { get; set; }
 
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         FaturaYazdirRequestModel model { get; set; } = new FaturaYazdirRequestModel();
         // Page Fields
@@ -168,7 +168,7 @@ namespace Client.Pages.SatisDagitim.Fatura.Raporlar
         {
             // The loading overlay is hidden right after the request, before the result is checked,
             // so it closes on both the success and the error paths.
-            await LoginManager.Show();
+            await LoadingManager.Show();
             model.id = id;
             model.tur = tur;
             // raporComponent is assigned by the reference capture in BuildRenderTree, so this
@@ -177,7 +177,7 @@ namespace Client.Pages.SatisDagitim.Fatura.Raporlar
             if(reportId == 27 || reportId == 28)
             {
                 var result = Api.Send<SiparisYazdirModel>(EndPoints.SiparisYazdir, model);
-                await LoginManager.Hide();
+                await LoadingManager.Hide();
                 // Success needs all three: HTTP 200, a DURUM equal to the success message, and a
                 // non-null ICERIK. Any other outcome shows the server MESAJ, or the localized
                 // fallback when MESAJ is null.
@@ -206,7 +206,7 @@ namespace Client.Pages.SatisDagitim.Fatura.Raporlar
             }else if(reportId == 29 || reportId == 30)
             {
                 var result = Api.Send<TeklifYazdirModel>(EndPoints.TeklifYazdir, model);
-                await LoginManager.Hide();
+                await LoadingManager.Hide();
                 if (result.Status == System.Net.HttpStatusCode.OK && result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.ISLEM_BASARILI) && result.Response?.ICERIK != null)
                 {
                     if (raporComponent.ciktitipi == 1) // Rapor Önizlemesi
@@ -228,7 +228,7 @@ namespace Client.Pages.SatisDagitim.Fatura.Raporlar
             else
             {
                 var result = Api.Send<FaturaYazdirModel>(EndPoints.FaturaYazdir, model);
-                await LoginManager.Hide();
+                await LoadingManager.Hide();
                 if (result.Status == System.Net.HttpStatusCode.OK && result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.ISLEM_BASARILI) && result.Response?.ICERIK != null)
                 {
                     if (raporComponent.ciktitipi == 1) // Rapor Önizlemesi

@@ -75,7 +75,7 @@ namespace Client.Pages.SatisDagitim.Fatura.Raporlar
         ApiService Api { get; set; }
 
         [Inject]
-        LoadingManager LoginManager { get; set; }
+        LoadingManager LoadingManager { get; set; }
 
         [Parameter] public RenderFragment ChildContent { get; set; }
         /// <summary>

@@ -86,7 +86,7 @@ namespace Client.Pages.SatisDagitim.Siparis.AlinanSiparisMobil
         [Inject]
         private ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 

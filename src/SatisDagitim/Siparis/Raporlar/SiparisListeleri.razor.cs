@@ -55,7 +55,7 @@ namespace Client.Pages.SatisDagitim.Siparis.Raporlar
 
         protected virtual async Task ClickedPrintButton()
         {
-            await LoginManager.Show();
+            await LoadingManager.Show();
             // The report selection is read from RaporComponent before the request, so it must
             // already be set at this point.
             var rapor = raporComponent.rapor;
@@ -73,7 +73,7 @@ namespace Client.Pages.SatisDagitim.Siparis.Raporlar
                     {
                         if (result.Response?.ICERIK != null)
                         {
-                            await LoginManager.Hide();
+                            await LoadingManager.Hide();
                             var r = rapor;
                             var t = typeof(SiparisListesiModel);
 
@@ -123,7 +123,7 @@ namespace Client.Pages.SatisDagitim.Siparis.Raporlar
                     {
                         if (result.Response?.ICERIK != null)
                         {
-                            await LoginManager.Hide();
+                            await LoadingManager.Hide();
                             var r = rapor;
                             var t = typeof(SiparisListesiKapananDetayliModel);
 
@@ -154,7 +154,7 @@ namespace Client.Pages.SatisDagitim.Siparis.Raporlar
                     }
                 }
             }
-            await LoginManager.Hide();
+            await LoadingManager.Hide();
         }
         #endregion
     }

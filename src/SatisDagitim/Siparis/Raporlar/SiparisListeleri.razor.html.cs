@@ -494,7 +494,7 @@ namespace Client.Pages.SatisDagitim.Siparis.Raporlar
         [global::Microsoft.AspNetCore.Components.InjectAttribute] private global::Microsoft.AspNetCore.Components.NavigationManager Navigation { get; set; } = default!;
         [global::Microsoft.AspNetCore.Components.InjectAttribute] private global::Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; } = default!;
         [global::Microsoft.AspNetCore.Components.InjectAttribute] private global::Client.Services.ApiService Api { get; set; } = default!;
-        [global::Microsoft.AspNetCore.Components.InjectAttribute] private global::Client.Services.LoadingManager LoginManager { get; set; } = default!;
+        [global::Microsoft.AspNetCore.Components.InjectAttribute] private global::Client.Services.LoadingManager LoadingManager { get; set; } = default!;
         [global::Microsoft.AspNetCore.Components.InjectAttribute] private global::Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = default!;
     }
 }

@@ -64,7 +64,7 @@ namespace Client.Pages.SatisDagitim.Siparis.Raporlar
 		private ApiService Api { get; set; }
 
 		[Inject]
-		private LoadingManager LoginManager { get; set; }
+		private LoadingManager LoadingManager { get; set; }
 
 		/// <summary>
 		/// The default! initializer only silences the nullable warning. Blazor overwrites it before

@@ -64,7 +64,7 @@ namespace Client.Pages.SatisDagitim.Teklifler.VerilenTekliflerMobil
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] Client.Components.Utilities.ShortcutManager ShortcutManager { get; set; }
         [Inject] private Client.Services.ApiService Api { get; set; }
-        [Inject] Client.Services.LoadingManager LoginManager { get; set; }
+        [Inject] Client.Services.LoadingManager LoadingManager { get; set; }
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace Client.Pages.Stok.StokKart.MarkaModel
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private Services.ApiService Api { get; set; }
-        [Inject] private Services.LoadingManager LoginManager { get; set; }
+        [Inject] private Services.LoadingManager LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         #endregion
 

@@ -79,7 +79,7 @@ namespace Client.Pages.Stok.StokKart.MarkaModel
         private Client.Services.ApiService Api { get; set; }
 
         [Inject]
-        private Client.Services.LoadingManager LoginManager { get; set; }
+        private Client.Services.LoadingManager LoadingManager { get; set; }
 
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }

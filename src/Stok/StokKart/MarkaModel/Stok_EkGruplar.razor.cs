@@ -54,7 +54,7 @@ namespace Client.Pages.Stok.StokKart.MarkaModel
         [Inject]
         private ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private IKTTheme KTTheme { get; set; }
 

@@ -49,7 +49,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart.Grup
         [Inject] NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private IKTTheme KTTheme { get; set; }
 
         public string Title { get; set; } = "Cari Grup Tanımları";

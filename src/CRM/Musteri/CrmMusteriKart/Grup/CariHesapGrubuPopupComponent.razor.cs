@@ -54,7 +54,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart.Grup
 
         [Inject] private ApiService Api { get; set; }
 
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
 
         [Inject] private IKTTheme KTTheme { get; set; }
 

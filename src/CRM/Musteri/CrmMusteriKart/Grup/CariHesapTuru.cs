@@ -66,7 +66,7 @@ namespace Client.Pages.CRM.Musteri.CrmMusteriKart.Grup
         [Inject] private NavigationManager Navigation { get; set; }
         [Inject] private ShortcutManager ShortcutManager { get; set; }
         [Inject] private ApiService Api { get; set; }
-        [Inject] private LoadingManager LoginManager { get; set; }
+        [Inject] private LoadingManager LoadingManager { get; set; }
         [Inject] private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
         private Client.Utilities.ApiRequestOption GetListOperation { get; set; } = Client.Utilities.EndPoints.CariHesapTuruGetList;
         private Client.Utilities.ApiRequestOption GetOperation { get; set; } = Client.Utilities.EndPoints.CariHesapTuruGet;

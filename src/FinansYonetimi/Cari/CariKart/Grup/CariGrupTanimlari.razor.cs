@@ -44,7 +44,7 @@ public class CariGrupTanimlari : ComponentBase, ITabLayoutPage, IDisposable
     [Inject] NavigationManager Navigation { get; set; }
     [Inject] ShortcutManager ShortcutManager { get; set; }
     [Inject] private ApiService Api { get; set; }
-    [Inject] private LoadingManager LoginManager { get; set; }
+    [Inject] private LoadingManager LoadingManager { get; set; }
     [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }
 
     #endregion Dependency Injection

@@ -95,7 +95,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart.Grup
         private ApiService Api { get; set; }
 
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
 
         [Inject]
         private Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; }

@@ -55,7 +55,7 @@ public class CariHesapGrubuPopupComponent : ComponentBase
     [Inject]
     private ApiService Api { get; set; }
     [Inject]
-    private LoadingManager LoginManager { get; set; }
+    private LoadingManager LoadingManager { get; set; }
     [Inject]
     private IKTTheme KTTheme { get; set; }
 

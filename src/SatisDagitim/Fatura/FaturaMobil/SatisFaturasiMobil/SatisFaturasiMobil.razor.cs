@@ -36,7 +36,7 @@ namespace Client.Pages.SatisDagitim.Fatura.FaturaMobil.SatisFaturasiMobil
         [Inject] NavigationManager Navigation { get; set; } = null!;
         [Inject] private ShortcutManager ShortcutManager { get; set; } = null!;
         [Inject] ApiService Api { get; set; } = null!;
-        [Inject] LoadingManager LoginManager { get; set; } = null!;
+        [Inject] LoadingManager LoadingManager { get; set; } = null!;
         [Inject] Starterkit._keenthemes.libs.IKTTheme KTTheme { get; set; } = null!;
         [Parameter] public List<FiltreDegerListesi> FilterCache { get; set; } = new();
 

@@ -56,7 +56,7 @@ namespace Client.Pages.SatisDagitim.Fatura.Raporlar.GrafikSatisRaporu
         [Inject]
         private ApiService Api { get; set; }
         [Inject]
-        private LoadingManager LoginManager { get; set; }
+        private LoadingManager LoadingManager { get; set; }
         [Inject]
         private IKTTheme KTTheme { get; set; }
         private Client.Components.General.ToastProvider Toast;
