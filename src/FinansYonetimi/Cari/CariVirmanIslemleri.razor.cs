@@ -320,7 +320,7 @@ namespace Client.Pages.FinansYonetimi.Cari
         /// </summary>
         public async Task OnCreatingPage(TabLayoutCreatingPageEventArgs e)
         {
-            RequestResultModel<List<MaxIdModel>> resMax = Api.Send<List<MaxIdModel>>(EndPoints.GetMaxIdListByTur, new z<string>("CISVIR"));
+            RequestResultModel<List<MaxIdModel>> resMax = Api.Send<List<MaxIdModel>>(EndPoints.GetMaxIdListByTur, new turParametre<string>("CISVIR"));
             if (resMax.Status == System.Net.HttpStatusCode.OK)
             {
                 if (resMax.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.islemTamam) && resMax.Response.ICERIK != null)

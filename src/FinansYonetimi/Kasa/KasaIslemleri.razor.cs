@@ -574,7 +574,7 @@ namespace Client.Pages.FinansYonetimi.Kasa
             // Filter_FaturaTurId is replaced only when the call returns OK, a completed status and
             // non-null content. On any failure it stays an empty list and the type filter offers
             // no items.
-            var response = Api.Send<List<MaxIdModel>>(EndPoints.GetMaxIdListByTur, new z<string>("KHFIS"));
+            var response = Api.Send<List<MaxIdModel>>(EndPoints.GetMaxIdListByTur, new turParametre<string>("KHFIS"));
             if (response.Status == HttpStatusCode.OK)
             {
                 if (response.Response?.DURUM == EnumsHelper.GetMessage(Enums.NUMARATOR.TAMAMLANDI)

@@ -306,7 +306,7 @@ public partial class AlisFaturasiKayit : ComponentBase, ITabLayoutPage, IDisposa
                 // sent.
                 var silinenler = AFatSilinenler.Select(l => l.sira).ToList();
 
-                ab<int, int, List<int>> model = new ab<int, int, List<int>>(AFat.a_id, AFat.a_tur, silinenler);
+                listeParametre<int, int, List<int>> model = new listeParametre<int, int, List<int>>(AFat.a_id, AFat.a_tur, silinenler);
 
                 var resultSil = Api.Send<int>(EndPoints.DeleteFaturaSatirlari, model);
 

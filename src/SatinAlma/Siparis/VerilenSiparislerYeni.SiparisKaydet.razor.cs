@@ -235,7 +235,7 @@ namespace Client.Pages.SatinAlma.Siparis
                 if (SiparisSilinenler.Count > 0)
                 {
                     var silinenFaAtIds = SiparisSilinenler.Select(l => l.Sira).ToList();
-                    ab<int, int, List<int>> item = new(Siparis.a_id, Siparis.a_tur, silinenFaAtIds);
+                    listeParametre<int, int, List<int>> item = new(Siparis.a_id, Siparis.a_tur, silinenFaAtIds);
                     var delete = Api.Send<int>(EndPoints.DeleteSiparisSatirlari, item);
                     if (delete.Status != HttpStatusCode.OK || delete.Response?.DURUM != EnumsHelper.GetMessage(NUMARATOR.TAMAM))
                     {

@@ -2,11 +2,11 @@ namespace Client.Utilities;
 
 /// <summary>
 /// A document's id and type with a third value sent as one request, e.g. the line numbers to delete:
-/// Api.Send(EndPoints.DeleteSiparisSatirlari, new ab&lt;int, int, List&lt;int&gt;&gt;(id, tur, siralar)).
+/// Api.Send(EndPoints.DeleteSiparisSatirlari, new listeParametre&lt;int, int, List&lt;int&gt;&gt;(id, tur, siralar)).
 /// </summary>
-public class ab<T1, T2, T3>
+public class listeParametre<T1, T2, T3>
 {
-    public ab(T1 id, T2 tur, T3 liste)
+    public listeParametre(T1 id, T2 tur, T3 liste)
     {
         this.id = id;
         this.tur = tur;
