@@ -3,9 +3,9 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
     /// <summary>
     /// Kartın seçim kutularına bağlanan tek bir değer (B2B/B2C üyeliği): kutu val'i okur ve yazar.
     /// </summary>
-    public class ap<T>
+    public class deger<T>
     {
-        public ap(T val) => this.val = val;
+        public deger(T val) => this.val = val;
 
         public T val { get; set; }
     }
