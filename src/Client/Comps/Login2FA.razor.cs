@@ -306,7 +306,7 @@ namespace Client.Comps
         private void StartTimer()
         {
             timer = new System.Timers.Timer(1000); // 1 second
-            timer.Elapsed += wur;
+            timer.Elapsed += OnTimerElapsed;
             timer.Start();
         }
 
@@ -575,7 +575,7 @@ namespace Client.Comps
         /// through InvokeAsync rather than calling StateHasChanged directly. Starting from 300, the
         /// 300th tick brings timeRemaining to 0 and stops the timer.
         /// </summary>
-        private void wur(object? sender, ElapsedEventArgs args)
+        private void OnTimerElapsed(object? sender, ElapsedEventArgs args)
         {
             timeRemaining--;
             if (timeRemaining <= 0)
