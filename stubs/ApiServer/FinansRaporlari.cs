@@ -190,17 +190,17 @@ public class FinansRaporlari
     /// api/Bi/AlacakliHesapDurumRaporu and BorcluHesapDurumRaporu: the accounts whose movements leave
     /// them in credit (creditors) or in debit (debtors) by more than Tolerans, with their debit, credit
     /// and balance, branch (subeid) and salesperson (perid), bounded by Cariler, Subeler, Personeller
-    /// and HesapDurumu (1 active, 2 passive: the card's akpas "0"), and HesapGrubu: the screen sends a
-    /// group's rate (oran) cut to its whole part, so the account's group (hgrp, the group's name) is
-    /// among the stored groups of that rate.
+    /// and HesapDurumu (1 active, 2 passive: the card's akpas "0"), and HesapGrubu: the screen sends
+    /// the groups' ids, so the account's group (hgrp, the group's name) is among the stored groups of
+    /// those ids.
     /// </summary>
     private JArray HesapDurumu(ApiRequest r, bool borclu)
     {
         var cariler = Secilen(r, "Cariler");
         var subeler = Secilen(r, "Subeler");
         var personeller = Secilen(r, "Personeller");
-        var oranlar = Secilen(r, "HesapGrubu");
-        var gruplar = store.Kayitlar("cari/hesapgrubu").OfType<JObject>().Where(g => oranlar.Contains(((int)Sayi(Json.Al(g, "oran"))).ToString()))
+        var grupIdleri = Secilen(r, "HesapGrubu");
+        var gruplar = store.Kayitlar("cari/hesapgrubu").OfType<JObject>().Where(g => grupIdleri.Contains(Json.Metin(Json.Al(g, "id"))))
             .Select(g => Json.Metin(Json.Al(g, "adi"))).ToHashSet();
         var durum = r.Param("HesapDurumu");
         var tolerans = Sayi(r.Param("Tolerans"));
@@ -210,7 +210,7 @@ public class FinansRaporlari
             var id = Json.Metin(Json.Al(cari, "id"));
             var pasif = Json.Metin(Json.Al(cari, "akpas")) == "0";
             if (!Icinde(cariler, id) || !Icinde(subeler, Json.Al(cari, "subeid")) || !Icinde(personeller, Json.Al(cari, "perid"))
-                || (durum == "1" && pasif) || (durum == "2" && !pasif) || (oranlar.Count > 0 && !gruplar.Contains(Json.Metin(Json.Al(cari, "hgrp")))))
+                || (durum == "1" && pasif) || (durum == "2" && !pasif) || (grupIdleri.Count > 0 && !gruplar.Contains(Json.Metin(Json.Al(cari, "hgrp")))))
                 continue;
             var hareketler = CariHareketleri(id);
             var borc = hareketler.Sum(h => Sayi(h["borc"]));

@@ -181,7 +181,7 @@ public class ReportsTests
     public async Task J54_debtors_open_with_a_group_stored_without_a_rate_and_its_filter_keeps_its_accounts()
     {
         await using var h = await Harness.Start();
-        // The group filter sends a group's rate cut to its whole part; a group without a rate sends 0.
+        // The group filter sends the group's id; a group without a rate is listed as any other.
         Kayitlar(h, "cari/hesapgrubu", new JObject { ["id"] = 1, ["adi"] = "Bayi" }, new JObject { ["id"] = 2, ["adi"] = "Perakende", ["oran"] = 5 });
         Kayitlar(h, "cari", new JObject { ["id"] = 1, ["kod"] = "M001", ["adi"] = "Yıldız Market", ["hgrp"] = "Bayi" }, new JObject { ["id"] = 2, ["kod"] = "M002", ["adi"] = "Ege Tekstil", ["hgrp"] = "Perakende" });
         Kayitlar(h, "fatura", Fatura(1, 11, 1, 350), Fatura(2, 11, 2, 90));
@@ -317,11 +317,11 @@ public class ReportsTests
     }
 
     [Fact]
-    public async Task J53_J70_group_filters_sent_as_a_rate_and_as_a_groups_id_keep_the_accounts_and_stocks_of_that_group()
+    public async Task J53_J70_group_filters_sent_as_a_groups_id_keep_the_accounts_and_stocks_of_that_group()
     {
         await using var h = await Harness.Start();
-        // The creditors' group filter sends a group's rate cut to its whole part (12 for 12.5); the account keeps the group's name.
-        Kayitlar(h, "cari/hesapgrubu", new JObject { ["id"] = 1, ["adi"] = "Toptan", ["oran"] = 12.5 }, new JObject { ["id"] = 2, ["adi"] = "Perakende", ["oran"] = 5 });
+        // The creditors' group filter sends the group's id, not its rate (two groups share the whole part 12); the account keeps the group's name.
+        Kayitlar(h, "cari/hesapgrubu", new JObject { ["id"] = 1, ["adi"] = "Toptan", ["oran"] = 12.5 }, new JObject { ["id"] = 2, ["adi"] = "Perakende", ["oran"] = 12 });
         Kayitlar(h, "cari", new JObject { ["id"] = 1, ["kod"] = "T001", ["adi"] = "Demir Tedarik", ["hgrp"] = "Toptan" }, new JObject { ["id"] = 2, ["kod"] = "T002", ["adi"] = "Kaya Metal", ["hgrp"] = "Perakende" });
         Kayitlar(h, "fatura", Fatura(1, 17, 1, 300), Fatura(2, 17, 2, 80));
         var tabs = h.Open<AlacaklilarHesapDurumu>();

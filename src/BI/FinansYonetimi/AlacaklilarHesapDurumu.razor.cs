@@ -489,10 +489,8 @@ public class AlacaklilarHesapDurumu : ComponentBase, ITabLayoutPage, IDisposable
         {
             new KeyValuePair<int, string>(-1, Localizer["tumu"])
         };
-        // The key sent for an account group is the integer part of the group's oran value, not an
-        // identifier. For example, oran 12.5 becomes key 12. Two groups whose oran values truncate
-        // to the same integer share one key. A group with a null oran gets 0.
-        HesapGrubuDropdownData.AddRange(HesapGrubuList.Select(s => new KeyValuePair<int, string>((int)(s.oran ?? 0), s.adi)));
+        // The key sent for an account group is the group's id.
+        HesapGrubuDropdownData.AddRange(HesapGrubuList.Select(s => new KeyValuePair<int, string>(s.id, s.adi)));
         SelectedHesapGrubuList = new List<KeyValuePair<int, string>>
         {
             HesapGrubuDropdownData.First(x => x.Key == -1)

@@ -509,9 +509,8 @@ namespace Client.Pages.BI.FinansYonetimi
                 {
                     new KeyValuePair<int, string>(-1, (string)Localizer["tumu"])
                 };
-                // The key is oran cast to int, which truncates toward zero. For example, 12.7
-                // becomes 12 and -3.9 becomes -3. A group without a rate gets 0.
-                HesapGrubuDropdownData.AddRange(HesapGrubuList.Select(s => new KeyValuePair<int, string>((int)(s.oran ?? 0), s.adi)));
+                // The key is the group's id.
+                HesapGrubuDropdownData.AddRange(HesapGrubuList.Select(s => new KeyValuePair<int, string>(s.id, s.adi)));
 
                 SelectedHesapGrubuList = new List<KeyValuePair<int, string>>
                 {
