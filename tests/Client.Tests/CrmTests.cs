@@ -68,6 +68,22 @@ public class CrmTests
     }
 
     [Fact]
+    public async Task J71_risk_tab_total_risk_is_read_only_so_it_cannot_overwrite_the_credit_limit()
+    {
+        await using var h = await Harness.Start();
+        Yaz(h, "cari", new JArray { new JObject { ["id"] = 5, ["kod"] = "M001", ["adi"] = "Deniz Lojistik", ["a_caritur"] = 1, ["toprisklim"] = 5000 } });
+        var tabs = Ac<CrmMusteriAra>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Deniz Lojistik", tabs.Markup));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "Deniz Lojistik").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("a.nav-link"), a => a.TextContent.Trim() == "riskbilgileri"));
+        await tabs.InvokeAsync(() => tabs.FindAll("a.nav-link").First(a => a.TextContent.Trim() == "riskbilgileri").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "toplamrisk"));
+        Assert.False(Girdi(tabs, "toplamkredirisklimiti").HasAttribute("readonly"));
+        Assert.True(Girdi(tabs, "toplamrisk").HasAttribute("readonly"));
+    }
+
+    [Fact]
     public async Task J73_activity_without_a_subject_is_refused_and_with_one_is_stored()
     {
         await using var h = await Harness.Start();

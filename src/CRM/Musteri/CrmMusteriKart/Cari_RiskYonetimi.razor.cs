@@ -260,7 +260,7 @@ public class Cari_RiskYonetimi : ComponentBase
             __builder2.AddComponentParameter(62, "TooltipText", (string)Localizer["tooltip_finans_cari_riskyonetimi_toplamrisk"]);
             __builder2.AddComponentParameter(63, "InputGroupType", InputGroupType.Numeric);
             __builder2.AddComponentParameter(64, "LabelText", (string)Localizer["toplamrisk"]);
-            __builder2.AddComponentParameter(65, "IsReadOnly", false);
+            __builder2.AddComponentParameter(65, "IsReadOnly", true);
             __builder2.AddComponentParameter(66, "class", "quavinex-default-input-text col-2");
             __builder2.AddComponentParameter(67, "InputGroupClass", "align-items-center d-flex mb-2");
             __builder2.AddComponentParameter(68, "Value", Cari.toprisklim);
