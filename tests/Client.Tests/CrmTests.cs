@@ -177,6 +177,23 @@ public class CrmTests
     }
 
     [Fact]
+    public async Task J72_quick_add_opened_from_a_calendar_day_shows_its_form_on_the_board()
+    {
+        await using var h = await Harness.Start();
+        Asamalar(h);
+        var tabs = Ac<FirsatHavuzu>(h);
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll("button[title='Bu kolona fırsat ekle']").Count));
+        await tabs.InvokeAsync(() => Buton(tabs, "Takvim").Click());
+        tabs.WaitForAssertion(() => Assert.Contains("fh-mode-takvim", tabs.Markup));
+
+        var pano = tabs.FindComponent<FirsatHavuzu>();
+        await tabs.InvokeAsync(() => pano.Instance.OnTakvimDateClick(DateTime.Today.AddDays(3).ToString("yyyy-MM-dd")));
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".fh-quickadd input[placeholder='Başlık']")));
+        Assert.Contains("fh-mode-kanban", tabs.Markup);
+    }
+
+    [Fact]
     public async Task J72_responsible_person_picked_from_the_staff_list_is_stored_with_the_opportunity()
     {
         await using var h = await Harness.Start();

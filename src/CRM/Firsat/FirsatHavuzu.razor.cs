@@ -673,11 +673,12 @@ namespace Client.Pages.CRM.Firsat
             ResetQuickAdd();
             QuickAddAsamaId = asamaId;
             QuickAddPresetDate = presetDate;
-            QuickAddVisible = true;
 
             CloseDrawer();
             if (ViewMode != FirsatGorunum.Kanban)
                 SwitchView(FirsatGorunum.Kanban);
+            // Shown after the switch, which hides quick add.
+            QuickAddVisible = true;
         }
 
         protected void CancelQuickAdd()
