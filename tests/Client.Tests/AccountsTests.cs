@@ -510,6 +510,22 @@ public class AccountsTests
     }
 
     [Fact]
+    public async Task J6_card_cheque_note_pane_counts_the_accounts_cheques()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"));
+        File.WriteAllText(Path.Combine(h.DataFolder, "cari_cariceksenet.json"), new JArray(new JObject { ["id"] = 4, ["cari_id"] = 1 }).ToString());
+        var tabs = await KartSekmesindeBul(h, "ihareketbilgisid");
+        IElement CekSenet() => tabs.FindAll(".tab-pane").Last(p => p.QuerySelector("button[title='Bul']") != null);
+        await tabs.InvokeAsync(() => CekSenet().QuerySelector("button[title='Bul']")!.Click());
+        tabs.WaitForAssertion(() => Assert.Single(CekSenet().QuerySelectorAll(".dxbl-grid-data-row")));
+
+        // Searched again, the pane's count is its own grid's.
+        await tabs.InvokeAsync(() => CekSenet().QuerySelector("button[title='Bul']")!.Click());
+        tabs.WaitForAssertion(() => Assert.Contains("Kayıt sayısı: 1", CekSenet().TextContent));
+    }
+
+    [Fact]
     public async Task J6_card_sold_bought_tab_lists_the_stocks_of_the_accounts_sales_invoice()
     {
         await using var h = await Harness.Start();

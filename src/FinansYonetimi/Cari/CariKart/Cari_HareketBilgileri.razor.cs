@@ -213,7 +213,7 @@ namespace Client.Pages.FinansYonetimi.Cari.CariKart
             builder.AddAttribute(2573, "role", "tabpanel");
             builder.AddAttribute(2574, "aria-labelledby", "teklifler-tab");
             builder.OpenComponent<GridViewTemplate>(2575);
-            builder.AddComponentParameter(2576, "grid", gridTeklifler);
+            builder.AddComponentParameter(2576, "grid", gridCekSenet);
             builder.AddComponentParameter(2577, "HeaderCssClas", "col-12 d-flex mb-2 bg-gray-300i bg-opacity-25 flex-column flex-md-row");
             builder.AddComponentParameter(2578, "FullHeight", false);
             builder.AddComponentParameter(2579, "Height", "44vh");
