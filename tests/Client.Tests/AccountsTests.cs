@@ -430,6 +430,26 @@ public class AccountsTests
     }
 
     [Fact]
+    public async Task J12_quick_change_row_menu_deletes_the_rows_account()
+    {
+        await using var h = await Harness.Start();
+        Cariler(h, (1, "C1", "Alfa Ltd"), (2, "C2", "Beta AŞ"));
+        var kutu = h.Ctx.Render<MessageBoxModal>();
+        var tabs = Ac<CariHesapHizliBilgiDegisikligi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Beta AŞ"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("tr").Last(r => r.TextContent.Contains("Beta AŞ")).QuerySelectorAll("td").Last().ContextMenu());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dropdown-item"), b => b.TextContent.Trim() == "sil"));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dropdown-item").First(b => b.TextContent.Trim() == "sil").Click());
+        kutu.WaitForAssertion(() => Assert.NotEmpty(kutu.FindAll(".quavinex-messagebox button")));
+        await kutu.InvokeAsync(() => kutu.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
+
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("cari"), c => (int?)c["id"] == 2));
+        Assert.Contains(h.Stored("cari"), c => (int?)c["id"] == 1);
+        tabs.WaitForAssertion(() => Assert.DoesNotContain(tabs.FindAll("td"), c => c.TextContent.Trim() == "Beta AŞ"));
+    }
+
+    [Fact]
     public async Task J13_merge_screen_shows_source_and_target_account_and_closes()
     {
         await using var h = await Harness.Start();

@@ -320,7 +320,7 @@ namespace Client.Pages.FinansYonetimi.Cari
 
             builder.OpenComponent<QuavinexRowContextMenuItem>(3);
             builder.AddComponentParameter(4, "Text", Localizer["sil"].Value);
-            builder.AddComponentParameter(5, "Click", EventCallback.Factory.Create<ContextMenuItemClickEventArgs>(this, LoadGridData));
+            builder.AddComponentParameter(5, "Click", EventCallback.Factory.Create<ContextMenuItemClickEventArgs>(this, () => Sil(context.DataItem as QUAVINEXModels.Models.Api.CariModel)));
             builder.CloseComponent();
         };
 
@@ -575,6 +575,25 @@ namespace Client.Pages.FinansYonetimi.Cari
                 ChangedElements.Remove(cari);
             }
             Toast?.ShowSuccess(Localizer["islembasariylatamamlandi"]);
+            await LoadGridData();
+        }
+
+        /// <summary>
+        /// The row's account card is deleted once the question is answered yes, with its unsaved
+        /// change; the list is read again.
+        /// </summary>
+        protected virtual async Task Sil(QUAVINEXModels.Models.Api.CariModel cari)
+        {
+            if (await messageBoxManager.ShowQuestion(Localizer["silmekistediginizdeneminmisiniz"].Value, "Soru") != DialogResult.Yes)
+                return;
+            var result = Api.Send<bool>(EndPoints.CariDelete, ("id", cari.id.ToString()));
+            if (result.Status == System.Net.HttpStatusCode.OK && result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.Success) && result.Response.ICERIK)
+            {
+                ChangedElements.Remove(cari);
+                Toast?.ShowSuccess(Localizer["islembasariylatamamlandi"]);
+            }
+            else
+                Toast?.ShowError($"{Localizer["islemtamamlanirkenhataolustu"].Value} {result.Response?.MESAJ}");
             await LoadGridData();
         }
 
