@@ -317,83 +317,83 @@ namespace Client.Pages.FinansYonetimi.CekSenet
 
                 columns.OpenComponent<DxGridDataColumn>(111);
                 columns.AddAttribute(112, "Caption", Localizer["islemadi"]);
-                columns.AddAttribute(113, "FieldName", "id");
+                columns.AddAttribute(113, "FieldName", "islemi");
                 columns.AddAttribute(114, "MinWidth", 90);
                 columns.CloseComponent();
 
                 columns.OpenComponent<DxGridDataColumn>(115);
                 columns.AddAttribute(116, "Caption", Localizer["durumu"]);
-                columns.AddAttribute(117, "FieldName", "id");
+                columns.AddAttribute(117, "FieldName", "durumu");
                 columns.AddAttribute(118, "Width", "auto");
                 columns.AddAttribute(119, "MinWidth", 90);
                 columns.CloseComponent();
 
                 columns.OpenComponent<DxGridDataColumn>(120);
                 columns.AddAttribute(121, "Caption", Localizer["bordrono"]);
-                columns.AddAttribute(122, "FieldName", "id");
+                columns.AddAttribute(122, "FieldName", "bordro_numarasi");
                 columns.AddAttribute(123, "Width", "auto");
                 columns.AddAttribute(124, "MinWidth", 90);
                 columns.CloseComponent();
 
                 columns.OpenComponent<DxGridDataColumn>(125);
                 columns.AddAttribute(126, "Caption", Localizer["bordroturu"]);
-                columns.AddAttribute(127, "FieldName", "id");
+                columns.AddAttribute(127, "FieldName", "bordro_adi");
                 columns.AddAttribute(128, "Width", "auto");
                 columns.AddAttribute(129, "MinWidth", 90);
                 columns.CloseComponent();
 
                 columns.OpenComponent<DxGridDataColumn>(130);
                 columns.AddAttribute(131, "Caption", Localizer["bordroaciklamasi"]);
-                columns.AddAttribute(132, "FieldName", "id");
+                columns.AddAttribute(132, "FieldName", "bordro_aciklamasi");
                 columns.AddAttribute(133, "Width", "auto");
                 columns.AddAttribute(134, "MinWidth", 90);
                 columns.CloseComponent();
 
                 columns.OpenComponent<DxGridDataColumn>(135);
                 columns.AddAttribute(136, "Caption", Localizer["carikodu"]);
-                columns.AddAttribute(137, "FieldName", "id");
+                columns.AddAttribute(137, "FieldName", "cari_kodu");
                 columns.AddAttribute(138, "Width", "auto");
                 columns.AddAttribute(139, "MinWidth", 90);
                 columns.CloseComponent();
 
                 columns.OpenComponent<DxGridDataColumn>(140);
                 columns.AddAttribute(141, "Caption", Localizer["cariadi"]);
-                columns.AddAttribute(142, "FieldName", "id");
+                columns.AddAttribute(142, "FieldName", "cari_adi");
                 columns.AddAttribute(143, "Width", "auto");
                 columns.AddAttribute(144, "MinWidth", 90);
                 columns.CloseComponent();
 
                 columns.OpenComponent<DxGridDataColumn>(145);
                 columns.AddAttribute(146, "Caption", Localizer["ekleyenkullanici"]);
-                columns.AddAttribute(147, "FieldName", "id");
+                columns.AddAttribute(147, "FieldName", "kayit_kullanici");
                 columns.AddAttribute(148, "Width", "auto");
                 columns.AddAttribute(149, "MinWidth", 90);
                 columns.CloseComponent();
 
                 columns.OpenComponent<DxGridDataColumn>(150);
                 columns.AddAttribute(151, "Caption", Localizer["eklemetarihi"]);
-                columns.AddAttribute(152, "FieldName", "id");
+                columns.AddAttribute(152, "FieldName", "kayit_tarihi");
                 columns.AddAttribute(153, "Width", "auto");
                 columns.AddAttribute(154, "MinWidth", 90);
                 columns.CloseComponent();
 
                 columns.OpenComponent<DxGridDataColumn>(155);
                 columns.AddAttribute(156, "Caption", Localizer["bankakodu"]);
-                columns.AddAttribute(157, "FieldName", "id");
+                columns.AddAttribute(157, "FieldName", "banka_kodu");
                 columns.AddAttribute(158, "Width", "auto");
                 columns.AddAttribute(159, "MinWidth", 90);
                 columns.CloseComponent();
 
                 columns.OpenComponent<DxGridDataColumn>(160);
                 columns.AddAttribute(161, "Caption", Localizer["bankaadi"]);
-                columns.AddAttribute(162, "FieldName", "id");
+                columns.AddAttribute(162, "FieldName", "banka_adi");
                 columns.AddAttribute(163, "Width", "auto");
                 columns.AddAttribute(164, "MinWidth", 90);
                 columns.CloseComponent();
 
                 columns.OpenComponent<DxGridDataColumn>(165);
                 columns.AddAttribute(166, "Caption", Localizer["islemaciklamasi"]);
-                columns.AddAttribute(167, "FieldName", "id");
+                columns.AddAttribute(167, "FieldName", "aciklama");
                 columns.AddAttribute(168, "Width", "auto");
                 columns.AddAttribute(169, "MinWidth", 90);
                 columns.CloseComponent();
