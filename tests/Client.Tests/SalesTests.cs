@@ -264,6 +264,47 @@ public class SalesTests
     }
 
     [Fact]
+    public async Task J27_quote_line_picked_before_its_quantity_is_typed_takes_one()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        var tabs = Ac<VerilenTeklifler>(h);
+        YeniBelge(tabs);
+        Tikla(tabs, () => tabs.FindAll("a.dxbl-grid-command-new").Last());
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row")));
+        Sec(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']").First(), "Vida");
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("tr.dxbl-grid-edit-row input"), i => i.GetAttribute("value")?.Contains("Vida") == true));
+        Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet"));
+
+        Bekle(tabs, () => Assert.Equal("12.00", Toplam(tabs, "geneltoplam")));
+    }
+
+    [Fact]
+    public async Task J27_quote_lines_of_two_stocks_picked_at_once_before_a_quantity_is_typed_take_one_each()
+    {
+        await using var h = await Harness.Start();
+        Kartlar(h);
+        var tabs = Ac<VerilenTeklifler>(h);
+        YeniBelge(tabs);
+        Tikla(tabs, () => tabs.FindAll("a.dxbl-grid-command-new").Last());
+        Bekle(tabs, () => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row")));
+        Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']").First());
+        Bekle(tabs, () => Assert.Contains("Somun", Hucreler(tabs)));
+        foreach (var stok in new[] { "Vida", "Somun" })
+            tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row").Last(r => r.TextContent.Contains(stok)).QuerySelector("input[type=checkbox]")!.Change(true)).GetAwaiter().GetResult();
+        Buton(tabs, "fa-check");
+        Bekle(tabs, () => Assert.Contains(tabs.FindAll("tr.dxbl-grid-edit-row input"), i => i.GetAttribute("value")?.Contains("Vida") == true));
+        Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet"));
+
+        // Each line is one of its stock: 1 x 10 and 1 x 5, with 20% VAT.
+        Bekle(tabs, () =>
+        {
+            Assert.Contains(tabs.FindAll("tr.dxbl-grid-data-row"), tr => SatirHucreleri(tr).Contains("Vida") && SatirHucreleri(tr).Contains("12.00"));
+            Assert.Contains(tabs.FindAll("tr.dxbl-grid-data-row"), tr => SatirHucreleri(tr).Contains("Somun") && SatirHucreleri(tr).Contains("6.00"));
+        });
+    }
+
+    [Fact]
     public async Task J28_order_with_two_lines_is_stored_and_listed_with_its_total()
     {
         await using var h = await Harness.Start();

@@ -25,9 +25,8 @@ namespace Client.Pages.SatisDagitim.Teklifler
         {
             if (list.Count == 1)
             {
-                // A unit quantity of zero or less becomes 1. A null one passes as 0, because a
-                // lifted comparison with null is false.
-                stok_func(list.First(), model, model.sbrmmik <= 0 ? 1 : model.sbrmmik ?? 0);
+                // A unit quantity that is null, zero or less becomes 1.
+                stok_func(list.First(), model, model.sbrmmik <= 0 ? 1 : model.sbrmmik ?? 1);
             }
             else
             {
@@ -60,7 +59,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
                         TeklifDetDataSource.Add(yeniRow);
 
 
-                    stok_func(stokKarti, yeniRow, model.sbrmmik <= 0 ? 1 : model.sbrmmik ?? 0);
+                    stok_func(stokKarti, yeniRow, model.sbrmmik <= 0 ? 1 : model.sbrmmik ?? 1);
                 }
 
                 TeklifSiraDuzelt(null);

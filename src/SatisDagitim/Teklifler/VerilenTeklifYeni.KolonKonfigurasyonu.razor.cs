@@ -78,9 +78,8 @@ namespace Client.Pages.SatisDagitim.Teklifler
 
                 if (row != null && model != null)
                 {
-                    // A null quantity compares false against 0, so it reaches KalemEkle as 0. Only
-                    // a zero or negative quantity is replaced by 1.
-                    stok_func(model, row, row.sbrmmik <= 0 ? 1 : row.sbrmmik.GetValueOrDefault());
+                    // A null, zero or negative quantity is replaced by 1.
+                    stok_func(model, row, row.sbrmmik <= 0 ? 1 : row.sbrmmik.GetValueOrDefault(1));
                 }
             })
             .CustomTextGetAction(val => StokGet(val))
@@ -112,7 +111,7 @@ namespace Client.Pages.SatisDagitim.Teklifler
 
                 if (row != null && model != null)
                 {
-                    stok_func(model, row, row.sbrmmik <= 0 ? 1 : row.sbrmmik.GetValueOrDefault());
+                    stok_func(model, row, row.sbrmmik <= 0 ? 1 : row.sbrmmik.GetValueOrDefault(1));
                 }
             })
             .CustomTextGetAction(val => StokGet(val))
