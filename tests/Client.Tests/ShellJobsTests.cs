@@ -162,6 +162,18 @@ public class ShellJobsTests
     }
 
     [Fact]
+    public async Task J4_stock_movements_popup_says_why_and_stays_closed_when_its_list_is_refused()
+    {
+        await using var h = await Harness.Start();
+        // No one is signed in, so the stand-in refuses the movements list.
+        var popup = h.Ctx.Render<StokHareketKayitlariPopup>();
+        await popup.InvokeAsync(() => popup.Instance.Init(1, 1, 3));
+
+        popup.WaitForAssertion(() => Assert.Contains("stokbulunamadi", popup.Markup));
+        Assert.DoesNotContain("stokhareketkayitlari", popup.Markup);
+    }
+
+    [Fact]
     public async Task J5_report_picker_lists_the_stored_designs_and_keeps_the_default_one()
     {
         await using var h = await Harness.Start();

@@ -38,7 +38,6 @@ namespace Client.Pages.SatisDagitim.Components
 
 
             GetGridData();
-            popup?.Show();
         }
 
         protected virtual void GetGridData()
@@ -68,8 +67,9 @@ namespace Client.Pages.SatisDagitim.Components
                     if (requestResult.Response != null && requestResult.Response.ICERIK != null)
                     {
                         // A successful reply with null ICERIK also falls through to the error path
-                        // and closes the popup.
+                        // and closes the popup. Only a reply that carries the list shows it.
                         DataSource = requestResult.Response.ICERIK;
+                        popup?.Show();
                         return;
                     }
                 }
