@@ -137,11 +137,14 @@ namespace Client.Pages.Stok
         }
 
         /// <summary>
-        /// This overload is reached from the mobile list through HandleItemClick. It does not check
-        /// Stok.Depo.Cikis.Duzenle itself, unlike the grid overload.
+        /// This overload is reached from the mobile list through HandleItemClick. It checks
+        /// Stok.Depo.Cikis.Duzenle like the grid overload.
         /// </summary>
         protected virtual async Task gridDoubleClickedRow(StokGirisIslemListModel girisislem)
         {
+            if (!permissionManager.HasPermission("Stok.Depo.Cikis.Duzenle"))
+                return;
+
             await Task.Delay(0);
             if (girisislem is not null)
             {

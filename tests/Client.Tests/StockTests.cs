@@ -304,6 +304,25 @@ public class StockTests
     }
 
     [Fact]
+    public async Task J49_A_user_without_the_edit_permission_cannot_open_an_issue_slip_from_the_mobile_list()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        Fisler(h);
+        var roller = h.Stored("roller");
+        ((JArray)roller[0]["yetkiler"]!).Where(y => (string)y! == "Stok.Depo.Cikis.Duzenle").ToList().ForEach(y => y.Remove());
+        File.WriteAllText(Path.Combine(h.DataFolder, "roller.json"), roller.ToString());
+        var tabs = Ac<StokCikisIslemleri>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".sales-card .card-title"), t => t.TextContent.Contains("CF-3")));
+        await tabs.InvokeAsync(() => tabs.Find(".sales-card").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".sales-card .action-btn-sg")));
+        await tabs.InvokeAsync(() => tabs.Find(".sales-card .action-btn-sg").ClickAsync(new()));
+
+        Assert.Empty(tabs.FindAll("#stokislem-belgeno"));
+    }
+
+    [Fact]
     public async Task J50_Stock_in_and_out_list_shows_both_kinds_of_slips()
     {
         await using var h = await Harness.Start();
