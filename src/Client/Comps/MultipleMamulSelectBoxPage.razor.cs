@@ -351,6 +351,8 @@ namespace Client.Comps
 			    {
                     DataSource = selectBoxManager.GetList<TModel>() ?? new List<TModel>();
 			    }
+
+                StateHasChanged();
             }
             catch (Exception)
             {
