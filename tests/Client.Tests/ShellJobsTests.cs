@@ -268,6 +268,18 @@ public class ShellJobsTests
     }
 
     [Fact]
+    public async Task J2_the_frame_sets_up_the_theme_once_after_its_first_render()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        var cerceve = h.Ctx.Render<Client.Shared.MainLayout>();
+
+        // The frame renders again 300 ms after its first render, to hand the tabs down.
+        cerceve.WaitForAssertion(() => Assert.True(cerceve.RenderCount >= 2));
+        Assert.Single(h.Ctx.JSInterop.Invocations["KTAppSidebar.init"]);
+    }
+
+    [Fact]
     public async Task J1_sign_out_ends_the_session_at_the_server()
     {
         await using var h = await Harness.Start();

@@ -251,11 +251,6 @@ namespace Client.Shared
             __builder.CloseComponent();
         }
             if(  !string.IsNullOrEmpty(((Client.Providers.CustomAuthStateProvider)authStateProvider).UserToken) ){
-            // This runs the first-render setup on every authenticated render, before the tree
-            // below is built, and not only when the framework calls OnAfterRender after the first
-            // render. The body attributes and the JS init calls are therefore issued again each
-            // time the layout renders.
-            OnAfterRender(true);
             __builder.OpenComponent<PageTitle>(1);
             __builder.AddAttribute(2, "ChildContent", (RenderFragment)((__builder2) =>
             {
