@@ -104,7 +104,7 @@ namespace Client.Utilities
             if (service is null)
                 return [];
 
-            var request = service.Send<List<MaxIdModel>>(EndPoints.KasaGetList);
+            var request = service.Send<List<MaxIdModel>>(EndPoints.NumaratorMaxIdList);
             if (request.Status == System.Net.HttpStatusCode.OK)
             {
                 if (request.Response?.DURUM == NUMARATOR.FATURA.GetMessage())
