@@ -449,11 +449,10 @@ namespace Client.Pages
         #region Initialization
 
         /// <summary>
-        /// Defaults are applied only when ModelRequest is null. The parameter starts as a new
-        /// instance with doviz_id -1, so in that case the Selected* fields stay null until the user
-        /// picks a value. IsInitialized must be set before LoadDashboardData, which does nothing
-        /// while it is false. FinancalMetricsRef is assigned during rendering, so it may still be
-        /// null here, and then the push is skipped.
+        /// Defaults are applied to ModelRequest, which is made first when it is null, so the first
+        /// load asks for the "this month" range the pill shows. IsInitialized must be set before
+        /// LoadDashboardData, which does nothing while it is false. FinancalMetricsRef is assigned
+        /// during rendering, so it may still be null here, and then the push is skipped.
         /// </summary>
         private async Task InitializeComponent()
         {
@@ -464,8 +463,8 @@ namespace Client.Pages
                 if (ModelRequest == null)
                 {
                     ModelRequest = new DashboardCardInfoRequestModel();
-                    SetDefaultValues();
                 }
+                SetDefaultValues();
 
                 IsInitialized = true;
                 await LoadDashboardData();

@@ -54,6 +54,18 @@ public class ShellJobsTests
     }
 
     [Fact]
+    public async Task J3_dashboard_opens_with_its_default_filters_chosen()
+    {
+        await using var h = await Harness.Start();
+        var tabs = h.Open<Client.Pages.Dashboard>();
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("[data-currency='USD']")));
+
+        await tabs.InvokeAsync(() => tabs.Find(".filter-pill.currencypills").Click());
+
+        tabs.WaitForAssertion(() => Assert.Equal("tumu", tabs.Find(".select-option.selected").TextContent.Trim()));
+    }
+
+    [Fact]
     public async Task J3_role_0_gets_the_dashboard_when_the_layout_hands_the_tabs_down_after_the_menu_rendered()
     {
         await using var h = await Harness.Start();
