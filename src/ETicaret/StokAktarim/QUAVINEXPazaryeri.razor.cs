@@ -228,6 +228,8 @@ namespace Client.Pages.ETicaret.StokAktarim
             {
                 GridHelper.GridException(Navigation, e);
             };
+
+            StateHasChanged();
         }
 
         void Grid_CustomizeElement(GridCustomizeElementEventArgs e)
