@@ -212,6 +212,10 @@ public class DepoTransferFisi : ComponentBase, ITabLayoutPage, IDisposable
     /// </summary>
     protected async virtual Task gridDoubleClickedRow(DepoTransferFisiListModel transferfisi)
     {
+        if (!permissionManager.HasPermission("Stok.Depo.TransferFisi.Duzenle"))
+        {
+            return;
+        }
         if (transferfisi != null)
         {
             var pageLayout = TabPageManager.GetTabLayout();

@@ -207,6 +207,8 @@ namespace Client.Pages.Stok
 
         protected virtual async Task gridDoubleClickedRow(FListemModel fiyatlistesi)
         {
+            if (!permissionManager.HasPermission("Stok.Stok.FiyatListesi.Duzenle"))
+                return;
             await Task.Delay(0);
             var item = fiyatlistesi;
             if (item != null && item.GetType() == typeof(FListemModel))

@@ -369,6 +369,25 @@ public class StockTests
     }
 
     [Fact]
+    public async Task J51_A_user_without_the_edit_permission_cannot_open_a_transfer_slip_from_the_mobile_list()
+    {
+        await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "ambar_depotransferfisi.json"),
+            new JArray { new JObject { ["id"] = 1, ["belge_no"] = "DT-7", ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd") } }.ToString());
+        var roller = h.Stored("roller");
+        ((JArray)roller[0]["yetkiler"]!).Where(y => (string)y! == "Stok.Depo.TransferFisi.Duzenle").ToList().ForEach(y => y.Remove());
+        File.WriteAllText(Path.Combine(h.DataFolder, "roller.json"), roller.ToString());
+        var tabs = Ac<DepoTransferFisi>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".sales-card .card-title"), t => t.TextContent.Contains("DT-7")));
+        await tabs.InvokeAsync(() => tabs.Find(".sales-card").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".sales-card .action-btn-dt.btn-success")));
+        await tabs.InvokeAsync(() => tabs.Find(".sales-card .action-btn-dt.btn-success").ClickAsync(new()));
+
+        Assert.Empty(tabs.FindAll("#depotransfer-satirlar"));
+    }
+
+    [Fact]
     public async Task J45_Unit_is_added_and_an_empty_name_is_refused()
     {
         await using var h = await Harness.Start();
@@ -746,6 +765,22 @@ public class StockTests
         await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
         tabs.WaitForAssertion(() => Assert.Contains("fiyatlistesibosolamaz", Uyarilar(tabs)));
         Assert.Single(h.Stored("fiyatlistesi"));
+    }
+
+    [Fact]
+    public async Task J46_A_user_without_the_edit_permission_cannot_open_a_price_list_from_the_mobile_list()
+    {
+        await using var h = await Harness.Start();
+        FiyatListesi(h);
+        var roller = h.Stored("roller");
+        ((JArray)roller[0]["yetkiler"]!).Where(y => (string)y! == "Stok.Stok.FiyatListesi.Duzenle").ToList().ForEach(y => y.Remove());
+        File.WriteAllText(Path.Combine(h.DataFolder, "roller.json"), roller.ToString());
+        var tabs = Ac<FiyatListeKayitlari>(h);
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".sales-card"), c => c.TextContent.Contains("FL1")));
+        await tabs.InvokeAsync(() => tabs.Find(".sales-card .btn-light-success").Click());
+
+        Assert.DoesNotContain(tabs.FindAll("label"), l => l.TextContent.Trim() == "fiyatlisteadi");
     }
 
     [Fact]
