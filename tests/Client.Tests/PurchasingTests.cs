@@ -303,6 +303,22 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J35_quote_line_picked_before_its_quantity_is_typed_takes_one()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        TeklifDurumlari(h);
+        var (_, tabs) = await CerceveIleAc<AlinanTeklifler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        tabs.WaitForAssertion(() => Assert.False(string.IsNullOrEmpty(Girdi(tabs, "islemno").GetAttribute("value"))));
+        SatirEkle(tabs, "STK001", "Vida");
+
+        // One screw at 2.50 with 20% VAT.
+        tabs.WaitForAssertion(() => Assert.Equal("3.00", Toplam(tabs, "geneltoplam")));
+    }
+
+    [Fact]
     public async Task J35_quote_copied_from_the_list_takes_its_lines_and_is_stored_as_a_new_quote()
     {
         await using var h = await Harness.Start();

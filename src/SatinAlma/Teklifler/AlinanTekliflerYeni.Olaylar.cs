@@ -51,9 +51,8 @@ namespace Client.Pages.SatinAlma.Teklifler
         {
             if (list.Count == 1)
             {
-                // A unit quantity of zero or less becomes 1. A null one passes as 0, because a
-                // lifted comparison with null is false.
-                KalemEkle(model, list.First(), model.sbrmmik <= 0 ? 1 : model.sbrmmik ?? 0);
+                // A unit quantity that is null, zero or less becomes 1.
+                KalemEkle(model, list.First(), model.sbrmmik <= 0 ? 1 : model.sbrmmik ?? 1);
             }
             else
             {
@@ -86,7 +85,7 @@ namespace Client.Pages.SatinAlma.Teklifler
                         TeklifDetDataSource.Add(yeniRow);
 
 
-                    KalemEkle(yeniRow, stokKarti, model.sbrmmik <= 0 ? 1 : model.sbrmmik ?? 0);
+                    KalemEkle(yeniRow, stokKarti, model.sbrmmik <= 0 ? 1 : model.sbrmmik ?? 1);
                 }
 
                 TeklifSiraDuzelt(null);

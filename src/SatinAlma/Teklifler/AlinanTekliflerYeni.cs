@@ -65,12 +65,10 @@ namespace Client.Pages.SatinAlma.Teklifler
                     .OnKeyDown(async (model, args) => await Grid_Stok_OnKeyUp(args))
                     .OnSelected((objRow, objModel) =>
                     {
-                        // A null quantity compares false against zero, so GetValueOrDefault()
-                        // passes 0 here. Only an explicit zero or negative quantity is replaced
-                        // with 1.
+                        // A null, zero or negative quantity is replaced with 1.
                         if (objRow is VerilenTeklifDetayResultModel row &&
                             objModel is StokModel stok)
-                            this.KalemEkle(row, stok, row.sbrmmik <= 0 ? 1 : row.sbrmmik.GetValueOrDefault());
+                            this.KalemEkle(row, stok, row.sbrmmik <= 0 ? 1 : row.sbrmmik.GetValueOrDefault(1));
                     })
                     .CustomTextGetAction(val => StokGet(val, null))
                     .ModernPageSelectBoxCustomGet(val => StokGet(null, val))
@@ -99,12 +97,11 @@ namespace Client.Pages.SatinAlma.Teklifler
                     .OnKeyDown(async (model, args) => await Grid_Stok_OnKeyUp(args))
                     .OnSelected((objRow, objModel) =>
                     {
-                        // Same rule as the stock code picker. A null quantity passes 0 and only a
-                        // zero or negative one becomes 1, so choosing by name or by code gives the
-                        // same line.
+                        // Same rule as the stock code picker. A null, zero or negative quantity
+                        // becomes 1, so choosing by name or by code gives the same line.
                         if (objRow is VerilenTeklifDetayResultModel row &&
                             objModel is StokModel stok)
-                            this.KalemEkle(row, stok, row.sbrmmik <= 0 ? 1 : row.sbrmmik.GetValueOrDefault());
+                            this.KalemEkle(row, stok, row.sbrmmik <= 0 ? 1 : row.sbrmmik.GetValueOrDefault(1));
                     })
                     .CustomTextGetAction(val => StokGet(val, null))
                     .ModernPageSelectBoxCustomGet(val => StokGet(null, val))
