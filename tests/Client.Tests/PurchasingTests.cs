@@ -319,6 +319,29 @@ public class PurchasingTests
     }
 
     [Fact]
+    public async Task J35_quote_lines_of_two_stocks_picked_at_once_on_its_first_line_are_both_in_the_total()
+    {
+        await using var h = await Harness.Start();
+        StokKartlari(h);
+        TeklifDurumlari(h);
+        var (_, tabs) = await CerceveIleAc<AlinanTeklifler>(h);
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("button i.fa-plus")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        Tikla(tabs, () => tabs.FindAll("th a.dxbl-grid-command-new").Last());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("tr.dxbl-grid-edit-row button[title='Seç']")));
+        Tikla(tabs, () => tabs.Find("tr.dxbl-grid-edit-row button[title='Seç']"));
+        tabs.WaitForAssertion(() => Assert.Contains("STK002", Hucreler(tabs)));
+        foreach (var stok in new[] { "STK001", "STK002" })
+            tabs.InvokeAsync(() => tabs.FindAll("tr.dxbl-grid-data-row").Last(r => r.TextContent.Contains(stok)).QuerySelector("input[type=checkbox]")!.Change(true)).GetAwaiter().GetResult();
+        Tikla(tabs, () => Buton(tabs, "fa-check"));
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-popup")));
+        Tikla(tabs, () => tabs.FindAll("tr.dxbl-grid-edit-row a").First(a => a.TextContent == "Kaydet"));
+
+        // One screw at 2.50 and one nut at 4.00, with 20% VAT.
+        tabs.WaitForAssertion(() => Assert.Equal("7.80", Toplam(tabs, "geneltoplam")));
+    }
+
+    [Fact]
     public async Task J35_quote_copied_from_the_list_takes_its_lines_and_is_stored_as_a_new_quote()
     {
         await using var h = await Harness.Start();

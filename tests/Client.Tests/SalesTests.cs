@@ -302,6 +302,7 @@ public class SalesTests
             Assert.Contains(tabs.FindAll("tr.dxbl-grid-data-row"), tr => SatirHucreleri(tr).Contains("Vida") && SatirHucreleri(tr).Contains("12.00"));
             Assert.Contains(tabs.FindAll("tr.dxbl-grid-data-row"), tr => SatirHucreleri(tr).Contains("Somun") && SatirHucreleri(tr).Contains("6.00"));
         });
+        Bekle(tabs, () => Assert.Equal("18.00", Toplam(tabs, "geneltoplam")));
     }
 
     [Fact]

@@ -40,13 +40,14 @@ namespace Client.Pages.SatisDagitim.Teklifler
                     var expirarrSira = 0;
 
                     // Numbers are recomputed on every pass, so a row appended in an earlier pass
-                    // counts. An empty list gives 1 for both.
+                    // counts. sira also goes past the row being edited: a new line holds the next
+                    // sira before it is in the list. An empty list gives sirano 1.
                     if (TeklifDetDataSource.Count > 0)
                         expirarSira = TeklifDetDataSource.Select(p => p.sirano ?? 0).Max();
                     expirarSira++;
                     if (TeklifDetDataSource.Count > 0)
                         expirarrSira = TeklifDetDataSource.Select(p => p.sira).Max();
-                    expirarrSira++;
+                    expirarrSira = Math.Max(expirarrSira, model.sira) + 1;
 
                     yeniRow.sira = expirarrSira;
                     yeniRow.sirano = expirarSira;
