@@ -291,6 +291,14 @@ public class StockTests
                 ["detaylar"] = new JArray { new JObject { ["stok_id"] = 1, ["miktar"] = 1 } } }
         }.ToString());
 
+    /// <summary>The seed's role loses one permission, as a user without it would sign in.</summary>
+    private static void YetkiKaldir(Harness h, string yetki)
+    {
+        var roller = h.Stored("roller");
+        ((JArray)roller[0]["yetkiler"]!).Where(y => (string)y! == yetki).ToList().ForEach(y => y.Remove());
+        File.WriteAllText(Path.Combine(h.DataFolder, "roller.json"), roller.ToString());
+    }
+
     [Fact]
     public async Task J49_Stock_issue_list_shows_only_the_issue_slips()
     {
@@ -309,9 +317,7 @@ public class StockTests
         await using var h = await Harness.Start();
         StokKartlari(h);
         Fisler(h);
-        var roller = h.Stored("roller");
-        ((JArray)roller[0]["yetkiler"]!).Where(y => (string)y! == "Stok.Depo.Cikis.Duzenle").ToList().ForEach(y => y.Remove());
-        File.WriteAllText(Path.Combine(h.DataFolder, "roller.json"), roller.ToString());
+        YetkiKaldir(h, "Stok.Depo.Cikis.Duzenle");
         var tabs = Ac<StokCikisIslemleri>(h);
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".sales-card .card-title"), t => t.TextContent.Contains("CF-3")));
@@ -374,9 +380,7 @@ public class StockTests
         await using var h = await Harness.Start();
         File.WriteAllText(Path.Combine(h.DataFolder, "ambar_depotransferfisi.json"),
             new JArray { new JObject { ["id"] = 1, ["belge_no"] = "DT-7", ["tarih"] = DateTime.Today.ToString("yyyy-MM-dd") } }.ToString());
-        var roller = h.Stored("roller");
-        ((JArray)roller[0]["yetkiler"]!).Where(y => (string)y! == "Stok.Depo.TransferFisi.Duzenle").ToList().ForEach(y => y.Remove());
-        File.WriteAllText(Path.Combine(h.DataFolder, "roller.json"), roller.ToString());
+        YetkiKaldir(h, "Stok.Depo.TransferFisi.Duzenle");
         var tabs = Ac<DepoTransferFisi>(h);
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".sales-card .card-title"), t => t.TextContent.Contains("DT-7")));
@@ -772,9 +776,7 @@ public class StockTests
     {
         await using var h = await Harness.Start();
         FiyatListesi(h);
-        var roller = h.Stored("roller");
-        ((JArray)roller[0]["yetkiler"]!).Where(y => (string)y! == "Stok.Stok.FiyatListesi.Duzenle").ToList().ForEach(y => y.Remove());
-        File.WriteAllText(Path.Combine(h.DataFolder, "roller.json"), roller.ToString());
+        YetkiKaldir(h, "Stok.Stok.FiyatListesi.Duzenle");
         var tabs = Ac<FiyatListeKayitlari>(h);
 
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".sales-card"), c => c.TextContent.Contains("FL1")));
