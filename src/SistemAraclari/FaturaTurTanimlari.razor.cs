@@ -74,8 +74,12 @@ namespace Client.Pages.SistemAraclari
                     DataSource = result.Response.ICERIK ?? [];
                     LoadingPanelVisible = false;
                     StateHasChanged();
+                    return;
                 }
             }
+            LoadingPanelVisible = false;
+            Toast?.ShowError(result.Response?.MESAJ ?? Localizer["birhataolustu"]);
+            StateHasChanged();
         }
 
         protected virtual void ClickedAddButton()

@@ -324,9 +324,9 @@ public class FirmaListesi : ComponentBase, ITabLayoutPage, IDisposable
     {
         LoadingPanelVisible = true;
         RequestResultModel<List<FirmaModel>> model = Api.Send<List<FirmaModel>>(EndPoints.FirmaList, null);
-        // The rows are replaced and the loading panel is hidden only when the status is OK and
-        // DURUM matches the success message. Otherwise DataSource keeps its previous rows and
-        // LoadingPanelVisible stays true.
+        // The rows are replaced only when the status is OK and DURUM matches the success
+        // message. Otherwise DataSource keeps its previous rows, the loading panel is hidden and
+        // the error is shown.
         if (model.Status == HttpStatusCode.OK)
         {
             if (model.Response?.DURUM == QUAVINEXModels.Utilities.EnumsHelper.GetMessage(NUMARATOR.Success))
@@ -336,8 +336,12 @@ public class FirmaListesi : ComponentBase, ITabLayoutPage, IDisposable
                 DataSource = model.Response.ICERIK ?? new List<FirmaModel>();
                 LoadingPanelVisible = false;
                 StateHasChanged();
+                return;
             }
         }
+        LoadingPanelVisible = false;
+        Toast?.ShowError(model.Response?.MESAJ ?? Localizer["birhataolustu"]);
+        StateHasChanged();
     }
 
     /// <summary>

@@ -133,9 +133,9 @@ namespace Client.Pages.SistemAraclari
 
 
         /// <summary>
-        /// Api.Send is called synchronously, so the page waits for the list. The loading panel is
-        /// turned off only when the status is OK and DURUM equals the success message. On any other
-        /// result, DataSource keeps its previous rows and the panel stays visible.
+        /// Api.Send is called synchronously, so the page waits for the list. The rows are replaced
+        /// only when the status is OK and DURUM equals the success message. On any other result,
+        /// DataSource keeps its previous rows, the panel is hidden and the error is shown.
         /// </summary>
         protected virtual void LoadGridData()
         {
@@ -151,8 +151,12 @@ namespace Client.Pages.SistemAraclari
                     DataSource = result.Response?.ICERIK ?? new List<SubeModel>();
                     LoadingPanelVisible = false;
                     StateHasChanged();
+                    return;
                 }
             }
+            LoadingPanelVisible = false;
+            Toast?.ShowError(result.Response?.MESAJ ?? Localizer["birhataolustu"]);
+            StateHasChanged();
         }
         protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
         {

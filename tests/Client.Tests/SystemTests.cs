@@ -478,6 +478,22 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Invoice_type_list_the_server_fails_to_send_frees_the_page_and_says_why()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "faturatur", new JArray { new JObject { ["id"] = 3, ["kod"] = "FT3", ["adi"] = "Toptan" } });
+        var tabs = Ac<FaturaTurTanimlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Toptan", tabs.Markup));
+        // The stored table can no longer be read, so the stand-in answers the list with an error.
+        File.WriteAllText(Path.Combine(h.DataFolder, "faturatur.json"), "{");
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-toasts .text-bg-danger")));
+        Assert.Empty(tabs.FindAll(".quavinex-loading-overlay"));
+    }
+
+    [Fact]
     public async Task J93_company_card_is_added_from_the_company_list_and_chosen_through_the_company_switch()
     {
         await using var h = await Harness.Start();
@@ -517,6 +533,21 @@ public class SystemTests
         Assert.Equal(2, (int)h.Stored("oturumlar").Single(o => (string)o["token"] == token)["firmaid"]);
         var kabuk = h.Ctx.Render<LeftMenu>();
         kabuk.WaitForAssertion(() => Assert.Contains("Yeni Firma A.Ş.", kabuk.Markup));
+    }
+
+    [Fact]
+    public async Task Company_list_the_server_fails_to_send_frees_the_page_and_says_why()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<FirmaListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
+        // The stored table can no longer be read, so the stand-in answers the list with an error.
+        File.WriteAllText(Path.Combine(h.DataFolder, "firma.json"), "{");
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-toasts .text-bg-danger")));
+        Assert.Empty(tabs.FindAll(".quavinex-loading-overlay"));
     }
 
     [Fact]
@@ -657,6 +688,21 @@ public class SystemTests
         Cevapla(tabs, "Evet");
         tabs.WaitForAssertion(() => Assert.DoesNotContain(h.Stored("sube"), s => (string)s["adi"] == "Ankara"));
         Assert.Single(h.Stored("sube"));
+    }
+
+    [Fact]
+    public async Task Branch_list_the_server_fails_to_send_frees_the_page_and_says_why()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<SubeListesi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Merkez", tabs.Markup));
+        // The stored table can no longer be read, so the stand-in answers the list with an error.
+        File.WriteAllText(Path.Combine(h.DataFolder, "sube.json"), "{");
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-toasts .text-bg-danger")));
+        Assert.Empty(tabs.FindAll(".quavinex-loading-overlay"));
     }
 
     [Fact]
