@@ -205,12 +205,13 @@ namespace Client.Pages.TestPages
             builder.CloseElement();
             builder.CloseElement();
 
-            // Inserts, updates and removals all go to the same handler, UpdateAppointment.
+            // Inserts and updates go to the same handler, UpdateAppointment; removals go to
+            // RemoveAppointment.
             builder.OpenComponent<DevExpress.Blazor.DxScheduler>(35);
             builder.AddComponentParameter(36, "DataStorage", DataStorage);
             builder.AddComponentParameter(37, "AppointmentFormMode", SchedulerAppointmentFormMode.EditForm);
             builder.AddComponentParameter(38, "AppointmentUpdated", EventCallback.Factory.Create<DxSchedulerAppointmentItem>(this, UpdateAppointment));
-            builder.AddComponentParameter(39, "AppointmentRemoved", EventCallback.Factory.Create<DxSchedulerAppointmentItem>(this, UpdateAppointment));
+            builder.AddComponentParameter(39, "AppointmentRemoved", EventCallback.Factory.Create<DxSchedulerAppointmentItem>(this, RemoveAppointment));
             builder.AddComponentParameter(40, "AppointmentInserted", EventCallback.Factory.Create<DxSchedulerAppointmentItem>(this, UpdateAppointment));
             builder.AddComponentParameter(41, "ActiveViewTypeChanged", EventCallback.Factory.Create<DevExpress.Blazor.SchedulerViewType>(this, ActiveTypeChanged));
             // Monday here matches the StartOfWeek(DayOfWeek.Monday) snapping in
@@ -475,6 +476,27 @@ namespace Client.Pages.TestPages
                 }
 
                 Toast?.ShowError(response?.Response?.MESAJ ?? "Ekleme işleminde hata oluştu.");
+            }
+        }
+        /// <summary>
+        /// Deletes the note of a removed appointment by its id, then reloads the notes.
+        /// </summary>
+        protected void RemoveAppointment(DxSchedulerAppointmentItem item)
+        {
+            if (item.SourceObject is MyAppt localDataAppointment)
+            {
+                RequestResultModel<bool> response = Api.Send<bool>(EndPoints.NotsDelete, ("id", localDataAppointment.Id.ToString()));
+                if (response.Status == HttpStatusCode.OK)
+                {
+                    if (response?.Response?.DURUM == QUAVINEXModels.Utilities.EnumsHelper.GetMessage(QUAVINEXModels.Enums.NUMARATOR.Basarili) && response.Response.ICERIK)
+                    {
+                        Toast?.ShowSuccess("Silindi.");
+                        UpdateData();
+                        return;
+                    }
+                }
+
+                Toast?.ShowError(response?.Response?.MESAJ ?? "Silme işleminde hata oluştu.");
             }
         }
         /// <summary>

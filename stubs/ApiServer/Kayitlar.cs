@@ -58,6 +58,9 @@ public class Kayitlar
         // The role screens (rol) edit the roles the sign-in reads.
         if (tablo.Equals("rol", StringComparison.OrdinalIgnoreCase))
             tablo = Auth.Roller;
+        // The agenda (nots/ajanda) reads and writes the notes' own records, which nots deletes by id.
+        if (tablo.Equals("nots/ajanda", StringComparison.OrdinalIgnoreCase))
+            tablo = "nots";
         return (tablo, islem, string.Equals(tablo, ust, StringComparison.OrdinalIgnoreCase) ? null : ust);
     }
 

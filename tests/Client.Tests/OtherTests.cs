@@ -315,7 +315,7 @@ public class OtherTests
     {
         await using var h = await Harness.Start();
         var bugun = DateTime.Today;
-        Yaz(h, "nots/ajanda", new JArray { new JObject { ["id"] = 1, ["not"] = "Tedarikçi toplantısı", ["baslangic"] = bugun.AddHours(10), ["bitis"] = bugun.AddHours(11), ["belge_tur"] = "1" } });
+        Yaz(h, "nots", new JArray { new JObject { ["id"] = 1, ["not"] = "Tedarikçi toplantısı", ["baslangic"] = bugun.AddHours(10), ["bitis"] = bugun.AddHours(11), ["belge_tur"] = "1" } });
         Yaz(h, "uretimemri", new JArray { new JObject { ["id"] = 4, ["uretim_no"] = "UE-4", ["siparis_no"] = "SIP-9", ["uretimemri_mamul"] = new JArray { new JObject { ["stok_kod"] = "MASA", ["stok_adi"] = "Masa", ["miktar"] = 3 } } } });
         Yaz(h, "uretimprosesform", new JArray { new JObject { ["id"] = 3, ["uretim_id"] = 4, ["alan_list"] = new JArray { new JObject { ["alan_id"] = 11, ["deger"] = "Mat", ["tanim"] = new JObject { ["id"] = 11, ["tur"] = 1, ["aciklama"] = "Renk Tonu" } } } } });
         ProjectPathManager.WWWROOT_PATH = Path.Combine(h.DataFolder, "wwwroot");
@@ -347,6 +347,28 @@ public class OtherTests
         // The report's fixed fields carry the form's work order: its order number and product.
         Assert.Contains("SIP-9", metin);
         Assert.Contains("MASA", metin);
+    }
+
+    [Fact]
+    public async Task J119_an_agenda_note_deleted_in_the_scheduler_is_deleted_and_stays_away_on_reload()
+    {
+        await using var h = await Harness.Start();
+        var bugun = DateTime.Today;
+        Yaz(h, "nots", new JArray
+        {
+            new JObject { ["id"] = 1, ["not"] = "Tedarikçi toplantısı", ["baslangic"] = bugun.AddHours(10), ["bitis"] = bugun.AddHours(11) },
+            new JObject { ["id"] = 2, ["not"] = "Bakım planı", ["baslangic"] = bugun.AddHours(14), ["bitis"] = bugun.AddHours(15) }
+        });
+        var tabs = Ac<TestPage>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("Tedarikçi toplantısı", tabs.Markup));
+
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-sc-apt").First(a => a.TextContent.Contains("Tedarikçi toplantısı")).Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-sc-apt-form button.btn-danger")));
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-sc-apt-form button.btn-danger").Click());
+
+        tabs.WaitForAssertion(() => Assert.Equal(new[] { 2 }, h.Stored("nots").Select(n => (int)n["id"]!)));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain("Tedarikçi toplantısı", tabs.Markup));
+        Assert.Contains("Bakım planı", tabs.Markup);
     }
 
     [Fact]
