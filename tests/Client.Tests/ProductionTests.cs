@@ -772,6 +772,26 @@ public class ProductionTests
     }
 
     [Fact]
+    public async Task J103_a_row_menu_delete_on_a_row_outside_the_selection_deletes_the_clicked_order_only()
+    {
+        await using var h = await Harness.Start();
+        Kayitlar(h, "uretimemri", new JArray
+        {
+            new JObject { ["id"] = 5, ["uretim_no"] = "URT-5", ["aciklama"] = "Dolap" },
+            new JObject { ["id"] = 6, ["uretim_no"] = "URT-6", ["aciklama"] = "Sandalye" }
+        });
+        var tabs = Ac<IsEmriYonetim>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Contains("Dolap")));
+        await Tikla(tabs, () => tabs.FindAll("td").First(c => c.TextContent.Contains("Dolap")));
+
+        await SatirMenusu(tabs, "Sandalye", "sil");
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox button")));
+        await Tikla(tabs, () => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")));
+
+        tabs.WaitForAssertion(() => Assert.Equal(new[] { 5 }, h.Stored("uretimemri").Select(e => (int)e["id"]!)));
+    }
+
+    [Fact]
     public async Task J103_a_work_order_copied_from_the_board_is_stored_under_a_new_number_with_its_materials()
     {
         await using var h = await Harness.Start();

@@ -120,11 +120,12 @@ namespace Client.Pages.Uretim.IsEmri
                 body.AddComponentParameter(45, "DataSource", UretimEmriDataSource);
                 body.AddComponentParameter(46, "OnRowContextMenu", EventCallback.Factory.Create<RowContextMenuArgs>(this, e =>
                 {
-                    // A right-click selects the clicked row only when nothing is selected yet. An
-                    // existing selection is kept, so items that act on the selection can target a
-                    // different row than items given e.VisibleIndex.
-                    if (grid?.SelectedDataItem == null)
+                    // A right-click on a row outside the selection selects that row alone. A
+                    // selection that holds the clicked row is kept, so items that act on the
+                    // selection act on the chosen rows, the clicked one among them.
+                    if (grid?.SelectedDataItems.Contains(grid.GetDataItem(e.VisibleIndex)) != true)
                     {
+                        _ = grid?.DeselectAllAsync();
                         grid?.SelectRow(e.VisibleIndex, true);
                     }
 
