@@ -976,16 +976,14 @@ namespace Client.Pages.Uretim.IsEmri
         }
 
         /// <summary>
-        /// No region: uses sequence through sequence+3 of the caller's numbering. When metin is
-        /// null the Text parameter is skipped, and the box keeps its own default instead of
-        /// receiving null.
+        /// No region: uses sequence through sequence+3 of the caller's numbering. Text is passed
+        /// on every render, so a null metin empties a box that showed a value before.
         /// </summary>
         private static void SaltOkunurKutu(RenderTreeBuilder builder, int sequence, string metin)
         {
             builder.OpenComponent<DxTextBox>(sequence);
             builder.AddComponentParameter(sequence + 1, "CssClass", "form-control p-2");
-            if (metin != null)
-                builder.AddComponentParameter(sequence + 2, "Text", metin);
+            builder.AddComponentParameter(sequence + 2, "Text", metin);
             builder.AddComponentParameter(sequence + 3, "ReadOnly", true);
             builder.CloseComponent();
         }
