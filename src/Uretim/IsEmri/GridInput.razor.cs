@@ -61,8 +61,8 @@ public class GridInput<T> : DxMaskedInput<T>
 
     protected override async Task OnAfterRenderAsync(bool firstRender)
     {
-        // Runs only on the first render, so the script is loaded and given the Id once per
-        // instance.
+        // Runs only on the first render, so the script is loaded and given the Id, with a
+        // reference through which it calls HandleEnterKeyPress, once per instance.
         if (firstRender)
         {
             _jsModule ??= await JS.InvokeAsync<IJSObjectReference>("import", "./Pages/Uretim/IsEmri/GridInput.razor.js");
@@ -74,7 +74,7 @@ public class GridInput<T> : DxMaskedInput<T>
             // Id.
             await InvokeAsync(StateHasChanged);
 
-            await _jsModule.InvokeVoidAsync("HandleEnterKeyPress", Id);
+            await _jsModule.InvokeVoidAsync("HandleEnterKeyPress", Id, DotNetObjectReference.Create(this));
         }
 
         // Runs the DevExpress after-render logic on every render, not just the first.
