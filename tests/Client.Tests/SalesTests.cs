@@ -537,6 +537,18 @@ public class SalesTests
     }
 
     [Fact]
+    public async Task J32_vehicle_list_refused_says_why_and_uncovers_the_page()
+    {
+        await using var h = await Harness.Start();
+        // No one is signed in, so the stand-in refuses the vehicle list.
+        var tabs = h.Ctx.Render<TabPageLayout>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<Araclar>(("LEFTMENUCLICK", 123)));
+
+        Bekle(tabs, () => Assert.Contains("listelenirkenbirhataolustu", Uyarilar(tabs)));
+        Assert.Empty(tabs.FindAll(".quavinex-loading-overlay"));
+    }
+
+    [Fact]
     public async Task J32_vehicle_is_stored_and_listed_and_one_without_plate_is_refused()
     {
         await using var h = await Harness.Start();

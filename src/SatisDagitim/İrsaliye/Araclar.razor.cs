@@ -346,7 +346,8 @@ namespace Client.Pages.SatisDagitim.İrsaliye
             RequestResultModel<List<AraclarModel>> result = Api.Send<List<AraclarModel>>(EndPoints.AraclarListGet);
 
             // DataSource is replaced only when both the HTTP status and DURUM report success;
-            // otherwise the previous list stays bound to the grid.
+            // otherwise the previous list stays bound to the grid, the error is shown and the
+            // panel is hidden.
             if (result.Status == HttpStatusCode.OK)
             {
                 if (result.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
@@ -356,8 +357,12 @@ namespace Client.Pages.SatisDagitim.İrsaliye
                     DataSource = result.Response.ICERIK ?? new List<AraclarModel>();
                     LoadingPanelVisible = false;
                     StateHasChanged();
+                    return;
                 }
             }
+            Toast?.ShowError(result.Response?.MESAJ ?? Localizer["listelenirkenbirhataolustu"]);
+            LoadingPanelVisible = false;
+            StateHasChanged();
         }
         #endregion
 
