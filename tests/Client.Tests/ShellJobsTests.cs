@@ -186,6 +186,23 @@ public class ShellJobsTests
     }
 
     [Fact]
+    public async Task J4_stock_movements_popup_offers_the_movement_codes_of_the_document_type_it_is_opened_for()
+    {
+        await using var h = await Harness.Start();
+        h.Login();
+        File.WriteAllText(Path.Combine(h.DataFolder, "hareketkodu_6.json"), new JArray(
+            new JObject { ["sira"] = 1, ["deger"] = "Satış Kodu", ["tur"] = 3 },
+            new JObject { ["sira"] = 2, ["deger"] = "Alış Kodu", ["tur"] = 5 }).ToString());
+        var popup = h.Ctx.Render<StokHareketKayitlariPopup>();
+        // The document opens it later (F5 on a line), once it has loaded its lists.
+        popup.WaitForState(() => popup.RenderCount > 1);
+        await popup.InvokeAsync(() => popup.Instance.Init(1, 1, 3));
+
+        popup.WaitForAssertion(() => Assert.Contains("Satış Kodu", popup.Markup));
+        Assert.DoesNotContain("Alış Kodu", popup.Markup);
+    }
+
+    [Fact]
     public async Task J5_report_picker_lists_the_stored_designs_and_keeps_the_default_one()
     {
         await using var h = await Harness.Start();

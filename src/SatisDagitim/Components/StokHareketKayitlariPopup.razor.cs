@@ -36,6 +36,24 @@ namespace Client.Pages.SatisDagitim.Components
             StokId = stokId.Value;
             FaturaTur = faturaTur;
 
+            // The movement codes are asked for the account and type just set.
+            RequestResultModel<List<HareketKodu6Model>> requestResult =  Api.Send<List<HareketKodu6Model>>(EndPoints.HareketKodu6GetList,
+                ("cariId",CariId.ToString()),("tur", FaturaTur.ToString()));
+
+
+            if (requestResult.Status == HttpStatusCode.OK)
+            {
+                if (requestResult.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
+                {
+                    if (requestResult.Response != null)
+                    {
+                        // A null list becomes empty, so the dropdown always gets a list.
+                        HeaderFilter_HareketKodList = requestResult.Response.ICERIK ?? [];
+                        HeaderFilter_HareketKodListSelectedValues = HeaderFilter_HareketKodList;
+                        InvokeAsync(StateHasChanged);
+                    }
+                }
+            }
 
             GetGridData();
         }
@@ -116,25 +134,7 @@ namespace Client.Pages.SatisDagitim.Components
                 HeaderFilter_DepoList = ApiManager.GetAmbarList(Api);
                 // All warehouses start selected, so the first search covers every depot.
                 HeaderFilter_DepoListSelectedValues = HeaderFilter_DepoList;
-
-                RequestResultModel<List<HareketKodu6Model>> requestResult =  Api.Send<List<HareketKodu6Model>>(EndPoints.HareketKodu6GetList,
-                    ("cariId",CariId.ToString()),("tur", FaturaTur.ToString()));
-
-
-                if (requestResult.Status == HttpStatusCode.OK)
-                {
-                    if (requestResult.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.BASARILI))
-                    {
-                        if (requestResult.Response != null)
-                        {
-                            // A null list becomes empty, so the dropdown always gets a list.
-                            HeaderFilter_HareketKodList = requestResult.Response.ICERIK ?? [];
-                            HeaderFilter_HareketKodListSelectedValues = HeaderFilter_HareketKodList;
-                            InvokeAsync(StateHasChanged);
-                        }
-                    }
-                }
-
+                InvokeAsync(StateHasChanged);
             });
         }
 
