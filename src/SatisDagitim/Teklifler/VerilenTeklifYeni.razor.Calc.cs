@@ -75,13 +75,13 @@ public partial class VerilenTeklifYeni
                 default:
                     break;
             }
-            // The quantity used is the page-level Miktar, which is also written into smik.
-            Toplam = BirimFiyatSonuc * Miktar;
-            KdvHariciMiktar = Miktar / Kdvli;
-            model.smik = Miktar;
+            // The quantity used is the line's own sbrmmik, which is also written into smik.
+            Toplam = BirimFiyatSonuc * (double)model.sbrmmik!;
+            KdvHariciMiktar = (double)model.sbrmmik! / Kdvli;
+            model.smik = model.sbrmmik;
             model.stutar = Toplam;
-            // The result is written at the focused row index.
-            TeklifGrid.SetRowValue(TeklifGrid.FocusedRowVisibleIndex, model);
+            // The result is written at the line's own row index.
+            TeklifGrid.SetRowValue(TeklifDetDataSource.IndexOf(model), model);
         }
     }
 
