@@ -893,17 +893,17 @@ namespace Client.Pages.SatisDagitim.Teklifler
             var atr10 = row.atr10_2.StringValuesToList().Select((atr, i) => new StokAtr10Combogenel_2Model(i, atr)).ToList();
 
             // A selected attribute is matched by the text "[id]" inside the stored attribute
-            // string.
-            var jsonAtr1 = JsonCopy.atr1_2 != null ? atr1.Where(i => JsonCopy.atr1_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr2 = JsonCopy.atr2_2 != null ? atr2.Where(i => JsonCopy.atr2_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr3 = JsonCopy.atr3_2 != null ? atr3.Where(i => JsonCopy.atr3_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr4 = JsonCopy.atr4_2 != null ? atr4.Where(i => JsonCopy.atr4_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr5 = JsonCopy.atr5_2 != null ? atr5.Where(i => JsonCopy.atr5_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr6 = JsonCopy.atr6_2 != null ? atr6.Where(i => JsonCopy.atr6_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr7 = JsonCopy.atr7_2 != null ? atr7.Where(i => JsonCopy.atr7_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr8 = JsonCopy.atr8_2 != null ? atr8.Where(i => JsonCopy.atr8_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr9 = JsonCopy.atr9_2 != null ? atr9.Where(i => JsonCopy.atr9_2.Contains($"[{i.id}]")).ToList() : null;
-            var jsonAtr10 = JsonCopy.atr10_2 != null ? atr10.Where(i => JsonCopy.atr10_2.Contains($"[{i.id}]")).ToList() : null;
+            // string; with no stored string none is selected.
+            var jsonAtr1 = JsonCopy.atr1_2 != null ? atr1.Where(i => JsonCopy.atr1_2.Contains($"[{i.id}]")).ToList() : new();
+            var jsonAtr2 = JsonCopy.atr2_2 != null ? atr2.Where(i => JsonCopy.atr2_2.Contains($"[{i.id}]")).ToList() : new();
+            var jsonAtr3 = JsonCopy.atr3_2 != null ? atr3.Where(i => JsonCopy.atr3_2.Contains($"[{i.id}]")).ToList() : new();
+            var jsonAtr4 = JsonCopy.atr4_2 != null ? atr4.Where(i => JsonCopy.atr4_2.Contains($"[{i.id}]")).ToList() : new();
+            var jsonAtr5 = JsonCopy.atr5_2 != null ? atr5.Where(i => JsonCopy.atr5_2.Contains($"[{i.id}]")).ToList() : new();
+            var jsonAtr6 = JsonCopy.atr6_2 != null ? atr6.Where(i => JsonCopy.atr6_2.Contains($"[{i.id}]")).ToList() : new();
+            var jsonAtr7 = JsonCopy.atr7_2 != null ? atr7.Where(i => JsonCopy.atr7_2.Contains($"[{i.id}]")).ToList() : new();
+            var jsonAtr8 = JsonCopy.atr8_2 != null ? atr8.Where(i => JsonCopy.atr8_2.Contains($"[{i.id}]")).ToList() : new();
+            var jsonAtr9 = JsonCopy.atr9_2 != null ? atr9.Where(i => JsonCopy.atr9_2.Contains($"[{i.id}]")).ToList() : new();
+            var jsonAtr10 = JsonCopy.atr10_2 != null ? atr10.Where(i => JsonCopy.atr10_2.Contains($"[{i.id}]")).ToList() : new();
 
             row.is_edited = false;
             row.d_is_tut_den = false;
