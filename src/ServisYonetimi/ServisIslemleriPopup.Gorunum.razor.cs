@@ -120,10 +120,10 @@ namespace Client.Pages.ServisYonetimi
                     ModelObject.a_cnot3, value => ModelObject.a_cnot3 = value, () => ModelObject.a_cnot3);
                 content.AddMarkupContent(75, "\r\n                                        ");
                 AddInput(content, 76, Localizer["tooltip_servisyonetimi_servisislemlerikayit_gelisturu"], InputGroupType.Text, 50, "Geliş Türü",
-                    TextValue, value => TextValue = value, () => TextValue);
+                    GelisTuru, value => GelisTuru = value, () => GelisTuru);
                 content.AddMarkupContent(85, "\r\n                                        ");
                 AddInput(content, 86, Localizer["tooltip_servisyonetimi_servisislemlerikayit_gelisnedeni"], InputGroupType.Text, 50, "Geliş Nedeni",
-                    TextValue, value => TextValue = value, () => TextValue);
+                    GelisNedeni, value => GelisNedeni = value, () => GelisNedeni);
             });
             builder.CloseElement();
             builder.AddMarkupContent(95, "\r\n                                ");

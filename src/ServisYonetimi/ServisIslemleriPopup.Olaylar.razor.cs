@@ -48,6 +48,7 @@ public partial class ServisIslemleriPopup : ComponentBase
     protected GridView KullanilanMalzemelerIscilikGrid;
     public int? personelId { get; set; }
     private string TextValue = "";
+    private string GelisTuru = "", GelisNedeni = "";
     private DateTime DateTimeValue = DateTime.Now;
     [Inject] private IStringLocalizer<Resource> Localizer { get; set; }
     [Inject] private PermissionManager permissionManager { get; set; }

@@ -149,6 +149,27 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Service_detail_keeps_the_arrival_type_reason_and_service_status_apart()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
+        var tabs = Ac<ServisIslemleri>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
+        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-tools").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "Geliş Türü"));
+
+        Gir(tabs, "Geliş Türü", "Garanti");
+        Gir(tabs, "Geliş Nedeni", "Ekran kırık");
+        Gir(tabs, "Servis Durumu", "Tamirde");
+
+        string Deger(string etiket) => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!.GetAttribute("value");
+        Assert.Equal("Garanti", Deger("Geliş Türü"));
+        Assert.Equal("Ekran kırık", Deger("Geliş Nedeni"));
+        Assert.Equal("Tamirde", Deger("Servis Durumu"));
+    }
+
+    [Fact]
     public async Task J90_contract_list_opens_and_its_add_button_opens_the_contract_entry()
     {
         await using var h = await Harness.Start();
