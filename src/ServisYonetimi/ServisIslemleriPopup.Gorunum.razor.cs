@@ -106,8 +106,8 @@ namespace Client.Pages.ServisYonetimi
                 content.AddComponentParameter(40, "Label", "Getiren Kişi");
                 content.AddComponentParameter(41, "Selecting", EventCallback.Factory.Create<SelectBoxSelectingEventArgs<PersonelModel>>(this, e => { SelectboxSelected(e.Model); }));
                 content.AddComponentParameter(42, "DivCssClass", InputDivCssClass);
-                content.AddComponentParameter(43, "Value", personelId);
-                content.AddComponentParameter(44, "ValueChanged", EventCallback.Factory.Create<int?>(this, value => { personelId = value; }));
+                content.AddComponentParameter(43, "Value", getirenPersonelId);
+                content.AddComponentParameter(44, "ValueChanged", EventCallback.Factory.Create<int?>(this, value => { getirenPersonelId = value; }));
                 content.CloseComponent();
                 content.AddMarkupContent(45, "\r\n                                        ");
                 AddInput(content, 46, Localizer["tooltip_servisyonetimi_servisislemlerikayit_not1"], InputGroupType.Text, 50, "Not 1",

@@ -47,6 +47,7 @@ public partial class ServisIslemleriPopup : ComponentBase
     protected GridView PersonelİslemGrid;
     protected GridView KullanilanMalzemelerIscilikGrid;
     public int? personelId { get; set; }
+    public int? getirenPersonelId { get; set; }
     private string TextValue = "";
     private string GelisTuru = "", GelisNedeni = "";
     private DateTime DateTimeValue = DateTime.Now;

@@ -170,6 +170,36 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Service_detail_keeps_who_brought_the_device_apart_from_who_delivered_it()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
+        Kaydet(h, "personel", new JArray
+        {
+            new JObject { ["a_id"] = 1, ["a_kod"] = "P1", ["a_adi"] = "Ayşe" },
+            new JObject { ["a_id"] = 2, ["a_kod"] = "P2", ["a_adi"] = "Veli" }
+        });
+        var tabs = await h.OpenInFrame<ServisIslemleri>();
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
+        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-tools").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "Getiren Kişi"));
+
+        IElement Kutu(string etiket) => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!;
+        void Sec(string etiket, string kisi)
+        {
+            tabs.InvokeAsync(() => Kutu(etiket).QuerySelector("button[title='Liste']")!.Click()).GetAwaiter().GetResult();
+            tabs.WaitForAssertion(() => Assert.Contains(Kutu(etiket).QuerySelectorAll(".dropdown-item"), b => b.TextContent.Contains(kisi)));
+            tabs.InvokeAsync(() => Kutu(etiket).QuerySelectorAll(".dropdown-item").First(b => b.TextContent.Contains(kisi)).Click()).GetAwaiter().GetResult();
+        }
+        Sec("Getiren Kişi", "Ayşe");
+        Sec("Teslim Eden", "Veli");
+
+        tabs.WaitForAssertion(() => Assert.Contains("Veli", Kutu("Teslim Eden").QuerySelector("input")!.GetAttribute("value")));
+        Assert.Contains("Ayşe", Kutu("Getiren Kişi").QuerySelector("input")!.GetAttribute("value"));
+    }
+
+    [Fact]
     public async Task J90_contract_list_opens_and_its_add_button_opens_the_contract_entry()
     {
         await using var h = await Harness.Start();
