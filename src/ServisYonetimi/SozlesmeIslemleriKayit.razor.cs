@@ -78,10 +78,11 @@ namespace Client.Pages.ServisYonetimi
 		private RenderFragment<TabPageLayoutFooterCreatingContext> _footerFragment;
 
 		/// <summary>
-		/// DateTimeValue starts at local time when the page is created, so each date input shows
-		/// that moment until the user picks a date.
+		/// Each input binds a field of its own. The three dates start at local time when the page is
+		/// created, so each date input shows that moment until the user picks a date.
 		/// </summary>
-		string TextValue = ""; DateTime DateTimeValue = DateTime.Now; int TextValueInt;
+		string Adres = "", Fax = "", VergiDairesi = "", SozlesmeNumarasi = "", FirmaYetkilisi = "", IlgiliPersonel = "", SozlesmeTutari = "", SozlesmeTipi = "", SozlesmeDurumu = "";
+		DateTime BaslangicTarihi = DateTime.Now, BitisTarihi = DateTime.Now, SozlesmeTarihi = DateTime.Now; int Telefon, VergiNumarasi;
 		/// <summary>
 		/// Sequence numbers are literal and increase through the method. The renderer diffs by
 		/// them, so keep them fixed. Numbering them from a counter or a loop would make Blazor
@@ -110,35 +111,35 @@ namespace Client.Pages.ServisYonetimi
 			__builder.AddComponentParameter(11, "Label", (object)"Müşteri Adı");
 			__builder.CloseComponent();
 			__builder.AddMarkupContent(12, "\r\n\t\t");
-			// The generic argument must match the type of the bound field. Changing TextValue's
-			// type means changing <string> here and in every other input bound to it.
-			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_0<string>(__builder, 13, 14, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_adres"], 15, (Client.Components.Models.InputGroupType)13, 16, new System.Nullable<int>(50), 17, "Adres", 18, TextValue, 19, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
+			// The generic argument must match the type of the bound field. Changing Adres's type
+			// means changing <string> here.
+			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_0<string>(__builder, 13, 14, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_adres"], 15, (Client.Components.Models.InputGroupType)13, 16, new System.Nullable<int>(50), 17, "Adres", 18, Adres, 19, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
 // The callback is created with this page as receiver. After it writes the field, the page
 // re-renders, and the new value flows back into the input.
-TextValue = __value;
+Adres = __value;
 return;
-} ), TextValue)), 20, (System.Linq.Expressions.Expression<System.Func<string>>)(() => TextValue));
+} ), Adres)), 20, (System.Linq.Expressions.Expression<System.Func<string>>)(() => Adres));
 			__builder.AddMarkupContent(21, "\r\n\t\t");
 			// Bound as int, so whatever is entered reaches the page as a number, not text.
-			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_1<int>(__builder, 22, 23, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_telefon"], 24, (Client.Components.Models.InputGroupType)17, 25, new System.Nullable<int>(11), 26, "Telefon", 27, TextValueInt, 28, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<int>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<int>((object)this, new System.Action<int>((int __value) => {
-TextValueInt = __value;
+			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_1<int>(__builder, 22, 23, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_telefon"], 24, (Client.Components.Models.InputGroupType)17, 25, new System.Nullable<int>(11), 26, "Telefon", 27, Telefon, 28, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<int>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<int>((object)this, new System.Action<int>((int __value) => {
+Telefon = __value;
 return;
-} ), TextValueInt)), 29, (System.Linq.Expressions.Expression<System.Func<int>>)(() => TextValueInt));
+} ), Telefon)), 29, (System.Linq.Expressions.Expression<System.Func<int>>)(() => Telefon));
 			__builder.AddMarkupContent(30, "\r\n\t\t");
-			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_2<string>(__builder, 31, 32, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_fax"], 33, (Client.Components.Models.InputGroupType)13, 34, new System.Nullable<int>(30), 35, "Fax", 36, TextValue, 37, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
-TextValue = __value;
+			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_2<string>(__builder, 31, 32, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_fax"], 33, (Client.Components.Models.InputGroupType)13, 34, new System.Nullable<int>(30), 35, "Fax", 36, Fax, 37, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
+Fax = __value;
 return;
-} ), TextValue)), 38, (System.Linq.Expressions.Expression<System.Func<string>>)(() => TextValue));
+} ), Fax)), 38, (System.Linq.Expressions.Expression<System.Func<string>>)(() => Fax));
 			__builder.AddMarkupContent(39, "\r\n\t\t");
-			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_3<string>(__builder, 40, 41, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_vergidairesi"], 42, (Client.Components.Models.InputGroupType)13, 43, new System.Nullable<int>(30), 44, "Vergi Dairesi", 45, TextValue, 46, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
-TextValue = __value;
+			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_3<string>(__builder, 40, 41, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_vergidairesi"], 42, (Client.Components.Models.InputGroupType)13, 43, new System.Nullable<int>(30), 44, "Vergi Dairesi", 45, VergiDairesi, 46, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
+VergiDairesi = __value;
 return;
-} ), TextValue)), 47, (System.Linq.Expressions.Expression<System.Func<string>>)(() => TextValue));
+} ), VergiDairesi)), 47, (System.Linq.Expressions.Expression<System.Func<string>>)(() => VergiDairesi));
 			__builder.AddMarkupContent(48, "\r\n\t\t");
-			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_4<int>(__builder, 49, 50, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_verginumarasi"], 51, (Client.Components.Models.InputGroupType)14, 52, "Vergi Numarası", 53, TextValueInt, 54, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<int>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<int>((object)this, new System.Action<int>((int __value) => {
-TextValueInt = __value;
+			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_4<int>(__builder, 49, 50, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_verginumarasi"], 51, (Client.Components.Models.InputGroupType)14, 52, "Vergi Numarası", 53, VergiNumarasi, 54, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<int>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<int>((object)this, new System.Action<int>((int __value) => {
+VergiNumarasi = __value;
 return;
-} ), TextValueInt)), 55, (System.Linq.Expressions.Expression<System.Func<int>>)(() => TextValueInt));
+} ), VergiNumarasi)), 55, (System.Linq.Expressions.Expression<System.Func<int>>)(() => VergiNumarasi));
 			// Closes the row opened with sequence 69, which holds the customer and tax inputs
 			// above the tabs.
 			__builder.CloseElement();
@@ -171,52 +172,52 @@ return;
 			// The child content gets its own builder. Its sequence numbers continue the outer
 			// count, but they are diffed only within this fragment.
 			__builder.AddAttribute(79, "ChildContent", (MulticastDelegate)new Microsoft.AspNetCore.Components.RenderFragment((Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder2) => {
-				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_5<string>(__builder2, 80, 81, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_sozlesmenumarasi"], 82, (Client.Components.Models.InputGroupType)13, 83, new System.Nullable<int>(30), 84, "Sözleşme Numarası", 85, "align-items-center col-4 d-flex p-2", 86, TextValue, 87, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
-TextValue = __value;
+				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_5<string>(__builder2, 80, 81, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_sozlesmenumarasi"], 82, (Client.Components.Models.InputGroupType)13, 83, new System.Nullable<int>(30), 84, "Sözleşme Numarası", 85, "align-items-center col-4 d-flex p-2", 86, SozlesmeNumarasi, 87, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
+SozlesmeNumarasi = __value;
 return;
-} ), TextValue)), 88, (System.Linq.Expressions.Expression<System.Func<string>>)(() => TextValue));
+} ), SozlesmeNumarasi)), 88, (System.Linq.Expressions.Expression<System.Func<string>>)(() => SozlesmeNumarasi));
 				__builder2.AddMarkupContent(89, "\r\n\t\t\t\t\t\t\t\t\t");
-				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_6<string>(__builder2, 90, 91, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_firmayetkilisi"], 92, (Client.Components.Models.InputGroupType)13, 93, new System.Nullable<int>(30), 94, "Firma Yetkilisi", 95, "align-items-center col-4 d-flex p-2", 96, TextValue, 97, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
-TextValue = __value;
+				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_6<string>(__builder2, 90, 91, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_firmayetkilisi"], 92, (Client.Components.Models.InputGroupType)13, 93, new System.Nullable<int>(30), 94, "Firma Yetkilisi", 95, "align-items-center col-4 d-flex p-2", 96, FirmaYetkilisi, 97, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
+FirmaYetkilisi = __value;
 return;
-} ), TextValue)), 98, (System.Linq.Expressions.Expression<System.Func<string>>)(() => TextValue));
+} ), FirmaYetkilisi)), 98, (System.Linq.Expressions.Expression<System.Func<string>>)(() => FirmaYetkilisi));
 				__builder2.AddMarkupContent(99, "\r\n\t\t\t\t\t\t\t\t\t");
-				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_7<string>(__builder2, 100, 101, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_ilgilipersonel"], 102, (Client.Components.Models.InputGroupType)13, 103, new System.Nullable<int>(30), 104, "İlgili Personel", 105, "align-items-center col-4 d-flex p-2", 106, TextValue, 107, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
-TextValue = __value;
+				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_7<string>(__builder2, 100, 101, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_ilgilipersonel"], 102, (Client.Components.Models.InputGroupType)13, 103, new System.Nullable<int>(30), 104, "İlgili Personel", 105, "align-items-center col-4 d-flex p-2", 106, IlgiliPersonel, 107, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
+IlgiliPersonel = __value;
 return;
-} ), TextValue)), 108, (System.Linq.Expressions.Expression<System.Func<string>>)(() => TextValue));
+} ), IlgiliPersonel)), 108, (System.Linq.Expressions.Expression<System.Func<string>>)(() => IlgiliPersonel));
 				__builder2.AddMarkupContent(109, "\r\n\t\t\t\t\t\t\t\t\t");
-				// Start, end and contract date all bind DateTimeValue, so the value one date input
-				// sets is the value the other two display.
-				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_8<System.DateTime>(__builder2, 110, 111, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_sozlesmebaslangictarihi"], 112, (Client.Components.Models.InputGroupType)6, 113, "Sözleşme Başlangıç Tarihi", 114, "align-items-center col-4 d-flex p-2", 115, DateTimeValue, 116, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.DateTime>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<System.DateTime>((object)this, new System.Action<System.DateTime>((System.DateTime __value) => {
-DateTimeValue = __value;
+				// Start, end and contract date each bind their own field, so setting one date leaves
+				// the other two as they were.
+				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_8<System.DateTime>(__builder2, 110, 111, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_sozlesmebaslangictarihi"], 112, (Client.Components.Models.InputGroupType)6, 113, "Sözleşme Başlangıç Tarihi", 114, "align-items-center col-4 d-flex p-2", 115, BaslangicTarihi, 116, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.DateTime>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<System.DateTime>((object)this, new System.Action<System.DateTime>((System.DateTime __value) => {
+BaslangicTarihi = __value;
 return;
-} ), DateTimeValue)), 117, (System.Linq.Expressions.Expression<System.Func<System.DateTime>>)(() => DateTimeValue));
+} ), BaslangicTarihi)), 117, (System.Linq.Expressions.Expression<System.Func<System.DateTime>>)(() => BaslangicTarihi));
 				__builder2.AddMarkupContent(118, "\r\n\t\t\t\t\t\t\t\t\t");
-				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_9<System.DateTime>(__builder2, 119, 120, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_sozlesmebitistarihi"], 121, (Client.Components.Models.InputGroupType)6, 122, "Sözleşme Bitiş Tarihi", 123, "align-items-center col-4 d-flex p-2", 124, DateTimeValue, 125, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.DateTime>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<System.DateTime>((object)this, new System.Action<System.DateTime>((System.DateTime __value) => {
-DateTimeValue = __value;
+				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_9<System.DateTime>(__builder2, 119, 120, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_sozlesmebitistarihi"], 121, (Client.Components.Models.InputGroupType)6, 122, "Sözleşme Bitiş Tarihi", 123, "align-items-center col-4 d-flex p-2", 124, BitisTarihi, 125, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.DateTime>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<System.DateTime>((object)this, new System.Action<System.DateTime>((System.DateTime __value) => {
+BitisTarihi = __value;
 return;
-} ), DateTimeValue)), 126, (System.Linq.Expressions.Expression<System.Func<System.DateTime>>)(() => DateTimeValue));
+} ), BitisTarihi)), 126, (System.Linq.Expressions.Expression<System.Func<System.DateTime>>)(() => BitisTarihi));
 				__builder2.AddMarkupContent(127, "\r\n\t\t\t\t\t\t\t\t\t");
-				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_10<System.DateTime>(__builder2, 128, 129, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_sozlesmetarihi"], 130, (Client.Components.Models.InputGroupType)6, 131, "Sözleşme Tarihi", 132, "align-items-center col-4 d-flex p-2", 133, DateTimeValue, 134, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.DateTime>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<System.DateTime>((object)this, new System.Action<System.DateTime>((System.DateTime __value) => {
-DateTimeValue = __value;
+				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_10<System.DateTime>(__builder2, 128, 129, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_sozlesmetarihi"], 130, (Client.Components.Models.InputGroupType)6, 131, "Sözleşme Tarihi", 132, "align-items-center col-4 d-flex p-2", 133, SozlesmeTarihi, 134, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.DateTime>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<System.DateTime>((object)this, new System.Action<System.DateTime>((System.DateTime __value) => {
+SozlesmeTarihi = __value;
 return;
-} ), DateTimeValue)), 135, (System.Linq.Expressions.Expression<System.Func<System.DateTime>>)(() => DateTimeValue));
+} ), SozlesmeTarihi)), 135, (System.Linq.Expressions.Expression<System.Func<System.DateTime>>)(() => SozlesmeTarihi));
 				__builder2.AddMarkupContent(136, "\r\n\t\t\t\t\t\t\t\t\t");
-				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_11<string>(__builder2, 137, 138, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_sozlesmetutari"], 139, (Client.Components.Models.InputGroupType)13, 140, new System.Nullable<int>(30), 141, "Sözleşme Tutarı", 142, "align-items-center col-4 d-flex p-2", 143, TextValue, 144, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
-TextValue = __value;
+				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_11<string>(__builder2, 137, 138, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_sozlesmetutari"], 139, (Client.Components.Models.InputGroupType)13, 140, new System.Nullable<int>(30), 141, "Sözleşme Tutarı", 142, "align-items-center col-4 d-flex p-2", 143, SozlesmeTutari, 144, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
+SozlesmeTutari = __value;
 return;
-} ), TextValue)), 145, (System.Linq.Expressions.Expression<System.Func<string>>)(() => TextValue));
+} ), SozlesmeTutari)), 145, (System.Linq.Expressions.Expression<System.Func<string>>)(() => SozlesmeTutari));
 				__builder2.AddMarkupContent(146, "\r\n\t\t\t\t\t\t\t\t\t");
-				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_12<string>(__builder2, 147, 148, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_sozlesmetipi"], 149, (Client.Components.Models.InputGroupType)13, 150, new System.Nullable<int>(30), 151, "Sözleşme Tipi", 152, "align-items-center col-4 d-flex p-2", 153, TextValue, 154, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
-TextValue = __value;
+				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_12<string>(__builder2, 147, 148, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_sozlesmetipi"], 149, (Client.Components.Models.InputGroupType)13, 150, new System.Nullable<int>(30), 151, "Sözleşme Tipi", 152, "align-items-center col-4 d-flex p-2", 153, SozlesmeTipi, 154, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
+SozlesmeTipi = __value;
 return;
-} ), TextValue)), 155, (System.Linq.Expressions.Expression<System.Func<string>>)(() => TextValue));
+} ), SozlesmeTipi)), 155, (System.Linq.Expressions.Expression<System.Func<string>>)(() => SozlesmeTipi));
 				__builder2.AddMarkupContent(156, "\r\n\t\t\t\t\t\t\t\t\t");
-				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_13<string>(__builder2, 157, 158, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_sozlesmedurumu"], 159, (Client.Components.Models.InputGroupType)13, 160, new System.Nullable<int>(30), 161, "Sözleşme Durumu", 162, "align-items-center col-4 d-flex p-2", 163, TextValue, 164, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
-TextValue = __value;
+				__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_13<string>(__builder2, 157, 158, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_sozlesmedurumu"], 159, (Client.Components.Models.InputGroupType)13, 160, new System.Nullable<int>(30), 161, "Sözleşme Durumu", 162, "align-items-center col-4 d-flex p-2", 163, SozlesmeDurumu, 164, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
+SozlesmeDurumu = __value;
 return;
-} ), TextValue)), 165, (System.Linq.Expressions.Expression<System.Func<string>>)(() => TextValue));
+} ), SozlesmeDurumu)), 165, (System.Linq.Expressions.Expression<System.Func<string>>)(() => SozlesmeDurumu));
 			} ));
 			// Closes the tree component, then the six elements opened from sequence 60 down to the
 			// col-12 div. Each Open must be matched in reverse order, or the later markup lands

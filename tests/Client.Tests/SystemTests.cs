@@ -211,6 +211,28 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Contract_entry_keeps_each_typed_field_and_date_apart()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<SozlesmeIslemleri>(h);
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "Adres"));
+
+        Gir(tabs, "Adres", "Atatürk Cad. 5");
+        Gir(tabs, "Fax", "02125550000");
+        Gir(tabs, "Sözleşme Numarası", "SZL-1");
+        Gir(tabs, "Sözleşme Başlangıç Tarihi", "2026-01-01");
+        Gir(tabs, "Sözleşme Bitiş Tarihi", "2026-12-31");
+
+        string Deger(string etiket) => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!.GetAttribute("value");
+        Assert.Equal("Atatürk Cad. 5", Deger("Adres"));
+        Assert.Equal("02125550000", Deger("Fax"));
+        Assert.Equal("SZL-1", Deger("Sözleşme Numarası"));
+        Assert.Equal("2026-01-01", Deger("Sözleşme Başlangıç Tarihi"));
+        Assert.Equal("2026-12-31", Deger("Sözleşme Bitiş Tarihi"));
+    }
+
+    [Fact]
     public async Task J91_periodic_maintenance_opens_from_the_menu_with_its_device_columns()
     {
         await using var h = await Harness.Start();
