@@ -81,8 +81,8 @@ namespace Client.Pages.ServisYonetimi
 		/// Each input binds a field of its own. The three dates start at local time when the page is
 		/// created, so each date input shows that moment until the user picks a date.
 		/// </summary>
-		string Adres = "", Fax = "", VergiDairesi = "", SozlesmeNumarasi = "", FirmaYetkilisi = "", IlgiliPersonel = "", SozlesmeTutari = "", SozlesmeTipi = "", SozlesmeDurumu = "";
-		DateTime BaslangicTarihi = DateTime.Now, BitisTarihi = DateTime.Now, SozlesmeTarihi = DateTime.Now; int Telefon, VergiNumarasi;
+		string Adres = "", Fax = "", VergiDairesi = "", SozlesmeNumarasi = "", FirmaYetkilisi = "", IlgiliPersonel = "", SozlesmeTutari = "", SozlesmeTipi = "", SozlesmeDurumu = "", Telefon = "", VergiNumarasi = "";
+		DateTime BaslangicTarihi = DateTime.Now, BitisTarihi = DateTime.Now, SozlesmeTarihi = DateTime.Now;
 		/// <summary>
 		/// Sequence numbers are literal and increase through the method. The renderer diffs by
 		/// them, so keep them fixed. Numbering them from a counter or a loop would make Blazor
@@ -120,11 +120,11 @@ Adres = __value;
 return;
 } ), Adres)), 20, (System.Linq.Expressions.Expression<System.Func<string>>)(() => Adres));
 			__builder.AddMarkupContent(21, "\r\n\t\t");
-			// Bound as int, so whatever is entered reaches the page as a number, not text.
-			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_1<int>(__builder, 22, 23, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_telefon"], 24, (Client.Components.Models.InputGroupType)17, 25, new System.Nullable<int>(11), 26, "Telefon", 27, Telefon, 28, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<int>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<int>((object)this, new System.Action<int>((int __value) => {
+			// Bound as text, so a phone number keeps its leading zero and all its digits.
+			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_1<string>(__builder, 22, 23, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_telefon"], 24, (Client.Components.Models.InputGroupType)17, 25, new System.Nullable<int>(11), 26, "Telefon", 27, Telefon, 28, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
 Telefon = __value;
 return;
-} ), Telefon)), 29, (System.Linq.Expressions.Expression<System.Func<int>>)(() => Telefon));
+} ), Telefon)), 29, (System.Linq.Expressions.Expression<System.Func<string>>)(() => Telefon));
 			__builder.AddMarkupContent(30, "\r\n\t\t");
 			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_2<string>(__builder, 31, 32, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_fax"], 33, (Client.Components.Models.InputGroupType)13, 34, new System.Nullable<int>(30), 35, "Fax", 36, Fax, 37, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
 Fax = __value;
@@ -136,10 +136,10 @@ VergiDairesi = __value;
 return;
 } ), VergiDairesi)), 47, (System.Linq.Expressions.Expression<System.Func<string>>)(() => VergiDairesi));
 			__builder.AddMarkupContent(48, "\r\n\t\t");
-			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_4<int>(__builder, 49, 50, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_verginumarasi"], 51, (Client.Components.Models.InputGroupType)14, 52, "Vergi Numarası", 53, VergiNumarasi, 54, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<int>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<int>((object)this, new System.Action<int>((int __value) => {
+			__Blazor.Client.Pages.ServisYonetimi.SozlesmeIslemleriKayit.TypeInference.CreateQUAVINEXInput_4<string>(__builder, 49, 50, (string)((Microsoft.Extensions.Localization.IStringLocalizer)Localizer)["tooltip_servisyonetimi_servisislemlerikayit_verginumarasi"], 51, (Client.Components.Models.InputGroupType)14, 52, "Vergi Numarası", 53, VergiNumarasi, 54, Microsoft.AspNetCore.Components.EventCallback.Factory.Create<string>((object)this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback<string>((object)this, new System.Action<string>((string __value) => {
 VergiNumarasi = __value;
 return;
-} ), VergiNumarasi)), 55, (System.Linq.Expressions.Expression<System.Func<int>>)(() => VergiNumarasi));
+} ), VergiNumarasi)), 55, (System.Linq.Expressions.Expression<System.Func<string>>)(() => VergiNumarasi));
 			// Closes the row opened with sequence 69, which holds the customer and tax inputs
 			// above the tabs.
 			__builder.CloseElement();

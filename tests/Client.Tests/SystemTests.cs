@@ -233,6 +233,22 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Contract_entry_keeps_a_phone_and_tax_number_as_typed()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<SozlesmeIslemleri>(h);
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "Telefon"));
+
+        Gir(tabs, "Telefon", "05321234567");
+        Gir(tabs, "Vergi Numarası", "4840847211");
+
+        string Deger(string etiket) => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!.GetAttribute("value");
+        Assert.Equal("05321234567", Deger("Telefon"));
+        Assert.Equal("4840847211", Deger("Vergi Numarası"));
+    }
+
+    [Fact]
     public async Task J91_periodic_maintenance_opens_from_the_menu_with_its_device_columns()
     {
         await using var h = await Harness.Start();
