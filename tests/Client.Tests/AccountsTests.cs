@@ -430,6 +430,26 @@ public class AccountsTests
     }
 
     [Fact]
+    public async Task J12_quick_change_due_day_columns_show_and_change_the_accounts_due_days_not_its_name()
+    {
+        await using var h = await Harness.Start();
+        File.WriteAllText(Path.Combine(h.DataFolder, "cari.json"), new JArray(new JObject { ["id"] = 1, ["kod"] = "C1", ["adi"] = "Alfa Ltd", ["vguna"] = "45", ["vguns"] = "60" }).ToString());
+        var tabs = Ac<CariHesapHizliBilgiDegisikligi>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "45"));
+        Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "60");
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td span span").First(c => c.TextContent.Trim() == "45").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-row input")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-row td").First(c => c.TextContent.Trim() == "45").Click());
+        tabs.WaitForAssertion(() => Assert.Equal("45", tabs.Find(".dxbl-grid-edit-row input").GetAttribute("value")));
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-grid-edit-row input").Change("30"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("cari"), c => (int?)c["id"] == 1 && (string?)c["vguna"] == "30"));
+        Assert.Contains(h.Stored("cari"), c => (int?)c["id"] == 1 && (string)c["adi"] == "Alfa Ltd" && (string?)c["vguns"] == "60");
+    }
+
+    [Fact]
     public async Task J12_quick_change_row_menu_deletes_the_rows_account()
     {
         await using var h = await Harness.Start();

@@ -369,8 +369,8 @@ namespace Client.Pages.FinansYonetimi.Cari
             AddColumn(builder, 17, Localizer["isktutar"], "iskmeb", textAlignment: GridTextAlignment.Right, displayFormat: "N2");
             AddColumn(builder, 18, Localizer["iskorani"], "iskoran");
             AddColumn(builder, 19, Localizer["barkod"], "barkod");
-            AddColumn(builder, 20, Localizer["alisvadegun"], "adi");
-            AddColumn(builder, 21, Localizer["satisvadegun"], "adi");
+            AddColumn(builder, 20, Localizer["alisvadegun"], "vguna");
+            AddColumn(builder, 21, Localizer["satisvadegun"], "vguns");
             AddColumn(builder, 22, Localizer["hesapturu"], "htur");
             AddColumn(builder, 23, Localizer["hesapgrubu"], "hgrp");
             AddColumn(builder, 24, Localizer["ekleyenkulanici"], "kayit_kullanici");
