@@ -551,6 +551,30 @@ public class CashBankTests
     }
 
     [Fact]
+    public async Task J16_cash_voucher_of_a_short_place_code_opened_from_the_list_or_its_card_says_it_was_not_made_on_the_cash_screens()
+    {
+        await using var h = await Harness.Start();
+        var fis = Fis(1, 29, 500);
+        fis["yer"] = "CEK";
+        Kasalar(h, fis);
+        var tabs = Ac<KasaIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "KF000001"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "KF000001").DoubleClick());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islemkasaislemlerindenyapilmamistir")));
+        Assert.Empty(tabs.FindAll(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input"));
+
+        // The phone view's card opens it through its own handler.
+        await tabs.InvokeAsync(() => tabs.Find(".quavinex-toasts .btn-close").Click());
+        tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".quavinex-toasts .btn-close")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".chim-card-title").First(t => t.TextContent.Trim() == "KF000001").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".chim-actions button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".chim-actions button").First(b => b.QuerySelector("i.la-eye") != null).Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".quavinex-toasts"), t => t.TextContent.Contains("islemkasaislemlerindenyapilmamistir")));
+        Assert.Empty(tabs.FindAll(".dxbl-popup [title='tooltip_kasaislemi_tutar'] input"));
+    }
+
+    [Fact]
     public async Task J15_cash_box_list_shows_each_box_with_its_balance()
     {
         await using var h = await Harness.Start();

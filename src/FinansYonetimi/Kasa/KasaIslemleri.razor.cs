@@ -696,7 +696,7 @@ namespace Client.Pages.FinansYonetimi.Kasa
             // other source is reported as not created from the cash-desk screens.
             if (kasaIslem.yer != "KASA")
             {
-                if (kasaIslem.yer.Substring(0, 4) != "TPK-")
+                if (kasaIslem.yer == null || kasaIslem.yer.Length < 4 || kasaIslem.yer.Substring(0, 4) != "TPK-")
                 {
                     Toast?.ShowError(Localizer["islemkasaislemlerindenyapilmamistir"]);
                     return;
@@ -716,7 +716,7 @@ namespace Client.Pages.FinansYonetimi.Kasa
 
             if (kasaIslem.yer != "KASA")
             {
-                if (kasaIslem.yer.Substring(0, 4) != "TPK-")
+                if (kasaIslem.yer == null || kasaIslem.yer.Length < 4 || kasaIslem.yer.Substring(0, 4) != "TPK-")
                 {
                     Toast?.ShowError(Localizer["islemkasaislemlerindenyapilmamistir"]);
                     return;
