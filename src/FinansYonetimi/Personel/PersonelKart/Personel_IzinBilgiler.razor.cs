@@ -179,7 +179,7 @@ namespace Client.Pages.FinansYonetimi.Personel.PersonelKart
                     if (context.DataItem == null)
                         await grid?.CancelEditAsync();
                     else
-                        DeleteGridItem(context.VisibleIndex);
+                        await DeleteGridItem(context.VisibleIndex);
                 }));
                 cell.AddAttribute(43, "style", "text-decoration: none;");
                 cell.AddAttribute(44, "class", "cursor-pointer");
@@ -266,7 +266,7 @@ namespace Client.Pages.FinansYonetimi.Personel.PersonelKart
                 DataSource.Remove(dataItem);
             }
         }
-        protected virtual async void DeleteGridItem(int index)
+        protected virtual async Task DeleteGridItem(int index)
         {
             // Commits any open cell edit first, so a pending new row is saved before the index is
             // resolved and removed.
