@@ -72,6 +72,30 @@ public class CashBankTests
     }
 
     [Fact]
+    public async Task J25_employee_card_saves_a_new_employee_with_the_leave_entered_on_its_leave_tab()
+    {
+        await using var h = await Harness.Start();
+        var tabs = Ac<PersonelAra>(h);
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll("#personel-adi")));
+        await tabs.InvokeAsync(() => tabs.Find("#personel-adi").Change("Ayşe Yılmaz"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll("a.nav-link").First(a => a.TextContent.Trim() == "izinbilgileri").Click());
+        await tabs.InvokeAsync(() => tabs.FindAll("th a.cursor-pointer").First(a => a.QuerySelector("i.fa-plus") != null).Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-row td")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-grid-edit-row td").Last().Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".dxbl-grid-edit-row input[type=text]")));
+        await tabs.InvokeAsync(() => tabs.Find(".dxbl-grid-edit-row input[type=text]").Change("Yıllık"));
+        // The plus saves the row being typed before it opens the next one.
+        await tabs.InvokeAsync(() => tabs.FindAll("th a.cursor-pointer").First(a => a.QuerySelector("i.fa-plus") != null).Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "Yıllık"));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-save").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(h.Stored("personel"), p => (string)p["a_adi"] == "Ayşe Yılmaz"
+            && p["izin_list"] is JArray izinler && izinler.Any(i => (string?)i["aciklama"] == "Yıllık")));
+    }
+
+    [Fact]
     public async Task J25_employee_card_refuses_an_employee_without_name()
     {
         await using var h = await Harness.Start();

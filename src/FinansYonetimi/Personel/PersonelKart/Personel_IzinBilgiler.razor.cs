@@ -220,12 +220,13 @@ namespace Client.Pages.FinansYonetimi.Personel.PersonelKart
         /// list, so adds, replacements and removals in the grid act directly on
         /// PersonelModel.izin_list. The first render shows the initial empty list, then a new
         /// render is requested when the list changes. Throws if
-        /// PersonelModel is null. If izin_list is null, later Add and Remove calls throw.
+        /// PersonelModel is null. A model without a leave list (a new employee) is given an empty
+        /// one, so the rows added here reach the model that is saved.
         /// </summary>
         protected override async Task OnAfterRenderAsync(bool firstRender)
         {
 
-
+            PersonelModel.izin_list ??= new List<PersonelIzinModel>();
             if (!ReferenceEquals(DataSource, PersonelModel.izin_list))
             {
                 DataSource = PersonelModel.izin_list;
