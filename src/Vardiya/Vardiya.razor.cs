@@ -257,7 +257,7 @@ namespace Client.Pages.Vardiya
         /// is then removed from model.detay, and every selection is cleared so none points at the
         /// removed item.
         /// </summary>
-        protected virtual async void DeleteDet(int index)
+        protected virtual async Task DeleteDet(int index)
         {
             if (grid.IsEditingNewRow() || grid.IsEditing())
             {
@@ -490,7 +490,7 @@ namespace Client.Pages.Vardiya
                         }
                         else
                         {
-                            DeleteDet(context.VisibleIndex);
+                            await DeleteDet(context.VisibleIndex);
                         }
                     }));
                     cell.AddAttribute(86, "style", "text-decoration: none;");
