@@ -162,6 +162,7 @@ namespace Client.Pages.Stok
                         });
                     }
                     if (masterDataList == null || !masterDataList.Any()){
+                    ClearData();
                     InvokeAsync(() => Toast?.ShowInfo(Localizer["herhangibirveribulunamadi"]));
                     }
                 }
@@ -265,6 +266,7 @@ namespace Client.Pages.Stok
                         Toast?.ShowSuccess(Localizer["islembasariylatamamlandi"].Value);
                 }
             }
+            LoadGridData();
             grid?.Reload();
                 StateHasChanged();
             }

@@ -772,6 +772,23 @@ public class StockTests
     }
 
     [Fact]
+    public async Task J46_Price_list_deleted_on_yes_leaves_the_grid_that_lists_none()
+    {
+        await using var h = await Harness.Start();
+        FiyatListesi(h);
+        var tabs = Ac<FiyatListeKayitlari>(h);
+        tabs.WaitForAssertion(() => Assert.Contains("FL1", Hucreler(tabs)));
+
+        await tabs.InvokeAsync(() => Hucre(tabs, "FL1").Click());
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-trash-alt").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-messagebox")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".quavinex-messagebox button").First(b => b.TextContent.Contains("Evet")).Click());
+
+        tabs.WaitForAssertion(() => Assert.Empty(h.Stored("fiyatlistesi")));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain("FL1", Hucreler(tabs)));
+    }
+
+    [Fact]
     public async Task J46_A_user_without_the_edit_permission_cannot_open_a_price_list_from_the_mobile_list()
     {
         await using var h = await Harness.Start();
