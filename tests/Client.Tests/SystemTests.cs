@@ -211,7 +211,7 @@ public class SystemTests
     }
 
     [Fact]
-    public async Task Contract_entry_keeps_each_typed_field_and_date_apart()
+    public async Task Contract_entry_keeps_each_typed_field_and_date_apart_and_phone_and_tax_numbers_as_typed()
     {
         await using var h = await Harness.Start();
         var tabs = Ac<SozlesmeIslemleri>(h);
@@ -223,6 +223,8 @@ public class SystemTests
         Gir(tabs, "Sözleşme Numarası", "SZL-1");
         Gir(tabs, "Sözleşme Başlangıç Tarihi", "2026-01-01");
         Gir(tabs, "Sözleşme Bitiş Tarihi", "2026-12-31");
+        Gir(tabs, "Telefon", "05321234567");
+        Gir(tabs, "Vergi Numarası", "4840847211");
 
         string Deger(string etiket) => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!.GetAttribute("value");
         Assert.Equal("Atatürk Cad. 5", Deger("Adres"));
@@ -230,20 +232,6 @@ public class SystemTests
         Assert.Equal("SZL-1", Deger("Sözleşme Numarası"));
         Assert.Equal("2026-01-01", Deger("Sözleşme Başlangıç Tarihi"));
         Assert.Equal("2026-12-31", Deger("Sözleşme Bitiş Tarihi"));
-    }
-
-    [Fact]
-    public async Task Contract_entry_keeps_a_phone_and_tax_number_as_typed()
-    {
-        await using var h = await Harness.Start();
-        var tabs = Ac<SozlesmeIslemleri>(h);
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-plus").Click());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "Telefon"));
-
-        Gir(tabs, "Telefon", "05321234567");
-        Gir(tabs, "Vergi Numarası", "4840847211");
-
-        string Deger(string etiket) => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!.QuerySelector("input")!.GetAttribute("value");
         Assert.Equal("05321234567", Deger("Telefon"));
         Assert.Equal("4840847211", Deger("Vergi Numarası"));
     }
