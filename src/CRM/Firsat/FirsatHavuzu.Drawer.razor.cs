@@ -45,7 +45,7 @@ namespace Client.Pages.CRM.Firsat
         {
             if (meta.Tip == FirsatAsamaTipi.Kazanilmis)
                 return 100;
-            if (meta.Tip == FirsatAsamaTipi.Kaybedildi)
+            if (meta.Tip == FirsatAsamaTipi.Kaybedilmis)
                 return 100;
             return fList.Count == 0
                 ? 0
@@ -55,7 +55,7 @@ namespace Client.Pages.CRM.Firsat
         private string ColumnTipClass(FirsatAsamaMetadata meta) => meta.Tip switch
         {
             FirsatAsamaTipi.Kazanilmis => "fh-column--won",
-            FirsatAsamaTipi.Kaybedildi => "fh-column--lost",
+            FirsatAsamaTipi.Kaybedilmis => "fh-column--lost",
             _ => "fh-column--active"
         };
 
@@ -72,7 +72,7 @@ namespace Client.Pages.CRM.Firsat
         private bool IsTerminal(int? asamaId)
         {
             var meta = GetMetaOrDefault(asamaId);
-            return meta.Tip == FirsatAsamaTipi.Kazanilmis || meta.Tip == FirsatAsamaTipi.Kaybedildi;
+            return meta.Tip == FirsatAsamaTipi.Kazanilmis || meta.Tip == FirsatAsamaTipi.Kaybedilmis;
         }
 
         /// <summary>
