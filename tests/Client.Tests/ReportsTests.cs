@@ -505,11 +505,11 @@ public class ReportsTests
         Kayitlar(h, "fatura_irsaliye", new JObject { ["fatura_id"] = 1, ["fatura_tur"] = 17, ["evrak_id"] = 1, ["evrak_tur"] = 96 });
         var tabs = Ac(h, "Client.Pages.BI.SiparisYonetimi.AlisSiparisleriRaporu");
         // 4 of the 10 ordered came with the waybill made from the order, 3 with the linked one; the sales order is left out.
-        tabs.WaitForAssertion(() => Assert.Equal("Merkez|10|7|3|100|20|100|20|120", Satiri(tabs, "Merkez")));
+        tabs.WaitForAssertion(() => Assert.Equal("Merkez|10|7|3|100|100|20|120", Satiri(tabs, "Merkez")));
 
         Kayitlar(h, "siparis", Siparis(1, 34, Bugun, 1, 3, (1, 10, 10)), Siparis(3, 34, Bugun, 1, 3, (2, 1, 50)));
         await tabs.InvokeAsync(() => tabs.Find("button[title='yenile']").Click());
-        tabs.WaitForAssertion(() => Assert.Equal("Merkez|11|7|4|150|30|150|30|180", Satiri(tabs, "Merkez")));
+        tabs.WaitForAssertion(() => Assert.Equal("Merkez|11|7|4|150|150|30|180", Satiri(tabs, "Merkez")));
 
         await tabs.InvokeAsync(() => tabs.Find("button[title='kapat']").Click());
         tabs.WaitForAssertion(() => Assert.Empty(tabs.FindAll(".tab-page-title")));

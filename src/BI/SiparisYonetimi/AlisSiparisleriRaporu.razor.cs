@@ -347,10 +347,6 @@ public partial class AlisSiparisleriRaporu() : ComponentBase, ITabLayoutPage, ID
             .MinWidth(120)
             .Width("auto")
             .AlignRight();
-        builder.AddReadOnlyColumn(Localizer["kdvtutari"], nameof(AlisSiparisleriRaporuModel.KdvTutari), i++)
-                .MinWidth(120)
-                .Width("auto")
-                .AlignRight();
         builder.AddReadOnlyColumn(Localizer["kdvharicnettutar"], nameof(AlisSiparisleriRaporuModel.KdvHaricNetTutar), i++)
             .MinWidth(120)
             .Width("auto")
