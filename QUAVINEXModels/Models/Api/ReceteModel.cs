@@ -10,6 +10,7 @@ public class ReceteModel
     public int? rota_id { get; set; }
     public int? fire_ambar { get; set; }
     public int? uretimden_giris_ambar { get; set; }
+    public int? mamul_miktar_hesaplama_birimi { get; set; }
     public int? mamul_sarf_hesaplama { get; set; }
     public int? etiket_id { get; set; }
     public int? kalite_frm { get; set; }

@@ -942,7 +942,7 @@ namespace Client.Pages.Uretim.Recete
             builder.AddAttribute(20, "class", "card-body pt-2");
             AddInput(builder, 21, null, Localize("kodu"), ModelObject.muhasebe_mahsup_fisi_karsi_hesap_plani_kodu, value => ModelObject.muhasebe_mahsup_fisi_karsi_hesap_plani_kodu = value, () => ModelObject.muhasebe_mahsup_fisi_karsi_hesap_plani_kodu);
             builder.AddMarkupContent(22, "<div class=\"separator my-5\"></div>");
-            AddInput<int?>(builder, 23, null, Localize("mamulmiktarhesaplamabirimi"), ModelObject.mamul_sarf_hesaplama, value => ModelObject.mamul_sarf_hesaplama = value, () => ModelObject.mamul_sarf_hesaplama);
+            AddInput<int?>(builder, 23, null, Localize("mamulmiktarhesaplamabirimi"), ModelObject.mamul_miktar_hesaplama_birimi, value => ModelObject.mamul_miktar_hesaplama_birimi = value, () => ModelObject.mamul_miktar_hesaplama_birimi);
             AddInput<int?>(builder, 24, null, Localize("etikettasarimi"), ModelObject.etiket_id, value => ModelObject.etiket_id = value, () => ModelObject.etiket_id);
             AddInput<int?>(builder, 25, null, Localize("kalitekontrol"), ModelObject.kalite_frm, value => ModelObject.kalite_frm = value, () => ModelObject.kalite_frm);
             AddInput<int?>(builder, 26, null, Localize("mamulsarfhesaplama"), ModelObject.mamul_sarf_hesaplama, value => ModelObject.mamul_sarf_hesaplama = value, () => ModelObject.mamul_sarf_hesaplama);
