@@ -75,8 +75,9 @@ namespace Client.Pages.FinansYonetimi.Cari
         #region Globaller
         private bool LoadingPanelVisible { get; set; } = false;
 
-        private string TextValue = "";
-        private DateTime TextValueDate = DateTime.Now;
+        // Each input keeps what is typed into it under its own key.
+        private Dictionary<string, string> TextValue = new Dictionary<string, string>();
+        private Dictionary<string, DateTime> TextValueDate = new Dictionary<string, DateTime>();
 
         protected List<QUAVINEXModels.Models.Api.CariModel> CariDataSource = new List<QUAVINEXModels.Models.Api.CariModel>();
         protected List<QUAVINEXModels.Models.Api.CariModel> ChangedElements = new List<QUAVINEXModels.Models.Api.CariModel>();
@@ -212,9 +213,11 @@ namespace Client.Pages.FinansYonetimi.Cari
             builder.AddComponentParameter(1, "TooltipText", Localizer["tooltip_finans_cari_carihesaphizlibilgidegisikligi_" + key].Value);
             builder.AddComponentParameter(2, "InputType", InputGroupType.DateEdit);
             builder.AddComponentParameter(3, "Caption", Localizer[key].Value);
-            // Every date input on all tabs is bound to the same TextValueDate field.
-            builder.AddComponentParameter(4, "Value", TextValueDate);
+            // Each date input is bound to its own entry of TextValueDate, today until one is chosen.
+            TextValueDate.TryAdd(key, DateTime.Now);
+            builder.AddComponentParameter(4, "Value", TextValueDate[key]);
             builder.AddComponentParameter(5, "CssClass", "align-items-center col-4 d-flex p-2");
+            builder.AddComponentParameter(6, "ValueChanged", EventCallback.Factory.Create<DateTime>(this, value => TextValueDate[key] = value));
             builder.CloseComponent();
             builder.CloseRegion();
         }
@@ -230,10 +233,10 @@ namespace Client.Pages.FinansYonetimi.Cari
             // resource keys. For example, tooltip "yenisatispersoneli" is paired with caption
             // "yenisatisperspneli".
             builder.AddComponentParameter(4, "Caption", Localizer[labelKey ?? key].Value);
-            // Every text input on all tabs is bound to the same TextValue field and limited to 20
-            // characters.
-            builder.AddComponentParameter(5, "Value", TextValue);
+            // Each text input is bound to its own entry of TextValue and limited to 20 characters.
+            builder.AddComponentParameter(5, "Value", TextValue.GetValueOrDefault(key, ""));
             builder.AddComponentParameter(6, "CssClass", "align-items-center col-4 d-flex p-2");
+            builder.AddComponentParameter(7, "ValueChanged", EventCallback.Factory.Create<string>(this, value => TextValue[key] = value));
             builder.CloseComponent();
             builder.CloseRegion();
         }
