@@ -13,25 +13,25 @@ namespace Client.Pages.SatisDagitim.Teklifler;
 public partial class VerilenTeklifYeni
 {
     /// <summary>
-    /// Gives a new line (saktrecno 0) the next sequence number, writing it to the grid's edit
-    /// model. For example, a highest number of 30 gives 40, and a highest of 0 gives 10. A highest
-    /// of 1,000,000 or more leaves the number unchanged.
+    /// Gives the passed new line (saktrecno 0) the next sequence number. For example, a highest
+    /// number of 30 gives 40, and a highest of 0 gives 10. A highest of 1,000,000 or more leaves
+    /// the number unchanged.
     /// </summary>
     private async Task TeklifSiraDuzelt(object? model)
     {
-        if (TeklifDetDataSource.Count() == 0 || TeklifGrid?.GetEditContext().Model is VerilenTeklifDetayResultModel { saktrecno: 0 })
+        if (model is VerilenTeklifDetayResultModel satir && (TeklifDetDataSource.Count() == 0 || satir.saktrecno == 0))
         {
             var sirano = TeklifDetDataSource.Max(x => x.ssirano);
             if (sirano == 0)
-                (TeklifGrid?.GetEditContext().Model as VerilenTeklifDetayResultModel)!.ssirano = 10;
+                satir.ssirano = 10;
             else if (sirano < 100)
-                (TeklifGrid?.GetEditContext().Model as VerilenTeklifDetayResultModel)!.ssirano = sirano + 10;
+                satir.ssirano = sirano + 10;
             else if (sirano < 1000)
-                (TeklifGrid?.GetEditContext().Model as VerilenTeklifDetayResultModel)!.ssirano = sirano + 10;
+                satir.ssirano = sirano + 10;
             else if (sirano < 10000)
-                (TeklifGrid?.GetEditContext().Model as VerilenTeklifDetayResultModel)!.ssirano = sirano + 10;
+                satir.ssirano = sirano + 10;
             else if (sirano < 1000000)
-                (TeklifGrid?.GetEditContext().Model as VerilenTeklifDetayResultModel)!.ssirano = sirano + 10;
+                satir.ssirano = sirano + 10;
         }
     }
 
