@@ -21,7 +21,7 @@ public partial class VerilenTeklifYeni
     {
         if (model is VerilenTeklifDetayResultModel satir && (TeklifDetDataSource.Count() == 0 || satir.saktrecno == 0))
         {
-            var sirano = TeklifDetDataSource.Max(x => x.ssirano);
+            var sirano = TeklifDetDataSource.Count() == 0 ? 0 : TeklifDetDataSource.Max(x => x.ssirano);
             if (sirano == 0)
                 satir.ssirano = 10;
             else if (sirano < 100)
