@@ -155,6 +155,21 @@ public class SalesInvoiceTests
     }
 
     [Fact]
+    public async Task J29_invoice_of_a_customer_the_taxpayer_query_does_not_find_is_an_e_archive_invoice()
+    {
+        await using var h = await Harness.Start();
+        // The company uses both e-invoice and e-archive; no taxpayer is stored, so the customer's tax number is not an e-invoice taxpayer.
+        Yaz(h, "firma", new JArray { new JObject { ["id"] = 1, ["kod"] = "001", ["adi"] = "DEMO TİCARET A.Ş.", ["efatura"] = 1, ["earsiv"] = 1 } });
+        Yaz(h, "ebelge_tip", new JArray { new JObject { ["id"] = 3, ["adi"] = "ISTISNA", ["etur"] = 1 }, new JObject { ["id"] = 12, ["adi"] = "SATIS", ["etur"] = 1 },
+            new JObject { ["id"] = 13, ["adi"] = "EARSIV SATIS", ["etur"] = 2 } });
+        var tabs = YeniFatura(h);
+        Buton(tabs, "fa-save");
+
+        Bekle(tabs, () => Assert.NotEmpty(h.Stored("fatura")));
+        Assert.Equal(2, (int)h.Stored("fatura")[0]["ebelgeDetay"]!["ebelge"]!);
+    }
+
+    [Fact]
     public async Task J62_invoice_saved_by_its_screen_is_counted_by_the_sales_by_branch_and_customer_reports()
     {
         await using var h = await Harness.Start();

@@ -45,9 +45,10 @@ public partial class SatisFaturasiYeni : ComponentBase
             if (SFat.a_fvno != null && !string.IsNullOrEmpty(SFat.a_fvno))
             {
                 var mukSorgu = Api.Send<bool>(EndPoints.GetMukellefSorgula, ("vkntc", SFat.a_fvno));
-                // Only a DURUM equal to the EFATURA message marks the customer as an e-invoice
-                // taxpayer. Any other status or a failed call falls through to e-archive.
-                if (mukSorgu.Status == System.Net.HttpStatusCode.OK && mukSorgu.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.EFATURA))
+                // Only a successful query (DURUM equal to the EFATURA message) answering true marks
+                // the customer as an e-invoice taxpayer. Any other answer, status or a failed call
+                // falls through to e-archive.
+                if (mukSorgu.Status == System.Net.HttpStatusCode.OK && mukSorgu.Response?.DURUM == EnumsHelper.GetMessage(NUMARATOR.EFATURA) && mukSorgu.Response.ICERIK == true)
                 {
                     await InvokeAsync(() =>
                     {
