@@ -650,10 +650,10 @@ namespace Client.Pages.FinansYonetimi.CekSenet
             item.banka_adi = e.adi;
             item.banka_id = e.id;
 
-            // The branch is looked up by the account's sube_id. If the lookup fails, bankasi and
-            // subesi keep their previous values, while account number and IBAN below are still
-            // overwritten.
-            var resultBankaSube = Api.Send<BankaSubeModel>(EndPoints.BankaSubeGet, ("id", e.sube_id.ToString()));
+            // The bank branch is looked up by the account's banka_sube_id (sube_id is the firm's
+            // branch). If the lookup fails, bankasi and subesi keep their previous values, while
+            // account number and IBAN below are still overwritten.
+            var resultBankaSube = Api.Send<BankaSubeModel>(EndPoints.BankaSubeGet, ("id", e.banka_sube_id.ToString()));
 
             if (resultBankaSube.Response is not null && resultBankaSube.Response.DURUM == EnumsHelper.GetMessage(NUMARATOR.OK) && resultBankaSube.Response.ICERIK is not null)
             {
