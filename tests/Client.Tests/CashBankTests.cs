@@ -334,6 +334,36 @@ public class CashBankTests
     }
 
     [Fact]
+    public async Task J22_own_bank_cheque_card_takes_the_bank_and_branch_of_the_picked_account()
+    {
+        await using var h = await Harness.Start();
+        // The account belongs to the firm's branch 1 and is held at the bank's branch 7.
+        File.WriteAllText(Path.Combine(h.DataFolder, "bankahesap.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["adi"] = "Ziraat Vadesiz", ["banka_id"] = 4, ["banka_sube_id"] = 7, ["sube_id"] = 1, ["hesap_nosu"] = "12345" }
+        }.ToString());
+        File.WriteAllText(Path.Combine(h.DataFolder, "bankasube.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["adi"] = "Merkez", ["banka_id"] = 9, ["banka_adi"] = "Akbank" },
+            new JObject { ["id"] = 7, ["adi"] = "Kadıköy", ["banka_id"] = 4, ["banka_adi"] = "Ziraat Bankası" }
+        }.ToString());
+        CekSenetKartlari(h, grup: 3);
+        // In the program's frame, which joins the account box to its list.
+        var tabs = await h.OpenInFrame<CekSenetKartlari>();
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("td"), c => c.TextContent.Trim() == "PF-001"));
+        await tabs.InvokeAsync(() => tabs.FindAll("td").First(c => c.TextContent.Trim() == "PF-001").DoubleClick());
+
+        IElement Hesap() => tabs.Find(".dxbl-popup label[title='tooltip_finans_cari_ceksenetkart_kendibankahes']").ParentElement!;
+        tabs.WaitForAssertion(() => Assert.NotNull(Hesap().QuerySelector("button[title='Liste']")));
+        await tabs.InvokeAsync(() => Hesap().QuerySelector("button[title='Liste']")!.Click());
+        await tabs.InvokeAsync(() => Hesap().QuerySelectorAll(".dropdown-item").First(b => b.TextContent.Trim() == "Ziraat Vadesiz").Click());
+        await tabs.InvokeAsync(() => tabs.FindAll(".dxbl-popup button").First(b => b.TextContent.Contains("onayla")).Click());
+
+        tabs.WaitForAssertion(() => Assert.Equal(1, (int)h.Stored("ceksenet/kart")[0]["banka_id"]!));
+        Assert.Equal(("Ziraat Bankası", "Kadıköy"), ((string?)h.Stored("ceksenet/kart")[0]["bankasi"], (string?)h.Stored("ceksenet/kart")[0]["subesi"]));
+    }
+
+    [Fact]
     public async Task J24_cheque_opening_balance_card_shows_its_fields_and_closes()
     {
         await using var h = await Harness.Start();

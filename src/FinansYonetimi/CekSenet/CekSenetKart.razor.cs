@@ -657,7 +657,7 @@ namespace Client.Pages.FinansYonetimi.CekSenet
 
             if (resultBankaSube.Response is not null && resultBankaSube.Response.DURUM == EnumsHelper.GetMessage(NUMARATOR.OK) && resultBankaSube.Response.ICERIK is not null)
             {
-                item.bankasi = resultBankaSube.Response.ICERIK.adi;
+                item.bankasi = resultBankaSube.Response.ICERIK.banka_adi;
                 item.subesi = resultBankaSube.Response.ICERIK.adi;
             }
 
