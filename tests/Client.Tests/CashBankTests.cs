@@ -886,6 +886,28 @@ public class CashBankTests
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbr-viewer tr"), r => r.TextContent.Contains("KF000001") && r.TextContent.Contains("Merkez Kasa") && r.TextContent.Contains("500")));
     }
 
+    [Fact]
+    public async Task J16_cash_voucher_receipt_printed_from_its_phone_card_is_that_voucher()
+    {
+        await using var h = await Harness.Start();
+        Kasalar(h, Fis(1, 29, 500), Fis(2, 30, 120));
+        File.WriteAllText(Path.Combine(h.DataFolder, "rapor.json"), new JArray
+        {
+            new JObject { ["id"] = 1, ["adi"] = "Kasa Makbuzu", ["rapor_id"] = 70, ["default_rapor"] = true, ["dosya"] = "<XtraReport Name=\"KasaMakbuzu\" DisplayName=\"Kasa Makbuzu\" />" }
+        }.ToString());
+        var tabs = Ac<KasaIslemleri>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".chim-card-title"), t => t.TextContent.Trim() == "KF000002"));
+
+        await tabs.InvokeAsync(() => tabs.FindAll(".chim-card-title").First(t => t.TextContent.Trim() == "KF000002").Click());
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".chim-actions button")));
+        await tabs.InvokeAsync(() => tabs.FindAll(".chim-actions button").First(b => b.QuerySelector("i.la-print") != null).Click());
+        tabs.WaitForAssertion(() => Assert.Equal(2, tabs.FindAll(".tab-page-title").Count));
+        await tabs.InvokeAsync(() => tabs.FindAll("label").Last(l => l.TextContent.Trim() == "tarayicidaac").ParentElement!.QuerySelector("input")!.Change(false));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-print").Click());
+
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll(".dxbr-viewer tr"), r => r.TextContent.Contains("KF000002") && r.TextContent.Contains("120")));
+    }
+
     private static void BankaHesabi(Harness h)
         => File.WriteAllText(Path.Combine(h.DataFolder, "bankahesap.json"), new JArray { new JObject { ["id"] = 1, ["kod"] = "BH1", ["adi"] = "Ziraat Vadesiz" } }.ToString());
 

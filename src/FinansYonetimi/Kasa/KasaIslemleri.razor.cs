@@ -526,8 +526,8 @@ namespace Client.Pages.FinansYonetimi.Kasa
                 {
                     if (grid?.SelectedDataItem is KasaIslemListModel selected)
                     {
-                        // The footer prints with the row's id and tur. The mobile path passes
-                        // mf_id and mf_tur through the other overload.
+                        // The footer prints with the row's id and tur, as the mobile path does
+                        // through the other overload.
                         await MakbuzYazdir(selected.id, selected.tur);
                     }
                 }));
@@ -1149,12 +1149,11 @@ namespace Client.Pages.FinansYonetimi.Kasa
                 var _tabLayoutManager = TabPageManager.GetTabLayout();
                 if (_tabLayoutManager != null)
                 {
-                    // This overload reads mf_id and mf_tur from the row, not id and tur.
                     var parameters = new (string, object)[]
                     {
                         ("id", (object)IdMakbuz),
-                        ("fisId", (object)kasaIslem.mf_id),
-                        ("fisTur", (object)kasaIslem.mf_tur),
+                        ("fisId", (object)kasaIslem.id),
+                        ("fisTur", (object)kasaIslem.tur),
                         ("rapor_id", 70)
                     };
 
