@@ -654,14 +654,14 @@ public partial class CariHesapIslemleri : ComponentBase, ITabLayoutPage, IDispos
 
     private async Task SendWhatsapp()
     {
-        // The number must be non-blank and exactly 11 characters long. No other format check is
-        // made.
+        // The number must be non-blank and exactly 12 characters long, the placeholder's form
+        // with its country code (905xxxxxxxxx), as wa.me needs it. No other format check is made.
         if (string.IsNullOrWhiteSpace(whatsappNumber))
         {
             Toast?.ShowError("Numara giriniz");
             return;
         }
-        else if (whatsappNumber.Length != 11)
+        else if (whatsappNumber.Length != 12)
         {
             Toast?.ShowError("lutfen11hanelitelefonnumarasıgiriniz");
             return;

@@ -982,9 +982,10 @@ namespace Client.Pages.FinansYonetimi.Kasa
                 return;
             }
 
-            // The length is counted on the raw text, so spaces or a leading + count toward the
-            // required 11 characters.
-            if (whatsappNumber.Length != 11)
+            // The number is taken in the placeholder's form with its country code (905xxxxxxxxx),
+            // as wa.me needs it. The length is counted on the raw text, so spaces or a leading +
+            // count toward the required 12 characters.
+            if (whatsappNumber.Length != 12)
             {
                 Toast?.ShowError("lutfen11hanelitelefonnumarasıgiriniz");
                 return;
