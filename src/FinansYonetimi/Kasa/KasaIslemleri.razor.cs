@@ -526,8 +526,8 @@ namespace Client.Pages.FinansYonetimi.Kasa
                 {
                     if (grid?.SelectedDataItem is KasaIslemListModel selected)
                     {
-                        // The footer prints with the row's id and tur. The mobile path passes
-                        // mf_id and mf_tur through the other overload.
+                        // The footer prints with the row's id and tur, as the mobile path does
+                        // through the other overload.
                         await MakbuzYazdir(selected.id, selected.tur);
                     }
                 }));
@@ -982,9 +982,10 @@ namespace Client.Pages.FinansYonetimi.Kasa
                 return;
             }
 
-            // The length is counted on the raw text, so spaces or a leading + count toward the
-            // required 11 characters.
-            if (whatsappNumber.Length != 11)
+            // The number is taken in the placeholder's form with its country code (905xxxxxxxxx),
+            // as wa.me needs it. The length is counted on the raw text, so spaces or a leading +
+            // count toward the required 12 characters.
+            if (whatsappNumber.Length != 12)
             {
                 Toast?.ShowError("lutfen11hanelitelefonnumarasıgiriniz");
                 return;
@@ -1149,12 +1150,11 @@ namespace Client.Pages.FinansYonetimi.Kasa
                 var _tabLayoutManager = TabPageManager.GetTabLayout();
                 if (_tabLayoutManager != null)
                 {
-                    // This overload reads mf_id and mf_tur from the row, not id and tur.
                     var parameters = new (string, object)[]
                     {
                         ("id", (object)IdMakbuz),
-                        ("fisId", (object)kasaIslem.mf_id),
-                        ("fisTur", (object)kasaIslem.mf_tur),
+                        ("fisId", (object)kasaIslem.id),
+                        ("fisTur", (object)kasaIslem.tur),
                         ("rapor_id", 70)
                     };
 
