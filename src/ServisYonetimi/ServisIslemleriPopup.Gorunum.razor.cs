@@ -111,13 +111,13 @@ namespace Client.Pages.ServisYonetimi
                 content.CloseComponent();
                 content.AddMarkupContent(45, "\r\n                                        ");
                 AddInput(content, 46, Localizer["tooltip_servisyonetimi_servisislemlerikayit_not1"], InputGroupType.Text, 50, "Not 1",
-                    ModelObject.a_cnot1, value => ModelObject.a_cnot1 = value, () => ModelObject.a_cnot1);
+                    ModelObject.a_gnot1, value => ModelObject.a_gnot1 = value, () => ModelObject.a_gnot1);
                 content.AddMarkupContent(55, "\r\n                                        ");
                 AddInput(content, 56, Localizer["tooltip_servisyonetimi_servisislemlerikayit_not2"], InputGroupType.Text, 50, "Not 2",
-                    ModelObject.a_cnot2, value => ModelObject.a_cnot2 = value, () => ModelObject.a_cnot2);
+                    ModelObject.a_gnot2, value => ModelObject.a_gnot2 = value, () => ModelObject.a_gnot2);
                 content.AddMarkupContent(65, "\r\n                                        ");
                 AddInput(content, 66, Localizer["tooltip_servisyonetimi_servisislemlerikayit_not3"], InputGroupType.Text, 50, "Not 3",
-                    ModelObject.a_cnot3, value => ModelObject.a_cnot3 = value, () => ModelObject.a_cnot3);
+                    ModelObject.a_gnot3, value => ModelObject.a_gnot3 = value, () => ModelObject.a_gnot3);
                 content.AddMarkupContent(75, "\r\n                                        ");
                 AddInput(content, 76, Localizer["tooltip_servisyonetimi_servisislemlerikayit_gelisturu"], InputGroupType.Text, 50, "Geliş Türü",
                     GelisTuru, value => GelisTuru = value, () => GelisTuru);

@@ -200,6 +200,25 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Service_detail_keeps_the_entry_notes_apart_from_the_exit_notes()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
+        var tabs = Ac<ServisIslemleri>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
+        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-tools").Click());
+        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "Not 1"));
+
+        IElement Girdi(int sekme) => tabs.FindAll("label").Where(l => l.TextContent.Trim() == "Not 1").ElementAt(sekme).ParentElement!.QuerySelector("input")!;
+        await tabs.InvokeAsync(() => Girdi(0).Change("Ekran çizik geldi"));
+        await tabs.InvokeAsync(() => Girdi(1).Change("Ekran değişti"));
+
+        Assert.Equal("Ekran çizik geldi", Girdi(0).GetAttribute("value"));
+        Assert.Equal("Ekran değişti", Girdi(1).GetAttribute("value"));
+    }
+
+    [Fact]
     public async Task J90_contract_list_opens_and_its_add_button_opens_the_contract_entry()
     {
         await using var h = await Harness.Start();

@@ -9,6 +9,9 @@ public class ServisIslemGetModel
     public string a_cnot2 { get; set; }
     public string a_cnot3 { get; set; }
     public string a_girtar { get; set; }
+    public string a_gnot1 { get; set; }
+    public string a_gnot2 { get; set; }
+    public string a_gnot3 { get; set; }
     public int a_id { get; set; }
     public int a_cid { get; set; }
     public string a_adi { get; set; }
