@@ -140,9 +140,9 @@ public partial class ServisIslemleriPopup : ComponentBase
         model.a_iskonto = stok.a_sisk;
         model.a_kdv = stok.a_sakdvor;
         model.a_fiyat = stok.a_sfiyat;
-        // This is the discounted unit price; quantity is not applied here. For example, price 200
-        // with a 10 percent discount gives 180.
-        model.a_tutar = (stok.a_sfiyat - (stok.a_sfiyat * stok.a_sisk) / 100) ?? 0;
+        // The discounted unit price times the quantity, as IscilikSatirHesapla computes it. For
+        // example, price 200 with a 10 percent discount and quantity 2 gives 360.
+        model.a_tutar = ((stok.a_sfiyat - (stok.a_sfiyat * stok.a_sisk) / 100) * miktar) ?? 0;
     }
     private void IscilikSatirHesapla(Servisparca model)
     {
