@@ -215,11 +215,12 @@ public partial class ServisIslemleriPopup : ComponentBase
     }
     protected virtual async Task Grid_EditModelSaving(GridEditModelSavingEventArgs e)
     {
-        var yapilanislem = ((Servisparca)e.EditModel);
+        // Every grid of the popup saves through here; only the parts grid's rows are kept.
+        var yapilanislem = e.EditModel as Servisparca;
         // Rows without a stock id (null or 0) are never stored. New rows are appended, and edited
         // rows replace the original at its position. If the original isn't in the list, IndexOf
         // returns -1 and the assignment throws.
-        if (yapilanislem.a_id != null && yapilanislem.a_id != 0)
+        if (yapilanislem?.a_id != null && yapilanislem.a_id != 0)
         {
             if (e.IsNew)
                 KullanilanMalzemelerIscilikDataSource.Add(yapilanislem);

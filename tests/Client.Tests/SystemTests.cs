@@ -219,6 +219,23 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Service_detail_fault_grid_opens_a_second_new_row_over_an_open_one()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
+        var tabs = Ac<ServisIslemleri>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
+        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-tools").Click());
+        tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#servisislemleri_servisegirisbilgileri_tab_panel i.fa-plus")));
+
+        await tabs.InvokeAsync(() => tabs.Find("#servisislemleri_servisegirisbilgileri_tab_panel i.fa-plus").ParentElement!.Click());
+        await tabs.InvokeAsync(() => tabs.Find("#servisislemleri_servisegirisbilgileri_tab_panel i.fa-plus").ParentElement!.Click());
+
+        tabs.WaitForAssertion(() => Assert.Single(tabs.FindAll("#servisislemleri_servisegirisbilgileri_tab_panel tr.dxbl-grid-edit-row")));
+    }
+
+    [Fact]
     public async Task J90_contract_list_opens_and_its_add_button_opens_the_contract_entry()
     {
         await using var h = await Harness.Start();
