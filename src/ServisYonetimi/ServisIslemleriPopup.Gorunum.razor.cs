@@ -237,7 +237,7 @@ namespace Client.Pages.ServisYonetimi
                 {
                     AddCommandColumn(columns, 281,
                         () => Grid_KeyUp<ServisIslemGetModel>(new KeyboardEventArgs { Key = "Insert" }, ServiseGirisDataSource, ArizalarGrid, "a_id", typeof(int?)),
-                        index => DeleteServisData(index),
+                        index => DeleteServisData(index, ArizalarGrid),
                         () => ArizalarGrid);
                     columns.AddMarkupContent(301, "\r\n                                                    ");
                     AddDataColumn(columns, 302, "Cihaz Id", "a_cid");

@@ -169,13 +169,15 @@ public partial class ServisIslemleriPopup : ComponentBase
         KullanilanMalzemelerIscilikDataSource.Remove(selectedItem);
         StateHasChanged();
     }
-    protected virtual async void DeleteServisData(int index)
+    protected virtual async void DeleteServisData(int index, GridView grid = null)
     {
         DialogResult result = await MessageBox?.ShowQuestion("Silmek istediğinize emin misiniz?", "Soru");
 
         if (result == DialogResult.Yes)
         {
-            var selectedItem = ServiseGirisGrid?.GetDataItem(index) as ServisIslemGetModel;
+            // The row is read from the grid it was clicked in: the entry and exit tabs' fault grids
+            // filter and sort apart, so one grid's index may be another row in the other.
+            var selectedItem = (grid ?? ServiseGirisGrid)?.GetDataItem(index) as ServisIslemGetModel;
 
             var responseDelete = Api.Send<bool>(EndPoints.DeleteGirisCıkıs, ("sira", selectedItem.a_sira.ToString()), ("id", selectedItem.a_id.ToString()));
             if (responseDelete.Status == HttpStatusCode.OK && responseDelete.Response.DURUM == EnumsHelper.GetMessage(NUMARATOR.basarili))

@@ -236,6 +236,31 @@ public class SystemTests
     }
 
     [Fact]
+    public async Task Service_detail_exit_tab_deletes_the_fault_it_shows_when_its_grid_is_filtered()
+    {
+        await using var h = await Harness.Start();
+        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
+        Kaydet(h, "servisIslem/ariza", new JArray
+        {
+            new JObject { ["a_id"] = 7, ["a_cid"] = 3, ["a_sira"] = 2, ["a_adi"] = "Ekran kırık" },
+            new JObject { ["a_id"] = 8, ["a_cid"] = 3, ["a_sira"] = 2, ["a_adi"] = "Pil şişti" }
+        });
+        var tabs = Ac<ServisIslemleri>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
+        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-tools").Click());
+        const string cikis = "#servisislemleri_servistencikisbilgileri_tab_panel";
+        tabs.WaitForAssertion(() => Assert.Contains("Pil şişti", tabs.Find(cikis).TextContent));
+
+        await tabs.InvokeAsync(() => tabs.FindAll(cikis + " .dxbl-grid-filter-editor")[1].Change("Pil"));
+        tabs.WaitForAssertion(() => Assert.DoesNotContain("Ekran kırık", tabs.Find(cikis + " table").TextContent));
+        await tabs.InvokeAsync(() => tabs.Find(cikis + " table .fa-trash-alt").ParentElement!.Click());
+        Cevapla(tabs, "Evet");
+
+        tabs.WaitForAssertion(() => Assert.Equal(new[] { 7 }, h.Stored("servisislem/ariza").Select(a => (int)a["a_id"])));
+    }
+
+    [Fact]
     public async Task J90_contract_list_opens_and_its_add_button_opens_the_contract_entry()
     {
         await using var h = await Harness.Start();
