@@ -140,9 +140,9 @@ public partial class ServisIslemleriPopup : ComponentBase
         model.a_iskonto = stok.a_sisk;
         model.a_kdv = stok.a_sakdvor;
         model.a_fiyat = stok.a_sfiyat;
-        // This is the discounted unit price; quantity is not applied here. For example, price 200
-        // with a 10 percent discount gives 180.
-        model.a_tutar = (stok.a_sfiyat - (stok.a_sfiyat * stok.a_sisk) / 100) ?? 0;
+        // The discounted unit price times the quantity, as IscilikSatirHesapla computes it. For
+        // example, price 200 with a 10 percent discount and quantity 2 gives 360.
+        model.a_tutar = ((stok.a_sfiyat - (stok.a_sfiyat * stok.a_sisk) / 100) * miktar) ?? 0;
     }
     private void IscilikSatirHesapla(Servisparca model)
     {
@@ -169,13 +169,15 @@ public partial class ServisIslemleriPopup : ComponentBase
         KullanilanMalzemelerIscilikDataSource.Remove(selectedItem);
         StateHasChanged();
     }
-    protected virtual async void DeleteServisData(int index)
+    protected virtual async void DeleteServisData(int index, GridView grid = null)
     {
         DialogResult result = await MessageBox?.ShowQuestion("Silmek istediğinize emin misiniz?", "Soru");
 
         if (result == DialogResult.Yes)
         {
-            var selectedItem = ServiseGirisGrid?.GetDataItem(index) as ServisIslemGetModel;
+            // The row is read from the grid it was clicked in: the entry and exit tabs' fault grids
+            // filter and sort apart, so one grid's index may be another row in the other.
+            var selectedItem = (grid ?? ServiseGirisGrid)?.GetDataItem(index) as ServisIslemGetModel;
 
             var responseDelete = Api.Send<bool>(EndPoints.DeleteGirisCıkıs, ("sira", selectedItem.a_sira.ToString()), ("id", selectedItem.a_id.ToString()));
             if (responseDelete.Status == HttpStatusCode.OK && responseDelete.Response.DURUM == EnumsHelper.GetMessage(NUMARATOR.basarili))
@@ -215,11 +217,12 @@ public partial class ServisIslemleriPopup : ComponentBase
     }
     protected virtual async Task Grid_EditModelSaving(GridEditModelSavingEventArgs e)
     {
-        var yapilanislem = ((Servisparca)e.EditModel);
+        // Every grid of the popup saves through here; only the parts grid's rows are kept.
+        var yapilanislem = e.EditModel as Servisparca;
         // Rows without a stock id (null or 0) are never stored. New rows are appended, and edited
         // rows replace the original at its position. If the original isn't in the list, IndexOf
         // returns -1 and the assignment throws.
-        if (yapilanislem.a_id != null && yapilanislem.a_id != 0)
+        if (yapilanislem?.a_id != null && yapilanislem.a_id != 0)
         {
             if (e.IsNew)
                 KullanilanMalzemelerIscilikDataSource.Add(yapilanislem);
