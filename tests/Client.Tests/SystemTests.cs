@@ -33,6 +33,36 @@ public class SystemTests
         return tabs;
     }
 
+    /// <summary>
+    /// Stores the service record of device 3, line 2, opens it from the service list (in the frame
+    /// when asked) and opens its detail popup.
+    /// </summary>
+    private static async Task<IRenderedComponent<TabPageLayout>> ServisDetayiAc(Harness h, bool cerceve = false)
+    {
+        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
+        var tabs = cerceve ? await h.OpenInFrame<ServisIslemleri>() : Ac<ServisIslemleri>(h);
+        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
+        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-tools").Click());
+        return tabs;
+    }
+
+    /// <summary>
+    /// The list page shows its rows; its table then can no longer be read, so the stand-in answers
+    /// the reload with an error: the page is freed of its loading panel and says why.
+    /// </summary>
+    private static async Task ListeAlinamayincaSayfaAcilir<T>(Harness h, string gorunen, string tablo)
+    {
+        var tabs = Ac<T>(h);
+        tabs.WaitForAssertion(() => Assert.Contains(gorunen, tabs.Markup));
+        File.WriteAllText(Path.Combine(h.DataFolder, tablo + ".json"), "{");
+
+        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
+
+        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-toasts .text-bg-danger")));
+        Assert.Empty(tabs.FindAll(".quavinex-loading-overlay"));
+    }
+
     private static IElement Buton(IRenderedComponent<TabPageLayout> tabs, string ikon)
         => tabs.FindAll("button").Last(b => b.QuerySelector("i")?.ClassList.Contains(ikon) == true);
 
@@ -126,7 +156,6 @@ public class SystemTests
     public async Task Service_detail_shows_the_records_faults_parts_and_the_work_on_the_chosen_fault()
     {
         await using var h = await Harness.Start();
-        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
         Kaydet(h, "servisIslem/ariza", new JArray
         {
             new JObject { ["a_id"] = 7, ["a_cid"] = 3, ["a_sira"] = 2, ["a_adi"] = "Ekran kırık" },
@@ -134,11 +163,7 @@ public class SystemTests
         });
         Kaydet(h, "servisIslem/personel", new JArray { new JObject { ["a_id"] = 1, ["a_aid"] = 7, ["a_cid"] = 3, ["a_sira"] = 2, ["a_adi"] = "Ayşe", ["a_yapilan"] = "Ekran değişti" } });
         Kaydet(h, "servisIslem/malzeme", new JArray { new JObject { ["a_id"] = 40, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "EKR", ["a_adi"] = "Ekran paneli", ["a_miktar"] = 1 } });
-        var tabs = Ac<ServisIslemleri>(h);
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
-        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
-
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-tools").Click());
+        var tabs = await ServisDetayiAc(h);
         tabs.WaitForAssertion(() => Assert.Contains("Ekran kırık", tabs.Markup));
         Assert.DoesNotContain("Başka cihazın arızası", tabs.Markup);
         Assert.Contains("Ekran paneli", tabs.Markup);
@@ -149,14 +174,10 @@ public class SystemTests
     }
 
     [Fact]
-    public async Task Service_detail_keeps_the_arrival_type_reason_and_service_status_apart()
+    public async Task Service_detail_keeps_the_arrival_type_reason_service_status_and_the_entry_and_exit_notes_apart()
     {
         await using var h = await Harness.Start();
-        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
-        var tabs = Ac<ServisIslemleri>(h);
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
-        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-tools").Click());
+        var tabs = await ServisDetayiAc(h);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "Geliş Türü"));
 
         Gir(tabs, "Geliş Türü", "Garanti");
@@ -167,22 +188,25 @@ public class SystemTests
         Assert.Equal("Garanti", Deger("Geliş Türü"));
         Assert.Equal("Ekran kırık", Deger("Geliş Nedeni"));
         Assert.Equal("Tamirde", Deger("Servis Durumu"));
+
+        // Not 1 stands on the entry tab and again on the exit tab.
+        IElement Not1(int sekme) => tabs.FindAll("label").Where(l => l.TextContent.Trim() == "Not 1").ElementAt(sekme).ParentElement!.QuerySelector("input")!;
+        await tabs.InvokeAsync(() => Not1(0).Change("Ekran çizik geldi"));
+        await tabs.InvokeAsync(() => Not1(1).Change("Ekran değişti"));
+        Assert.Equal("Ekran çizik geldi", Not1(0).GetAttribute("value"));
+        Assert.Equal("Ekran değişti", Not1(1).GetAttribute("value"));
     }
 
     [Fact]
     public async Task Service_detail_keeps_who_brought_the_device_apart_from_who_delivered_it()
     {
         await using var h = await Harness.Start();
-        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
         Kaydet(h, "personel", new JArray
         {
             new JObject { ["a_id"] = 1, ["a_kod"] = "P1", ["a_adi"] = "Ayşe" },
             new JObject { ["a_id"] = 2, ["a_kod"] = "P2", ["a_adi"] = "Veli" }
         });
-        var tabs = await h.OpenInFrame<ServisIslemleri>();
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
-        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-tools").Click());
+        var tabs = await ServisDetayiAc(h, cerceve: true);
         tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "Getiren Kişi"));
 
         IElement Kutu(string etiket) => tabs.FindAll("label").Last(l => l.TextContent.Trim() == etiket).ParentElement!;
@@ -200,33 +224,10 @@ public class SystemTests
     }
 
     [Fact]
-    public async Task Service_detail_keeps_the_entry_notes_apart_from_the_exit_notes()
-    {
-        await using var h = await Harness.Start();
-        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
-        var tabs = Ac<ServisIslemleri>(h);
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
-        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-tools").Click());
-        tabs.WaitForAssertion(() => Assert.Contains(tabs.FindAll("label"), l => l.TextContent.Trim() == "Not 1"));
-
-        IElement Girdi(int sekme) => tabs.FindAll("label").Where(l => l.TextContent.Trim() == "Not 1").ElementAt(sekme).ParentElement!.QuerySelector("input")!;
-        await tabs.InvokeAsync(() => Girdi(0).Change("Ekran çizik geldi"));
-        await tabs.InvokeAsync(() => Girdi(1).Change("Ekran değişti"));
-
-        Assert.Equal("Ekran çizik geldi", Girdi(0).GetAttribute("value"));
-        Assert.Equal("Ekran değişti", Girdi(1).GetAttribute("value"));
-    }
-
-    [Fact]
     public async Task Service_detail_fault_grid_opens_a_second_new_row_over_an_open_one()
     {
         await using var h = await Harness.Start();
-        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
-        var tabs = Ac<ServisIslemleri>(h);
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
-        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-tools").Click());
+        var tabs = await ServisDetayiAc(h);
         tabs.WaitForAssertion(() => Assert.NotNull(tabs.Find("#servisislemleri_servisegirisbilgileri_tab_panel i.fa-plus")));
 
         await tabs.InvokeAsync(() => tabs.Find("#servisislemleri_servisegirisbilgileri_tab_panel i.fa-plus").ParentElement!.Click());
@@ -239,16 +240,12 @@ public class SystemTests
     public async Task Service_detail_exit_tab_deletes_the_fault_it_shows_when_its_grid_is_filtered()
     {
         await using var h = await Harness.Start();
-        Kaydet(h, "servisIslem", new JArray { new JObject { ["id"] = 1, ["a_cid"] = 3, ["a_sira"] = 2, ["a_kod"] = "CHZ-3" } });
         Kaydet(h, "servisIslem/ariza", new JArray
         {
             new JObject { ["a_id"] = 7, ["a_cid"] = 3, ["a_sira"] = 2, ["a_adi"] = "Ekran kırık" },
             new JObject { ["a_id"] = 8, ["a_cid"] = 3, ["a_sira"] = 2, ["a_adi"] = "Pil şişti" }
         });
-        var tabs = Ac<ServisIslemleri>(h);
-        await tabs.InvokeAsync(() => tabs.Instance.OpenPage<ServisIslemleriKayit>(("id", "3"), ("sira", "2")));
-        tabs.WaitForAssertion(() => Assert.Equal("CHZ-3", tabs.Find("#servis-kod").GetAttribute("value")));
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-tools").Click());
+        var tabs = await ServisDetayiAc(h);
         const string cikis = "#servisislemleri_servistencikisbilgileri_tab_panel";
         tabs.WaitForAssertion(() => Assert.Contains("Pil şişti", tabs.Find(cikis).TextContent));
 
@@ -620,15 +617,7 @@ public class SystemTests
     {
         await using var h = await Harness.Start();
         Kaydet(h, "faturatur", new JArray { new JObject { ["id"] = 3, ["kod"] = "FT3", ["adi"] = "Toptan" } });
-        var tabs = Ac<FaturaTurTanimlari>(h);
-        tabs.WaitForAssertion(() => Assert.Contains("Toptan", tabs.Markup));
-        // The stored table can no longer be read, so the stand-in answers the list with an error.
-        File.WriteAllText(Path.Combine(h.DataFolder, "faturatur.json"), "{");
-
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
-
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-toasts .text-bg-danger")));
-        Assert.Empty(tabs.FindAll(".quavinex-loading-overlay"));
+        await ListeAlinamayincaSayfaAcilir<FaturaTurTanimlari>(h, "Toptan", "faturatur");
     }
 
     [Fact]
@@ -677,15 +666,7 @@ public class SystemTests
     public async Task Company_list_the_server_fails_to_send_frees_the_page_and_says_why()
     {
         await using var h = await Harness.Start();
-        var tabs = Ac<FirmaListesi>(h);
-        tabs.WaitForAssertion(() => Assert.Contains("DEMO TİCARET", tabs.Markup));
-        // The stored table can no longer be read, so the stand-in answers the list with an error.
-        File.WriteAllText(Path.Combine(h.DataFolder, "firma.json"), "{");
-
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
-
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-toasts .text-bg-danger")));
-        Assert.Empty(tabs.FindAll(".quavinex-loading-overlay"));
+        await ListeAlinamayincaSayfaAcilir<FirmaListesi>(h, "DEMO TİCARET", "firma");
     }
 
     [Fact]
@@ -832,15 +813,7 @@ public class SystemTests
     public async Task Branch_list_the_server_fails_to_send_frees_the_page_and_says_why()
     {
         await using var h = await Harness.Start();
-        var tabs = Ac<SubeListesi>(h);
-        tabs.WaitForAssertion(() => Assert.Contains("Merkez", tabs.Markup));
-        // The stored table can no longer be read, so the stand-in answers the list with an error.
-        File.WriteAllText(Path.Combine(h.DataFolder, "sube.json"), "{");
-
-        await tabs.InvokeAsync(() => Buton(tabs, "fa-repeat").Click());
-
-        tabs.WaitForAssertion(() => Assert.NotEmpty(tabs.FindAll(".quavinex-toasts .text-bg-danger")));
-        Assert.Empty(tabs.FindAll(".quavinex-loading-overlay"));
+        await ListeAlinamayincaSayfaAcilir<SubeListesi>(h, "Merkez", "sube");
     }
 
     [Fact]
